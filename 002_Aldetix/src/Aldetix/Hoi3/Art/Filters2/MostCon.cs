@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using App;
+using Aldetix.Hoi3.Data;
+
+namespace Aldetix.Hoi3.Art.Filters2
+{
+	/// <summary>
+	/// Passes when matching units are a strict majority of the target list, e.g. 3 of 5 passes and
+	/// 2 of 4 fails.
+	/// </summary>
+	public class MostCon : Condition
+	{
+		int[] _hashs;
+		EvalTargetType _targetType;
+
+		public MostCon(string fid, EvalTargetType target) : this(new string[] { fid }, target) { }
+		public MostCon(string[] fids, EvalTargetType target)
+		{
+			_hashs = new int[fids.Length];
+			for (int i = 0; i < fids.Length; i++)
+				_hashs[i] = fids[i].GetHashCode();
+			_targetType = target;
+		}
+
+		public override bool eval(Unit unit)
+		{
+			int right = 0, wrong = 0;
+			List<Unit> target = unit.getTargets(_targetType);
+			foreach (Unit u in target)
+			{
+				int id = u.GetTypeHash();
+				bool found = false;
+				foreach (int hash in _hashs)
+					if (id == hash)
+					{
+						found = true;
+						break;
+					}
+				if (found)
+					right++;
+				else
+					wrong++;
+			}
+
+			// right > 0 makes an empty list fail rather than pass on 0 > 0.
+			return right > 0 && right > wrong;
+		}
+
+		public override List<IEvaluable> getChildren() { return new List<IEvaluable>(); }
+	}
+}

@@ -1,0 +1,1183 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Drawing.Imaging;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.ComponentModel;
+using System.Windows.Forms;
+using FilterEditor;
+using App.Units;
+using App.Events;
+using C;
+using Aldetix.Hoi3.Art.Core;
+
+
+
+namespace App
+{
+	public class AssetLoader
+	{
+		public enum RunMode
+		{
+			NotStarted,
+			Normal,
+			Portable
+		}
+		private const string StorageFolderName = "aldetix\\ART";
+		private static bool assetsLoaded;
+		private static RunMode runMode = RunMode.NotStarted;
+		private static string storagePath;
+		internal const string AppTitle = "Army Restructuring Tool";
+		internal const string AppAcronym = "ART";
+		internal const int Revision = 1;
+		internal const int MapBuildSteps = 4;
+		internal static MapFolders Folders = null;
+		internal static FileResolverBase Files = null;
+		internal static ModInfo ModSelector = new ModInfo();
+		internal static Dictionary<string, string[]> Localisation = null;
+		internal static Dictionary<string, Color> CountryColors = null;
+		internal static Bitmap EmptyPositionIcon = null;
+		internal static Bitmap[] MarkersSmallPlain = null, MarkersSmallMirrored = null, MarkersLargePlain = null, MarkersLargeMirrored = null;
+		internal static Bitmap SpecialIcon1 = null, SpecialIcon2 = null, SpecialIcon3 = null, SupplyIcon = null, NoSupplyIcon = null, RangeIcon = null, CarrierIcon = null, TransportIcon = null, StrengthIcon = null, ReserveIcon = null, TrainingIcon = null, CombatIcon = null, MoveIcon = null, DefenseIcon = null, SupplyBarIcon = null, DetailIcon = null, FuelIcon = null;
+		internal static Bitmap[] InfoAreaIcons = null;
+		internal static Size CounterSizeLarge = new Size(17, 6);
+		internal static Size CounterSizeSmall = new Size(17, 6);
+		internal static Dictionary<string, Bitmap> CountryFlags = null;
+		internal static Bitmap[] LeaderIcons = null;
+		internal static Dictionary<string, int> TraitIndexByName = null;
+		internal static Dictionary<int, string> TraitNames = null;
+		internal static Bitmap[] BranchIcons = null;
+		internal static string[] TraitLabels = null;
+		internal static Dictionary<int, List<int>> UpgradePaths = null;
+		internal static Dictionary<string, int> UnitIndexByKey = null, UnitIndexByTitle = null, UnitIndexByName = null;
+		internal static List<UnitIcon> Units = null;
+		internal static ProvinceMap MapBuilder = null;
+		internal static Dictionary<string, MapLabel> Technologies = null;
+		internal static Dictionary<string, int> TechDivisionSizes = new Dictionary<string, int>();
+		internal static Dictionary<string, float> TechArmorValues = new Dictionary<string, float>();
+		internal static Dictionary<string, float> TechSpeeds = new Dictionary<string, float>();
+		internal static Dictionary<string, int> TechRanges = new Dictionary<string, int>();
+		internal static string[] FormationLongNames = null, FormationPlainNames = null, FormationSymbols = null;
+		internal static int[] FormationLevelCounts = null;
+		internal static string[] FormationShortNames = null, FormationPluralNames = null, FormationStackedSymbols = null, CountryCodes = null;
+		internal static Dictionary<string, Aldetix.Hoi3.Art.Core.FormationType> FormationTypeByLongName = null, FormationTypeByShortName = null;
+		internal static Dictionary<string, UnitFlags> UnitGroupByKey = null;
+
+
+		internal static string[] ScriptHelpLines = new string[]
+		{
+			"Smart generators;",
+			"%n%;Arabic numeral (1,2,3, ...)",
+			"%o%;Ordinal numeral (1st, 2nd, 3rd, ...)",
+			"%r%;Roman numeral (I, II, III, ...)",
+			"%a%;Alphanumeric numeral (A, B, C, ...)",
+			"References;",
+			"%ta%;The complete name of the parent theatre",
+			"%tcx?y:z%;If the parent theatre's name contains x, replace with y else with z (x,y,z: strings)",
+			"%tex%;Any part of the parent theatre's name enclosed by x. x is optional and denotes the character enclosing the nickname (default: \" ).",
+			"%twx%;The word at the position indicated by x in the parent theatre's name (x: single digit)",
+			"%sa%, %scx?y:z%, %sex%, %twx%; As above, but reference the parent HQ's name instead",
+			"%f%;The formation type of the unit",
+			"%p%;The name of the province in which the unit currently resides",
+			"%hx%;Preserve the unit's nickname and re-insert it at the position of this placeholder. x is optional and denotes the character enclosing the nickname (default: ' ).",
+			"Options;Insert directly before the closing '%'",
+			"!.;Keep any trailing periods in the referenced string"
+		};
+		internal static string[] ConditionHelpLines = new string[]
+		{
+			"Boolean operators;",
+			"& or 'and';And",
+			"| or 'or';Or",
+			"! or 'not';Not",
+			"(...);evaluation of expressions inside parentheses takes precedence",
+			"General Conditions;",
+			"form(x);Formation is x",
+			"Element Conditions;",
+			"size(n);Unit consists of exactly n elements.",
+			"size(m,n);Unit consists of m to n elements. n is ignored if it is 0.",
+			"min(x,n);Unit consists of at least n elements of the given type(s).",
+			"max(x,n);Unit consists of at most n elements of the given type(s).",
+			"one(x);Unit contains exactly one element of the given types(s).",
+			"none(x);Unit contains no elements of the given type(s).",
+			"only(x);Unit contains only elements of the given type(s).",
+			"more(x,y);Unit contains more elements of type x than y (1).",
+			"moreeq(x,y);Unit contains more or an equal number of elements of type x than/as y (1).",
+			"most(x);Most of the elements of the unit are of the given type.",
+			"mosteq(x);Most or an equal number of elements of the unit are of the given type.",
+			"least(x);Least of the elements of the unit are of the given type.",
+			"least(x);Least or the an equal number of elements of the unit are of the given type.",
+			"Unit Conditions;",
+			"<element condition>f;Syntax and evaluation are similar to the element conditions, but the conditions are evaluated against the subordinate units.",
+			"Note;For most expressions 'x' represents either a single type or a comma-delimited list of alternative types. If an expression only accepts a single type argument, this is noted by '(1)'"
+		};
+
+
+
+
+		public static bool IsAssetsLoaded()
+		{
+			return AssetLoader.assetsLoaded;
+		}
+		public static void ClearAssetsLoaded()
+		{
+			AssetLoader.assetsLoaded = false;
+		}
+		public static RunMode GetRunMode()
+		{
+			if (runMode == RunMode.NotStarted)
+			{
+				DetectRunMode();
+			}
+			return runMode;
+		}
+		public static string GetStoragePath()
+		{
+			if (runMode == RunMode.NotStarted)
+			{
+				DetectRunMode();
+			}
+			return storagePath;
+		}
+		/// <summary>
+		/// Portable mode is chosen only by an isPortable.txt file next to the executable; then data
+		/// lives beside the executable, otherwise in a per-user application data folder that is
+		/// created on first use.
+		/// </summary>
+		static void DetectRunMode()
+		{
+			string markerPath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "isPortable.txt");
+			runMode = File.Exists(markerPath) ? RunMode.Portable : RunMode.Normal;
+			AppLog.qb.Info(runMode == RunMode.Portable ? "Running in portable mode" : "Running in normal mode");
+			// runMode is already set above, so this GetRunMode call does not recurse into
+			// detection.
+			if (GetRunMode() == RunMode.Portable)
+			{
+				storagePath = Path.GetDirectoryName(Application.ExecutablePath);
+			}
+			else
+			{
+				storagePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), AssetLoader.StorageFolderName);
+				if (!Directory.Exists(storagePath))
+				{
+					Directory.CreateDirectory(storagePath);
+					AppLog.qb.Info("Created storage folder");
+				}
+			}
+			AppLog.qb.Info("Storage folder: " + storagePath);
+		}
+		internal static void LoadAssets()
+		{
+			try
+			{
+				AssetLoader.assetsLoaded = false;
+				StatusForm status = StatusForm.GetInstance();
+				status.ClearMessages();
+				int messageIndex = status.LogMessage("Loading assets");
+				status.SetPrefix(" -> ");
+				// Order matters: units need localisation for their names, technologies need Units
+				// to attach to, and unit models need UnitIndexByKey and Technologies. The map
+				// comes last because it also takes Localisation.
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadLocalisation));
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadUnits));
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadLeaders));
+				status.SetMarqueeStyle();
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadCountryCodes));
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadCountryColors));
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadFormationData));
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadInfoAreaAssets));
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadCountryFlags));
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.CreateMarkers));
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadSpecialIcons));
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadTechnologies));
+				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadUnitModels));
+				status.SetContinuousStyle();
+				AssetLoader.LoadMap(StatusForm.GetInstance());
+				// Set only after every step finished; any exception leaves it false and is
+				// rethrown wrapped.
+				AssetLoader.assetsLoaded = true;
+				status.ShowStatus(messageIndex);
+				status.SetPrefix("");
+				AppLog.qb.Info("Assets loaded");
+			}
+			catch (Exception ex)
+			{
+				// Every loading failure, including duplicate unit keys, surfaces as one
+				// DataIOException with the cause inside.
+				throw new DataIOException("AssetLoadingException", ex);
+			}
+		}
+		public static void CreateFileLocator()
+		{
+			if (AssetLoader.ModSelector.A())
+			{
+				AssetLoader.Files = new UserDirResolver(AssetLoader.ModSelector);
+				return;
+			}
+			AssetLoader.Files = new ReplacePathResolver(AssetLoader.ModSelector);
+		}
+		public static void CreatePaths()
+		{
+			Folders = new MapFolders(ModSelector, Files);
+		}
+		private static void LoadMap(StatusForm status)
+		{
+			MapBuilder = new ProvinceMap(AssetLoader.Folders.CO, AssetLoader.Folders.Co, Localisation, new ProgressCallback(status.SetProgressValue));
+			string mapPath = Path.Combine(AssetLoader.GetStoragePath(), "map.bin");
+			// The cached map is reused only if the file exists and the hashes of both the
+			// definitions source and the provinces bitmap still match the stored ones; any change
+			// to either forces a rebuild.
+			bool upToDate = File.Exists(mapPath)
+				&& bZ.A(bZ.A(Folders.CO), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions)
+				&& bZ.A(bZ.A(Folders.Co), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap);
+			if (!upToDate)
+			{
+				// Progress range 1..4 matches MapBuildSteps.
+				status.SetProgressRange(1L, 4L);
+				status.LogMessage("Compiling map data");
+				AssetLoader.MapBuilder.LoadAsync();
+				// The binary is written before the new hashes are stored, so a failed build leaves
+				// the old hashes and the next start rebuilds again.
+				AssetLoader.MapBuilder.SaveBinary(mapPath);
+				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap = bZ.A(bZ.A(Folders.Co));
+				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions = bZ.A(bZ.A(Folders.CO));
+				Aldetix.Hoi3.Art.InternalSettings.Save();
+				status.ShowStatus(-1);
+				return;
+			}
+			status.LogMessage("Loading map data");
+			AssetLoader.MapBuilder.LoadFile(mapPath);
+			status.ShowStatus(-1);
+		}
+		static void LoadLocalisation()
+		{
+			StatusForm.GetInstance().LogMessage("Loading localisation data");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.CL, "*.csv");
+			foreach (string file in files)
+			{
+				// Each file is merged into the same dictionary, which is passed back in, so later
+				// files can add to entries from earlier ones.
+				AssetLoader.Localisation = CsvFile.A(file, ';', AssetLoader.Localisation);
+			}
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		static void LoadSpecialIcons()
+		{
+			StatusForm.GetInstance().LogMessage("Preparing special icons");
+			int size = 16;
+			AssetLoader.SpecialIcon1 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.Cp, size, size);
+			AssetLoader.SpecialIcon2 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.CP, size, size);
+			AssetLoader.SpecialIcon3 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.CQ, size, size);
+			AssetLoader.SupplyIcon = IconFactory.B();
+			AssetLoader.NoSupplyIcon = IconFactory.H();
+			AssetLoader.RangeIcon = IconFactory.L();
+			AssetLoader.FuelIcon = IconFactory.D();
+			AssetLoader.CombatIcon = IconFactory.e();
+			AssetLoader.MoveIcon = IconFactory.f();
+			AssetLoader.DefenseIcon = IconFactory.F();
+			AssetLoader.StrengthIcon = IconFactory.M();
+			AssetLoader.ReserveIcon = IconFactory.N();
+			AssetLoader.TrainingIcon = IconFactory.m();
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		static Bitmap LoadScaledBitmap(string path, int width, int height)
+		{
+			Bitmap bitmap = new Bitmap(width, height);
+			Bitmap source = AssetLoader.LoadBitmap(path);
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				if (source == null)
+				{
+					AppLog.qb.Warn("" + path + " not found - using error image");
+					graphics.Clear(Color.Red);
+				}
+				else
+				{
+					graphics.DrawImage(source, new Rectangle(0, 0, width, height));
+					source.Dispose();
+				}
+			}
+			return bitmap;
+		}
+		static void CreateMarkers()
+		{
+			StatusForm.GetInstance().LogMessage("Preparing markers");
+			using (Pen pen = new Pen(Brushes.Black, 2f))
+			{
+				AssetLoader.MarkersSmallPlain = AssetLoader.CreateMarkerSet(pen, 6, 8, 8, 2, false, false);
+				AssetLoader.MarkersSmallMirrored = AssetLoader.CreateMarkerSet(pen, 6, 8, 8, 2, true, true);
+				AssetLoader.MarkersLargePlain = AssetLoader.CreateMarkerSet(pen, 6, 6, 6, 2, false, false);
+				AssetLoader.MarkersLargeMirrored = AssetLoader.CreateMarkerSet(pen, 6, 6, 6, 2, true, true);
+			}
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		static Bitmap[] CreateMarkerSet(Pen pen, int maxCount, int width, int height, int spacing, bool vertical, bool centered)
+		{
+			// Fixed layout read by index elsewhere: 0-5 are Auto with 1-6 glyphs, 6-7 AutoAlt with
+			// 1-2, 8-9 Manual with 1-2. Keep maxCount at least 6 or the Auto markers need more
+			// room than the bitmap has.
+			Bitmap[] markers = new Bitmap[10];
+			markers[0] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
+			markers[1] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
+			markers[2] = AssetLoader.CreateMarker(3, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
+			markers[3] = AssetLoader.CreateMarker(4, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
+			markers[4] = AssetLoader.CreateMarker(5, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
+			markers[5] = AssetLoader.CreateMarker(6, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
+			markers[6] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.AutoAlt, vertical, centered);
+			markers[7] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.AutoAlt, vertical, centered);
+			markers[8] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Manual, vertical, centered);
+			markers[9] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Manual, vertical, centered);
+			return markers;
+		}
+		/// <summary>
+		/// Draws one recruit-mode marker of count glyphs, each width x height, stepped by
+		/// width+spacing along one axis. The bitmap is sized for maxCount glyphs so every marker in
+		/// a set shares one size; with centered, the used span sits in the middle. Example,
+		/// horizontal, width 8, spacing 2, maxCount 6, count 2: bitmap 58 wide, used 18, offsetX
+		/// 20.
+		/// </summary>
+		static Bitmap CreateMarker(int count, int maxCount, int width, int height, int spacing, Pen pen, RecruitMode mode, bool vertical, bool centered)
+		{
+			int stepX;
+			int stepY;
+			int bitmapWidth;
+			int bitmapHeight;
+			int usedWidth;
+			int usedHeight;
+			int offsetX;
+			int offsetY;
+			if (vertical)
+			{
+				stepX = 0;
+				stepY = height + spacing;
+				bitmapWidth = width;
+				bitmapHeight = (height + spacing) * maxCount - spacing;
+				usedWidth = width;
+				usedHeight = (height + spacing) * count - spacing;
+				offsetX = 0;
+				offsetY = (centered ? ((bitmapHeight - usedHeight) / 2) : 0);
+			}
+			else
+			{
+				stepX = width + spacing;
+				stepY = 0;
+				bitmapWidth = (width + spacing) * maxCount - spacing;
+				bitmapHeight = height;
+				usedWidth = (width + spacing) * count - spacing;
+				usedHeight = height;
+				offsetX = (centered ? ((bitmapWidth - usedWidth) / 2) : 0);
+				offsetY = 0;
+			}
+			Bitmap bitmap = new Bitmap(bitmapWidth, bitmapHeight);
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				graphics.Clear(Color.White);
+				for (int i = 0; i < count; i++)
+				{
+					switch (mode)
+					{
+						case RecruitMode.AutoAlt:
+						{
+							Single centerX = (float)(offsetX + width / 2);
+							Single centerY = (float)(offsetY + height / 2);
+							graphics.DrawLine(pen, (float)(offsetX + i * stepX), centerY + (float)(i * stepY), (float)(offsetX + i * stepX + width), centerY + (float)(i * stepY));
+							graphics.DrawLine(pen, centerX + (float)(i * stepX), (float)(offsetY + i * stepY), centerX + (float)(i * stepX), (float)(offsetY + i * stepY + height));
+							break;
+						}
+						case RecruitMode.Manual:
+						{
+							// Two horizontal bars straddle the vertical middle: the upper one sits
+							// a full pen width above it, the lower one pixel below, leaving a
+							// visible gap between them.
+							Single upperY = (float)(offsetY + height / 2 - pen.Width);
+							Single lowerY = (float)(offsetY + height / 2 + 1);
+							graphics.DrawLine(pen, (float)(offsetX + i * stepX), upperY + (float)(i * stepY), (float)(offsetX + i * stepX + width - 1), upperY + (float)(i * stepY));
+							graphics.DrawLine(pen, (float)(offsetX + i * stepX), lowerY + (float)(i * stepY), (float)(offsetX + i * stepX + width - 1), lowerY + (float)(i * stepY));
+							break;
+						}
+						default:
+						{
+							graphics.DrawLine(pen, offsetX + i * stepX, offsetY + i * stepY, offsetX + i * stepX + width - 1, offsetY + i * stepY + height - 1);
+							graphics.DrawLine(pen, offsetX + i * stepX, offsetY + i * stepY + height - 1, offsetX + i * stepX + width - 1, offsetY + i * stepY);
+							// The two diagonals can leave the upper corner pixels unset at this
+							// size, so they are set explicitly to square off the top of the cross.
+							bitmap.SetPixel(offsetX + i * stepX, offsetY + i * stepY, pen.Color);
+							bitmap.SetPixel(offsetX + i * stepX + width - 1, offsetY + i * stepY, pen.Color);
+							break;
+						}
+					}
+				}
+			}
+			// White is the cleared background, so any white pixel becomes transparent; pen colours
+			// must not be pure white or the strokes vanish.
+			bitmap.MakeTransparent(Color.White);
+			return bitmap;
+		}
+		static void LoadCountryFlags()
+		{
+			StatusForm.GetInstance().LogMessage("Loading country flags");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.Cm, "*.tga");
+			AssetLoader.CountryFlags = new Dictionary<string, Bitmap>(files.Count);
+			int loaded = 0;
+			for (int i = 0; i < files.Count; i++)
+			{
+				string fileName = Path.GetFileName(files[i]);
+				// Only names of exactly seven characters, three-letter tag plus ".tga", count as
+				// flags. The first file found for a tag wins; later ones are skipped but still
+				// counted in the log total.
+				if (fileName.Length == 7)
+				{
+					string key = fileName.Substring(0, 3);
+					if (!AssetLoader.CountryFlags.ContainsKey(key))
+					{
+						AssetLoader.CountryFlags.Add(key, AssetLoader.LoadBitmap(files[i]));
+					}
+					loaded++;
+				}
+			}
+			AppLog.qb.Debug(string.Concat(new object[]
+			{
+				"Loaded ",
+				loaded,
+				" country flags"
+			}));
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		static void LoadInfoAreaAssets()
+		{
+			StatusForm.GetInstance().LogMessage("Preparing info area assets");
+			Bitmap sheet = IconFactory.o();
+			// The top-left pixel of the sheet is taken as its background colour and keyed out of
+			// every icon.
+			Color background = sheet.GetPixel(0, 0);
+			int iconCount = 11;
+			AssetLoader.InfoAreaIcons = new Bitmap[iconCount];
+			for (int i = 0; i < iconCount; i++)
+			{
+				int target = iconCount - 1 - i;
+				// The sheet holds 11 icons, each 28x8 on a 30 pixel pitch (2 pixel gutter), stored
+				// right to left, so sheet slot i lands at array index 10 - i. The sheet must be at
+				// least 328 pixels wide or Clone throws.
+				AssetLoader.InfoAreaIcons[target] = sheet.Clone(new Rectangle(30 * i, 0, 28, 8), sheet.PixelFormat);
+				AssetLoader.InfoAreaIcons[target].MakeTransparent(background);
+			}
+			Size size = AssetLoader.InfoAreaIcons[0].Size;
+			AssetLoader.CounterSizeLarge = new Size(size.Width, 6);
+			AssetLoader.CarrierIcon = IconFactory.n();
+			AssetLoader.TransportIcon = IconFactory.G();
+			AssetLoader.SupplyBarIcon = IconFactory.l();
+			AssetLoader.DetailIcon = IconFactory.h();
+			// Small counters leave room for the carrier icon plus a 1 pixel gap: with a 28 pixel
+			// info icon and an 8 pixel carrier icon the width is 19. CarrierIcon must be created
+			// before this line.
+			AssetLoader.CounterSizeSmall = new Size(AssetLoader.InfoAreaIcons[0].Size.Width - (AssetLoader.CarrierIcon.Width + 1), 6);
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		static void LoadLeaders()
+		{
+			StatusForm.GetInstance().LogMessage("Loading leaders");
+			List<ConfigNode> traits = ConfigReader.B(AssetLoader.Folders.Cn).iD;
+			AssetLoader.TraitIndexByName = new Dictionary<string, int>();
+			AssetLoader.TraitNames = new Dictionary<int, string>();
+			// Sized for all trait nodes; duplicates are skipped, so trailing slots stay null.
+			AssetLoader.LeaderIcons = new Bitmap[traits.Count];
+			int index = 0;
+			using (List<ConfigNode>.Enumerator enumerator = traits.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					ConfigNode trait = enumerator.Current;
+					if (!AssetLoader.TraitIndexByName.ContainsKey(trait.iC))
+					{
+						AssetLoader.TraitIndexByName.Add(trait.iC, index);
+						string displayName = trait.iC.Replace('_', ' ');
+						// Underscores become spaces and the first letter is upper-cased, so
+						// "old_guard" shows as "Old guard". An empty trait name would throw here.
+						displayName = char.ToUpper(displayName[0], CultureInfo.InvariantCulture) + displayName.Substring(1);
+						AssetLoader.TraitNames.Add(index, displayName);
+						string iconPath = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.CK, "icon_" + trait.iC + ".dds"));
+						AppLog.qb.Debug("Loading " + iconPath);
+						Bitmap icon = AssetLoader.LoadBitmap(iconPath);
+						if (icon == null)
+						{
+							// A missing icon gets a red 8x8 placeholder so every kept trait has an
+							// image at its index.
+							icon = AssetLoader.CreateErrorBitmap(8, 8);
+						}
+						AssetLoader.LeaderIcons[index] = icon;
+						index++;
+					}
+					else
+					{
+						AppLog.qb.Warn("Ignored duplicate trait [" + trait.iC + "] in " + AssetLoader.Folders.Cn);
+					}
+				}
+			}
+			AssetLoader.TraitLabels = new string[]
+			{
+				"-",
+				"+",
+				"++",
+				"+++",
+				"++++"
+			};
+			AssetLoader.BranchIcons = new Bitmap[]
+			{
+				IconFactory.I(),
+				IconFactory.i(),
+				IconFactory.J(),
+				IconFactory.j()
+			};
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.Ci, "*.txt");
+			StatusForm status = StatusForm.GetInstance();
+			status.SetProgressRange(1L, files.Count);
+			// The parser is reset once, then fed every leader file in turn.
+			ConfigParser.A();
+			for (int i = 0; i < files.Count; i++)
+			{
+				string file = files[i];
+				ConfigParser.A(file);
+				status.StepProgress();
+			}
+			AssetLoader.EmptyPositionIcon = AssetLoader.LoadBitmap(AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.CJ, "empty_position.tga")));
+			status.ShowStatus(-1);
+		}
+		static void LoadUnits()
+		{
+			StatusForm.GetInstance().LogMessage("Loading units");
+			AppLog.qb.Info("Loading units");
+			AssetLoader.InitUnitGroups();
+			int index = 0;
+			string spritePrefix = "GFX_small_counter_";
+			ConfigNode counterGfxRoot = new ConfigNode("CounterGfxRoot");
+			foreach (string gfxFile in AssetLoader.Folders.CS)
+			{
+				ConfigNode spriteTypes = ConfigReader.B(gfxFile).iD[0];
+				if (spriteTypes.iC.Equals("spriteTypes"))
+				{
+					// Sprites are visited from last to first, so the order in counterGfxRoot
+					// differs from file order; the first match on name wins below.
+					for (int j = spriteTypes.iD.Count - 1; j >= 0; j--)
+					{
+						spriteTypes.iD[j].a(counterGfxRoot);
+					}
+				}
+			}
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.Ck, "*.txt");
+			AssetLoader.UnitIndexByKey = new Dictionary<string, int>();
+			AssetLoader.UnitIndexByTitle = new Dictionary<string, int>();
+			AssetLoader.UnitIndexByName = new Dictionary<string, int>();
+			AssetLoader.Units = new List<UnitIcon>(files.Count);
+			StatusForm.GetInstance().SetProgressRange(1L, files.Count);
+			foreach (string file in files)
+			{
+				ConfigNode root = ConfigReader.B(file);
+				using (List<ConfigNode>.Enumerator enumerator = root.iD.GetEnumerator())
+				{
+					while (enumerator.MoveNext())
+					{
+						ConfigNode unitNode = enumerator.Current;
+						UnitStats stats = default(UnitStats);
+						stats.Subtitle = unitNode.A("type").ic;
+						ConfigNode entry = unitNode.A("is_sub");
+						stats.IsVisible = (entry != null && entry.ic.Equals("yes"));
+						entry = unitNode.A("unit_group");
+						// Group names not in UnitGroupByKey fall back to the default flags.
+						stats.Flags = ((entry != null && AssetLoader.UnitGroupByKey.ContainsKey(entry.ic)) ? AssetLoader.UnitGroupByKey[entry.ic] : default(UnitFlags));
+						entry = unitNode.A("is_cag");
+						stats.IsHidden = (entry != null && entry.ic.Equals("yes"));
+						entry = unitNode.A("transport");
+						stats.IsEnabled = (entry != null && entry.ic.Equals("yes"));
+						entry = unitNode.A("capital");
+						stats.IsLocked = (entry != null && entry.ic.Equals("yes"));
+						entry = unitNode.A("carrier_size");
+						stats.Priority = ((entry == null) ? 0 : int.Parse(entry.ic, CultureInfo.InvariantCulture));
+						// max_strength and maximum_speed have no fallback; a unit entry without
+						// them throws and aborts loading.
+						stats.Scale = float.Parse(unitNode.A("max_strength").ic, CultureInfo.InvariantCulture);
+						stats.Weight = float.Parse(unitNode.A("maximum_speed").ic, CultureInfo.InvariantCulture);
+						entry = unitNode.A("range");
+						stats.OffsetY = ((entry == null) ? 0f : float.Parse(entry.ic, CultureInfo.InvariantCulture));
+						entry = unitNode.A("build_cost_manpower");
+						stats.Width = ((entry == null) ? 0f : float.Parse(entry.ic, CultureInfo.InvariantCulture));
+						entry = unitNode.A("priority");
+						stats.OffsetX = ((entry == null) ? 0f : float.Parse(entry.ic, CultureInfo.InvariantCulture));
+						entry = unitNode.A("softness");
+						// softness defaults to 100 when absent.
+						stats.Height = ((entry == null) ? 100f : float.Parse(entry.ic, CultureInfo.InvariantCulture));
+						stats.Title = unitNode.iC;
+						stats.Description = "";
+						using (List<ConfigNode>.Enumerator spriteEnumerator = counterGfxRoot.iD.GetEnumerator())
+						{
+							while (spriteEnumerator.MoveNext())
+							{
+								ConfigNode sprite = spriteEnumerator.Current;
+								// Sprite names are quoted in the gfx files, so quotes are stripped
+								// before comparing with "GFX_small_counter_" + unit name.
+								bool matches = sprite.A("name").ic.Replace("\"", "").Equals(spritePrefix + stats.Title);
+								if (matches)
+								{
+									stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.Cj, Path.GetFileName(sprite.A("texturefile").ic.Replace("\"", ""))));
+									break;
+								}
+							}
+						}
+						// No matching sprite leaves the path empty; unknown.dds is used instead.
+						bool missing = stats.Description.Length == 0;
+						if (missing)
+						{
+							AppLog.qb.Warn("No entry for " + stats.Title + " in CounterGfx files");
+							stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.Cj, "unknown.dds"));
+						}
+						string[] localised;
+						AssetLoader.Localisation.TryGetValue(stats.Title + "_short", out localised);
+						if (localised == null)
+						{
+							AppLog.qb.Warn("No shortname entry for " + stats.Title + " in localisation");
+							stats.Notes = AssetLoader.Abbreviate(stats.Title);
+							AppLog.qb.Warn("Using " + stats.Notes + " as the shortened name");
+						}
+						else
+						{
+							// Index 1 is the first text column after the key in the localisation
+							// CSV.
+							stats.Notes = localised[1];
+						}
+						AssetLoader.Localisation.TryGetValue(stats.Title, out localised);
+						if (localised == null)
+						{
+							AppLog.qb.Warn("No nice name entry for " + stats.Title + " in localisation");
+							stats.Category = stats.Title;
+						}
+						else
+						{
+							stats.Category = localised[1];
+						}
+						UnitIcon unit = new UnitIcon(ref stats);
+						string key = "";
+						// key tracks which of the three lookups was being added so the log names
+						// the duplicate. Adding to Units comes last, so the list never holds a
+						// unit without all three indexes.
+						try
+						{
+							key = unit.Name;
+							AssetLoader.UnitIndexByKey.Add(key, index);
+							key = unit.SearchKey;
+							AssetLoader.UnitIndexByTitle.Add(key, index);
+							key = unit.UniqueKey;
+							AssetLoader.UnitIndexByName.Add(key, index);
+							AssetLoader.Units.Add(unit);
+						}
+						catch (ArgumentException)
+						{
+							AppLog.qb.Error("Key already exists: {0}", key);
+							unit.Dispose();
+							counterGfxRoot.Dispose();
+							// A duplicate key is fatal; the partial unit and sprite tree are
+							// disposed before rethrowing.
+							throw;
+						}
+						index++;
+					}
+				}
+				StatusForm.GetInstance().StepProgress();
+			}
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		private static void InitUnitGroups()
+		{
+			AssetLoader.UnitGroupByKey = new Dictionary<string, UnitFlags>();
+			AssetLoader.UnitGroupByKey["infantry_unit_type"] = UnitFlags.Deployed;
+			AssetLoader.UnitGroupByKey["artillery_unit_type"] = UnitFlags.Damaged;
+			AssetLoader.UnitGroupByKey["direct_fire_unit_type"] = UnitFlags.Retreating;
+			AssetLoader.UnitGroupByKey["support_unit_type"] = UnitFlags.Supplied;
+			AssetLoader.UnitGroupByKey["armor_unit_type"] = UnitFlags.Reserved;
+		}
+		/// <summary>
+		/// Takes the upper-cased first letter of each underscore-separated part: "light_armor"
+		/// gives "LA". An empty part (double or leading underscore) would throw on word[0].
+		/// </summary>
+		private static string Abbreviate(string name)
+		{
+			string[] parts = name.Split(new char[]
+			{
+				'_'
+			});
+			string abbreviation = "";
+			string[] words = parts;
+			for (int i = 0; i < words.Length; i++)
+			{
+				string word = words[i];
+				abbreviation += word[0].ToString().ToUpper(CultureInfo.InvariantCulture);
+			}
+			if (abbreviation.Length == 0)
+			{
+				abbreviation = "???";
+			}
+			return abbreviation;
+		}
+		static void LoadCountryCodes()
+		{
+			StatusForm.GetInstance().LogMessage("Loading country codes");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.Cl, "*.txt");
+			AssetLoader.CountryCodes = new string[files.Count];
+			for (int i = 0; i < files.Count; i++)
+			{
+				// The first three characters of each file name are taken as the tag; a name
+				// shorter than three characters throws.
+				AssetLoader.CountryCodes[i] = Path.GetFileName(files[i]).Substring(0, 3);
+			}
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		static void LoadCountryColors()
+		{
+			StatusForm.GetInstance().LogMessage("Loading country colors");
+			AssetLoader.CountryColors = new Dictionary<string, Color>();
+			ConfigNode root = ConfigReader.B(AssetLoader.Folders.Cq);
+			foreach (ConfigNode country in root.iD)
+			{
+				try
+				{
+					// Entries name a path relative to "common", quoted in the file.
+					string relativePath = Path.Combine("common", country.ic.Replace("\"", ""));
+					string countryFile = AssetLoader.Files.ResolveFile(relativePath);
+					ConfigNode countryNode = ConfigReader.B(countryFile);
+					ConfigNode colorNode = countryNode.A("color");
+					List<int> components = new List<int>();
+					if (colorNode != null)
+					{
+						string[] values = colorNode.iD[0].ic.Split(new char[]
+						{
+							' '
+						});
+						string[] parts = values;
+						for (int i = 0; i < parts.Length; i++)
+						{
+							string part = parts[i];
+							if (part.Length > 0)
+							{
+								components.Add(int.Parse(part, CultureInfo.InvariantCulture));
+							}
+						}
+					}
+					if (!AssetLoader.CountryColors.ContainsKey(country.iC))
+					{
+						// Fewer than three numbers, or no color entry at all, gives black. The
+						// first entry for a tag wins.
+						AssetLoader.CountryColors.Add(country.iC, (components.Count >= 3) ? Color.FromArgb(components[0], components[1], components[2]) : Color.Black);
+					}
+					else
+					{
+						AppLog.qb.Warn("Ignored duplicate country tag [" + country.iC + "] in " + AssetLoader.Folders.Cq);
+					}
+				}
+				catch (Exception ex)
+				{
+					AppLog.qb.ErrorException("Parsing error: " + country.iC, ex);
+					// A parse failure is logged with the tag and rethrown, ending the whole load.
+					throw;
+				}
+			}
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		public static void LoadFormationData()
+		{
+			StatusForm.GetInstance().LogMessage("Compiling formation data");
+			AssetLoader.FormationTypeByLongName = new Dictionary<string, Aldetix.Hoi3.Art.Core.FormationType>();
+			AssetLoader.FormationTypeByShortName = new Dictionary<string, Aldetix.Hoi3.Art.Core.FormationType>();
+			AssetLoader.FormationLongNames = new string[]
+			{
+				"regiment",
+				"division",
+				"corps",
+				"army",
+				"armygroup",
+				"theatre",
+				"wing",
+				"air",
+				"ship",
+				"navy"
+			};
+			AssetLoader.FormationShortNames = new string[]
+			{
+				"reg",
+				"div",
+				"cps",
+				"arm",
+				"ag",
+				"tht",
+				"wng",
+				"air",
+				"shp",
+				"flt"
+			};
+			AssetLoader.FormationPlainNames = new string[]
+			{
+				"brigade",
+				"division",
+				"corps",
+				"army",
+				"army group",
+				"theatre",
+				"wing",
+				"air group",
+				"ship",
+				"fleet"
+			};
+			AssetLoader.FormationPluralNames = new string[]
+			{
+				"brigades",
+				"divisions",
+				"corps",
+				"armies",
+				"army groups",
+				"theatres",
+				"wings",
+				"air groups",
+				"ships",
+				"fleets"
+			};
+			AssetLoader.FormationSymbols = new string[]
+			{
+				"X",
+				"XX",
+				"XXX",
+				"XXXX",
+				"XXXXX",
+				"XXXXXX",
+				"WNG",
+				"AIR",
+				"SHP",
+				"NAV"
+			};
+			AssetLoader.FormationStackedSymbols = new string[]
+			{
+				"X",
+				"X\nX",
+				"X\nX\nX",
+				"X\nX\nX\nX",
+				"X\nX\nX\nX\nX",
+				"X\nX\nX\nX\nX\nX",
+				"W\nN\nG",
+				"A\nI\nR",
+				"S\nH\nP",
+				"N\nA\nV"
+			};
+			// -1 marks formations with no level count; the rest give the count per land level.
+			AssetLoader.FormationLevelCounts = new int[]
+			{
+				-1,
+				1,
+				2,
+				3,
+				4,
+				4,
+				-1,
+				-1,
+				-1,
+				-1
+			};
+			// Each array above is indexed by the FormationType value, so every array must have at
+			// least as many entries as the enum and keep its order; duplicate names would throw on
+			// Add.
+			Array values = Enum.GetValues(typeof(Aldetix.Hoi3.Art.Core.FormationType));
+			foreach (Aldetix.Hoi3.Art.Core.FormationType formation in values)
+			{
+				AssetLoader.FormationTypeByLongName.Add(AssetLoader.FormationLongNames[(int)formation], formation);
+				AssetLoader.FormationTypeByShortName.Add(AssetLoader.FormationShortNames[(int)formation], formation);
+			}
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		static void LoadTechnologies()
+		{
+			StatusForm.GetInstance().LogMessage("Loading technologies");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.CM, "*.txt");
+			AssetLoader.Technologies = new Dictionary<string, MapLabel>();
+			AssetLoader.TechDivisionSizes = new Dictionary<string, int>();
+			AssetLoader.TechArmorValues = new Dictionary<string, float>();
+			AssetLoader.TechRanges = new Dictionary<string, int>();
+			AssetLoader.TechSpeeds = new Dictionary<string, float>();
+			foreach (string file in files)
+			{
+				ConfigNode root = ConfigReader.B(file);
+				using (List<ConfigNode>.Enumerator techEnumerator = root.iD.GetEnumerator())
+				{
+					while (techEnumerator.MoveNext())
+					{
+						ConfigNode techNode = techEnumerator.Current;
+						MapLabel technology = null;
+						using (List<ConfigNode>.Enumerator entryEnumerator = techNode.iD.GetEnumerator())
+						{
+							while (entryEnumerator.MoveNext())
+							{
+								ConfigNode entry = entryEnumerator.Current;
+								UnitIcon matchingUnit = null;
+								foreach (UnitIcon unit in AssetLoader.Units)
+								{
+									// Any child whose name equals a unit key ties this tech to
+									// that unit. The tech entry is made on the first such match
+									// only; later matches reuse it.
+									if (unit.Name.Equals(entry.iC))
+									{
+										matchingUnit = unit;
+										if (technology != null)
+										{
+											break;
+										}
+										technology = AssetLoader.CreateTechnology(techNode.iC);
+										break;
+									}
+								}
+								if (matchingUnit != null)
+								{
+									if (!matchingUnit.Countries.ContainsKey(techNode.iC))
+									{
+										matchingUnit.Countries.Add(techNode.iC, technology);
+									}
+									ConfigNode rangeNode = entry.A("range");
+									if (rangeNode != null && !AssetLoader.TechRanges.ContainsKey(techNode.iC))
+									{
+										// Range is read as a float and truncated to int; only the
+										// first value per tech is kept.
+										AssetLoader.TechRanges.Add(techNode.iC, (int)float.Parse(rangeNode.ic, CultureInfo.InvariantCulture));
+									}
+									ConfigNode speedNode = entry.A("maximum_speed");
+									if (speedNode != null && !AssetLoader.TechSpeeds.ContainsKey(techNode.iC))
+									{
+										AssetLoader.TechSpeeds.Add(techNode.iC, float.Parse(speedNode.ic, CultureInfo.InvariantCulture));
+									}
+								}
+							}
+						}
+						ConfigNode divisionSizeNode = techNode.A("division_size");
+						if (divisionSizeNode != null)
+						{
+							if (!AssetLoader.TechDivisionSizes.ContainsKey(techNode.iC))
+							{
+								AssetLoader.TechDivisionSizes.Add(techNode.iC, int.Parse(divisionSizeNode.ic, CultureInfo.InvariantCulture));
+							}
+							else
+							{
+								AppLog.qb.Warn("Ignored duplicate tech: " + techNode.iC);
+							}
+						}
+						ConfigNode armorNode = techNode.A("armor_unit_type");
+						if (armorNode != null)
+						{
+							if (!AssetLoader.TechArmorValues.ContainsKey(techNode.iC))
+							{
+								AssetLoader.TechArmorValues.Add(techNode.iC, float.Parse(armorNode.ic, CultureInfo.InvariantCulture));
+							}
+							else
+							{
+								AppLog.qb.Warn("Ignored duplicate tech " + techNode.iC);
+							}
+						}
+					}
+				}
+			}
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		static void LoadUnitModels()
+		{
+			StatusForm.GetInstance().LogMessage("Loading unit models");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.CN, "*.txt");
+			foreach (string file in files)
+			{
+				ConfigNode root = ConfigReader.B(file);
+				using (List<ConfigNode>.Enumerator enumerator = root.iD.GetEnumerator())
+				{
+					while (enumerator.MoveNext())
+					{
+						ConfigNode modelNode = enumerator.Current;
+						string[] parts = modelNode.iC.Split(new char[]
+						{
+							'.'
+						});
+						int unitIndex;
+						if (AssetLoader.UnitIndexByKey.TryGetValue(parts[0], out unitIndex))
+						{
+							UnitIcon unit = AssetLoader.Units[unitIndex];
+							// Model names have the form "<unit>.<index>"; a name without a dot or
+							// with a non-numeric index throws.
+							int modelIndex = int.Parse(parts[1], CultureInfo.InvariantCulture);
+							// The country tag is the first three characters of the model file
+							// name.
+							string countryTag = Path.GetFileName(file).Substring(0, 3);
+							List<LabelGroup> models;
+							if (!unit.Relations.TryGetValue(countryTag, out models))
+							{
+								models = new List<LabelGroup>();
+								unit.Relations.Add(countryTag, models);
+							}
+							// Pads the list with empty groups so modelIndex is valid even when
+							// models are numbered with gaps or out of order.
+							while (models.Count <= modelIndex)
+							{
+								models.Add(new LabelGroup());
+							}
+							foreach (ConfigNode requirement in modelNode.iD)
+							{
+								// Requirements of "0" and unknown techs are skipped; a level that
+								// fails to parse is logged and dropped.
+								if (!requirement.ic.Equals("0") && AssetLoader.Technologies.ContainsKey(requirement.iC))
+								{
+									int level = 0;
+									bool parsed = int.TryParse(requirement.ic, NumberStyles.Integer, CultureInfo.InvariantCulture, out level);
+									if (parsed)
+									{
+										models[modelIndex].Labels.Add(new MapLabel(requirement.iC, level, ""));
+									}
+									else
+									{
+										AppLog.qb.Warn(string.Concat(new string[]
+										{
+											"Parsing level requirement of ",
+											requirement.iC,
+											" for model ",
+											modelNode.iC,
+											" failed - requirement discarded"
+										}));
+									}
+								}
+							}
+							// The country-specific name "<tag>_<unit>_<index>" is preferred, then
+							// the generic "<unit>_<index>"; with neither the title is empty.
+							string locKey = countryTag + "_" + parts[0] + "_" + parts[1];
+							string[] localised;
+							AssetLoader.Localisation.TryGetValue(locKey, out localised);
+							if (localised == null)
+							{
+								locKey = parts[0] + "_" + parts[1];
+								AssetLoader.Localisation.TryGetValue(locKey, out localised);
+							}
+							models[modelIndex].Title = ((localised != null && localised.Length > 0) ? localised[1] : "");
+						}
+					}
+				}
+			}
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		static void LoadUpgradePaths()
+		{
+			StatusForm.GetInstance().LogMessage("Loading upgrade paths");
+			AssetLoader.UpgradePaths = new Dictionary<int, List<int>>();
+			ConfigNode root = ConfigReader.B(AssetLoader.Folders.Cr);
+			ConfigNode upgrades = root.A("unit_upgrades");
+			using (List<ConfigNode>.Enumerator enumerator = upgrades.iD.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					ConfigNode upgrade = enumerator.Current;
+					ConfigNode baseNode = upgrade.A("base");
+					ConfigNode targetNode = upgrade.A("target");
+					int baseIndex;
+					int targetIndex;
+					// An upgrade is kept only when both ends are known units; several targets per
+					// base are allowed and duplicates are kept.
+					if (AssetLoader.UnitIndexByKey.TryGetValue(baseNode.ic, out baseIndex) && AssetLoader.UnitIndexByKey.TryGetValue(targetNode.ic, out targetIndex))
+					{
+						List<int> targets;
+						if (!AssetLoader.UpgradePaths.TryGetValue(baseIndex, out targets))
+						{
+							targets = new List<int>();
+							AssetLoader.UpgradePaths.Add(baseIndex, targets);
+						}
+						targets.Add(targetIndex);
+					}
+					else
+					{
+						AppLog.qb.Warn(string.Concat(new string[]
+						{
+							"Invalid upgrade: ",
+							baseNode.ic,
+							" to ",
+							targetNode.ic
+						}));
+					}
+				}
+			}
+			StatusForm.GetInstance().ShowStatus(-1);
+		}
+		/// <summary>
+		/// Returns the existing entry on a repeat key after logging it, so callers always get one
+		/// shared instance per tech.
+		/// </summary>
+		private static MapLabel CreateTechnology(string key)
+		{
+			MapLabel technology = null;
+			AssetLoader.Technologies.TryGetValue(key, out technology);
+			if (technology != null)
+			{
+				AppLog.qb.Warn("Ignored duplicate tech: " + key);
+			}
+			else
+			{
+				string[] localised;
+				AssetLoader.Localisation.TryGetValue(key, out localised);
+				string name = (localised != null) ? localised[1] : key;
+				// Starts at level 0 until ApplyTechnologyLevels sets it from a country.
+				technology = new MapLabel(name, 0, "0.000");
+				AssetLoader.Technologies.Add(key, technology);
+			}
+			return technology;
+		}
+		static Bitmap CreateErrorBitmap(int width, int height)
+		{
+			Bitmap bitmap = new Bitmap(width, height);
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				graphics.Clear(Color.Red);
+			}
+			return bitmap;
+		}
+		public static Bitmap LoadBitmap(string path)
+		{
+			Bitmap bitmap = DevIL.DevIL.LoadBitmap(path);
+			bool failed = bitmap == null;
+			if (failed)
+			{
+				AppLog.qb.Warn("" + "Loading image failed: " + path);
+			}
+			return bitmap;
+		}
+		internal static void ApplyTechnologyLevels(Country country)
+		{
+			ConfigNode technologyNode = country.countryConfig.A("technology");
+			foreach (ConfigNode entry in technologyNode.iD)
+			{
+				if (!entry.iC.Equals("notech"))
+				{
+					// The level is the first space-separated value of the entry; techs not loaded
+					// are ignored.
+					string[] values = entry.iD[0].ic.Split(new char[]
+					{
+						' '
+					});
+					string level = values[0];
+					MapLabel technology;
+					AssetLoader.Technologies.TryGetValue(entry.iC, out technology);
+					if (technology != null)
+					{
+						technology.Index = int.Parse(level, CultureInfo.InvariantCulture);
+					}
+				}
+			}
+		}
+		internal static List<ConfigNode> GetUnitEntries(string key)
+		{
+			List<ConfigNode> entries = new List<ConfigNode>();
+			// Throws if key is not a loaded unit.
+			UnitIcon unit = AssetLoader.Units[AssetLoader.UnitIndexByKey[key]];
+			foreach (KeyValuePair<string, MapLabel> technology in unit.Countries)
+			{
+				ConfigNode node = new ConfigNode(technology.Key);
+				// Each entry carries the current level plus a fixed " 0.000" second value.
+				node.A(new ConfigNode("MULTIVALUE", technology.Value.Index.ToString() + " 0.000"));
+				entries.Add(node);
+			}
+			return entries;
+		}
+	}
+}

@@ -1,0 +1,923 @@
+using Aldetix.Hoi3.Art;
+using Aldetix.Hoi3.Art.Core;
+using App.Events;
+using App.Units;
+using C;
+using FilterEditor;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+
+namespace App
+{
+	public partial class MainForm : Form
+	{
+		private void RenameUnit(Unit unit, MapView view)
+		{
+			RenameContext context = new RenameContext();
+			context.Unit = unit;
+			context.Form = this;
+			AppLog.Logger.Debug("Action:RenameElement (" + context.Unit.GetName() + ")");
+			context.Dialog = new RenameDialog();
+			context.Dialog.NameAccepted += context.OnNameAccepted;
+			// Centres the dialog over detailMap, converted to screen coordinates because Show
+			// takes a screen position.
+			Point point = base.PointToScreen(new Point(this.detailMap.Left + (this.detailMap.Width - context.Dialog.Width) / 2, this.detailMap.Top + (this.detailMap.Height - context.Dialog.Height) / 2));
+			// The name is applied through context.OnNameAccepted when the user accepts, not when
+			// this method returns.
+			context.Dialog.Show(this, "Rename " + context.Unit.GetName(), context.Unit.GetName(), Aldetix.Hoi3.Art.Filters2.FilterManager.getNameAndTemplateFromAll(context.Unit.Ruleset.CountryTag, context.Unit.GetFormationType()), point, true, true);
+		}
+
+		/// <summary>
+		/// Renames each unit to the next free name from its matching filter and logs every unit as
+		/// renamed or not renamed.
+		/// </summary>
+		private void AutoRenameUnits(List<Unit> units, bool selectRenamed, bool renameProtected)
+		{
+			this.BeginShowProgressBar();
+			if (units.Count == 0)
+			{
+				return;
+			}
+			bool showWarning = false;
+			// A single unit never asks for confirmation, and batch confirmation can be turned off
+			// in settings.
+			if (units.Count == 1 || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to rename the " + this.selectedUnits.Count + " selected units?", "Autorename units", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+			{
+				AppLog.Logger.Debug(string.Concat(new object[]
+				{
+					"Action:AutoRenameUnits (",
+					units.Count,
+					",",
+					selectRenamed,
+					",",
+					renameProtected,
+					")"
+				}));
+				ActionLog actionResult = new ActionLog("Auto Rename");
+				// Classifies all units before the loop so that getMatchingFilter can find a filter
+				// for each unit.
+				Aldetix.Hoi3.Art.Filters2.FilterManager.classifyUnits(this.formation.GetSortedUnits());
+				foreach (Unit unit in units)
+				{
+					bool renamed = false;
+					bool confirmed = false;
+					bool isProtected = Aldetix.Hoi3.Art.Filters2.Renamer.isNameProtected(unit.GetName());
+					// The protection prompt appears only while the user has not yet chosen to
+					// apply one answer to all remaining units.
+					if (isProtected && !renameProtected && !showWarning)
+					{
+						using (NameProtectionDialog dialog = new NameProtectionDialog())
+						{
+							if (dialog.ShowDialog(this, unit.GetName()) == DialogResult.Cancel)
+							{
+								// Cancel ends the whole batch, but units renamed so far stay
+								// renamed and are still reported and logged below.
+								break;
+							}
+							// Center renames only this unit; Left renames this and every later
+							// protected unit; Right skips this and every later protected unit
+							// without asking again.
+							if (dialog.Action == ScreenRegion.Center)
+							{
+								confirmed = true;
+							}
+							else if (dialog.Action == ScreenRegion.Left)
+							{
+								renameProtected = true;
+								showWarning = true;
+							}
+							else if (dialog.Action == ScreenRegion.Right)
+							{
+								showWarning = true;
+							}
+						}
+					}
+					// After a Right answer, isProtected is true and both renameProtected and
+					// confirmed are false, so the unit is skipped.
+					if (!isProtected || renameProtected || confirmed)
+					{
+						string nextFreeNameFromFilter = Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeNameFromFilter(this.formation.GetSortedUnits(), Aldetix.Hoi3.Art.Filters2.FilterManager.getMatchingFilter(unit), unit);
+						// An empty result means the filter gave no name; getting back the current
+						// name does not count as a rename.
+						if (nextFreeNameFromFilter.Length > 0 && !nextFreeNameFromFilter.Equals(unit.GetName()))
+						{
+							string oldName = unit.GetName();
+							this.SetUnitName(unit, nextFreeNameFromFilter);
+							// The old name goes straight into the text, while {1} is filled from
+							// the unit when the entry is printed.
+							actionResult.successful.Add(new ReportEntry(unit, (Unit)null, oldName + " was renamed to {1}"));
+							renamed = true;
+						}
+					}
+					if (!renamed)
+					{
+						actionResult.notPerformed.Add(new ReportEntry(unit, (Unit)null, "{1} was not renamed"));
+					}
+				}
+				if (actionResult.successful.Count > 0)
+				{
+					if (selectRenamed)
+					{
+						this.SetSelectedElements(actionResult.GetUnits(), false);
+					}
+					this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.NAMES | RefreshFlags.ELEMENT_NAMES);
+				}
+				this.PrintActionResult(actionResult);
+				this.AddActionResultToHistory(actionResult);
+			}
+		}
+
+		/// <summary>
+		/// Updates the unit's tree node text along with the model, and redraws an active leader
+		/// whose display includes the unit.
+		/// </summary>
+		private void SetUnitName(Unit unit, string name)
+		{
+			unit.SetName(name);
+			this.FindTreeNode(unit, this.formationTree.Nodes).Text = unit.GetName();
+			if (unit.GetLeader().IsActive)
+			{
+				this.treeBuilder.OnLeaderChanged(unit.GetLeader());
+			}
+		}
+
+		private TaggedReference ChangeHqLevel(Unit unit, FormationType type)
+		{
+			AppLog.Logger.Debug("Action:ChangeHQLevel (" + (unit != null) + "," + type.ToString() + ")");
+			Unit oldSuperior = unit.Superior;
+			Leader oldLeader = unit.GetLeader();
+			// Snapshot of the elements before the change, so elements dropped by SetHqLevel can be
+			// reported afterwards.
+			List<Unit> oldElements = new List<Unit>(unit.Elements);
+			TaggedReference transactionStatus = unit.SetHqLevel(type);
+			if (transactionStatus.Owner == ActionState.Success)
+			{
+				this.PrintMessage("{1} is now HQ at the " + AssetLoader.FormationPlainNames[(int)unit.GetFormationType()] + " level", unit, null, LogLevel.Warning);
+				// A changed superior means the unit itself was detached; otherwise only elements
+				// it lost are reported.
+				if (unit.Superior != oldSuperior)
+				{
+					this.PrintMessage("{1} was detached from {2}", unit, oldSuperior, LogLevel.Warning);
+				}
+				else
+				{
+					foreach (Unit element in oldElements)
+					{
+						if (!unit.Elements.Contains(element))
+						{
+							this.PrintMessage("{1} was detached from {2}", element, unit, LogLevel.Warning);
+						}
+					}
+				}
+				// Placeholder leaders are never reported as removed.
+				if (!oldLeader.IsPlaceholder && unit.GetLeader() != oldLeader)
+				{
+					this.PrintMessage("Removed " + oldLeader.Name + " from {1}", unit, null, LogLevel.Warning);
+					this.treeBuilder.OnLeaderChanged(oldLeader);
+				}
+				this.pendingChange = RefreshMode.SELECTION;
+				this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY);
+				this.UpdateTreeView(unit, OrderKind.VIEW, true);
+			}
+			else
+			{
+				this.PrintMessage("The HQ level of {1} could not be changed - " + transactionStatus.Label, unit, null, LogLevel.Info);
+			}
+			return transactionStatus;
+		}
+
+		internal void CreateHq(Unit parent, FormationType type, Unit location)
+		{
+			// Under no parent or a theatre the limit is 1000; otherwise it is 5 minus the parent's
+			// current elements, e.g. 3 elements allow 2 new HQs.
+			int maxAmount = (parent == null || parent.GetFormationType() == FormationType.theatre) ? 1000 : (5 - parent.CountElements(RecruitMode.Auto));
+			this.CreateNewHqs(parent, type, location, maxAmount, true);
+		}
+
+		internal Unit CreateNewHqs(Unit parent, FormationType type, Unit location, int maxAmount, bool selectCreated)
+		{
+			AppLog.Logger.Debug(string.Concat(new object[]
+			{
+				"Action:CreateNewHQs (",
+				parent != null,
+				",",
+				type.ToString(),
+				",",
+				location != null,
+				",",
+				maxAmount,
+				")"
+			}));
+			Unit result = null;
+			if (Unit.CanCreateHq(this.formation, parent, type))
+			{
+				using (CreateHqDialog createHqDialog = new CreateHqDialog())
+				{
+					// Province the dialog starts from: the location unit's own province if it has
+					// one on land.
+					int id = MainForm.FindHqKey(location, this.formation);
+					ActionLog actionResult = new ActionLog("Create New HQ");
+					if (createHqDialog.ShowDialog(this, "Create new HQ", "", "", id, maxAmount) == DialogResult.OK)
+					{
+						for (int i = 0; i < createHqDialog.Amount; i++)
+						{
+							// A null result counts that one HQ as failed; the loop still goes on
+							// to the remaining amount.
+							result = Unit.CreateHq(this.formation, parent, type, createHqDialog.Balance.ToString(CultureInfo.InvariantCulture));
+							if (result != null)
+							{
+								// The regiment is filled before Recalculate so that the HQ totals
+								// include its manpower and equipment.
+								result.Units[0].FillManpower();
+								result.Units[0].FillEquipment();
+								result.Recalculate();
+								// The HQ is named among all units and its regiment among
+								// sub-units, so names only need to be free within each group.
+								this.AssignName(result, this.formation.GetSortedUnits(), createHqDialog.DefaultName, AppSettings.Settings.HQDefaultName);
+								this.AssignName(result.Units[0], this.formation.GetSubUnits(), createHqDialog.RegementDefaultName, AppSettings.Settings.HQRegDefaultName);
+								if (this.autoStaff)
+								{
+									result.SetStatic(true);
+								}
+								// LastManpowerUsed is read right after CreateHq, so it refers to
+								// this HQ.
+								actionResult.successful.Add(new ReportEntry(result, "New HQ {1} created - " + Unit.LastManpowerUsed() + " manpower used"));
+								if (selectCreated)
+								{
+									actionResult.item = result;
+								}
+								this.pendingChange = RefreshMode.SELECTION;
+								this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.MANPOWER | RefreshFlags.HIERARCHY);
+							}
+							else
+							{
+								actionResult.notPerformed.Add(new ReportEntry("New " + AssetLoader.FormationLongNames[(int)type] + " HQ(s) could not be created"));
+							}
+						}
+						this.PrintActionResult(actionResult);
+						this.AddActionResultToHistory(actionResult);
+					}
+				}
+				// Returns the last HQ created, or null if none was created or the dialog was
+				// cancelled.
+				return result;
+			}
+			this.PrintMessage("New " + AssetLoader.FormationLongNames[(int)type] + " HQ(s) could not be created", null, null, LogLevel.Info);
+			return result;
+		}
+
+		private static int FindHqKey(Unit unit, Country country)
+		{
+			int provinceId;
+			// A unit on a carrier or in a sea province cannot supply the key, so the first land
+			// province controlled by the country is used instead.
+			if (unit != null && unit.Carrier == null && !AssetLoader.MapBuilder.Provinces[unit.GetProvinceId()].IsSea)
+			{
+				provinceId = unit.GetProvinceId();
+			}
+			else
+			{
+				Dictionary<int, Province>.Enumerator enumerator = AssetLoader.MapBuilder.Provinces.GetEnumerator();
+				while (true)
+				{
+					enumerator.MoveNext();
+					Province province = enumerator.Current.Value;
+					if (!province.IsSea && province.Controller.Equals(country.CountryTag))
+					{
+						break;
+					}
+				}
+				provinceId = enumerator.Current.Key;
+			}
+			return provinceId;
+		}
+
+		/// <summary>
+		/// With no base name, the filter name is tried first and defaultName is used only when the
+		/// filter gives an empty name.
+		/// </summary>
+		private void AssignName(Unit unit, List<Unit> existingUnits, string baseName, string defaultName)
+		{
+			if (baseName.Length == 0)
+			{
+				unit.SetName(Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeNameFromFilter(existingUnits, Aldetix.Hoi3.Art.Filters2.FilterManager.getMatchingFilter(unit), unit));
+				if (unit.GetName().Length == 0)
+				{
+					unit.SetName(Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeName(existingUnits, unit, defaultName));
+					return;
+				}
+			}
+			else
+			{
+				// A given base name is made unique among all sorted units, not among
+				// existingUnits.
+				unit.SetName(Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeName(this.formation.GetSortedUnits(), unit, baseName));
+			}
+		}
+
+		internal void DisbandUnits(List<Unit> units)
+		{
+			this.BeginShowProgressBar();
+			if (units.Count == 0)
+			{
+				return;
+			}
+			bool confirmed;
+			if (units.Count == 1)
+			{
+				// A single unit asks only when ConfirmDisband is on; several units can also skip
+				// the prompt through ConfirmBatchActions.
+				confirmed = (AppSettings.Settings.ConfirmDisband == YesNoOption.No || MessageBox.Show(this, "Do you want to disband " + this.selectedUnits[0].GetName() + "?", "Disband Unit", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
+			}
+			else
+			{
+				confirmed = (AppSettings.Settings.ConfirmDisband == YesNoOption.No || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to disband the " + this.selectedUnits.Count + " selected units?", "Disband Units", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
+			}
+			if (confirmed)
+			{
+				AppLog.Logger.Debug(string.Concat(new object[]
+				{
+					"Action:DisbandAction (",
+					units.Count,
+					")"
+				}));
+				ActionLog actionResult = new ActionLog("Disband");
+				// Works on a copy so that changes to the passed list during disbanding do not
+				// affect the loop.
+				units = new List<Unit>(units);
+				// Goes backwards, so the report lists units in reverse order.
+				for (int i = units.Count - 1; i >= 0; i--)
+				{
+					TaggedReference transactionStatus = this.DisbandUnit(units[i]);
+					if (transactionStatus.Owner == ActionState.Success)
+					{
+						// DisbandUnit stores the released manpower as a float in Tag, which is
+						// only set on success.
+						actionResult.successful.Add(new ReportEntry(units[i], units[i].GetName() + " was disbanded; " + ((float)transactionStatus.Tag).ToString("0.00", CultureInfo.InvariantCulture) + " manpower released"));
+					}
+					else
+					{
+						actionResult.notPerformed.Add(new ReportEntry(units[i], "{1} was not disbanded - " + transactionStatus.Label));
+					}
+				}
+				this.pendingChange = RefreshMode.CLEAR;
+				this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY | RefreshFlags.MANPOWER);
+				this.PrintActionResult(actionResult);
+				this.AddActionResultToHistory(actionResult);
+			}
+		}
+
+		private TaggedReference DisbandUnit(Unit unit)
+		{
+			TaggedReference transactionStatus = unit.Disband();
+			if (transactionStatus.Owner == ActionState.Success)
+			{
+				if (unit.GetFormationType() == FormationType.theatre)
+				{
+					// The registry is rebuilt from the current theatres before the disbanded one
+					// is unregistered, so the change applies to current data.
+					TerritoryRegistry.Initialize(UnitQueries.FilterByType(this.formation.GetUnitPool(), FormationType.theatre));
+					TerritoryRegistry.UnregisterCountry(unit);
+					// The operational area is removed by colour only if no theatre still uses it.
+					OperationalAreas.RemoveIfEmpty(unit.BackColor);
+				}
+				// The leader is read before the manpower is released, so the tree can still update
+				// that leader afterwards.
+				Leader leader = unit.GetLeader();
+				transactionStatus.Tag = unit.ReleaseManpower();
+				this.treeBuilder.OnLeaderChanged(leader);
+				this.DeselectKilledElement(unit);
+			}
+			return transactionStatus;
+		}
+
+		private void AutoRenameElements(List<Unit> units, bool selectRenamed, bool renameProtected)
+		{
+			this.BeginShowProgressBar();
+			if (units.Count == 0)
+			{
+				return;
+			}
+			bool showWarning = false;
+			if (units.Count == 1 || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to rename the elements of the " + this.selectedUnits.Count + " selected units?", "Autorename elements", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+			{
+				AppLog.Logger.Debug(string.Concat(new object[]
+				{
+					"Action:AutoRenameElements (",
+					units.Count,
+					",",
+					selectRenamed,
+					",",
+					renameProtected,
+					")"
+				}));
+				ActionLog actionResult = new ActionLog("Auto Rename Elements");
+				foreach (Unit unit in units)
+				{
+					// A unit yields its subordinate units; anything else yields its own Units
+					// list.
+					List<Unit> elements = unit.IsUnit ? unit.GetSubordinateUnits() : unit.Units;
+					foreach (Unit element in elements)
+					{
+						bool renamed = false;
+						bool confirmed = false;
+						bool isProtected = Aldetix.Hoi3.Art.Filters2.Renamer.isNameProtected(element.GetName());
+						if (isProtected && !renameProtected && !showWarning)
+						{
+							using (NameProtectionDialog dialog = new NameProtectionDialog())
+							{
+								if (dialog.ShowDialog(this, element.GetName()) == DialogResult.Cancel)
+								{
+									// Cancel leaves only the current unit's element loop; the next
+									// unit's elements are still processed.
+									break;
+								}
+								if (dialog.Action == ScreenRegion.Center)
+								{
+									confirmed = true;
+								}
+								else if (dialog.Action == ScreenRegion.Left)
+								{
+									renameProtected = true;
+									showWarning = true;
+								}
+								else if (dialog.Action == ScreenRegion.Right)
+								{
+									showWarning = true;
+								}
+							}
+						}
+						if (!isProtected || renameProtected || confirmed)
+						{
+							string nextFreeNameFromFilter = Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeNameFromFilter(this.formation.GetSubUnits(), Aldetix.Hoi3.Art.Filters2.FilterManager.getMatchingFilter(element), element);
+							if (nextFreeNameFromFilter.Length > 0 && !nextFreeNameFromFilter.Equals(element.GetName()))
+							{
+								string oldName = element.GetName();
+								element.SetName(nextFreeNameFromFilter);
+								// The report is keyed to the element's superior, so selecting the
+								// renamed items selects their parents.
+								actionResult.successful.Add(new ReportEntry(element.Superior, (Unit)null, oldName + " of {1} was renamed to " + nextFreeNameFromFilter));
+								renamed = true;
+							}
+						}
+						if (!renamed)
+						{
+							actionResult.notPerformed.Add(new ReportEntry(element.Superior, (Unit)null, element.GetName() + " of {1} was not renamed"));
+						}
+					}
+				}
+				if (actionResult.successful.Count > 0)
+				{
+					if (selectRenamed)
+					{
+						this.SetSelectedElements(actionResult.GetUnits(), false);
+					}
+					this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.NAMES | RefreshFlags.ELEMENT_NAMES);
+				}
+				this.PrintActionResult(actionResult);
+				this.AddActionResultToHistory(actionResult);
+			}
+		}
+
+		/// <summary>
+		/// Breaks each unit up by moving every element into a new brigade, since TransferElement
+		/// gets a null target.
+		/// </summary>
+		private void ExplodeUnits(List<Unit> units)
+		{
+			this.BeginShowProgressBar();
+			if (units.Count == 0)
+			{
+				return;
+			}
+			ActionLog actionResult = new ActionLog("Explode");
+			if (units.Count == 1 || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to explode the " + this.selectedUnits.Count + " selected units?", "Explode Units", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+			{
+				AppLog.Logger.Debug(string.Concat(new object[]
+				{
+					"Action:Explode (",
+					units.Count,
+					")"
+				}));
+				for (int i = units.Count - 1; i >= 0; i--)
+				{
+					Unit unit = units[i];
+					this.DeselectKilledElement(unit);
+					TransferContext transferStatus = new TransferContext();
+					// Goes backwards because each successful transfer removes the element from
+					// unit.Units.
+					for (int j = unit.Units.Count - 1; j >= 0; j--)
+					{
+						this.TransferElement(unit.Units[j], null, transferStatus, false);
+					}
+					if (transferStatus.successful)
+					{
+						// target and source hold the values from the last transfer made for this
+						// unit.
+						actionResult.successful.Add(new ReportEntry(transferStatus.target, "Exploded " + transferStatus.source.GetName()));
+					}
+					else if (transferStatus.source != null)
+					{
+						actionResult.notPerformed.Add(new ReportEntry(transferStatus.source, "Could not explode {1} completely"));
+					}
+				}
+				this.pendingChange = RefreshMode.CLEAR;
+				this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.HIERARCHY | RefreshFlags.MANPOWER);
+				if (this.currentView == FilterCategory.VT_TREE && actionResult.successful.Count > 0)
+				{
+					this.selectedTab = this.defaultTab;
+				}
+				else if (this.currentView == FilterCategory.VT_ORGTREE)
+				{
+					this.ShowUFViewClick();
+				}
+				else if (this.currentView == FilterCategory.VT_DETAIL && this.detailMode == FilterMode.DETAIL_ORGANISATION)
+				{
+					this.detailMap.ShowUnit((IUnitRecord)((DetailsControl)(object)this.detailsPanel).SelectedObject, AttackKind.Siege, false);
+				}
+				this.PrintActionResult(actionResult);
+				this.AddActionResultToHistory(actionResult);
+			}
+		}
+
+		private void ChangeHqAndLeaderRank(Unit unit, FormationType type)
+		{
+			if (unit == null)
+			{
+				return;
+			}
+			AppLog.Logger.Debug(string.Concat(new object[]
+			{
+				"Action:ChangeHQAndLeaderRank(",
+				unit != null,
+				",",
+				type.ToString(),
+				")"
+			}));
+			Leader leader = unit.GetLeader();
+			TaggedReference transactionStatus = leader.CanChangeField(Leader.LeaderAspect.HqLevel);
+			if (transactionStatus.Owner == ActionState.Success)
+			{
+				transactionStatus = leader.CanChangeField(Leader.LeaderAspect.Rank);
+			}
+			if (transactionStatus.Owner == ActionState.Success)
+			{
+				if (this.ChangeHqLevel(unit, type).Owner == ActionState.Success)
+				{
+					if (leader.IsActive && unit.GetLeader() != leader)
+					{
+						this.TransferLeader(leader, unit.GetHeadquarters());
+						this.RemoveEmptyLeaderElement(unit.GetSubordinateUnits(), leader.AsList(), false);
+					}
+					else
+					{
+						this.UpdateTreeView(unit, OrderKind.VIEW, true);
+					}
+				}
+			}
+			else
+			{
+				this.PrintMessage("Unable to change rank of " + leader.Name + " and HQ level of {1} - " + transactionStatus.Label, unit, null, LogLevel.Info);
+			}
+		}
+
+		private void TransferElements(List<Unit> elements, Unit target)
+		{
+			if (elements.Count == 0)
+			{
+				return;
+			}
+			AppLog.Logger.Debug(string.Concat(new object[]
+			{
+				"Action:TransferElements (",
+				elements.Count,
+				",",
+				target != null,
+				")"
+			}));
+			TransferContext transferStatus = new TransferContext();
+			// All elements are assumed to share the first element's superior, and its leader is
+			// captured now, before any transfer can dissolve it.
+			transferStatus.source = elements[0].Superior;
+			transferStatus.sourceParentUnit = elements[0].Superior.GetLeader();
+			for (int i = elements.Count - 1; i >= 0; i--)
+			{
+				this.TransferElement(elements[i], target, transferStatus, true);
+			}
+			if (transferStatus.target != null)
+			{
+				// Keeps the target's units ordered by province after new ones are added.
+				transferStatus.target.Units.Sort(Unit.CompareByProvince);
+			}
+			if (AppSettings.Settings.AutoMatchAirAndNavalLeaderRanks == PerformWhen.Off)
+			{
+				transferStatus.sourceAutoRankChangeSuccessful = transferStatus.sourceParentUnit.SyncRankToUnit();
+				transferStatus.targetAutoRankChangeSuccessful = transferStatus.target != null && transferStatus.target.GetLeader().SyncRankToUnit();
+			}
+			long flags = RefreshFlags.TREEVIEW | RefreshFlags.SINGLE_SELECTED | RefreshFlags.MAP;
+			// The selection after refresh follows what happened: a dissolved source clears it or
+			// moves to a new target, and a new target alone keeps the source.
+			if (transferStatus.sourceDone && transferStatus.targetCreated)
+			{
+				this.pendingChange = RefreshMode.DESTSINGLE;
+			}
+			else if (transferStatus.sourceDone)
+			{
+				this.pendingChange = RefreshMode.CLEAR;
+				flags |= RefreshFlags.FRONTS;
+			}
+			else if (transferStatus.targetCreated)
+			{
+				this.pendingChange = RefreshMode.SOURCESINGLE;
+			}
+			else
+			{
+				this.pendingChange = RefreshMode.SELECTION;
+			}
+			if (transferStatus.sourceDone)
+			{
+				this.DeselectKilledElement(transferStatus.source);
+				flags |= (RefreshFlags.HIERARCHY | RefreshFlags.MANPOWER | RefreshFlags.BRIGADES | RefreshFlags.UNITLIST | RefreshFlags.DETAILS);
+				this.treeBuilder.OnLeaderChanged(transferStatus.sourceParentUnit);
+			}
+			else if (transferStatus.sourceUpgraded)
+			{
+				flags |= (RefreshFlags.HIERARCHY | RefreshFlags.MANPOWER | RefreshFlags.BRIGADES | RefreshFlags.UNITLIST | RefreshFlags.DETAILS);
+				this.treeBuilder.OnLeaderChanged(transferStatus.sourceParentUnit);
+			}
+			else
+			{
+				this.CheckRemoveParent(transferStatus.source);
+			}
+			if (transferStatus.targetCreated)
+			{
+				if (this.autoStaff)
+				{
+					// The new unit copies the source's static state only when auto staffing is on.
+					transferStatus.target.SetStatic(transferStatus.source.IsStatic());
+				}
+				flags |= (RefreshFlags.HIERARCHY | RefreshFlags.BRIGADES | RefreshFlags.UNITLIST | RefreshFlags.DETAILS | RefreshFlags.MANPOWER);
+			}
+			else if (transferStatus.target != null)
+			{
+				this.CheckRemoveParent(transferStatus.target);
+			}
+			if (transferStatus.sourceDone || transferStatus.sourceUpgraded || transferStatus.sourceAutoRankChangeSuccessful)
+			{
+				this.treeBuilder.OnLeaderChanged(transferStatus.sourceParentUnit);
+			}
+			if (transferStatus.targetAutoRankChangeSuccessful)
+			{
+				this.treeBuilder.OnLeaderChanged(transferStatus.target.GetLeader());
+			}
+			this.RefreshView(flags);
+			ActionLog actionResult = new ActionLog("");
+			// The whole transfer goes into one list: successful only if no element failed.
+			List<ReportEntry> entries = transferStatus.successful ? actionResult.successful : actionResult.notPerformed;
+			// A dissolved source is left out of the history because it no longer exists.
+			if (!transferStatus.sourceDone)
+			{
+				entries.Add(new ReportEntry(transferStatus.source, (string)null));
+			}
+			entries.Add(new ReportEntry(transferStatus.target, (string)null));
+			this.AddActionResultToHistory(actionResult);
+		}
+
+		private void TransferElement(Unit element, Unit target, TransferContext transferStatus, bool printMessages)
+		{
+			transferStatus.source = element.Superior;
+			// The two settings decide whether transfers are limited to the same province and
+			// whether the attack delay is ignored.
+			TaggedReference transactionStatus = element.TransferTo(target, AppSettings.Settings.LimitTransfersToSameProvince == RuleEnforcement.Strict, AppSettings.Settings.IgnoreAttackDelay == RuleEnforcement.Relaxed);
+			if (transactionStatus.Owner == ActionState.Success)
+			{
+				transferStatus.target = element.Superior;
+				// The flags are only ever set to true here, so they build up over every element
+				// moved with the same context.
+				transferStatus.targetCreated |= (target == null);
+				// A source whose Data became null after the transfer has been dissolved.
+				transferStatus.sourceDone |= (transferStatus.source != null && transferStatus.source.Data == null);
+				// Set when the source survives but all its sub-elements are now plain elements.
+				transferStatus.sourceUpgraded |= (transferStatus.source != null && !transferStatus.sourceDone && transferStatus.source.AreAllSubElementsElements());
+				if (target == null)
+				{
+					// A null target means TransferTo created a new unit, which is named after its
+					// domain.
+					target = transferStatus.target;
+					string[] defaultNames = new string[]
+					{
+						AppSettings.Settings.BrigadeDefaultName,
+						AppSettings.Settings.AirDefaultName,
+						AppSettings.Settings.FleetDefaultName
+					};
+					// defaultNames is indexed by Domain in the order brigade, air, fleet.
+					this.AssignName(target, this.formation.GetSortedUnits(), "", defaultNames[(int)target.Domain]);
+				}
+				if (printMessages)
+				{
+					if (transferStatus.source.Data == null)
+					{
+						this.PrintMessage("Transferred " + element.GetName() + " from " + transferStatus.source.GetName() + " (disbanded) to {1}", transferStatus.target, null, LogLevel.Warning);
+						return;
+					}
+					this.PrintMessage("Transferred " + element.GetName() + " from {1} to {2}", transferStatus.source, transferStatus.target, LogLevel.Warning);
+					return;
+				}
+			}
+			else
+			{
+				// One failure marks the whole context as unsuccessful, even if other elements
+				// moved.
+				transferStatus.successful = false;
+				// No message is printed when the element already sits under the requested target.
+				if (printMessages && element.Superior != target)
+				{
+					if (target == null)
+					{
+						this.PrintMessage("Could not transfer " + element.GetName() + " from {1} to new brigade", transferStatus.source, null, LogLevel.Info);
+						return;
+					}
+					this.PrintMessage("Could not transfer " + element.GetName() + " from {1} to {2}", transferStatus.source, target, LogLevel.Info);
+				}
+			}
+		}
+
+		private void DeployUnits()
+		{
+			using (DeployDialog deployDialog = new DeployDialog())
+			{
+				// Deploy targets are filtered by whether the pending units include water and land
+				// units.
+				bool onWater = UnitQueries.ContainsAny(this.pendingUnits, RecruitMode.AutoAlt);
+				bool onLand = UnitQueries.ContainsAny(this.pendingUnits, RecruitMode.Manual);
+				SortedDictionary<string, Province> targets = AssetLoader.MapBuilder.GetDeployTargets(onWater, onLand);
+				deployDialog.Setup("Deploy to", new List<string>(targets.Keys), null);
+				if (deployDialog.ShowDialog(this) == DialogResult.OK)
+				{
+					// The dialog returns a province name, which is looked up to get the ID.
+					int provinceId = AssetLoader.MapBuilder.ProvincesByName[deployDialog.Theatre].ProvinceId;
+					this.TransferElementsToTheatre(this.pendingUnits, provinceId);
+				}
+			}
+		}
+
+		private void AbsorbTheatres()
+		{
+			this.BeginShowProgressBar();
+			using (AbsorbTheatresDialog absorbDialog = new AbsorbTheatresDialog())
+			{
+				if (absorbDialog.ShowDialog(this, this.absorbTarget) == DialogResult.OK)
+				{
+					AppLog.Logger.Debug("Action:AbsorbTheatres (" + this.absorbTarget.GetName() + ")");
+					List<Unit> theatres = UnitQueries.FilterByType(this.selectedUnits, FormationType.theatre);
+					// The registry must hold the selected theatres before their areas are merged
+					// into absorbTarget.
+					TerritoryRegistry.Initialize(theatres);
+					TerritoryRegistry.MergeAreas(this.absorbTarget, theatres);
+					ActionLog actionResult = new ActionLog("Absorb Theatres");
+					for (int i = theatres.Count - 1; i >= 0; i--)
+					{
+						if (absorbDialog.AttachUnits)
+						{
+							foreach (Unit theatre in theatres)
+							{
+								if (theatre != this.absorbTarget)
+								{
+									for (int j = theatre.Elements.Count - 1; j >= 0; j--)
+									{
+										Unit element = theatre.Elements[j];
+										this.absorbTarget.AttachUnit(element);
+									}
+									this.PrintMessage("All units of {1} were attached to {2}", theatre, this.absorbTarget, LogLevel.Warning);
+								}
+							}
+						}
+						if (absorbDialog.DisbandAbsorbed)
+						{
+							this.PrintMessage("Operational area of " + theatres[i].GetName() + "(disbanded) assigned to {1}", this.absorbTarget, null, LogLevel.Warning);
+							this.DisbandUnit(theatres[i]);
+						}
+						else
+						{
+							// A theatre that is not disbanded keeps existing, but it is deselected
+							// because its area now belongs to absorbTarget.
+							this.DeselectKilledElement(theatres[i]);
+							this.PrintMessage("Operational area of {1} assigned to {2}", theatres[i], this.absorbTarget, LogLevel.Warning);
+						}
+						actionResult.successful.Add(new ReportEntry(theatres[i], (string)null));
+					}
+					// Resets the registry after the merge so that no merge state carries over.
+					TerritoryRegistry.ResetAll();
+					this.pendingChange = RefreshMode.CLEAR;
+					this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY | RefreshFlags.COUNTRIES);
+					actionResult.successful.Add(new ReportEntry(this.absorbTarget, (string)null));
+					this.AddActionResultToHistory(actionResult);
+				}
+			}
+		}
+
+		private void ReturnExpeditionaryUnits(List<Unit> units)
+		{
+			if (units.Count <= 0)
+			{
+				return;
+			}
+			ActionLog actionResult = new ActionLog("Return Expeditionary Units");
+			List<Unit> list = new List<Unit>(units);
+			// Owner tags are recorded before detaching, so the report can name the country each
+			// unit returned to.
+			Dictionary<Unit, string> dictionary = new Dictionary<Unit, string>();
+			foreach (Unit current in list)
+			{
+				dictionary.Add(current, current.GetOwnerTag());
+			}
+			// DetachUnits returns only the units that were returned; the rest stay in list and are
+			// reported as failures.
+			List<Unit> list2 = this.formation.DetachUnits(units, this.leftPanel);
+			foreach (Unit current2 in list2)
+			{
+				this.DeselectKilledElement(current2);
+				this.RefreshSelection();
+				list.Remove(current2);
+			}
+			foreach (Unit current3 in list)
+			{
+				actionResult.notPerformed.Add(new ReportEntry(current3, current3.GetName() + " could not be returned"));
+			}
+			foreach (Unit current4 in list2)
+			{
+				string text = "Returned " + current4.GetName() + " to " + dictionary[current4];
+				actionResult.successful.Add(new ReportEntry(text));
+				this.pendingChange = RefreshMode.CLEAR;
+				this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY | RefreshFlags.COUNTRIES | RefreshFlags.MANPOWER);
+			}
+			this.PrintActionResult(actionResult);
+			this.AddActionResultToHistory(actionResult);
+		}
+
+		private void SendExpeditionaryUnits(List<Unit> units)
+		{
+			if (units.Count > 0)
+			{
+				AppLog.Logger.Debug("Action:SendExpeditionaryUnits");
+				List<Unit> list = new List<Unit>(units);
+				SelectionDialog<string> countrySelectionDialog = new SelectionDialog<string>();
+				List<string> list2 = ScenarioDates.GetRelatedCountries(this.formation.CountryTag);
+				countrySelectionDialog.Display("Select country", list2, "", false, true, true);
+				// The dialog is already set up, but it is never shown when there are no related
+				// countries.
+				if (list2.Count == 0)
+				{
+					MainForm.commandSetPrimary.GUIPrint("No valid target countries for sending expeditionary units found", MainForm.paletteColors[1]);
+					return;
+				}
+				if (countrySelectionDialog.ShowDialog(this) == DialogResult.OK)
+				{
+					// Units that are not returned by DetachAndCollect were not sent, and they
+					// remain in list for the failure report.
+					List<Unit> list3 = this.formation.DetachAndCollect(list, CountryLoader.FindCountryNode(this.leftPanel, countrySelectionDialog.Selection));
+					ActionLog actionResult = new ActionLog("Send Expeditionary Units");
+					foreach (Unit current in list3)
+					{
+						actionResult.successful.Add(new ReportEntry("Sent " + current.GetName() + " to " + countrySelectionDialog.Selection));
+						this.DeselectKilledElement(current);
+						this.RefreshSelection();
+						list.Remove(current);
+					}
+					foreach (Unit current2 in list)
+					{
+						actionResult.notPerformed.Add(new ReportEntry(current2, "{1} could not be sent"));
+					}
+					if (list3.Count > 0)
+					{
+						this.pendingChange = RefreshMode.CLEAR;
+						this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY | RefreshFlags.COUNTRIES | RefreshFlags.MANPOWER);
+					}
+					this.PrintActionResult(actionResult);
+					this.AddActionResultToHistory(actionResult);
+				}
+			}
+		}
+
+		private void ExpandSelection(List<Unit> units)
+		{
+			units = new List<Unit>(units);
+			// Adds every flagged unit to the given units, without duplicates, before pinning them.
+			foreach (Unit unit in UnitQueries.GetFlaggedUnits(this.formation.GetSortedUnits()))
+			{
+				if (!units.Contains(unit))
+				{
+					units.Add(unit);
+				}
+			}
+			this.SetPinnedUnits(units, false);
+			// Saves the current view as the group kind before switching to the org tree.
+			this.groupKind = this.currentView;
+			this.SetView(FilterCategory.VT_ORGTREE, FilterMode.DETAIL_OVERVIEW);
+			this.SetPickMode(MapViewFilter.SELECTED);
+		}
+	}
+}

@@ -1,0 +1,200 @@
+using System.Collections.Generic;
+using App.Units;
+using C;
+using FilterEditor;
+
+namespace App
+{
+    // GEO mode logic
+    class ProvinceOverlay : ViewState
+    {
+        /// <summary>
+        /// One shared dashed pen for every sea province outline; it is never disposed, so it lives
+        /// for the whole process.
+        /// </summary>
+        private static readonly System.Drawing.Pen seaOutlinePen;
+
+        static ProvinceOverlay()
+        {
+            // Blue, two pixels wide, dashed, so sea provinces stand apart from land borders drawn
+            // in the owner's colour.
+            seaOutlinePen = new System.Drawing.Pen(System.Drawing.Color.Blue, 2F);
+            seaOutlinePen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+        }
+
+        internal ProvinceOverlay(MapViewContext zd, SymbolSheet geoMainGuiLayout)
+            : base(zd, geoMainGuiLayout)
+        {
+            // Frames are built at construction from all elements, so provinces without units get
+            // no frame here.
+            InitProvinceFrames();
+        }
+
+        // key: province id
+        private Dictionary<int, UnitContainer> provinceFrames = new Dictionary<int, UnitContainer>();
+        /// <summary>
+        /// Groups every element into a frame keyed by its province id, creating each frame the
+        /// first time its id appears.
+        /// </summary>
+        private void InitProvinceFrames()
+        {
+            UnitContainer cp;
+
+            foreach (Unit ir in pn.AllElements)
+            {
+                // The lookup runs once per unit, so two units in one province share a single frame
+                // and a single Add call.
+                if (!provinceFrames.TryGetValue(ir.N(), out cp))
+                {
+                    // The new frame is registered in the dictionary inside this call, so the next
+                    // unit with the same id finds it.
+                    cp = GeoAddProvinceFrame(ir.N());
+                }
+                cp.AddUnit(ir);
+            }
+        }
+
+        // create the frame of one province
+        private UnitContainer GeoAddProvinceFrame(int provinceId)
+        {
+            // The rectangle is built with left/top/right/bottom values of 5, 23, 5, 7 and handed
+            // to the grid layout.
+            UnitContainer cp = new UnitContainer(new GridLayout(System.Drawing.Rectangle.FromLTRB(5, 23, 5, 7)), 0);
+
+            Province iz;
+            // An unknown province id still yields a frame, drawn in fuchsia and logged, so its
+            // units are not lost from view.
+            if (AssetLoader.MapBuilder.lZ.TryGetValue(provinceId, out iz))
+            {
+                ((LayoutContainer)cp).SetLevel(iz.Position.X);
+                ((LayoutContainer)cp).SetMorale(iz.Position.Y);
+                // The province position feeds level and morale above; the label shows the
+                // province's own label text.
+                cp.SetLabel(true, iz.Label, null, null);
+                ((LayoutContainer)cp).SetPayload(iz);
+
+                // Icons are applied only after the payload is set, since the icon method reads the
+                // province from the payload.
+                ProvinceOverlay.ApplyProvinceColors(cp);
+
+                if (iz.IsSea)
+                {
+                    cp.SetBorder(true, seaOutlinePen);
+                }
+                else
+                {
+                    System.Drawing.Color gd;
+                    // If the owner has no colour entry, TryGetValue leaves the default Color, so
+                    // the border pen gets that empty colour.
+                    AssetLoader.CountryColors.TryGetValue(iz.Owner, out gd);
+                    cp.SetBorder(true, new System.Drawing.Pen(gd, 2F));
+                }
+            }
+            else
+            {
+                // Fuchsia label and border mark a frame whose province id is missing from the map
+                // data.
+                cp.SetLabel(true, "[?e3]", System.Drawing.Brushes.Fuchsia, null);
+                cp.SetBorder(true, System.Drawing.Pens.Fuchsia);
+
+                AppLog.qb.Warn("Province " + provinceId + " not found");
+            }
+
+            ((UnitContainer)(object)po.ArmySymbols.B()).AttachContainer(cp, true, false);
+
+            // Dictionary.Add throws on a duplicate id, so this must only run after the lookup has
+            // failed for that id.
+            provinceFrames.Add(provinceId, cp);
+            this.d.Add(cp);
+
+            return cp;
+        }
+
+        // adds the base or supply/fuel icons of the frame's province
+        internal static void ApplyProvinceColors(UnitContainer frame)
+        {
+            // Frames whose payload is not a province are left untouched; their icons are not
+            // cleared.
+            Province province = frame.Payload() as Province;
+            if (province != null)
+            {
+                // Icons are cleared first so repeated calls, such as after a display mode change,
+                // do not stack icons.
+                frame.ClearIcons();
+
+                // Outside supplies/fuel mode only base icons are shown; in that mode each of fuel
+                // and supplies adds exactly one icon.
+                if (Unit.DisplayMode != Unit.DisplayMode2.SuppliesFuel)
+                {
+                    if (province.HasAirBase)
+                    {
+                        ((LayoutContainer)frame).AddIcon(AssetLoader.SupplyIcon);
+                    }
+
+                    if (province.HasNavalBase)
+                    {
+                        ((LayoutContainer)frame).AddIcon(AssetLoader.NoSupplyIcon);
+                    }
+                }
+                else
+                {
+                    // Three bands per resource: at or above the threshold, above zero but below
+                    // it, and zero or negative. With a threshold of 40, a fuel value of 40 is in
+                    // the top band and 0.5 is in the middle band.
+                    if (province.Fuel >= Aldetix.Hoi3.Art.AppSettings.Settings.ProvinceSupplyLevelThreshold)
+                    {
+                        ((LayoutContainer)frame).AddIcon(AssetLoader.CombatIcon);
+                    }
+                    else if (province.Fuel > 0F)
+                    {
+                        ((LayoutContainer)frame).AddIcon(AssetLoader.MoveIcon);
+                    }
+                    else
+                    {
+                        ((LayoutContainer)frame).AddIcon(AssetLoader.DefenseIcon);
+                    }
+
+                    if (province.Supplies >= Aldetix.Hoi3.Art.AppSettings.Settings.ProvinceSupplyLevelThreshold)
+                    {
+                        ((LayoutContainer)frame).AddIcon(AssetLoader.StrengthIcon);
+                    }
+                    else if (province.Supplies > 0F)
+                    {
+                        ((LayoutContainer)frame).AddIcon(AssetLoader.ReserveIcon);
+                    }
+                    else
+                    {
+                        ((LayoutContainer)frame).AddIcon(AssetLoader.TrainingIcon);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The root container gets morale and level of 20 and the primary filter before it is
+        /// attached to the army symbol view.
+        /// </summary>
+        protected override void Initialize()
+        {
+            this.C = new UnitContainer((DisplaySizeProvider)pn.MapPanel, 0);
+            ((LayoutContainer)this.C).SetMorale(20);
+            ((LayoutContainer)this.C).SetLevel(20);
+            this.C.SetTerrain(pn.PrimaryFilter);
+            po.ArmySymbols.A(C);
+        }
+
+        /// <summary>
+        /// The frames are emptied after the base refresh; the frames themselves and the dictionary
+        /// stay in place.
+        /// </summary>
+        internal override void Refresh()
+        {
+            base.Refresh();
+
+            foreach (UnitContainer cp in provinceFrames.Values)
+            {
+                cp.ClearChildren();
+            }
+        }
+    }
+}

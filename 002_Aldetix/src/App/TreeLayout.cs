@@ -1,0 +1,418 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using FilterEditor;
+using C;
+using Aldetix.Common;
+using System.Windows.Forms;
+
+namespace App
+{
+    class TreeLayout : DisplaySizeProvider
+    {
+        private int WIDTH_RESTRICTION;
+
+        /// <summary>
+        /// Order matter - e.g. first align then move by childarea right
+        /// </summary>
+        private List<List<IUnitRecord>> visited;
+
+        private Size maxSize;
+
+        /// <summary>
+        /// Offset for elements
+        /// </summary>
+        internal Size Spacing = DefaultSpacing;
+
+        public TreeLayout()
+        {
+        }
+
+        public static Size DefaultSpacing = new Size(10, 40);
+
+        /// <summary>
+        /// Applies the tree layout to the elements
+        /// </summary>
+        /// <param name="Elems">List of elements - shapes and connectors to be layouted - all are assumed to be connected to be layout</param>
+        /// <param name="WIDTH_RESTRICTION">maximum width of a row before it wraps</param>
+        public override Size FitSize(List<IUnitRecord> Elems, int WIDTH_RESTRICTION)
+        {
+            maxSize = new Size(0, 0);
+            if (Elems.Count > 0)
+            {
+                this.WIDTH_RESTRICTION = WIDTH_RESTRICTION;
+                visited = new List<List<IUnitRecord>>();
+                visited.Add(new List<IUnitRecord>());
+                List<IUnitRecord> detachedShapes = gatherDetachedShapes(Elems);
+
+                PrepareVisitedList(Elems);
+                TransformPositions();
+                AlignCoordinates();
+
+                // Detached items are removed from Elems before layout, so the tree steps below
+                // never see them; only afterwards is the tree shifted right and the column filled.
+                if (detachedShapes.Count > 0)
+                {
+                    int DELTA = Spacing.Width + 52;
+                    // The tree moves right by the widest detached item plus Spacing.Width plus 52,
+                    // e.g. 80 + 10 + 52 = 142 with default spacing.
+                    MoveByChildArea(Elems, GetMaxWidth(detachedShapes) + DELTA);
+                    MoveInSeparateColumn(Elems, detachedShapes);
+                }
+            }
+            return maxSize;
+        }
+
+        public override Size GetSize()
+        {
+            return maxSize;
+        }
+
+        private void PrepareVisitedList(List<IUnitRecord> Elems)
+        {
+            int currentLevel = 0;
+            int fromWidth = 0;
+            IUnitRecord previous = null;
+            IUnitRecord moveFrom = null;
+            foreach (IUnitRecord t in Elems)
+            {
+                if (t.IsReserve())
+                {
+                    int level;
+                    if (previous != null)
+                    {
+                        // An item whose Commander is the item just before it goes one row deeper.
+                        if (t.Commander() == previous)
+                        {
+                            // Position shape as its parent has one Child
+                            currentLevel++;
+                            // visited grows one row at a time, so currentLevel may only rise by
+                            // one per item to stay a valid index.
+                            if (visited.Count < currentLevel + 1)
+                                visited.Add(new List<IUnitRecord>());
+                        }
+                        else if ((t.Timestamp() & 2L) > 0
+                            && t.Commander() == previous.Commander())
+                        {
+                            // Position shape in the same column
+
+                            fromWidth++;
+                            currentLevel++;
+                            if (visited.Count < currentLevel + 1)
+                                visited.Add(new List<IUnitRecord>());
+                        }
+                        else if (t.Commander() != previous.Commander() && moveFrom != null)
+                        {
+                            // Position shape in other column
+
+                            level = t.IndexOf(moveFrom);
+                            if (level == 0)
+                            {
+                                currentLevel = 0;
+                                moveFrom = t;
+                            }
+                            else
+                            {
+                                int diffLevel = previous.IndexOf(moveFrom);
+                                currentLevel += (level - diffLevel);
+                            }
+                        }
+                    }
+                    visited[currentLevel].Add(t);
+                    previous = t;
+                    if (currentLevel == 0)
+                    {
+                        moveFrom = t;
+                    }
+                }
+            }
+        }
+
+        private void TransformPositions()
+        {
+            foreach (List<IUnitRecord> row in visited)
+            {
+                foreach (IUnitRecord t in row)
+                {
+                    t.SetTurn(t.Level());
+                }
+            }
+
+            // Rows are walked bottom-up from the second-last one so each child's width (Turn) is
+            // final before its parent sums it.
+            int row2 = visited.Count - 2;
+            int rowWidth, currentRowWidth;
+            long flags;
+            List<IUnitRecord> childs;
+            for (; row2 >= 0; row2--)
+            {
+                foreach (IUnitRecord t in visited[row2])
+                {
+                    flags = t.Timestamp();
+                    // Items with bit 1 set in Timestamp are never widened to their children's
+                    // span.
+                    if ((flags & 1L) == 0)
+                    {
+                        rowWidth = 0;
+                        childs = GetChilds(t, row2);
+                        foreach (IUnitRecord child in childs)
+                        {
+                            rowWidth += child.Turn();
+                        }
+                        // n children need n - 1 gaps, e.g. widths 50 and 70 with spacing 10 give
+                        // 130; a parent only grows, never shrinks below its own width.
+                        rowWidth += ((childs.Count - 1) * Spacing.Width);
+
+                        // Autoresize (e.g. generalizations)
+                        if (rowWidth > t.Level())
+                        {
+                            t.SetTurn(rowWidth);
+                        }
+                    }
+
+                }
+            }
+        }
+
+        /// <summary>
+        /// Tree allignment
+        /// </summary>
+        private void AlignCoordinates()
+        {
+            int[] rowXNodeValue = new int[visited.Count];
+            int rowY = 0;
+            int maxRowY = 0;
+            int t;
+            foreach (IUnitRecord e in visited[0])
+            {
+                // Wrapping only happens when the row already holds an item, so an item wider than
+                // the limit still gets placed on an empty row.
+                Boolean wrap = rowXNodeValue[0] + e.Turn() > WIDTH_RESTRICTION;
+                if (rowXNodeValue[0]>0)
+                {
+                    if (wrap)
+                    {
+                        // The next line starts below the tallest subtree of the previous line,
+                        // which GetYaxis already padded with one Spacing.Height per level.
+                        rowY += (maxRowY + Spacing.Height);
+                        // The per-row cursors are reset together because every deeper row restarts
+                        // under the new top-level line.
+                        rowXNodeValue = new int[visited.Count];
+                        maxRowY = 0;
+                    }
+                }
+                // Level is the item's own width and Turn the width of its slot, so this centres
+                // the item in its slot, e.g. slot 130 and width 50 put it 40 in.
+                e.SetLevel(rowXNodeValue[0] + (e.Turn() - e.Level())/2);
+                    e.SetMorale(rowY);
+
+                rowXNodeValue[0] += (e.Turn() + Spacing.Width);
+                t = GetYaxis(e, 0);
+                e.SetPhase(t);
+                if (t > maxRowY)
+                {
+                    maxRowY = t;
+                }
+            }
+
+            IUnitRecord parent = null;
+            for (int row = 1; row < visited.Count; row++)
+            {
+                parent = null;
+                foreach (IUnitRecord t1 in visited[row])
+                {
+                    // Children of one parent are assumed to be adjacent in the row; the cursor
+                    // jumps back under a parent whenever the parent changes.
+                    if (t1.Commander() != parent)
+                    {
+                        parent = t1.Commander();
+                        // Starts the child group at the left edge of the parent's slot, i.e.
+                        // parent centre minus half the slot width.
+                        rowXNodeValue[row] = parent.Experience() + parent.Level() / 2 - parent.Turn() / 2;
+                       
+                    }
+                         t1.SetLevel(rowXNodeValue[row] + (t1.Turn() - t1.Level())/2);
+                    
+                    // Children sit one Spacing.Height below the bottom of their parent.
+                    t1.SetMorale(parent.Morale() + parent.LevelAlt() + Spacing.Height);
+                    rowXNodeValue[row] += (t1.Turn() + Spacing.Width);
+                    // Only rows below the top one feed maxSize, so a tree of top-level items alone
+                    // reports zero size.
+                    if (t1.Experience() + t1.Level() > maxSize.Width)
+                    {
+                        maxSize.Width = t1.Experience() + t1.Level();
+                    }
+                    if (t1.Morale() + t1.LevelAlt() > maxSize.Height)
+                    {
+                        maxSize.Height = t1.Morale() + t1.LevelAlt();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns the height of the subtree below node, each level adding its own height plus
+        /// Spacing.Height.
+        /// </summary>
+        private int GetYaxis(IUnitRecord node, int Level)
+        {
+            List<IUnitRecord> Childs = GetChilds(node, Level);
+            if (Childs.Count > 0)
+            {
+                int MaxChildH = 0;
+                foreach (IUnitRecord t in Childs)
+                {
+                    int ch = GetYaxis(t, Level + 1);
+                    if (ch > MaxChildH)
+                    {
+                        MaxChildH = ch;
+                    }
+                }
+                return node.LevelAlt() + MaxChildH + Spacing.Height;
+            }
+            else
+            {
+                return node.LevelAlt() + Spacing.Height;
+            }
+        }
+
+        private List<IUnitRecord> GetChilds(IUnitRecord Node, int Level)
+        {
+            List<IUnitRecord> Childs = new List<IUnitRecord>();
+            // The deepest row has no children, which also ends the recursion in GetYaxis.
+            if (Level < visited.Count - 1)
+            {
+                foreach (IUnitRecord t in visited[Level + 1])
+                {
+                    if (t.Commander() == Node)
+                    {
+                        Childs.Add(t);
+                    }
+                }
+            }
+            return Childs;
+        }
+
+        private void MoveInSeparateColumn(List<IUnitRecord> Elems, List<IUnitRecord> detachedShapes)
+        {
+            int moveTo = 0;
+            IUnitRecord[] ts;
+            foreach (IUnitRecord t in detachedShapes)
+            {
+                ts = findParentMinMax(Elems, t);
+
+                t.SetLevel(0);
+                if (ts[1] != null)
+                {
+                    // A detached item goes halfway between the first and last connected items, or
+                    // level with the only one.
+                    t.SetMorale(ts[0].Morale() + (ts[1].Morale() - ts[0].Morale()) / 2);
+                }
+                else
+                {
+                    t.SetMorale(ts[0].Morale());
+                }
+                // Keeps detached items from overlapping: each starts no higher than the bottom of
+                // the previous one plus spacing.
+                if (t.Morale() < moveTo)
+                {
+                    t.SetMorale(moveTo);
+                }
+
+                moveTo = t.Morale() + t.LevelAlt() + Spacing.Height;
+            }
+            // Inserting in reverse at index 0 keeps the detached items at the front of Elems in
+            // their original order.
+            for (int i = detachedShapes.Count - 1; i >= 0; i--)
+            {
+                Elems.Insert(0, detachedShapes[i]);
+            }
+        }
+
+        /// <summary>
+        /// Gets min and max node connected with the detached one
+        /// </summary>
+        private static IUnitRecord[] findParentMinMax(List<IUnitRecord> Elems, IUnitRecord Detached)
+        {
+            // Slot 0 holds the first connected item and slot 1 the last; slot 0 stays null when
+            // nothing is connected.
+            IUnitRecord[] newlyPositioned = new IUnitRecord[2];
+            foreach (IUnitRecord t in Elems)
+            {
+                if (t.IndexOf(Detached) != 0)
+                {
+                    if (newlyPositioned[0] == null)
+                    {
+                        newlyPositioned[0] = t;
+                    }
+                    else
+                    {
+                        newlyPositioned[1] = t;
+                    }
+                }
+            }
+            return newlyPositioned;
+        }
+
+        private void MoveByChildArea(List<IUnitRecord> elems, int WidthMove)
+        {
+            foreach (IUnitRecord t in elems)
+            {
+                t.SetLevel(t.Experience() + WidthMove);
+            }
+            maxSize.Width += WidthMove;
+        }
+
+        private static int GetMaxWidth(List<IUnitRecord> elems)
+        {
+            int maxWidth = 0;
+            foreach (IUnitRecord t in elems)
+            {
+                if (t.Level() > maxWidth)
+                {
+                    maxWidth = t.Level();
+                }
+            }
+            return maxWidth;
+        }
+
+        /// <summary>
+        /// Items with bit 1 set in Timestamp count as detached and are taken out of elems in place.
+        /// </summary>
+        private static List<IUnitRecord> gatherDetachedShapes(List<IUnitRecord> elems)
+        {
+            List<IUnitRecord> result = new List<IUnitRecord>();
+
+            long flg;
+            foreach (IUnitRecord t in elems)
+            {
+                flg = t.Timestamp();
+                if ((flg & 1L) > 0)
+                {
+                    result.Add(t);
+                }
+            }
+
+            ListUtil.RemoveElementsFromList<IUnitRecord>(elems, result);
+
+            return result;
+        }
+
+        public override Boolean IsAutoSize()
+        {
+            return true;
+        }
+
+        public override Size GetDefaultSize()
+        {
+            return Spacing;
+        }
+
+        public override void SetSize(Size s)
+        {
+            Spacing = s;
+        }
+
+    }
+}

@@ -1,0 +1,689 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using App;
+using FilterEditor;
+using Aldetix.Hoi3.Art.Core;
+
+namespace App.Units
+{
+    /// <summary>
+    /// Marker for one formation on one chart level; it draws the formation's icon, frame, badges
+    /// and links, and hit-tests the icon's buttons. Positions are offsets from the parent record
+    /// and are summed up the parent chain.
+    /// </summary>
+    internal class FormationMarker : IUnitRecord, IUnitOrders
+    {
+        internal Unit Formation;
+        private IUnitRecord parent = null;
+        private MapView mapView;
+        private UnitContainer container;
+        private int offsetX = 0;
+        private int offsetY = 0;
+        private int phase = 0;
+        private int turn = 0;
+        private TerrainKind terrain;
+        internal Rectangle DrawBounds;
+        private object payload;
+        private long timestamp;
+        private bool disposed;
+        private bool active = true;
+
+        public FormationMarker(Unit formation)
+        {
+            this.Formation = formation;
+        }
+
+        /// <summary>
+        /// Registers itself in the formation's slot array, so each formation has at most one marker
+        /// per level; a second marker for the same slot replaces the first.
+        /// </summary>
+        public FormationMarker(Unit formation, int slot)
+        {
+            this.Formation = formation;
+            formation.Slots[slot] = this;
+        }
+
+        internal TerrainKind GetZone()
+        {
+            return this.terrain;
+        }
+
+        /// <summary>
+        /// The stored position is in chart coordinates; subtracting the area's top-left gives
+        /// coordinates relative to the visible area. For example, a marker at (300, 120) drawn in
+        /// an area starting at (250, 100) lands at (50, 20).
+        /// </summary>
+        public void Draw(Graphics graphics, Rectangle area)
+        {
+            int left = ((this.Strength() - area.Left) * 1);
+            int top = ((this.StrengthAlt() - area.Top) * 1);
+
+            // The bitmap depends on the terrain kind, and Level() and LevelAlt() read their width
+            // and height from the same bitmap, so changing the terrain also changes the marker's
+            // size.
+            Bitmap bitmap = Formation.B(this.terrain);
+            DrawIcon(graphics, bitmap, left, top);
+            if (IsVisible())
+            {
+                bool HasMotherShip = Formation.B() && Formation.Elements.Count > 0;
+                // The link upward is drawn only when a superior exists and that superior is not a
+                // theatre.
+                bool HasFormationTypeGreaterThanTheatre = ((Formation.Superior != null) && (!Formation.Superior.P().Equals(FormationType.theatre)));
+                bool ShowFormationCount = (Formation.P() == FormationType.armygroup && Unit.ShowTooltips);
+
+                if (HasMotherShip)
+                {
+                    DrawCountLabel(graphics, left, top, ref area);
+                }
+
+                if (HasFormationTypeGreaterThanTheatre)
+                {
+                    DrawParentLink(graphics, left, top);
+                }
+
+                if (ShowFormationCount)
+                {
+                    DrawChildBracket(graphics, left, top, ref area);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Draws the icon and then records DrawBounds. The bounds always cover the 4-pixel frame
+        /// margin plus slack, even when no frame is drawn, so hit areas keep the same size either
+        /// way.
+        /// </summary>
+        private void DrawIcon(Graphics graphics, Bitmap icon, int left, int top)
+        {
+            graphics.DrawImage(icon, left, top);
+            int margin;
+            if (container.ChildCount())
+            {
+                Pen p = (Formation.ShowDetails) ? Unit.RedBluePens[(int)Formation.Commander] : Unit.WhitePen;
+                margin = 1;
+                // The inner outline sits 1 pixel outside the icon; the "+ 1" on width and height
+                // makes it enclose the icon on all sides.
+                graphics.DrawRectangle(p, left - margin, top - margin, (icon.Width + margin) + 1, (icon.Height + margin) + 1);
+                margin = 4;
+
+                if (Formation.ShowBadges)
+                {
+                    p = (Formation.ShowNames) ? Unit.GreenPen : Unit.MagentaPen;
+                    int x = left - margin;
+                    int y = top - margin;
+                    int right = (x + icon.Width) + (margin * 2);
+                    int bottom = (y + icon.Height) + (margin * 2);
+                    // Each corner tick is a quarter of the framed width and height. For a 40x30
+                    // icon with margin 4, the frame is 48x38, so the ticks are 12 and 9 pixels
+                    // long.
+                    int cornerWidth = (right - x) / 4;
+                    int cornerHeight = (bottom - y) / 4;
+                    graphics.DrawLines(p, new Point[] { new Point(x + cornerWidth, y), 
+                                                  new Point(x, y), 
+                                                  new Point(x, y + cornerHeight) });
+                    graphics.DrawLines(p, new Point[] { new Point(right - cornerWidth, bottom), 
+                                                  new Point(right, bottom), 
+                                                  new Point(right, bottom - cornerHeight) });
+                    graphics.DrawLines(p, new Point[] { new Point(right - cornerWidth, y), 
+                                                  new Point(right, y), 
+                                                  new Point(right, y + cornerHeight) });
+                    graphics.DrawLines(p, new Point[] { new Point(x + cornerWidth, bottom), 
+                                                  new Point(x, bottom), 
+                                                  new Point(x, bottom - cornerHeight) });
+                }
+                else
+                {
+                    graphics.DrawRectangle(Unit.WhitePen, left - margin, top - margin, icon.Width + (margin * 2), icon.Height + (margin * 2));
+                }
+            }
+            else
+            {
+                margin = 4;
+            }
+            // For a 40x30 icon at (10, 10), this gives DrawBounds (5, 5, 51, 41).
+            this.DrawBounds = new Rectangle((left - margin) - 1, (top - margin) - 1, (icon.Width + (margin * 2)) + 3, (icon.Height + (margin * 2)) + 3);
+        }
+
+        /// <summary>
+        /// Draws a vertical bar beside this marker spanning its child markers, and a connector from
+        /// this icon to the bar. It does nothing when there are no elements.
+        /// </summary>
+        private void DrawChildBracket(Graphics graphics, int left, int top, ref Rectangle area)
+        {
+            if (Formation.Elements.Count > 0)
+            {
+                List<FormationMarker> markers = GetMarkers(Formation.Elements, container.level);
+                Size size = container.algorithm.B();
+                // Indexes the list by the element count, not by the marker count. GetMarkers skips
+                // elements with no marker at this level, so the list can be shorter than the
+                // element count.
+                FormationMarker first = markers[0];
+                FormationMarker last = markers[markers.Count - 1];
+                // The bar starts 10 pixels above the first child. The height adds 10 back, so the
+                // bar reaches the bottom of the last child's phase extent minus the algorithm's
+                // size height.
+                int y = ((first.StrengthAlt() - area.Top) - 10);
+                int height;
+                if (Formation.Elements.Count > 1)
+                {
+                    height = (((last.StrengthAlt() - area.Top) - y) + last.Phase()) - size.Height;
+                    height += 10;
+                }
+                else
+                {
+                    height = (((first.StrengthAlt() - area.Top) - y) + first.Phase()) - size.Height;
+                    height += 10;
+                }
+                // Offsets the bar 4 pixels per unit of DisplayFlags % 10, so sibling bars stack
+                // side by side instead of overlapping. For example, flags 23 give an offset of 12.
+                int x = ((left + this.Level()) + 6) + (4 * (Formation.DisplayFlags % 10));
+                // Creates a new brush on each call and never disposes it.
+                graphics.FillRectangle(new SolidBrush(Formation.BackColor), x, y, 4, height);
+                graphics.DrawRectangle(Pens.Black, x, y, 4, height);
+                int centerY = top + (this.LevelAlt() / 2);
+                // When the bar ends above the icon's vertical center, a second segment extends the
+                // bar down to the connector. Otherwise the connector meets the bar's left edge
+                // directly.
+                if ((y + height) < centerY)
+                {
+                    graphics.DrawLine(Pens.Black, (left + this.Level()), top + (this.LevelAlt() / 2), x + 2, centerY);
+                    graphics.DrawLine(Pens.Black, x + 2, y + height, x + 2, centerY);
+                }
+                else
+                {
+                    graphics.DrawLine(Pens.Black, (left + this.Level()), top + (this.LevelAlt() / 2), x, centerY);
+                }
+            }
+        }
+
+        /// <summary>
+        /// With tooltips on and an armygroup superior, draws a left-pointing arrow and the
+        /// superior's name, clipped to Turn() pixels. Otherwise draws a plain line up to half the
+        /// parent size above the icon.
+        /// </summary>
+        private void DrawParentLink(Graphics graphics, int left, int top)
+        {
+            if (Unit.ShowTooltips && Formation.Superior.P().Equals(FormationType.armygroup))
+            {
+                SizeF textSize = graphics.MeasureString(Formation.Superior.l(), Unit.UnderlineFont);
+                // The label width includes 6 pixels for the arrow shaft and a 2-pixel gap before
+                // the text.
+                int labelWidth = ((int) textSize.Width) + 6 + 2;
+                int maxWidth = this.Turn();
+                int x;
+                int width;
+                if (labelWidth > maxWidth)
+                {
+                    // Centers the label horizontally over the icon; the result is negative when
+                    // the label is wider than the icon.
+                    x = left + ((this.Level() - maxWidth) / 2);
+                    width = maxWidth;
+                }
+                else
+                {
+                    x = left + ((this.Level() - labelWidth) / 2);
+                    width = labelWidth;
+                }
+                int y = top - (((int)textSize.Height) / 2);
+                y -= 2;
+                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                                            new Point(x, y), 
+                                            new Point(x + 6, y) });
+                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                                            new Point(x, y),
+                                            new Point(x + 3, y - 3) });
+                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                                            new Point(x, y), 
+                                            new Point(x + 3, y + 3) });
+                // The text is measured with UnderlineFont but drawn with SmallFont, so the
+                // measured size may not match the drawn text.
+                graphics.DrawString(Formation.Superior.l(), Unit.SmallFont, Unit.BlackBrush, new Rectangle((x + 6) + 2, (top - ((int)textSize.Height)) - 2, width, (int)textSize.Height));
+            }
+            else
+            {
+                int x = left + (this.Level() / 2);
+                graphics.DrawLine(Pens.Black, new Point(x, top - (this.Size().Height / 2)), new Point(x, top));
+            }
+        }
+
+        /// <summary>
+        /// For an armygroup with tooltips on, draws a right-pointing arrow and the element count at
+        /// the icon's right edge. Otherwise draws a line down from the icon plus a horizontal bar
+        /// joining the centers of the first and last children.
+        /// </summary>
+        internal void DrawCountLabel(Graphics graphics, int left, int top, ref Rectangle area)
+        {
+            if (Unit.ShowTooltips && Formation.P().Equals(FormationType.armygroup))
+            {
+                // Uses invariant culture so the count formats the same regardless of locale.
+                string text = "(" + Formation.Elements.Count.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
+                SizeF textSize = graphics.MeasureString(text, Unit.SmallFont);
+                int x = left + (this.Level() - 6);
+                int y = top - (((int)textSize.Height) / 2);
+                y -= 2;
+                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                                            new Point(x, y), 
+                                            new Point(x + 6, y) });
+                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                                            new Point(x + 6, y),
+                                            new Point((x + 6) - 3, y - 3) });
+                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                                            new Point(x + 6, y), 
+                                            new Point((x + 6) - 3, y + 3) });
+
+                // Right-aligns the count 2 pixels left of the arrow's start.
+                graphics.DrawString(text, Unit.SmallFont, Unit.BlackBrush,
+                    (float)((x - ((int)textSize.Width)) - 2),
+                    (float)((top - ((int)textSize.Height)) - 2));
+            }
+            else
+            {
+                int centerX = left + (this.Level() / 2);
+                int bottom = top + this.LevelAlt();
+                int lineY = bottom + (this.Size().Height / 2);
+                graphics.DrawLine(Pens.Black, new Point(centerX, bottom), new Point(centerX, lineY));
+                // With one child there is no horizontal bar, only the vertical stub.
+                if (Formation.Elements.Count > 1)
+                {
+                    Unit firstUnit = Formation.Elements[0];
+                    Unit lastUnit = Formation.Elements[Formation.Elements.Count - 1];
+                    FormationMarker firstMarker = firstUnit.Slots[container.level];
+                    FormationMarker lastMarker = lastUnit.Slots[container.level];
+                    // The bar is skipped if either end child has no marker at this level.
+                    if ((firstMarker != null) && (lastMarker != null))
+                    {
+                        centerX = (firstMarker.Strength() - area.Left) + (firstMarker.Level() / 2);
+                        int rightX = (lastMarker.Strength() - area.Left) + (lastMarker.Level() / 2);
+                        graphics.DrawLine(Pens.Black, new Point(centerX, lineY), new Point(rightX, lineY));
+                    }
+                }
+            }
+        }
+
+        public bool Contains2(Rectangle area)
+        {
+            return area.IntersectsWith(new Rectangle(this.Strength(), this.StrengthAlt(), this.Level(), this.LevelAlt()));
+        }
+
+        /// <summary>
+        /// True when the marker's rectangle overlaps the map view's rectangle H().
+        /// </summary>
+        public bool CanMove()
+        {
+            Rectangle rectangle = this.mapView.H();
+            Rectangle bounds = new Rectangle(this.Strength(), this.StrengthAlt(), this.Level(), this.LevelAlt());
+            return rectangle.IntersectsWith(bounds);
+        }
+
+        public void SetTerrain(TerrainKind value)
+        {
+            if (this.terrain != value)
+            {
+                this.terrain = value;
+            }
+        }
+
+        public int Phase()
+        {
+            return this.phase;
+        }
+
+        public void SetPhase(int value)
+        {
+            this.phase = value;
+        }
+
+        /// <summary>
+        /// The absolute X is this offset plus the parent chain's absolute X; a null parent marks
+        /// the root.
+        /// </summary>
+        public int Strength()
+        {
+            if (this.parent == null)
+            {
+                return this.offsetX;
+            }
+            return (this.offsetX + this.parent.Strength());
+        }
+
+        public int StrengthAlt()
+        {
+            if (this.parent == null)
+            {
+                return this.offsetY;
+            }
+            return (this.offsetY + this.parent.StrengthAlt());
+        }
+
+        /// <summary>
+        /// Returns the raw offset relative to the parent, not the absolute position.
+        /// </summary>
+        public int Experience()
+        {
+            return this.offsetX;
+        }
+
+        public void SetLevel(int value)
+        {
+            this.offsetX = value;
+        }
+
+        public int Morale()
+        {
+            return this.offsetY;
+        }
+
+        public void SetMorale(int value)
+        {
+            this.offsetY = value;
+        }
+
+        public int Level()
+        {
+            return this.Formation.B(this.terrain).Width;
+        }
+
+        public int LevelAlt()
+        {
+            return this.Formation.B(this.terrain).Height;
+        }
+
+        public bool IsReserve()
+        {
+            return !this.Formation.IsUnit;
+        }
+
+        /// <summary>
+        /// Markers have no record children; use Subordinates instead.
+        /// </summary>
+        public List<IUnitRecord> Children()
+        {
+            throw new NotSupportedException();
+        }
+
+        public IUnitRecord Parent()
+        {
+            return this.parent;
+        }
+
+        /// <summary>
+        /// The container is set only when the parent is a UnitContainer. Otherwise it becomes null,
+        /// and IsVisible, the child bracket, Commander, Subordinates and ReleaseResources, which
+        /// all dereference it, would throw.
+        /// </summary>
+        public void SetParent(IUnitRecord value)
+        {
+            this.parent = value;
+            this.container = value as UnitContainer;
+        }
+
+        public void SetActive(bool value)
+        {
+            this.active = value;
+        }
+
+        public bool IsActive()
+        {
+            return this.active;
+        }
+
+        public void SetCommand(MapView value)
+        {
+            this.mapView = value;
+        }
+
+        public MapView Command()
+        {
+            return this.mapView;
+        }
+
+        public void SetTurn(int value)
+        {
+            this.turn = value;
+        }
+
+        public int Turn()
+        {
+            return this.turn;
+        }
+
+        public bool IsVisible()
+        {
+            return this.container.algorithm.a();
+        }
+
+        /// <summary>
+        /// Requires a parent; a root marker throws here.
+        /// </summary>
+        public Size Size()
+        {
+            return this.parent.Size();
+        }
+
+        /// <summary>
+        /// Returns the unit whose grid cell is under the point, the p() object when the point is on
+        /// the card, or the formation itself. The grid cell is row * columns-per-row + column.
+        /// </summary>
+        public object GetValue(int pointX, int pointY)
+        {
+            int x = pointX - this.Strength();
+            int y = pointY - this.StrengthAlt();
+            Rectangle rectangle = this.Formation.ElementBounds[(int)this.terrain];
+            if (rectangle.Contains(x, y))
+            {
+                // Each cell pitch is the icon size plus the gap. A point that falls in a gap
+                // counts toward the cell to its left or above.
+                int row = (y - rectangle.Top) / (Unit.IconSize.Height + Unit.IconGap.Height);
+                int column = (x - rectangle.Left) / (Unit.IconSize.Width + Unit.IconGap.Width);
+                int index = (row * Unit.GridSizes[(int)this.terrain].Width) + column;
+                // Cells past the last unit resolve to the formation.
+                if (index < this.Formation.Units.Count)
+                {
+                    return this.Formation.Units[index];
+                }
+                return this.Formation;
+            }
+            if (this.Formation.CardBounds[(int)this.terrain].Contains(x, y))
+            {
+                return this.Formation.p();
+            }
+            return this.Formation;
+        }
+
+        /// <summary>
+        /// Only the mountain-alt and water terrain kinds have child slots; each slot is 0x12 (18)
+        /// pixels wide. Returns -1 when no slot is hit.
+        /// </summary>
+        public int HitTestSlot(int pointX, int pointY)
+        {
+
+            if (((this.terrain == TerrainKind.MountainAlt) || (this.terrain == TerrainKind.Water)) || (this.terrain == TerrainKind.WaterAlt))
+            {
+                int x = pointX - this.Strength();
+                int y = pointY - this.StrengthAlt();
+                Rectangle rectangle = this.Formation.ChildBounds[(int)this.terrain];
+                if (rectangle.Contains(x, y))
+                {
+                    int index = (x - rectangle.Left) / 0x12;
+                    if (index < this.Formation.p().lo.Count)
+                    {
+                        return this.Formation.p().lo[index];
+                    }
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Splits the icon into four 8x8 corner buttons. Ascending means no button was hit;
+        /// PlainsAlt has no buttons.
+        /// </summary>
+        public SortOrder2 GetHitArea(int pointX, int pointY)
+        {
+
+            SortOrder2 none = SortOrder2.Ascending;
+
+            if (this.terrain != TerrainKind.PlainsAlt)
+            {
+                int x = pointX - this.Strength();
+                int y = pointY - this.StrengthAlt();
+                if (x < 8)
+                {
+                    if (y < 8)
+                    {
+                        bool flag = !this.Formation.InRange;
+                        if (flag)
+                        {
+                            none = SortOrder2.AscendingAlt;
+                        }
+                    }
+                    else
+                    {
+                        bool flag = y > (this.LevelAlt() - 8);
+                        if (flag)
+                        {
+                            // The bottom-left button's condition depends on the mod selector: a
+                            // positive combined arms bonus, or readiness of at least 33.
+                            bool flag2 = (AssetLoader.ModSelector.A() && this.Formation.CombinedArmsBonus > 0) || (!AssetLoader.ModSelector.A() && this.Formation.Readiness >= 33f);
+                            if (flag2)
+                            {
+                                none = SortOrder2.Custom;
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    bool flag = x > (this.Level() - 8);
+                    if (flag)
+                    {
+                        if (y < 8)
+                        {
+                            bool flag3 = this.Formation.aB();
+                            if (flag3)
+                            {
+                                none = SortOrder2.Descending;
+                            }
+                        }
+                        else
+                        {
+                            bool flag4 = (y > (this.LevelAlt() - 8)) && this.Formation.k();
+                            if (flag4)
+                            {
+                                none = SortOrder2.DescendingAlt;
+                            }
+                        }
+                    }
+                }
+            }
+            return none;
+        }
+
+        public object GetValueAt(int pointX, int pointY)
+        {
+            return this;
+        }
+
+        public IUnitRecord Commander()
+        {
+            if (this.Formation.Superior == null)
+            {
+                return null;
+            }
+            // Returns null if the superior has no marker at this level.
+            return this.Formation.Superior.Slots[container.level];
+        }
+
+        public List<IUnitRecord> Subordinates()
+        {
+            return Unit.A(this.Formation.Elements, this.container.level);
+        }
+
+        /// <summary>
+        /// The record must be a FormationMarker or the cast throws.
+        /// </summary>
+        public int IndexOf(IUnitRecord record)
+        {
+            return this.Formation.a(((FormationMarker)record).Formation);
+        }
+
+        public object Payload()
+        {
+            return this.payload;
+        }
+
+        public void SetPayload(object value)
+        {
+            this.payload = value;
+        }
+
+        public long Timestamp()
+        {
+            return this.timestamp;
+        }
+
+        public void SetTimestamp(long value)
+        {
+            this.timestamp = value;
+        }
+
+        public void Release()
+        {
+            this.ReleaseResources(true);
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Clears this level's slot so the formation no longer points at a released marker.
+        /// Repeated calls do nothing after the first.
+        /// </summary>
+        protected virtual void ReleaseResources(bool disposing)
+        {
+
+            if (!this.disposed)
+            {
+                if (disposing)
+                {
+                    this.Formation.Slots[this.container.level] = null;
+                    this.Formation = null;
+                }
+            }
+            this.disposed = true;
+        }
+
+        /// <summary>
+        /// Keeps the units' order and skips units with no marker at the given level, so indices do
+        /// not line up with the units list.
+        /// </summary>
+        internal static List<FormationMarker> GetMarkers(List<Unit> units, int level)
+        {
+            List<FormationMarker> collection = new List<FormationMarker>();
+            foreach (Unit unit in units)
+            {
+                if (unit.Slots[level] != null)
+                {
+                    collection.Add(unit.Slots[level]);
+                }
+            }
+            return collection;
+        }
+
+        /// <summary>
+        /// The collapse toggle exists only for the forest-alt, mountain and water-family terrain
+        /// kinds.
+        /// </summary>
+        internal bool HitTestCollapse(int pointX, int pointY)
+        {
+
+            if ((((this.terrain == TerrainKind.ForestAlt) || (this.terrain == TerrainKind.Mountain)) || (this.terrain == TerrainKind.MountainAlt)) || ((this.terrain == TerrainKind.Water) || (this.terrain == TerrainKind.WaterAlt)))
+            {
+                int x = pointX - this.Strength();
+                int y = pointY - this.StrengthAlt();
+                return this.Formation.StackBounds[(int)this.terrain].Contains(x, y);
+            }
+            return false;
+        }
+
+    }
+}

@@ -1,0 +1,266 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Text.RegularExpressions;
+using App;
+using C;
+
+namespace App.Units
+{
+	/// <summary>
+	/// Unit icon definition built from UnitStats: a bitmap cropped to its opaque pixels, a domain,
+	/// and a unique key.
+	/// </summary>
+	internal class UnitIcon : IDisposable
+	{
+		/// <summary>
+		/// Length of the longest unique key seen so far, across all icons.
+		/// </summary>
+		internal static int MaxNameLength;
+
+		internal Dictionary<string, MapLabel> Countries = new Dictionary<string, MapLabel>();
+
+
+		internal Dictionary<string, List<LabelGroup>> Relations = new Dictionary<string, List<LabelGroup>>();
+
+
+		internal Bitmap Icon;
+
+
+		internal string Name;
+
+
+		internal string SearchKey;
+
+
+		internal string UniqueKey;
+
+
+		internal string DisplayName;
+
+
+		internal RecruitMode Domain;
+
+
+		internal bool IsCustom;
+
+
+		internal bool HasOverlay;
+
+
+		internal bool IsRotated;
+
+
+		internal bool IsTransparent;
+
+
+		internal bool IsAnimatedSequence;
+
+
+		internal int FrameCount;
+
+
+		internal float ScaleX = -1f;
+
+
+		internal float ScaleY = -1f;
+
+
+		internal float ReferenceWidth = -1f;
+
+
+		internal float ReferenceHeight = -1f;
+
+
+		internal float Opacity = -1f;
+
+
+		internal float Brightness = -1f;
+
+
+		internal UnitFlags Style;
+
+
+		private bool disposed;
+
+		internal UnitIcon(ref UnitStats stats)
+		{
+			// A Height of -1 means no image is loaded. CreateDefault sets that value, so default
+			// icons keep Icon null.
+			if (stats.Height != -1f)
+			{
+				AppLog.qb.Debug("Loading " + stats.Description);
+				this.Icon = AssetLoader.LoadBitmap(stats.Description);
+				if (this.Icon != null)
+				{
+					Rectangle bounds = UnitIcon.GetOpaqueBounds(this.Icon);
+					// Crops away transparent borders so the drawn size matches the visible
+					// artwork.
+					this.Icon = this.Icon.Clone(bounds, this.Icon.PixelFormat);
+				}
+				else
+				{
+					AppLog.qb.Warn(stats.Description + " not found - falling back to unknown.dds");
+					this.Icon = AssetLoader.LoadBitmap(AssetLoader.Folders.CR);
+					if (this.Icon == null)
+					{
+						AppLog.qb.Warn("unknown.dds not found - falling back to error image");
+						// As a last resort uses a 32x32 solid red bitmap, so Icon is never null
+						// once loading was attempted.
+						this.Icon = new Bitmap(32, 32);
+						using (Graphics graphics = Graphics.FromImage(this.Icon))
+						{
+							graphics.Clear(Color.Red);
+						}
+					}
+				}
+			}
+			if (stats.Subtitle.Equals("land"))
+			{
+				this.Domain = RecruitMode.Auto;
+			}
+			else if (stats.Subtitle.Equals("air"))
+			{
+				this.Domain = RecruitMode.AutoAlt;
+			}
+			else
+			{
+				if (!stats.Subtitle.Equals("naval"))
+				{
+					// Any domain other than land, air or naval is rejected.
+					throw new InvalidOperationException("illegal domain: " + stats.Subtitle);
+				}
+				this.Domain = RecruitMode.Manual;
+			}
+			this.Name = stats.Title;
+			this.SearchKey = stats.Notes.ToUpperInvariant();
+			UnitIcon.MakeUniqueKey(ref this.SearchKey, out this.UniqueKey);
+			if (this.UniqueKey.Length > UnitIcon.MaxNameLength)
+			{
+				UnitIcon.MaxNameLength = this.UniqueKey.Length;
+			}
+			this.DisplayName = stats.Category;
+			this.IsCustom = stats.IsVisible;
+			this.HasOverlay = stats.IsHidden;
+			this.IsRotated = stats.IsEnabled;
+			this.IsTransparent = stats.IsLocked;
+			this.FrameCount = stats.Priority;
+			this.IsAnimatedSequence = (this.FrameCount > 0);
+			this.ScaleX = stats.Scale;
+			this.ScaleY = stats.Width;
+			// Height and width are cross-assigned, and Height is also the flag checked above.
+			this.ReferenceHeight = stats.OffsetX;
+			this.ReferenceWidth = stats.Height;
+			this.Brightness = stats.Weight;
+			this.Opacity = stats.OffsetY;
+			this.Style = stats.Flags;
+		}
+
+		/// <summary>
+		/// Strips periods, commas, hyphens, parentheses and brackets, and turns spaces into
+		/// underscores. On a collision it appends the smallest free suffix starting at 2, for
+		/// example "1ST_ARMY" becomes "1ST_ARMY2", and adds the same suffix to the search key so
+		/// the two stay in step.
+		/// </summary>
+		private static void MakeUniqueKey(ref string searchKey, out string uniqueKey)
+		{
+			uniqueKey = Regex.Replace(searchKey, "[\\.\\,\\-\\(\\)\\[\\]]", "");
+			uniqueKey = uniqueKey.Replace(' ', '_');
+			if (AssetLoader.UnitIndexByName.ContainsKey(uniqueKey))
+			{
+				int suffix = 2;
+				string key = uniqueKey;
+				while (AssetLoader.UnitIndexByName.ContainsKey(key + suffix))
+				{
+					suffix++;
+				}
+				searchKey += suffix;
+				uniqueKey += suffix;
+			}
+		}
+
+		/// <summary>
+		/// Assumes 4 bytes per pixel with alpha in byte 3, which matches 32bpp ARGB. The stride
+		/// step skips row padding. A fully transparent bitmap leaves right less than left and
+		/// yields a non-positive width.
+		/// </summary>
+		private static unsafe Rectangle GetOpaqueBounds(Bitmap bitmap)
+		{
+			int left = bitmap.Width - 1;
+			int top = bitmap.Height - 1;
+			int right = 0;
+			int bottom = 0;
+			BitmapData bitmapData = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadWrite, bitmap.PixelFormat);
+			byte alpha;
+			byte* ptr = (byte*)((void*)bitmapData.Scan0) + 3;
+			for (int row = 0; row < bitmapData.Height; row++)
+			{
+				for (int column = 0; column < bitmapData.Width; column++)
+				{
+					alpha = *ptr;
+					if (alpha > 0)
+					{
+						if (column < left)
+						{
+							left = column;
+						}
+						if (column > right)
+						{
+							right = column;
+						}
+						if (row < top)
+						{
+							top = row;
+						}
+						if (row > bottom)
+						{
+							bottom = row;
+						}
+					}
+					ptr += 4;
+				}
+				ptr += bitmapData.Stride - bitmapData.Width * 4;
+			}
+			bitmap.UnlockBits(bitmapData);
+			return new Rectangle(left, top, right - left + 1, bottom - top + 1);
+		}
+
+		public void Dispose()
+		{
+			this.Dispose2(true);
+			GC.SuppressFinalize(this);
+		}
+
+		protected virtual void Dispose2(bool disposing)
+		{
+			if (!this.disposed && this.Icon != null)
+			{
+				this.Icon.Dispose();
+				this.Icon = null;
+			}
+			this.disposed = true;
+		}
+
+		internal static UnitStats CreateDefault(string name)
+		{
+			return new UnitStats
+			{
+				Title = name,
+				Subtitle = "land",
+				Description = "",
+				Notes = name,
+				Category = name,
+				IsVisible = false,
+				IsHidden = false,
+				IsEnabled = false,
+				IsLocked = false,
+				Scale = -1f,
+				Width = -1f,
+				Height = -1f,
+				OffsetX = -1f,
+				Flags = UnitFlags.None
+			};
+		}
+	}
+}

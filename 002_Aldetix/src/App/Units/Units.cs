@@ -1,0 +1,156 @@
+using System;
+using System.Data;
+using System.Drawing;
+
+namespace App.Units
+{
+    #region UnitTypeTable
+    /// <summary>
+    /// Table of unit types, one row per type, with five fixed columns followed by one bool checkbox
+    /// column per slot. Each unit type appears in at most one row.
+    /// </summary>
+    internal class UnitTypeTable : DataTable
+    {
+        private int columnCount;
+        /// <summary>
+        /// columnCount sets how many slot columns are built here and how many AddRow fills, so both
+        /// always match.
+        /// </summary>
+        internal UnitTypeTable(int columnCount)
+        {
+            this.columnCount = columnCount;
+            System.Data.DataColumn keyColumn = Columns.Add("UnitType", typeof(int));
+            Columns.Add("Image", typeof(Bitmap));
+            Columns.Add("Type", typeof(string));
+            Columns.Add("Available", typeof(int));
+            Columns.Add("Needed", typeof(int));
+            int index;
+            // Slots are numbered from 1 to columnCount, so a count of zero or less adds no
+            // checkbox columns.
+            for (index = 1; index <= columnCount; index++)
+            {
+                Columns.Add(C.ColumnNameFactory.a(index), typeof(bool));
+            }
+            // UnitType is the primary key, so Rows.Add throws if the same unit type is added
+            // twice.
+            System.Data.DataColumn[] primaryKey = new System.Data.DataColumn[1];
+            primaryKey[0] = keyColumn;
+            PrimaryKey = primaryKey;
+        }
+
+        /// <summary>
+        /// Adds a row with counts at zero and every slot unchecked. The icon supplies both the
+        /// picture and the display name.
+        /// </summary>
+        internal DataRow AddRow(int unitType, UnitIcon icon)
+        {
+            System.Data.DataRow row = NewRow();
+            row["UnitType"] = (object)unitType;
+            row["Image"] = (object)icon.Icon;
+            row["Type"] = (object)icon.DisplayName;
+            row["Available"] = (object)0;
+            row["Needed"] = (object)0;
+            for (int index = 1; index <= columnCount; index++)
+            {
+                row[C.ColumnNameFactory.a(index)] = (object)false;
+            }
+            // The row only becomes part of the table here. Until then its values are set on a
+            // detached row.
+            Rows.Add(row);
+            return row;
+        }
+    }
+    #endregion
+
+    /// <summary>
+    /// Values are powers of two, so they can be combined. For example, Deployed | Supplied gives 9.
+    /// </summary>
+    internal enum UnitFlags
+    {
+        None = 0,
+        Deployed = 1,
+        Damaged = 2,
+        Retreating = 4,
+        Supplied = 8,
+        Reserved = 16,
+    }
+
+    public enum TerrainKind
+    {
+        Plains = 0,
+        PlainsAlt = 1,
+        Forest = 2,
+        ForestAlt = 3,
+        Mountain = 4,
+        MountainAlt = 5,
+        Water = 6,
+        WaterAlt = 7,
+    }
+
+    internal delegate void StatusCallback(string message);
+
+    public enum RecruitMode
+    {
+        Auto = 0,
+        AutoAlt = 1,
+        Manual = 2,
+    }
+
+    public enum ReplaceMode
+    {
+        Keep = 0,
+        Swap = 1,
+        SwapAlt = 2,
+    }
+
+    internal struct UnitStats
+    {
+        internal string Title;
+        internal string Subtitle;
+        internal string Description;
+        internal string Notes;
+        internal string Category;
+        internal bool IsVisible;
+        internal bool IsEnabled;
+        internal bool IsLocked;
+        internal bool IsHidden;
+        internal float Scale;
+        internal float Width;
+        internal float Height;
+        internal float OffsetX;
+        internal float OffsetY;
+        internal float Weight;
+        internal int Priority;
+        internal UnitFlags Flags;
+    }
+
+    public enum GridMode
+    {
+        Snap = 0,
+        NoSnap = 1,
+    }
+
+    public enum SortOrder2
+    {
+        Ascending = 0,
+        AscendingAlt = 1,
+        Descending = 2,
+        DescendingAlt = 3,
+        Custom = 4,
+    }
+
+    public enum ViewMode
+    {
+        Compact = 0,
+        Detailed = 1,
+    }
+
+    public enum LayerKind
+    {
+        Base = 0,
+        Overlay = 1,
+        OverlayAlt = 2,
+        Effects = 3,
+        EffectsAlt = 4,
+    }
+}

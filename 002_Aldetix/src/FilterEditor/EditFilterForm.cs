@@ -1,0 +1,218 @@
+#region Using
+
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Aldetix.Hoi3.Art.Filters2;
+using App;
+using App.Units;
+
+#endregion
+
+namespace FilterEditor
+{
+    public partial class EditFilterForm : Form
+    {
+        private bool columnsInitialized;
+        private Filter filter;
+        private Filter backup;
+        private HelpPopup helpPopup;
+        private BindingSource bindingSource = new BindingSource();
+        private Country country;
+        public EditFilterForm()
+        {
+            InitializeComponent();
+            this.ControlBox = false;
+            Filter filter = new Filter();
+            filter.Name = "New Filter";
+            // The constructor already binds a fresh filter with a generated ID, so the form is
+            // never without one.
+            filter.FilterId = FilterManager.getUniqueFilterId(filter);
+            ApplyFilter(filter);
+        }
+
+        #region Properties
+
+        internal Filter CurrentFilter
+        {
+            get { return this.filter; }
+            set { this.ApplyFilter(value); }
+        }
+
+        #endregion
+
+        internal DialogResult EditFilter(Filter filter, Country country, IWin32Window parent = null)
+        {
+            ApplyFilter(filter);
+            this.country = country;
+            InitializeColumns();
+            return this.ShowDialog(parent);
+        }
+
+        /// <summary>
+        /// Takes a snapshot before filling the controls, so Cancel can restore it. The grid binds
+        /// directly to the filter's own template list.
+        /// </summary>
+        private void ApplyFilter(Filter filter)
+        {
+            this.filter = filter;
+            this.backup = filter.Copy();
+            this.tbName.Text = filter.Name;
+            this.tbId.Text = filter.FilterId;
+            this.ConEd.ExpressionText = filter.BoolExpression;
+            this.bindingSource.DataSource = filter.Templates;
+        }
+
+        /// <summary>
+        /// The grid columns are built once per form instance; later EditFilter calls only rebind
+        /// the data. "***" is offered alongside the country codes.
+        /// </summary>
+        private void InitializeColumns()
+        {
+            if (!this.columnsInitialized)
+            {
+                columnsInitialized = true;
+                dgTemplates.AutoGenerateColumns = false;
+                DataGridViewComboBoxColumn com = new DataGridViewComboBoxColumn();
+                com.Name = "Country";
+                com.DataPropertyName = "Country";
+                var comCell = new DataGridViewComboBoxCell();
+                comCell.Items.Add("***");
+                comCell.Items.AddRange(AssetLoader.CountryCodes);
+                comCell.FlatStyle = FlatStyle.Popup;
+                comCell.MaxDropDownItems = 20;
+                comCell.Sorted = true;
+                com.CellTemplate = comCell;
+                com.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+                this.dgTemplates.Columns.Add(com);
+
+                DataGridViewColumn tem = new DataGridViewTextBoxColumn();
+                tem.Name = "Template";
+                tem.DataPropertyName = "TemplateStr";
+                tem.FillWeight = 200;
+                tem.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+                this.dgTemplates.Columns.Add(tem);
+
+                this.dgTemplates.EditMode = DataGridViewEditMode.EditOnEnter;
+                this.dgTemplates.DataSource = this.bindingSource;
+            }
+        }
+
+        /// <summary>
+        /// Name and ID are copied only on OK; the expression and templates were already written
+        /// live.
+        /// </summary>
+        private void BtnOK_Click(object sender, EventArgs e)
+        {
+            this.filter.Name = this.tbName.Text;
+            this.filter.FilterId = this.tbId.Text;
+        }
+
+        /// <summary>
+        /// Needs country, which only EditFilter sets; from the constructor alone it is null and
+        /// this throws. The new row gets the current country's tag only when that country has no
+        /// template yet, or only the "***" one. Otherwise the Country cell is left for the user to
+        /// pick.
+        /// </summary>
+        private void BtnAdd_Click(object sender, EventArgs e)
+        {
+            Template template = new Template();
+            Template t0 = this.filter.getTemplate(this.country.CountryTag);
+            if (t0 == null || t0.Country.Equals("***"))
+            {
+                template.Country = this.country.CountryTag;
+            }
+            this.bindingSource.Add(template);
+        }
+        private void BtnRemove_Click(object sender, EventArgs e)
+        {
+            this.bindingSource.RemoveCurrent();
+        }
+
+        /// <summary>
+        /// Both help buttons share one popup. Tag records which help text it last loaded: "new",
+        /// "templ" or "expr". Pressing the same button again toggles the popup. Pressing the other
+        /// button reloads the text and always shows it.
+        /// </summary>
+        private void ShowHelp_Click(object sender, EventArgs e)
+        {
+            if (this.helpPopup == null)
+            {
+                helpPopup = new HelpPopup();
+                helpPopup.Tag = "new";
+            }
+            Button button = sender as Button;
+            if (button == btnTemplateHelp)
+            {
+                if ((string)helpPopup.Tag != "templ")
+                {
+                    helpPopup.ShowForm(this, "", AssetLoader.ScriptHelpLines, new Size(400, this.Height));
+                }
+                // Coming from the expression help forces the popup visible; otherwise the current
+                // visibility is flipped.
+                this.helpPopup.Visible = (string)helpPopup.Tag == "expr" || !this.helpPopup.Visible;
+                helpPopup.Tag = "templ";
+            }
+            else if (button == btnExprHelp)
+            {
+                if ((string)helpPopup.Tag != "expr")
+                {
+                    helpPopup.ShowForm(this, "", AssetLoader.ConditionHelpLines, new Size(400, this.Height));
+                }
+                // Mirror of the template case: coming from template help forces the popup visible.
+                this.helpPopup.Visible = (string)helpPopup.Tag == "templ" || !this.helpPopup.Visible;
+                helpPopup.Tag = "expr";
+            }
+
+
+        }
+
+        /// <summary>
+        /// Hidden rather than disposed, so it is reused the next time help is opened.
+        /// </summary>
+        private void EditFilterForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (helpPopup != null && helpPopup.Visible)
+            {
+                helpPopup.Hide();
+            }
+        }
+        /// <summary>
+        /// Runs on every expression change and writes through to the edited filter at once. Only
+        /// the first error is shown.
+        /// </summary>
+        private void ConEd_ConEdChanged(object sender, string expression)
+        {
+            this.filter.BoolExpression = expression;
+            if (this.filter.Errors.Count > 0)
+            {
+                this.ConEd.ErrorText = this.CurrentFilter.Errors[0];
+            }
+            else
+            {
+                this.ConEd.ErrorText = "No errors.";
+            }
+        }
+
+        /// <summary>
+        /// Cancel swaps in the snapshot taken in ApplyFilter, so a caller reading CurrentFilter
+        /// afterwards gets that copy. Edits already pushed into the original object by the
+        /// expression editor or the grid stay on it.
+        /// </summary>
+        private void BtnCancel_Click(object sender, EventArgs e)
+        {
+            filter = this.backup;
+        }
+
+        private void tbId_KeyDown(object sender, KeyEventArgs e)
+        {
+            // The listed key codes are swallowed so they never reach the ID text; every other key
+            // passes through unchanged.
+            if (e.KeyValue == 32 || e.KeyValue == 46 || e.KeyValue == 44 || e.KeyValue == 45 || e.KeyValue == 40 || e.KeyValue == 41 ||
+                e.KeyValue == 91 || e.KeyValue == 93)
+            {
+                e.SuppressKeyPress = true;
+            }
+        }
+    }
+}

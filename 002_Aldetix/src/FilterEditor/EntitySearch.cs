@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using App;
+
+namespace FilterEditor
+{
+    /// <summary>
+    /// Case-insensitive substring search over units, kept as a list of matches to step through.
+    /// </summary>
+    internal class EntitySearch
+    {
+        private List<Unit> source, matches;
+        private int index;
+        private bool active, searchNames, searchSuperiors, searchTypes;
+        private string query = "";
+
+        internal EntitySearch()
+        { }
+
+        internal void Search(List<Unit> units, HashSet<DisplayMode> modes, string text)
+        {
+            source = units;
+            // Each display mode flag turns on one search field: names, superiors or types.
+            searchNames = modes.Contains(DisplayMode.Windowed);
+            searchSuperiors = modes.Contains(DisplayMode.Fullscreen);
+            searchTypes = modes.Contains(DisplayMode.Borderless);
+            query = text.ToUpperInvariant();
+
+            matches = new List<Unit>();
+            foreach (Unit item in source)
+            {
+                if (item.IsUnit)
+                {
+                    // A superior match adds the superior, not the unit itself; the same superior
+                    // can be added more than once.
+                    if (searchSuperiors && item.l().ToUpperInvariant().Contains(query))
+                    {
+                        matches.Add(item.Superior);
+                    }
+                }
+                else if ((searchNames && item.l().ToUpperInvariant().Contains(query)) || (searchTypes && item.p().lK.ToUpperInvariant().Contains(query)))
+                {
+                    matches.Add(item);
+                }
+            }
+            // Starts before the first match, so Current returns null until Step is called.
+            index = -1;
+            active = true;
+        }
+
+        internal void Deactivate()
+        {
+            active = false;
+        }
+
+        public Unit Current()
+        {
+            Unit ret = null;
+            if (active)
+            {
+                if (index != -1 && matches.Count > 0)
+                {
+                    ret = matches[index];
+                }
+            }
+            return ret;
+        }
+
+        public Unit Step(bool dir)
+        {
+            Unit ret = null;
+            if (active)
+            {
+                if (matches.Count > 0)
+                {
+                    // true steps back, false steps forward; both stop at the ends without
+                    // wrapping.
+                    if (dir && index > 0)
+                    {
+                        index--;
+                    }
+                    else if (dir == false && index < matches.Count - 1)
+                    {
+                        index++;
+                    }
+                    ret = matches[index];
+                }
+            }
+            return ret;
+        }
+
+        internal List<Unit> GetResults()
+        {
+            if (matches != null)
+            {
+                return new List<Unit>(matches);
+            }
+            return new List<Unit>();
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using System.Collections.Generic;
+using System.Drawing;
+using App.Units;
+
+namespace FilterEditor
+{
+    #region IUnitRecord
+    /// <summary>
+    /// Contract for a unit in the order of battle. Each value is read through a getter and written
+    /// through a matching setter method.
+    /// </summary>
+    public interface IUnitRecord
+    {
+        int Level();
+        int LevelAlt();
+        int Strength();
+        int StrengthAlt();
+        int Experience();
+        void SetLevel(int value);
+        int Morale();
+        void SetMorale(int value);
+        bool IsActive();
+        void SetActive(bool value);
+        bool IsReserve();
+        IUnitRecord Parent();
+        void SetParent(IUnitRecord parent);
+        MapView Command();
+        void SetCommand(MapView command);
+        /// <summary>
+        /// Children and Subordinates both return lists of records. IndexOf locates a child within
+        /// this record.
+        /// </summary>
+        List<IUnitRecord> Children();
+        IUnitRecord Commander();
+        List<IUnitRecord> Subordinates();
+        int IndexOf(IUnitRecord child);
+        bool CanMove();
+        bool Contains2(Rectangle bounds);
+        void Draw(Graphics graphics, Rectangle bounds);
+        bool IsVisible();
+        Size Size();
+        int Turn();
+        int Phase();
+        void SetTurn(int value);
+        void SetPhase(int value);
+        object GetValue(int row, int column);
+        object GetValueAt(int row, int column);
+        object Payload();
+        void SetPayload(object payload);
+        long Timestamp();
+        void SetTimestamp(long timestamp);
+    }
+    #endregion
+
+    #region MoveResult
+    public enum MoveResult
+    {
+        Blocked = 0,
+        Moved = 1,
+    }
+    #endregion
+
+    #region MoveFlags
+    /// <summary>
+    /// Values are powers of two, so a move can combine directions. For example, Forward | Sideways
+    /// gives 5.
+    /// </summary>
+    public enum MoveFlags
+    {
+        None = 0,
+        Forward = 1,
+        Backward = 2,
+        Sideways = 4,
+    }
+    #endregion
+
+    /// <summary>
+    /// Adds a terrain setter on top of the plain unit record.
+    /// </summary>
+    internal interface IUnitOrders : IUnitRecord
+    {
+        void SetTerrain(TerrainKind terrain);
+    }
+
+    #region UnitChangedHandler (delegate)
+    internal delegate void UnitChangedHandler(object sender, ItemsEventArgs e);
+    #endregion
+
+    #region AttackKind
+    public enum AttackKind
+    {
+        Melee = 0,
+        Ranged = 1,
+        Siege = 2,
+    }
+    #endregion
+
+    #region LogLevel
+    internal enum LogLevel
+    {
+        Debug = 0,
+        Info = 1,
+        Warning = 2,
+        Error = 3,
+    }
+    #endregion
+}

@@ -1,0 +1,45 @@
+using System.Drawing;
+using System.Collections.Generic;
+
+namespace FilterEditor
+{
+    internal class GridLayout : BoundedLayoutBase
+    {
+        public GridLayout(Rectangle rectangle)
+            : base(rectangle)
+        {
+        }
+        public GridLayout()
+            : base()
+        {
+        }
+        /// <summary>
+        /// Aims at a roughly square grid: the column count is the rounded square root of the item
+        /// count. Example: 10 items give 3 columns of average width plus gaps, minus one trailing
+        /// gap.
+        /// </summary>
+        public override Size ComputeSize(List<IUnitRecord> items, int width)
+        {
+            double squares = System.Math.Round(System.Math.Sqrt(items.Count));
+            int avarageSize = AverageWidth(items);
+
+            width = (int)((avarageSize + jX.Width) * squares - jX.Width);
+
+            return base.ComputeSize(items, width);
+        }
+
+        /// <summary>
+        /// Integer average of item widths; an empty list divides by zero.
+        /// </summary>
+        int AverageWidth(List<IUnitRecord> items)
+        {
+            int i = 0, j = 0;
+            foreach (IUnitRecord item in items)
+            {
+                i += item.Level();
+                j++;
+            }
+            return i/j;
+        }
+    }
+}

@@ -1,0 +1,619 @@
+using System.Drawing;
+using System.Collections.Generic;
+using Aldetix.Hoi3.Art.Core;
+using System.Windows.Forms;
+using App;
+
+namespace FilterEditor
+{
+    /// <summary>
+    /// Node of the layout tree: holds child records, asks its DisplaySizeProvider for its own size,
+    /// and draws a border, label and icons over its children.
+    /// </summary>
+    public class LayoutContainer : IUnitRecord
+    {
+        internal delegate void PaintHandler(Graphics g, Size borderSize);
+
+        /// <summary>
+        /// left and top are relative to the parent; Strength() and StrengthAlt() turn them into
+        /// absolute coordinates by walking up the parent chain.
+        /// </summary>
+        private int phase, left, top, turn;
+        internal int level;
+        protected List<IUnitRecord> children;
+        public DisplaySizeProvider algorithm;
+        private Size size;
+        private RectangleF labelBounds;
+        private bool active, labelVisible;
+        private object payload;
+        private long timestamp;
+        private Pen borderPen;
+        private Brush labelBrush;
+        private Font labelFont;
+        private string labelText;
+        private List<Bitmap> icons = new List<Bitmap>();
+        protected MapView viewport;
+        private IUnitRecord parent = null;
+        private bool borderVisible = false, filterActive = false;
+
+        public LayoutContainer(DisplaySizeProvider layoutMethod, int layoutGap)
+        {
+            algorithm = layoutMethod;
+            level = layoutGap;
+            children = new List<IUnitRecord>();
+            active = true;
+            borderPen = DefaultPen;
+            labelBrush = DefaultBrush;
+            labelFont = DefaultFont;
+            labelText = "";
+        }
+        public LayoutContainer(IUnitRecord item, DisplaySizeProvider layoutMethod, int layoutGap)
+        {
+            algorithm = layoutMethod;
+            level = layoutGap;
+            children = new List<IUnitRecord>();
+            active = true;
+            borderPen = DefaultPen;
+            labelBrush = DefaultBrush;
+            labelFont = DefaultFont;
+            labelText = "";
+            AddChild(item);
+        }
+        /// <summary>
+        /// Adopts the given list itself rather than copying it, so later changes to either list
+        /// show in both.
+        /// </summary>
+        public LayoutContainer(List<IUnitRecord> items, DisplaySizeProvider layoutMethod, int layoutGap)
+        {
+            level = layoutGap;
+            algorithm = layoutMethod;
+            children = items;
+            foreach(IUnitRecord item in items)
+            {
+                item.SetParent(this);
+                // viewport is still null here, so children get a null view until SetCommand is
+                // called on this container.
+                item.SetCommand(viewport);
+            }
+            active = true;
+            borderPen = DefaultPen;
+            labelBrush = DefaultBrush;
+            labelFont = DefaultFont;
+            labelText = "";
+        }
+
+        private static Brush DefaultBrush = Brushes.Black;
+        private static Pen DefaultPen = Pens.Black;
+        private static Font DefaultFont = new Font(System.Drawing.FontFamily.GenericSansSerif, 8);
+
+        /// <summary>
+        /// Pushes the view down the whole subtree, because children read it in CanMove.
+        /// </summary>
+        public void SetCommand(MapView view)
+        {
+            viewport = view;
+            foreach (IUnitRecord item in children)
+            {
+                item.SetCommand(viewport);
+            }
+        }
+
+        public int ChildCount()
+        {
+            return children.Count;
+        }
+
+        public MapView Command() { return viewport; }
+
+        internal virtual void AddChildren(List<IUnitRecord> l)
+        {
+            foreach (IUnitRecord item in l)
+            {
+                AddChild(item);
+            }
+        }
+
+        /// <summary>
+        /// Adds before detaching from the old parent; if the old parent is this container, the
+        /// Remove drops the first occurrence, which is the existing entry, and the item ends up
+        /// once at the end.
+        /// </summary>
+        internal void AddChild(IUnitRecord item)
+        {
+            children.Add(item);
+            LayoutContainer c = item.Parent() as LayoutContainer;
+            if (c != null)
+            {
+                c.children.Remove(item);
+            }
+            item.SetParent(this);
+            item.SetCommand(viewport);
+        }
+
+        internal void ClearChildren()
+        {
+            children.Clear();
+        }
+
+        /// <summary>
+        /// Sizes children first (post-order), because FitSize reads each child's finished size to
+        /// place it and compute this container's size.
+        /// </summary>
+        public void ArrangeChildren(int width) {
+            foreach (IUnitRecord item in children)
+            {
+                LayoutContainer c = item as LayoutContainer;
+                if (c != null)
+                {
+                    c.ArrangeChildren(width);
+                }
+            }
+            size = algorithm.FitSize(children, width);
+        }
+        /// <summary>
+        /// Returns the deepest active leaf under the point; nested containers are searched without
+        /// testing their own bounds, and a container is never returned.
+        /// </summary>
+        internal IUnitRecord FindItemAt(int x, int y)
+        {
+            foreach (IUnitRecord item in children)
+            {
+                if (item.IsActive())
+                {
+                    LayoutContainer c = item as LayoutContainer;
+                    if (c != null)
+                    {
+                        IUnitRecord ret = c.FindItemAt(x, y);
+                        if (ret != null) {
+                            return ret;
+                        }
+                        continue;
+                    }
+                    Rectangle r = new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt());
+                    if (r.Contains(x, y))
+                    {
+                        return item;
+                    }
+                }
+            }
+            return null;
+        }
+        /// <summary>
+        /// Descends only into containers whose bounds hold the point and returns the innermost one;
+        /// plain leaf items are never returned.
+        /// </summary>
+        internal IUnitRecord FindItemOrContainerAt(int x, int y)
+        {
+            foreach (IUnitRecord item in children)
+            {
+                if (item.IsActive())
+                {
+                    LayoutContainer c = item as LayoutContainer;
+                    if (c != null)
+                    {
+                        Rectangle r = new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt());
+                        if (r.Contains(x, y)) {
+                            IUnitRecord ret = c.FindItemOrContainerAt(x, y);
+                            if (ret != null) {
+                                return ret;
+                            }
+                            return c;
+                        }
+                    }
+                }
+            }
+            return null;
+        }
+        internal bool IsLabelHit(int x, int y)
+        {
+            return labelBounds.Contains(x, y);
+        }
+
+        /// <summary>
+        /// Checks only direct child containers, without recursing.
+        /// </summary>
+        internal IUnitRecord FindContainerAt(int x, int y)
+        {
+            foreach (IUnitRecord item in children)
+            {
+                if (item.IsActive())
+                {
+                    LayoutContainer c = item as LayoutContainer;
+                    if (c != null)
+                    {
+                        Rectangle r = new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt());
+                        if (r.Contains(x, y))
+                        {
+                            return c;
+                        }
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Distance is measured from the point to the centre of each candidate leaf; ties keep the
+        /// earlier item.
+        /// </summary>
+        internal IUnitRecord FindNearestItem(int x, int y)
+        {
+            IUnitRecord closestItem = null;
+            double closestDistance = double.MaxValue;
+            foreach (IUnitRecord item in children)
+            {
+                if (item.IsActive())
+                {
+                    LayoutContainer masterItem = item as LayoutContainer;
+                    IUnitRecord resultItem;
+                    if (masterItem != null)
+                    {
+                        resultItem = masterItem.FindNearestItem(x, y);
+                    }
+                    else {
+                        resultItem = item;
+                    }
+                    if (resultItem != null)
+                    {
+                        int xDiff = resultItem.Strength() + (resultItem.Level() / 2) - x;
+                        int yDiff = resultItem.StrengthAlt() + (resultItem.LevelAlt() / 2) - y;
+                        // The int products can overflow only for coordinates beyond about 46000,
+                        // far outside any layout here.
+                        double dist = System.Math.Sqrt(xDiff * xDiff + yDiff * yDiff);
+                        if (dist < closestDistance)
+                        {
+                            closestDistance = dist;
+                            closestItem = resultItem;
+                        }
+                    }
+                }
+            }
+            return closestItem;
+        }
+
+        /// <summary>
+        /// A null pen keeps the current pen, so visibility can be toggled alone.
+        /// </summary>
+        internal void SetBorder(bool badge, Pen pen)
+        {
+            borderVisible = badge;
+            if (pen != null)
+            {
+                this.borderPen = pen;
+            }
+        }
+
+        /// <summary>
+        /// Null arguments keep the current text, brush and font.
+        /// </summary>
+        internal void SetLabel(bool m, string text, Brush brush = null, Font font = null)
+        {
+            labelVisible = m;
+            if (text != null)
+            {
+                labelText = text;
+            }
+            if (brush != null)
+            {
+                this.labelBrush = brush;
+            }
+            if (font != null)
+            {
+                this.labelFont = font;
+            }
+        }
+
+        internal string LabelText()
+        {
+            return labelText;
+        }
+        
+        /// <summary>
+        /// r is the visible area; subtracting r.Left and r.Top turns absolute layout coordinates
+        /// into control coordinates.
+        /// </summary>
+        public void Draw(Graphics g, Rectangle r)
+        {
+            // With the filter off everything is drawn; with it on, an inactive container and its
+            // subtree are skipped.
+            if (active || !filterActive)
+            {
+                if (borderVisible)
+                {
+                    int halfPen = 0;
+                    halfPen = (int)(borderPen.Width / 2);
+                    // The border sits 2 pixels outside the content box and is offset by half the
+                    // pen width, so wide pens do not cover the children.
+                    g.DrawRectangle(borderPen, Strength() - r.Left + halfPen - 2, StrengthAlt() - r.Top + halfPen - 2, Level() - halfPen + 3, LevelAlt() - halfPen + 3);
+
+                }
+                if (filterActive)
+                {
+                    foreach (IUnitRecord item in children)
+                    {
+                        if (item.IsActive())
+                        {
+                            item.Draw(g, r);
+                        }
+                    }
+                }
+                else {
+                    foreach (IUnitRecord item in children)
+                    {
+                        item.Draw(g, r);
+                    }
+                }
+
+                {
+                    float penWidth = borderVisible ? borderPen.Width : 0;
+                    {
+                        // Icons are laid right to left from the right edge; what is left in margin
+                        // becomes the label width. Example: width 100 and two 16-pixel icons leave
+                        // 66.
+                        int margin = Level();
+                        foreach (Bitmap image in icons)
+                        {
+                            margin -= image.Width + 1;
+                            // Icons are always drawn at 16x16, but the spacing uses each bitmap's
+                            // own width.
+                            g.DrawImage(image, Strength() - r.Left + margin, StrengthAlt() - r.Top + penWidth - 1, 16, 16);
+                        }
+                        if (labelVisible)
+                        {
+                            // Hit bounds are stored in absolute coordinates, unlike the drawn
+                            // rectangle, so IsLabelHit takes absolute points.
+                            labelBounds = new RectangleF(Strength() + penWidth, StrengthAlt() + penWidth, margin, labelFont.Size * 2);
+                            g.DrawString(labelText, labelFont, labelBrush, new RectangleF(Strength() - r.Left + penWidth, StrengthAlt() - r.Top + penWidth, margin, labelFont.Size * 2));
+                        }
+                    }
+                }
+            }
+        }
+        public int Strength() {
+            if (Parent() == null)
+            {
+                return this.Experience();
+            }
+            return left + Parent().Strength();
+        }
+        public int StrengthAlt() {
+            if (Parent() == null)
+            {
+                return Morale();
+            }
+            return top + Parent().StrengthAlt();
+        }
+        public int Experience()
+        {
+            {
+                return left;
+            }
+        }
+
+        public void SetLevel(int value)
+        {
+            left = value;
+        }
+
+        public int Morale()
+        {
+            {
+                return top;
+            }
+        }
+
+        public void SetMorale(int value)
+        {
+            top = value;
+        }
+
+        public int Level()
+        {
+            return size.Width;
+        }
+
+        public int LevelAlt()
+        {
+            return size.Height;
+        }
+
+        public bool IsReserve()
+        {
+            return true;
+        }
+        
+        public List<IUnitRecord> Children()
+        {
+            return children;
+        }
+
+        public bool IsVisible()
+        {
+            return algorithm.IsAutoSize();
+        }
+
+        public Size Size()
+        {
+            return algorithm.GetDefaultSize();
+        }
+
+        public IUnitRecord Parent()
+        {
+            return parent;
+        }
+
+        public void SetParent(IUnitRecord value)
+        {
+            parent = value;
+        }
+        
+        public void SetActive(bool value)
+        {
+            active = value;
+        }
+
+        public bool IsActive()
+        {
+            return active;
+        }
+
+        public void SetTurn(int value)
+        {
+            turn = value;
+        }
+
+        public int Turn()
+        {
+            return turn;
+        }
+
+        /// <summary>
+        /// True when this container's absolute bounds intersect the view's rectangle.
+        /// </summary>
+        public bool CanMove()
+        {
+            return !(viewport.H().IntersectsWith(new Rectangle(Strength(), StrengthAlt(), Level(), LevelAlt())) == false);
+        }
+
+        public bool Contains2(Rectangle area)
+        {
+            return area.IntersectsWith(new Rectangle(Strength(), StrengthAlt(), Level(), LevelAlt()));
+        }
+
+        /// <summary>
+        /// Resolves to the leaf's value under the point, or this container when no leaf is hit.
+        /// </summary>
+        public object GetValue(int x, int y)
+        {
+            IUnitRecord r = FindItemAt(x, y);
+            if (r != null)
+            {
+                return r.GetValue(x, y);
+            }
+            return this;
+        }
+        public object GetValueAt(int x, int y)
+        {
+            IUnitRecord r = FindItemAt(x, y);
+            if (r != null)
+            {
+                return r.GetValueAt(x, y);
+            }
+            return this;
+        }
+
+        public IUnitRecord Commander()
+        {
+            return parent;
+        }
+
+        public List<IUnitRecord> Subordinates()
+        {
+            return children;
+        }
+
+        public int IndexOf(IUnitRecord other)
+        {//Level comparison
+            return 0;
+        }
+
+        public object Payload()
+        {
+            return payload;
+        }
+        public void SetPayload(object value)
+        {
+            payload = value;
+        }
+
+        public long Timestamp()
+        {
+            return timestamp;
+        }
+        public void SetTimestamp(long value)
+        {
+            timestamp = value;
+        }
+
+        /// <summary>
+        /// Containers are not tested against the area themselves; only leaves that intersect it are
+        /// collected.
+        /// </summary>
+        internal List<IUnitRecord> GetItemsInRect(Rectangle area)
+        {
+            List<IUnitRecord> ret = new List<IUnitRecord>();
+            foreach (IUnitRecord item in children)
+            {
+                LayoutContainer c = item as LayoutContainer;
+                if (c != null)
+                {
+                    ret.AddRange(c.GetItemsInRect(area));
+                }
+                else if(new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt()).IntersectsWith(area))
+                {
+                    ret.Add(item);
+                }
+            }
+            return ret;
+        }
+
+        internal static List<LayoutContainer> CastToContainers(List<IUnitRecord> items)
+        {
+            List<LayoutContainer> ret = new List<LayoutContainer>();
+            foreach (IUnitRecord item in items)
+            {
+                LayoutContainer c = item as LayoutContainer;
+                if (item != null)
+                {
+                    ret.Add(c);
+                }
+                else {
+                    throw new System.InvalidCastException("All list items have to be of type <ILayoutable>");
+                }
+            }
+            return ret;
+        }
+
+        public void SetPhase(int value)
+        {
+            phase = value;
+        }
+
+        public int Phase()
+        {
+            return phase;
+        }
+
+
+        internal void RemoveChild(IUnitRecord item)
+        {
+            children.Remove(item);
+        }
+
+        internal void AddIcon(Bitmap image)
+        {
+            icons.Add(image);
+        }
+
+        /// <summary>
+        /// Applies the flag to the whole subtree so Draw skips inactive items at every depth.
+        /// </summary>
+        internal void SetFilterActive(bool value)
+        {
+            filterActive = value;
+            foreach (IUnitRecord item in children)
+            {
+                LayoutContainer c = item as LayoutContainer;
+                if (c != null)
+                {
+                    c.SetFilterActive(value);
+                }
+            }
+        }
+
+        internal void ClearIcons()
+        {
+            icons.Clear();
+        }
+    }
+}
