@@ -24,6 +24,8 @@ namespace NumericLeftRight
         private static NumericSpinner _leftRightControl;
         private Int32 _minimum;
         private Int32 _maximum;
+        /// <summary>Mono's grid lacks the editing panel and some of the cell plumbing.</summary>
+        internal static readonly Boolean OnMono = Type.GetType("Mono.Runtime") != null;
         private static readonly DataGridViewContentAlignment AnyRightAlignment = DataGridViewContentAlignment.TopRight | DataGridViewContentAlignment.MiddleRight | DataGridViewContentAlignment.BottomRight;
         private static readonly DataGridViewContentAlignment AnyCenterAlignment = DataGridViewContentAlignment.TopCenter | DataGridViewContentAlignment.MiddleCenter | DataGridViewContentAlignment.BottomCenter;
         #endregion
@@ -206,7 +208,15 @@ namespace NumericLeftRight
         /// <inheritdoc/>
         public override void InitializeEditingControl(Int32 rowIndex, Object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            // Mono's text box cell puts a text box in place of the cell's own editing control, so
+            // there the base is skipped and the control is joined to the grid here.
+            if (!OnMono)
+                base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            else if (DataGridView.EditingControl is IDataGridViewEditingControl editor)
+            {
+                editor.EditingControlDataGridView = DataGridView;
+                editor.EditingControlRowIndex = rowIndex;
+            }
 
             var ctl = DataGridView.EditingControl as NumericSpinner;
             if (ctl != null)
@@ -344,8 +354,10 @@ namespace NumericLeftRight
                     // area.
                     _leftRightControl.Location = new Point(0, -_leftRightControl.Height - 100); // Put it far enough off screen that it won't accidentally flash in the corner.
 
-                    // Same integer-string rule as InitializeEditingControl. The shared spinner's
-                    // Value setter also clamps the number before it is drawn.
+                    // Same integer-string rule as InitializeEditingControl. The shared spinner
+                    // takes this cell's limits first, so its Value setter clamps to them.
+                    _leftRightControl.Minimum = Minimum;
+                    _leftRightControl.Maximum = Maximum;
                     if (formattedValue is string formattedSpinValue && formattedSpinValue.Length > 0)
                         _leftRightControl.Value = Int32.Parse(formattedSpinValue);
                     else
@@ -385,7 +397,8 @@ namespace NumericLeftRight
             DataGridViewCellStyle cellStyle,
             Boolean singleVerticalBorderAdded, Boolean singleHorizontalBorderAdded, Boolean isFirstDisplayedColumn, Boolean isFirstDisplayedRow)
         {
-            var editingControlRect = PositionEditingPanel(cellBounds, cellClip, cellStyle, singleVerticalBorderAdded, singleHorizontalBorderAdded, isFirstDisplayedColumn, isFirstDisplayedRow);
+            // Mono has no editing panel: there the control sits on the grid itself, over the cell.
+            var editingControlRect = OnMono ? cellBounds : PositionEditingPanel(cellBounds, cellClip, cellStyle, singleVerticalBorderAdded, singleHorizontalBorderAdded, isFirstDisplayedColumn, isFirstDisplayedRow);
             // Uses the same adjustment as Paint, so the live control covers exactly the painted
             // image.
             editingControlRect = GetAdjustedRectangle(editingControlRect, cellStyle);
@@ -548,8 +561,9 @@ namespace NumericLeftRight
             base.OnResize(eventargs);
 
             // The font is sized to the control height, with a floor of 6 px; a 22 px client height
-            // gives 17 px.
-            var font = new Font(Font.FontFamily, Math.Max(6, ClientSize.Height - 5), GraphicsUnit.Pixel);
+            // gives 17 px. Mono draws no text whose line does not fit whole, so there it is 15 px.
+            var fontHeight = NumericLeftRightCell.OnMono ? (ClientSize.Height - 4) * 5 / 6 : ClientSize.Height - 5;
+            var font = new Font(Font.FontFamily, Math.Max(6, fontHeight), GraphicsUnit.Pixel);
             SizeF size;
             using (var graphics = CreateGraphics())
             {

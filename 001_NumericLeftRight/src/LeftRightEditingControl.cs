@@ -32,7 +32,7 @@ namespace NumericLeftRight
         {
             // Formatted values are strings, which the cell parses with Int32.Parse.
             get => GetEditingControlFormattedValue(DataGridViewDataErrorContexts.Formatting);
-            set => Value = (Int32)value;
+            set => Value = Convert.ToInt32(value);
         }
 
         /// <inheritdoc/>
@@ -63,7 +63,8 @@ namespace NumericLeftRight
             var transparentColor = Color.FromKnownColor(KnownColor.Control);
 
             this.BackColor = transparentColor;
-            _dataGridView.EditingPanel.BackColor = transparentColor;
+            if (!NumericLeftRightCell.OnMono)
+                _dataGridView.EditingPanel.BackColor = transparentColor;
         }
 
         /// <inheritdoc/>

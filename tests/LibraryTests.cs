@@ -1,0 +1,88 @@
+using System.Linq;
+using System.Windows.Forms;
+using NumericLeftRight;
+using Xunit;
+
+public class LibraryTests
+{
+    class Radio : DoubleClickRadioButton
+    {
+        public void DoubleClickAt(int x, int y) => OnMouseDoubleClick(new MouseEventArgs(MouseButtons.Left, 2, x, y, 0));
+    }
+
+    class Popup : PopupListBox
+    {
+        public void Enter() => OnMouseEnter(System.EventArgs.Empty);
+    }
+
+    [Fact]
+    public void SpinnerButtonsEditTheCellWithinItsLimits()
+    {
+        using (var form = new Form())
+        {
+            var grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
+            var column = new NumericLeftRightColumn();
+            grid.Columns.Add(column);
+            grid.Rows.Add((object)28);
+            grid.Rows.Add((object)-8);
+            column.MinValue = -10;
+            column.MaxValue = 30;
+            form.Controls.Add(grid);
+            form.Show();
+
+            void Press(int row, string button, int times)
+            {
+                grid.CurrentCell = grid.Rows[row].Cells[0];
+                grid.BeginEdit(true);
+                var spinner = Assert.IsAssignableFrom<NumericSpinner>(grid.EditingControl);
+                var b = spinner.Controls.OfType<Button>().Single(c => c.Text == button);
+                for (int i = 0; i < times; i++)
+                    b.PerformClick();
+                grid.EndEdit();
+            }
+
+            Press(0, "+", 1);
+            Assert.Equal(29, grid.Rows[0].Cells[0].Value);
+            Press(0, "+", 3);
+            Assert.Equal(30, grid.Rows[0].Cells[0].Value);
+            Press(1, "-", 5);
+            Assert.Equal(-10, grid.Rows[1].Cells[0].Value);
+        }
+    }
+
+    [Fact]
+    public void RadioButtonReportsDoubleClick()
+    {
+        var radio = new Radio();
+        MouseEventArgs seen = null;
+        radio.MouseDoubleClicked += (s, e) => seen = e;
+        radio.DoubleClickAt(3, 4);
+        Assert.Equal(3, seen.X);
+    }
+
+    [Fact]
+    public void PopupListShowsItsOverlayOnTheHostFormAndHidesIt()
+    {
+        using (var form = new Form())
+        {
+            var other = new TextBox();
+            var list = new Popup { Width = 50, Height = 40, PopupWidth = 200, PopupEnabled = true };
+            list.Items.AddRange(new object[] { "a", "b", "c" });
+            form.Controls.Add(other);
+            form.Controls.Add(list);
+            list.HostForm = form;
+            form.Show();
+
+            list.Enter();
+            var overlay = list.GetActiveListBox();
+            Assert.NotSame(list, overlay);
+            Assert.Same(form, overlay.Parent);
+            Assert.Equal(200, overlay.Width);
+            Assert.Equal(3, overlay.Items.Count);
+
+            other.Focus();
+            Application.DoEvents();
+            Assert.Same(list, list.GetActiveListBox());
+        }
+    }
+}
