@@ -149,7 +149,7 @@ namespace App
 		{
 			string markerPath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "isPortable.txt");
 			runMode = File.Exists(markerPath) ? RunMode.Portable : RunMode.Normal;
-			AppLog.qb.Info(runMode == RunMode.Portable ? "Running in portable mode" : "Running in normal mode");
+			AppLog.Logger.Info(runMode == RunMode.Portable ? "Running in portable mode" : "Running in normal mode");
 			// runMode is already set above, so this GetRunMode call does not recurse into
 			// detection.
 			if (GetRunMode() == RunMode.Portable)
@@ -162,10 +162,10 @@ namespace App
 				if (!Directory.Exists(storagePath))
 				{
 					Directory.CreateDirectory(storagePath);
-					AppLog.qb.Info("Created storage folder");
+					AppLog.Logger.Info("Created storage folder");
 				}
 			}
-			AppLog.qb.Info("Storage folder: " + storagePath);
+			AppLog.Logger.Info("Storage folder: " + storagePath);
 		}
 		internal static void LoadAssets()
 		{
@@ -179,19 +179,19 @@ namespace App
 				// Order matters: units need localisation for their names, technologies need Units
 				// to attach to, and unit models need UnitIndexByKey and Technologies. The map
 				// comes last because it also takes Localisation.
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadLocalisation));
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadUnits));
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadLeaders));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadLocalisation));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadUnits));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadLeaders));
 				status.SetMarqueeStyle();
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadCountryCodes));
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadCountryColors));
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadFormationData));
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadInfoAreaAssets));
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadCountryFlags));
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.CreateMarkers));
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadSpecialIcons));
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadTechnologies));
-				BackgroundTask.A(new BackgroundTask.Bc(AssetLoader.LoadUnitModels));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadCountryCodes));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadCountryColors));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadFormationData));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadInfoAreaAssets));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadCountryFlags));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.CreateMarkers));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadSpecialIcons));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadTechnologies));
+				BackgroundTask.Run(new BackgroundTask.Work(AssetLoader.LoadUnitModels));
 				status.SetContinuousStyle();
 				AssetLoader.LoadMap(StatusForm.GetInstance());
 				// Set only after every step finished; any exception leaves it false and is
@@ -199,7 +199,7 @@ namespace App
 				AssetLoader.assetsLoaded = true;
 				status.ShowStatus(messageIndex);
 				status.SetPrefix("");
-				AppLog.qb.Info("Assets loaded");
+				AppLog.Logger.Info("Assets loaded");
 			}
 			catch (Exception ex)
 			{
@@ -229,8 +229,8 @@ namespace App
 			// definitions source and the provinces bitmap still match the stored ones; any change
 			// to either forces a rebuild.
 			bool upToDate = File.Exists(mapPath)
-				&& bZ.A(bZ.A(Folders.CO), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions)
-				&& bZ.A(bZ.A(Folders.Co), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap);
+				&& FileHash.Matches(FileHash.Compute(Folders.CO), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions)
+				&& FileHash.Matches(FileHash.Compute(Folders.Co), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap);
 			if (!upToDate)
 			{
 				// Progress range 1..4 matches MapBuildSteps.
@@ -240,8 +240,8 @@ namespace App
 				// The binary is written before the new hashes are stored, so a failed build leaves
 				// the old hashes and the next start rebuilds again.
 				AssetLoader.MapBuilder.SaveBinary(mapPath);
-				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap = bZ.A(bZ.A(Folders.Co));
-				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions = bZ.A(bZ.A(Folders.CO));
+				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap = FileHash.ToText(FileHash.Compute(Folders.Co));
+				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions = FileHash.ToText(FileHash.Compute(Folders.CO));
 				Aldetix.Hoi3.Art.InternalSettings.Save();
 				status.ShowStatus(-1);
 				return;
@@ -258,7 +258,7 @@ namespace App
 			{
 				// Each file is merged into the same dictionary, which is passed back in, so later
 				// files can add to entries from earlier ones.
-				AssetLoader.Localisation = CsvFile.A(file, ';', AssetLoader.Localisation);
+				AssetLoader.Localisation = CsvFile.Load(file, ';', AssetLoader.Localisation);
 			}
 			StatusForm.GetInstance().ShowStatus(-1);
 		}
@@ -289,7 +289,7 @@ namespace App
 			{
 				if (source == null)
 				{
-					AppLog.qb.Warn("" + path + " not found - using error image");
+					AppLog.Logger.Warn("" + path + " not found - using error image");
 					graphics.Clear(Color.Red);
 				}
 				else
@@ -436,7 +436,7 @@ namespace App
 					loaded++;
 				}
 			}
-			AppLog.qb.Debug(string.Concat(new object[]
+			AppLog.Logger.Debug(string.Concat(new object[]
 			{
 				"Loaded ",
 				loaded,
@@ -477,7 +477,7 @@ namespace App
 		static void LoadLeaders()
 		{
 			StatusForm.GetInstance().LogMessage("Loading leaders");
-			List<ConfigNode> traits = ConfigReader.B(AssetLoader.Folders.Cn).iD;
+			List<ConfigNode> traits = ConfigReader.Read(AssetLoader.Folders.Cn).setElements;
 			AssetLoader.TraitIndexByName = new Dictionary<string, int>();
 			AssetLoader.TraitNames = new Dictionary<int, string>();
 			// Sized for all trait nodes; duplicates are skipped, so trailing slots stay null.
@@ -488,16 +488,16 @@ namespace App
 				while (enumerator.MoveNext())
 				{
 					ConfigNode trait = enumerator.Current;
-					if (!AssetLoader.TraitIndexByName.ContainsKey(trait.iC))
+					if (!AssetLoader.TraitIndexByName.ContainsKey(trait.Code))
 					{
-						AssetLoader.TraitIndexByName.Add(trait.iC, index);
-						string displayName = trait.iC.Replace('_', ' ');
+						AssetLoader.TraitIndexByName.Add(trait.Code, index);
+						string displayName = trait.Code.Replace('_', ' ');
 						// Underscores become spaces and the first letter is upper-cased, so
 						// "old_guard" shows as "Old guard". An empty trait name would throw here.
 						displayName = char.ToUpper(displayName[0], CultureInfo.InvariantCulture) + displayName.Substring(1);
 						AssetLoader.TraitNames.Add(index, displayName);
-						string iconPath = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.CK, "icon_" + trait.iC + ".dds"));
-						AppLog.qb.Debug("Loading " + iconPath);
+						string iconPath = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.CK, "icon_" + trait.Code + ".dds"));
+						AppLog.Logger.Debug("Loading " + iconPath);
 						Bitmap icon = AssetLoader.LoadBitmap(iconPath);
 						if (icon == null)
 						{
@@ -510,7 +510,7 @@ namespace App
 					}
 					else
 					{
-						AppLog.qb.Warn("Ignored duplicate trait [" + trait.iC + "] in " + AssetLoader.Folders.Cn);
+						AppLog.Logger.Warn("Ignored duplicate trait [" + trait.Code + "] in " + AssetLoader.Folders.Cn);
 					}
 				}
 			}
@@ -546,21 +546,21 @@ namespace App
 		static void LoadUnits()
 		{
 			StatusForm.GetInstance().LogMessage("Loading units");
-			AppLog.qb.Info("Loading units");
+			AppLog.Logger.Info("Loading units");
 			AssetLoader.InitUnitGroups();
 			int index = 0;
 			string spritePrefix = "GFX_small_counter_";
 			ConfigNode counterGfxRoot = new ConfigNode("CounterGfxRoot");
 			foreach (string gfxFile in AssetLoader.Folders.CS)
 			{
-				ConfigNode spriteTypes = ConfigReader.B(gfxFile).iD[0];
-				if (spriteTypes.iC.Equals("spriteTypes"))
+				ConfigNode spriteTypes = ConfigReader.Read(gfxFile).setElements[0];
+				if (spriteTypes.Code.Equals("spriteTypes"))
 				{
 					// Sprites are visited from last to first, so the order in counterGfxRoot
 					// differs from file order; the first match on name wins below.
-					for (int j = spriteTypes.iD.Count - 1; j >= 0; j--)
+					for (int j = spriteTypes.setElements.Count - 1; j >= 0; j--)
 					{
-						spriteTypes.iD[j].a(counterGfxRoot);
+						spriteTypes.setElements[j].MoveTo(counterGfxRoot);
 					}
 				}
 			}
@@ -572,53 +572,53 @@ namespace App
 			StatusForm.GetInstance().SetProgressRange(1L, files.Count);
 			foreach (string file in files)
 			{
-				ConfigNode root = ConfigReader.B(file);
-				using (List<ConfigNode>.Enumerator enumerator = root.iD.GetEnumerator())
+				ConfigNode root = ConfigReader.Read(file);
+				using (List<ConfigNode>.Enumerator enumerator = root.setElements.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
 						ConfigNode unitNode = enumerator.Current;
 						UnitStats stats = default(UnitStats);
-						stats.Subtitle = unitNode.A("type").ic;
-						ConfigNode entry = unitNode.A("is_sub");
-						stats.IsVisible = (entry != null && entry.ic.Equals("yes"));
-						entry = unitNode.A("unit_group");
+						stats.Subtitle = unitNode.GetChild("type").Value;
+						ConfigNode entry = unitNode.GetChild("is_sub");
+						stats.IsVisible = (entry != null && entry.Value.Equals("yes"));
+						entry = unitNode.GetChild("unit_group");
 						// Group names not in UnitGroupByKey fall back to the default flags.
-						stats.Flags = ((entry != null && AssetLoader.UnitGroupByKey.ContainsKey(entry.ic)) ? AssetLoader.UnitGroupByKey[entry.ic] : default(UnitFlags));
-						entry = unitNode.A("is_cag");
-						stats.IsHidden = (entry != null && entry.ic.Equals("yes"));
-						entry = unitNode.A("transport");
-						stats.IsEnabled = (entry != null && entry.ic.Equals("yes"));
-						entry = unitNode.A("capital");
-						stats.IsLocked = (entry != null && entry.ic.Equals("yes"));
-						entry = unitNode.A("carrier_size");
-						stats.Priority = ((entry == null) ? 0 : int.Parse(entry.ic, CultureInfo.InvariantCulture));
+						stats.Flags = ((entry != null && AssetLoader.UnitGroupByKey.ContainsKey(entry.Value)) ? AssetLoader.UnitGroupByKey[entry.Value] : default(UnitFlags));
+						entry = unitNode.GetChild("is_cag");
+						stats.IsHidden = (entry != null && entry.Value.Equals("yes"));
+						entry = unitNode.GetChild("transport");
+						stats.IsEnabled = (entry != null && entry.Value.Equals("yes"));
+						entry = unitNode.GetChild("capital");
+						stats.IsLocked = (entry != null && entry.Value.Equals("yes"));
+						entry = unitNode.GetChild("carrier_size");
+						stats.Priority = ((entry == null) ? 0 : int.Parse(entry.Value, CultureInfo.InvariantCulture));
 						// max_strength and maximum_speed have no fallback; a unit entry without
 						// them throws and aborts loading.
-						stats.Scale = float.Parse(unitNode.A("max_strength").ic, CultureInfo.InvariantCulture);
-						stats.Weight = float.Parse(unitNode.A("maximum_speed").ic, CultureInfo.InvariantCulture);
-						entry = unitNode.A("range");
-						stats.OffsetY = ((entry == null) ? 0f : float.Parse(entry.ic, CultureInfo.InvariantCulture));
-						entry = unitNode.A("build_cost_manpower");
-						stats.Width = ((entry == null) ? 0f : float.Parse(entry.ic, CultureInfo.InvariantCulture));
-						entry = unitNode.A("priority");
-						stats.OffsetX = ((entry == null) ? 0f : float.Parse(entry.ic, CultureInfo.InvariantCulture));
-						entry = unitNode.A("softness");
+						stats.Scale = float.Parse(unitNode.GetChild("max_strength").Value, CultureInfo.InvariantCulture);
+						stats.Weight = float.Parse(unitNode.GetChild("maximum_speed").Value, CultureInfo.InvariantCulture);
+						entry = unitNode.GetChild("range");
+						stats.OffsetY = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						entry = unitNode.GetChild("build_cost_manpower");
+						stats.Width = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						entry = unitNode.GetChild("priority");
+						stats.OffsetX = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						entry = unitNode.GetChild("softness");
 						// softness defaults to 100 when absent.
-						stats.Height = ((entry == null) ? 100f : float.Parse(entry.ic, CultureInfo.InvariantCulture));
-						stats.Title = unitNode.iC;
+						stats.Height = ((entry == null) ? 100f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.Title = unitNode.Code;
 						stats.Description = "";
-						using (List<ConfigNode>.Enumerator spriteEnumerator = counterGfxRoot.iD.GetEnumerator())
+						using (List<ConfigNode>.Enumerator spriteEnumerator = counterGfxRoot.setElements.GetEnumerator())
 						{
 							while (spriteEnumerator.MoveNext())
 							{
 								ConfigNode sprite = spriteEnumerator.Current;
 								// Sprite names are quoted in the gfx files, so quotes are stripped
 								// before comparing with "GFX_small_counter_" + unit name.
-								bool matches = sprite.A("name").ic.Replace("\"", "").Equals(spritePrefix + stats.Title);
+								bool matches = sprite.GetChild("name").Value.Replace("\"", "").Equals(spritePrefix + stats.Title);
 								if (matches)
 								{
-									stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.Cj, Path.GetFileName(sprite.A("texturefile").ic.Replace("\"", ""))));
+									stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.Cj, Path.GetFileName(sprite.GetChild("texturefile").Value.Replace("\"", ""))));
 									break;
 								}
 							}
@@ -627,16 +627,16 @@ namespace App
 						bool missing = stats.Description.Length == 0;
 						if (missing)
 						{
-							AppLog.qb.Warn("No entry for " + stats.Title + " in CounterGfx files");
+							AppLog.Logger.Warn("No entry for " + stats.Title + " in CounterGfx files");
 							stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.Cj, "unknown.dds"));
 						}
 						string[] localised;
 						AssetLoader.Localisation.TryGetValue(stats.Title + "_short", out localised);
 						if (localised == null)
 						{
-							AppLog.qb.Warn("No shortname entry for " + stats.Title + " in localisation");
+							AppLog.Logger.Warn("No shortname entry for " + stats.Title + " in localisation");
 							stats.Notes = AssetLoader.Abbreviate(stats.Title);
-							AppLog.qb.Warn("Using " + stats.Notes + " as the shortened name");
+							AppLog.Logger.Warn("Using " + stats.Notes + " as the shortened name");
 						}
 						else
 						{
@@ -647,7 +647,7 @@ namespace App
 						AssetLoader.Localisation.TryGetValue(stats.Title, out localised);
 						if (localised == null)
 						{
-							AppLog.qb.Warn("No nice name entry for " + stats.Title + " in localisation");
+							AppLog.Logger.Warn("No nice name entry for " + stats.Title + " in localisation");
 							stats.Category = stats.Title;
 						}
 						else
@@ -671,7 +671,7 @@ namespace App
 						}
 						catch (ArgumentException)
 						{
-							AppLog.qb.Error("Key already exists: {0}", key);
+							AppLog.Logger.Error("Key already exists: {0}", key);
 							unit.Dispose();
 							counterGfxRoot.Dispose();
 							// A duplicate key is fatal; the partial unit and sprite tree are
@@ -734,20 +734,20 @@ namespace App
 		{
 			StatusForm.GetInstance().LogMessage("Loading country colors");
 			AssetLoader.CountryColors = new Dictionary<string, Color>();
-			ConfigNode root = ConfigReader.B(AssetLoader.Folders.Cq);
-			foreach (ConfigNode country in root.iD)
+			ConfigNode root = ConfigReader.Read(AssetLoader.Folders.Cq);
+			foreach (ConfigNode country in root.setElements)
 			{
 				try
 				{
 					// Entries name a path relative to "common", quoted in the file.
-					string relativePath = Path.Combine("common", country.ic.Replace("\"", ""));
+					string relativePath = Path.Combine("common", country.Value.Replace("\"", ""));
 					string countryFile = AssetLoader.Files.ResolveFile(relativePath);
-					ConfigNode countryNode = ConfigReader.B(countryFile);
-					ConfigNode colorNode = countryNode.A("color");
+					ConfigNode countryNode = ConfigReader.Read(countryFile);
+					ConfigNode colorNode = countryNode.GetChild("color");
 					List<int> components = new List<int>();
 					if (colorNode != null)
 					{
-						string[] values = colorNode.iD[0].ic.Split(new char[]
+						string[] values = colorNode.setElements[0].Value.Split(new char[]
 						{
 							' '
 						});
@@ -761,20 +761,20 @@ namespace App
 							}
 						}
 					}
-					if (!AssetLoader.CountryColors.ContainsKey(country.iC))
+					if (!AssetLoader.CountryColors.ContainsKey(country.Code))
 					{
 						// Fewer than three numbers, or no color entry at all, gives black. The
 						// first entry for a tag wins.
-						AssetLoader.CountryColors.Add(country.iC, (components.Count >= 3) ? Color.FromArgb(components[0], components[1], components[2]) : Color.Black);
+						AssetLoader.CountryColors.Add(country.Code, (components.Count >= 3) ? Color.FromArgb(components[0], components[1], components[2]) : Color.Black);
 					}
 					else
 					{
-						AppLog.qb.Warn("Ignored duplicate country tag [" + country.iC + "] in " + AssetLoader.Folders.Cq);
+						AppLog.Logger.Warn("Ignored duplicate country tag [" + country.Code + "] in " + AssetLoader.Folders.Cq);
 					}
 				}
 				catch (Exception ex)
 				{
-					AppLog.qb.ErrorException("Parsing error: " + country.iC, ex);
+					AppLog.Logger.ErrorException("Parsing error: " + country.Code, ex);
 					// A parse failure is logged with the tag and rethrown, ending the whole load.
 					throw;
 				}
@@ -900,14 +900,14 @@ namespace App
 			AssetLoader.TechSpeeds = new Dictionary<string, float>();
 			foreach (string file in files)
 			{
-				ConfigNode root = ConfigReader.B(file);
-				using (List<ConfigNode>.Enumerator techEnumerator = root.iD.GetEnumerator())
+				ConfigNode root = ConfigReader.Read(file);
+				using (List<ConfigNode>.Enumerator techEnumerator = root.setElements.GetEnumerator())
 				{
 					while (techEnumerator.MoveNext())
 					{
 						ConfigNode techNode = techEnumerator.Current;
 						MapLabel technology = null;
-						using (List<ConfigNode>.Enumerator entryEnumerator = techNode.iD.GetEnumerator())
+						using (List<ConfigNode>.Enumerator entryEnumerator = techNode.setElements.GetEnumerator())
 						{
 							while (entryEnumerator.MoveNext())
 							{
@@ -918,60 +918,60 @@ namespace App
 									// Any child whose name equals a unit key ties this tech to
 									// that unit. The tech entry is made on the first such match
 									// only; later matches reuse it.
-									if (unit.Name.Equals(entry.iC))
+									if (unit.Name.Equals(entry.Code))
 									{
 										matchingUnit = unit;
 										if (technology != null)
 										{
 											break;
 										}
-										technology = AssetLoader.CreateTechnology(techNode.iC);
+										technology = AssetLoader.CreateTechnology(techNode.Code);
 										break;
 									}
 								}
 								if (matchingUnit != null)
 								{
-									if (!matchingUnit.Countries.ContainsKey(techNode.iC))
+									if (!matchingUnit.Countries.ContainsKey(techNode.Code))
 									{
-										matchingUnit.Countries.Add(techNode.iC, technology);
+										matchingUnit.Countries.Add(techNode.Code, technology);
 									}
-									ConfigNode rangeNode = entry.A("range");
-									if (rangeNode != null && !AssetLoader.TechRanges.ContainsKey(techNode.iC))
+									ConfigNode rangeNode = entry.GetChild("range");
+									if (rangeNode != null && !AssetLoader.TechRanges.ContainsKey(techNode.Code))
 									{
 										// Range is read as a float and truncated to int; only the
 										// first value per tech is kept.
-										AssetLoader.TechRanges.Add(techNode.iC, (int)float.Parse(rangeNode.ic, CultureInfo.InvariantCulture));
+										AssetLoader.TechRanges.Add(techNode.Code, (int)float.Parse(rangeNode.Value, CultureInfo.InvariantCulture));
 									}
-									ConfigNode speedNode = entry.A("maximum_speed");
-									if (speedNode != null && !AssetLoader.TechSpeeds.ContainsKey(techNode.iC))
+									ConfigNode speedNode = entry.GetChild("maximum_speed");
+									if (speedNode != null && !AssetLoader.TechSpeeds.ContainsKey(techNode.Code))
 									{
-										AssetLoader.TechSpeeds.Add(techNode.iC, float.Parse(speedNode.ic, CultureInfo.InvariantCulture));
+										AssetLoader.TechSpeeds.Add(techNode.Code, float.Parse(speedNode.Value, CultureInfo.InvariantCulture));
 									}
 								}
 							}
 						}
-						ConfigNode divisionSizeNode = techNode.A("division_size");
+						ConfigNode divisionSizeNode = techNode.GetChild("division_size");
 						if (divisionSizeNode != null)
 						{
-							if (!AssetLoader.TechDivisionSizes.ContainsKey(techNode.iC))
+							if (!AssetLoader.TechDivisionSizes.ContainsKey(techNode.Code))
 							{
-								AssetLoader.TechDivisionSizes.Add(techNode.iC, int.Parse(divisionSizeNode.ic, CultureInfo.InvariantCulture));
+								AssetLoader.TechDivisionSizes.Add(techNode.Code, int.Parse(divisionSizeNode.Value, CultureInfo.InvariantCulture));
 							}
 							else
 							{
-								AppLog.qb.Warn("Ignored duplicate tech: " + techNode.iC);
+								AppLog.Logger.Warn("Ignored duplicate tech: " + techNode.Code);
 							}
 						}
-						ConfigNode armorNode = techNode.A("armor_unit_type");
+						ConfigNode armorNode = techNode.GetChild("armor_unit_type");
 						if (armorNode != null)
 						{
-							if (!AssetLoader.TechArmorValues.ContainsKey(techNode.iC))
+							if (!AssetLoader.TechArmorValues.ContainsKey(techNode.Code))
 							{
-								AssetLoader.TechArmorValues.Add(techNode.iC, float.Parse(armorNode.ic, CultureInfo.InvariantCulture));
+								AssetLoader.TechArmorValues.Add(techNode.Code, float.Parse(armorNode.Value, CultureInfo.InvariantCulture));
 							}
 							else
 							{
-								AppLog.qb.Warn("Ignored duplicate tech " + techNode.iC);
+								AppLog.Logger.Warn("Ignored duplicate tech " + techNode.Code);
 							}
 						}
 					}
@@ -985,13 +985,13 @@ namespace App
 			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.CN, "*.txt");
 			foreach (string file in files)
 			{
-				ConfigNode root = ConfigReader.B(file);
-				using (List<ConfigNode>.Enumerator enumerator = root.iD.GetEnumerator())
+				ConfigNode root = ConfigReader.Read(file);
+				using (List<ConfigNode>.Enumerator enumerator = root.setElements.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
 						ConfigNode modelNode = enumerator.Current;
-						string[] parts = modelNode.iC.Split(new char[]
+						string[] parts = modelNode.Code.Split(new char[]
 						{
 							'.'
 						});
@@ -1017,26 +1017,26 @@ namespace App
 							{
 								models.Add(new LabelGroup());
 							}
-							foreach (ConfigNode requirement in modelNode.iD)
+							foreach (ConfigNode requirement in modelNode.setElements)
 							{
 								// Requirements of "0" and unknown techs are skipped; a level that
 								// fails to parse is logged and dropped.
-								if (!requirement.ic.Equals("0") && AssetLoader.Technologies.ContainsKey(requirement.iC))
+								if (!requirement.Value.Equals("0") && AssetLoader.Technologies.ContainsKey(requirement.Code))
 								{
 									int level = 0;
-									bool parsed = int.TryParse(requirement.ic, NumberStyles.Integer, CultureInfo.InvariantCulture, out level);
+									bool parsed = int.TryParse(requirement.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out level);
 									if (parsed)
 									{
-										models[modelIndex].Labels.Add(new MapLabel(requirement.iC, level, ""));
+										models[modelIndex].Labels.Add(new MapLabel(requirement.Code, level, ""));
 									}
 									else
 									{
-										AppLog.qb.Warn(string.Concat(new string[]
+										AppLog.Logger.Warn(string.Concat(new string[]
 										{
 											"Parsing level requirement of ",
-											requirement.iC,
+											requirement.Code,
 											" for model ",
-											modelNode.iC,
+											modelNode.Code,
 											" failed - requirement discarded"
 										}));
 									}
@@ -1063,20 +1063,20 @@ namespace App
 		{
 			StatusForm.GetInstance().LogMessage("Loading upgrade paths");
 			AssetLoader.UpgradePaths = new Dictionary<int, List<int>>();
-			ConfigNode root = ConfigReader.B(AssetLoader.Folders.Cr);
-			ConfigNode upgrades = root.A("unit_upgrades");
-			using (List<ConfigNode>.Enumerator enumerator = upgrades.iD.GetEnumerator())
+			ConfigNode root = ConfigReader.Read(AssetLoader.Folders.Cr);
+			ConfigNode upgrades = root.GetChild("unit_upgrades");
+			using (List<ConfigNode>.Enumerator enumerator = upgrades.setElements.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					ConfigNode upgrade = enumerator.Current;
-					ConfigNode baseNode = upgrade.A("base");
-					ConfigNode targetNode = upgrade.A("target");
+					ConfigNode baseNode = upgrade.GetChild("base");
+					ConfigNode targetNode = upgrade.GetChild("target");
 					int baseIndex;
 					int targetIndex;
 					// An upgrade is kept only when both ends are known units; several targets per
 					// base are allowed and duplicates are kept.
-					if (AssetLoader.UnitIndexByKey.TryGetValue(baseNode.ic, out baseIndex) && AssetLoader.UnitIndexByKey.TryGetValue(targetNode.ic, out targetIndex))
+					if (AssetLoader.UnitIndexByKey.TryGetValue(baseNode.Value, out baseIndex) && AssetLoader.UnitIndexByKey.TryGetValue(targetNode.Value, out targetIndex))
 					{
 						List<int> targets;
 						if (!AssetLoader.UpgradePaths.TryGetValue(baseIndex, out targets))
@@ -1088,12 +1088,12 @@ namespace App
 					}
 					else
 					{
-						AppLog.qb.Warn(string.Concat(new string[]
+						AppLog.Logger.Warn(string.Concat(new string[]
 						{
 							"Invalid upgrade: ",
-							baseNode.ic,
+							baseNode.Value,
 							" to ",
-							targetNode.ic
+							targetNode.Value
 						}));
 					}
 				}
@@ -1110,7 +1110,7 @@ namespace App
 			AssetLoader.Technologies.TryGetValue(key, out technology);
 			if (technology != null)
 			{
-				AppLog.qb.Warn("Ignored duplicate tech: " + key);
+				AppLog.Logger.Warn("Ignored duplicate tech: " + key);
 			}
 			else
 			{
@@ -1138,26 +1138,26 @@ namespace App
 			bool failed = bitmap == null;
 			if (failed)
 			{
-				AppLog.qb.Warn("" + "Loading image failed: " + path);
+				AppLog.Logger.Warn("" + "Loading image failed: " + path);
 			}
 			return bitmap;
 		}
 		internal static void ApplyTechnologyLevels(Country country)
 		{
-			ConfigNode technologyNode = country.countryConfig.A("technology");
-			foreach (ConfigNode entry in technologyNode.iD)
+			ConfigNode technologyNode = country.countryConfig.GetChild("technology");
+			foreach (ConfigNode entry in technologyNode.setElements)
 			{
-				if (!entry.iC.Equals("notech"))
+				if (!entry.Code.Equals("notech"))
 				{
 					// The level is the first space-separated value of the entry; techs not loaded
 					// are ignored.
-					string[] values = entry.iD[0].ic.Split(new char[]
+					string[] values = entry.setElements[0].Value.Split(new char[]
 					{
 						' '
 					});
 					string level = values[0];
 					MapLabel technology;
-					AssetLoader.Technologies.TryGetValue(entry.iC, out technology);
+					AssetLoader.Technologies.TryGetValue(entry.Code, out technology);
 					if (technology != null)
 					{
 						technology.Index = int.Parse(level, CultureInfo.InvariantCulture);
@@ -1174,7 +1174,7 @@ namespace App
 			{
 				ConfigNode node = new ConfigNode(technology.Key);
 				// Each entry carries the current level plus a fixed " 0.000" second value.
-				node.A(new ConfigNode("MULTIVALUE", technology.Value.Index.ToString() + " 0.000"));
+				node.addEl(new ConfigNode("MULTIVALUE", technology.Value.Index.ToString() + " 0.000"));
 				entries.Add(node);
 			}
 			return entries;

@@ -17,7 +17,7 @@ namespace App
 		public override void ParseInfo (string path)
 		{
 			// Rows are split on '='. Recognised keys expect their value in the second column.
-			List<string[]> list = CsvFile.A (path, '=', null);
+			List<string[]> list = CsvFile.Parse (path, '=', null);
 			this.Info.ModOverrides = new Dictionary<string, bool> ();
 			foreach (string[] current in list) {
 				if (current [0].Length != 0 && current [0] [0] != '#') {

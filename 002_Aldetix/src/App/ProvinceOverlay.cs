@@ -97,7 +97,7 @@ namespace App
                 cp.SetLabel(true, "[?e3]", System.Drawing.Brushes.Fuchsia, null);
                 cp.SetBorder(true, System.Drawing.Pens.Fuchsia);
 
-                AppLog.qb.Warn("Province " + provinceId + " not found");
+                AppLog.Logger.Warn("Province " + provinceId + " not found");
             }
 
             ((UnitContainer)(object)po.ArmySymbols.B()).AttachContainer(cp, true, false);

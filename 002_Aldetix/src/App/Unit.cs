@@ -541,8 +541,8 @@ namespace App
 			ConfigNode parent = GetParentNode();
 			if (parent != null)
 			{
-				string id = parent.iD[0].ic;
-				string type = parent.iD[1].ic;
+				string id = parent.setElements[0].Value;
+				string type = parent.setElements[1].Value;
 
 				foreach (Unit current in Ruleset.GetSortedUnits())
 				{
@@ -734,10 +734,10 @@ namespace App
 			get { return expeditionaryOwner; }
 			set
 			{
-				ConfigNode node = Data.A("expeditionary_owner");
+				ConfigNode node = Data.GetChild("expeditionary_owner");
 				if (node != null)
 				{
-					node.ic = "\"" + value + "\"";
+					node.Value = "\"" + value + "\"";
 					LoadExpeditionary();
 				}
 			}
@@ -747,19 +747,19 @@ namespace App
 		{
 			get
 			{
-				ConfigNode node = Data.A("expeditionary_date");
+				ConfigNode node = Data.GetChild("expeditionary_date");
 				if (node != null)
 				{
-					return node.ic.Substring(1, node.ic.Length - 2);
+					return node.Value.Substring(1, node.Value.Length - 2);
 				}
 				return "1.1.1.0";
 			}
 			set
 			{
-				ConfigNode node = Data.A("expeditionary_date");
+				ConfigNode node = Data.GetChild("expeditionary_date");
 				if (node != null)
 				{
-					node.ic = "\"" + value + "\"";
+					node.Value = "\"" + value + "\"";
 				}
 			}
 		}
@@ -802,13 +802,13 @@ namespace App
 			{
 				location = value;
 
-				ConfigNode node = Data.A("location");
+				ConfigNode node = Data.GetChild("location");
 				if (node == null)
 				{
 					node = new ConfigNode("location");
-					Data.A(node);
+					Data.addEl(node);
 				}
-				node.ic = location.ToString(CultureInfo.InvariantCulture);
+				node.Value = location.ToString(CultureInfo.InvariantCulture);
 				if (Domain == RecruitMode.Auto)
 				{
 					baseProvince = location;
@@ -824,13 +824,13 @@ namespace App
 			{
 				if (Domain != RecruitMode.Auto)
 				{
-					ConfigNode node = Data.A("base");
+					ConfigNode node = Data.GetChild("base");
 					if (node == null)
 					{
 						node = new ConfigNode("base");
-						Data.A(node);
+						Data.addEl(node);
 					}
-					node.ic = value.ToString(CultureInfo.InvariantCulture);
+					node.Value = value.ToString(CultureInfo.InvariantCulture);
 				}
 				baseProvince = value;
 				CancelRebase();
@@ -928,16 +928,16 @@ namespace App
 				{
 					return 0;
 				}
-				return int.Parse(Plan.A("stance").ic, CultureInfo.InvariantCulture);
+				return int.Parse(Plan.GetChild("stance").Value, CultureInfo.InvariantCulture);
 			}
 			set
 			{
 				if (Plan == null)
 				{
 					Plan = SaveTemplates.CreatePlan();
-					Data.A(Plan);
+					Data.addEl(Plan);
 				}
-				Plan.A("stance").ic = value.ToString(CultureInfo.InvariantCulture);
+				Plan.GetChild("stance").Value = value.ToString(CultureInfo.InvariantCulture);
 			}
 		}
 
@@ -949,16 +949,16 @@ namespace App
 				{
 					return 0;
 				}
-				return int.Parse(Plan.A("air_stance").ic, CultureInfo.InvariantCulture);
+				return int.Parse(Plan.GetChild("air_stance").Value, CultureInfo.InvariantCulture);
 			}
 			set
 			{
 				if (Plan == null)
 				{
 					Plan = SaveTemplates.CreatePlan();
-					Data.A(Plan);
+					Data.addEl(Plan);
 				}
-				Plan.A("air_stance").ic = value.ToString(CultureInfo.InvariantCulture);
+				Plan.GetChild("air_stance").Value = value.ToString(CultureInfo.InvariantCulture);
 			}
 		}
 
@@ -970,16 +970,16 @@ namespace App
 				{
 					return 0;
 				}
-				return int.Parse(Plan.A("naval_stance").ic, CultureInfo.InvariantCulture);
+				return int.Parse(Plan.GetChild("naval_stance").Value, CultureInfo.InvariantCulture);
 			}
 			set
 			{
 				if (Plan == null)
 				{
 					Plan = SaveTemplates.CreatePlan();
-					Data.A(Plan);
+					Data.addEl(Plan);
 				}
-				Plan.A("naval_stance").ic = value.ToString(CultureInfo.InvariantCulture);
+				Plan.GetChild("naval_stance").Value = value.ToString(CultureInfo.InvariantCulture);
 			}
 		}
 
@@ -1001,27 +1001,27 @@ namespace App
 			}
 			else
 			{
-				ConfigNode baseNode = Data.A("base");
+				ConfigNode baseNode = Data.GetChild("base");
 				if (baseNode != null)
 				{
-					baseProvince = int.Parse(baseNode.ic, CultureInfo.InvariantCulture);
+					baseProvince = int.Parse(baseNode.Value, CultureInfo.InvariantCulture);
 				}
 			}
-			ConfigNode rebase = Data.A("rebase");
+			ConfigNode rebase = Data.GetChild("rebase");
 			if (rebase == null)
 			{
-				rebase = Data.A("rebase_air");
+				rebase = Data.GetChild("rebase_air");
 			}
 			if (rebase != null)
 			{
-				rebaseProvince = int.Parse(rebase.A("province").ic, CultureInfo.InvariantCulture);
+				rebaseProvince = int.Parse(rebase.GetChild("province").Value, CultureInfo.InvariantCulture);
 				// A rebase to a province sets Swap; a rebase to a carrier sets SwapAlt; otherwise
 				// the field keeps its default.
 				rebaseMode = ReplaceMode.Swap;
 			}
 			else
 			{
-				rebase = Data.A("rebase_carrier");
+				rebase = Data.GetChild("rebase_carrier");
 				if (rebase != null)
 				{
 					rebaseMode = ReplaceMode.SwapAlt;
@@ -1035,24 +1035,24 @@ namespace App
 
 		private void LoadPlanActive()
 		{
-			planActive = Plan != null && Plan.A("active").ic.Equals("yes");
+			planActive = Plan != null && Plan.GetChild("active").Value.Equals("yes");
 		}
 
 		private void LoadAttackDelay()
 		{
-			ConfigNode node = Data.A("attack_delay");
+			ConfigNode node = Data.GetChild("attack_delay");
 			if (node != null)
 			{
-				AttackDelay = float.Parse(node.ic, CultureInfo.InvariantCulture);
+				AttackDelay = float.Parse(node.Value, CultureInfo.InvariantCulture);
 			}
 		}
 
 		private void LoadExpeditionary()
 		{
-			ConfigNode node = Data.A("expeditionary_owner");
+			ConfigNode node = Data.GetChild("expeditionary_owner");
 			if (node != null)
 			{
-				expeditionaryOwner = node.ic.Substring(1, node.ic.Length - 2);
+				expeditionaryOwner = node.Value.Substring(1, node.Value.Length - 2);
 				// "---" marks a unit that is not expeditionary even when the owner field is there.
 				IsExpeditionary = !expeditionaryOwner.Equals("---");
 				if (IsExpeditionary)
@@ -1076,10 +1076,10 @@ namespace App
 		{
 			if (IsUnit)
 			{
-				string key = Data.A("type").ic.Replace("\"", "");
+				string key = Data.GetChild("type").Value.Replace("\"", "");
 				if (!AssetLoader.UnitIndexByKey.TryGetValue(key, out TypeIndex))
 				{
-					throw new LeaderTreeException("GetUnitTypeFromNode: " + Data.A("type").ic);
+					throw new LeaderTreeException("GetUnitTypeFromNode: " + Data.GetChild("type").Value);
 				}
 				UnitType = AssetLoader.Units[TypeIndex];
 				TypeHash = UnitType.UniqueKey.GetHashCode();
@@ -1090,24 +1090,24 @@ namespace App
 
 		private void LoadName()
 		{
-			name = Data.iD[1].ic.Replace("\"", "");
+			name = Data.setElements[1].Value.Replace("\"", "");
 		}
 
 		private void LoadLocation()
 		{
-			ConfigNode node = Data.A("location");
+			ConfigNode node = Data.GetChild("location");
 			if (node != null)
 			{
-				location = int.Parse(node.ic, CultureInfo.InvariantCulture);
+				location = int.Parse(node.Value, CultureInfo.InvariantCulture);
 			}
 		}
 
 		private void LoadExperience()
 		{
-			ConfigNode node = Data.A("experience");
+			ConfigNode node = Data.GetChild("experience");
 			if (node != null)
 			{
-				Experience = (int)float.Parse(node.ic, CultureInfo.InvariantCulture);
+				Experience = (int)float.Parse(node.Value, CultureInfo.InvariantCulture);
 				// Level is experience divided by 5, capped at 10: 37 gives 7, and anything over 50
 				// gives 10.
 				ExperienceLevel = Experience <= 50 ? Experience / 5 : 10;
@@ -1118,10 +1118,10 @@ namespace App
 		{
 			if (IsUnit)
 			{
-				ConfigNode node = Data.A("strength");
+				ConfigNode node = Data.GetChild("strength");
 				if (node != null)
 				{
-					Strength = float.Parse(node.ic, CultureInfo.InvariantCulture);
+					Strength = float.Parse(node.Value, CultureInfo.InvariantCulture);
 					// Bar is the share of full strength times the large counter width; if full
 					// strength is 3, width 30 and strength 1.5, the bar is 15. Values above full
 					// fill the bar.
@@ -1139,10 +1139,10 @@ namespace App
 		{
 			if (IsUnit)
 			{
-				ConfigNode node = Data.A("organisation");
+				ConfigNode node = Data.GetChild("organisation");
 				if (node != null)
 				{
-					Organisation = float.Parse(node.ic, CultureInfo.InvariantCulture);
+					Organisation = float.Parse(node.Value, CultureInfo.InvariantCulture);
 					if (Organisation <= 100f)
 					{
 						OrganisationBar = (int)Math.Round((double)(Organisation / 100f * AssetLoader.CounterSizeLarge.Width));
@@ -1157,10 +1157,10 @@ namespace App
 		{
 			if (!IsUnit)
 			{
-				ConfigNode node = Data.A("supplies");
+				ConfigNode node = Data.GetChild("supplies");
 				if (node != null)
 				{
-					supplies = float.Parse(node.ic, CultureInfo.InvariantCulture);
+					supplies = float.Parse(node.Value, CultureInfo.InvariantCulture);
 					// Supplies and fuel are read as fractions, so 0.5 fills half the small
 					// counter.
 					supplyBar = (int)Math.Round((double)(supplies * AssetLoader.CounterSizeSmall.Width));
@@ -1172,10 +1172,10 @@ namespace App
 		{
 			if (!IsUnit)
 			{
-				ConfigNode node = Data.A("fuel");
+				ConfigNode node = Data.GetChild("fuel");
 				if (node != null)
 				{
-					fuel = float.Parse(node.ic, CultureInfo.InvariantCulture);
+					fuel = float.Parse(node.Value, CultureInfo.InvariantCulture);
 					fuelBar = (int)Math.Round((double)(fuel * AssetLoader.CounterSizeSmall.Width));
 				}
 			}
@@ -1183,9 +1183,9 @@ namespace App
 
 		private void LoadFormationType()
 		{
-			if (!AssetLoader.FormationTypeByLongName.TryGetValue(Data.iC, out formationType))
+			if (!AssetLoader.FormationTypeByLongName.TryGetValue(Data.Code, out formationType))
 			{
-				throw new LeaderTreeException("Unknown formation: " + Data.iC + " (" + name + ")");
+				throw new LeaderTreeException("Unknown formation: " + Data.Code + " (" + name + ")");
 			}
 			// Types 0, wing and ship are single elements; all other types are formations holding
 			// Units and Elements.
@@ -1194,18 +1194,18 @@ namespace App
 
 		internal string GetLeaderId()
 		{
-			ConfigNode node = Data.A("leader");
+			ConfigNode node = Data.GetChild("leader");
 			if (node == null)
 			{
 				return "";
 			}
-			return node.iD[0].ic;
+			return node.setElements[0].Value;
 		}
 
 		private void SetName(string value)
 		{
 			name = value;
-			Data.iD[1].ic = "\"" + value + "\"";
+			Data.setElements[1].Value = "\"" + value + "\"";
 			Invalidate(false);
 			cardDirty[0] = true;
 
@@ -1219,7 +1219,7 @@ namespace App
 		internal void SetFormation(FormationType type)
 		{
 			formationType = type;
-			Data.iC = AssetLoader.FormationLongNames[(int)type];
+			Data.Code = AssetLoader.FormationLongNames[(int)type];
 			ResetCachedSpeed();
 			Invalidate(false);
 
@@ -1231,17 +1231,17 @@ namespace App
 
 		private string GetIdValue()
 		{
-			return Data.iD[0].iD[0].ic;
+			return Data.setElements[0].setElements[0].Value;
 		}
 
 		private string GetIdType()
 		{
-			return Data.iD[0].iD[1].ic;
+			return Data.setElements[0].setElements[1].Value;
 		}
 
 		private void SetIdValue(string value)
 		{
-			Data.iD[0].iD[0].ic = value;
+			Data.setElements[0].setElements[0].Value = value;
 		}
 
 		internal void UpdateTheatre()
@@ -1274,7 +1274,7 @@ namespace App
 
 		internal ConfigNode GetParentNode()
 		{
-			return Data.A("parent");
+			return Data.GetChild("parent");
 		}
 
 		private void LoadTechLevels()
@@ -1285,10 +1285,10 @@ namespace App
 				techLevelCount = 0;
 				foreach (KeyValuePair<string, MapLabel> current in UnitType.Countries)
 				{
-					ConfigNode node = Data.A(current.Key);
+					ConfigNode node = Data.GetChild(current.Key);
 					if (node != null)
 					{
-						string[] parts = node.iD[0].ic.Split(new char[] { ' ' });
+						string[] parts = node.setElements[0].Value.Split(new char[] { ' ' });
 						int level = int.Parse(parts[0], CultureInfo.InvariantCulture);
 						MapLabel label = new MapLabel(current.Value.Name, level, parts[1]);
 						techLevels.Add(current.Key, label);
@@ -1308,7 +1308,7 @@ namespace App
 			// Only types 2 to 6 can carry a plan node.
 			if ((int)formationType > 1 && (int)formationType < 7)
 			{
-				Plan = Data.A("plan");
+				Plan = Data.GetChild("plan");
 			}
 		}
 
@@ -1319,7 +1319,7 @@ namespace App
 				if (IsHq() && Plan == null)
 				{
 					Plan = SaveTemplates.CreatePlan();
-					Data.A(Plan);
+					Data.addEl(Plan);
 				}
 				// Plans are exclusive down the tree: the flag is cleared here and on every element
 				// before the new value is set, so activating a plan here switches off any active
@@ -1334,7 +1334,7 @@ namespace App
 				planActive = active;
 				if (IsHq())
 				{
-					Plan.A("active").ic = active ? "yes" : "no";
+					Plan.GetChild("active").Value = active ? "yes" : "no";
 				}
 				Invalidate(false);
 			}
@@ -1371,13 +1371,13 @@ namespace App
 					{
 						throw new LeaderTreeException("Leader with  ID = " + id + " assigned to " + name + " could not be found");
 					}
-					AppLog.qb.Warn("Leader with ID = " + id + " assigned to " + name + " is missing - replaced with generic leader");
+					AppLog.Logger.Warn("Leader with ID = " + id + " assigned to " + name + " is missing - replaced with generic leader");
 					leader = Leader.CreatePlaceholder(Domain, IsExpeditionary);
 				}
 
 				if (!leader.IsActive && !leader.IsPlaceholder)
 				{
-					AppLog.qb.Warn("Inactive leader " + leader.Name + " is assigned to " + name);
+					AppLog.Logger.Warn("Inactive leader " + leader.Name + " is assigned to " + name);
 				}
 
 				leader.AssignedUnit = this;
@@ -1390,15 +1390,15 @@ namespace App
 			// data.
 			if (leader != null && !leader.IsPlaceholder)
 			{
-				Data.iD.Remove(Data.A("leader"));
+				Data.setElements.Remove(Data.GetChild("leader"));
 			}
 			if (!newLeader.IsPlaceholder)
 			{
 				// The new leader node goes just after the name node, keeping the save file's field
 				// order.
-				int index = Data.iD.IndexOf(Data.A("name"));
+				int index = Data.setElements.IndexOf(Data.GetChild("name"));
 				ConfigNode node = SaveTemplates.CreateIdNode("leader", newLeader.GetIdentifier(), "37");
-				Data.iD.Insert(index + 1, node);
+				Data.setElements.Insert(index + 1, node);
 			}
 			leader.AssignedUnit = null;
 			leader = newLeader;
@@ -1625,7 +1625,7 @@ namespace App
 				unit.Superior = this;
 				// Moves the save-data node under this unit's node, so the file tree matches the
 				// object tree after the attach.
-				unit.Data.a(Data);
+				unit.Data.MoveTo(Data);
 				unit.UpdateTheatre();
 				unit.UpdateDistance();
 				if (previous != null)
@@ -1661,7 +1661,7 @@ namespace App
 				Superior.Elements.Remove(this);
 				Superior = null;
 				Ruleset.AddUnit(this);
-				Data.a(Ruleset.countryConfig);
+				Data.MoveTo(Ruleset.countryConfig);
 				UpdateTheatre();
 				UpdateDistance();
 				Invalidate(true);
@@ -1779,11 +1779,11 @@ namespace App
 			// own node and flag the country as changed.
 			if (IsNew)
 			{
-				Data.id.b();
+				Data.Parent.detach();
 			}
 			else
 			{
-				Data.b();
+				Data.detach();
 				Ruleset.MarkDirty();
 			}
 
@@ -1883,7 +1883,7 @@ namespace App
 					}
 					target = new Unit(node, null, Ruleset);
 					Ruleset.AddUnit(target);
-					Ruleset.countryConfig.A(node);
+					Ruleset.countryConfig.addEl(node);
 					// A CAG split off from a group on a carrier starts its new group on the same
 					// carrier, so the carrier's cargo list stays complete.
 					if (UnitType.HasOverlay && Superior.Carrier != null)
@@ -1903,7 +1903,7 @@ namespace App
 					target.Carrier.UpdateCargoCount();
 				}
 				Superior = target;
-				Data.a(target.Data);
+				Data.MoveTo(target.Data);
 				// A division left with one unit is shown as the level below (see
 				// GetDisplayFormation), so its leader is reset to a placeholder.
 				if (previous.IsSingleDivision())
@@ -1936,8 +1936,8 @@ namespace App
 			if (CanCreateHq(country, superior, type))
 			{
 				ConfigNode node = SaveTemplates.CreateFormation(type, "New HQ", province);
-				node.A(SaveTemplates.CreateHeadquarters("New HQ Regiment", country.CountryTag, province));
-				country.countryConfig.A(node);
+				node.addEl(SaveTemplates.CreateHeadquarters("New HQ Regiment", country.CountryTag, province));
+				country.countryConfig.addEl(node);
 				Unit hq = new Unit(node, null, country);
 				country.AddUnit(hq);
 				if (superior != null)
@@ -2024,8 +2024,8 @@ namespace App
 					{
 						rebaseProvince = province;
 						rebaseMode = ReplaceMode.Swap;
-						Data.A(SaveTemplates.CreateRebaseAir(province, ScenarioDates.CurrentDate(), "1948.1.1.0"));
-						Data.A(new ConfigNode("start_date", "\"" + ScenarioDates.CurrentDate() + "\""));
+						Data.addEl(SaveTemplates.CreateRebaseAir(province, ScenarioDates.CurrentDate(), "1948.1.1.0"));
+						Data.addEl(new ConfigNode("start_date", "\"" + ScenarioDates.CurrentDate() + "\""));
 						string text = "";
 						// The route starts at index 1 because path[0] is the current location; the
 						// path node lists only provinces still to be crossed.
@@ -2034,8 +2034,8 @@ namespace App
 							text = text + " " + path[i].ProvinceId;
 						}
 						ConfigNode pathNode = new ConfigNode("path");
-						pathNode.A(new ConfigNode("MULTIVALUE", text));
-						Data.A(pathNode);
+						pathNode.addEl(new ConfigNode("MULTIVALUE", text));
+						Data.addEl(pathNode);
 						if (Carrier != null)
 						{
 							Carrier.UpdateCargoCount();
@@ -2073,16 +2073,16 @@ namespace App
 					if (Carrier != carrier)
 					{
 						CancelRebase();
-						Data.A(SaveTemplates.CreateRebaseToCarrier(carrier.Superior.location, carrier.Id, ScenarioDates.CurrentDate(), "1948.1.1.0"));
-						Data.A(new ConfigNode("start_date", "\"" + ScenarioDates.CurrentDate() + "\""));
+						Data.addEl(SaveTemplates.CreateRebaseToCarrier(carrier.Superior.location, carrier.Id, ScenarioDates.CurrentDate(), "1948.1.1.0"));
+						Data.addEl(new ConfigNode("start_date", "\"" + ScenarioDates.CurrentDate() + "\""));
 						string text = "";
 						for (int i = 1; i < path.Count; i++)
 						{
 							text = text + " " + path[i].ProvinceId;
 						}
 						ConfigNode pathNode = new ConfigNode("path");
-						pathNode.A(new ConfigNode("MULTIVALUE", text));
-						Data.A(pathNode);
+						pathNode.addEl(new ConfigNode("MULTIVALUE", text));
+						Data.addEl(pathNode);
 						carrier.LoadCargo(this);
 						// While flying to the carrier, the group's target province follows the
 						// rebase target of the carrier's fleet.
@@ -2101,20 +2101,20 @@ namespace App
 
 		internal void CancelRebase()
 		{
-			ConfigNode rebase = Data.A("rebase");
+			ConfigNode rebase = Data.GetChild("rebase");
 			if (rebase == null)
 			{
-				rebase = Data.A("rebase_air");
+				rebase = Data.GetChild("rebase_air");
 			}
 			if (rebase == null)
 			{
-				rebase = Data.A("rebase_to_carrier");
+				rebase = Data.GetChild("rebase_to_carrier");
 			}
 			if (rebase != null)
 			{
-				rebase.b();
-				Data.A("start_date").b();
-				Data.A("path").b();
+				rebase.detach();
+				Data.GetChild("start_date").detach();
+				Data.GetChild("path").detach();
 				// When the pending rebase is withdrawn, an air group that was moved onto a new
 				// carrier is loaded back onto the carrier remembered in Previous.
 				if (Carrier != Previous)
@@ -2263,7 +2263,7 @@ namespace App
 			{
 				// The old parent's id is saved in a "parent" node so EmbarkUnder can later find it
 				// again through FindParentUnit and then remove the node.
-				Data.A(SaveTemplates.CreateIdNode("parent", Superior.Id, Superior.GetIdType()));
+				Data.addEl(SaveTemplates.CreateIdNode("parent", Superior.Id, Superior.GetIdType()));
 				Superior.Elements.Remove(this);
 			}
 			else
@@ -2274,7 +2274,7 @@ namespace App
 			// valid for a unit that is currently embarked.
 			Carrier.Elements.Add(this);
 			Superior = Carrier;
-			Data.a(Carrier.Data);
+			Data.MoveTo(Carrier.Data);
 			Carrier.UnloadCargo(this);
 		}
 
@@ -2290,7 +2290,7 @@ namespace App
 			}
 			Superior = Carrier;
 			Carrier.Elements.Add(this);
-			Data.a(Carrier.Data);
+			Data.MoveTo(Carrier.Data);
 			Carrier.UnloadCargo(this);
 		}
 
@@ -2316,13 +2316,13 @@ namespace App
 			{
 				Superior = newSuperior;
 				newSuperior.Elements.Add(this);
-				Data.a(newSuperior.Data);
-				Data.A("parent").b();
+				Data.MoveTo(newSuperior.Data);
+				Data.GetChild("parent").detach();
 				return;
 			}
 			Superior = null;
 			Ruleset.AddUnit(this);
-			Data.a(Ruleset.countryConfig);
+			Data.MoveTo(Ruleset.countryConfig);
 		}
 
 		private void EmbarkOnCarrier(Unit newSuperior)
@@ -2339,12 +2339,12 @@ namespace App
 			{
 				Superior = newSuperior;
 				newSuperior.Elements.Add(this);
-				Data.a(newSuperior.Data);
+				Data.MoveTo(newSuperior.Data);
 				return;
 			}
 			Superior = null;
 			Ruleset.AddUnit(this);
-			Data.a(Ruleset.countryConfig);
+			Data.MoveTo(Ruleset.countryConfig);
 		}
 
 		internal static int Compare(Unit first, Unit second)
@@ -2593,8 +2593,8 @@ namespace App
 							graphics.DrawString(current.Value.Name, SmallFont, Brushes.Black, 2f, (float)y);
 							textSize = graphics.MeasureString(current.Value.Name, SmallFont);
 							x = 2 + (int)textSize.Width + 4;
-							graphics.DrawString(Ce.qC[current.Value.Index], BoldFont, Brushes.Black, (float)x, (float)y);
-							textSize = graphics.MeasureString(Ce.qC[current.Value.Index], SmallFont);
+							graphics.DrawString(TechLevels.Labels[current.Value.Index], BoldFont, Brushes.Black, (float)x, (float)y);
+							textSize = graphics.MeasureString(TechLevels.Labels[current.Value.Index], SmallFont);
 							x += (int)textSize.Width + 2;
 							if (!current.Value.Caption.Equals("0.000"))
 							{

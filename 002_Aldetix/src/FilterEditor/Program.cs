@@ -17,20 +17,20 @@ namespace FilterEditor
             Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(ApplicationOnThreadException);
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomainOnUnhandledException);
 
-            AppLog.qb.Info("Starting ART " + Application.ProductVersion);
-            AppLog.qb.Info("Application path: " + Application.ExecutablePath);
+            AppLog.Logger.Info("Starting ART " + Application.ProductVersion);
+            AppLog.Logger.Info("Application path: " + Application.ExecutablePath);
             OperatingSystem osInfo = Environment.OSVersion;
-            AppLog.qb.Info("System info: " + osInfo.VersionString);
+            AppLog.Logger.Info("System info: " + osInfo.VersionString);
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainForm());
-            AppLog.qb.Info("Exiting ART");
+            AppLog.Logger.Info("Exiting ART");
         }
 
         private static void ApplicationOnThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
         {
-            AppLog.qb.FatalException("ThreadException", e.Exception);
+            AppLog.Logger.FatalException("ThreadException", e.Exception);
             // Shows the message and exits; the app does not try to keep running after an unhandled
             // UI exception.
             MessageBox.Show(e.Exception.Message, "UnhandledException", MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -41,7 +41,7 @@ namespace FilterEditor
         {
             // AppDomain exceptions may come from any thread and end the process anyway; this only
             // logs and reports them.
-            AppLog.qb.FatalException("UnhandledException", (Exception)args.ExceptionObject);
+            AppLog.Logger.FatalException("UnhandledException", (Exception)args.ExceptionObject);
             MessageBox.Show(((Exception)args.ExceptionObject).Message, "UnhandledException", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             Application.Exit();
         }

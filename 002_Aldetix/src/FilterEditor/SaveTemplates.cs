@@ -14,8 +14,8 @@ namespace FilterEditor
         internal static ConfigNode CreateIdNode(string name, string id, string type)
         {
             ConfigNode ret = new ConfigNode(name);
-            ret.A(new ConfigNode("id", id));
-            ret.A(new ConfigNode("type", type));
+            ret.addEl(new ConfigNode("id", id));
+            ret.addEl(new ConfigNode("type", type));
             return ret;
         }
         internal static ConfigNode CreateFleet(string location, string baseProvince)
@@ -23,58 +23,58 @@ namespace FilterEditor
             // Fixed index 9 into FormationLongNames selects the fleet block name; air groups use 7
             // and headquarters 0.
             ConfigNode ret = new ConfigNode(AssetLoader.FormationLongNames[9]);
-            ret.A(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
-            ret.A(new ConfigNode("name", "\"New fleet\""));
-            ret.A(new ConfigNode("base", baseProvince.ToString()));
-            ret.A(new ConfigNode("movement_progress", "0.000"));
-            ret.A(new ConfigNode("location", location.ToString()));
-            ret.A(new ConfigNode("is_prioritized", "no"));
-            ret.A(new ConfigNode("can_reinforce", "yes"));
-            ret.A(new ConfigNode("can_upgrade", "yes"));
-            ret.A(new ConfigNode("fuel", "1.000"));
-            ret.A(new ConfigNode("supplies", "1.000"));
-            ret.A(new ConfigNode("expeditionary_owner", "\"---\""));
+            ret.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
+            ret.addEl(new ConfigNode("name", "\"New fleet\""));
+            ret.addEl(new ConfigNode("base", baseProvince.ToString()));
+            ret.addEl(new ConfigNode("movement_progress", "0.000"));
+            ret.addEl(new ConfigNode("location", location.ToString()));
+            ret.addEl(new ConfigNode("is_prioritized", "no"));
+            ret.addEl(new ConfigNode("can_reinforce", "yes"));
+            ret.addEl(new ConfigNode("can_upgrade", "yes"));
+            ret.addEl(new ConfigNode("fuel", "1.000"));
+            ret.addEl(new ConfigNode("supplies", "1.000"));
+            ret.addEl(new ConfigNode("expeditionary_owner", "\"---\""));
             // New formations all get the same fixed expeditionary date string.
-            ret.A(new ConfigNode("expeditionary_date", "\"1948.1.1.0\""));
-            ret.A(new ConfigNode("at_sea", "0"));
+            ret.addEl(new ConfigNode("expeditionary_date", "\"1948.1.1.0\""));
+            ret.addEl(new ConfigNode("at_sea", "0"));
             return ret;
         }
 
         internal static ConfigNode CreateAirGroup(string location)
         {
             ConfigNode ret = new ConfigNode(AssetLoader.FormationLongNames[7]);
-            ret.A(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
-            ret.A(new ConfigNode("name", "\"New air group\""));
+            ret.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
+            ret.addEl(new ConfigNode("name", "\"New air group\""));
             // Air groups use the location as their base.
-            ret.A(new ConfigNode("base", location.ToString()));
-            ret.A(new ConfigNode("movement_progress", "0.000"));
-            ret.A(new ConfigNode("location", location.ToString()));
-            ret.A(new ConfigNode("is_prioritized", "no"));
-            ret.A(new ConfigNode("can_reinforce", "yes"));
-            ret.A(new ConfigNode("can_upgrade", "yes"));
-            ret.A(new ConfigNode("fuel", "1.000"));
-            ret.A(new ConfigNode("supplies", "1.000"));
-            ret.A(new ConfigNode("expeditionary_owner", "\"---\""));
-            ret.A(new ConfigNode("expeditionary_date", "\"1948.1.1.0\""));
+            ret.addEl(new ConfigNode("base", location.ToString()));
+            ret.addEl(new ConfigNode("movement_progress", "0.000"));
+            ret.addEl(new ConfigNode("location", location.ToString()));
+            ret.addEl(new ConfigNode("is_prioritized", "no"));
+            ret.addEl(new ConfigNode("can_reinforce", "yes"));
+            ret.addEl(new ConfigNode("can_upgrade", "yes"));
+            ret.addEl(new ConfigNode("fuel", "1.000"));
+            ret.addEl(new ConfigNode("supplies", "1.000"));
+            ret.addEl(new ConfigNode("expeditionary_owner", "\"---\""));
+            ret.addEl(new ConfigNode("expeditionary_date", "\"1948.1.1.0\""));
             return ret;
         }
         internal static ConfigNode CreateFormation(FormationType type, string name, string location)
         {
             ConfigNode ret = new ConfigNode(AssetLoader.FormationLongNames[(int)type]);
-            ret.A(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
+            ret.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
             // The name is wrapped in quotes without escaping, so a name holding a quote breaks the
             // entry.
-            ret.A(new ConfigNode("name", "\"" + name + "\""));
-            ret.A(new ConfigNode("movement_progress", "0.000"));
-            ret.A(new ConfigNode("location", location.ToString()));
-            ret.A(new ConfigNode("dig_in", "0.000"));
-            ret.A(new ConfigNode("is_prioritized", "no"));
-            ret.A(new ConfigNode("can_reinforce", "yes"));
-            ret.A(new ConfigNode("can_upgrade", "yes"));
-            ret.A(new ConfigNode("fuel", "1.000"));
-            ret.A(new ConfigNode("supplies", "1.000"));
-            ret.A(new ConfigNode("expeditionary_owner", "\"---\""));
-            ret.A(new ConfigNode("expeditionary_date", "\"1948.1.1.0\""));
+            ret.addEl(new ConfigNode("name", "\"" + name + "\""));
+            ret.addEl(new ConfigNode("movement_progress", "0.000"));
+            ret.addEl(new ConfigNode("location", location.ToString()));
+            ret.addEl(new ConfigNode("dig_in", "0.000"));
+            ret.addEl(new ConfigNode("is_prioritized", "no"));
+            ret.addEl(new ConfigNode("can_reinforce", "yes"));
+            ret.addEl(new ConfigNode("can_upgrade", "yes"));
+            ret.addEl(new ConfigNode("fuel", "1.000"));
+            ret.addEl(new ConfigNode("supplies", "1.000"));
+            ret.addEl(new ConfigNode("expeditionary_owner", "\"---\""));
+            ret.addEl(new ConfigNode("expeditionary_date", "\"1948.1.1.0\""));
             return ret;
         }
 
@@ -82,27 +82,27 @@ namespace FilterEditor
         {
             string type = Aldetix.Hoi3.Art.InternalSettings.Settings.TypeStrHQ;
             ConfigNode ret = new ConfigNode(AssetLoader.FormationLongNames[0]);
-            ret.A(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
-            ret.A(new ConfigNode("name", "\"" + name + "\""));
-            ret.A(new ConfigNode("home", home));
-            ret.A(new ConfigNode("type", "\"" + type + "\""));
-            ret.A(new ConfigNode("organisation", "30.000"));
-            ret.A(new ConfigNode("strength", "1.500"));
-            ret.A(new ConfigNode("highest", "1.500"));
-            ret.A(new ConfigNode("experience", "0.000"));
+            ret.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
+            ret.addEl(new ConfigNode("name", "\"" + name + "\""));
+            ret.addEl(new ConfigNode("home", home));
+            ret.addEl(new ConfigNode("type", "\"" + type + "\""));
+            ret.addEl(new ConfigNode("organisation", "30.000"));
+            ret.addEl(new ConfigNode("strength", "1.500"));
+            ret.addEl(new ConfigNode("highest", "1.500"));
+            ret.addEl(new ConfigNode("experience", "0.000"));
             // Appends the unit entries for the headquarters type after the header fields.
-            ret.A(AssetLoader.GetUnitEntries(type));
+            ret.addEl(AssetLoader.GetUnitEntries(type));
             return ret;
         }
 
         internal static ConfigNode CreateAreaTheatre(Unit unit)
         {
             ConfigNode ret = new ConfigNode("area_theatre");
-            ret.A(CreateIdNode("id", IdCounters.NextTheatreId(), IdCounters.DefaultTheatreId()));
-            ret.A(CreateProvinces());
-            ret.A(CreateIdNode("unit", unit.q(), IdCounters.DefaultId()));
-            ret.A(new ConfigNode("country", "\""+unit.Ruleset.lF+"\""));
-            ret.A(new ConfigNode("hot", "no"));
+            ret.addEl(CreateIdNode("id", IdCounters.NextTheatreId(), IdCounters.DefaultTheatreId()));
+            ret.addEl(CreateProvinces());
+            ret.addEl(CreateIdNode("unit", unit.q(), IdCounters.DefaultId()));
+            ret.addEl(new ConfigNode("country", "\""+unit.Ruleset.lF+"\""));
+            ret.addEl(new ConfigNode("hot", "no"));
             return ret;
         }
 
@@ -110,98 +110,98 @@ namespace FilterEditor
         {
             ConfigNode ret = new ConfigNode("provinces");
             // Creates an empty multi-value list for the theatre's provinces.
-            ret.A(new ConfigNode("MULTIVALUE"));
+            ret.addEl(new ConfigNode("MULTIVALUE"));
             return ret;
         }
 
         internal static ConfigNode CreatePlan()
         {
             ConfigNode ret = new ConfigNode("plan");
-            ret.A(new ConfigNode("active", "yes"));
+            ret.addEl(new ConfigNode("active", "yes"));
             // Stances are written with the invariant culture so the digits never follow local
             // settings.
-            ret.A(new ConfigNode("stance", 2.ToString(CultureInfo.InvariantCulture)));
-            ret.A(new ConfigNode("air_stance", 1.ToString(CultureInfo.InvariantCulture)));
-            ret.A(new ConfigNode("naval_stance", 1.ToString(CultureInfo.InvariantCulture)));
+            ret.addEl(new ConfigNode("stance", 2.ToString(CultureInfo.InvariantCulture)));
+            ret.addEl(new ConfigNode("air_stance", 1.ToString(CultureInfo.InvariantCulture)));
+            ret.addEl(new ConfigNode("naval_stance", 1.ToString(CultureInfo.InvariantCulture)));
             return ret;
         }
 
         internal static ConfigNode CreateRebaseAir(int province, string startDate, string deathDate)
         {
             ConfigNode ret = new ConfigNode("rebase_air");
-            ret.A(new ConfigNode("province", province.ToString()));
-            ret.A(new ConfigNode("stance", "0"));
-            ret.A(new ConfigNode("start_date", "\"" + startDate + "\""));
-            ret.A(new ConfigNode("death_date", "\"" + deathDate + "\""));
-            ret.A(new ConfigNode("return_to_base", "no"));
-            ret.A(new ConfigNode("time", "2"));
-            ret.A(new ConfigNode("priority", "0"));
-            ret.A(new ConfigNode("stop", "0.200"));
+            ret.addEl(new ConfigNode("province", province.ToString()));
+            ret.addEl(new ConfigNode("stance", "0"));
+            ret.addEl(new ConfigNode("start_date", "\"" + startDate + "\""));
+            ret.addEl(new ConfigNode("death_date", "\"" + deathDate + "\""));
+            ret.addEl(new ConfigNode("return_to_base", "no"));
+            ret.addEl(new ConfigNode("time", "2"));
+            ret.addEl(new ConfigNode("priority", "0"));
+            ret.addEl(new ConfigNode("stop", "0.200"));
             return ret;
         }
         internal static ConfigNode CreateRebase(int province, string startDate, string deathDate)
         {
             ConfigNode ret = new ConfigNode("rebase");
-            ret.A(new ConfigNode("province", province.ToString()));
-            ret.A(new ConfigNode("stance", "0"));
-            ret.A(new ConfigNode("start_date", "\"" + startDate + "\""));
-            ret.A(new ConfigNode("death_date", "\"" + deathDate + "\""));
-            ret.A(new ConfigNode("return_to_base", "no"));
-            ret.A(new ConfigNode("time", "2"));
-            ret.A(new ConfigNode("priority", "0"));
-            ret.A(new ConfigNode("stop", "0.200"));
+            ret.addEl(new ConfigNode("province", province.ToString()));
+            ret.addEl(new ConfigNode("stance", "0"));
+            ret.addEl(new ConfigNode("start_date", "\"" + startDate + "\""));
+            ret.addEl(new ConfigNode("death_date", "\"" + deathDate + "\""));
+            ret.addEl(new ConfigNode("return_to_base", "no"));
+            ret.addEl(new ConfigNode("time", "2"));
+            ret.addEl(new ConfigNode("priority", "0"));
+            ret.addEl(new ConfigNode("stop", "0.200"));
             return ret;
         }
         internal static ConfigNode CreateRebaseToCarrier(int province, string carrierId, string startDate, string deathDate)
         {
             ConfigNode ret = new ConfigNode("rebase_to_carrier");
-            ret.A(new ConfigNode("province", province.ToString()));
-            ret.A(new ConfigNode("stance", "0"));
-            ret.A(new ConfigNode("start_date", "\"" + startDate + "\""));
-            ret.A(new ConfigNode("death_date", "\"" + deathDate + "\""));
-            ret.A(new ConfigNode("return_to_base", "no"));
-            ret.A(new ConfigNode("time", "2"));
-            ret.A(new ConfigNode("priority", "0"));
-            ret.A(new ConfigNode("stop", "0.200"));
+            ret.addEl(new ConfigNode("province", province.ToString()));
+            ret.addEl(new ConfigNode("stance", "0"));
+            ret.addEl(new ConfigNode("start_date", "\"" + startDate + "\""));
+            ret.addEl(new ConfigNode("death_date", "\"" + deathDate + "\""));
+            ret.addEl(new ConfigNode("return_to_base", "no"));
+            ret.addEl(new ConfigNode("time", "2"));
+            ret.addEl(new ConfigNode("priority", "0"));
+            ret.addEl(new ConfigNode("stop", "0.200"));
             // The carrier target type id is the fixed string 41, unlike the other entries, which
             // use DefaultId.
-            ret.A(CreateIdNode("carrier_target", carrierId, "41"));
+            ret.addEl(CreateIdNode("carrier_target", carrierId, "41"));
             return ret;
         }
 
         internal static ConfigNode CreateMilitaryConstruction(Unit unit, int unitType, string modelName, float cost, float duration)
         {
             ConfigNode ret = new ConfigNode("military_construction");
-            ret.A(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
-            ret.A(new ConfigNode("size", "1"));
+            ret.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
+            ret.addEl(new ConfigNode("size", "1"));
             // Cost and duration are formatted with the current culture, so locales with a comma
             // decimal separator write commas.
-            ret.A(new ConfigNode("cost", cost.ToString()));
-            ret.A(new ConfigNode("duration", duration.ToString()));
-            ret.A(new ConfigNode("progress", "0.000"));
-            ret.A(new ConfigNode("status", "1.000"));
-            ret.A(new ConfigNode("country", unit.Ruleset.lF));
-            ret.A(new ConfigNode("builder", unit.Ruleset.lF));
+            ret.addEl(new ConfigNode("cost", cost.ToString()));
+            ret.addEl(new ConfigNode("duration", duration.ToString()));
+            ret.addEl(new ConfigNode("progress", "0.000"));
+            ret.addEl(new ConfigNode("status", "1.000"));
+            ret.addEl(new ConfigNode("country", unit.Ruleset.lF));
+            ret.addEl(new ConfigNode("builder", unit.Ruleset.lF));
             // The unit under construction gets its own new id, apart from the construction id
             // above.
-            ret.A(CreateIdNode("unit", IdCounters.NextId(), IdCounters.DefaultId()));
-            ret.A(new ConfigNode("manpower", unit.Strength.ToString()));
+            ret.addEl(CreateIdNode("unit", IdCounters.NextId(), IdCounters.DefaultId()));
+            ret.addEl(new ConfigNode("manpower", unit.Strength.ToString()));
             if (unit.Superior != null)
             {
-                ret.A(CreateIdNode("target", unit.Superior.q(), IdCounters.DefaultId()));
+                ret.addEl(CreateIdNode("target", unit.Superior.q(), IdCounters.DefaultId()));
             }
-            ret.A(new ConfigNode("is_reserve", unit.Data.A("is_reserve").ic));
-            ret.A(new ConfigNode("factor", "0.500"));
+            ret.addEl(new ConfigNode("is_reserve", unit.Data.GetChild("is_reserve").Value));
+            ret.addEl(new ConfigNode("factor", "0.500"));
             // The nested block is named by the unit type's entry in AssetLoader.Units; unitType
             // must be a valid index.
             ConfigNode manpower = new ConfigNode(AssetLoader.Units[unitType].ml);
-            ret.A(manpower);
-            manpower.A(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
-            manpower.A(new ConfigNode("name", unit.l()));
+            ret.addEl(manpower);
+            manpower.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
+            manpower.addEl(new ConfigNode("name", unit.l()));
             ConfigNode model = new ConfigNode("model");
-            manpower.A(model);
-            model.A(new ConfigNode("MULTIVALUE", modelName));
-            manpower.A(new ConfigNode("experience", unit.Experience.ToString()));
+            manpower.addEl(model);
+            model.addEl(new ConfigNode("MULTIVALUE", modelName));
+            manpower.addEl(new ConfigNode("experience", unit.Experience.ToString()));
             return ret;
         }
     }

@@ -345,7 +345,7 @@ namespace FilterEditor
         }
 
         /// <summary>
-        /// Items with the low Timestamp bit set are staggered; ListUtil.A is then given the list
+        /// Items with the low Timestamp bit set are staggered; ListUtil.RemoveElementsFromList is then given the list
         /// and the staggered subset.
         /// </summary>
         private static List<IUnitRecord> ExtractStaggered(List<IUnitRecord> items)
@@ -359,7 +359,7 @@ namespace FilterEditor
                     staggered.Add(item);
                 }
             }
-            ListUtil.A<IUnitRecord>(items, staggered);
+            ListUtil.RemoveElementsFromList<IUnitRecord>(items, staggered);
             return staggered;
         }
         public override bool IsAutoSize()

@@ -51,16 +51,16 @@ namespace App.Units {
         public Country(ConfigNode config) {
             // technologyNode must be set before the two bonus calculations, which both read it.
             countryConfig = config;
-            CountryTag = config.iC;
+            CountryTag = config.Code;
 
-            technologyNode = config.A("technology");
+            technologyNode = config.GetChild("technology");
             techCapacityBonus = CalculateTechCapacityBonus();
             ManpowerBonus = CalculateTechProductionBonus();
-            manpowerNode = config.A("manpower");
-            aiNode = config.A("ai");
+            manpowerNode = config.GetChild("manpower");
+            aiNode = config.GetChild("ai");
             // This is parsed with the invariant culture. A missing or malformed value throws, and
             // the country is not created.
-            ActingCapital = int.Parse(config.A("acting_capital").ic, CultureInfo.InvariantCulture);
+            ActingCapital = int.Parse(config.GetChild("acting_capital").Value, CultureInfo.InvariantCulture);
 
             // Parse the leaders from data
             Leaders = Leader.LoadRootLeaders(CountryTag);
@@ -187,7 +187,7 @@ namespace App.Units {
             // matching sorted unit is marked.
             List<ConfigNode> expedis = CountryLoader.b(countryConfig);
             foreach (ConfigNode expedi in expedis) {
-                string foreignLeaderAssigned = expedi.iD[0].ic;
+                string foreignLeaderAssigned = expedi.setElements[0].Value;
                 foreach (Unit unit in GetSortedUnits()) {
                     if (unit.q() == foreignLeaderAssigned) {
                         unit.IsUpgrading = true;
@@ -205,10 +205,10 @@ namespace App.Units {
             // exactly "0". For example, "2 0" counts and "0 1" does not. Only technologies listed
             // in TechDivisionSizes contribute.
             int production = 0;
-            foreach (ConfigNode tech in technologyNode.iD) {
+            foreach (ConfigNode tech in technologyNode.setElements) {
                 int capacity;
-                if (AssetLoader.TechDivisionSizes.TryGetValue(tech.iC, out capacity)) {
-                    string[] levels = tech.iD[0].ic.Split(' ');
+                if (AssetLoader.TechDivisionSizes.TryGetValue(tech.Code, out capacity)) {
+                    string[] levels = tech.setElements[0].Value.Split(' ');
                     if (!levels[0].Equals("0")) {
                         production += capacity;
                     }
@@ -224,10 +224,10 @@ namespace App.Units {
             // The base is 0.05. The total is returned as a percentage truncated toward zero, so
             // with no listed technologies the result is 5.
             float production = .05f;
-            foreach (ConfigNode tech in technologyNode.iD) {
+            foreach (ConfigNode tech in technologyNode.setElements) {
                 float capacity;
-                if (AssetLoader.TechArmorValues.TryGetValue(tech.iC, out capacity)) {
-                    string[] levels = tech.iD[0].ic.Split(' ');
+                if (AssetLoader.TechArmorValues.TryGetValue(tech.Code, out capacity)) {
+                    string[] levels = tech.setElements[0].Value.Split(' ');
                     if (!levels[0].Equals("0")) {
                         production += capacity;
                     }
@@ -361,7 +361,7 @@ namespace App.Units {
         [System.Runtime.CompilerServices.SpecialName]
         internal float GetManpower() {
             // The value is parsed on every call and written back with the same invariant culture.
-            return float.Parse(manpowerNode.ic, CultureInfo.InvariantCulture);
+            return float.Parse(manpowerNode.Value, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -370,7 +370,7 @@ namespace App.Units {
         /// <param name="manpower">The manpower value</param>
         [System.Runtime.CompilerServices.SpecialName]
         internal void SetManpower(float manpower) {
-            manpowerNode.ic = manpower.ToString(CultureInfo.InvariantCulture);
+            manpowerNode.Value = manpower.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -386,9 +386,9 @@ namespace App.Units {
             if (result.Owner == InternalState.Initial) {
                 // The previous Data.id node is captured before re-parenting and handled only after
                 // the data has moved.
-                ConfigNode oldData = unitGroup.Data.id;
-                unitGroup.Data.a(countryConfig);
-                oldData.b();
+                ConfigNode oldData = unitGroup.Data.Parent;
+                unitGroup.Data.MoveTo(countryConfig);
+                oldData.detach();
 
                 // The unit moves from the separate list into the unit pool. Only the unit's own
                 // IsNew flag is cleared.
@@ -470,7 +470,7 @@ namespace App.Units {
                 unitPool.Remove(unitGroup);
 
                 // Move the unit data across the countries
-                unitGroup.Data.a(destHQ);
+                unitGroup.Data.MoveTo(destHQ);
 
                 // ad() is called only when unit.p() exists and its Country differs from the unit's
                 // j() value. The same test is applied to each element.
@@ -537,7 +537,7 @@ namespace App.Units {
                 item.ad();
             }
             unitPool.Remove(appendee);
-            appendee.Data.a(ascendee);
+            appendee.Data.MoveTo(ascendee);
             AssignToCountry(appendee);
             dirty = true;
         }

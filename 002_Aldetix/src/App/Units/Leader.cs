@@ -86,13 +86,13 @@ namespace App.Units {
 				// Without leader data this is a placeholder leader
 				IsPlaceholder = true;
 			} else {
-				identifier = leaderNode.iC;
+				identifier = leaderNode.Code;
 				// Quote characters are stripped from the stored name.
-				Name = leaderNode.A("name").ic.Replace("\"", "");
-				Country = leaderNode.A("country").ic;
-				Skill = int.Parse(leaderNode.A("skill").ic, CultureInfo.InvariantCulture);
-				MaxSkill = int.Parse(leaderNode.A("max_skill").ic, CultureInfo.InvariantCulture);
-				String type = leaderNode.A("type").ic;
+				Name = leaderNode.GetChild("name").Value.Replace("\"", "");
+				Country = leaderNode.GetChild("country").Value;
+				Skill = int.Parse(leaderNode.GetChild("skill").Value, CultureInfo.InvariantCulture);
+				MaxSkill = int.Parse(leaderNode.GetChild("max_skill").Value, CultureInfo.InvariantCulture);
+				String type = leaderNode.GetChild("type").Value;
 				// Any type other than "land" or "air" becomes Manual.
 				if (type == "land") {
 					Domain = RecruitMode.Auto;
@@ -102,34 +102,34 @@ namespace App.Units {
 					Domain = RecruitMode.Manual;
 				}
 				// Setup trait identifiers
-				foreach (ConfigNode property in leaderNode.iD) {
-					if (property.iC.Equals("add_trait")) {
+				foreach (ConfigNode property in leaderNode.setElements) {
+					if (property.Code.Equals("add_trait")) {
 						int id;
 						// Unknown trait names are logged and skipped, so Traits can be shorter
 						// than the list of add_trait entries. AllTraitIds must already exist,
 						// which LoadRootLeaders ensures.
-						if (AssetLoader.TraitIndexByName.TryGetValue(property.ic, out id)) {
+						if (AssetLoader.TraitIndexByName.TryGetValue(property.Value, out id)) {
 							Traits.Add(id);
 							AllTraitIds.Add(id);
 						} else {
-							C.AppLog.qb.Warn("Undefined trait " + property.ic + " for leader " + Name + " (id=" + identifier + ")");
+							C.AppLog.Logger.Warn("Undefined trait " + property.Value + " for leader " + Name + " (id=" + identifier + ")");
 						}
 					}
 				}
 				// If there is assignment data, override relative data
 				if (assignmentNode != null) {
 					IsActive = true;
-					ConfigNode rank = assignmentNode.A("rank");
+					ConfigNode rank = assignmentNode.GetChild("rank");
 					if (rank != null) {
-						Rank = int.Parse(rank.ic, CultureInfo.InvariantCulture);
+						Rank = int.Parse(rank.Value, CultureInfo.InvariantCulture);
 					}
-					ConfigNode skill = assignmentNode.A("skill");
+					ConfigNode skill = assignmentNode.GetChild("skill");
 					if (skill != null) {
-						Skill = int.Parse(skill.ic, CultureInfo.InvariantCulture);
+						Skill = int.Parse(skill.Value, CultureInfo.InvariantCulture);
 					}
-					ConfigNode exp = assignmentNode.A("experience");
+					ConfigNode exp = assignmentNode.GetChild("experience");
 					if (exp != null) {
-						Experience = float.Parse(exp.ic, CultureInfo.InvariantCulture);
+						Experience = float.Parse(exp.Value, CultureInfo.InvariantCulture);
 					}
 				}
 			}
@@ -205,8 +205,8 @@ namespace App.Units {
 			// The shared trait set is recreated on every call. It holds only the traits of leaders
 			// built since the last call, and it must exist before any Leader constructor runs.
 			AllTraitIds = new HashSet<int>();
-			foreach (ConfigNode childLeader in leader.iD) {
-				ConfigNode force = ConfigParser.A(ref path, childLeader.iC, false);
+			foreach (ConfigNode childLeader in leader.setElements) {
+				ConfigNode force = ConfigParser.A(ref path, childLeader.Code, false);
 				// Root leaders are always native and never expeditionary.
 				result.Add(new Leader(childLeader, force, true, false));
 			}
@@ -243,7 +243,7 @@ namespace App.Units {
 			if (portrait == null) {
 				// The portrait is loaded once and cached. Placeholders already have a portrait
 				// set, so leaderData, which is null for them, is never read here.
-				String url = AssetLoader.Files.A(System.IO.Path.Combine(AssetLoader.Folders.CJ, leaderData.iD[6].ic + ".tga"));
+				String url = AssetLoader.Files.A(System.IO.Path.Combine(AssetLoader.Folders.CJ, leaderData.setElements[6].Value + ".tga"));
 				if (System.IO.File.Exists(url)) {
 					portrait = AssetLoader.LoadBitmap(url);
 				} else {
@@ -364,7 +364,7 @@ namespace App.Units {
 					// Reaching this line requires an active leader or a placeholder, so every
 					// non-placeholder here has assignment data.
 					if (!IsPlaceholder) {
-						assignmentData.A("rank").ic = Rank.ToString(CultureInfo.InvariantCulture);
+						assignmentData.GetChild("rank").Value = Rank.ToString(CultureInfo.InvariantCulture);
 					}
 					if (AssignedUnit != null) {
 						int lef = AssignedUnit.G();

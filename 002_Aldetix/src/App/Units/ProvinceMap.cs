@@ -35,8 +35,7 @@ internal class ProvinceMap
     }
     public void LoadAsync()
     {
-        Worker.WorkItem creator = new Worker.WorkItem(create);
-        Worker.requestCreationStratMap(creator);
+        BackgroundTask.Run(new BackgroundTask.Work(create));
     }
     public void LoadFile(string netFile)
     {
@@ -48,10 +47,10 @@ internal class ProvinceMap
     /// </summary>
     void create()
     {
-        AppLog.logger.Info("Loading map data");
-        AppLog.logger.Debug("Loading " + map);
-        Dictionary<int, MapRegion> provinceMap = loadProvinceMap(CsvFile.loadCsvToStrings(map, ';', null));
-        AppLog.logger.Debug("Loading " + provinces);
+        AppLog.Logger.Info("Loading map data");
+        AppLog.Logger.Debug("Loading " + map);
+        Dictionary<int, MapRegion> provinceMap = loadProvinceMap(CsvFile.Parse(map, ';', null));
+        AppLog.Logger.Debug("Loading " + provinces);
         Bitmap provincesBitmap = (Bitmap)System.Drawing.Image.FromFile(provinces);
         Bitmap bmp = new Bitmap(provincesBitmap.Width, provincesBitmap.Height, provincesBitmap.PixelFormat);
         using (Graphics graphics = Graphics.FromImage(bmp))
@@ -67,7 +66,7 @@ internal class ProvinceMap
         loadMap(bmp, provinceMap);
         if (mapProcessingCallback != null) mapProcessingCallback(2);
         bmp.Dispose();
-        AppLog.logger.Debug("Compiling province data");
+        AppLog.Logger.Debug("Compiling province data");
         provincesById = createStratMap(provinceMap);
         if (mapProcessingCallback != null) mapProcessingCallback(3);
         populate();
@@ -136,7 +135,7 @@ internal class ProvinceMap
     /// </summary>
     private void loadMap(Bitmap bmp, Dictionary<int, MapRegion> provinceMap)
     {
-        AppLog.logger.Debug("Processing map");
+        AppLog.Logger.Debug("Processing map");
         BitmapData provDataRM = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadOnly, bmp.PixelFormat);
         int unknTiles = 0;
         unsafe
@@ -174,7 +173,7 @@ internal class ProvinceMap
                 pxlStartPnt = pxlStartPnt + (provDataRM.Stride - provDataRM.Width * 3);
             }
         }
-        AppLog.logger.Warn("Map contains " + unknTiles + " pixels of undefined color");
+        AppLog.Logger.Warn("Map contains " + unknTiles + " pixels of undefined color");
         bmp.UnlockBits(provDataRM);
         foreach (MapRegion province in provinceMap.Values)
         {
@@ -192,7 +191,7 @@ internal class ProvinceMap
     /// </summary>
     private void detectAdjacent(Bitmap bmp, Dictionary<int, MapRegion> provinceMap)
     {
-        AppLog.logger.Debug("Compiling adjancencies");
+        AppLog.Logger.Debug("Compiling adjancencies");
         BitmapData provData = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadWrite, bmp.PixelFormat);
         foreach (MapRegion province in provinceMap.Values)
         {
@@ -273,12 +272,12 @@ internal class ProvinceMap
             ConfigNode ap = air.setElements[provShift + entry.Key - 1];
             if (ap != null)
             {
-                ConfigNode owner = ap.getField("owner");
+                ConfigNode owner = ap.GetChild("owner");
                 if (owner != null)
                 {
-                    if (owner.stringVal.Length > 0)
+                    if (owner.Value.Length > 0)
                     {
-                        strat.Owner = owner.stringVal.Replace("\"", "");
+                        strat.Owner = owner.Value.Replace("\"", "");
                     }
                 }
                 else
@@ -287,29 +286,29 @@ internal class ProvinceMap
                     strat.IsSea = true;
                 }
                 strat.Label = "[" + strat.Owner + "]" + strat.Name;
-                ConfigNode controller = ap.getField("controller");
+                ConfigNode controller = ap.GetChild("controller");
                 if (controller != null)
                 {
-                    string tmp = controller.stringVal;
+                    string tmp = controller.Value;
                     // Strips the first and last characters, which are the surrounding quotes. The
                     // value must be at least 2 characters long.
                     strat.Controller = tmp.Substring(1, tmp.Length - 2);
                 }
-                if (ap.getField("air_base") != null)
+                if (ap.GetChild("air_base") != null)
                 {
                     strat.HasAirBase = true;
                 }
-                if (ap.getField("naval_base") != null)
+                if (ap.GetChild("naval_base") != null)
                 {
                     strat.HasNavalBase = true;
                 }
-                ConfigNode pool = ap.getField("pool");
+                ConfigNode pool = ap.GetChild("pool");
                 if (pool != null)
                 {
-                    ConfigNode supList = pool.getField("supplies");
+                    ConfigNode supList = pool.GetChild("supplies");
                     if (supList != null)
                     {
-                        strat.Supplies = float.Parse(supList.stringVal, System.Globalization.CultureInfo.InvariantCulture);
+                        strat.Supplies = float.Parse(supList.Value, System.Globalization.CultureInfo.InvariantCulture);
                         // Bar width scales linearly up to 100 and is capped there. For example, 50
                         // gives half of CounterSizeSmall.Width.
                         if (strat.Supplies <= 100)
@@ -321,10 +320,10 @@ internal class ProvinceMap
                             strat.SupplyBarWidth = AssetLoader.CounterSizeSmall.Width;
                         }
                     }
-                    supList = pool.getField("fuel");
+                    supList = pool.GetChild("fuel");
                     if (supList != null)
                     {
-                        strat.Fuel = float.Parse(supList.stringVal, System.Globalization.CultureInfo.InvariantCulture);
+                        strat.Fuel = float.Parse(supList.Value, System.Globalization.CultureInfo.InvariantCulture);
                         if (strat.Fuel <= 100)
                         {
                             strat.FuelBarWidth = (int)Math.Round(strat.Fuel / 100 * AssetLoader.CounterSizeSmall.Width);

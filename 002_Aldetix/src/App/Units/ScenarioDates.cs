@@ -29,15 +29,15 @@ namespace App.Units
 		internal static string CurrentDate()
 		{
 			// Strips the surrounding quotes; returns an empty string before Load.
-			return ScenarioDates.dateNode == null ? "" : ScenarioDates.dateNode.ic.Substring(1, ScenarioDates.dateNode.ic.Length - 2);
+			return ScenarioDates.dateNode == null ? "" : ScenarioDates.dateNode.Value.Substring(1, ScenarioDates.dateNode.Value.Length - 2);
 		}
 
 		public static void Load(ConfigNode node)
 		{
 			CountryTags = ConfigQuery.a(node);
-			dateNode = node.A("date");
-			factionNode = node.A("faction");
-			diplomacyNode = node.A("diplomacy");
+			dateNode = node.GetChild("date");
+			factionNode = node.GetChild("faction");
+			diplomacyNode = node.GetChild("diplomacy");
 		}
 
 		/// <summary>
@@ -49,9 +49,9 @@ namespace App.Units
 		{
 			List<string> collection = new List<string>();
 			country = '"' + country + '"';
-			foreach (ConfigNode faction in factionNode.iD)
+			foreach (ConfigNode faction in factionNode.setElements)
 			{
-				List<string> members = faction.b("country");
+				List<string> members = faction.GetValues("country");
 				if (members.Contains(country))
 				{
 					foreach (string text in members)
@@ -64,10 +64,10 @@ namespace App.Units
 					break;
 				}
 			}
-			foreach (ConfigNode relation in diplomacyNode.iD)
+			foreach (ConfigNode relation in diplomacyNode.setElements)
 			{
-				string first = relation.A("first").ic;
-				string second = relation.A("second").ic;
+				string first = relation.GetChild("first").Value;
+				string second = relation.GetChild("second").Value;
 				string text2;
 				if (first.Equals(country))
 				{

@@ -27,9 +27,9 @@ internal class TerritoryRegistry
     {
         foreach (ConfigNode element in el)
         {
-            ConfigNode theatre = element.getField("unit");
-            theatre = theatre.getField("id");
-            if (theatre.stringVal == unit.GetId())
+            ConfigNode theatre = element.GetChild("unit");
+            theatre = theatre.GetChild("id");
+            if (theatre.Value == unit.GetId())
             {
                 return element;
             }

@@ -16,7 +16,7 @@ internal class TerritorySet
     internal TerritorySet(ConfigNode air)
     {
         this.air = air;
-        provinces = air.getField("provinces");
+        provinces = air.GetChild("provinces");
         if (provinces == null)
         {
             provinces = SaveTemplates.CreateProvinces();
@@ -28,7 +28,7 @@ internal class TerritorySet
         }
         provinces = provinces.setElements[0];
         fixBackwardCompatibility();
-        bestStr = TerritoryRegistry.ParseProvinceList(provinces.stringVal);
+        bestStr = TerritoryRegistry.ParseProvinceList(provinces.Value);
     }
     internal HashSet<string> GetProvinces()
     {
@@ -42,15 +42,15 @@ internal class TerritorySet
         List<ConfigNode> oldFronts = air.getAllFields("front");
         for (int i = oldFronts.Count - 1; i >= 0; i--)
         {
-            ConfigNode def = oldFronts[i].getField("provinces").setElements[0];
-            provinces.stringVal += " " + def.stringVal;
+            ConfigNode def = oldFronts[i].GetChild("provinces").setElements[0];
+            provinces.Value += " " + def.Value;
             oldFronts[i].detach();
         }
     }
     internal void ClearProvinces()
     {
         bestStr.Clear();
-        provinces.stringVal = "";
+        provinces.Value = "";
     }
     internal void AddProvince(string prov)
     {
@@ -58,7 +58,7 @@ internal class TerritorySet
         {
             // The leading space keeps entries separate. Doubled spaces that pile up are removed by
             // CollapseSpaces.
-            provinces.stringVal += " " + prov;
+            provinces.Value += " " + prov;
         }
     }
     internal void RemoveProvince(string prov)
@@ -69,17 +69,17 @@ internal class TerritorySet
             // removed, which can be a substring of a longer id.
             string regex = "^" + prov + "|" + prov + "|" + prov + "$";
             Regex re = new Regex(regex);
-            Match ma = re.Match(provinces.stringVal);
+            Match ma = re.Match(provinces.Value);
             if (ma.Success)
             {
-                provinces.stringVal = provinces.stringVal.Remove(ma.Index, prov.Length);
+                provinces.Value = provinces.Value.Remove(ma.Index, prov.Length);
             }
         }
     }
     internal void MergeFrom(TerritorySet other)
     {
         bestStr.UnionWith(other.bestStr);
-        provinces.stringVal += " " + other.provinces.stringVal;
+        provinces.Value += " " + other.provinces.Value;
         other.ClearProvinces();
     }
     internal void DetachNode()
@@ -88,17 +88,17 @@ internal class TerritorySet
     }
     internal string GetText()
     {
-        return provinces.stringVal;
+        return provinces.Value;
     }
     /// <summary>
     /// Replaces each run of spaces with a single space.
     /// </summary>
     internal void CollapseSpaces()
     {
-        StringBuilder sb = new StringBuilder(provinces.stringVal.Length);
+        StringBuilder sb = new StringBuilder(provinces.Value.Length);
         bool foundSpace = false;
         char c;
-        foreach (char el in provinces.stringVal)
+        foreach (char el in provinces.Value)
         {
             c = el;
             if (c == ' ')
@@ -112,6 +112,6 @@ internal class TerritorySet
                 sb.Append(c);
             }
         }
-        provinces.stringVal = sb.ToString();
+        provinces.Value = sb.ToString();
     }
 }

@@ -90,7 +90,7 @@ namespace App.Units
 			// icons keep Icon null.
 			if (stats.Height != -1f)
 			{
-				AppLog.qb.Debug("Loading " + stats.Description);
+				AppLog.Logger.Debug("Loading " + stats.Description);
 				this.Icon = AssetLoader.LoadBitmap(stats.Description);
 				if (this.Icon != null)
 				{
@@ -101,11 +101,11 @@ namespace App.Units
 				}
 				else
 				{
-					AppLog.qb.Warn(stats.Description + " not found - falling back to unknown.dds");
+					AppLog.Logger.Warn(stats.Description + " not found - falling back to unknown.dds");
 					this.Icon = AssetLoader.LoadBitmap(AssetLoader.Folders.CR);
 					if (this.Icon == null)
 					{
-						AppLog.qb.Warn("unknown.dds not found - falling back to error image");
+						AppLog.Logger.Warn("unknown.dds not found - falling back to error image");
 						// As a last resort uses a 32x32 solid red bitmap, so Icon is never null
 						// once loading was attempted.
 						this.Icon = new Bitmap(32, 32);

@@ -29,7 +29,7 @@ namespace App.Units
             // checkbox columns.
             for (index = 1; index <= columnCount; index++)
             {
-                Columns.Add(C.ColumnNameFactory.a(index), typeof(bool));
+                Columns.Add(C.ColumnNameFactory.ConvertNumberToAlphabetNumeral(index - 1), typeof(bool));
             }
             // UnitType is the primary key, so Rows.Add throws if the same unit type is added
             // twice.
@@ -52,7 +52,7 @@ namespace App.Units
             row["Needed"] = (object)0;
             for (int index = 1; index <= columnCount; index++)
             {
-                row[C.ColumnNameFactory.a(index)] = (object)false;
+                row[C.ColumnNameFactory.ConvertNumberToAlphabetNumeral(index - 1)] = (object)false;
             }
             // The row only becomes part of the table here. Until then its values are set on a
             // detached row.

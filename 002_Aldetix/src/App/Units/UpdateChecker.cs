@@ -29,7 +29,7 @@ namespace App.Units {
 					}
 				}
 			} catch (Exception exc) {
-				C.AppLog.qb.ErrorException("Update check failed", exc);
+				C.AppLog.Logger.ErrorException("Update check failed", exc);
 				MessageBox.Show(null, "Checking for update failed", "Update check error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}

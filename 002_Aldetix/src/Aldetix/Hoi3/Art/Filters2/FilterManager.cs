@@ -75,7 +75,7 @@ namespace Aldetix.Hoi3.Art.Filters2
         {
             List<Filter> tmp;
             string p = System.IO.Path.Combine(path, fn);
-            C.AppLog.qb.Debug("Loading filters from "+ p);
+            C.AppLog.Logger.Debug("Loading filters from "+ p);
             tmp = Filter.DeserializeFilters(p);
             _filters = tmp;
             _path = path;
@@ -91,7 +91,7 @@ namespace Aldetix.Hoi3.Art.Filters2
         {
             string p = System.IO.Path.Combine(_path, _fn);
             Filter.SerializeFilters(_filters, p);
-            C.AppLog.qb.Debug("Saved filters to " + p);
+            C.AppLog.Logger.Debug("Saved filters to " + p);
         }
 
         public static void addFilter(Filter filter)

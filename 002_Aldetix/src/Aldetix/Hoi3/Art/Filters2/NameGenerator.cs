@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using App;
 using System.Globalization;
 using Aldetix.Hoi3.Art.Utils;
+using C;
 
 namespace Aldetix.Hoi3.Art.Filters2
 {
