@@ -755,6 +755,104 @@ public partial class Filters2Parser : Parser {
 		return retval;
 	}
 	// $ANTLR end "moreeq"
+
+	// $ANTLR start "moreeqf"
+	// moreeqf : MOREEQF LPAR IDENT COM IDENT RPAR -> ^( MOREEQF IDENT IDENT ) ;
+	[GrammarRule("moreeqf")]
+	private AstParserRuleReturnScope<object, IToken> moreeqf()
+	{
+		// Same two-operand shape as more, with the MOREEQF keyword as the parent.
+		AstParserRuleReturnScope<object, IToken> retval = new AstParserRuleReturnScope<object, IToken>();
+		retval.Start = input.LT(1);
+
+		object root_0 = null;
+
+		IToken MOREEQF113 = null;
+		IToken LPAR114 = null;
+		IToken IDENT115 = null;
+		IToken COM116 = null;
+		IToken IDENT117 = null;
+		IToken RPAR118 = null;
+
+		RewriteRuleTokenStream stream_MOREEQF = new RewriteRuleTokenStream(adaptor,"token MOREEQF");
+		RewriteRuleTokenStream stream_LPAR = new RewriteRuleTokenStream(adaptor,"token LPAR");
+		RewriteRuleTokenStream stream_IDENT = new RewriteRuleTokenStream(adaptor,"token IDENT");
+		RewriteRuleTokenStream stream_COM = new RewriteRuleTokenStream(adaptor,"token COM");
+		RewriteRuleTokenStream stream_RPAR = new RewriteRuleTokenStream(adaptor,"token RPAR");
+
+		try 
+    	{
+			{
+			MOREEQF113=(IToken)Match(input,MOREEQF,Follow._MOREEQF_in_moreeqf758); 
+			stream_MOREEQF.Add(MOREEQF113);
+
+			LPAR114=(IToken)Match(input,LPAR,Follow._LPAR_in_moreeqf760); 
+			stream_LPAR.Add(LPAR114);
+
+			IDENT115=(IToken)Match(input,IDENT,Follow._IDENT_in_moreeqf762); 
+			stream_IDENT.Add(IDENT115);
+
+			COM116=(IToken)Match(input,COM,Follow._COM_in_moreeqf764); 
+			stream_COM.Add(COM116);
+
+			IDENT117=(IToken)Match(input,IDENT,Follow._IDENT_in_moreeqf766); 
+			stream_IDENT.Add(IDENT117);
+
+			// The closing parenthesis enforces the two-operand limit.
+			RPAR118=(IToken)Match(input,RPAR,Follow._RPAR_in_moreeqf768); 
+			stream_RPAR.Add(RPAR118);
+
+
+
+			// AST REWRITE
+			// elements:          IDENT, IDENT, MOREEQF
+			// token labels:      
+			// rule labels:       retval
+			// token list labels: 
+			// rule list labels:  
+			// wildcard labels: 
+			retval.Tree = root_0;
+			RewriteRuleSubtreeStream stream_retval = new RewriteRuleSubtreeStream(adaptor, "rule retval", retval!=null ? retval.Tree : null);
+
+			root_0 = (object)adaptor.Nil();
+			// -> ^( MOREEQF IDENT IDENT )
+			{
+				{
+				object root_1 = (object)adaptor.Nil();
+				root_1 = (object)adaptor.BecomeRoot(stream_MOREEQF.NextNode(), root_1);
+				// The left operand comes first and the right operand second, in the same order as
+				// the source text.
+				adaptor.AddChild(root_1, stream_IDENT.NextNode());
+				adaptor.AddChild(root_1, stream_IDENT.NextNode());
+
+				adaptor.AddChild(root_0, root_1);
+				}
+
+			}
+
+			retval.Tree = root_0;
+			}
+
+			retval.Stop = input.LT(-1);
+
+			retval.Tree = adaptor.RulePostProcessing(root_0);
+			adaptor.SetTokenBoundaries(retval.Tree, retval.Start, retval.Stop);
+
+		}
+		catch (RecognitionException e) 
+		{
+		    ReportError(e);
+		    Recover(input,e);
+			// On failure the tree is an error node spanning from the rule's start to the last
+			// consumed token, and parsing continues after recovery.
+			retval.Tree = adaptor.ErrorNode(input, retval.Start, input.LT(-1), e);
+		}
+		finally 
+    	{
+        }
+		return retval;
+	}
+	// $ANTLR end "moreeqf"
 	 
 }
 }

@@ -29,6 +29,581 @@ public partial class Filters2Parser : Parser {
     }
 
     /// <summary>
+    /// Same shape as leastf below, but rooted at MOST. For example, "most(x, y)" becomes
+    /// ^(MOST x y).
+    /// </summary>
+    [GrammarRule("most")]
+    private AstParserRuleReturnScope<object, IToken> most() {
+        AstParserRuleReturnScope<object, IToken> retval = new AstParserRuleReturnScope<object, IToken>();
+        retval.Start = input.LT(1);
+
+
+        object root_0 = null;
+
+        IToken MOST1 = null;
+        IToken LPAR2 = null;
+        IToken IDENT3 = null;
+        IToken COM4 = null;
+        IToken IDENT5 = null;
+        IToken RPAR6 = null;
+
+        RewriteRuleTokenStream stream_MOST = new RewriteRuleTokenStream(adaptor,"token MOST");
+        RewriteRuleTokenStream stream_LPAR = new RewriteRuleTokenStream(adaptor,"token LPAR");
+        RewriteRuleTokenStream stream_IDENT = new RewriteRuleTokenStream(adaptor,"token IDENT");
+        RewriteRuleTokenStream stream_COM = new RewriteRuleTokenStream(adaptor,"token COM");
+        RewriteRuleTokenStream stream_RPAR = new RewriteRuleTokenStream(adaptor,"token RPAR");
+        try
+    	{
+            // MOST^ LPAR ! IDENT ( COM ! IDENT )* RPAR !
+            {
+            	MOST1=(IToken)Match(input,MOST,Follow._MOST_in_most786); 
+            	stream_MOST.Add(MOST1);
+
+
+            	LPAR2=(IToken)Match(input,LPAR,Follow._LPAR_in_most788); 
+            	stream_LPAR.Add(LPAR2);
+
+            	// The first identifier is mandatory here as well; a comma must always be followed
+            	// by another identifier.
+            	IDENT3=(IToken)Match(input,IDENT,Follow._IDENT_in_most790); 
+            	stream_IDENT.Add(IDENT3);
+
+            	// ( COM ! IDENT )*
+            	do 
+            	{
+            	    int alt58 = 2;
+            	    int LA58_0 = input.LA(1);
+
+            	    if ( (LA58_0 == COM) )
+            	    {
+            	        alt58 = 1;
+            	    }
+
+            	    if (alt58 != 1)
+            	    {
+            	        break;
+            	    }
+
+            	    // COM ! IDENT
+            	    COM4=(IToken)Match(input,COM,Follow._COM_in_most793); 
+            	    stream_COM.Add(COM4);
+
+            	    IDENT5=(IToken)Match(input,IDENT,Follow._IDENT_in_most795); 
+            	    stream_IDENT.Add(IDENT5);
+            	} while (true);
+
+            	RPAR6=(IToken)Match(input,RPAR,Follow._RPAR_in_most799); 
+            	stream_RPAR.Add(RPAR6);
+
+
+
+            	// AST REWRITE
+            	retval.Tree = root_0;
+            	RewriteRuleSubtreeStream stream_retval = new RewriteRuleSubtreeStream(adaptor, "rule retval", retval!=null ? retval.Tree : null);
+
+            	root_0 = adaptor.Nil();
+            	// -> ^( MOST ( IDENT )+ )
+            	{
+            	    {
+            	    object root_1 = adaptor.Nil();
+            	    root_1 = adaptor.BecomeRoot(stream_MOST.NextNode(), root_1);
+
+            	    // Cannot happen after a successful match, because at least one identifier has
+            	    // been buffered.
+            	    if ( !(stream_IDENT.HasNext) ) {
+            	        throw new RewriteEarlyExitException();
+            	    }
+            	    while ( stream_IDENT.HasNext )
+            	    {
+            	        adaptor.AddChild(root_1, stream_IDENT.NextNode());
+
+            	    }
+            	    stream_IDENT.Reset();
+
+            	    adaptor.AddChild(root_0, root_1);
+            	    }
+
+            	}
+
+            	retval.Tree = root_0;retval.Stop = input.LT(-1);
+
+            		retval.Tree = adaptor.RulePostProcessing(root_0);
+            		adaptor.SetTokenBoundaries(retval.Tree, (IToken) retval.Start, (IToken) retval.Stop);
+            }
+
+        }
+        catch (RecognitionException re) 
+    	{
+            // Errors are reported and recovered from in the same way as in leastf, returning an
+            // error node instead of throwing.
+            ReportError(re);
+            Recover(input,re);
+    	retval.Tree = adaptor.ErrorNode(input, (IToken) retval.Start, input.LT(-1), re);
+        }
+        return retval;
+    }
+
+    /// <summary>
+    /// Same shape as leastf below, but rooted at MOSTF. For example, "mostf(x, y)" becomes
+    /// ^(MOSTF x y).
+    /// </summary>
+    [GrammarRule("mostf")]
+    private AstParserRuleReturnScope<object, IToken> mostf() {
+        AstParserRuleReturnScope<object, IToken> retval = new AstParserRuleReturnScope<object, IToken>();
+        retval.Start = input.LT(1);
+
+
+        object root_0 = null;
+
+        IToken MOSTF1 = null;
+        IToken LPAR2 = null;
+        IToken IDENT3 = null;
+        IToken COM4 = null;
+        IToken IDENT5 = null;
+        IToken RPAR6 = null;
+
+        RewriteRuleTokenStream stream_MOSTF = new RewriteRuleTokenStream(adaptor,"token MOSTF");
+        RewriteRuleTokenStream stream_LPAR = new RewriteRuleTokenStream(adaptor,"token LPAR");
+        RewriteRuleTokenStream stream_IDENT = new RewriteRuleTokenStream(adaptor,"token IDENT");
+        RewriteRuleTokenStream stream_COM = new RewriteRuleTokenStream(adaptor,"token COM");
+        RewriteRuleTokenStream stream_RPAR = new RewriteRuleTokenStream(adaptor,"token RPAR");
+        try
+    	{
+            // MOSTF^ LPAR ! IDENT ( COM ! IDENT )* RPAR !
+            {
+            	MOSTF1=(IToken)Match(input,MOSTF,Follow._MOSTF_in_mostf816); 
+            	stream_MOSTF.Add(MOSTF1);
+
+
+            	LPAR2=(IToken)Match(input,LPAR,Follow._LPAR_in_mostf818); 
+            	stream_LPAR.Add(LPAR2);
+
+            	// The first identifier is mandatory here as well; a comma must always be followed
+            	// by another identifier.
+            	IDENT3=(IToken)Match(input,IDENT,Follow._IDENT_in_mostf820); 
+            	stream_IDENT.Add(IDENT3);
+
+            	// ( COM ! IDENT )*
+            	do 
+            	{
+            	    int alt59 = 2;
+            	    int LA59_0 = input.LA(1);
+
+            	    if ( (LA59_0 == COM) )
+            	    {
+            	        alt59 = 1;
+            	    }
+
+            	    if (alt59 != 1)
+            	    {
+            	        break;
+            	    }
+
+            	    // COM ! IDENT
+            	    COM4=(IToken)Match(input,COM,Follow._COM_in_mostf823); 
+            	    stream_COM.Add(COM4);
+
+            	    IDENT5=(IToken)Match(input,IDENT,Follow._IDENT_in_mostf825); 
+            	    stream_IDENT.Add(IDENT5);
+            	} while (true);
+
+            	RPAR6=(IToken)Match(input,RPAR,Follow._RPAR_in_mostf829); 
+            	stream_RPAR.Add(RPAR6);
+
+
+
+            	// AST REWRITE
+            	retval.Tree = root_0;
+            	RewriteRuleSubtreeStream stream_retval = new RewriteRuleSubtreeStream(adaptor, "rule retval", retval!=null ? retval.Tree : null);
+
+            	root_0 = adaptor.Nil();
+            	// -> ^( MOSTF ( IDENT )+ )
+            	{
+            	    {
+            	    object root_1 = adaptor.Nil();
+            	    root_1 = adaptor.BecomeRoot(stream_MOSTF.NextNode(), root_1);
+
+            	    // Cannot happen after a successful match, because at least one identifier has
+            	    // been buffered.
+            	    if ( !(stream_IDENT.HasNext) ) {
+            	        throw new RewriteEarlyExitException();
+            	    }
+            	    while ( stream_IDENT.HasNext )
+            	    {
+            	        adaptor.AddChild(root_1, stream_IDENT.NextNode());
+
+            	    }
+            	    stream_IDENT.Reset();
+
+            	    adaptor.AddChild(root_0, root_1);
+            	    }
+
+            	}
+
+            	retval.Tree = root_0;retval.Stop = input.LT(-1);
+
+            		retval.Tree = adaptor.RulePostProcessing(root_0);
+            		adaptor.SetTokenBoundaries(retval.Tree, (IToken) retval.Start, (IToken) retval.Stop);
+            }
+
+        }
+        catch (RecognitionException re) 
+    	{
+            // Errors are reported and recovered from in the same way as in leastf, returning an
+            // error node instead of throwing.
+            ReportError(re);
+            Recover(input,re);
+    	retval.Tree = adaptor.ErrorNode(input, (IToken) retval.Start, input.LT(-1), re);
+        }
+        return retval;
+    }
+
+    /// <summary>
+    /// Same shape as leastf below, but rooted at MOSTEQ. For example, "mosteq(x, y)" becomes
+    /// ^(MOSTEQ x y).
+    /// </summary>
+    [GrammarRule("mosteq")]
+    private AstParserRuleReturnScope<object, IToken> mosteq() {
+        AstParserRuleReturnScope<object, IToken> retval = new AstParserRuleReturnScope<object, IToken>();
+        retval.Start = input.LT(1);
+
+
+        object root_0 = null;
+
+        IToken MOSTEQ1 = null;
+        IToken LPAR2 = null;
+        IToken IDENT3 = null;
+        IToken COM4 = null;
+        IToken IDENT5 = null;
+        IToken RPAR6 = null;
+
+        RewriteRuleTokenStream stream_MOSTEQ = new RewriteRuleTokenStream(adaptor,"token MOSTEQ");
+        RewriteRuleTokenStream stream_LPAR = new RewriteRuleTokenStream(adaptor,"token LPAR");
+        RewriteRuleTokenStream stream_IDENT = new RewriteRuleTokenStream(adaptor,"token IDENT");
+        RewriteRuleTokenStream stream_COM = new RewriteRuleTokenStream(adaptor,"token COM");
+        RewriteRuleTokenStream stream_RPAR = new RewriteRuleTokenStream(adaptor,"token RPAR");
+        try
+    	{
+            // MOSTEQ^ LPAR ! IDENT ( COM ! IDENT )* RPAR !
+            {
+            	MOSTEQ1=(IToken)Match(input,MOSTEQ,Follow._MOSTEQ_in_mosteq846); 
+            	stream_MOSTEQ.Add(MOSTEQ1);
+
+
+            	LPAR2=(IToken)Match(input,LPAR,Follow._LPAR_in_mosteq848); 
+            	stream_LPAR.Add(LPAR2);
+
+            	// The first identifier is mandatory here as well; a comma must always be followed
+            	// by another identifier.
+            	IDENT3=(IToken)Match(input,IDENT,Follow._IDENT_in_mosteq850); 
+            	stream_IDENT.Add(IDENT3);
+
+            	// ( COM ! IDENT )*
+            	do 
+            	{
+            	    int alt60 = 2;
+            	    int LA60_0 = input.LA(1);
+
+            	    if ( (LA60_0 == COM) )
+            	    {
+            	        alt60 = 1;
+            	    }
+
+            	    if (alt60 != 1)
+            	    {
+            	        break;
+            	    }
+
+            	    // COM ! IDENT
+            	    COM4=(IToken)Match(input,COM,Follow._COM_in_mosteq853); 
+            	    stream_COM.Add(COM4);
+
+            	    IDENT5=(IToken)Match(input,IDENT,Follow._IDENT_in_mosteq855); 
+            	    stream_IDENT.Add(IDENT5);
+            	} while (true);
+
+            	RPAR6=(IToken)Match(input,RPAR,Follow._RPAR_in_mosteq859); 
+            	stream_RPAR.Add(RPAR6);
+
+
+
+            	// AST REWRITE
+            	retval.Tree = root_0;
+            	RewriteRuleSubtreeStream stream_retval = new RewriteRuleSubtreeStream(adaptor, "rule retval", retval!=null ? retval.Tree : null);
+
+            	root_0 = adaptor.Nil();
+            	// -> ^( MOSTEQ ( IDENT )+ )
+            	{
+            	    {
+            	    object root_1 = adaptor.Nil();
+            	    root_1 = adaptor.BecomeRoot(stream_MOSTEQ.NextNode(), root_1);
+
+            	    // Cannot happen after a successful match, because at least one identifier has
+            	    // been buffered.
+            	    if ( !(stream_IDENT.HasNext) ) {
+            	        throw new RewriteEarlyExitException();
+            	    }
+            	    while ( stream_IDENT.HasNext )
+            	    {
+            	        adaptor.AddChild(root_1, stream_IDENT.NextNode());
+
+            	    }
+            	    stream_IDENT.Reset();
+
+            	    adaptor.AddChild(root_0, root_1);
+            	    }
+
+            	}
+
+            	retval.Tree = root_0;retval.Stop = input.LT(-1);
+
+            		retval.Tree = adaptor.RulePostProcessing(root_0);
+            		adaptor.SetTokenBoundaries(retval.Tree, (IToken) retval.Start, (IToken) retval.Stop);
+            }
+
+        }
+        catch (RecognitionException re) 
+    	{
+            // Errors are reported and recovered from in the same way as in leastf, returning an
+            // error node instead of throwing.
+            ReportError(re);
+            Recover(input,re);
+    	retval.Tree = adaptor.ErrorNode(input, (IToken) retval.Start, input.LT(-1), re);
+        }
+        return retval;
+    }
+
+    /// <summary>
+    /// Same shape as leastf below, but rooted at MOSTEQF. For example, "mosteqf(x, y)" becomes
+    /// ^(MOSTEQF x y).
+    /// </summary>
+    [GrammarRule("mosteqf")]
+    private AstParserRuleReturnScope<object, IToken> mosteqf() {
+        AstParserRuleReturnScope<object, IToken> retval = new AstParserRuleReturnScope<object, IToken>();
+        retval.Start = input.LT(1);
+
+
+        object root_0 = null;
+
+        IToken MOSTEQF1 = null;
+        IToken LPAR2 = null;
+        IToken IDENT3 = null;
+        IToken COM4 = null;
+        IToken IDENT5 = null;
+        IToken RPAR6 = null;
+
+        RewriteRuleTokenStream stream_MOSTEQF = new RewriteRuleTokenStream(adaptor,"token MOSTEQF");
+        RewriteRuleTokenStream stream_LPAR = new RewriteRuleTokenStream(adaptor,"token LPAR");
+        RewriteRuleTokenStream stream_IDENT = new RewriteRuleTokenStream(adaptor,"token IDENT");
+        RewriteRuleTokenStream stream_COM = new RewriteRuleTokenStream(adaptor,"token COM");
+        RewriteRuleTokenStream stream_RPAR = new RewriteRuleTokenStream(adaptor,"token RPAR");
+        try
+    	{
+            // MOSTEQF^ LPAR ! IDENT ( COM ! IDENT )* RPAR !
+            {
+            	MOSTEQF1=(IToken)Match(input,MOSTEQF,Follow._MOSTEQF_in_mosteqf876); 
+            	stream_MOSTEQF.Add(MOSTEQF1);
+
+
+            	LPAR2=(IToken)Match(input,LPAR,Follow._LPAR_in_mosteqf878); 
+            	stream_LPAR.Add(LPAR2);
+
+            	// The first identifier is mandatory here as well; a comma must always be followed
+            	// by another identifier.
+            	IDENT3=(IToken)Match(input,IDENT,Follow._IDENT_in_mosteqf880); 
+            	stream_IDENT.Add(IDENT3);
+
+            	// ( COM ! IDENT )*
+            	do 
+            	{
+            	    int alt61 = 2;
+            	    int LA61_0 = input.LA(1);
+
+            	    if ( (LA61_0 == COM) )
+            	    {
+            	        alt61 = 1;
+            	    }
+
+            	    if (alt61 != 1)
+            	    {
+            	        break;
+            	    }
+
+            	    // COM ! IDENT
+            	    COM4=(IToken)Match(input,COM,Follow._COM_in_mosteqf883); 
+            	    stream_COM.Add(COM4);
+
+            	    IDENT5=(IToken)Match(input,IDENT,Follow._IDENT_in_mosteqf885); 
+            	    stream_IDENT.Add(IDENT5);
+            	} while (true);
+
+            	RPAR6=(IToken)Match(input,RPAR,Follow._RPAR_in_mosteqf889); 
+            	stream_RPAR.Add(RPAR6);
+
+
+
+            	// AST REWRITE
+            	retval.Tree = root_0;
+            	RewriteRuleSubtreeStream stream_retval = new RewriteRuleSubtreeStream(adaptor, "rule retval", retval!=null ? retval.Tree : null);
+
+            	root_0 = adaptor.Nil();
+            	// -> ^( MOSTEQF ( IDENT )+ )
+            	{
+            	    {
+            	    object root_1 = adaptor.Nil();
+            	    root_1 = adaptor.BecomeRoot(stream_MOSTEQF.NextNode(), root_1);
+
+            	    // Cannot happen after a successful match, because at least one identifier has
+            	    // been buffered.
+            	    if ( !(stream_IDENT.HasNext) ) {
+            	        throw new RewriteEarlyExitException();
+            	    }
+            	    while ( stream_IDENT.HasNext )
+            	    {
+            	        adaptor.AddChild(root_1, stream_IDENT.NextNode());
+
+            	    }
+            	    stream_IDENT.Reset();
+
+            	    adaptor.AddChild(root_0, root_1);
+            	    }
+
+            	}
+
+            	retval.Tree = root_0;retval.Stop = input.LT(-1);
+
+            		retval.Tree = adaptor.RulePostProcessing(root_0);
+            		adaptor.SetTokenBoundaries(retval.Tree, (IToken) retval.Start, (IToken) retval.Stop);
+            }
+
+        }
+        catch (RecognitionException re) 
+    	{
+            // Errors are reported and recovered from in the same way as in leastf, returning an
+            // error node instead of throwing.
+            ReportError(re);
+            Recover(input,re);
+    	retval.Tree = adaptor.ErrorNode(input, (IToken) retval.Start, input.LT(-1), re);
+        }
+        return retval;
+    }
+
+    /// <summary>
+    /// Same shape as leastf below, but rooted at LEAST. For example, "least(x, y)" becomes
+    /// ^(LEAST x y).
+    /// </summary>
+    [GrammarRule("least")]
+    private AstParserRuleReturnScope<object, IToken> least() {
+        AstParserRuleReturnScope<object, IToken> retval = new AstParserRuleReturnScope<object, IToken>();
+        retval.Start = input.LT(1);
+
+
+        object root_0 = null;
+
+        IToken LEAST1 = null;
+        IToken LPAR2 = null;
+        IToken IDENT3 = null;
+        IToken COM4 = null;
+        IToken IDENT5 = null;
+        IToken RPAR6 = null;
+
+        RewriteRuleTokenStream stream_LEAST = new RewriteRuleTokenStream(adaptor,"token LEAST");
+        RewriteRuleTokenStream stream_LPAR = new RewriteRuleTokenStream(adaptor,"token LPAR");
+        RewriteRuleTokenStream stream_IDENT = new RewriteRuleTokenStream(adaptor,"token IDENT");
+        RewriteRuleTokenStream stream_COM = new RewriteRuleTokenStream(adaptor,"token COM");
+        RewriteRuleTokenStream stream_RPAR = new RewriteRuleTokenStream(adaptor,"token RPAR");
+        try
+    	{
+            // LEAST^ LPAR ! IDENT ( COM ! IDENT )* RPAR !
+            {
+            	LEAST1=(IToken)Match(input,LEAST,Follow._LEAST_in_least906); 
+            	stream_LEAST.Add(LEAST1);
+
+
+            	LPAR2=(IToken)Match(input,LPAR,Follow._LPAR_in_least908); 
+            	stream_LPAR.Add(LPAR2);
+
+            	// The first identifier is mandatory here as well; a comma must always be followed
+            	// by another identifier.
+            	IDENT3=(IToken)Match(input,IDENT,Follow._IDENT_in_least910); 
+            	stream_IDENT.Add(IDENT3);
+
+            	// ( COM ! IDENT )*
+            	do 
+            	{
+            	    int alt62 = 2;
+            	    int LA62_0 = input.LA(1);
+
+            	    if ( (LA62_0 == COM) )
+            	    {
+            	        alt62 = 1;
+            	    }
+
+            	    if (alt62 != 1)
+            	    {
+            	        break;
+            	    }
+
+            	    // COM ! IDENT
+            	    COM4=(IToken)Match(input,COM,Follow._COM_in_least913); 
+            	    stream_COM.Add(COM4);
+
+            	    IDENT5=(IToken)Match(input,IDENT,Follow._IDENT_in_least915); 
+            	    stream_IDENT.Add(IDENT5);
+            	} while (true);
+
+            	RPAR6=(IToken)Match(input,RPAR,Follow._RPAR_in_least919); 
+            	stream_RPAR.Add(RPAR6);
+
+
+
+            	// AST REWRITE
+            	retval.Tree = root_0;
+            	RewriteRuleSubtreeStream stream_retval = new RewriteRuleSubtreeStream(adaptor, "rule retval", retval!=null ? retval.Tree : null);
+
+            	root_0 = adaptor.Nil();
+            	// -> ^( LEAST ( IDENT )+ )
+            	{
+            	    {
+            	    object root_1 = adaptor.Nil();
+            	    root_1 = adaptor.BecomeRoot(stream_LEAST.NextNode(), root_1);
+
+            	    // Cannot happen after a successful match, because at least one identifier has
+            	    // been buffered.
+            	    if ( !(stream_IDENT.HasNext) ) {
+            	        throw new RewriteEarlyExitException();
+            	    }
+            	    while ( stream_IDENT.HasNext )
+            	    {
+            	        adaptor.AddChild(root_1, stream_IDENT.NextNode());
+
+            	    }
+            	    stream_IDENT.Reset();
+
+            	    adaptor.AddChild(root_0, root_1);
+            	    }
+
+            	}
+
+            	retval.Tree = root_0;retval.Stop = input.LT(-1);
+
+            		retval.Tree = adaptor.RulePostProcessing(root_0);
+            		adaptor.SetTokenBoundaries(retval.Tree, (IToken) retval.Start, (IToken) retval.Stop);
+            }
+
+        }
+        catch (RecognitionException re) 
+    	{
+            // Errors are reported and recovered from in the same way as in leastf, returning an
+            // error node instead of throwing.
+            ReportError(re);
+            Recover(input,re);
+    	retval.Tree = adaptor.ErrorNode(input, (IToken) retval.Start, input.LT(-1), re);
+        }
+        return retval;
+    }
+
+    /// <summary>
     /// Parses LEASTF ( IDENT ( , IDENT )* ) into a tree whose root is the LEASTF token and whose
     /// children are the identifiers in source order. For example, "LEASTF(a, b, c)" becomes
     /// ^(LEASTF a b c). The parentheses and commas are dropped. On a syntax error it returns an
