@@ -210,7 +210,7 @@ namespace App
 		}
 		public static void CreateFileLocator()
 		{
-			if (AssetLoader.ModSelector.A())
+			if (AssetLoader.ModSelector.UseDocumentsMode)
 			{
 				AssetLoader.Files = new UserDirResolver(AssetLoader.ModSelector);
 				return;
@@ -223,14 +223,14 @@ namespace App
 		}
 		private static void LoadMap(StatusForm status)
 		{
-			MapBuilder = new ProvinceMap(AssetLoader.Folders.CO, AssetLoader.Folders.Co, Localisation, new ProgressCallback(status.SetProgressValue));
+			MapBuilder = new ProvinceMap(AssetLoader.Folders.ProvinceDefinitionFile, AssetLoader.Folders.ProvincesBitmap, Localisation, new ProgressCallback(status.SetProgressValue));
 			string mapPath = Path.Combine(AssetLoader.GetStoragePath(), "map.bin");
 			// The cached map is reused only if the file exists and the hashes of both the
 			// definitions source and the provinces bitmap still match the stored ones; any change
 			// to either forces a rebuild.
 			bool upToDate = File.Exists(mapPath)
-				&& FileHash.Matches(FileHash.Compute(Folders.CO), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions)
-				&& FileHash.Matches(FileHash.Compute(Folders.Co), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap);
+				&& FileHash.Matches(FileHash.Compute(Folders.ProvinceDefinitionFile), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions)
+				&& FileHash.Matches(FileHash.Compute(Folders.ProvincesBitmap), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap);
 			if (!upToDate)
 			{
 				// Progress range 1..4 matches MapBuildSteps.
@@ -240,8 +240,8 @@ namespace App
 				// The binary is written before the new hashes are stored, so a failed build leaves
 				// the old hashes and the next start rebuilds again.
 				AssetLoader.MapBuilder.SaveBinary(mapPath);
-				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap = FileHash.ToText(FileHash.Compute(Folders.Co));
-				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions = FileHash.ToText(FileHash.Compute(Folders.CO));
+				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap = FileHash.ToText(FileHash.Compute(Folders.ProvincesBitmap));
+				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions = FileHash.ToText(FileHash.Compute(Folders.ProvinceDefinitionFile));
 				Aldetix.Hoi3.Art.InternalSettings.Save();
 				status.ShowStatus(-1);
 				return;
@@ -253,7 +253,7 @@ namespace App
 		static void LoadLocalisation()
 		{
 			StatusForm.GetInstance().LogMessage("Loading localisation data");
-			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.CL, "*.csv");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.LocalisationPath, "*.csv");
 			foreach (string file in files)
 			{
 				// Each file is merged into the same dictionary, which is passed back in, so later
@@ -266,9 +266,9 @@ namespace App
 		{
 			StatusForm.GetInstance().LogMessage("Preparing special icons");
 			int size = 16;
-			AssetLoader.SpecialIcon1 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.Cp, size, size);
-			AssetLoader.SpecialIcon2 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.CP, size, size);
-			AssetLoader.SpecialIcon3 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.CQ, size, size);
+			AssetLoader.SpecialIcon1 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.LoadAirButtonImage, size, size);
+			AssetLoader.SpecialIcon2 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.LoadBoatButtonImage, size, size);
+			AssetLoader.SpecialIcon3 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.UnitStatusDelayImage, size, size);
 			AssetLoader.SupplyIcon = IconFactory.B();
 			AssetLoader.NoSupplyIcon = IconFactory.H();
 			AssetLoader.RangeIcon = IconFactory.L();
@@ -417,7 +417,7 @@ namespace App
 		static void LoadCountryFlags()
 		{
 			StatusForm.GetInstance().LogMessage("Loading country flags");
-			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.Cm, "*.tga");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.FlagsPath, "*.tga");
 			AssetLoader.CountryFlags = new Dictionary<string, Bitmap>(files.Count);
 			int loaded = 0;
 			for (int i = 0; i < files.Count; i++)
@@ -477,7 +477,7 @@ namespace App
 		static void LoadLeaders()
 		{
 			StatusForm.GetInstance().LogMessage("Loading leaders");
-			List<ConfigNode> traits = ConfigReader.Read(AssetLoader.Folders.Cn).setElements;
+			List<ConfigNode> traits = ConfigReader.Read(AssetLoader.Folders.TraitsFile).setElements;
 			AssetLoader.TraitIndexByName = new Dictionary<string, int>();
 			AssetLoader.TraitNames = new Dictionary<int, string>();
 			// Sized for all trait nodes; duplicates are skipped, so trailing slots stay null.
@@ -496,7 +496,7 @@ namespace App
 						// "old_guard" shows as "Old guard". An empty trait name would throw here.
 						displayName = char.ToUpper(displayName[0], CultureInfo.InvariantCulture) + displayName.Substring(1);
 						AssetLoader.TraitNames.Add(index, displayName);
-						string iconPath = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.CK, "icon_" + trait.Code + ".dds"));
+						string iconPath = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.InterfacePath, "icon_" + trait.Code + ".dds"));
 						AppLog.Logger.Debug("Loading " + iconPath);
 						Bitmap icon = AssetLoader.LoadBitmap(iconPath);
 						if (icon == null)
@@ -510,7 +510,7 @@ namespace App
 					}
 					else
 					{
-						AppLog.Logger.Warn("Ignored duplicate trait [" + trait.Code + "] in " + AssetLoader.Folders.Cn);
+						AppLog.Logger.Warn("Ignored duplicate trait [" + trait.Code + "] in " + AssetLoader.Folders.TraitsFile);
 					}
 				}
 			}
@@ -529,7 +529,7 @@ namespace App
 				IconFactory.J(),
 				IconFactory.j()
 			};
-			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.Ci, "*.txt");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.LeadersPath, "*.txt");
 			StatusForm status = StatusForm.GetInstance();
 			status.SetProgressRange(1L, files.Count);
 			// The parser is reset once, then fed every leader file in turn.
@@ -540,7 +540,7 @@ namespace App
 				ConfigParser.A(file);
 				status.StepProgress();
 			}
-			AssetLoader.EmptyPositionIcon = AssetLoader.LoadBitmap(AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.CJ, "empty_position.tga")));
+			AssetLoader.EmptyPositionIcon = AssetLoader.LoadBitmap(AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.PortraitsPath, "empty_position.tga")));
 			status.ShowStatus(-1);
 		}
 		static void LoadUnits()
@@ -551,7 +551,7 @@ namespace App
 			int index = 0;
 			string spritePrefix = "GFX_small_counter_";
 			ConfigNode counterGfxRoot = new ConfigNode("CounterGfxRoot");
-			foreach (string gfxFile in AssetLoader.Folders.CS)
+			foreach (string gfxFile in AssetLoader.Folders.CounterGfxFiles)
 			{
 				ConfigNode spriteTypes = ConfigReader.Read(gfxFile).setElements[0];
 				if (spriteTypes.Code.Equals("spriteTypes"))
@@ -564,7 +564,7 @@ namespace App
 					}
 				}
 			}
-			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.Ck, "*.txt");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.UnitsPath, "*.txt");
 			AssetLoader.UnitIndexByKey = new Dictionary<string, int>();
 			AssetLoader.UnitIndexByTitle = new Dictionary<string, int>();
 			AssetLoader.UnitIndexByName = new Dictionary<string, int>();
@@ -618,7 +618,7 @@ namespace App
 								bool matches = sprite.GetChild("name").Value.Replace("\"", "").Equals(spritePrefix + stats.Title);
 								if (matches)
 								{
-									stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.Cj, Path.GetFileName(sprite.GetChild("texturefile").Value.Replace("\"", ""))));
+									stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, Path.GetFileName(sprite.GetChild("texturefile").Value.Replace("\"", ""))));
 									break;
 								}
 							}
@@ -628,7 +628,7 @@ namespace App
 						if (missing)
 						{
 							AppLog.Logger.Warn("No entry for " + stats.Title + " in CounterGfx files");
-							stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.Cj, "unknown.dds"));
+							stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, "unknown.dds"));
 						}
 						string[] localised;
 						AssetLoader.Localisation.TryGetValue(stats.Title + "_short", out localised);
@@ -720,7 +720,7 @@ namespace App
 		static void LoadCountryCodes()
 		{
 			StatusForm.GetInstance().LogMessage("Loading country codes");
-			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.Cl, "*.txt");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.CountriesHistoryPath, "*.txt");
 			AssetLoader.CountryCodes = new string[files.Count];
 			for (int i = 0; i < files.Count; i++)
 			{
@@ -734,7 +734,7 @@ namespace App
 		{
 			StatusForm.GetInstance().LogMessage("Loading country colors");
 			AssetLoader.CountryColors = new Dictionary<string, Color>();
-			ConfigNode root = ConfigReader.Read(AssetLoader.Folders.Cq);
+			ConfigNode root = ConfigReader.Read(AssetLoader.Folders.CountriesFile);
 			foreach (ConfigNode country in root.setElements)
 			{
 				try
@@ -769,7 +769,7 @@ namespace App
 					}
 					else
 					{
-						AppLog.Logger.Warn("Ignored duplicate country tag [" + country.Code + "] in " + AssetLoader.Folders.Cq);
+						AppLog.Logger.Warn("Ignored duplicate country tag [" + country.Code + "] in " + AssetLoader.Folders.CountriesFile);
 					}
 				}
 				catch (Exception ex)
@@ -892,7 +892,7 @@ namespace App
 		static void LoadTechnologies()
 		{
 			StatusForm.GetInstance().LogMessage("Loading technologies");
-			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.CM, "*.txt");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.TechnologiesPath, "*.txt");
 			AssetLoader.Technologies = new Dictionary<string, MapLabel>();
 			AssetLoader.TechDivisionSizes = new Dictionary<string, int>();
 			AssetLoader.TechArmorValues = new Dictionary<string, float>();
@@ -982,7 +982,7 @@ namespace App
 		static void LoadUnitModels()
 		{
 			StatusForm.GetInstance().LogMessage("Loading unit models");
-			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.CN, "*.txt");
+			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.UnitModelsPath, "*.txt");
 			foreach (string file in files)
 			{
 				ConfigNode root = ConfigReader.Read(file);
@@ -1063,7 +1063,7 @@ namespace App
 		{
 			StatusForm.GetInstance().LogMessage("Loading upgrade paths");
 			AssetLoader.UpgradePaths = new Dictionary<int, List<int>>();
-			ConfigNode root = ConfigReader.Read(AssetLoader.Folders.Cr);
+			ConfigNode root = ConfigReader.Read(AssetLoader.Folders.UnitUpgradesFile);
 			ConfigNode upgrades = root.GetChild("unit_upgrades");
 			using (List<ConfigNode>.Enumerator enumerator = upgrades.setElements.GetEnumerator())
 			{

@@ -64,14 +64,14 @@ namespace App
 				{
 					bool renamed = false;
 					bool confirmed = false;
-					bool isProtected = Aldetix.Hoi3.Art.Filters2.Renamer.isNameProtected(unit.GetName());
+					bool isProtected = Aldetix.Hoi3.Art.Filters2.Renamer.isNameProtected(unit.Name);
 					// The protection prompt appears only while the user has not yet chosen to
 					// apply one answer to all remaining units.
 					if (isProtected && !renameProtected && !showWarning)
 					{
 						using (NameProtectionDialog dialog = new NameProtectionDialog())
 						{
-							if (dialog.ShowDialog(this, unit.GetName()) == DialogResult.Cancel)
+							if (dialog.ShowDialog(this, unit.Name) == DialogResult.Cancel)
 							{
 								// Cancel ends the whole batch, but units renamed so far stay
 								// renamed and are still reported and logged below.
@@ -102,9 +102,9 @@ namespace App
 						string nextFreeNameFromFilter = Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeNameFromFilter(this.formation.GetSortedUnits(), Aldetix.Hoi3.Art.Filters2.FilterManager.getMatchingFilter(unit), unit);
 						// An empty result means the filter gave no name; getting back the current
 						// name does not count as a rename.
-						if (nextFreeNameFromFilter.Length > 0 && !nextFreeNameFromFilter.Equals(unit.GetName()))
+						if (nextFreeNameFromFilter.Length > 0 && !nextFreeNameFromFilter.Equals(unit.Name))
 						{
-							string oldName = unit.GetName();
+							string oldName = unit.Name;
 							this.SetUnitName(unit, nextFreeNameFromFilter);
 							// The old name goes straight into the text, while {1} is filled from
 							// the unit when the entry is printed.
@@ -137,10 +137,10 @@ namespace App
 		private void SetUnitName(Unit unit, string name)
 		{
 			unit.SetName(name);
-			this.FindTreeNode(unit, this.formationTree.Nodes).Text = unit.GetName();
-			if (unit.GetLeader().IsActive)
+			this.FindTreeNode(unit, this.formationTree.Nodes).Text = unit.Name;
+			if (unit.AssignedLeader.IsActive)
 			{
-				this.treeBuilder.OnLeaderChanged(unit.GetLeader());
+				this.treeBuilder.OnLeaderChanged(unit.AssignedLeader);
 			}
 		}
 
@@ -148,14 +148,14 @@ namespace App
 		{
 			AppLog.Logger.Debug("Action:ChangeHQLevel (" + (unit != null) + "," + type.ToString() + ")");
 			Unit oldSuperior = unit.Superior;
-			Leader oldLeader = unit.GetLeader();
+			Leader oldLeader = unit.AssignedLeader;
 			// Snapshot of the elements before the change, so elements dropped by SetHqLevel can be
 			// reported afterwards.
 			List<Unit> oldElements = new List<Unit>(unit.Elements);
-			TaggedReference transactionStatus = unit.SetHqLevel(type);
+			TaggedReference transactionStatus = unit.ChangeHqLevel(type);
 			if (transactionStatus.Owner == ActionState.Success)
 			{
-				this.PrintMessage("{1} is now HQ at the " + AssetLoader.FormationPlainNames[(int)unit.GetFormationType()] + " level", unit, null, LogLevel.Warning);
+				this.PrintMessage("{1} is now HQ at the " + AssetLoader.FormationPlainNames[(int)unit.Formation] + " level", unit, null, LogLevel.Warning);
 				// A changed superior means the unit itself was detached; otherwise only elements
 				// it lost are reported.
 				if (unit.Superior != oldSuperior)
@@ -173,7 +173,7 @@ namespace App
 					}
 				}
 				// Placeholder leaders are never reported as removed.
-				if (!oldLeader.IsPlaceholder && unit.GetLeader() != oldLeader)
+				if (!oldLeader.IsPlaceholder && unit.AssignedLeader != oldLeader)
 				{
 					this.PrintMessage("Removed " + oldLeader.Name + " from {1}", unit, null, LogLevel.Warning);
 					this.treeBuilder.OnLeaderChanged(oldLeader);
@@ -193,7 +193,7 @@ namespace App
 		{
 			// Under no parent or a theatre the limit is 1000; otherwise it is 5 minus the parent's
 			// current elements, e.g. 3 elements allow 2 new HQs.
-			int maxAmount = (parent == null || parent.GetFormationType() == FormationType.theatre) ? 1000 : (5 - parent.CountElements(RecruitMode.Auto));
+			int maxAmount = (parent == null || parent.Formation == FormationType.theatre) ? 1000 : (5 - parent.CountElements(RecruitMode.Auto));
 			this.CreateNewHqs(parent, type, location, maxAmount, true);
 		}
 
@@ -274,9 +274,9 @@ namespace App
 			int provinceId;
 			// A unit on a carrier or in a sea province cannot supply the key, so the first land
 			// province controlled by the country is used instead.
-			if (unit != null && unit.Carrier == null && !AssetLoader.MapBuilder.Provinces[unit.GetProvinceId()].IsSea)
+			if (unit != null && unit.Carrier == null && !AssetLoader.MapBuilder.Provinces[unit.CurrentProvince].IsSea)
 			{
-				provinceId = unit.GetProvinceId();
+				provinceId = unit.CurrentProvince;
 			}
 			else
 			{
@@ -304,7 +304,7 @@ namespace App
 			if (baseName.Length == 0)
 			{
 				unit.SetName(Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeNameFromFilter(existingUnits, Aldetix.Hoi3.Art.Filters2.FilterManager.getMatchingFilter(unit), unit));
-				if (unit.GetName().Length == 0)
+				if (unit.Name.Length == 0)
 				{
 					unit.SetName(Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeName(existingUnits, unit, defaultName));
 					return;
@@ -330,7 +330,7 @@ namespace App
 			{
 				// A single unit asks only when ConfirmDisband is on; several units can also skip
 				// the prompt through ConfirmBatchActions.
-				confirmed = (AppSettings.Settings.ConfirmDisband == YesNoOption.No || MessageBox.Show(this, "Do you want to disband " + this.selectedUnits[0].GetName() + "?", "Disband Unit", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
+				confirmed = (AppSettings.Settings.ConfirmDisband == YesNoOption.No || MessageBox.Show(this, "Do you want to disband " + this.selectedUnits[0].Name + "?", "Disband Unit", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
 			}
 			else
 			{
@@ -356,7 +356,7 @@ namespace App
 					{
 						// DisbandUnit stores the released manpower as a float in Tag, which is
 						// only set on success.
-						actionResult.successful.Add(new ReportEntry(units[i], units[i].GetName() + " was disbanded; " + ((float)transactionStatus.Tag).ToString("0.00", CultureInfo.InvariantCulture) + " manpower released"));
+						actionResult.successful.Add(new ReportEntry(units[i], units[i].Name + " was disbanded; " + ((float)transactionStatus.Tag).ToString("0.00", CultureInfo.InvariantCulture) + " manpower released"));
 					}
 					else
 					{
@@ -375,7 +375,7 @@ namespace App
 			TaggedReference transactionStatus = unit.Disband();
 			if (transactionStatus.Owner == ActionState.Success)
 			{
-				if (unit.GetFormationType() == FormationType.theatre)
+				if (unit.Formation == FormationType.theatre)
 				{
 					// The registry is rebuilt from the current theatres before the disbanded one
 					// is unregistered, so the change applies to current data.
@@ -386,7 +386,7 @@ namespace App
 				}
 				// The leader is read before the manpower is released, so the tree can still update
 				// that leader afterwards.
-				Leader leader = unit.GetLeader();
+				Leader leader = unit.AssignedLeader;
 				transactionStatus.Tag = unit.ReleaseManpower();
 				this.treeBuilder.OnLeaderChanged(leader);
 				this.DeselectKilledElement(unit);
@@ -419,17 +419,17 @@ namespace App
 				{
 					// A unit yields its subordinate units; anything else yields its own Units
 					// list.
-					List<Unit> elements = unit.IsUnit ? unit.GetSubordinateUnits() : unit.Units;
+					List<Unit> elements = unit.IsUnit ? unit.Units : unit.Units;
 					foreach (Unit element in elements)
 					{
 						bool renamed = false;
 						bool confirmed = false;
-						bool isProtected = Aldetix.Hoi3.Art.Filters2.Renamer.isNameProtected(element.GetName());
+						bool isProtected = Aldetix.Hoi3.Art.Filters2.Renamer.isNameProtected(element.Name);
 						if (isProtected && !renameProtected && !showWarning)
 						{
 							using (NameProtectionDialog dialog = new NameProtectionDialog())
 							{
-								if (dialog.ShowDialog(this, element.GetName()) == DialogResult.Cancel)
+								if (dialog.ShowDialog(this, element.Name) == DialogResult.Cancel)
 								{
 									// Cancel leaves only the current unit's element loop; the next
 									// unit's elements are still processed.
@@ -453,9 +453,9 @@ namespace App
 						if (!isProtected || renameProtected || confirmed)
 						{
 							string nextFreeNameFromFilter = Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeNameFromFilter(this.formation.GetSubUnits(), Aldetix.Hoi3.Art.Filters2.FilterManager.getMatchingFilter(element), element);
-							if (nextFreeNameFromFilter.Length > 0 && !nextFreeNameFromFilter.Equals(element.GetName()))
+							if (nextFreeNameFromFilter.Length > 0 && !nextFreeNameFromFilter.Equals(element.Name))
 							{
-								string oldName = element.GetName();
+								string oldName = element.Name;
 								element.SetName(nextFreeNameFromFilter);
 								// The report is keyed to the element's superior, so selecting the
 								// renamed items selects their parents.
@@ -465,7 +465,7 @@ namespace App
 						}
 						if (!renamed)
 						{
-							actionResult.notPerformed.Add(new ReportEntry(element.Superior, (Unit)null, element.GetName() + " of {1} was not renamed"));
+							actionResult.notPerformed.Add(new ReportEntry(element.Superior, (Unit)null, element.Name + " of {1} was not renamed"));
 						}
 					}
 				}
@@ -557,7 +557,7 @@ namespace App
 				type.ToString(),
 				")"
 			}));
-			Leader leader = unit.GetLeader();
+			Leader leader = unit.AssignedLeader;
 			TaggedReference transactionStatus = leader.CanChangeField(Leader.LeaderAspect.HqLevel);
 			if (transactionStatus.Owner == ActionState.Success)
 			{
@@ -567,10 +567,10 @@ namespace App
 			{
 				if (this.ChangeHqLevel(unit, type).Owner == ActionState.Success)
 				{
-					if (leader.IsActive && unit.GetLeader() != leader)
+					if (leader.IsActive && unit.AssignedLeader != leader)
 					{
 						this.TransferLeader(leader, unit.GetHeadquarters());
-						this.RemoveEmptyLeaderElement(unit.GetSubordinateUnits(), leader.AsList(), false);
+						this.RemoveEmptyLeaderElement(unit.Units, leader.AsList(), false);
 					}
 					else
 					{
@@ -602,7 +602,7 @@ namespace App
 			// All elements are assumed to share the first element's superior, and its leader is
 			// captured now, before any transfer can dissolve it.
 			transferStatus.source = elements[0].Superior;
-			transferStatus.sourceParentUnit = elements[0].Superior.GetLeader();
+			transferStatus.sourceParentUnit = elements[0].Superior.AssignedLeader;
 			for (int i = elements.Count - 1; i >= 0; i--)
 			{
 				this.TransferElement(elements[i], target, transferStatus, true);
@@ -691,7 +691,7 @@ namespace App
 			transferStatus.source = element.Superior;
 			// The two settings decide whether transfers are limited to the same province and
 			// whether the attack delay is ignored.
-			TaggedReference transactionStatus = element.TransferTo(target, AppSettings.Settings.LimitTransfersToSameProvince == RuleEnforcement.Strict, AppSettings.Settings.IgnoreAttackDelay == RuleEnforcement.Relaxed);
+			TaggedReference transactionStatus = element.TransferElement(target, AppSettings.Settings.LimitTransfersToSameProvince == RuleEnforcement.Strict, AppSettings.Settings.IgnoreAttackDelay == RuleEnforcement.Relaxed);
 			if (transactionStatus.Owner == ActionState.Success)
 			{
 				transferStatus.target = element.Superior;
@@ -720,10 +720,10 @@ namespace App
 				{
 					if (transferStatus.source.Data == null)
 					{
-						this.PrintMessage("Transferred " + element.GetName() + " from " + transferStatus.source.GetName() + " (disbanded) to {1}", transferStatus.target, null, LogLevel.Warning);
+						this.PrintMessage("Transferred " + element.Name + " from " + transferStatus.source.GetName() + " (disbanded) to {1}", transferStatus.target, null, LogLevel.Warning);
 						return;
 					}
-					this.PrintMessage("Transferred " + element.GetName() + " from {1} to {2}", transferStatus.source, transferStatus.target, LogLevel.Warning);
+					this.PrintMessage("Transferred " + element.Name + " from {1} to {2}", transferStatus.source, transferStatus.target, LogLevel.Warning);
 					return;
 				}
 			}
@@ -737,10 +737,10 @@ namespace App
 				{
 					if (target == null)
 					{
-						this.PrintMessage("Could not transfer " + element.GetName() + " from {1} to new brigade", transferStatus.source, null, LogLevel.Info);
+						this.PrintMessage("Could not transfer " + element.Name + " from {1} to new brigade", transferStatus.source, null, LogLevel.Info);
 						return;
 					}
-					this.PrintMessage("Could not transfer " + element.GetName() + " from {1} to {2}", transferStatus.source, target, LogLevel.Info);
+					this.PrintMessage("Could not transfer " + element.Name + " from {1} to {2}", transferStatus.source, target, LogLevel.Info);
 				}
 			}
 		}
@@ -771,7 +771,7 @@ namespace App
 			{
 				if (absorbDialog.ShowDialog(this, this.absorbTarget) == DialogResult.OK)
 				{
-					AppLog.Logger.Debug("Action:AbsorbTheatres (" + this.absorbTarget.GetName() + ")");
+					AppLog.Logger.Debug("Action:AbsorbTheatres (" + this.absorbTarget.Name + ")");
 					List<Unit> theatres = UnitQueries.FilterByType(this.selectedUnits, FormationType.theatre);
 					// The registry must hold the selected theatres before their areas are merged
 					// into absorbTarget.
@@ -789,7 +789,7 @@ namespace App
 									for (int j = theatre.Elements.Count - 1; j >= 0; j--)
 									{
 										Unit element = theatre.Elements[j];
-										this.absorbTarget.AttachUnit(element);
+										this.absorbTarget.Attach(element);
 									}
 									this.PrintMessage("All units of {1} were attached to {2}", theatre, this.absorbTarget, LogLevel.Warning);
 								}
@@ -797,7 +797,7 @@ namespace App
 						}
 						if (absorbDialog.DisbandAbsorbed)
 						{
-							this.PrintMessage("Operational area of " + theatres[i].GetName() + "(disbanded) assigned to {1}", this.absorbTarget, null, LogLevel.Warning);
+							this.PrintMessage("Operational area of " + theatres[i].Name + "(disbanded) assigned to {1}", this.absorbTarget, null, LogLevel.Warning);
 							this.DisbandUnit(theatres[i]);
 						}
 						else
@@ -832,7 +832,7 @@ namespace App
 			Dictionary<Unit, string> dictionary = new Dictionary<Unit, string>();
 			foreach (Unit current in list)
 			{
-				dictionary.Add(current, current.GetOwnerTag());
+				dictionary.Add(current, current.GetOwner());
 			}
 			// DetachUnits returns only the units that were returned; the rest stay in list and are
 			// reported as failures.
@@ -845,11 +845,11 @@ namespace App
 			}
 			foreach (Unit current3 in list)
 			{
-				actionResult.notPerformed.Add(new ReportEntry(current3, current3.GetName() + " could not be returned"));
+				actionResult.notPerformed.Add(new ReportEntry(current3, current3.Name + " could not be returned"));
 			}
 			foreach (Unit current4 in list2)
 			{
-				string text = "Returned " + current4.GetName() + " to " + dictionary[current4];
+				string text = "Returned " + current4.Name + " to " + dictionary[current4];
 				actionResult.successful.Add(new ReportEntry(text));
 				this.pendingChange = RefreshMode.CLEAR;
 				this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY | RefreshFlags.COUNTRIES | RefreshFlags.MANPOWER);
@@ -882,7 +882,7 @@ namespace App
 					ActionLog actionResult = new ActionLog("Send Expeditionary Units");
 					foreach (Unit current in list3)
 					{
-						actionResult.successful.Add(new ReportEntry("Sent " + current.GetName() + " to " + countrySelectionDialog.Selection));
+						actionResult.successful.Add(new ReportEntry("Sent " + current.Name + " to " + countrySelectionDialog.Selection));
 						this.DeselectKilledElement(current);
 						this.RefreshSelection();
 						list.Remove(current);

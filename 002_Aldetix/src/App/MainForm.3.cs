@@ -181,7 +181,7 @@ namespace App
                         int y = target.Bounds.Top;
                         hoverTarget = newUnit;
                         hoverMode = TerrainKind.WaterAlt;
-                        previewImage = newUnit.GetTooltipImage(hoverMode);
+                        previewImage = newUnit.GetImage(hoverMode);
                         showOutlinerToolTip("dummy", formationTree, x, y);
                     }
                 }
@@ -309,7 +309,7 @@ namespace App
                         {
                             if (kind == HoverTarget.Unit && unit != null)
                             {
-                                previewImage = ((Unit)hoverTarget).GetTooltipImage(hoverMode);
+                                previewImage = ((Unit)hoverTarget).GetImage(hoverMode);
                             }
                             else if (kind == HoverTarget.Slot)
                             {
@@ -317,11 +317,11 @@ namespace App
                             }
                             else if (kind == HoverTarget.Expedition)
                             {
-                                previewImage = unit.GetExpeditionImage();
+                                previewImage = unit.CreateExpeditionaryImage();
                             }
                             else if (kind == HoverTarget.Area)
                             {
-                                previewImage = unit.GetAreaImage(area);
+                                previewImage = unit.CreateTooltip(area);
                             }
                             // x and y are rewritten here from marker-relative map coordinates to
                             // the position of the tooltip in the map control.
@@ -522,13 +522,13 @@ namespace App
                 // cursor, or detached when dropped on empty map.
                 if (draggedUnit.IsUnit)
                 {
-                    potentialAction = draggedUnit.CheckMove(area,
+                    potentialAction = draggedUnit.CanTransferElement(area,
                         AppSettings.Settings.LimitTransfersToSameProvince == RuleEnforcement.Strict,
                         AppSettings.Settings.IgnoreAttackDelay == RuleEnforcement.Relaxed);
                 }
                 else if (area != null)
                 {
-                    potentialAction = area.CheckAttach(draggedUnit);
+                    potentialAction = area.CanAttach(draggedUnit);
                 }
                 else
                 {
@@ -548,22 +548,22 @@ namespace App
                 {
                     if (area != null)
                     {
-                        potentialAction = area.GetLeader().CanChangeField(Leader.LeaderAspect.Assignment);
+                        potentialAction = area.AssignedLeader.CanChangeField(Leader.LeaderAspect.Assignment);
                     }
                     if (potentialAction.Owner == InternalState.Allowed)
                     {
                         if (area == null)
                         {
-                            potentialAction.Label = "Remove " + leader.Name + " from " + leader.AssignedUnit.GetName();
+                            potentialAction.Label = "Remove " + leader.Name + " from " + leader.AssignedUnit.Name;
                         }
-                        else if (Object.ReferenceEquals(area.GetLeader(), leader))
+                        else if (Object.ReferenceEquals(area.AssignedLeader, leader))
                         {
                             potentialAction.Owner = InternalState.Loaded;
                             potentialAction.Label = "";
                         }
                         else
                         {
-                            potentialAction.Label = "Assign " + leader.Name + " to " + area.GetName();
+                            potentialAction.Label = "Assign " + leader.Name + " to " + area.Name;
                         }
                     }
                 }
@@ -691,7 +691,7 @@ namespace App
                     // image, the previous actionState is kept.
                     if (o is Unit)
                     {
-                        image = ((Unit)o).GetDragImage(((UnitContainer)mapView.GetRootContainer()).style);
+                        image = ((Unit)o).GetImage(((UnitContainer)mapView.GetRootContainer()).style);
                     }
                     else if (o is Leader)
                     {

@@ -133,7 +133,7 @@ namespace App {
 			Unit unit = selectionHistory.SelectFirst(init);
 			if (unit != null) {
 				adjustView(unit, OrderKind.Center, true);
-				StatusLog.SetInfo(unit.GetName() + " (" + unit.GetUnitType().ShortName + ")");
+				StatusLog.SetInfo(unit.Name + " (" + unit.GetUnitType().ShortName + ")");
 			} else {
 				StatusLog.SetText("No units that match the search pattern were found.");
 			}
@@ -158,7 +158,7 @@ namespace App {
 				}
 				Unit unit = selectedUnits[pendingCount];
 				adjustView(unit, OrderKind.Center, true);
-				StatusLog.SetInfo(unit.GetName() + " (" + unit.GetUnitType().ShortName + ")");
+				StatusLog.SetInfo(unit.Name + " (" + unit.GetUnitType().ShortName + ")");
 			}
 		}
 
@@ -253,7 +253,7 @@ namespace App {
 		private void buildTreeFormation(List<Unit> units, TreeNodeCollection treeNodeCollection, TreeNode landTreeNode, TreeNode airTreeNode, TreeNode navalTreeNode, TreeNode independantBrigTreeNode) {
 			foreach (Unit unit in units) {
 				if (!unit.IsUnit) {
-					string name = unit.GetSymbol() + " " + unit.GetName();
+					string name = unit.GetSymbol() + " " + unit.Name;
 					TreeNode node;
 					if (unit.Superior == null) {
 						if (unit.Domain == RecruitMode.AutoAlt) {

@@ -377,29 +377,29 @@ namespace App
 				if (this.absorbTarget != null)
 				{
 					// Split and unlock are offered only when the target's B() holds.
-					this.contextSplitItem.Visible = this.absorbTarget.B();
+					this.contextSplitItem.Visible = this.absorbTarget.IsBaseFormation();
 					this.removeAllItem.Visible = UnitQueries.A(this.absorbTarget);
 					this.removeItem.Visible = this.absorbTarget.Carrier != null;
 					this.dividerItem.Visible = (this.absorbTarget.Superior != null) || (this.absorbTarget.Q() != null);
 					this.dividerEditItem.Visible = this.absorbTarget.Superior != null;
 					this.stackItem.Visible = this.absorbTarget.Q() != null;
-					this.unlockItem.Visible = this.absorbTarget.B();
+					this.unlockItem.Visible = this.absorbTarget.IsBaseFormation();
 					this.mergeItem.Visible = this.absorbTarget.Carrier != null;
 					// Placeholder leaders cannot be hidden, selected or attacked, so these items
 					// are switched off for them.
-					this.hideItem.Visible = !this.absorbTarget.p().IsPlaceholder;
+					this.hideItem.Visible = !this.absorbTarget.AssignedLeader.IsPlaceholder;
 					this.contextMergeItem.Visible = true;
 					this.panelToggleItem.Visible = true;
 					this.menuSeparatorC.Visible = true;
 					// The same HqLevel check feeds both flags, so at present "move" and "select"
 					// are gated by one condition.
-					bool canChangeHq = this.absorbTarget.p().CanChangeField(Leader.LeaderAspect.HqLevel).HU == InternalState.Initial;
-					bool canChangeLevel = this.absorbTarget.p().CanChangeField(Leader.LeaderAspect.HqLevel).HU == InternalState.Initial;
+					bool canChangeHq = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).HU == InternalState.Initial;
+					bool canChangeLevel = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).HU == InternalState.Initial;
 					this.contextMoveItem.Visible = true;
-					this.contextMoveItem.Enabled = this.absorbTarget.B() && canChangeHq;
-					this.contextSelectItem.Enabled = ((this.absorbTarget.B() && canChangeLevel) && canChangeHq) && !this.absorbTarget.p().IsPlaceholder;
+					this.contextMoveItem.Enabled = this.absorbTarget.IsBaseFormation() && canChangeHq;
+					this.contextSelectItem.Enabled = ((this.absorbTarget.IsBaseFormation() && canChangeLevel) && canChangeHq) && !this.absorbTarget.AssignedLeader.IsPlaceholder;
 					this.contextSelectItem.Visible = true;
-					this.contextAttackItem.Enabled = canChangeHq && !this.absorbTarget.p().IsPlaceholder;
+					this.contextAttackItem.Enabled = canChangeHq && !this.absorbTarget.AssignedLeader.IsPlaceholder;
 					this.contextAttackItem.Visible = true;
 					this.contextCopyItem.Visible = true;
 					this.A(this.contextCopyItem, this.ShowSelectedUnitClick, this.selectAllHandler);
@@ -408,43 +408,43 @@ namespace App
 					// Expeditionary formations cannot follow.
 					this.contextFollowItem.Enabled = !this.absorbTarget.IsExpeditionary;
 					this.contextFollowItem.Visible = true;
-					this.theatreMenuItem.Visible = ((this.absorbTarget.P() == FormationType.theatre) || (this.absorbTarget.P() == FormationType.armygroup)) || (this.absorbTarget.P() == FormationType.army);
-					this.stackEditItem.Visible = ((this.absorbTarget.P() == FormationType.army) || (this.absorbTarget.P() == FormationType.corps)) || (this.absorbTarget.P() == FormationType.division);
+					this.theatreMenuItem.Visible = ((this.absorbTarget.Formation == FormationType.theatre) || (this.absorbTarget.Formation == FormationType.armygroup)) || (this.absorbTarget.Formation == FormationType.army);
+					this.stackEditItem.Visible = ((this.absorbTarget.Formation == FormationType.army) || (this.absorbTarget.Formation == FormationType.corps)) || (this.absorbTarget.Formation == FormationType.division);
 					// These items depend on the numeric order of FormationType. Each one needs the
 					// target ranked below a cut-off (5, 4, 3, 2), and any superior must be of a
 					// level that may hold the new formation. Reordering the enum changes which
 					// items are enabled.
-					this.brigadeItem.Enabled = (((int) this.absorbTarget.P()) < 5) && (this.absorbTarget.Superior == null);
-					this.corpsItem.Enabled = (((int) this.absorbTarget.P()) < 4) && ((this.absorbTarget.Superior == null) || (this.absorbTarget.Superior.P() == FormationType.theatre));
-					this.armyItem.Enabled = (((int) this.absorbTarget.P()) < 3) && ((this.absorbTarget.Superior == null) || (this.absorbTarget.Superior.P() == FormationType.theatre) || (this.absorbTarget.Superior.P() == FormationType.armygroup));
-					this.divisionItem.Enabled = (((int) this.absorbTarget.P()) < 2) && ((this.absorbTarget.Superior == null) || (this.absorbTarget.Superior.P() == FormationType.theatre) || (this.absorbTarget.Superior.P() == FormationType.armygroup) || (this.absorbTarget.Superior.P() == FormationType.army));
-					this.theatreOnlyItem.Enabled = this.absorbTarget.P() == FormationType.theatre;
-					this.armyGroupItem.Enabled = (this.absorbTarget.P() == FormationType.theatre) || (this.absorbTarget.P() == FormationType.armygroup);
-					this.commandRangeItem.Enabled = ((this.absorbTarget.P() == FormationType.theatre) || (this.absorbTarget.P() == FormationType.armygroup)) || (this.absorbTarget.P() == FormationType.army);
+					this.brigadeItem.Enabled = (((int) this.absorbTarget.Formation) < 5) && (this.absorbTarget.Superior == null);
+					this.corpsItem.Enabled = (((int) this.absorbTarget.Formation) < 4) && ((this.absorbTarget.Superior == null) || (this.absorbTarget.Superior.Formation == FormationType.theatre));
+					this.armyItem.Enabled = (((int) this.absorbTarget.Formation) < 3) && ((this.absorbTarget.Superior == null) || (this.absorbTarget.Superior.Formation == FormationType.theatre) || (this.absorbTarget.Superior.Formation == FormationType.armygroup));
+					this.divisionItem.Enabled = (((int) this.absorbTarget.Formation) < 2) && ((this.absorbTarget.Superior == null) || (this.absorbTarget.Superior.Formation == FormationType.theatre) || (this.absorbTarget.Superior.Formation == FormationType.armygroup) || (this.absorbTarget.Superior.Formation == FormationType.army));
+					this.theatreOnlyItem.Enabled = this.absorbTarget.Formation == FormationType.theatre;
+					this.armyGroupItem.Enabled = (this.absorbTarget.Formation == FormationType.theatre) || (this.absorbTarget.Formation == FormationType.armygroup);
+					this.commandRangeItem.Enabled = ((this.absorbTarget.Formation == FormationType.theatre) || (this.absorbTarget.Formation == FormationType.armygroup)) || (this.absorbTarget.Formation == FormationType.army);
 					// The plain theatre item appears only when extended theatre commands are off.
 					// extendedOptionItem and theatreItem cover the case where they are on.
-					this.extendedTheatreItem.Visible = (AppSettings.Settings.ExtendedTheatreCommands == YesNoOption.No) && (this.absorbTarget.P() == FormationType.theatre);
+					this.extendedTheatreItem.Visible = (AppSettings.Settings.ExtendedTheatreCommands == YesNoOption.No) && (this.absorbTarget.Formation == FormationType.theatre);
 					// Other selected theatres, excluding the target itself. extendedPlainItem is
 					// enabled only if at least one remains.
 					List<Unit> lst = UnitQueries.a(this.selectedUnits, FormationType.theatre);
 					lst.Remove(this.absorbTarget);
 					this.extendedPlainItem.Enabled = lst.Count > 0;
 					this.extendedOptionItem.Visible = AppSettings.Settings.ExtendedTheatreCommands == YesNoOption.Yes;
-					this.extendedOptionItem.Checked = this.absorbTarget.P() == FormationType.theatre;
-					this.contextAssaultItem.Checked = this.absorbTarget.P() == FormationType.armygroup;
-					this.contextRetreatItem.Checked = this.absorbTarget.P() == FormationType.army;
-					this.contextReserveItem.Checked = this.absorbTarget.P() == FormationType.corps;
+					this.extendedOptionItem.Checked = this.absorbTarget.Formation == FormationType.theatre;
+					this.contextAssaultItem.Checked = this.absorbTarget.Formation == FormationType.armygroup;
+					this.contextRetreatItem.Checked = this.absorbTarget.Formation == FormationType.army;
+					this.contextReserveItem.Checked = this.absorbTarget.Formation == FormationType.corps;
 					this.theatreItem.Visible = AppSettings.Settings.ExtendedTheatreCommands == YesNoOption.Yes;
-					this.theatreItem.Checked = this.absorbTarget.P() == FormationType.theatre;
-					this.contextGuardItem.Checked = this.absorbTarget.P() == FormationType.armygroup;
-					this.contextPatrolItem.Checked = this.absorbTarget.P() == FormationType.army;
-					this.contextHoldItem.Checked = this.absorbTarget.P() == FormationType.corps;
+					this.theatreItem.Checked = this.absorbTarget.Formation == FormationType.theatre;
+					this.contextGuardItem.Checked = this.absorbTarget.Formation == FormationType.armygroup;
+					this.contextPatrolItem.Checked = this.absorbTarget.Formation == FormationType.army;
+					this.contextHoldItem.Checked = this.absorbTarget.Formation == FormationType.corps;
 					// Rank is compared with 4, 3, 2 and 1, so exactly one of these four items is
 					// checked for ranks in that range, and none for any other value.
-					this.contextDeployItem.Checked = this.absorbTarget.p().Rank == 4;
-					this.contextRegroupItem.Checked = this.absorbTarget.p().Rank == 3;
-					this.contextSupplyItem.Checked = this.absorbTarget.p().Rank == 2;
-					this.contextFlankItem.Checked = this.absorbTarget.p().Rank == 1;
+					this.contextDeployItem.Checked = this.absorbTarget.AssignedLeader.Rank == 4;
+					this.contextRegroupItem.Checked = this.absorbTarget.AssignedLeader.Rank == 3;
+					this.contextSupplyItem.Checked = this.absorbTarget.AssignedLeader.Rank == 2;
+					this.contextFlankItem.Checked = this.absorbTarget.AssignedLeader.Rank == 1;
 					// Map-style items only make sense on empty map, so they are hidden while a
 					// formation is targeted.
 					this.collapseItem.Visible = false;
@@ -502,7 +502,7 @@ namespace App
 			// Candidates come from the whole sorted unit list of the country, then they are
 			// narrowed to those matching the target's N() value.
 			List<Unit> lst = this.formation.GetSortedUnits();
-			lst = UnitQueries.A(lst, this.absorbTarget.N());
+			lst = UnitQueries.A(lst, this.absorbTarget.CurrentProvince);
 			// Holding Ctrl while clicking is passed on as the flag to A. Every select handler
 			// below reads the key state the same way, at the moment of the click.
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
@@ -619,7 +619,7 @@ namespace App
 			List<string> list = new List<string>();
 			foreach (Unit unit in this.formation.GetSortedUnits())
 			{
-				AssetLoader.MapBuilder.lZ.TryGetValue(unit.n(), out province);
+				AssetLoader.MapBuilder.lZ.TryGetValue(unit.CurrentProvince, out province);
 				if (!list.Contains(province.Owner))
 				{
 					list.Add(province.Owner);
@@ -630,7 +630,7 @@ namespace App
 			// nothing is preselected.
 			if (this.absorbTarget != null)
 			{
-				AssetLoader.MapBuilder.lZ.TryGetValue(this.absorbTarget.n(), out province);
+				AssetLoader.MapBuilder.lZ.TryGetValue(this.absorbTarget.CurrentProvince, out province);
 				dialog.A("Select territories", list, province.Owner, true, true, true);
 			}
 			else

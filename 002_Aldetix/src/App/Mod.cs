@@ -27,36 +27,36 @@ namespace App {
 
 			// Starts a fresh set each parse, so replace_path entries from a previous file never
 			// carry over.
-			Info.ReplacePaths = new Dictionary<string, bool>();
+			Info.ModOverrides = new Dictionary<string, bool>();
 			foreach (string[] line in lines) {
 				// Skips blank keys and lines whose key starts with '#', which are whole-line
 				// comments.
 				if (line[0].Length != 0 && line[0][0] != '#') {
 					if (line[0].ToLowerInvariant() == "name") {
-						Info.Name = line[1].Replace("\"", "");
-						StripComment(ref Info.Name);
+						Info.ModName = line[1].Replace("\"", "");
+						StripComment(ref Info.ModName);
 					}
 					else if (line[0].ToLowerInvariant() == "path") {
-						Info.ModPath = line[1].Replace("\"", "");
-						StripComment(ref Info.ModPath);
+						Info.ModFolderPath = line[1].Replace("\"", "");
+						StripComment(ref Info.ModFolderPath);
 						// The mod path in the file is relative to the game folder, e.g. "mod\x"
 						// becomes GamePath()\mod\x.
-						Info.ModPath = Path.Combine(Info.GamePath(), Info.ModPath);
+						Info.ModFolderPath = Path.Combine(Info.GamePath, Info.ModFolderPath);
 					}
 					else if (line[0].ToLowerInvariant() == "archive") {
 						// Archive and dependency entries stop parsing with an exception rather
 						// than being ignored.
 						throw new InvalidOperationException("Mod archives not supported! (" + line[1] + ")");
 					} else if (line[0].ToLowerInvariant() == "user_dir") {
-						Info.UserDirName = line[1].Replace("\"", "");
-						StripComment(ref Info.UserDirName);
+						Info.DocumentsModFolder = line[1].Replace("\"", "");
+						StripComment(ref Info.DocumentsModFolder);
 					}
 					else if (line[0].ToLowerInvariant() == "replace_path") {
 						string replacePath = line[1].Replace("\"", "");
 						StripComment(ref replacePath);
 						// Add throws on a duplicate replace_path entry, so each folder may be
 						// listed once.
-						Info.ReplacePaths.Add(replacePath, true);
+						Info.ModOverrides.Add(replacePath, true);
 					}
 					else if (line[0].ToLowerInvariant() == "dependencies") {
 						throw new InvalidOperationException("Mod dependencies not supported! (" + line[1] + ")");
@@ -89,19 +89,19 @@ namespace App {
 		public override string ResolveFile(string path) {
 			int index = path.IndexOf('\\');
 			string folder = index == -1 ? path : path.Substring(0, index);
-			if (Info.ModPath.Length == 0 || !Info.ReplacePaths.ContainsKey(folder)) {
-				return Path.Combine(Info.GamePath(), path);
+			if (Info.ModFolderPath.Length == 0 || !Info.ModOverrides.ContainsKey(folder)) {
+				return Path.Combine(Info.GamePath, path);
 			}
-			else if (Info.ModPath.Length > 0 && Info.ReplacePaths.ContainsKey(folder) && Info.ReplacePaths[folder]) {
-				return Path.Combine(Info.ModPath, path);
+			else if (Info.ModFolderPath.Length > 0 && Info.ModOverrides.ContainsKey(folder) && Info.ModOverrides[folder]) {
+				return Path.Combine(Info.ModFolderPath, path);
 			}
 			else {
-				string modFile = Path.Combine(Info.ModPath, path);
+				string modFile = Path.Combine(Info.ModFolderPath, path);
 				if (File.Exists(modFile)) {
 					return modFile;
 				}
 				else {
-					return Path.Combine(Info.GamePath(), path);
+					return Path.Combine(Info.GamePath, path);
 				}
 			}
 		}
@@ -110,26 +110,26 @@ namespace App {
 			List<string> result = new List<string>();
 			int index = path.IndexOf('\\');
 			string folder = index == -1 ? path : path.Substring(0, index);
-			string modDir = Path.Combine(Info.ModPath, path);
+			string modDir = Path.Combine(Info.ModFolderPath, path);
 			// A replaced folder lists only the mod's files, falling back to the merged listing
 			// when the mod folder is missing.
-			if (Info.ModPath.Length > 0 && Info.ReplacePaths.ContainsKey(folder) && Info.ReplacePaths[folder] && Directory.Exists(modDir)) {
+			if (Info.ModFolderPath.Length > 0 && Info.ModOverrides.ContainsKey(folder) && Info.ModOverrides[folder] && Directory.Exists(modDir)) {
 				result = new List<string>(Directory.GetFiles(modDir, pattern));
 			}
 			else {
 				Dictionary<string, string> files = new Dictionary<string, string>();
-				string[] gameFiles = Directory.GetFiles(Path.Combine(Info.GamePath(), path), pattern);
+				string[] gameFiles = Directory.GetFiles(Path.Combine(Info.GamePath, path), pattern);
 				foreach (string gameFile in gameFiles) {
 					// Keys are paths relative to the root, so a mod file with the same relative
 					// name overwrites the game entry below.
-					files[gameFile.Substring(Info.GamePath().Length)] = gameFile;
+					files[gameFile.Substring(Info.GamePath.Length)] = gameFile;
 				}
 
 				{
-					if (Info.ModPath.Length > 0 && Info.ReplacePaths.ContainsKey(folder) && Directory.Exists(modDir)) {
-						string[] modFiles = Directory.GetFiles(Path.Combine(Info.ModPath, path), pattern);
+					if (Info.ModFolderPath.Length > 0 && Info.ModOverrides.ContainsKey(folder) && Directory.Exists(modDir)) {
+						string[] modFiles = Directory.GetFiles(Path.Combine(Info.ModFolderPath, path), pattern);
 						foreach (string modFile in modFiles) {
-							files[modFile.Substring(Info.ModPath.Length)] = modFile;
+							files[modFile.Substring(Info.ModFolderPath.Length)] = modFile;
 						}
 					}
 

@@ -14,6 +14,7 @@ namespace App
 	{
 		public string DocumentsModFolder = "";
 		public string SaveGamesPath = "";
+		public string UserDirPath = "";
 		public string ModName = "";
 		public string ModFolderPath = "";
 		public string TfhFolderPath = "";
@@ -109,6 +110,7 @@ namespace App
 
 		private void UpdateSaveGamesPath ()
 		{
+			this.UserDirPath = "";
 			if (this.useDocumentsMode) {
 				string folderPath = Environment.GetFolderPath (Environment.SpecialFolder.Personal);
 				// For example: Documents\Paradox Interactive\Hearts of Iron
@@ -116,6 +118,7 @@ namespace App
 				this.SaveGamesPath = Path.Combine (folderPath, "Paradox Interactive\\Hearts of Iron III");
 				if (this.selectedModFile != "" && this.DocumentsModFolder != "") {
 					this.SaveGamesPath = Path.Combine (this.SaveGamesPath, this.DocumentsModFolder);
+					this.UserDirPath = this.SaveGamesPath;
 				}
 				this.SaveGamesPath = Path.Combine (this.SaveGamesPath, "save games");
 				if (!Directory.Exists (this.SaveGamesPath)) {
@@ -135,6 +138,12 @@ namespace App
 					this.SaveGamesPath = this.gamePath;
 				}
 			}
+		}
+
+		/// <summary>True when the selected mod has a user folder among the documents.</summary>
+		public bool HasUserDir ()
+		{
+			return this.UserDirPath != "" && Directory.Exists (this.UserDirPath);
 		}
 
 		public event EventHandler<EventArgs> StateChanged;

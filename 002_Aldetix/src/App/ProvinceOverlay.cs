@@ -44,11 +44,11 @@ namespace App
             {
                 // The lookup runs once per unit, so two units in one province share a single frame
                 // and a single Add call.
-                if (!provinceFrames.TryGetValue(ir.N(), out cp))
+                if (!provinceFrames.TryGetValue(ir.CurrentProvince, out cp))
                 {
                     // The new frame is registered in the dictionary inside this call, so the next
                     // unit with the same id finds it.
-                    cp = GeoAddProvinceFrame(ir.N());
+                    cp = GeoAddProvinceFrame(ir.CurrentProvince);
                 }
                 cp.AddUnit(ir);
             }

@@ -3025,14 +3025,14 @@ namespace App
 						new Point(8, size.Height - 1),
 						new Point(1, size.Height - 1)
 					};
-					// The corner badge shows combined-arms level when ModSelector.A() is true, and
+					// The corner badge shows combined-arms level when ModSelector.UseDocumentsMode is true, and
 					// readiness level otherwise.
-					if (AssetLoader.ModSelector.A() && CombinedArmsLevel > 0)
+					if (AssetLoader.ModSelector.UseDocumentsMode && CombinedArmsLevel > 0)
 					{
 						g.FillPolygon(new SolidBrush(ReadinessColors[CombinedArmsLevel]), points);
 						g.DrawLine(Pens.Black, points[0], points[1]);
 					}
-					else if (!AssetLoader.ModSelector.A() && ReadinessLevel > 0)
+					else if (!AssetLoader.ModSelector.UseDocumentsMode && ReadinessLevel > 0)
 					{
 						g.FillPolygon(new SolidBrush(StatusColors[ReadinessLevel]), points);
 						g.DrawLine(Pens.Black, points[0], points[1]);
@@ -3347,7 +3347,7 @@ namespace App
 					text = "Unit is tagged.";
 					break;
 				case SortOrder2.Custom:
-					if (AssetLoader.ModSelector.A())
+					if (AssetLoader.ModSelector.UseDocumentsMode)
 					{
 						text = "Combined arms bonus: " + CombinedArmsBonus + "%";
 					}

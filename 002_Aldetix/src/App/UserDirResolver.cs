@@ -17,20 +17,20 @@ namespace App {
 		public override string ResolveFile(string path) {
 			int index = path.IndexOf('\\');
 			string folder = index == -1 ? path : path.Substring(0, index);
-			if (Info.ModPath.Length == 0) {
+			if (Info.ModFolderPath.Length == 0) {
 				string userFile = Path.Combine(Info.UserDirPath, path);
 				if (File.Exists(userFile)) {
 					return userFile;
 				}
 				else {
-					return Path.Combine(Info.GamePath(), path);
+					return Path.Combine(Info.GamePath, path);
 				}
 			}
-			else if (Info.ReplacePaths.ContainsKey(folder) && Info.ReplacePaths[folder]) {
-				return Path.Combine(Info.ModPath, path);
+			else if (Info.ModOverrides.ContainsKey(folder) && Info.ModOverrides[folder]) {
+				return Path.Combine(Info.ModFolderPath, path);
 			}
 			else {
-				string candidate = Path.Combine(Info.ModPath, path);
+				string candidate = Path.Combine(Info.ModFolderPath, path);
 				if (File.Exists(candidate)) {
 					return candidate;
 				}
@@ -39,7 +39,7 @@ namespace App {
 					if (File.Exists(candidate)) {
 						return candidate;
 					}
-					return Path.Combine(Info.GamePath(), path);
+					return Path.Combine(Info.GamePath, path);
 				}
 			}
 		}
@@ -48,19 +48,19 @@ namespace App {
 			List<string> result = new List<string>();
 			int index = path.IndexOf('\\');
 			string folder = index == -1 ? path : path.Substring(0, index);
-			string modDir = Path.Combine(Info.ModPath, path);
+			string modDir = Path.Combine(Info.ModFolderPath, path);
 			// A replaced folder lists only the mod's files and yields an empty list if that folder
 			// is missing.
-			if (Info.ModPath.Length > 0 && Info.ReplacePaths.ContainsKey(folder) && Info.ReplacePaths[folder]) {
+			if (Info.ModFolderPath.Length > 0 && Info.ModOverrides.ContainsKey(folder) && Info.ModOverrides[folder]) {
 				if (Directory.Exists(modDir)) {
 					result = new List<string>(Directory.GetFiles(modDir, pattern));
 				}
 			}
 			else{
 				Dictionary<string, string> files = new Dictionary<string, string>();
-				string[] gameFiles = Directory.GetFiles(Path.Combine(Info.GamePath(), path), pattern);
+				string[] gameFiles = Directory.GetFiles(Path.Combine(Info.GamePath, path), pattern);
 				foreach (string gameFile in gameFiles) {
-					files[gameFile.Substring(Info.GamePath().Length)] = gameFile;
+					files[gameFile.Substring(Info.GamePath.Length)] = gameFile;
 				}
 
 				{
@@ -74,10 +74,10 @@ namespace App {
 					}
 
 					{
-						if (Info.ModPath.Length > 0 && Directory.Exists(modDir)) {
-							string[] modFiles = Directory.GetFiles(Path.Combine(Info.ModPath, path), pattern);
+						if (Info.ModFolderPath.Length > 0 && Directory.Exists(modDir)) {
+							string[] modFiles = Directory.GetFiles(Path.Combine(Info.ModFolderPath, path), pattern);
 							foreach (string modFile in modFiles) {
-								files[modFile.Substring(Info.ModPath.Length)] = modFile;
+								files[modFile.Substring(Info.ModFolderPath.Length)] = modFile;
 							}
 						}
 

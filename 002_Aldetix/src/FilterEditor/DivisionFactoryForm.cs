@@ -298,7 +298,7 @@ namespace FilterEditor
                         else
                         {
                             Unit b = factory.Entries[factory.Entries.Count - 1].Units[0];
-                            b.AttachTo(division, false, true);
+                            b.TransferElement(division, false, true);
                         }
                         // The brigade is removed after use, so the next division and the Available
                         // count never see it again.

@@ -33,12 +33,12 @@ namespace FilterEditor
                 {
                     // A superior match adds the superior, not the unit itself; the same superior
                     // can be added more than once.
-                    if (searchSuperiors && item.l().ToUpperInvariant().Contains(query))
+                    if (searchSuperiors && item.Name.ToUpperInvariant().Contains(query))
                     {
                         matches.Add(item.Superior);
                     }
                 }
-                else if ((searchNames && item.l().ToUpperInvariant().Contains(query)) || (searchTypes && item.p().lK.ToUpperInvariant().Contains(query)))
+                else if ((searchNames && item.Name.ToUpperInvariant().Contains(query)) || (searchTypes && item.AssignedLeader.lK.ToUpperInvariant().Contains(query)))
                 {
                     matches.Add(item);
                 }

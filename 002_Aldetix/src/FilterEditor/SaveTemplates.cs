@@ -100,8 +100,8 @@ namespace FilterEditor
             ConfigNode ret = new ConfigNode("area_theatre");
             ret.addEl(CreateIdNode("id", IdCounters.NextTheatreId(), IdCounters.DefaultTheatreId()));
             ret.addEl(CreateProvinces());
-            ret.addEl(CreateIdNode("unit", unit.q(), IdCounters.DefaultId()));
-            ret.addEl(new ConfigNode("country", "\""+unit.Ruleset.lF+"\""));
+            ret.addEl(CreateIdNode("unit", unit.Id, IdCounters.DefaultId()));
+            ret.addEl(new ConfigNode("country", "\""+unit.Ruleset.CountryTag+"\""));
             ret.addEl(new ConfigNode("hot", "no"));
             return ret;
         }
@@ -180,24 +180,24 @@ namespace FilterEditor
             ret.addEl(new ConfigNode("duration", duration.ToString()));
             ret.addEl(new ConfigNode("progress", "0.000"));
             ret.addEl(new ConfigNode("status", "1.000"));
-            ret.addEl(new ConfigNode("country", unit.Ruleset.lF));
-            ret.addEl(new ConfigNode("builder", unit.Ruleset.lF));
+            ret.addEl(new ConfigNode("country", unit.Ruleset.CountryTag));
+            ret.addEl(new ConfigNode("builder", unit.Ruleset.CountryTag));
             // The unit under construction gets its own new id, apart from the construction id
             // above.
             ret.addEl(CreateIdNode("unit", IdCounters.NextId(), IdCounters.DefaultId()));
             ret.addEl(new ConfigNode("manpower", unit.Strength.ToString()));
             if (unit.Superior != null)
             {
-                ret.addEl(CreateIdNode("target", unit.Superior.q(), IdCounters.DefaultId()));
+                ret.addEl(CreateIdNode("target", unit.Superior.Id, IdCounters.DefaultId()));
             }
             ret.addEl(new ConfigNode("is_reserve", unit.Data.GetChild("is_reserve").Value));
             ret.addEl(new ConfigNode("factor", "0.500"));
             // The nested block is named by the unit type's entry in AssetLoader.Units; unitType
             // must be a valid index.
-            ConfigNode manpower = new ConfigNode(AssetLoader.Units[unitType].ml);
+            ConfigNode manpower = new ConfigNode(AssetLoader.Units[unitType].Name);
             ret.addEl(manpower);
             manpower.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
-            manpower.addEl(new ConfigNode("name", unit.l()));
+            manpower.addEl(new ConfigNode("name", unit.Name));
             ConfigNode model = new ConfigNode("model");
             manpower.addEl(model);
             model.addEl(new ConfigNode("MULTIVALUE", modelName));

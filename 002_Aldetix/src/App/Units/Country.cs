@@ -69,26 +69,26 @@ namespace App.Units {
             Units = new List<Unit>();
 
             // Parse the unit hierarchy from data
-            Unit.A(CountryLoader.A(config), null, unitPool, this);
+            Unit.CreateChildren(CountryLoader.A(config), null, unitPool, this);
 
             // The dirty flag starts true, so the first getter call builds the caches from the unit
             // pool filled just above. The later loops reuse those caches unless something marks
             // them dirty.
             foreach (Unit uu in GetSubUnits()) {
-                uu.aE();
+                uu.CalculateSpeedAndRange();
             }
-            Unit.a(GetSubUnits());
+            Unit.CalculateMaxima(GetSubUnits());
             foreach (Unit uu in GetSubUnits()) {
-                uu.ae();
+                uu.UpdatePerformanceBars();
             }
             foreach (Unit Y in GetSortedUnits()) {
-                Y.aF();
-                Y.aL();
+                Y.UpdateFormationPerformanceBars();
+                Y.UpdateDistance();
             }
             // This must follow the hierarchy load because it searches the sorted units.
             MarkUpgradingUnits();
             // Parse the separately listed units
-            Unit.A(CountryLoader.B(config), null, Units, this);
+            Unit.CreateChildren(CountryLoader.B(config), null, Units, this);
             // Separately listed units and their direct elements are flagged as new. They live in
             // Units, not in the unit pool, so they never appear in the cached lists.
             foreach (Unit Y in Units) {
@@ -169,7 +169,7 @@ namespace App.Units {
             subUnits.Clear();
 
             sortedUnits = UnitQueries.A(unitPool);
-            sortedUnits.Sort(new Comparison<Unit>(Unit.A));
+            sortedUnits.Sort(new Comparison<Unit>(Unit.Compare));
             subUnits = UnitQueries.e(sortedUnits);
             // Sorted units come first, then sub-units. For example, 3 sorted and 5 sub-units give
             // 8 entries with the sorted ones first.
@@ -189,7 +189,7 @@ namespace App.Units {
             foreach (ConfigNode expedi in expedis) {
                 string foreignLeaderAssigned = expedi.setElements[0].Value;
                 foreach (Unit unit in GetSortedUnits()) {
-                    if (unit.q() == foreignLeaderAssigned) {
+                    if (unit.Id == foreignLeaderAssigned) {
                         unit.IsUpgrading = true;
                         break;
                     }
@@ -288,7 +288,7 @@ namespace App.Units {
                 }
             }
             foreach (Unit Y in expediUnits) {
-                Y.aN();
+                Y.Embark();
             }
             // The unit links changed, so the next getter rebuilds the caches.
             MarkDirty();
@@ -306,7 +306,7 @@ namespace App.Units {
                 }
             }
             foreach (Unit Y in expediUnits) {
-                Y.al();
+                Y.Disembark();
             }
         }
 
@@ -323,7 +323,7 @@ namespace App.Units {
             bool singleton = true;
             while (appendee.MoveNext()) {
                 Unit unit = appendee.Current;
-                if (unit.l().Equals(ascendee.l()) && unit.P() == ascendee.P() && unit != ascendee) {
+                if (unit.Name.Equals(ascendee.Name) && unit.Formation == ascendee.Formation && unit != ascendee) {
                     singleton = false;
                     break;
                 }
@@ -382,7 +382,7 @@ namespace App.Units {
         /// <returns>Structure describing the result</returns>
         internal TaggedReference ReturnUnit(Unit unitGroup, int index, ProvinceMap map) {
             // Nothing moves unless the unit's own check returns Initial.
-            TaggedReference result = unitGroup.A(index, map);
+            TaggedReference result = unitGroup.CanDeployTo(index, map);
             if (result.Owner == InternalState.Initial) {
                 // The previous Data.id node is captured before re-parenting and handled only after
                 // the data has moved.
@@ -395,12 +395,12 @@ namespace App.Units {
                 Units.Remove(unitGroup);
                 unitGroup.IsNew = false;
                 unitPool.Add(unitGroup);
-                unitGroup.B(index);
-                unitGroup.b(index);
+                unitGroup.Location = index;
+                unitGroup.BaseProvince = index;
                 // Give the unit and its elements new identifiers
-                unitGroup.b(IdCounters.NextId());
+                unitGroup.Id = IdCounters.NextId();
                 foreach (Unit element in unitGroup.Elements) {
-                    element.b(IdCounters.NextId());
+                    element.Id = IdCounters.NextId();
                 }
                 dirty = true;
             }
@@ -413,7 +413,7 @@ namespace App.Units {
         /// <param name="unitGroup">Unit to refresh</param>
         /// <param name="altRank">Unused</param>
         internal void RefreshUnit(Unit unitGroup, int altRank) {
-            unitGroup.aH();
+            unitGroup.Invalidate(false);
             this.dirty = true;
         }
 
@@ -439,15 +439,15 @@ namespace App.Units {
                 if (unit.Superior != null) {
                     // The link to the superior is cut when the superior has a different j() value
                     // or is not moving with this unit.
-                    if (unit.j() != unit.Superior.j() || !axisUnits.Contains(unit.Superior)) {
-                        unit.ag();
+                    if (unit.GetOwner() != unit.Superior.GetOwner() || !axisUnits.Contains(unit.Superior)) {
+                        unit.Detach();
                     }
                 }
                 // Elements are walked from the end, so any element removed from the list does not
                 // shift an unvisited one.
                 for (int num = unit.Elements.Count - 1; num >= 0; num--) {
-                    if (unit.Elements[num].j() != unit.j() || !axisUnits.Contains(unit.Elements[num])) {
-                        unit.Elements[num].ag();
+                    if (unit.Elements[num].GetOwner() != unit.GetOwner() || !axisUnits.Contains(unit.Elements[num])) {
+                        unit.Elements[num].Detach();
                     }
                 }
             }
@@ -465,7 +465,7 @@ namespace App.Units {
         /// <param name="factionData">Data of the receiving country</param>
         private void MoveUnit(Unit unitGroup, ConfigNode factionData) {
             // A null destination leaves the unit in the pool, unchanged.
-            ConfigNode destHQ = CountryLoader.A(factionData, unitGroup.j());
+            ConfigNode destHQ = CountryLoader.A(factionData, unitGroup.GetOwner());
             if (destHQ != null) {
                 unitPool.Remove(unitGroup);
 
@@ -474,14 +474,14 @@ namespace App.Units {
 
                 // ad() is called only when unit.p() exists and its Country differs from the unit's
                 // j() value. The same test is applied to each element.
-                if (unitGroup.p() != null && !unitGroup.p().Country.Equals(unitGroup.j())) {
-                    unitGroup.ad();
+                if (unitGroup.AssignedLeader != null && !unitGroup.AssignedLeader.Country.Equals(unitGroup.GetOwner())) {
+                    unitGroup.ResetLeader();
                 }
-                unitGroup.A("---");
+                unitGroup.ExpeditionaryOwner = "---";
                 foreach (Unit element in unitGroup.Elements) {
-                    element.A("---");
-                    if (element.p() != null && !element.p().Country.Equals(element.j())) {
-                        element.ad();
+                    element.ExpeditionaryOwner = "---";
+                    if (element.AssignedLeader != null && !element.AssignedLeader.Country.Equals(element.GetOwner())) {
+                        element.ResetLeader();
                     }
                 }
                 // Dirty internal caches
@@ -501,7 +501,7 @@ namespace App.Units {
             List<Unit> expediUnits = new List<Unit>(appendees);
             int j;
             for (j = expediUnits.Count - 1; j >= 0; j--) {
-                if (!expediUnits[j].g()) {
+                if (!expediUnits[j].CanMove()) {
                     expediUnits.RemoveAt(j);
                 }
             }
@@ -509,11 +509,11 @@ namespace App.Units {
             int k;
             foreach (Unit unit in expediUnits) {
                 if (unit.Superior != null && !expediUnits.Contains(unit.Superior)) {
-                    unit.ag();
+                    unit.Detach();
                 }
                 for (k = unit.Elements.Count - 1; k >= 0; --k) {
                     if (!expediUnits.Contains(unit.Elements[k])) {
-                        unit.Elements[k].ag();
+                        unit.Elements[k].Detach();
                     }
                 }
             }
@@ -531,10 +531,10 @@ namespace App.Units {
         /// node.
         /// </summary>
         private void DetachUnit(Unit appendee, ConfigNode ascendee) {
-            appendee.ad();
+            appendee.ResetLeader();
 
             foreach (Unit item in appendee.Elements) {
-                item.ad();
+                item.ResetLeader();
             }
             unitPool.Remove(appendee);
             appendee.Data.MoveTo(ascendee);
@@ -547,8 +547,8 @@ namespace App.Units {
         /// the same fixed string value.
         /// </summary>
         private void AssignToCountry(Unit appendee) {
-            appendee.A(CountryTag);
-            appendee.a("1948.1.1.0");
+            appendee.ExpeditionaryOwner = CountryTag;
+            appendee.ExpeditionaryDate = "1948.1.1.0";
             foreach (Unit unit in appendee.Elements) {
                 AssignToCountry(unit);
             }

@@ -62,15 +62,15 @@ namespace App.Units
             // The bitmap depends on the terrain kind, and Level() and LevelAlt() read their width
             // and height from the same bitmap, so changing the terrain also changes the marker's
             // size.
-            Bitmap bitmap = Formation.B(this.terrain);
+            Bitmap bitmap = Formation.GetCard(this.terrain);
             DrawIcon(graphics, bitmap, left, top);
             if (IsVisible())
             {
-                bool HasMotherShip = Formation.B() && Formation.Elements.Count > 0;
+                bool HasMotherShip = Formation.IsBaseFormation() && Formation.Elements.Count > 0;
                 // The link upward is drawn only when a superior exists and that superior is not a
                 // theatre.
-                bool HasFormationTypeGreaterThanTheatre = ((Formation.Superior != null) && (!Formation.Superior.P().Equals(FormationType.theatre)));
-                bool ShowFormationCount = (Formation.P() == FormationType.armygroup && Unit.ShowTooltips);
+                bool HasFormationTypeGreaterThanTheatre = ((Formation.Superior != null) && (!Formation.Superior.Formation.Equals(FormationType.theatre)));
+                bool ShowFormationCount = (Formation.Formation == FormationType.armygroup && Unit.ShowTooltips);
 
                 if (HasMotherShip)
                 {
@@ -154,7 +154,7 @@ namespace App.Units
             if (Formation.Elements.Count > 0)
             {
                 List<FormationMarker> markers = GetMarkers(Formation.Elements, container.level);
-                Size size = container.algorithm.B();
+                Size size = container.algorithm.GetDefaultSize();
                 // Indexes the list by the element count, not by the marker count. GetMarkers skips
                 // elements with no marker at this level, so the list can be shorter than the
                 // element count.
@@ -204,9 +204,9 @@ namespace App.Units
         /// </summary>
         private void DrawParentLink(Graphics graphics, int left, int top)
         {
-            if (Unit.ShowTooltips && Formation.Superior.P().Equals(FormationType.armygroup))
+            if (Unit.ShowTooltips && Formation.Superior.Formation.Equals(FormationType.armygroup))
             {
-                SizeF textSize = graphics.MeasureString(Formation.Superior.l(), Unit.UnderlineFont);
+                SizeF textSize = graphics.MeasureString(Formation.Superior.Name, Unit.UnderlineFont);
                 // The label width includes 6 pixels for the arrow shaft and a 2-pixel gap before
                 // the text.
                 int labelWidth = ((int) textSize.Width) + 6 + 2;
@@ -238,7 +238,7 @@ namespace App.Units
                                             new Point(x + 3, y + 3) });
                 // The text is measured with UnderlineFont but drawn with SmallFont, so the
                 // measured size may not match the drawn text.
-                graphics.DrawString(Formation.Superior.l(), Unit.SmallFont, Unit.BlackBrush, new Rectangle((x + 6) + 2, (top - ((int)textSize.Height)) - 2, width, (int)textSize.Height));
+                graphics.DrawString(Formation.Superior.Name, Unit.SmallFont, Unit.BlackBrush, new Rectangle((x + 6) + 2, (top - ((int)textSize.Height)) - 2, width, (int)textSize.Height));
             }
             else
             {
@@ -254,7 +254,7 @@ namespace App.Units
         /// </summary>
         internal void DrawCountLabel(Graphics graphics, int left, int top, ref Rectangle area)
         {
-            if (Unit.ShowTooltips && Formation.P().Equals(FormationType.armygroup))
+            if (Unit.ShowTooltips && Formation.Formation.Equals(FormationType.armygroup))
             {
                 // Uses invariant culture so the count formats the same regardless of locale.
                 string text = "(" + Formation.Elements.Count.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
@@ -311,7 +311,7 @@ namespace App.Units
         /// </summary>
         public bool CanMove()
         {
-            Rectangle rectangle = this.mapView.H();
+            Rectangle rectangle = this.mapView.GetViewport();
             Rectangle bounds = new Rectangle(this.Strength(), this.StrengthAlt(), this.Level(), this.LevelAlt());
             return rectangle.IntersectsWith(bounds);
         }
@@ -381,12 +381,12 @@ namespace App.Units
 
         public int Level()
         {
-            return this.Formation.B(this.terrain).Width;
+            return this.Formation.GetCard(this.terrain).Width;
         }
 
         public int LevelAlt()
         {
-            return this.Formation.B(this.terrain).Height;
+            return this.Formation.GetCard(this.terrain).Height;
         }
 
         public bool IsReserve()
@@ -450,7 +450,7 @@ namespace App.Units
 
         public bool IsVisible()
         {
-            return this.container.algorithm.a();
+            return this.container.algorithm.IsAutoSize();
         }
 
         /// <summary>
@@ -486,7 +486,7 @@ namespace App.Units
             }
             if (this.Formation.CardBounds[(int)this.terrain].Contains(x, y))
             {
-                return this.Formation.p();
+                return this.Formation.AssignedLeader;
             }
             return this.Formation;
         }
@@ -506,9 +506,9 @@ namespace App.Units
                 if (rectangle.Contains(x, y))
                 {
                     int index = (x - rectangle.Left) / 0x12;
-                    if (index < this.Formation.p().lo.Count)
+                    if (index < this.Formation.AssignedLeader.Traits.Count)
                     {
-                        return this.Formation.p().lo[index];
+                        return this.Formation.AssignedLeader.Traits[index];
                     }
                 }
             }
@@ -545,7 +545,7 @@ namespace App.Units
                         {
                             // The bottom-left button's condition depends on the mod selector: a
                             // positive combined arms bonus, or readiness of at least 33.
-                            bool flag2 = (AssetLoader.ModSelector.A() && this.Formation.CombinedArmsBonus > 0) || (!AssetLoader.ModSelector.A() && this.Formation.Readiness >= 33f);
+                            bool flag2 = (AssetLoader.ModSelector.UseDocumentsMode && this.Formation.CombinedArmsBonus > 0) || (!AssetLoader.ModSelector.UseDocumentsMode && this.Formation.Readiness >= 33f);
                             if (flag2)
                             {
                                 none = SortOrder2.Custom;
@@ -560,7 +560,7 @@ namespace App.Units
                     {
                         if (y < 8)
                         {
-                            bool flag3 = this.Formation.aB();
+                            bool flag3 = this.Formation.PlanActive;
                             if (flag3)
                             {
                                 none = SortOrder2.Descending;
@@ -568,7 +568,7 @@ namespace App.Units
                         }
                         else
                         {
-                            bool flag4 = (y > (this.LevelAlt() - 8)) && this.Formation.k();
+                            bool flag4 = (y > (this.LevelAlt() - 8)) && this.Formation.Marked;
                             if (flag4)
                             {
                                 none = SortOrder2.DescendingAlt;
@@ -597,7 +597,7 @@ namespace App.Units
 
         public List<IUnitRecord> Subordinates()
         {
-            return Unit.A(this.Formation.Elements, this.container.level);
+            return Unit.GetSlots(this.Formation.Elements, this.container.level);
         }
 
         /// <summary>
@@ -605,7 +605,7 @@ namespace App.Units
         /// </summary>
         public int IndexOf(IUnitRecord record)
         {
-            return this.Formation.a(((FormationMarker)record).Formation);
+            return this.Formation.GetDepth(((FormationMarker)record).Formation);
         }
 
         public object Payload()

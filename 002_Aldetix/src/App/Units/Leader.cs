@@ -243,7 +243,7 @@ namespace App.Units {
 			if (portrait == null) {
 				// The portrait is loaded once and cached. Placeholders already have a portrait
 				// set, so leaderData, which is null for them, is never read here.
-				String url = AssetLoader.Files.A(System.IO.Path.Combine(AssetLoader.Folders.CJ, leaderData.setElements[6].Value + ".tga"));
+				String url = AssetLoader.Files.ResolveFile(System.IO.Path.Combine(AssetLoader.Folders.PortraitsPath, leaderData.setElements[6].Value + ".tga"));
 				if (System.IO.File.Exists(url)) {
 					portrait = AssetLoader.LoadBitmap(url);
 				} else {
@@ -315,9 +315,9 @@ namespace App.Units {
 			// allows an assignment change, and the domains match. A land leader also needs an
 			// equal rank, unless its rank may be changed and adjustLandRank is set.
 			bool x = AssignedUnit == null || CanChangeField(LeaderAspect.Assignment).Owner == InternalState.Initial;
-			bool x1 = unit.p().CanChangeField(LeaderAspect.Assignment).Owner == InternalState.Initial;
+			bool x1 = unit.AssignedLeader.CanChangeField(LeaderAspect.Assignment).Owner == InternalState.Initial;
 			bool x2 = Domain == unit.Domain;
-			int x3 = unit.G();
+			int x3 = unit.GetRequiredRank();
 			bool x4 = Domain != RecruitMode.Auto || Rank == x3;
 			bool x5 = CanChangeField(LeaderAspect.Rank).Owner != InternalState.Initial ? false : adjustLandRank;
 			// Assigning a leader to the unit it already has returns false.
@@ -325,7 +325,7 @@ namespace App.Units {
 			{
 				if (AssignedUnit != null)
 				{
-					AssignedUnit.ad();
+					AssignedUnit.ResetLeader();
 				}
 				// A leader whose domain flag is not set keeps its rank even when it differs from
 				// the unit's.
@@ -335,7 +335,7 @@ namespace App.Units {
 					// ChangeRank's rank check runs against that unit, not the new one.
 					ChangeRank(x3);
 				}
-				unit.A(this);
+				unit.AssignedLeader = this;
 				AssignedUnit = unit;
 				return true;
 			}
@@ -367,11 +367,11 @@ namespace App.Units {
 						assignmentData.GetChild("rank").Value = Rank.ToString(CultureInfo.InvariantCulture);
 					}
 					if (AssignedUnit != null) {
-						int lef = AssignedUnit.G();
+						int lef = AssignedUnit.GetRequiredRank();
 						// A land unit whose rank no longer matches gets a placeholder of this
 						// leader's domain, and this leader becomes unassigned.
 						if (AssignedUnit.Domain == RecruitMode.Auto && Rank != lef) {
-							AssignedUnit.A(Leader.CreatePlaceholder(Domain, false));
+							AssignedUnit.AssignedLeader = Leader.CreatePlaceholder(Domain, false);
 							AssignedUnit = null;
 							canChange.Owner = InternalState.Initial;
 						}
@@ -454,7 +454,7 @@ namespace App.Units {
 			// For a land unit, the new rank equals the unit's rank, so ChangeRank keeps the
 			// assignment.
 			if (AssignedUnit != null && CanChangeField(LeaderAspect.Rank).Owner == InternalState.Initial) {
-				int lef = AssignedUnit.G();
+				int lef = AssignedUnit.GetRequiredRank();
 				if (lef != Rank) {
 					ChangeRank(lef);
 					return true;

@@ -543,9 +543,9 @@ namespace App.Units
         {
             // The one-row grid shows the selected unit's leader only when that leader is active.
             // Otherwise it is emptied, and it stays visible only if ShowSelectedPanel asks for it.
-            if (selectedUnit != null && selectedUnit.GetLeader() != null && selectedUnit.GetLeader().IsActive)
+            if (selectedUnit != null && selectedUnit.AssignedLeader != null && selectedUnit.AssignedLeader.IsActive)
             {
-                leaderTables.ShowLeader(selectedUnit.GetLeader(), selectedTable);
+                leaderTables.ShowLeader(selectedUnit.AssignedLeader, selectedTable);
                 this.dgSelected.Visible = true;
             }
             else
@@ -819,7 +819,7 @@ namespace App.Units
                 this.leaderTables.UpdateRow(leader, _DataRow);
                 // The selected-leader row is rebuilt only when the changed leader commands the
                 // selected unit.
-                if (this.selectedUnit != null && this.selectedUnit.GetLeader() != null && this.selectedUnit == leader.AssignedUnit)
+                if (this.selectedUnit != null && this.selectedUnit.AssignedLeader != null && this.selectedUnit == leader.AssignedUnit)
                 {
                     this.RefreshUnitLeaders();
                 }
@@ -866,7 +866,7 @@ namespace App.Units
                 // a unit is selected.
                 if (selectedUnit != null && e.ColumnIndex != AssignmentColumn)
                 {
-                    _ToolTipText = "Double-click to assign " + _LeaderName + " to " + selectedUnit.GetName();
+                    _ToolTipText = "Double-click to assign " + _LeaderName + " to " + selectedUnit.Name;
                 }
                 else
                 {
@@ -887,7 +887,7 @@ namespace App.Units
                     }
                     else if (selectedUnit != null)
                     {
-                        _ToolTipText = "Right-click to assign " + _LeaderName + " to " + selectedUnit.GetName();
+                        _ToolTipText = "Right-click to assign " + _LeaderName + " to " + selectedUnit.Name;
 
                         if (dgLeaders.SelectedRows.Count > 1)
                         {
@@ -951,7 +951,7 @@ namespace App.Units
                 }
                 else
                 {
-                    this.OnLeaderSelected(selectedUnit.GetLeader());
+                    this.OnLeaderSelected(selectedUnit.AssignedLeader);
                 }
             }
         }

@@ -29,7 +29,7 @@ internal class TerritoryRegistry
         {
             ConfigNode theatre = element.GetChild("unit");
             theatre = theatre.GetChild("id");
-            if (theatre.Value == unit.GetId())
+            if (theatre.Value == unit.Id)
             {
                 return element;
             }

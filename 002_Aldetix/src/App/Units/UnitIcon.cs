@@ -102,7 +102,7 @@ namespace App.Units
 				else
 				{
 					AppLog.Logger.Warn(stats.Description + " not found - falling back to unknown.dds");
-					this.Icon = AssetLoader.LoadBitmap(AssetLoader.Folders.CR);
+					this.Icon = AssetLoader.LoadBitmap(AssetLoader.Folders.UnknownCounterImage);
 					if (this.Icon == null)
 					{
 						AppLog.Logger.Warn("unknown.dds not found - falling back to error image");

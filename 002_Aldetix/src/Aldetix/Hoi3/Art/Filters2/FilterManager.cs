@@ -195,19 +195,19 @@ namespace Aldetix.Hoi3.Art.Filters2
             }
             foreach (var item in units)
             {
-                if (item.P() == FormationType.division || item.P() == FormationType.air || item.P() == FormationType.navy)
+                if (item.Formation == FormationType.division || item.Formation == FormationType.air || item.Formation == FormationType.navy)
                 {
                     unitLevels[0].Add(item);
                 }
-                else if (item.P() == FormationType.corps)
+                else if (item.Formation == FormationType.corps)
                 {
                     unitLevels[1].Add(item);
                 }
-                else if (item.P() == FormationType.army)
+                else if (item.Formation == FormationType.army)
                 {
                     unitLevels[2].Add(item);
                 }
-                else if (item.P() == FormationType.armygroup)
+                else if (item.Formation == FormationType.armygroup)
                 {
                     unitLevels[3].Add(item);
                 }

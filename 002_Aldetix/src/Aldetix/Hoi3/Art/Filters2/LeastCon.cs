@@ -38,12 +38,12 @@ namespace Aldetix.Hoi3.Art.Filters2
             int count = 0;
 
             // The target type decides which units are counted as members.
-            var targetUnits = unit.GetTargetUnits(_targetType);
+            var targetUnits = unit.GetTargets(_targetType);
 
             foreach (var memberUnit in targetUnits)
             {
                 // get hash
-                var memberHash = memberUnit.GetFidHash();
+                var memberHash = memberUnit.GetTypeHash();
 
                 // compare
                 foreach (var hash in _hashs)

@@ -35,12 +35,12 @@ namespace Aldetix.Hoi3.Art.Filters2
             int matches = 0;
             int count = 0;
 
-            var targetUnits = unit.GetTargetUnits(_targetType);
+            var targetUnits = unit.GetTargets(_targetType);
 
             foreach (var memberUnit in targetUnits)
             {
                 // get hash
-                int memberHash = memberUnit.GetFidHash();
+                int memberHash = memberUnit.GetTypeHash();
 
                 // compare
                 foreach (var hash in _hashs) {

@@ -148,7 +148,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 				case 'h':
 					// insert current nickname
 					_nicknameTagChar = reference[2] == '%' ? defaultNicknameTagChar : reference[2];
-					string nickname = TextTools.getNickname(unit.GetName(), _nicknameTagChar);
+					string nickname = TextTools.getNickname(unit.Name, _nicknameTagChar);
 					_fragGens.Add(new FragNickname(nickname, _nicknameTagChar));
 					return true;
 				default:
@@ -162,7 +162,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 			switch (reference[2])
 			{
 				case 'a': // %sa% or %eca%
-						result = refUnit.GetName(); 
+						result = refUnit.Name; 
 					break;
 				case 'c':
 					// Removes the leading "%sc" and trailing '%', e.g. "%scGuard?G:L%" gives
@@ -178,20 +178,20 @@ namespace Aldetix.Hoi3.Art.Filters2
 
 						// Case-insensitive test: if the superior's name contains the first part,
 						// the second part is used, else the third.
-						result = refUnit.GetName().ToLower().Contains(first.ToLower()) ? second : third;
+						result = refUnit.Name.ToLower().Contains(first.ToLower()) ? second : third;
 					}
 					break;
 				case 'e':	// %sealadinisted%
 					if (reference.Length > 3)
-						result = TextTools.getSubStr(refUnit.GetName(), reference[3]);
+						result = TextTools.getSubStr(refUnit.Name, reference[3]);
 					else
-						result = TextTools.getSubStr(refUnit.GetName(), defaultWordTagChar);
+						result = TextTools.getSubStr(refUnit.Name, defaultWordTagChar);
 					break;
 				case 'w': // %swXX% XX has to be a number between 1-9
 					// Only one digit is read, so only words 1 to 9 can be selected.
 					if (reference.Length > 3 && reference[3] >= '1' && reference[3] <= '9')
 					{
-						result = TextTools.getStrFromWord(refUnit.GetName(), ' ', reference[3] - '0');
+						result = TextTools.getStrFromWord(refUnit.Name, ' ', reference[3] - '0');
 						bool allowDot = reference.Length > 2 && reference.EndsWith("!.$");
 						// A trailing '.' is dropped unless the code ends with "!.$".
 						if (!allowDot)

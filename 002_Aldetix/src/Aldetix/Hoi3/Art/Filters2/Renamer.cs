@@ -16,7 +16,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 		/// </summary>
 		public static string getNextFreeNameFromFilter(List<Unit> units, Filter filter, Unit unit)
 		{
-			string result = unit.GetName();
+			string result = unit.Name;
 			if (filter != null)
 			{
 				string type = unit.GetUnitTypeString();
@@ -45,7 +45,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 
 				foreach (Unit u in units)
 				{
-					string otherName = u.GetName();
+					string otherName = u.Name;
 					if (newNameGenerator.IncludesNickname)
 						otherName = TextTools.disableNickname(otherName, newNameGenerator.NickNameTagChar);
 					if (newName == otherName && unit != u)
