@@ -533,11 +533,11 @@ namespace App
 			StatusForm status = StatusForm.GetInstance();
 			status.SetProgressRange(1L, files.Count);
 			// The parser is reset once, then fed every leader file in turn.
-			ConfigParser.A();
+			ConfigParser.Reset();
 			for (int i = 0; i < files.Count; i++)
 			{
 				string file = files[i];
-				ConfigParser.A(file);
+				ConfigParser.Register(file);
 				status.StepProgress();
 			}
 			AssetLoader.EmptyPositionIcon = AssetLoader.LoadBitmap(AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.PortraitsPath, "empty_position.tga")));

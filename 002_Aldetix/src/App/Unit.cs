@@ -130,7 +130,7 @@ namespace App
 			Elements = new List<Unit>();
 			Units = new List<Unit>();
 			Cargo = new List<Unit>();
-			CreateChildren(CountryLoader.A(data), this, Elements, country);
+			CreateChildren(CountryLoader.GetFormations(data), this, Elements, country);
 			CalculateAggregates();
 			LoadTechLevels();
 			if (IsUnit)
@@ -1344,7 +1344,7 @@ namespace App
 		{
 			if (Theatre == this)
 			{
-				BackColor = OperationalAreas.a();
+				BackColor = OperationalAreas.NextColor();
 			}
 		}
 
@@ -1694,7 +1694,7 @@ namespace App
 				{
 					// Leaving theatre level: the territory registry is rebuilt from the remaining
 					// theatres before this one is removed from it.
-					TerritoryRegistry.Initialize(UnitQueries.a(Ruleset.GetUnitPool(), FormationType.theatre));
+					TerritoryRegistry.Initialize(UnitQueries.FilterByType(Ruleset.GetUnitPool(), FormationType.theatre));
 					TerritoryRegistry.UnregisterCountry(this);
 					UpdateTheatre();
 				}

@@ -69,7 +69,7 @@ namespace App.Units {
             Units = new List<Unit>();
 
             // Parse the unit hierarchy from data
-            Unit.CreateChildren(CountryLoader.A(config), null, unitPool, this);
+            Unit.CreateChildren(CountryLoader.GetFormations(config), null, unitPool, this);
 
             // The dirty flag starts true, so the first getter call builds the caches from the unit
             // pool filled just above. The later loops reuse those caches unless something marks
@@ -88,7 +88,7 @@ namespace App.Units {
             // This must follow the hierarchy load because it searches the sorted units.
             MarkUpgradingUnits();
             // Parse the separately listed units
-            Unit.CreateChildren(CountryLoader.B(config), null, Units, this);
+            Unit.CreateChildren(CountryLoader.GetUndeployed(config), null, Units, this);
             // Separately listed units and their direct elements are flagged as new. They live in
             // Units, not in the unit pool, so they never appear in the cached lists.
             foreach (Unit Y in Units) {
@@ -168,9 +168,9 @@ namespace App.Units {
             sortedUnits.Clear();
             subUnits.Clear();
 
-            sortedUnits = UnitQueries.A(unitPool);
+            sortedUnits = UnitQueries.WithSubordinates(unitPool);
             sortedUnits.Sort(new Comparison<Unit>(Unit.Compare));
-            subUnits = UnitQueries.e(sortedUnits);
+            subUnits = UnitQueries.GetElements(sortedUnits);
             // Sorted units come first, then sub-units. For example, 3 sorted and 5 sub-units give
             // 8 entries with the sorted ones first.
             orderedUnits.AddRange(sortedUnits);
@@ -185,7 +185,7 @@ namespace App.Units {
         private void MarkUpgradingUnits() {
             // Each entry's first child value is matched against unit.q(), and only the first
             // matching sorted unit is marked.
-            List<ConfigNode> expedis = CountryLoader.b(countryConfig);
+            List<ConfigNode> expedis = CountryLoader.GetUpgrades(countryConfig);
             foreach (ConfigNode expedi in expedis) {
                 string foreignLeaderAssigned = expedi.setElements[0].Value;
                 foreach (Unit unit in GetSortedUnits()) {
@@ -451,7 +451,7 @@ namespace App.Units {
                     }
                 }
             }
-            UnitQueries.d(axisUnits);
+            UnitQueries.RemoveSubordinates(axisUnits);
             foreach (Unit unit in axisUnits) {
                 MoveUnit(unit, factionData);
             }
@@ -465,7 +465,7 @@ namespace App.Units {
         /// <param name="factionData">Data of the receiving country</param>
         private void MoveUnit(Unit unitGroup, ConfigNode factionData) {
             // A null destination leaves the unit in the pool, unchanged.
-            ConfigNode destHQ = CountryLoader.A(factionData, unitGroup.GetOwner());
+            ConfigNode destHQ = CountryLoader.FindCountryNode(factionData, unitGroup.GetOwner());
             if (destHQ != null) {
                 unitPool.Remove(unitGroup);
 
@@ -517,7 +517,7 @@ namespace App.Units {
                     }
                 }
             }
-            UnitQueries.d(expediUnits);
+            UnitQueries.RemoveSubordinates(expediUnits);
             List<Unit> axisUnits = new List<Unit>();
             foreach (Unit axisUnit in expediUnits) {
                 DetachUnit(axisUnit, ascendees);

@@ -176,12 +176,12 @@ namespace App.Units {
 			string dataString = path;
 			// Both lookups may rewrite path. If it no longer equals the original, the leader is
 			// treated as non-native, which makes it transplanted unless it is expeditionary.
-			ConfigNode leader = ConfigParser.a(ref path, leaderId, true);
+			ConfigNode leader = ConfigParser.FindLeader(ref path, leaderId, true);
 			if (leader == null) {
 				// No leader data means no Leader object, and the assignment lookup is skipped.
 				return null;
 			}
-			ConfigNode leaderForce = ConfigParser.A(ref path, leaderId, true);
+			ConfigNode leaderForce = ConfigParser.FindAssignment(ref path, leaderId, true);
 			
 			Leader bk = new Leader(leader, leaderForce, path.Equals(dataString), isExpedi);
 			return bk;
@@ -196,7 +196,7 @@ namespace App.Units {
 			ConfigNode leader = null;
 			// TryGetValue leaves the node null when the path is absent, and that case is turned
 			// into a LeaderTreeException.
-			ConfigParser.hS.TryGetValue(path, out leader);
+			ConfigParser.LeadersByCountry.TryGetValue(path, out leader);
 			if (leader == null) {
 				throw new LeaderTreeException("Root leader node for " + path + " is missing");
 			}
@@ -206,7 +206,7 @@ namespace App.Units {
 			// built since the last call, and it must exist before any Leader constructor runs.
 			AllTraitIds = new HashSet<int>();
 			foreach (ConfigNode childLeader in leader.setElements) {
-				ConfigNode force = ConfigParser.A(ref path, childLeader.Code, false);
+				ConfigNode force = ConfigParser.FindAssignment(ref path, childLeader.Code, false);
 				// Root leaders are always native and never expeditionary.
 				result.Add(new Leader(childLeader, force, true, false));
 			}

@@ -34,7 +34,7 @@ namespace App.Units
 
 		public static void Load(ConfigNode node)
 		{
-			CountryTags = ConfigQuery.a(node);
+			CountryTags = CountryLoader.GetCountryTags(node);
 			dateNode = node.GetChild("date");
 			factionNode = node.GetChild("faction");
 			diplomacyNode = node.GetChild("diplomacy");
