@@ -110,16 +110,16 @@ namespace Aldetix.Hoi3.Art.Filters2
                                       "[***]CAS Wing %n% %h%[GER]Schlachtgeschwader %n% %h%"));
             filters.Add(createFilter("Strategic Bomber Wing", "STR",
                                       "form(wng) & only(STR)",
-                                      "[***]%o Strat. Bomber Wing %h%[GER]Großbombergeschwader %n% %h%"));
+                                      "[***]%o% Strat. Bomber Wing %h%[GER]Großbombergeschwader %n% %h%"));
             filters.Add(createFilter("Multirole Fighter Wing", "FTR",
                                       "form(wng) & only(FTR)",
-                                      "[***]%o Fighter Wing %h%[GER]Ls.-Jagdgeschwader %n% %h%"));
+                                      "[***]%o% Fighter Wing %h%[GER]Ls.-Jagdgeschwader %n% %h%"));
             filters.Add(createFilter("Naval Bomber Wing", "NAV",
                                       "form(wng) & only(NAV)",
-                                      "[***]%o Naval Bomber Wing %h%[GER]Marinefliegergeschwader %n% %h%"));
+                                      "[***]%o% Naval Bomber Wing %h%[GER]Marinefliegergeschwader %n% %h%"));
             filters.Add(createFilter("Carrier Air Group Wing", "CAG",
                                       "form(wng) & only(CAG)",
-                                      "[***]%o CAG Wing %h%[GER]Seejagdgeschwader %n% %h%"));
+                                      "[***]%o% CAG Wing %h%[GER]Seejagdgeschwader %n% %h%"));
 
             // Heavier armor comes first. A division with both SHARM and ARM is named by the first
             // of these rules it meets.
@@ -237,7 +237,7 @@ namespace Aldetix.Hoi3.Art.Filters2
                                       "form(cps) & minf(mardiv,2)",
                                       "[***]%r%. Marine Corps %h%[GER]%r%. Marineinf.korps %h%"));
             filters.Add(createFilter("Mountaineer Corps", "mntcorps",
-                                      "form(cps) & minf(mntdiv,2)",
+                                      "form(cps) & minf(mtndiv,2)",
                                       "[***]%r%. Mountaineer Corps %h%[GER]%r%. Gebirgsjägerkorps %h%"));
             filters.Add(createFilter("Airborne Corps", "abcorps",
                                       "form(cps) & onlyf(abdiv)",

@@ -36,10 +36,11 @@ namespace Aldetix.Hoi3.Art.Filters2
         {
             get { return _filters; }
             // Replacing the whole list revalidates it, because rules check themselves against the
-            // full set. The revision is not bumped here.
+            // full set.
             set 
             {
                 _filters = value;
+                changeRevision();
                 validateFilters();
             }
         }
@@ -80,6 +81,7 @@ namespace Aldetix.Hoi3.Art.Filters2
             _filters = tmp;
             _path = path;
             _fn = fn;
+            changeRevision();
             validateFilters();
         }
 
@@ -129,10 +131,8 @@ namespace Aldetix.Hoi3.Art.Filters2
             int i1, i2;
             i1 = _filters.IndexOf(filter1);
             i2 = _filters.IndexOf(filter2);
-            _filters.Remove(filter1);
-            _filters.Insert(i1, filter2);
-            _filters.Remove(filter2);
-            _filters.Insert(i2, filter1);
+            _filters[i1] = filter2;
+            _filters[i2] = filter1;
             changeRevision();
             validateFilters();
         }
@@ -195,19 +195,19 @@ namespace Aldetix.Hoi3.Art.Filters2
             }
             foreach (var item in units)
             {
-                if (item.P() == FormationType.division || item.P() == FormationType.air || item.P() == FormationType.navy)
+                if (item.Formation == FormationType.division || item.Formation == FormationType.air || item.Formation == FormationType.navy)
                 {
                     unitLevels[0].Add(item);
                 }
-                else if (item.P() == FormationType.corps)
+                else if (item.Formation == FormationType.corps)
                 {
                     unitLevels[1].Add(item);
                 }
-                else if (item.P() == FormationType.army)
+                else if (item.Formation == FormationType.army)
                 {
                     unitLevels[2].Add(item);
                 }
-                else if (item.P() == FormationType.armygroup)
+                else if (item.Formation == FormationType.armygroup)
                 {
                     unitLevels[3].Add(item);
                 }
@@ -305,12 +305,12 @@ namespace Aldetix.Hoi3.Art.Filters2
         }
 
         /// <summary>
-        /// Replaces in place, so the rule keeps its priority. index must be in range. Revalidates
-        /// without bumping the revision.
+        /// Replaces in place, so the rule keeps its priority. index must be in range.
         /// </summary>
         internal static void setFilter(int index, Filter newFilter)
         {
             _filters[index] = newFilter;
+            changeRevision();
             validateFilters();
         }
 

@@ -38,29 +38,32 @@ namespace Aldetix.Hoi3.Art.Filters2
             int count = 0;
 
             // The target type decides which units are counted as members.
-            var targetUnits = unit.GetTargetUnits(_targetType);
+            var targetUnits = unit.GetTargets(_targetType);
 
             foreach (var memberUnit in targetUnits)
             {
                 // get hash
-                var memberHash = memberUnit.GetFidHash();
+                var memberHash = memberUnit.GetTypeHash();
 
-                // compare
+                // compare; a member that matches none of the ids adds to count
+                bool found = false;
                 foreach (var hash in _hashs)
                 {
                     if (memberHash == hash)
                     {
-                        ++matches;
+                        found = true;
                         break;
                     }
-
-                    ++count;
-                    break;
                 }
+
+                if (found)
+                    ++matches;
+                else
+                    ++count;
             }
 
-            // Needs at least one match, and strictly fewer matches than the count. Zero members
-            // give false.
+            // Needs at least one match, and strictly fewer matches than members that match none.
+            // Zero members give false.
             return matches > 0 && matches < count;
         }
 

@@ -35,23 +35,26 @@ namespace Aldetix.Hoi3.Art.Filters2
             int matches = 0;
             int count = 0;
 
-            var targetUnits = unit.GetTargetUnits(_targetType);
+            var targetUnits = unit.GetTargets(_targetType);
 
             foreach (var memberUnit in targetUnits)
             {
                 // get hash
-                int memberHash = memberUnit.GetFidHash();
+                int memberHash = memberUnit.GetTypeHash();
 
-                // compare
+                // compare; a member that matches none of the ids adds to count
+                bool found = false;
                 foreach (var hash in _hashs) {
                     if (memberHash == hash) {
-                        ++matches;
+                        found = true;
                         break;
                     }
-
-                    ++count;
-                    break;
                 }
+
+                if (found)
+                    ++matches;
+                else
+                    ++count;
             }
 
             // Differs from LeastCon only in using <=, so a tie such as 2 matches against a count

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using App;
+using App.Units;
 using System.Globalization;
 using Aldetix.Hoi3.Art.Utils;
 using C;
@@ -131,24 +132,26 @@ namespace Aldetix.Hoi3.Art.Filters2
 				case 't':
 					if (reference[1] == 's' && unit.Superior != null)
 						parseReferenceToSuperiorUnit(reference, unit.Superior);
-					else if (reference[1] == 't' && unit.GetOwnerDivision() != null)
-						parseReferenceToSuperiorUnit(reference, unit.GetOwnerDivision());
-					// Returns true even when there is no superior or division, so the code is
+					else if (reference[1] == 't' && unit.OwningTheatre != null)
+						parseReferenceToSuperiorUnit(reference, unit.OwningTheatre);
+					// Returns true even when there is no superior or theatre, so the code is
 					// removed and nothing is inserted.
 					return true;
 				case 'f':
-					string tn = AssetLoader.FormationLongNames[(int)unit.GetUnitType()];
+					string tn = AssetLoader.FormationLongNames[(int)unit.Formation];
 					// Capitalises only the first letter, e.g. "infantry division" becomes
 					// "Infantry division"; an empty name would throw here.
 					_fragGens.Add(new FragFixed(char.ToUpper(tn[0]) + tn.Substring(1)));
 					return true;
 				case 'p':
-					_fragGens.Add(new FragFixed(AssetLoader.MapBuilder.RomanNumerals[unit.GetTorIndex()].Roman));
+					Province province;
+					AssetLoader.MapBuilder.provincesById.TryGetValue(unit.CurrentProvince, out province);
+					_fragGens.Add(new FragFixed(province != null ? province.Label : ""));
 					return true;
 				case 'h':
 					// insert current nickname
 					_nicknameTagChar = reference[2] == '%' ? defaultNicknameTagChar : reference[2];
-					string nickname = TextTools.getNickname(unit.GetName(), _nicknameTagChar);
+					string nickname = TextTools.getNickname(unit.Name, _nicknameTagChar);
 					_fragGens.Add(new FragNickname(nickname, _nicknameTagChar));
 					return true;
 				default:
@@ -162,7 +165,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 			switch (reference[2])
 			{
 				case 'a': // %sa% or %eca%
-						result = refUnit.GetName(); 
+						result = refUnit.Name; 
 					break;
 				case 'c':
 					// Removes the leading "%sc" and trailing '%', e.g. "%scGuard?G:L%" gives
@@ -178,22 +181,23 @@ namespace Aldetix.Hoi3.Art.Filters2
 
 						// Case-insensitive test: if the superior's name contains the first part,
 						// the second part is used, else the third.
-						result = refUnit.GetName().ToLower().Contains(first.ToLower()) ? second : third;
+						result = refUnit.Name.ToLower().Contains(first.ToLower()) ? second : third;
 					}
 					break;
 				case 'e':	// %sealadinisted%
-					if (reference.Length > 3)
-						result = TextTools.getSubStr(refUnit.GetName(), reference[3]);
+					// "%se%" has '%' at index 3 and takes the default tag character.
+					if (reference.Length > 4)
+						result = TextTools.getSubStr(refUnit.Name, reference[3]);
 					else
-						result = TextTools.getSubStr(refUnit.GetName(), defaultWordTagChar);
+						result = TextTools.getSubStr(refUnit.Name, defaultWordTagChar);
 					break;
 				case 'w': // %swXX% XX has to be a number between 1-9
 					// Only one digit is read, so only words 1 to 9 can be selected.
 					if (reference.Length > 3 && reference[3] >= '1' && reference[3] <= '9')
 					{
-						result = TextTools.getStrFromWord(refUnit.GetName(), ' ', reference[3] - '0');
-						bool allowDot = reference.Length > 2 && reference.EndsWith("!.$");
-						// A trailing '.' is dropped unless the code ends with "!.$".
+						result = TextTools.getStrFromWord(refUnit.Name, ' ', reference[3] - '0');
+						bool allowDot = reference.Length > 2 && reference.EndsWith("!.%");
+						// A trailing '.' is dropped unless the code ends with "!.%".
 						if (!allowDot)
 							result = result.TrimEnd('.');
 					}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using App;
+using Aldetix.Hoi3.Art.Utils;
 
 namespace Aldetix.Hoi3.Art.Filters2
 {
@@ -11,16 +12,15 @@ namespace Aldetix.Hoi3.Art.Filters2
 		private const char protectionChar = '.';
 
 		/// <summary>
-		/// Keeps the current name when there is no filter or its template for this unit type is
+		/// Keeps the current name when there is no filter or its template for the unit's owner is
 		/// empty.
 		/// </summary>
 		public static string getNextFreeNameFromFilter(List<Unit> units, Filter filter, Unit unit)
 		{
-			string result = unit.GetName();
+			string result = unit.Name;
 			if (filter != null)
 			{
-				string type = unit.GetUnitTypeString();
-				string template = filter.getTemplateString(type);
+				string template = filter.getTemplateString(unit.GetOwner());
 
 				if (template.Length > 0)
 					result = Renamer.getNextFreeName(units, unit, template);
@@ -45,7 +45,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 
 				foreach (Unit u in units)
 				{
-					string otherName = u.GetName();
+					string otherName = u.Name;
 					if (newNameGenerator.IncludesNickname)
 						otherName = TextTools.disableNickname(otherName, newNameGenerator.NickNameTagChar);
 					if (newName == otherName && unit != u)
