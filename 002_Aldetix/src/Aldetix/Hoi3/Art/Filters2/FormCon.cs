@@ -18,7 +18,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 
         public override bool eval(App.Unit unit)
         {
-            return unit.GetFormation() == _formation;
+            return unit.Formation == _formation;
         }
 
         /// <summary>

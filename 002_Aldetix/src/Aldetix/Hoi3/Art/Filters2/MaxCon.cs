@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App;
-using Aldetix.Hoi3.Data;
 
 namespace Aldetix.Hoi3.Art.Filters2
 {
@@ -27,7 +26,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 		public override bool eval(Unit unit)
 		{
 			int count = 0;
-			List<Unit> target = unit.getTargets(_target);
+			List<Unit> target = unit.GetTargets(_target);
 			foreach (Unit u in target)
 			{
 				int id = u.GetTypeHash();

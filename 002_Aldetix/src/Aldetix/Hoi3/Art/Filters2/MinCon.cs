@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Aldetix.Hoi3.Data;
 using App;
 
 namespace Aldetix.Hoi3.Art.Filters2
@@ -27,7 +26,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 		public override bool eval(Unit unit)
 		{
 			int count = 0;
-			List<Unit> target = unit.getTargets(_targetType);
+			List<Unit> target = unit.GetTargets(_targetType);
 			foreach (Unit u in target)
 			{
 				int id = u.GetTypeHash();

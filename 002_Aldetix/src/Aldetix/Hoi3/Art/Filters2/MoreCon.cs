@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App;
-using Aldetix.Hoi3.Data;
 
 namespace Aldetix.Hoi3.Art.Filters2
 {
@@ -24,7 +23,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 		public override bool eval(Unit unit)
 		{
 			int count = 0;
-			List<Unit> target = unit.getTargets(_targetType);
+			List<Unit> target = unit.GetTargets(_targetType);
 			foreach (Unit u in target)
 			{
 				int id = u.GetTypeHash();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Aldetix.Hoi3.Data;
 using App;
 
 namespace Aldetix.Hoi3.Art.Filters2
@@ -20,7 +19,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 
 		public override bool eval(Unit unit)
 		{
-			List<Unit> target = unit.getTargets(_targetType);
+			List<Unit> target = unit.GetTargets(_targetType);
 			// A max below 1 means no upper limit, e.g. min 2 and max 0 passes any list of 2 or
 			// more.
 			return target.Count >= _min && (target.Count <= _max || _max < 1);
