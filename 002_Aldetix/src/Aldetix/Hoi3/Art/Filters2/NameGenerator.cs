@@ -146,7 +146,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 				case 'p':
 					Province province;
 					AssetLoader.MapBuilder.provincesById.TryGetValue(unit.CurrentProvince, out province);
-					_fragGens.Add(new FragFixed(province != null ? province.Label : ""));
+					_fragGens.Add(new FragFixed(province != null ? province.Name : ""));
 					return true;
 				case 'h':
 					// insert current nickname
