@@ -45,22 +45,25 @@ namespace Aldetix.Hoi3.Art.Filters2
                 // get hash
                 var memberHash = memberUnit.GetTypeHash();
 
-                // compare
+                // compare; a member that matches none of the ids adds to count
+                bool found = false;
                 foreach (var hash in _hashs)
                 {
                     if (memberHash == hash)
                     {
-                        ++matches;
+                        found = true;
                         break;
                     }
-
-                    ++count;
-                    break;
                 }
+
+                if (found)
+                    ++matches;
+                else
+                    ++count;
             }
 
-            // Needs at least one match, and strictly fewer matches than the count. Zero members
-            // give false.
+            // Needs at least one match, and strictly fewer matches than members that match none.
+            // Zero members give false.
             return matches > 0 && matches < count;
         }
 

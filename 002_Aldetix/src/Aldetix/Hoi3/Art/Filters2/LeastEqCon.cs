@@ -42,16 +42,19 @@ namespace Aldetix.Hoi3.Art.Filters2
                 // get hash
                 int memberHash = memberUnit.GetTypeHash();
 
-                // compare
+                // compare; a member that matches none of the ids adds to count
+                bool found = false;
                 foreach (var hash in _hashs) {
                     if (memberHash == hash) {
-                        ++matches;
+                        found = true;
                         break;
                     }
-
-                    ++count;
-                    break;
                 }
+
+                if (found)
+                    ++matches;
+                else
+                    ++count;
             }
 
             // Differs from LeastCon only in using <=, so a tie such as 2 matches against a count

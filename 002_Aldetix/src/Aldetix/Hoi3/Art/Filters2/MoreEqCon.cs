@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App;
-using Aldetix.Hoi3.Data;
 
 namespace Aldetix.Hoi3.Art.Filters2
 {

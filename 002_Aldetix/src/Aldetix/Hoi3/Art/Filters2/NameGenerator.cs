@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using App;
+using App.Units;
 using System.Globalization;
 using Aldetix.Hoi3.Art.Utils;
 using C;
@@ -131,19 +132,21 @@ namespace Aldetix.Hoi3.Art.Filters2
 				case 't':
 					if (reference[1] == 's' && unit.Superior != null)
 						parseReferenceToSuperiorUnit(reference, unit.Superior);
-					else if (reference[1] == 't' && unit.GetOwnerDivision() != null)
-						parseReferenceToSuperiorUnit(reference, unit.GetOwnerDivision());
-					// Returns true even when there is no superior or division, so the code is
+					else if (reference[1] == 't' && unit.OwningTheatre != null)
+						parseReferenceToSuperiorUnit(reference, unit.OwningTheatre);
+					// Returns true even when there is no superior or theatre, so the code is
 					// removed and nothing is inserted.
 					return true;
 				case 'f':
-					string tn = AssetLoader.FormationLongNames[(int)unit.GetUnitType()];
+					string tn = AssetLoader.FormationLongNames[(int)unit.Formation];
 					// Capitalises only the first letter, e.g. "infantry division" becomes
 					// "Infantry division"; an empty name would throw here.
 					_fragGens.Add(new FragFixed(char.ToUpper(tn[0]) + tn.Substring(1)));
 					return true;
 				case 'p':
-					_fragGens.Add(new FragFixed(AssetLoader.MapBuilder.RomanNumerals[unit.GetTorIndex()].Roman));
+					Province province;
+					AssetLoader.MapBuilder.provincesById.TryGetValue(unit.CurrentProvince, out province);
+					_fragGens.Add(new FragFixed(province != null ? province.Name : ""));
 					return true;
 				case 'h':
 					// insert current nickname
@@ -182,7 +185,8 @@ namespace Aldetix.Hoi3.Art.Filters2
 					}
 					break;
 				case 'e':	// %sealadinisted%
-					if (reference.Length > 3)
+					// "%se%" has '%' at index 3 and takes the default tag character.
+					if (reference.Length > 4)
 						result = TextTools.getSubStr(refUnit.Name, reference[3]);
 					else
 						result = TextTools.getSubStr(refUnit.Name, defaultWordTagChar);
@@ -192,8 +196,8 @@ namespace Aldetix.Hoi3.Art.Filters2
 					if (reference.Length > 3 && reference[3] >= '1' && reference[3] <= '9')
 					{
 						result = TextTools.getStrFromWord(refUnit.Name, ' ', reference[3] - '0');
-						bool allowDot = reference.Length > 2 && reference.EndsWith("!.$");
-						// A trailing '.' is dropped unless the code ends with "!.$".
+						bool allowDot = reference.Length > 2 && reference.EndsWith("!.%");
+						// A trailing '.' is dropped unless the code ends with "!.%".
 						if (!allowDot)
 							result = result.TrimEnd('.');
 					}

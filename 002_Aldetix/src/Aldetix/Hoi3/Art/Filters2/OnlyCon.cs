@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Aldetix.Hoi3.Data;
 using App;
 
 namespace Aldetix.Hoi3.Art.Filters2

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using App;
+using Aldetix.Hoi3.Art.Utils;
 
 namespace Aldetix.Hoi3.Art.Filters2
 {
@@ -11,7 +12,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 		private const char protectionChar = '.';
 
 		/// <summary>
-		/// Keeps the current name when there is no filter or its template for this unit type is
+		/// Keeps the current name when there is no filter or its template for the unit's owner is
 		/// empty.
 		/// </summary>
 		public static string getNextFreeNameFromFilter(List<Unit> units, Filter filter, Unit unit)
@@ -19,8 +20,7 @@ namespace Aldetix.Hoi3.Art.Filters2
 			string result = unit.Name;
 			if (filter != null)
 			{
-				string type = unit.GetUnitTypeString();
-				string template = filter.getTemplateString(type);
+				string template = filter.getTemplateString(unit.GetOwner());
 
 				if (template.Length > 0)
 					result = Renamer.getNextFreeName(units, unit, template);
