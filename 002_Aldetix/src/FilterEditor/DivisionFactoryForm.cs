@@ -315,7 +315,7 @@ namespace FilterEditor
                 else
                 {
                     name = Renamer.getNextFreeNameFromFilter(nation.GetOrderedUnits(), FilterManager.getMatchingFilter(division), division);
-                    division.setName(name.Length > 0 ? name : Renamer.getNextFreeName(nation.GetOrderedUnits(), division, "%a. Division"));
+                    division.setName(name.Length > 0 ? name : Renamer.getNextFreeName(nation.GetOrderedUnits(), division, "%a%. Division"));
                 }
 
                 divisions.Add(division);

@@ -136,7 +136,7 @@ namespace FilterEditor
         internal void BindFilterSet(FilterGrid grid)
         {
             filterGrid = grid;
-            bindingSource.DataSource = filterGrid.Table();
+            bindingSource.DataSource = filterGrid.Table;
             this.SetupColumns();
         }
 
@@ -374,7 +374,7 @@ namespace FilterEditor
             {
                 // The formation terms are wrapped in parentheses because AND binds tighter than
                 // OR. Without them, the validity test would apply only to the last LIKE term.
-                filterString = filterString.Length == 0 ? "Validity = " + (int)FilterValidity.Valid : "(" + filterString + ") AND Validity = " + (int)FilterValidity.Valid;
+                filterString = filterString.Length == 0 ? "Validity = " + (int)FilterValidity.Ok : "(" + filterString + ") AND Validity = " + (int)FilterValidity.Ok;
             }
 
             bindingSource.Filter = filterString;
