@@ -133,7 +133,11 @@ namespace App.Units
             set
             {
                 this.leaders = value;
+                // The trait buttons follow the traits of these leaders (Leader.AllTraitIds), and
+                // ApplyFilters needs the buttons, so the panel is built before the filter.
+                this.RebuildFilterPanel();
                 this.RefreshTable();
+                this.ApplyFilters();
             }
         }
 
@@ -234,7 +238,7 @@ namespace App.Units
             this.leadersTable.Rows.Clear();
             // Mini portraits use 22 px icons, and the other view uses 32 px icons. These fit the
             // 24 px and 34 px row heights set by ApplyIconSize.
-            this.leaderTables.SetIconSize(iconSize == ViewMode.MiniPortraits ? new Size(22, 22) : new Size(32, 32));
+            this.leaderTables.SetIconSize(iconSize == ViewMode.Compact ? new Size(22, 22) : new Size(32, 32));
             this.leaderTables.Fill(leadersTable, leaders);
             this.RefreshUnitLeaders();
         }
@@ -280,7 +284,7 @@ namespace App.Units
 
         private void ApplyIconSize()
         {
-            if (iconSize == ViewMode.MiniPortraits)
+            if (iconSize == ViewMode.Compact)
             {
                 dgLeaders.Columns[PortraitColumn].Width = 24;
                 dgLeaders.RowTemplate.Height = 24;
@@ -393,6 +397,8 @@ namespace App.Units
             {
                 _FlowLayoutPanel.Controls.RemoveAt(_FlowLayoutPanel.Controls.Count - 1);
             }
+            this.traitFilters.Clear();
+            this.rankFilters.Clear();
             // Every filter button is sized from the first trait icon, plus 2 px each way for the
             // button border.
             System.Drawing.Bitmap _Interface1 = AssetLoader.LeaderIcons[0];
