@@ -269,16 +269,16 @@ namespace App
 			AssetLoader.SpecialIcon1 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.LoadAirButtonImage, size, size);
 			AssetLoader.SpecialIcon2 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.LoadBoatButtonImage, size, size);
 			AssetLoader.SpecialIcon3 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.UnitStatusDelayImage, size, size);
-			AssetLoader.SupplyIcon = IconFactory.B();
-			AssetLoader.NoSupplyIcon = IconFactory.H();
-			AssetLoader.RangeIcon = IconFactory.L();
-			AssetLoader.FuelIcon = IconFactory.D();
-			AssetLoader.CombatIcon = IconFactory.e();
-			AssetLoader.MoveIcon = IconFactory.f();
-			AssetLoader.DefenseIcon = IconFactory.F();
-			AssetLoader.StrengthIcon = IconFactory.M();
-			AssetLoader.ReserveIcon = IconFactory.N();
-			AssetLoader.TrainingIcon = IconFactory.m();
+			AssetLoader.SupplyIcon = IconFactory.AirBaseIcon();
+			AssetLoader.NoSupplyIcon = IconFactory.NavalBaseIcon();
+			AssetLoader.RangeIcon = IconFactory.SoftnessIcon();
+			AssetLoader.FuelIcon = IconFactory.CombinedArmsIcon();
+			AssetLoader.CombatIcon = IconFactory.FuelHighIcon();
+			AssetLoader.MoveIcon = IconFactory.FuelLowIcon();
+			AssetLoader.DefenseIcon = IconFactory.NoFuelIcon();
+			AssetLoader.StrengthIcon = IconFactory.SuppliesHighIcon();
+			AssetLoader.ReserveIcon = IconFactory.SuppliesLowIcon();
+			AssetLoader.TrainingIcon = IconFactory.NoSuppliesIcon();
 			StatusForm.GetInstance().ShowStatus(-1);
 		}
 		static Bitmap LoadScaledBitmap(string path, int width, int height)
@@ -447,7 +447,7 @@ namespace App
 		static void LoadInfoAreaAssets()
 		{
 			StatusForm.GetInstance().LogMessage("Preparing info area assets");
-			Bitmap sheet = IconFactory.o();
+			Bitmap sheet = IconFactory.ExperienceSheet();
 			// The top-left pixel of the sheet is taken as its background colour and keyed out of
 			// every icon.
 			Color background = sheet.GetPixel(0, 0);
@@ -464,10 +464,10 @@ namespace App
 			}
 			Size size = AssetLoader.InfoAreaIcons[0].Size;
 			AssetLoader.CounterSizeLarge = new Size(size.Width, 6);
-			AssetLoader.CarrierIcon = IconFactory.n();
-			AssetLoader.TransportIcon = IconFactory.G();
-			AssetLoader.SupplyBarIcon = IconFactory.l();
-			AssetLoader.DetailIcon = IconFactory.h();
+			AssetLoader.CarrierIcon = IconFactory.SuppliesBarIcon();
+			AssetLoader.TransportIcon = IconFactory.FuelBarIcon();
+			AssetLoader.SupplyBarIcon = IconFactory.SpeedBarIcon();
+			AssetLoader.DetailIcon = IconFactory.RangeBarIcon();
 			// Small counters leave room for the carrier icon plus a 1 pixel gap: with a 28 pixel
 			// info icon and an 8 pixel carrier icon the width is 19. CarrierIcon must be created
 			// before this line.
@@ -524,10 +524,10 @@ namespace App
 			};
 			AssetLoader.BranchIcons = new Bitmap[]
 			{
-				IconFactory.I(),
-				IconFactory.i(),
-				IconFactory.J(),
-				IconFactory.j()
+				IconFactory.RankIcon(1),
+				IconFactory.RankIcon(2),
+				IconFactory.RankIcon(3),
+				IconFactory.RankIcon(4)
 			};
 			List<string> files = AssetLoader.Files.FindFiles(AssetLoader.Folders.LeadersPath, "*.txt");
 			StatusForm status = StatusForm.GetInstance();

@@ -588,7 +588,7 @@ namespace App {
 				// skipped.
 				if (pendingChange != RefreshMode.Clear) {
 					scrollToSelection();
-					treeBuilder.ShowUnit(selectedUnits.Count > 0 ? selectedUnits[0] : null);
+					treeBuilder.SelectedUnit = selectedUnits.Count > 0 ? selectedUnits[0] : null;
 				}
 				if (selectedUnits.Count > 0) {
 					// The first selected unit gets Snap and every other one NoSnap, so exactly one
@@ -907,7 +907,7 @@ namespace App {
 			}
 			StatusForm.GetInstance().AppendLine("Building leader table");
 			AppLog.Logger.Info("Building leader table");
-			treeBuilder.SetLeaders(formation.Leaders);
+			treeBuilder.DisplayLeaders = formation.Leaders;
 		}
 
 		// ----
