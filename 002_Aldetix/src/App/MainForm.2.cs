@@ -123,9 +123,9 @@ namespace App
 					{
 						this.SetSelectedElements(actionResult.GetUnits(), false);
 					}
-					this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.NAMES | RefreshFlags.ELEMENT_NAMES);
+					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.PrimaryMap);
 				}
-				this.PrintActionResult(actionResult);
+				this.addLogEntries(actionResult);
 				this.AddActionResultToHistory(actionResult);
 			}
 		}
@@ -137,7 +137,7 @@ namespace App
 		private void SetUnitName(Unit unit, string name)
 		{
 			unit.SetName(name);
-			this.FindTreeNode(unit, this.formationTree.Nodes).Text = unit.Name;
+			this.SearchTree(unit, this.formationTree.Nodes).Text = unit.Name;
 			if (unit.AssignedLeader.IsActive)
 			{
 				this.treeBuilder.OnLeaderChanged(unit.AssignedLeader);
@@ -155,12 +155,12 @@ namespace App
 			TaggedReference transactionStatus = unit.ChangeHqLevel(type);
 			if (transactionStatus.Owner == ActionState.Success)
 			{
-				this.PrintMessage("{1} is now HQ at the " + AssetLoader.FormationPlainNames[(int)unit.Formation] + " level", unit, null, LogLevel.Warning);
+				this.addLogEntry("{1} is now HQ at the " + AssetLoader.FormationPlainNames[(int)unit.Formation] + " level", unit, null, LogLevel.Warning);
 				// A changed superior means the unit itself was detached; otherwise only elements
 				// it lost are reported.
 				if (unit.Superior != oldSuperior)
 				{
-					this.PrintMessage("{1} was detached from {2}", unit, oldSuperior, LogLevel.Warning);
+					this.addLogEntry("{1} was detached from {2}", unit, oldSuperior, LogLevel.Warning);
 				}
 				else
 				{
@@ -168,23 +168,23 @@ namespace App
 					{
 						if (!unit.Elements.Contains(element))
 						{
-							this.PrintMessage("{1} was detached from {2}", element, unit, LogLevel.Warning);
+							this.addLogEntry("{1} was detached from {2}", element, unit, LogLevel.Warning);
 						}
 					}
 				}
 				// Placeholder leaders are never reported as removed.
 				if (!oldLeader.IsPlaceholder && unit.AssignedLeader != oldLeader)
 				{
-					this.PrintMessage("Removed " + oldLeader.Name + " from {1}", unit, null, LogLevel.Warning);
+					this.addLogEntry("Removed " + oldLeader.Name + " from {1}", unit, null, LogLevel.Warning);
 					this.treeBuilder.OnLeaderChanged(oldLeader);
 				}
-				this.pendingChange = RefreshMode.SELECTION;
-				this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY);
-				this.UpdateTreeView(unit, OrderKind.VIEW, true);
+				this.pendingChange = RefreshMode.Replace;
+				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout);
+				this.adjustView(unit, OrderKind.IfHidden, true);
 			}
 			else
 			{
-				this.PrintMessage("The HQ level of {1} could not be changed - " + transactionStatus.Label, unit, null, LogLevel.Info);
+				this.addLogEntry("The HQ level of {1} could not be changed - " + transactionStatus.Label, unit, null, LogLevel.Info);
 			}
 			return transactionStatus;
 		}
@@ -249,15 +249,15 @@ namespace App
 								{
 									actionResult.item = result;
 								}
-								this.pendingChange = RefreshMode.SELECTION;
-								this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.MANPOWER | RefreshFlags.HIERARCHY);
+								this.pendingChange = RefreshMode.Replace;
+								this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Status | RefreshFlags.Layout);
 							}
 							else
 							{
 								actionResult.notPerformed.Add(new ReportEntry("New " + AssetLoader.FormationLongNames[(int)type] + " HQ(s) could not be created"));
 							}
 						}
-						this.PrintActionResult(actionResult);
+						this.addLogEntries(actionResult);
 						this.AddActionResultToHistory(actionResult);
 					}
 				}
@@ -265,7 +265,7 @@ namespace App
 				// cancelled.
 				return result;
 			}
-			this.PrintMessage("New " + AssetLoader.FormationLongNames[(int)type] + " HQ(s) could not be created", null, null, LogLevel.Info);
+			this.addLogEntry("New " + AssetLoader.FormationLongNames[(int)type] + " HQ(s) could not be created", null, null, LogLevel.Info);
 			return result;
 		}
 
@@ -363,9 +363,9 @@ namespace App
 						actionResult.notPerformed.Add(new ReportEntry(units[i], "{1} was not disbanded - " + transactionStatus.Label));
 					}
 				}
-				this.pendingChange = RefreshMode.CLEAR;
-				this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY | RefreshFlags.MANPOWER);
-				this.PrintActionResult(actionResult);
+				this.pendingChange = RefreshMode.Clear;
+				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Status);
+				this.addLogEntries(actionResult);
 				this.AddActionResultToHistory(actionResult);
 			}
 		}
@@ -475,9 +475,9 @@ namespace App
 					{
 						this.SetSelectedElements(actionResult.GetUnits(), false);
 					}
-					this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.NAMES | RefreshFlags.ELEMENT_NAMES);
+					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.PrimaryMap);
 				}
-				this.PrintActionResult(actionResult);
+				this.addLogEntries(actionResult);
 				this.AddActionResultToHistory(actionResult);
 			}
 		}
@@ -524,8 +524,8 @@ namespace App
 						actionResult.notPerformed.Add(new ReportEntry(transferStatus.source, "Could not explode {1} completely"));
 					}
 				}
-				this.pendingChange = RefreshMode.CLEAR;
-				this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.HIERARCHY | RefreshFlags.MANPOWER);
+				this.pendingChange = RefreshMode.Clear;
+				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Layout | RefreshFlags.Status);
 				if (this.currentView == FilterCategory.VT_TREE && actionResult.successful.Count > 0)
 				{
 					this.selectedTab = this.defaultTab;
@@ -538,7 +538,7 @@ namespace App
 				{
 					this.detailMap.ShowUnit((IUnitRecord)((DetailsControl)(object)this.detailsPanel).SelectedObject, AttackKind.Siege, false);
 				}
-				this.PrintActionResult(actionResult);
+				this.addLogEntries(actionResult);
 				this.AddActionResultToHistory(actionResult);
 			}
 		}
@@ -574,13 +574,13 @@ namespace App
 					}
 					else
 					{
-						this.UpdateTreeView(unit, OrderKind.VIEW, true);
+						this.adjustView(unit, OrderKind.IfHidden, true);
 					}
 				}
 			}
 			else
 			{
-				this.PrintMessage("Unable to change rank of " + leader.Name + " and HQ level of {1} - " + transactionStatus.Label, unit, null, LogLevel.Info);
+				this.addLogEntry("Unable to change rank of " + leader.Name + " and HQ level of {1} - " + transactionStatus.Label, unit, null, LogLevel.Info);
 			}
 		}
 
@@ -617,35 +617,35 @@ namespace App
 				transferStatus.sourceAutoRankChangeSuccessful = transferStatus.sourceParentUnit.SyncRankToUnit();
 				transferStatus.targetAutoRankChangeSuccessful = transferStatus.target != null && transferStatus.target.GetLeader().SyncRankToUnit();
 			}
-			long flags = RefreshFlags.TREEVIEW | RefreshFlags.SINGLE_SELECTED | RefreshFlags.MAP;
+			long flags = RefreshFlags.Tree | RefreshFlags.Selection | RefreshFlags.Maps;
 			// The selection after refresh follows what happened: a dissolved source clears it or
 			// moves to a new target, and a new target alone keeps the source.
 			if (transferStatus.sourceDone && transferStatus.targetCreated)
 			{
-				this.pendingChange = RefreshMode.DESTSINGLE;
+				this.pendingChange = RefreshMode.Replace;
 			}
 			else if (transferStatus.sourceDone)
 			{
-				this.pendingChange = RefreshMode.CLEAR;
-				flags |= RefreshFlags.FRONTS;
+				this.pendingChange = RefreshMode.Clear;
+				flags |= RefreshFlags.Areas;
 			}
 			else if (transferStatus.targetCreated)
 			{
-				this.pendingChange = RefreshMode.SOURCESINGLE;
+				this.pendingChange = RefreshMode.Replace;
 			}
 			else
 			{
-				this.pendingChange = RefreshMode.SELECTION;
+				this.pendingChange = RefreshMode.Replace;
 			}
 			if (transferStatus.sourceDone)
 			{
 				this.DeselectKilledElement(transferStatus.source);
-				flags |= (RefreshFlags.HIERARCHY | RefreshFlags.MANPOWER | RefreshFlags.BRIGADES | RefreshFlags.UNITLIST | RefreshFlags.DETAILS);
+				flags |= (RefreshFlags.Layout | RefreshFlags.Status | RefreshFlags.View | RefreshFlags.View | RefreshFlags.InfoPanel);
 				this.treeBuilder.OnLeaderChanged(transferStatus.sourceParentUnit);
 			}
 			else if (transferStatus.sourceUpgraded)
 			{
-				flags |= (RefreshFlags.HIERARCHY | RefreshFlags.MANPOWER | RefreshFlags.BRIGADES | RefreshFlags.UNITLIST | RefreshFlags.DETAILS);
+				flags |= (RefreshFlags.Layout | RefreshFlags.Status | RefreshFlags.View | RefreshFlags.View | RefreshFlags.InfoPanel);
 				this.treeBuilder.OnLeaderChanged(transferStatus.sourceParentUnit);
 			}
 			else
@@ -659,7 +659,7 @@ namespace App
 					// The new unit copies the source's static state only when auto staffing is on.
 					transferStatus.target.SetStatic(transferStatus.source.IsStatic());
 				}
-				flags |= (RefreshFlags.HIERARCHY | RefreshFlags.BRIGADES | RefreshFlags.UNITLIST | RefreshFlags.DETAILS | RefreshFlags.MANPOWER);
+				flags |= (RefreshFlags.Layout | RefreshFlags.View | RefreshFlags.View | RefreshFlags.InfoPanel | RefreshFlags.Status);
 			}
 			else if (transferStatus.target != null)
 			{
@@ -673,7 +673,7 @@ namespace App
 			{
 				this.treeBuilder.OnLeaderChanged(transferStatus.target.GetLeader());
 			}
-			this.RefreshView(flags);
+			this.handleRefresh(flags);
 			ActionLog actionResult = new ActionLog("");
 			// The whole transfer goes into one list: successful only if no element failed.
 			List<ReportEntry> entries = transferStatus.successful ? actionResult.successful : actionResult.notPerformed;
@@ -791,13 +791,13 @@ namespace App
 										Unit element = theatre.Elements[j];
 										this.absorbTarget.Attach(element);
 									}
-									this.PrintMessage("All units of {1} were attached to {2}", theatre, this.absorbTarget, LogLevel.Warning);
+									this.addLogEntry("All units of {1} were attached to {2}", theatre, this.absorbTarget, LogLevel.Warning);
 								}
 							}
 						}
 						if (absorbDialog.DisbandAbsorbed)
 						{
-							this.PrintMessage("Operational area of " + theatres[i].Name + "(disbanded) assigned to {1}", this.absorbTarget, null, LogLevel.Warning);
+							this.addLogEntry("Operational area of " + theatres[i].Name + "(disbanded) assigned to {1}", this.absorbTarget, null, LogLevel.Warning);
 							this.DisbandUnit(theatres[i]);
 						}
 						else
@@ -805,14 +805,14 @@ namespace App
 							// A theatre that is not disbanded keeps existing, but it is deselected
 							// because its area now belongs to absorbTarget.
 							this.DeselectKilledElement(theatres[i]);
-							this.PrintMessage("Operational area of {1} assigned to {2}", theatres[i], this.absorbTarget, LogLevel.Warning);
+							this.addLogEntry("Operational area of {1} assigned to {2}", theatres[i], this.absorbTarget, LogLevel.Warning);
 						}
 						actionResult.successful.Add(new ReportEntry(theatres[i], (string)null));
 					}
 					// Resets the registry after the merge so that no merge state carries over.
 					TerritoryRegistry.ResetAll();
-					this.pendingChange = RefreshMode.CLEAR;
-					this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY | RefreshFlags.COUNTRIES);
+					this.pendingChange = RefreshMode.Clear;
+					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas);
 					actionResult.successful.Add(new ReportEntry(this.absorbTarget, (string)null));
 					this.AddActionResultToHistory(actionResult);
 				}
@@ -851,10 +851,10 @@ namespace App
 			{
 				string text = "Returned " + current4.Name + " to " + dictionary[current4];
 				actionResult.successful.Add(new ReportEntry(text));
-				this.pendingChange = RefreshMode.CLEAR;
-				this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY | RefreshFlags.COUNTRIES | RefreshFlags.MANPOWER);
+				this.pendingChange = RefreshMode.Clear;
+				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas | RefreshFlags.Status);
 			}
-			this.PrintActionResult(actionResult);
+			this.addLogEntries(actionResult);
 			this.AddActionResultToHistory(actionResult);
 		}
 
@@ -893,10 +893,10 @@ namespace App
 					}
 					if (list3.Count > 0)
 					{
-						this.pendingChange = RefreshMode.CLEAR;
-						this.RefreshView(RefreshFlags.TREEVIEW | RefreshFlags.UNITLIST | RefreshFlags.MAP | RefreshFlags.DETAILS | RefreshFlags.HIERARCHY | RefreshFlags.COUNTRIES | RefreshFlags.MANPOWER);
+						this.pendingChange = RefreshMode.Clear;
+						this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas | RefreshFlags.Status);
 					}
-					this.PrintActionResult(actionResult);
+					this.addLogEntries(actionResult);
 					this.AddActionResultToHistory(actionResult);
 				}
 			}

@@ -50,7 +50,7 @@ namespace App
             if (entity != null
                 && entity.Data != null)
             {
-                showInfo(entity, OrderKind.Show, true);
+                adjustView(entity, OrderKind.Center, true);
             }
             else
             {
@@ -61,7 +61,7 @@ namespace App
         private void ResetOutlinerFilter(object sender, EventArgs e)
         {
             SetOutlinerFilter(outlinerFilter.GetDefault());
-            RefreshView(RefreshFlags.Outliner | RefreshFlags.Filter);
+            handleRefresh(RefreshFlags.Layout | RefreshFlags.View);
         }
 
         private void UpdateUnitTooltip(object sender, MouseEventArgs e)

@@ -506,7 +506,7 @@ namespace App
 			// Holding Ctrl while clicking is passed on as the flag to A. Every select handler
 			// below reads the key state the same way, at the moment of the click.
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.A(lst, flag, true, false, true);
+			this.selectUnit(lst, flag, true, false, true);
 		}
 		
 		private void OnRefreshClicked(object sender, System.EventArgs e)
@@ -518,10 +518,10 @@ namespace App
 		{
 			// Ctrl chooses between refresh modes FL and FN as well as the selection flag.
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.A(this.formation.GetSortedUnits(), flag, true, false, true);
+			this.selectUnit(this.formation.GetSortedUnits(), flag, true, false, true);
 			// pendingChange is set before the refresh call so the refresh can read it.
-			this.pendingChange = flag ? RefreshMode.FL : RefreshMode.FN;
-			this.A(RefreshFlags.FV);
+			this.pendingChange = flag ? RefreshMode.Append : RefreshMode.Replace;
+			this.handleRefresh(RefreshFlags.View);
 		}
 		
 		private void SelectUnitsInView(object sender, System.EventArgs e)
@@ -529,24 +529,24 @@ namespace App
 			List<Unit> lst = this.formation.GetSortedUnits();
 			lst = UnitQueries.A(lst, this.activeMap);
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.A(lst, flag, true, false, true);
+			this.selectUnit(lst, flag, true, false, true);
 		}
 		
 		private void HighlightFormations(object sender, System.EventArgs e)
 		{
-			this.c(this.selectedUnits, true);
+			this.unselectUnit(this.selectedUnits, true);
 		}
 		
 		private void SelectHistoryItems(object sender, System.EventArgs e)
 		{
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.A(this.selectionHistory.GetResults(), flag, true, false, true);
+			this.selectUnit(this.selectionHistory.GetResults(), flag, true, false, true);
 		}
 		
 		private void SelectCheckedFormations(object sender, System.EventArgs e)
 		{
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.A(this.checkedFormations, flag, true, false, true);
+			this.selectUnit(this.checkedFormations, flag, true, false, true);
 		}
 		
 		/// <summary>
@@ -564,7 +564,7 @@ namespace App
 				}
 			}
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.A(list, flag, true, false, true);
+			this.selectUnit(list, flag, true, false, true);
 		}
 		
 		private void SelectUnflaggedFormations(object sender, System.EventArgs e)
@@ -578,7 +578,7 @@ namespace App
 				}
 			}
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.A(list, flag, true, false, true);
+			this.selectUnit(list, flag, true, false, true);
 		}
 		
 		/// <summary>
@@ -590,7 +590,7 @@ namespace App
 			List<Unit> list = UnitQueries.A(this.absorbTarget.ai());
 			list.Add(this.absorbTarget);
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.A(list, flag, true, false, true);
+			this.selectUnit(list, flag, true, false, true);
 		}
 		
 		private void SelectTheatreFormations(object sender, System.EventArgs e)
@@ -643,7 +643,7 @@ namespace App
 				List<Unit> lst = this.formation.GetSortedUnits();
 				lst = UnitQueries.A(lst, dialog.a(), AssetLoader.MapBuilder.lZ);
 				bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-				this.A(lst, flag, true, false, true);
+				this.selectUnit(lst, flag, true, false, true);
 			}
 		}
 		
@@ -655,7 +655,7 @@ namespace App
 		{
 			if (this.selectedUnits.Count > 0)
 			{
-				this.A(new List<Unit>(this.selectedUnits), false, true, false, true);
+				this.selectUnit(new List<Unit>(this.selectedUnits), false, true, false, true);
 			}
 		}
 		
@@ -664,7 +664,7 @@ namespace App
 		/// </summary>
 		private void SelectParentPane(object sender, System.EventArgs e)
 		{
-			this.A(this.absorbTarget.Carrier.Superior, OrderKind.Fj, true);
+			this.adjustView(this.absorbTarget.Carrier.Superior, OrderKind.Center, true);
 		}
 		
 		private void SetViewMode(object sender, System.EventArgs e)
@@ -707,8 +707,8 @@ namespace App
 				}
 				// pendingChange must be set before A(RefreshFlags...) so that the refresh it
 				// triggers sees the new mode.
-				this.pendingChange = RefreshMode.FK;
-				this.A(RefreshFlags.fb | RefreshFlags.FZ | RefreshFlags.fA | RefreshFlags.FV);
+				this.pendingChange = RefreshMode.Replace;
+				this.handleRefresh(RefreshFlags.Selection | RefreshFlags.Status | RefreshFlags.InfoPanel | RefreshFlags.View);
 			}
 		}
 		
