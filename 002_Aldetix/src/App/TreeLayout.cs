@@ -208,6 +208,7 @@ namespace App
                     e.SetMorale(rowY);
 
                 rowXNodeValue[0] += (e.Turn() + Spacing.Width);
+                GrowMaxSize(e);
                 t = GetYaxis(e, 0);
                 e.SetPhase(t);
                 if (t > maxRowY)
@@ -237,17 +238,23 @@ namespace App
                     // Children sit one Spacing.Height below the bottom of their parent.
                     t1.SetMorale(parent.Morale() + parent.LevelAlt() + Spacing.Height);
                     rowXNodeValue[row] += (t1.Turn() + Spacing.Width);
-                    // Only rows below the top one feed maxSize, so a tree of top-level items alone
-                    // reports zero size.
-                    if (t1.Experience() + t1.Level() > maxSize.Width)
-                    {
-                        maxSize.Width = t1.Experience() + t1.Level();
-                    }
-                    if (t1.Morale() + t1.LevelAlt() > maxSize.Height)
-                    {
-                        maxSize.Height = t1.Morale() + t1.LevelAlt();
-                    }
+                    GrowMaxSize(t1);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Grows maxSize to reach the right and bottom edges of the item.
+        /// </summary>
+        private void GrowMaxSize(IUnitRecord t)
+        {
+            if (t.Experience() + t.Level() > maxSize.Width)
+            {
+                maxSize.Width = t.Experience() + t.Level();
+            }
+            if (t.Morale() + t.LevelAlt() > maxSize.Height)
+            {
+                maxSize.Height = t.Morale() + t.LevelAlt();
             }
         }
 
@@ -309,9 +316,14 @@ namespace App
                     // level with the only one.
                     t.SetMorale(ts[0].Morale() + (ts[1].Morale() - ts[0].Morale()) / 2);
                 }
-                else
+                else if (ts[0] != null)
                 {
                     t.SetMorale(ts[0].Morale());
+                }
+                else
+                {
+                    // Connected to nothing: it simply goes below the previous detached item.
+                    t.SetMorale(moveTo);
                 }
                 // Keeps detached items from overlapping: each starts no higher than the bottom of
                 // the previous one plus spacing.
@@ -321,6 +333,7 @@ namespace App
                 }
 
                 moveTo = t.Morale() + t.LevelAlt() + Spacing.Height;
+                GrowMaxSize(t);
             }
             // Inserting in reverse at index 0 keeps the detached items at the front of Elems in
             // their original order.

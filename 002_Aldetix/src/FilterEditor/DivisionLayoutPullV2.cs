@@ -6,6 +6,8 @@ namespace FilterEditor
 {
     class ClusterLayout : LayoutBase
     {
+        private const int MaxRounds = 1000;
+
         protected override void PlaceUnits()
         {
             List<Cluster> clusters = new List<Cluster>();
@@ -18,8 +20,9 @@ namespace FilterEditor
                 clusters.Add(wrapper);
             }
 
-            // squash divisions Layout
-            while (clusters.Count > 30)
+            // squash divisions Layout; the rounds are capped so that clusters that never touch
+            // (for example items of no size) cannot keep the loop going
+            for (int round = 0; clusters.Count > 30 && round < MaxRounds; round++)
             {
                 foreach (Cluster point1 in clusters)
                 {
@@ -30,11 +33,11 @@ namespace FilterEditor
                         point2.centerX, point2.centerY,
                         out dX, out dY);
                     // Each move is 10 pixels along the unit direction, and both clusters of a pair
-                    // are moved.
+                    // are moved toward each other (the direction points from point2 to point1).
                     dX *= 10;
                     dY *= 10;
-                    point1.Offset((int)dX, (int)dY);
-                    point2.Offset((int)-dX, (int)-dY);
+                    point1.Offset((int)-dX, (int)-dY);
+                    point2.Offset((int)dX, (int)dY);
                 }
                 // joins brigades together to blocks
                 for (int i = clusters.Count - 1; i >= 1; --i)

@@ -74,7 +74,7 @@ namespace FilterEditor
                 if (matches.Count > 0)
                 {
                     // true steps back, false steps forward; both stop at the ends without
-                    // wrapping.
+                    // wrapping. Before the first step either way lands on the first match.
                     if (dir && index > 0)
                     {
                         index--;
@@ -82,6 +82,10 @@ namespace FilterEditor
                     else if (dir == false && index < matches.Count - 1)
                     {
                         index++;
+                    }
+                    if (index < 0)
+                    {
+                        index = 0;
                     }
                     ret = matches[index];
                 }

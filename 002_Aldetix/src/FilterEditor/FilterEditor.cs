@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using App.Units;
 
 namespace FilterEditor
 {
@@ -74,19 +73,11 @@ namespace FilterEditor
     }
     #endregion
 
-    /// <summary>
-    /// Adds a terrain setter on top of the plain unit record.
-    /// </summary>
-    internal interface IUnitOrders : IUnitRecord
-    {
-        void SetTerrain(TerrainKind terrain);
-    }
-
-    #region UnitChangedHandler (delegate)
-    internal delegate void UnitChangedHandler(object sender, ItemsEventArgs e);
-    #endregion
-
     #region AttackKind
+    /// <summary>
+    /// Where MapView.ShowItem puts the item: Melee scrolls just enough to bring it into view,
+    /// Ranged puts it near the top left corner, Siege centres it.
+    /// </summary>
     public enum AttackKind
     {
         Melee = 0,

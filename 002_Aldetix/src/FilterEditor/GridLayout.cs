@@ -23,13 +23,13 @@ namespace FilterEditor
             double squares = System.Math.Round(System.Math.Sqrt(items.Count));
             int avarageSize = AverageWidth(items);
 
-            width = (int)((avarageSize + jX.Width) * squares - jX.Width);
+            width = (int)((avarageSize + spacing.Width) * squares - spacing.Width);
 
             return base.ComputeSize(items, width);
         }
 
         /// <summary>
-        /// Integer average of item widths; an empty list divides by zero.
+        /// Integer average of item widths; 0 for an empty list.
         /// </summary>
         int AverageWidth(List<IUnitRecord> items)
         {
@@ -39,7 +39,7 @@ namespace FilterEditor
                 i += item.Level();
                 j++;
             }
-            return i/j;
+            return j == 0 ? 0 : i/j;
         }
     }
 }

@@ -8,6 +8,10 @@ using App;
 
 namespace FilterEditor
 {
+    #region UnitChangedHandler (delegate)
+    internal delegate void UnitChangedHandler(object sender, ItemsEventArgs e);
+    #endregion
+
     /// <summary>
     /// Carries a list of units; the list is held as passed, not copied.
     /// </summary>

@@ -31,14 +31,23 @@ namespace FilterEditor
         protected static Size CollisionMargin = new Size(5, 5);
 
         /// <summary>
-        /// The unit list is copied only on the first call; later calls keep laying out that same
-        /// list and ignore the argument. The steps run in order: sort by distance to the centre
-        /// unit, place, then shift so the smallest X and Y become 0.
+        /// The unit list is copied on the first call and again whenever the items change; calls
+        /// with the same items keep laying out that same list (and its saved positions). The steps
+        /// run in order: sort by distance to the centre unit, place, then shift so the smallest X
+        /// and Y become 0. No items give an empty size.
         /// </summary>
         public override Size FitSize(List<IUnitRecord> brigades, int index)
         {
-            if (units == null)
+            if (units == null || units.Count != brigades.Count || !new HashSet<IUnitRecord>(units).SetEquals(brigades))
+            {
                 units = new List<IUnitRecord>(brigades);
+                positions = null;
+            }
+            if (units.Count == 0)
+            {
+                layoutSize = Size.Empty;
+                return layoutSize;
+            }
             placedUnits = new List<IUnitRecord>();
             SortUnits();
             PlaceUnits();

@@ -358,7 +358,8 @@ namespace FilterEditor
                             // own width.
                             g.DrawImage(image, Strength() - r.Left + margin, StrengthAlt() - r.Top + penWidth - 1, 16, 16);
                         }
-                        if (labelVisible)
+                        // A view can switch every label off (MapView.SetShowLabels).
+                        if (labelVisible && (viewport == null || viewport.LabelsShown()))
                         {
                             // Hit bounds are stored in absolute coordinates, unlike the drawn
                             // rectangle, so IsLabelHit takes absolute points.
@@ -472,7 +473,7 @@ namespace FilterEditor
         /// </summary>
         public bool CanMove()
         {
-            return !(viewport.H().IntersectsWith(new Rectangle(Strength(), StrengthAlt(), Level(), LevelAlt())) == false);
+            return !(viewport.GetViewport().IntersectsWith(new Rectangle(Strength(), StrengthAlt(), Level(), LevelAlt())) == false);
         }
 
         public bool Contains2(Rectangle area)
@@ -563,7 +564,7 @@ namespace FilterEditor
             foreach (IUnitRecord item in items)
             {
                 LayoutContainer c = item as LayoutContainer;
-                if (item != null)
+                if (c != null)
                 {
                     ret.Add(c);
                 }

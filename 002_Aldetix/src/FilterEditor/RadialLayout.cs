@@ -82,13 +82,12 @@ namespace FilterEditor
         /// </summary>
         protected new static int CompareDistance(IUnitRecord first, IUnitRecord second, IUnitRecord center)
         {
-            // The division by 2 is integer division, done before the conversion to double, so odd
-            // differences round toward zero.
-            double dX1 = (first.Experience() + first.Level() - (center.Experience() + center.Level())) / 2;
-            double dY1 = (first.Morale() + first.LevelAlt() - (center.Morale() + center.LevelAlt())) / 2;
+            // Distances between icon centres: the top-left corner plus half the size.
+            double dX1 = (first.Experience() + first.Level() / 2.0) - (center.Experience() + center.Level() / 2.0);
+            double dY1 = (first.Morale() + first.LevelAlt() / 2.0) - (center.Morale() + center.LevelAlt() / 2.0);
             double dist1 = Math.Sqrt(dX1 * dX1 + dY1 * dY1);
-            double dX2 = (second.Experience() + second.Level() - (center.Experience() + center.Level())) / 2;
-            double dY2 = (second.Morale() + second.LevelAlt() - (center.Morale() + center.LevelAlt())) / 2;
+            double dX2 = (second.Experience() + second.Level() / 2.0) - (center.Experience() + center.Level() / 2.0);
+            double dY2 = (second.Morale() + second.LevelAlt() / 2.0) - (center.Morale() + center.LevelAlt() / 2.0);
             double dist2 = Math.Sqrt(dX2 * dX2 + dY2 * dY2);
             if (dist1 < dist2)
                 return -1;

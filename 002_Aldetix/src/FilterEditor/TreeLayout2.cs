@@ -180,6 +180,7 @@ namespace FilterEditor
                 item.SetMorale(y);
 
                 x[0] += item.Turn() + itemSpacing.Width;
+                GrowSize(item);
                 nodeHeight = SubtreeHeight(item, 0);
                 item.SetPhase(nodeHeight);
 
@@ -206,18 +207,23 @@ namespace FilterEditor
                     item.SetMorale(parent.Morale() + parent.LevelAlt() + itemSpacing.Height);
 
                     x[level] += item.Turn() + itemSpacing.Width;
-
-                    // Only child levels grow size, so a layout with no subordinates reports zero
-                    // size from this pass.
-                    if (item.Experience() + item.Level() > size.Width)
-                    {
-                        size.Width = item.Experience() + item.Level();
-                    }
-                    if (item.Morale() + item.LevelAlt() > size.Height)
-                    {
-                        size.Height = item.Morale() + item.LevelAlt();
-                    }
+                    GrowSize(item);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Widens and heightens size so that it reaches the item's right and bottom edges.
+        /// </summary>
+        private void GrowSize(IUnitRecord item)
+        {
+            if (item.Experience() + item.Level() > size.Width)
+            {
+                size.Width = item.Experience() + item.Level();
+            }
+            if (item.Morale() + item.LevelAlt() > size.Height)
+            {
+                size.Height = item.Morale() + item.LevelAlt();
             }
         }
         /// <summary>
@@ -288,6 +294,7 @@ namespace FilterEditor
                     item.SetMorale(height);
                 }
                 height = item.Morale() + item.LevelAlt() + itemSpacing.Height;
+                GrowSize(item);
             }
             // Inserted back in reverse so the staggered items keep their order at the front of the
             // list.

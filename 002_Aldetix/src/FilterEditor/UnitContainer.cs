@@ -7,6 +7,14 @@ using Aldetix.Hoi3.Art.Core;
 namespace FilterEditor
 {
     /// <summary>
+    /// Adds a terrain setter on top of the plain unit record.
+    /// </summary>
+    internal interface IUnitOrders : IUnitRecord
+    {
+        void SetTerrain(TerrainKind terrain);
+    }
+
+    /// <summary>
     /// Container that builds FormationMarker children from units and passes its terrain style on to
     /// every child it takes.
     /// </summary>
@@ -27,17 +35,14 @@ namespace FilterEditor
         private bool filterEnabled = true;
 
         /// <summary>
-        /// Hides the base ChildCount and returns the filter flag rather than a count.
+        /// Whether the markers in this container draw their frames (outline and badge corners).
         /// </summary>
-        public bool ChildCount()
+        public bool ShowsFrames()
         {
             return filterEnabled;
         }
 
-        /// <summary>
-        /// Hides the base SetFilterActive and sets only this class's flag, not the subtree.
-        /// </summary>
-        public void SetFilterActive(bool value)
+        public void SetShowFrames(bool value)
         {
             filterEnabled = value;
         }
@@ -95,34 +100,22 @@ namespace FilterEditor
 
         /// <summary>
         /// Attaches first, then styles and resizes; resize passes this layout's spacing down the
-        /// whole attached subtree.
+        /// whole attached subtree. A null container is ignored.
         /// </summary>
         internal void AttachContainer(UnitContainer container, bool applyStyle, bool resize)
         {
-            this.AddChild((IUnitRecord)container);
-            if (applyStyle)
-            {
-                container.SetTerrain(style);
-            }
             if (container != null)
             {
+                this.AddChild((IUnitRecord)container);
+                if (applyStyle)
+                {
+                    container.SetTerrain(style);
+                }
                 if (resize)
                 {
                     container.ResizeRecursive(algorithm.GetDefaultSize());
                 }
             }
-        }
-
-        /// <summary>
-        /// Returns the child at index, or null past the end; a negative index throws.
-        /// </summary>
-        internal IUnitRecord ArrangeChildren(int index)
-        {
-            if (index >= children.Count)
-            {
-                return null;
-            }
-            return children[index];
         }
     }
 }

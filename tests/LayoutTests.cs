@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using App;
+using FilterEditor;
+using Xunit;
+
+public class LayoutTests
+{
+    /// <summary>A card of a given size; Boss is its commander in a tree.</summary>
+    class Card : IUnitRecord
+    {
+        int x, y, w, h, turn, phase;
+        long stamp;
+        IUnitRecord parent;
+        object payload;
+        MapView view;
+        internal Card Boss;
+        internal Color Color = Color.Red;
+        bool active = true;
+
+        internal Card(int w, int h, int x = 0, int y = 0) { this.w = w; this.h = h; this.x = x; this.y = y; }
+        internal Rectangle Bounds => new Rectangle(Strength(), StrengthAlt(), w, h);
+        public int Level() => w;
+        public int LevelAlt() => h;
+        public int Strength() => x + (parent == null ? 0 : parent.Strength());
+        public int StrengthAlt() => y + (parent == null ? 0 : parent.StrengthAlt());
+        public int Experience() => x;
+        public void SetLevel(int value) => x = value;
+        public int Morale() => y;
+        public void SetMorale(int value) => y = value;
+        public bool IsActive() => active;
+        public void SetActive(bool value) => active = value;
+        public bool IsReserve() => true;
+        public IUnitRecord Parent() => parent;
+        public void SetParent(IUnitRecord value) => parent = value;
+        public MapView Command() => view;
+        public void SetCommand(MapView value) => view = value;
+        public List<IUnitRecord> Children() => new List<IUnitRecord>();
+        public IUnitRecord Commander() => Boss;
+        public List<IUnitRecord> Subordinates() => new List<IUnitRecord>();
+        public int IndexOf(IUnitRecord ancestor)
+        {
+            int depth = 1;
+            for (Card c = Boss; c != null; c = c.Boss, depth++)
+                if (c == ancestor) return depth;
+            return 0;
+        }
+        public bool CanMove() => view.GetViewport().IntersectsWith(Bounds);
+        public bool Contains2(Rectangle area) => area.IntersectsWith(Bounds);
+        public void Draw(Graphics g, Rectangle area)
+        {
+            using (var brush = new SolidBrush(Color))
+                g.FillRectangle(brush, Strength() - area.Left, StrengthAlt() - area.Top, w, h);
+        }
+        public bool IsVisible() => false;
+        public Size Size() => parent.Size();
+        public int Turn() => turn;
+        public int Phase() => phase;
+        public void SetTurn(int value) => turn = value;
+        public void SetPhase(int value) => phase = value;
+        public object GetValue(int row, int column) => this;
+        public object GetValueAt(int row, int column) => this;
+        public object Payload() => payload;
+        public void SetPayload(object value) => payload = value;
+        public long Timestamp() => stamp;
+        public void SetTimestamp(long value) => stamp = value;
+    }
+
+    static List<IUnitRecord> Scattered() => new List<IUnitRecord>
+    {
+        new Card(40, 30, 0, 0), new Card(40, 30, 5, 5), new Card(60, 20, 100, 0),
+        new Card(30, 30, 0, 80), new Card(50, 40, 3, 2), new Card(20, 20, -50, 40),
+    };
+
+    static void AssertPlacedApart(List<IUnitRecord> items, Size size)
+    {
+        for (int i = 0; i < items.Count; i++)
+        {
+            Rectangle a = ((Card)items[i]).Bounds;
+            Assert.True(a.Left >= 0 && a.Top >= 0 && a.Right <= size.Width && a.Bottom <= size.Height, $"card {i} at {a} outside {size}");
+            for (int j = i + 1; j < items.Count; j++)
+                Assert.False(a.IntersectsWith(((Card)items[j]).Bounds), $"cards {i} and {j} overlap");
+        }
+    }
+
+    public static IEnumerable<object[]> Layouts() => new[]
+    {
+        new object[] { "LayoutBase" }, new object[] { "RadialLayout" }, new object[] { "ChainLayout" },
+        new object[] { "SnapLayout" }, new object[] { "AdjacentLayout" }, new object[] { "StackLayout" },
+        new object[] { "BoundedLayoutBase" }, new object[] { "GridLayout" },
+    };
+
+    static DisplaySizeProvider Create(string name)
+    {
+        switch (name)
+        {
+            case "LayoutBase": return new LayoutBase();
+            case "RadialLayout": return new RadialLayout();
+            case "ChainLayout": return new ChainLayout();
+            case "SnapLayout": return new SnapLayout();
+            case "AdjacentLayout": return new AdjacentLayout();
+            case "StackLayout": return new StackLayout(true, 10);
+            case "BoundedLayoutBase": return new BoundedLayoutBase(Rectangle.FromLTRB(5, 23, 5, 7));
+            default: return new GridLayout(Rectangle.FromLTRB(5, 23, 5, 7));
+        }
+    }
+
+    [Theory, MemberData(nameof(Layouts))]
+    public void LayoutsPlaceEveryCardApartWithinTheirSize(string name)
+    {
+        DisplaySizeProvider layout = Create(name);
+        // With no cards a padded box keeps its padding (5 + 5, 23 + 7), the others have no size.
+        Assert.Equal(layout is BoundedLayoutBase ? new Size(10, 30) : Size.Empty, layout.FitSize(new List<IUnitRecord>(), 200));
+        List<IUnitRecord> items = Scattered();
+        Size size = layout.FitSize(items, 150);
+        AssertPlacedApart(items, size);
+        // Laid out again (as after a resize) the cards stay apart.
+        AssertPlacedApart(items, layout.FitSize(items, 150));
+    }
+
+    class Radial : RadialLayout
+    {
+        internal static int Compare(IUnitRecord a, IUnitRecord b, IUnitRecord c) => CompareDistance(a, b, c);
+    }
+
+    [Fact]
+    public void RadialLayoutMeasuresFromCentres()
+    {
+        var center = new Card(100, 100, 0, 0);
+        var near = new Card(10, 10, 60, 0);     // centre (65, 5): about 46 from (50, 50)
+        var far = new Card(100, 10, 0, 150);    // centre (50, 155): 105 away
+        Assert.Equal(-1, Radial.Compare(near, far, center));
+        Assert.Equal(1, Radial.Compare(far, near, center));
+    }
+
+    public static IEnumerable<object[]> Trees() => new[] { new object[] { true }, new object[] { false } };
+
+    [Theory, MemberData(nameof(Trees))]
+    public void TreeLayoutsCentreSuperiorsOverSubordinatesAndCountTopLevelItems(bool appTree)
+    {
+        Func<DisplaySizeProvider> create = () => appTree ? (DisplaySizeProvider)new App.TreeLayout() : new TreeLayout2();
+        var lone = new List<IUnitRecord> { new Card(50, 30), new Card(40, 30) };
+        Size loneSize = create().FitSize(lone, 1000);
+        AssertPlacedApart(lone, loneSize);
+        Assert.True(loneSize.Width >= 100 && loneSize.Height == 30, loneSize.ToString());
+
+        var a = new Card(50, 30); var b = new Card(40, 20) { Boss = a }; var d = new Card(30, 20) { Boss = b };
+        var c = new Card(40, 20) { Boss = a }; var e = new Card(60, 30);
+        var items = new List<IUnitRecord> { a, b, d, c, e };
+        Size size = create().FitSize(items, 1000);
+        AssertPlacedApart(items, size);
+        Assert.True(b.Bounds.Top >= a.Bounds.Bottom && d.Bounds.Top >= b.Bounds.Bottom && c.Bounds.Top == b.Bounds.Top);
+        int childrenCentre = (b.Bounds.Left + c.Bounds.Right) / 2;
+        Assert.InRange(a.Bounds.Left + a.Bounds.Width / 2 - childrenCentre, -1, 1);
+        Assert.True(e.Bounds.Left >= c.Bounds.Right, "the second tree goes right of the first");
+    }
+
+    [Fact]
+    public void CastToContainersRefusesOtherRecords()
+    {
+        var container = new LayoutContainer(new StackLayout(false), 0);
+        Assert.Same(container, LayoutContainer.CastToContainers(new List<IUnitRecord> { container }).Single());
+        Assert.Throws<InvalidCastException>(() => LayoutContainer.CastToContainers(new List<IUnitRecord> { container, new Card(1, 1) }));
+    }
+
+    class View : MapView
+    {
+        internal void Drag(int x1, int y1, int x2, int y2)
+        {
+            OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x1, y1, 0));
+            OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, x2, y2, 0));
+            OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x2, y2, 0));
+        }
+    }
+
+    [Fact]
+    public void MapViewDrawsScrollsAndPicks()
+    {
+        using (var view = new View { Size = new Size(300, 200) })
+        {
+            var cards = Enumerable.Range(0, 12).Select(i => (IUnitRecord)new Card(100, 60) { Color = i == 11 ? Color.Blue : Color.Red }).ToList();
+            var root = new LayoutContainer(new BoundedLayoutBase(), 0);
+            root.SetLevel(20);
+            root.SetMorale(20);
+            root.AddChildren(cards);
+            view.SetRoot(root);
+            view.SetSelectable(true);
+            view.SetBoxSelect(true);
+            view.RefreshLayout();
+            Assert.Same(view, cards[0].Command());
+
+            // Two cards a row (width 300 less bar and margins), so the chart is taller than the view.
+            Rectangle first = ((Card)cards[0]).Bounds, last = ((Card)cards[11]).Bounds;
+            Assert.Equal(new Point(20, 20), first.Location);
+            Assert.Equal(Color.Red.ToArgb(), view.Canvas().GetPixel(first.X + 5, first.Y + 5).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), view.Canvas().GetPixel(5, 5).ToArgb());
+
+            view.ScrollTo(0, 100000, false, false);
+            Rectangle port = view.GetViewport();
+            Assert.Equal(last.Bottom + 20, port.Bottom);
+            Assert.Equal(Color.Blue.ToArgb(), view.Canvas().GetPixel(last.X - port.X + 5, last.Y - port.Y + 5).ToArgb());
+            Assert.Equal(port, view.CanvasBounds());
+
+            view.ShowItem(cards[4], AttackKind.Siege, false);
+            port = view.GetViewport();
+            Rectangle shown = ((Card)cards[4]).Bounds;
+            Assert.InRange(port.Top + port.Height / 2 - (shown.Top + shown.Height / 2), -1, 1);
+
+            var picks = new List<MapSelectionEventArgs>();
+            var regions = new List<RegionKeyEventArgs>();
+            view.AddSelectionHandler((s, e) => picks.Add(e));
+            view.AddRegionSelectedHandler((s, e) => regions.Add(e));
+            view.ScrollTo(0, 0, false, true);
+            view.Drag(first.X + 10, first.Y + 10, first.X + 10, first.Y + 10);
+            Assert.Same(cards[0], picks.Last().GetItems().Single());
+            Assert.Equal(MoveResult.Moved, picks.Last().GetResult());
+            view.Drag(first.X + 10, first.Y + 10, first.X + 10, first.Y + 10);
+            Assert.Equal(MoveResult.Blocked, picks.Last().GetResult());
+
+            // A box from empty space over the first row picks its two cards, in chart coordinates.
+            view.ScrollTo(0, 10, false, false);
+            view.Drag(2, 2, 290, 40);
+            Assert.Equal(new Rectangle(2, 12, 288, 38), regions.Single().Bounds());
+            Assert.Equal(cards.Take(2), picks.Last().GetItems());
+        }
+    }
+}
