@@ -28,6 +28,7 @@ namespace App
             // Frames are built at construction from all elements, so provinces without units get
             // no frame here.
             InitProvinceFrames();
+            LayOut();
         }
 
         // key: province id
@@ -40,7 +41,7 @@ namespace App
         {
             UnitContainer cp;
 
-            foreach (Unit ir in pn.AllElements)
+            foreach (Unit ir in context.AllElements)
             {
                 // The lookup runs once per unit, so two units in one province share a single frame
                 // and a single Add call.
@@ -64,7 +65,7 @@ namespace App
             Province iz;
             // An unknown province id still yields a frame, drawn in fuchsia and logged, so its
             // units are not lost from view.
-            if (AssetLoader.MapBuilder.lZ.TryGetValue(provinceId, out iz))
+            if (AssetLoader.MapBuilder.provincesById.TryGetValue(provinceId, out iz))
             {
                 ((LayoutContainer)cp).SetLevel(iz.Position.X);
                 ((LayoutContainer)cp).SetMorale(iz.Position.Y);
@@ -100,12 +101,12 @@ namespace App
                 AppLog.Logger.Warn("Province " + provinceId + " not found");
             }
 
-            ((UnitContainer)(object)po.ArmySymbols.B()).AttachContainer(cp, true, false);
+            root.AttachContainer(cp, true, false);
 
             // Dictionary.Add throws on a duplicate id, so this must only run after the lookup has
             // failed for that id.
             provinceFrames.Add(provinceId, cp);
-            this.d.Add(cp);
+            this.containers.Add(cp);
 
             return cp;
         }
@@ -176,11 +177,11 @@ namespace App
         /// </summary>
         protected override void Initialize()
         {
-            this.C = new UnitContainer((DisplaySizeProvider)pn.MapPanel, 0);
-            ((LayoutContainer)this.C).SetMorale(20);
-            ((LayoutContainer)this.C).SetLevel(20);
-            this.C.SetTerrain(pn.PrimaryFilter);
-            po.ArmySymbols.A(C);
+            this.root = new UnitContainer((DisplaySizeProvider)context.MapPanel ?? new LayoutBase(), 0);
+            ((LayoutContainer)this.root).SetMorale(20);
+            ((LayoutContainer)this.root).SetLevel(20);
+            this.root.SetTerrain(context.PrimaryFilter);
+            symbols.ArmySymbols.SetRoot(root);
         }
 
         /// <summary>
