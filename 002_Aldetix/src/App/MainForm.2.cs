@@ -536,7 +536,7 @@ namespace App
 				}
 				else if (this.currentView == FilterCategory.VT_DETAIL && this.detailMode == FilterMode.DETAIL_ORGANISATION)
 				{
-					this.detailMap.ShowUnit((IUnitRecord)((DetailsControl)(object)this.detailsPanel).SelectedObject, AttackKind.Siege, false);
+					this.detailMap.ShowItem((IUnitRecord)((DetailsControl)(object)this.detailsPanel).SelectedObject, AttackKind.Siege, false);
 				}
 				this.addLogEntries(actionResult);
 				this.AddActionResultToHistory(actionResult);

@@ -199,7 +199,7 @@ namespace App
         private void HandleMapHover(object sender, MouseEventArgs e)
         {
             MapView mapView = sender as MapView;
-            UnitContainer container = (UnitContainer)mapView.GetRootContainer();
+            UnitContainer container = (UnitContainer)mapView.GetRoot();
             if (isBusy)
             {
                 // Treats the outer 4-pixel margin, plus 17 more on the right and bottom edges, as
@@ -505,7 +505,7 @@ namespace App
                 Point mouseCoordinates = mapView.PointToClient(new Point(e.X, e.Y));
                 // The target is found at map coordinates (viewport origin plus client point). A
                 // null area means the drop point is empty map.
-                object item = mapView.GetRootContainer().GetValueAt(mapView.GetViewport().Left + mouseCoordinates.X,
+                object item = mapView.GetRoot().GetValueAt(mapView.GetViewport().Left + mouseCoordinates.X,
                                                                     mapView.GetViewport().Top + mouseCoordinates.Y);
                 area = item is FormationMarker ? ((FormationMarker)item).Formation : null;
             }
@@ -622,7 +622,7 @@ namespace App
                 Point point = mapView.PointToClient(new Point(e.X, e.Y));
                 // The lookup uses FindItemAt, while the drag-over preview uses GetValueAt at the
                 // same coordinates.
-                object something = mapView.GetRootContainer().FindItemAt(mapView.GetViewport().Left + point.X, mapView.GetViewport().Top + point.Y);
+                object something = mapView.GetRoot().FindItemAt(mapView.GetViewport().Left + point.X, mapView.GetViewport().Top + point.Y);
                 area = something is FormationMarker ? ((FormationMarker)something).Formation : null;
             }
             else
@@ -691,7 +691,7 @@ namespace App
                     // image, the previous actionState is kept.
                     if (o is Unit)
                     {
-                        image = ((Unit)o).GetImage(((UnitContainer)mapView.GetRootContainer()).style);
+                        image = ((Unit)o).GetImage(((UnitContainer)mapView.GetRoot()).style);
                     }
                     else if (o is Leader)
                     {

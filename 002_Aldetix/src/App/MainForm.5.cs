@@ -272,7 +272,7 @@ namespace App
 			this.lastMap.SetUseCache(true);
 			this.lastMap.SetViewArea(new Rectangle(0, 0, 0xcf, 370));
 			this.lastMap.SetZoomable(true);
-			this.lastMap.AddSelectionChanged(new EventHandler<MapSelectionEventArgs>(this.HandleTabActivated));
+			this.lastMap.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.HandleTabActivated));
 			this.lastMap.MouseClick += new MouseEventHandler(this.OnMapMouseDown);
 			this.lastMap.MouseMove += new MouseEventHandler(this.HandleMapHover);
 			this.contextMenu.Items.AddRange(new ToolStripItem[] { this.contextJoinItem, this.dividerItem, this.viewAllItem, this.menuSeparatorC, this.stackEditItem, this.theatreMenuItem, this.reserveItem, this.extendedTheatreItem, this.menuSeparatorE, this.contextCopyItem, this.contextPasteItem, this.menuSeparatorF, this.contextFollowItem, this.contextAttackItem, this.contextSelectItem, this.contextMoveItem, this.collapseItem, this.groupItem, this.menuSeparatorJ, this.passiveItem, this.contextBreakItem, this.contextHideItem, this.contextShowItem, this.contextLockItem, this.contextUnlockItem, this.showItem, this.findNextItem });
@@ -606,8 +606,8 @@ namespace App
 			this.detailView.SetUseCache(true);
 			this.detailView.SetViewArea(new Rectangle(0, 0, 0xd3, 340));
 			this.detailView.SetZoomable(true);
-			this.detailView.AddSelectionChanged(new EventHandler<MapSelectionEventArgs>(this.HandleTabClosed));
-			this.detailView.AddRegionKey(new EventHandler<RegionKeyEventArgs>(this.HandleMapItemClick));
+			this.detailView.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.HandleTabClosed));
+			this.detailView.AddRegionSelectedHandler(new EventHandler<RegionKeyEventArgs>(this.HandleMapItemClick));
 			this.detailView.MouseClick += new MouseEventHandler(this.OnMapLeftClickSelect);
 			this.optionsPanel.AutoSize = true;
 			this.optionsPanel.Controls.Add(this.gridRadio);
@@ -732,8 +732,8 @@ namespace App
 			this.detailMap.SetUseCache(true);
 			this.detailMap.SetViewArea(new Rectangle(0, 0, 720, 0x20d));
 			this.detailMap.SetZoomable(true);
-			this.detailMap.AddSelectionChanged(new EventHandler<MapSelectionEventArgs>(this.OnSelectionChanged));
-			this.detailMap.AddRegionKey(new EventHandler<RegionKeyEventArgs>(this.OnSearchResultPicked));
+			this.detailMap.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.OnSelectionChanged));
+			this.detailMap.AddRegionSelectedHandler(new EventHandler<RegionKeyEventArgs>(this.OnSearchResultPicked));
 			this.detailMap.MouseClick += new MouseEventHandler(this.OnMapMouseDown);
 			this.detailMap.MouseMove += new MouseEventHandler(this.HandleMapHover);
 			this.detailMap.Resize += new EventHandler(this.ResizeChartsToWidth);

@@ -101,7 +101,7 @@ namespace App {
 				selectedUnits.Remove(unit);
 				// Clears the unit's marker slot at the level of lastMap's root container, so a
 				// later scroll cannot pick a stale marker for it.
-				unit.Slots[lastMap.RootContainer().level] = null;
+				unit.Slots[lastMap.GetRoot().level] = null;
 			}
 		}
 
@@ -130,7 +130,7 @@ namespace App {
 		internal void DoSelectionOfSearchResults(bool init) {
 			// init is passed straight to the search history; a null result means the search
 			// matched nothing.
-			Unit unit = selectionHistory.SelectFirst(init);
+			Unit unit = selectionHistory.Step(init);
 			if (unit != null) {
 				adjustView(unit, OrderKind.Center, true);
 				StatusLog.SetInfo(unit.Name + " (" + unit.GetUnitType().ShortName + ")");
@@ -282,7 +282,7 @@ namespace App {
 			// Collects movable, visible formations of lastMap to choose a scroll target when the
 			// selection does not fit.
 			List<Unit> units = new List<Unit>();
-			foreach (FormationMarker marker in lastMap.RootContainer().Children()) {
+			foreach (FormationMarker marker in lastMap.GetRoot().Children()) {
 				if (!marker.Formation.IsHidden() && marker.CanMove()) {
 					units.Add(marker.Formation);
 				}
@@ -562,7 +562,7 @@ namespace App {
 				markUnsaved();
 			}
 			if ((flags & RefreshFlags.Search) == RefreshFlags.Search) {
-				selectionHistory.Reset();
+				selectionHistory.Deactivate();
 				flags |= RefreshFlags.Buttons;
 			}
 			if ((flags & RefreshFlags.Areas) == RefreshFlags.Areas) {
@@ -641,7 +641,7 @@ namespace App {
 		private void centerPrimaryMap() {
 			// Finds the item nearest the centre of the root container; an immovable item is
 			// brought into view, and with no item the map scrolls to the origin.
-			IUnitRecord item = primaryMap.RootContainer().FindNearestItem(primaryMap.RootContainer().Strength() + primaryMap.RootContainer().Level() / 2, primaryMap.RootContainer().StrengthAlt() + primaryMap.RootContainer().LevelAlt() / 2);
+			IUnitRecord item = primaryMap.GetRoot().FindNearestItem(primaryMap.GetRoot().Strength() + primaryMap.GetRoot().Level() / 2, primaryMap.GetRoot().StrengthAlt() + primaryMap.GetRoot().LevelAlt() / 2);
 			if (item != null) {
 				if (!item.CanMove()) {
 					primaryMap.ShowItem(item, AttackKind.Ranged, true);
@@ -657,7 +657,7 @@ namespace App {
 				detailMap.ScrollTo(0, 0, false, true);
 				return;
 			}
-			IUnitRecord item = detailMap.RootContainer().FindNearestItem(detailMap.RootContainer().Strength() + detailMap.RootContainer().Level() / 2, detailMap.RootContainer().StrengthAlt() + detailMap.RootContainer().LevelAlt() / 2);
+			IUnitRecord item = detailMap.GetRoot().FindNearestItem(detailMap.GetRoot().Strength() + detailMap.GetRoot().Level() / 2, detailMap.GetRoot().StrengthAlt() + detailMap.GetRoot().LevelAlt() / 2);
 			if (item != null) {
 				if (!item.CanMove()) {
 					detailMap.ShowItem(item, AttackKind.Siege, true);

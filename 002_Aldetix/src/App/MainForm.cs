@@ -347,11 +347,11 @@ namespace App
 				// FindItemAt takes content coordinates, so the client point is offset by the left
 				// and top of the view's visible area. Without the offset, a scrolled map would hit
 				// the wrong marker.
-				this.hitResult = (FormationMarker) this.activeMap.B().FindItemAt(pt.X + this.activeMap.H().Left, pt.Y + this.activeMap.H().Top);
+				this.hitResult = (FormationMarker) this.activeMap.GetRoot().FindItemAt(pt.X + this.activeMap.GetViewport().Left, pt.Y + this.activeMap.GetViewport().Top);
 				// absorbTarget stays set after the menu closes, and the menu's click handlers read
 				// it. It is null when the click hit empty map.
 				this.absorbTarget = ((this.hitResult != null) ? this.hitResult.Formation : null);
-				TerrainKind style = ((UnitContainer) this.activeMap.B()).style;
+				TerrainKind style = ((UnitContainer) this.activeMap.GetRoot()).style;
 				// The menu's Tag records the map it was opened on, so handlers run later still
 				// know the source view.
 				this.contextMenu.Tag = this.activeMap;
@@ -700,7 +700,7 @@ namespace App
 				// current colours.
 				if ((previous == Unit.DisplayMode2.SuppliesFuel) || (Unit.DisplayMode == Unit.DisplayMode2.SuppliesFuel))
 				{
-					foreach (UnitContainer container in this.detailMap.B().Children())
+					foreach (UnitContainer container in this.detailMap.GetRoot().Children())
 					{
 						ProvinceOverlay.ApplyProvinceColors(container);
 					}

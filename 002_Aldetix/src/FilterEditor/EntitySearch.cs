@@ -20,7 +20,7 @@ namespace FilterEditor
         internal void Search(List<Unit> units, HashSet<DisplayMode> modes, string text)
         {
             source = units;
-            // Each display mode flag turns on one search field: names, superiors or types.
+            // Each display mode flag turns on one search field: names, superiors or leaders.
             searchNames = modes.Contains(DisplayMode.Windowed);
             searchSuperiors = modes.Contains(DisplayMode.Fullscreen);
             searchTypes = modes.Contains(DisplayMode.Borderless);
@@ -38,7 +38,7 @@ namespace FilterEditor
                         matches.Add(item.Superior);
                     }
                 }
-                else if ((searchNames && item.Name.ToUpperInvariant().Contains(query)) || (searchTypes && item.AssignedLeader.lK.ToUpperInvariant().Contains(query)))
+                else if ((searchNames && item.Name.ToUpperInvariant().Contains(query)) || (searchTypes && item.AssignedLeader.Name.ToUpperInvariant().Contains(query)))
                 {
                     matches.Add(item);
                 }

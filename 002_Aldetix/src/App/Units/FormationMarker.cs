@@ -98,7 +98,7 @@ namespace App.Units
         {
             graphics.DrawImage(icon, left, top);
             int margin;
-            if (container.ChildCount())
+            if (container.ShowsFrames())
             {
                 Pen p = (Formation.ShowDetails) ? Unit.RedBluePens[(int)Formation.Commander] : Unit.WhitePen;
                 margin = 1;
