@@ -51,7 +51,8 @@ internal class ProvinceMap
         AppLog.Logger.Debug("Loading " + map);
         Dictionary<int, MapRegion> provinceMap = loadProvinceMap(CsvFile.Parse(map, ';', null));
         AppLog.Logger.Debug("Loading " + provinces);
-        Bitmap provincesBitmap = (Bitmap)System.Drawing.Image.FromFile(provinces);
+        // Read through File, which takes the game's backslash paths on every platform.
+        Bitmap provincesBitmap = (Bitmap)System.Drawing.Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(provinces)));
         Bitmap bmp = new Bitmap(provincesBitmap.Width, provincesBitmap.Height, provincesBitmap.PixelFormat);
         using (Graphics graphics = Graphics.FromImage(bmp))
         {

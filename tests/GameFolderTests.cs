@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Linq;
+using App;
+using App.Units;
+using Xunit;
+
+public class GameFolderTests
+{
+    [Fact]
+    public void LoadingTheGameFolderReadsUnitsNamesLeadersCountriesAndProvinces()
+    {
+        StandIn.Load();
+        UnitIcon infantry = AssetLoader.Units[AssetLoader.UnitIndexByKey["infantry_brigade"]];
+        Assert.Equal("Infantry", infantry.DisplayName);
+        Assert.Equal("INF", infantry.UniqueKey);
+        Assert.Equal(10, infantry.Icon.Width);
+        Assert.Equal(20, AssetLoader.Units.Count);
+        Assert.Equal("Ardenburg", AssetLoader.Localisation["PROV1"][1]);
+        Assert.Equal(new[] { "ARD", "BOR", "CAL" }, AssetLoader.CountryCodes.OrderBy(tag => tag));
+        Assert.Equal(3, AssetLoader.CountryFlags.Count);
+        Assert.Equal(12, AssetLoader.MapBuilder.provincesById.Count);
+        Assert.Equal(9, App.Units.ConfigParser.LeadersByCountry["ARD"].setElements.Count);
+    }
+
+    [Fact]
+    public void TheModsReplacedFileWinsOverTheGames()
+    {
+        StandIn.Load("standin.mod");
+        try
+        {
+            Assert.Equal("Ardenburg (mod)", AssetLoader.Localisation["PROV1"][1]);
+            Assert.EndsWith("localisation/provinces.csv", AssetLoader.Files.ResolveFile("localisation\\provinces.csv").Replace('\\', '/'));
+            Assert.Contains("/mod/", AssetLoader.Files.ResolveFile("localisation\\provinces.csv").Replace('\\', '/'));
+        }
+        finally
+        {
+            StandIn.Load();
+        }
+    }
+}
