@@ -108,20 +108,20 @@ namespace App
 							this.SetUnitName(unit, nextFreeNameFromFilter);
 							// The old name goes straight into the text, while {1} is filled from
 							// the unit when the entry is printed.
-							actionResult.successful.Add(new ReportEntry(unit, (Unit)null, oldName + " was renamed to {1}"));
+							actionResult.Changes.Add(new ReportEntry(unit, (Unit)null, oldName + " was renamed to {1}"));
 							renamed = true;
 						}
 					}
 					if (!renamed)
 					{
-						actionResult.notPerformed.Add(new ReportEntry(unit, (Unit)null, "{1} was not renamed"));
+						actionResult.Failures.Add(new ReportEntry(unit, (Unit)null, "{1} was not renamed"));
 					}
 				}
-				if (actionResult.successful.Count > 0)
+				if (actionResult.Changes.Count > 0)
 				{
 					if (selectRenamed)
 					{
-						this.SetSelectedElements(actionResult.GetUnits(), false);
+						this.SetSelectedElements(actionResult.GetChangedUnits(), false);
 					}
 					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.PrimaryMap);
 				}
@@ -244,17 +244,17 @@ namespace App
 								}
 								// LastManpowerUsed is read right after CreateHq, so it refers to
 								// this HQ.
-								actionResult.successful.Add(new ReportEntry(result, "New HQ {1} created - " + Unit.LastManpowerUsed() + " manpower used"));
+								actionResult.Changes.Add(new ReportEntry(result, "New HQ {1} created - " + Unit.LastManpowerUsed() + " manpower used"));
 								if (selectCreated)
 								{
-									actionResult.item = result;
+									actionResult.FocusUnit = result;
 								}
 								this.pendingChange = RefreshMode.Replace;
 								this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Status | RefreshFlags.Layout);
 							}
 							else
 							{
-								actionResult.notPerformed.Add(new ReportEntry("New " + AssetLoader.FormationLongNames[(int)type] + " HQ(s) could not be created"));
+								actionResult.Failures.Add(new ReportEntry("New " + AssetLoader.FormationLongNames[(int)type] + " HQ(s) could not be created"));
 							}
 						}
 						this.addLogEntries(actionResult);
@@ -356,11 +356,11 @@ namespace App
 					{
 						// DisbandUnit stores the released manpower as a float in Tag, which is
 						// only set on success.
-						actionResult.successful.Add(new ReportEntry(units[i], units[i].Name + " was disbanded; " + ((float)transactionStatus.Tag).ToString("0.00", CultureInfo.InvariantCulture) + " manpower released"));
+						actionResult.Changes.Add(new ReportEntry(units[i], units[i].Name + " was disbanded; " + ((float)transactionStatus.Tag).ToString("0.00", CultureInfo.InvariantCulture) + " manpower released"));
 					}
 					else
 					{
-						actionResult.notPerformed.Add(new ReportEntry(units[i], "{1} was not disbanded - " + transactionStatus.Label));
+						actionResult.Failures.Add(new ReportEntry(units[i], "{1} was not disbanded - " + transactionStatus.Label));
 					}
 				}
 				this.pendingChange = RefreshMode.Clear;
@@ -459,21 +459,21 @@ namespace App
 								element.SetName(nextFreeNameFromFilter);
 								// The report is keyed to the element's superior, so selecting the
 								// renamed items selects their parents.
-								actionResult.successful.Add(new ReportEntry(element.Superior, (Unit)null, oldName + " of {1} was renamed to " + nextFreeNameFromFilter));
+								actionResult.Changes.Add(new ReportEntry(element.Superior, (Unit)null, oldName + " of {1} was renamed to " + nextFreeNameFromFilter));
 								renamed = true;
 							}
 						}
 						if (!renamed)
 						{
-							actionResult.notPerformed.Add(new ReportEntry(element.Superior, (Unit)null, element.Name + " of {1} was not renamed"));
+							actionResult.Failures.Add(new ReportEntry(element.Superior, (Unit)null, element.Name + " of {1} was not renamed"));
 						}
 					}
 				}
-				if (actionResult.successful.Count > 0)
+				if (actionResult.Changes.Count > 0)
 				{
 					if (selectRenamed)
 					{
-						this.SetSelectedElements(actionResult.GetUnits(), false);
+						this.SetSelectedElements(actionResult.GetChangedUnits(), false);
 					}
 					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.PrimaryMap);
 				}
@@ -517,16 +517,16 @@ namespace App
 					{
 						// target and source hold the values from the last transfer made for this
 						// unit.
-						actionResult.successful.Add(new ReportEntry(transferStatus.target, "Exploded " + transferStatus.source.GetName()));
+						actionResult.Changes.Add(new ReportEntry(transferStatus.target, "Exploded " + transferStatus.source.GetName()));
 					}
 					else if (transferStatus.source != null)
 					{
-						actionResult.notPerformed.Add(new ReportEntry(transferStatus.source, "Could not explode {1} completely"));
+						actionResult.Failures.Add(new ReportEntry(transferStatus.source, "Could not explode {1} completely"));
 					}
 				}
 				this.pendingChange = RefreshMode.Clear;
 				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Layout | RefreshFlags.Status);
-				if (this.currentView == FilterCategory.VT_TREE && actionResult.successful.Count > 0)
+				if (this.currentView == FilterCategory.VT_TREE && actionResult.Changes.Count > 0)
 				{
 					this.selectedTab = this.defaultTab;
 				}
@@ -676,7 +676,7 @@ namespace App
 			this.handleRefresh(flags);
 			ActionLog actionResult = new ActionLog("");
 			// The whole transfer goes into one list: successful only if no element failed.
-			List<ReportEntry> entries = transferStatus.successful ? actionResult.successful : actionResult.notPerformed;
+			List<ReportEntry> entries = transferStatus.successful ? actionResult.Changes : actionResult.Failures;
 			// A dissolved source is left out of the history because it no longer exists.
 			if (!transferStatus.sourceDone)
 			{
@@ -807,13 +807,13 @@ namespace App
 							this.DeselectKilledElement(theatres[i]);
 							this.addLogEntry("Operational area of {1} assigned to {2}", theatres[i], this.absorbTarget, LogLevel.Warning);
 						}
-						actionResult.successful.Add(new ReportEntry(theatres[i], (string)null));
+						actionResult.Changes.Add(new ReportEntry(theatres[i], (string)null));
 					}
 					// Resets the registry after the merge so that no merge state carries over.
 					TerritoryRegistry.ResetAll();
 					this.pendingChange = RefreshMode.Clear;
 					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas);
-					actionResult.successful.Add(new ReportEntry(this.absorbTarget, (string)null));
+					actionResult.Changes.Add(new ReportEntry(this.absorbTarget, (string)null));
 					this.AddActionResultToHistory(actionResult);
 				}
 			}
@@ -845,12 +845,12 @@ namespace App
 			}
 			foreach (Unit current3 in list)
 			{
-				actionResult.notPerformed.Add(new ReportEntry(current3, current3.Name + " could not be returned"));
+				actionResult.Failures.Add(new ReportEntry(current3, current3.Name + " could not be returned"));
 			}
 			foreach (Unit current4 in list2)
 			{
 				string text = "Returned " + current4.Name + " to " + dictionary[current4];
-				actionResult.successful.Add(new ReportEntry(text));
+				actionResult.Changes.Add(new ReportEntry(text));
 				this.pendingChange = RefreshMode.Clear;
 				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas | RefreshFlags.Status);
 			}
@@ -871,7 +871,7 @@ namespace App
 				// countries.
 				if (list2.Count == 0)
 				{
-					MainForm.commandSetPrimary.GUIPrint("No valid target countries for sending expeditionary units found", MainForm.paletteColors[1]);
+					MainForm.commandSetPrimary.ShowMessage("No valid target countries for sending expeditionary units found", MainForm.paletteColors[1]);
 					return;
 				}
 				if (countrySelectionDialog.ShowDialog(this) == DialogResult.OK)
@@ -882,14 +882,14 @@ namespace App
 					ActionLog actionResult = new ActionLog("Send Expeditionary Units");
 					foreach (Unit current in list3)
 					{
-						actionResult.successful.Add(new ReportEntry("Sent " + current.Name + " to " + countrySelectionDialog.Selection));
+						actionResult.Changes.Add(new ReportEntry("Sent " + current.Name + " to " + countrySelectionDialog.Selection));
 						this.DeselectKilledElement(current);
 						this.RefreshSelection();
 						list.Remove(current);
 					}
 					foreach (Unit current2 in list)
 					{
-						actionResult.notPerformed.Add(new ReportEntry(current2, "{1} could not be sent"));
+						actionResult.Failures.Add(new ReportEntry(current2, "{1} could not be sent"));
 					}
 					if (list3.Count > 0)
 					{

@@ -809,7 +809,7 @@ namespace App {
 			} else {
 				detailsPanel = new FlatView(createViewContext(), createSymbolSheet());
 			}
-			commandSetSecondary.Append("Mode: " + modeNames[(int)primarySort]);
+			commandSetSecondary.SetText("Mode: " + modeNames[(int)primarySort]);
 		}
 
 		private MapViewContext createViewContext() {
@@ -882,14 +882,14 @@ namespace App {
 					detailsPanel = new TimelineView(createViewContext(), createSymbolSheet());
 					break;
 			}
-			commandSetSecondary.Append("Mode: " + modeNames[(int)detailMode]);
+			commandSetSecondary.SetText("Mode: " + modeNames[(int)detailMode]);
 		}
 
 		private void buildOverlayView() {
 			Unit.PrepareAll(formation.GetOrderedUnits());
 			detailsPanel = new ProvinceOverlay(createViewContext(), createSymbolSheet());
 			showSupply = false;
-			commandSetSecondary.Append("Mode: " + modeNames[(int)secondarySort]);
+			commandSetSecondary.SetText("Mode: " + modeNames[(int)secondarySort]);
 		}
 
 		internal static void drawCrosshair(Graphics graphics, Size size) {
@@ -922,7 +922,7 @@ namespace App {
 			if (dataBindings.Count > PaneMinWidth) {
 				dataBindings.RemoveAt(dataBindings.Count - 1);
 			}
-			commandSetPrimary.Notify(entry.Text(), paletteColors[(int)entry.Level()]);
+			commandSetPrimary.ShowMessage(entry.Text(), paletteColors[(int)entry.Level()]);
 			if (InternalSettings.Settings.VerboseLogging == YesNoOption.Yes) {
 				AppLog.Logger.Debug(entry.Text());
 			}
@@ -935,7 +935,7 @@ namespace App {
 			List<LogEntry> entries = log.GetEntries(999999);
 			if (entries.Count > 0) {
 				LogEntry latest = entries[0];
-				commandSetPrimary.Notify(latest.Text(), paletteColors[(int)latest.Level()]);
+				commandSetPrimary.ShowMessage(latest.Text(), paletteColors[(int)latest.Level()]);
 			}
 			int start = entries.Count > PaneMinWidth ? entries.Count - PaneMinWidth : 0;
 			for (int i = start; i < entries.Count; i++) {

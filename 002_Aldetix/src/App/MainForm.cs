@@ -41,7 +41,7 @@ namespace App
 		private List<FilterMode> sortModes = new List<FilterMode>();
 		private static readonly int leftColumnWidth;
 		private static readonly int rightColumnWidth;
-		private static readonly Color[] paletteColors;
+		internal static readonly Color[] paletteColors;
 		private static readonly Font RegularFont;
 		private static readonly Font BoldFont;
 		private static readonly Size defaultSize;
