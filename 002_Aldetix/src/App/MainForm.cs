@@ -52,7 +52,6 @@ namespace App
 		private static int initialWidth;
 		private static float[] widthRatios;
 		private SettingsForm layoutData;
-		private aF itemView;
 		private FilterForm itemLayout;
 		private ExpressionExplorerForm mapRegion;
 		private DrawSurface drawSurface;

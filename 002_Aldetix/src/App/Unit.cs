@@ -16,7 +16,7 @@ namespace App
 	/// <summary>
 	/// Represents a formation or unit element in the order of battle of a country.
 	/// </summary>
-	public class Unit : IDisposable
+	public partial class Unit : IDisposable
 	{
 		internal const int MinSpeed = 5;
 		internal const int CombatWidth = 20;
