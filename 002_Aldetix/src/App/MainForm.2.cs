@@ -274,13 +274,13 @@ namespace App
 			int provinceId;
 			// A unit on a carrier or in a sea province cannot supply the key, so the first land
 			// province controlled by the country is used instead.
-			if (unit != null && unit.Carrier == null && !AssetLoader.MapBuilder.Provinces[unit.CurrentProvince].IsSea)
+			if (unit != null && unit.Carrier == null && !AssetLoader.MapBuilder.provincesById[unit.CurrentProvince].IsSea)
 			{
 				provinceId = unit.CurrentProvince;
 			}
 			else
 			{
-				Dictionary<int, Province>.Enumerator enumerator = AssetLoader.MapBuilder.Provinces.GetEnumerator();
+				Dictionary<int, Province>.Enumerator enumerator = AssetLoader.MapBuilder.provincesById.GetEnumerator();
 				while (true)
 				{
 					enumerator.MoveNext();
@@ -753,12 +753,12 @@ namespace App
 				// units.
 				bool onWater = UnitQueries.ContainsAny(this.pendingUnits, RecruitMode.AutoAlt);
 				bool onLand = UnitQueries.ContainsAny(this.pendingUnits, RecruitMode.Manual);
-				SortedDictionary<string, Province> targets = AssetLoader.MapBuilder.GetDeployTargets(onWater, onLand);
+				SortedDictionary<string, Province> targets = AssetLoader.MapBuilder.SelectIndex(onWater, onLand);
 				deployDialog.Setup("Deploy to", new List<string>(targets.Keys), null);
 				if (deployDialog.ShowDialog(this) == DialogResult.OK)
 				{
 					// The dialog returns a province name, which is looked up to get the ID.
-					int provinceId = AssetLoader.MapBuilder.ProvincesByName[deployDialog.Theatre].ProvinceId;
+					int provinceId = AssetLoader.MapBuilder.allByLabel[deployDialog.Theatre].ProvinceId;
 					this.TransferElementsToTheatre(this.pendingUnits, provinceId);
 				}
 			}
@@ -866,7 +866,7 @@ namespace App
 				List<Unit> list = new List<Unit>(units);
 				SelectionDialog<string> countrySelectionDialog = new SelectionDialog<string>();
 				List<string> list2 = ScenarioDates.GetRelatedCountries(this.formation.CountryTag);
-				countrySelectionDialog.Display("Select country", list2, "", false, true, true);
+				countrySelectionDialog.Setup("Select country", list2, "", false, true, true);
 				// The dialog is already set up, but it is never shown when there are no related
 				// countries.
 				if (list2.Count == 0)
@@ -878,11 +878,11 @@ namespace App
 				{
 					// Units that are not returned by DetachAndCollect were not sent, and they
 					// remain in list for the failure report.
-					List<Unit> list3 = this.formation.DetachAndCollect(list, CountryLoader.FindCountryNode(this.leftPanel, countrySelectionDialog.Selection));
+					List<Unit> list3 = this.formation.DetachAndCollect(list, CountryLoader.FindCountryNode(this.leftPanel, countrySelectionDialog.SelectedItem()));
 					ActionLog actionResult = new ActionLog("Send Expeditionary Units");
 					foreach (Unit current in list3)
 					{
-						actionResult.Changes.Add(new ReportEntry("Sent " + current.Name + " to " + countrySelectionDialog.Selection));
+						actionResult.Changes.Add(new ReportEntry("Sent " + current.Name + " to " + countrySelectionDialog.SelectedItem()));
 						this.DeselectKilledElement(current);
 						this.RefreshSelection();
 						list.Remove(current);

@@ -181,7 +181,7 @@ namespace App {
 
 				AppLog.Logger.Info("Parsing country data for " + fileName);
 
-				rightPanel = CountryLoader.Load(leftPanel, fileName);
+				rightPanel = CountryLoader.FindCountryNode(leftPanel, fileName);
 
 				OperationalAreas.Rebuild();
 
@@ -208,7 +208,7 @@ namespace App {
 				BackgroundTask.Run(new BackgroundTask.Work(fillLeaderListing));
 				dialog.StepProgress();
 
-				AssetLoader.RebaseTable.Load(formation);
+				AssetLoader.MapBuilder.IndexByController(formation);
 
 				dialog.LogMessage("Initializing GUI");
 				// Selection, list items and log bindings from the previous country are dropped
@@ -241,6 +241,7 @@ namespace App {
 		private void setUpCountry() {
 			StatusForm.GetInstance().LogMessage("Setting up country " + rightPanel.Code);
 			formation = new Country(rightPanel);
+			AssetLoader.ApplyTechnologyLevels(formation);
 			formation.SetCapacity(AppSettings.Settings.MaximumRegiments);
 			StatusForm.GetInstance().ShowStatus(-1);
 		}

@@ -392,8 +392,8 @@ namespace App
 					this.menuSeparatorC.Visible = true;
 					// The same HqLevel check feeds both flags, so at present "move" and "select"
 					// are gated by one condition.
-					bool canChangeHq = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).HU == InternalState.Initial;
-					bool canChangeLevel = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).HU == InternalState.Initial;
+					bool canChangeHq = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).Owner == InternalState.Initial;
+					bool canChangeLevel = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).Owner == InternalState.Initial;
 					this.contextMoveItem.Visible = true;
 					this.contextMoveItem.Enabled = this.absorbTarget.IsBaseFormation() && canChangeHq;
 					this.contextSelectItem.Enabled = ((this.absorbTarget.IsBaseFormation() && canChangeLevel) && canChangeHq) && !this.absorbTarget.AssignedLeader.IsPlaceholder;
@@ -618,7 +618,7 @@ namespace App
 			List<string> list = new List<string>();
 			foreach (Unit unit in this.formation.GetSortedUnits())
 			{
-				AssetLoader.MapBuilder.lZ.TryGetValue(unit.CurrentProvince, out province);
+				AssetLoader.MapBuilder.provincesById.TryGetValue(unit.CurrentProvince, out province);
 				if (!list.Contains(province.Owner))
 				{
 					list.Add(province.Owner);
@@ -629,7 +629,7 @@ namespace App
 			// nothing is preselected.
 			if (this.absorbTarget != null)
 			{
-				AssetLoader.MapBuilder.lZ.TryGetValue(this.absorbTarget.CurrentProvince, out province);
+				AssetLoader.MapBuilder.provincesById.TryGetValue(this.absorbTarget.CurrentProvince, out province);
 				dialog.A("Select territories", list, province.Owner, true, true, true);
 			}
 			else
@@ -640,7 +640,7 @@ namespace App
 			if (dialog.ShowDialog(this) == DialogResult.OK)
 			{
 				List<Unit> lst = this.formation.GetSortedUnits();
-				lst = UnitQueries.A(lst, dialog.a(), AssetLoader.MapBuilder.lZ);
+				lst = UnitQueries.A(lst, dialog.SelectedItems(), AssetLoader.MapBuilder.provincesById);
 				bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
 				this.selectUnit(lst, flag, true, false, true);
 			}

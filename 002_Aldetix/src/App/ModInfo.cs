@@ -12,6 +12,9 @@ namespace App
 	/// </summary>
 	internal class ModInfo
 	{
+		// The game's folder among the user's documents, and the name of the registry key that holds the
+		// game's installation folder.
+		internal const string GameFolder = "Paradox Interactive\\Hearts of Iron III";
 		public string DocumentsModFolder = "";
 		public string SaveGamesPath = "";
 		public string UserDirPath = "";
@@ -115,7 +118,7 @@ namespace App
 				string folderPath = Environment.GetFolderPath (Environment.SpecialFolder.Personal);
 				// For example: Documents\Paradox Interactive\Hearts of Iron
 				// III\<DocumentsModFolder>\save games.
-				this.SaveGamesPath = Path.Combine (folderPath, "Paradox Interactive\\Hearts of Iron III");
+				this.SaveGamesPath = Path.Combine (folderPath, GameFolder);
 				if (this.selectedModFile != "" && this.DocumentsModFolder != "") {
 					this.SaveGamesPath = Path.Combine (this.SaveGamesPath, this.DocumentsModFolder);
 					this.UserDirPath = this.SaveGamesPath;

@@ -149,6 +149,18 @@ namespace App.Units {
         /// </summary>
         /// <returns>The unit list</returns>
         [System.Runtime.CompilerServices.SpecialName]
+        /// <summary>
+        /// Every unit of the country: the ordered units, then the undeployed ones with their
+        /// subordinates and elements.
+        /// </summary>
+        internal List<Unit> GetUnits() {
+            List<Unit> result = new List<Unit>(GetOrderedUnits());
+            List<Unit> undeployed = UnitQueries.WithSubordinates(Units);
+            result.AddRange(undeployed);
+            result.AddRange(UnitQueries.GetElements(undeployed));
+            return result;
+        }
+
         internal List<Unit> GetUnitPool() {
             if (dirty) {
                 RebuildCaches();

@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Aldetix.Hoi3.Art;
+using Aldetix.Hoi3.Art.Gui;
+using App.Units;
+using C;
+using FilterEditor;
+using Microsoft.Win32;
+
+namespace App {
+
+	public partial class MainForm : Form {
+
+		/// <summary>
+		/// The three settings files live in the storage folder. Each is read when it exists and
+		/// written with its defaults otherwise.
+		/// </summary>
+		private static void InitializeSettingsPaths() {
+			string storage = AssetLoader.GetStoragePath();
+			AppSettings.SettingsPath = Path.Combine(storage, "Settings.xml");
+			InternalSettings.SettingsFilePath = Path.Combine(storage, "InternalSettings.xml");
+			PathSettings.SettingsFilePath = Path.Combine(storage, "PathSettings.xml");
+			if (File.Exists(AppSettings.SettingsPath)) {
+				AppSettings.Load();
+			} else {
+				AppSettings.Save();
+			}
+			if (File.Exists(InternalSettings.SettingsFilePath)) {
+				InternalSettings.Load();
+			} else {
+				InternalSettings.Save();
+			}
+			if (File.Exists(PathSettings.SettingsFilePath)) {
+				PathSettings.Load();
+			} else {
+				PathSettings.Save();
+			}
+		}
+
+		/// <summary>Adds the status strips and sizes the window as the settings say.</summary>
+		private void SetUpWindow() {
+			commandSetSecondary = new CommandSet();
+			commandSetPrimary = new CommandSet();
+			StatusLog = new CommandSet();
+			Controls.Add(commandSetSecondary);
+			Controls.Add(commandSetPrimary);
+			Controls.Add(StatusLog);
+			Size = defaultSize;
+			if (AppSettings.Settings.StartMaximized == YesNoOption.Yes) {
+				WindowState = FormWindowState.Maximized;
+			}
+			markSaved();
+			updateTitle();
+		}
+
+		/// <summary>
+		/// Finds the game folder (the registry on first start, then the paths used last), loads the
+		/// game's assets and the filter sets.
+		/// </summary>
+		private void OnFormShown(object sender, EventArgs e) {
+			if (AppSettings.Settings.LookUpHoi3Path == YesNoOption.Yes) {
+				lookUpHoI3Path();
+			}
+			string gamePath = PathSettings.Settings.LastRootPath;
+			if (string.IsNullOrEmpty(gamePath) && PathSettings.Settings.RootPathCollection.Count > 0) {
+				gamePath = PathSettings.Settings.RootPathCollection[0];
+			}
+			if (string.IsNullOrEmpty(gamePath) || !Directory.Exists(gamePath)) {
+				MessageBox.Show(this, "The game folder could not be found.", "No game folder", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				return;
+			}
+			StatusForm status = StatusForm.GetInstance();
+			try {
+				Enabled = false;
+				ShowWaitCursor();
+				status.CenterOnForm(this);
+				AssetLoader.ModSelector.UseDocumentsMode = PathSettings.Settings.LastUseTfh;
+				AssetLoader.ModSelector.GamePath = gamePath;
+				AssetLoader.ModSelector.SelectedModFile = PathSettings.Settings.LastModFile ?? "";
+				PathSettings.Settings.LastRootPath = gamePath;
+				PathSettings.Save();
+				AssetLoader.CreateFileLocator();
+				AssetLoader.CreatePaths();
+				AssetLoader.LoadAssets();
+				generateFilterSets();
+			} catch (Exception exception) {
+				AppLog.Logger.ErrorException("Loading the game failed", exception);
+				MessageBox.Show(this, "Loading the game from " + gamePath + " failed: " + exception.Message, "Loading failed", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+			} finally {
+				status.HideStatusWindow();
+				ShowDefaultCursor();
+				Enabled = true;
+			}
+		}
+
+		/// <summary>The installation folder the game's installer recorded in the registry, or null.</summary>
+		private static string findHoi3RootPath() {
+			using (RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\" + ModInfo.GameFolder)) {
+				return key == null ? null : key.GetValue("path") as string;
+			}
+		}
+
+		/// <summary>
+		/// Opens a save as InternalSettings.LastLoadOption says: the newest save of the game, the
+		/// file opened last, or one the user picks.
+		/// </summary>
+		private void OnOpenRequested(object sender, EventArgs e) {
+			if (!AssetLoader.IsAssetsLoaded()) {
+				return;
+			}
+			string path = null;
+			string folder = AssetLoader.ModSelector.SaveGamesPath;
+			LoadOption option = InternalSettings.Settings.LastLoadOption;
+			if (option == LoadOption.LastFile && File.Exists(PathSettings.Settings.LastFile)) {
+				path = PathSettings.Settings.LastFile;
+			} else if (option == LoadOption.NewestFile && Directory.Exists(folder)) {
+				DateTime newest = DateTime.MinValue;
+				foreach (string file in Directory.GetFiles(folder, "*.hoi3")) {
+					if (File.GetLastWriteTime(file) > newest) {
+						newest = File.GetLastWriteTime(file);
+						path = file;
+					}
+				}
+			}
+			if (path == null) {
+				openDialog.InitialDirectory = folder;
+				if (openDialog.ShowDialog(this) != DialogResult.OK) {
+					return;
+				}
+				path = openDialog.FileName;
+			}
+			OpenFile(path);
+		}
+
+		/// <summary>
+		/// Reads a save and what it holds beyond the countries: dates, factions and diplomacy, the
+		/// id counters, the provinces' owners and bases, the leaders' state. Then the country shown
+		/// before is shown again from the new file, or one is chosen.
+		/// </summary>
+		private void OpenFile(string path) {
+			StatusForm status = StatusForm.GetInstance();
+			try {
+				Enabled = false;
+				ShowWaitCursor();
+				status.ClearMessages();
+				status.LogMessage("Reading " + Path.GetFileName(path));
+				leftPanel = ConfigReader.Read(path);
+				statusText = path;
+				ScenarioDates.Load(leftPanel);
+				IdCounters.Load(leftPanel);
+				ConfigParser.Save = leftPanel;
+				AssetLoader.MapBuilder.ApplyProvinceData(leftPanel);
+				PathSettings.Settings.LastFile = path;
+				PathSettings.Save();
+				status.ShowStatus(-1);
+				markSaved();
+				// A new file always needs its country built, even the one shown before.
+				showUnits = true;
+			} finally {
+				status.HideStatusWindow();
+				ShowDefaultCursor();
+				Enabled = true;
+			}
+			if (formation != null && CountryLoader.FindCountryNode(leftPanel, formation.CountryTag) != null) {
+				showUnits = false;
+				loadCountry(formation.CountryTag);
+			} else {
+				selectCountry();
+			}
+		}
+
+		private void OnRefreshMapRequested(object sender, EventArgs e) {
+			if (leftPanel != null) {
+				selectCountry();
+			}
+		}
+
+		/// <summary>Creates, once, the windows that the main window hands units to, and binds the log.</summary>
+		private void ensureInitialized() {
+			if (itemLayout == null) {
+				itemLayout = new FilterForm();
+			}
+			if (mapRegion == null) {
+				mapRegion = new ExpressionExplorerForm();
+			}
+			if (menuBuilder.DataSource == null) {
+				menuBuilder.DataSource = dataBindings;
+			}
+		}
+
+		private void updateTitle() {
+			string title = "ART";
+			if (statusText != null) {
+				title += " - " + Path.GetFileName(statusText);
+			}
+			if (formation != null) {
+				title += " - " + formation.CountryTag;
+			}
+			Text = hasUnsavedChanges ? title + " *" : title;
+		}
+
+		private void refreshInfoPanel() {
+			if (lastMap != null) {
+				refreshMap(lastMap);
+			}
+		}
+
+		private void refreshLeaderPanel() {
+			treeBuilder.RefreshUnitLeaders();
+		}
+
+		private void refreshStatus() {
+			if (formation != null) {
+				StatusLog.SetInfo("Manpower left: " + formation.GetManpower().ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+			}
+			updateTitle();
+		}
+
+		/// <summary>The navigator tree selects and shows the unit of the node the user picks.</summary>
+		private void OnTreeNodeSelected(object sender, TreeViewEventArgs e) {
+			Unit unit = e.Node.Tag as Unit;
+			if (unit != null && e.Action != TreeViewAction.Unknown) {
+				selectUnit(unit.AsList(), false, false, false, true);
+				adjustView(unit, OrderKind.Center, true);
+			}
+		}
+
+		private void OnFormClosed(object sender, FormClosedEventArgs e) {
+			InternalSettings.Save();
+			PathSettings.Save();
+		}
+	}
+}
