@@ -133,7 +133,7 @@ namespace App {
 			Unit unit = selectionHistory.Step(init);
 			if (unit != null) {
 				adjustView(unit, OrderKind.Center, true);
-				StatusLog.SetInfo(unit.Name + " (" + unit.GetUnitType().ShortName + ")");
+				StatusLog.SetInfo(unit.Name + " (" + AssetLoader.FormationPlainNames[(int)unit.Formation] + ")");
 			} else {
 				StatusLog.SetText("No units that match the search pattern were found.");
 			}
@@ -158,7 +158,7 @@ namespace App {
 				}
 				Unit unit = selectedUnits[pendingCount];
 				adjustView(unit, OrderKind.Center, true);
-				StatusLog.SetInfo(unit.Name + " (" + unit.GetUnitType().ShortName + ")");
+				StatusLog.SetInfo(unit.Name + " (" + AssetLoader.FormationPlainNames[(int)unit.Formation] + ")");
 			}
 		}
 
@@ -261,7 +261,7 @@ namespace App {
 							node = airTreeNode.Nodes.Add(name);
 						} else if (unit.Domain == RecruitMode.Manual) {
 							node = navalTreeNode.Nodes.Add(name);
-						} else if (unit.IsBrigade()) {
+						} else if (unit.IsSingleDivision()) {
 							node = independantBrigTreeNode.Nodes.Add(name);
 						} else if (unit.Elements.Count == 0) {
 							node = landTreeNode.Nodes.Add(name);
@@ -284,7 +284,7 @@ namespace App {
 			// selection does not fit.
 			List<Unit> units = new List<Unit>();
 			foreach (FormationMarker marker in lastMap.GetRoot().Children()) {
-				if (!marker.Formation.IsHidden() && marker.CanMove()) {
+				if (!marker.Formation.IsDeleted && marker.CanMove()) {
 					units.Add(marker.Formation);
 				}
 			}
@@ -326,7 +326,7 @@ namespace App {
 		}
 
 		private void redrawUnit(Unit unit) {
-			if (!unit.IsHidden()) {
+			if (!unit.IsDeleted) {
 				// A unit may have a marker in several map slots; empty slots are null and skipped.
 				foreach (FormationMarker marker in unit.Slots) {
 					if (marker != null) {
