@@ -1021,7 +1021,7 @@ namespace App
 			}
 			else
 			{
-				rebase = Data.GetChild("rebase_carrier");
+				rebase = Data.GetChild("rebase_to_carrier");
 				if (rebase != null)
 				{
 					rebaseMode = ReplaceMode.SwapAlt;

@@ -16,11 +16,19 @@ internal class TerritoryRegistry
     {
         provinceMappings.Clear();
         // Uses the first unit's ruleset, so the list must not be empty. Units with no matching
-        // theatre get a null node.
+        // area get a new, empty one.
         List<ConfigNode> theatres = units[0].Ruleset.aiNode.getAllFields("area_theatre");
         foreach (Unit unit in units)
         {
-            provinceMappings.Add(unit, new TerritorySet(findElementForUnit(unit, theatres)));
+            ConfigNode area = findElementForUnit(unit, theatres);
+            if (area == null)
+            {
+                RegisterCountry(unit);
+            }
+            else
+            {
+                provinceMappings.Add(unit, new TerritorySet(area));
+            }
         }
     }
     private static ConfigNode findElementForUnit(Unit unit, List<ConfigNode> el)
@@ -84,9 +92,9 @@ internal class TerritoryRegistry
     internal static HashSet<string> CollectProvinces(List<Unit> selected)
     {
         HashSet<string> result = new HashSet<string>();
-        foreach (TerritorySet bs in provinceMappings.Values)
+        foreach (Unit unit in selected)
         {
-            result.UnionWith(bs.GetProvinces());
+            result.UnionWith(provinceMappings[unit].GetProvinces());
         }
         return result;
     }
