@@ -38,4 +38,26 @@ public class GameFolderTests
             StandIn.Load();
         }
     }
+
+    [Fact]
+    public void AUnitTypeWithoutItsSpeedStopsLoading()
+    {
+        string game = Path.Combine(Path.GetTempPath(), "standin-broken");
+        if (Directory.Exists(game))
+            Directory.Delete(game, true);
+        foreach (string file in Directory.GetFiles(StandIn.Game, "*", SearchOption.AllDirectories))
+        {
+            string copy = game + file.Substring(StandIn.Game.Length);
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        string units = Path.Combine(game, "units", "land.txt");
+        File.WriteAllText(units, File.ReadAllText(units).Replace("maximum_speed", "speed"));
+        AssetLoader.ModSelector.GamePath = game;
+        AssetLoader.CreateFileLocator();
+        AssetLoader.CreatePaths();
+        Assert.Throws<DataIOException>(() => AssetLoader.LoadAssets());
+        Assert.False(AssetLoader.IsAssetsLoaded());
+        StandIn.Load();
+    }
 }

@@ -14,7 +14,7 @@ static class StandIn
     /// <summary>Loads the stand-in game the way the program does at start (optionally with its mod).</summary>
     internal static void Load(string mod = "")
     {
-        if (loaded && AssetLoader.ModSelector.SelectedModFile == mod)
+        if (loaded && AssetLoader.ModSelector.GamePath == Game && AssetLoader.ModSelector.SelectedModFile == mod)
             return;
         string storage = AssetLoader.GetStoragePath();
         InternalSettings.SettingsFilePath = Path.Combine(storage, "internal.xml");

@@ -1052,7 +1052,7 @@ namespace App
 								locKey = parts[0] + "_" + parts[1];
 								AssetLoader.Localisation.TryGetValue(locKey, out localised);
 							}
-							models[modelIndex].Title = ((localised != null && localised.Length > 0) ? localised[1] : "");
+							models[modelIndex].Title = ((localised != null && localised.Length > 1) ? localised[1] : "");
 						}
 					}
 				}
