@@ -445,17 +445,17 @@ namespace App
 
         private void OpenManualClick(object sender, EventArgs e)
         {
-            goTo(ManualUrl);
+            OpenUrl(ManualUrl);
         }
 
         private void OpenHomePageClick(object sender, EventArgs e)
         {
-            goTo(HomeUrl);
+            OpenUrl(HomeUrl);
         }
 
         private void OpenBugReportsClick(object sender, EventArgs e)
         {
-            goTo(BugReportUrl);
+            OpenUrl(BugReportUrl);
         }
 
         private void OpenUnitMenuClick(object sender, EventArgs e)
@@ -479,7 +479,7 @@ namespace App
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (result == DialogResult.Yes)
             {
-                goTo(DownloadsUrl);
+                OpenUrl(DownloadsUrl);
             }
             // Asked whatever the first answer was. Answering No stores this version as suppressed
             // and hides the button.

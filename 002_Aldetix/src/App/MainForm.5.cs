@@ -1189,7 +1189,7 @@ namespace App
 			this.zoomOutButton.Name = "BtnSettings";
 			this.zoomOutButton.Size = new Size(0x24, 0x24);
 			this.zoomOutButton.Text = "Settings";
-			this.zoomOutButton.Click += new EventHandler(this.OnHelpRequested);
+			this.zoomOutButton.Click += new EventHandler(this.OpenSettingsClick);
 			this.gridButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
 			this.gridButton.Image = (Image) resources.GetObject("BtnScreenShot.Image");
 			this.gridButton.ImageScaling = ToolStripItemImageScaling.None;

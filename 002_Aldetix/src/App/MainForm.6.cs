@@ -458,7 +458,7 @@ namespace App {
 
 		private void saveFile(bool askForFileName) {
 			if (askForFileName) {
-				saveDialog.InitialDirectory = AssetLoader.ModSelector.SaveGamePath;
+				saveDialog.InitialDirectory = AssetLoader.ModSelector.SaveGamesPath;
 				saveDialog.FileName = statusText;
 				if (saveDialog.ShowDialog(this) == DialogResult.Cancel) {
 					return;
@@ -473,6 +473,7 @@ namespace App {
 				dialog.SetWindowText("Saving ...");
 				dialog.SetProgressRange(100, lineCount);
 				dialog.ClearMessages();
+				dialog.CenterOnForm(this);
 				// The existing file is moved aside before writing, so only a file already on disk
 				// is backed up.
 				if (AppSettings.Settings.BackupFiles == YesNoOption.Yes && File.Exists(statusText)) {

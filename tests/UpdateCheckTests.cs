@@ -1,0 +1,22 @@
+using System;
+using System.IO;
+using App.Units;
+using Xunit;
+
+public class UpdateCheckTests
+{
+    [Fact]
+    public void TheServedVersionReachesTheCallbackAndOnlyANewerOneCounts()
+    {
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, "1.3\n");
+        string served = null;
+        new UpdateChecker(new Uri(file).AbsoluteUri, text => served = text).CheckForUpdate();
+        File.Delete(file);
+
+        Assert.Equal("1.3\n", served);
+        Assert.True(UpdateChecker.IsNewer(served, "1.2.9+0abc"));
+        Assert.False(UpdateChecker.IsNewer(served, "1.3.0.0"));
+        Assert.False(UpdateChecker.IsNewer("not found", "1.0"));
+    }
+}
