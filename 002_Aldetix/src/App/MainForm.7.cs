@@ -85,6 +85,7 @@ namespace App {
 				AssetLoader.CreatePaths();
 				AssetLoader.LoadAssets();
 				generateFilterSets();
+				StartUpdateCheck();
 			} catch (Exception exception) {
 				AppLog.Logger.ErrorException("Loading the game failed", exception);
 				MessageBox.Show(this, "Loading the game from " + gamePath + " failed: " + exception.Message, "Loading failed", MessageBoxButtons.OK, MessageBoxIcon.Stop);
