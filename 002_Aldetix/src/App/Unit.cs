@@ -1202,7 +1202,7 @@ namespace App
 			return node.setElements[0].Value;
 		}
 
-		private void SetName(string value)
+		internal void SetName(string value)
 		{
 			name = value;
 			Data.setElements[1].Value = "\"" + value + "\"";

@@ -11,5 +11,6 @@ namespace App.Events
         Bottom = 1,
         Left = 2,
         Right = 3,
+        Center = 4,
     }
 }

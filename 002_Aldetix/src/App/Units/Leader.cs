@@ -362,9 +362,16 @@ namespace App.Units {
 				} else {
 					Rank = newRank;
 					// Reaching this line requires an active leader or a placeholder, so every
-					// non-placeholder here has assignment data.
+					// non-placeholder here has assignment data. A block without a rank gets one,
+					// after its id.
 					if (!IsPlaceholder) {
-						assignmentData.GetChild("rank").Value = Rank.ToString(CultureInfo.InvariantCulture);
+						ConfigNode rankNode = assignmentData.GetChild("rank");
+						if (rankNode == null) {
+							rankNode = new ConfigNode("rank");
+							rankNode.Parent = assignmentData;
+							assignmentData.setElements.Insert(assignmentData.getFieldIndex("id") + 1, rankNode);
+						}
+						rankNode.Value = Rank.ToString(CultureInfo.InvariantCulture);
 					}
 					if (AssignedUnit != null) {
 						int lef = AssignedUnit.GetRequiredRank();

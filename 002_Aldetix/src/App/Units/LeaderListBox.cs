@@ -953,7 +953,8 @@ namespace App.Units
             {
                 if (e.ColumnIndex == AssignmentColumn)
                 {
-                    RaiseAction(LayerKind.EffectsAlt);
+                    // The row is the selected unit's leader, whichever rows the list has selected.
+                    RaiseAction(LayerKind.EffectsAlt, new System.Collections.Generic.List<string> { selectedUnit.AssignedLeader.GetIdentifier() });
                 }
                 else
                 {
