@@ -19,7 +19,7 @@ namespace App
 			RenameContext context = new RenameContext();
 			context.Unit = unit;
 			context.Form = this;
-			AppLog.Logger.Debug("Action:RenameElement (" + context.Unit.GetName() + ")");
+			AppLog.Logger.Debug("Action:RenameElement (" + context.Unit.Name + ")");
 			context.Dialog = new RenameDialog();
 			context.Dialog.NameAccepted += context.OnNameAccepted;
 			// Centres the dialog over detailMap, converted to screen coordinates because Show
@@ -27,7 +27,7 @@ namespace App
 			Point point = base.PointToScreen(new Point(this.detailMap.Left + (this.detailMap.Width - context.Dialog.Width) / 2, this.detailMap.Top + (this.detailMap.Height - context.Dialog.Height) / 2));
 			// The name is applied through context.OnNameAccepted when the user accepts, not when
 			// this method returns.
-			context.Dialog.Show(this, "Rename " + context.Unit.GetName(), context.Unit.GetName(), Aldetix.Hoi3.Art.Filters2.FilterManager.getNameAndTemplateFromAll(context.Unit.Ruleset.CountryTag, context.Unit.GetFormationType()), point, true, true);
+			context.Dialog.Show(this, "Rename " + context.Unit.Name, context.Unit.Name, Aldetix.Hoi3.Art.Filters2.FilterManager.getNameAndTemplateFromAll(context.Unit.Ruleset.CountryTag, context.Unit.Formation), point, true, true);
 		}
 
 		/// <summary>
@@ -137,7 +137,7 @@ namespace App
 		private void SetUnitName(Unit unit, string name)
 		{
 			unit.SetName(name);
-			this.SearchTree(unit, this.formationTree.Nodes).Text = unit.Name;
+			this.SearchTree(unit, this.formationTree.Nodes).Text = unit.GetSymbol() + " " + unit.Name;
 			if (unit.AssignedLeader.IsActive)
 			{
 				this.treeBuilder.OnLeaderChanged(unit.AssignedLeader);
@@ -417,9 +417,8 @@ namespace App
 				ActionLog actionResult = new ActionLog("Auto Rename Elements");
 				foreach (Unit unit in units)
 				{
-					// A unit yields its subordinate units; anything else yields its own Units
-					// list.
-					List<Unit> elements = unit.IsUnit ? unit.Units : unit.Units;
+					// A regiment (IsUnit) yields itself; a formation yields its regiments.
+					List<Unit> elements = unit.IsUnit ? unit.AsList() : unit.Units;
 					foreach (Unit element in elements)
 					{
 						bool renamed = false;
@@ -569,8 +568,10 @@ namespace App
 				{
 					if (leader.IsActive && unit.AssignedLeader != leader)
 					{
-						this.TransferLeader(leader, unit.GetHeadquarters());
-						this.RemoveEmptyLeaderElement(unit.Units, leader.AsList(), false);
+						// The new level took the leader off the unit: the leader gets the rank the
+						// level needs and is given the unit again.
+						this.SetLeaderRank(leader, unit.GetRequiredRank());
+						this.AssignLeaders(unit.AsList(), leader.AsList(), false);
 					}
 					else
 					{

@@ -769,7 +769,7 @@ namespace App
 
         private void ShowSelectedUnitClick(object sender, EventArgs e)
         {
-            AutoAssignLeaders(absorbTarget.AsList(), false, true);
+            RenameUnit(absorbTarget, activeMap);
         }
 
         private void FilterOneMouseDown(object sender, MouseEventArgs e)
@@ -872,7 +872,11 @@ namespace App
         {
             if (e.Button == MouseButtons.Right)
             {
-                AutoAssignLeaders(selectedUnits, true, false);
+                // One rename window a selected unit; each renames its own unit.
+                foreach (Unit unit in selectedUnits)
+                {
+                    RenameUnit(unit, detailMap);
+                }
             }
         }
 

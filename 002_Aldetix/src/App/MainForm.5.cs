@@ -484,12 +484,15 @@ namespace App
 			this.contextRegroupItem.Name = "miRank3";
 			this.contextRegroupItem.Size = new Size(0x6d, 0x16);
 			this.contextRegroupItem.Text = "Rank 3";
+			this.contextRegroupItem.Click += new EventHandler(this.SetLeaderRankClick);
 			this.contextSupplyItem.Name = "miRank2";
 			this.contextSupplyItem.Size = new Size(0x6d, 0x16);
 			this.contextSupplyItem.Text = "Rank 2";
+			this.contextSupplyItem.Click += new EventHandler(this.SetLeaderRankClick);
 			this.contextFlankItem.Name = "miRank1";
 			this.contextFlankItem.Size = new Size(0x6d, 0x16);
 			this.contextFlankItem.Text = "Rank 1";
+			this.contextFlankItem.Click += new EventHandler(this.SetLeaderRankClick);
 			this.contextSelectItem.DropDownItems.AddRange(new ToolStripItem[] { this.theatreItem, this.contextGuardItem, this.contextPatrolItem, this.contextHoldItem });
 			this.contextSelectItem.Name = "miSetHqAndLeaderLevel";
 			this.contextSelectItem.Size = new Size(0x105, 0x16);

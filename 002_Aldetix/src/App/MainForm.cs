@@ -84,8 +84,6 @@ namespace App
 		private FilterEditor.MapView mapOverview;
 		private FilterEditor.MapView mapInset;
 		private FilterEditor.MapView activeMap;
-		private EventHandler selectAllHandler;
-		private EventHandler selectNoneHandler;
 		private DragCursorSet actionState;
 		private Control focusedControl;
 		private object hoverTarget;
@@ -401,9 +399,9 @@ namespace App
 					this.contextAttackItem.Enabled = canChangeHq && !this.absorbTarget.AssignedLeader.IsPlaceholder;
 					this.contextAttackItem.Visible = true;
 					this.contextCopyItem.Visible = true;
-					this.A(this.contextCopyItem, this.ShowSelectedUnitClick, this.selectAllHandler);
+					this.BuildElementMenu(this.contextCopyItem, this.ShowSelectedUnitClick, this.OpenUnitMenuClick);
 					this.contextPasteItem.Visible = true;
-					this.A(this.contextPasteItem, this.OpenSelectedUnitClick, this.selectNoneHandler);
+					this.BuildElementMenu(this.contextPasteItem, this.OpenSelectedUnitClick, this.ShowUnitMenuClick);
 					// Expeditionary formations cannot follow.
 					this.contextFollowItem.Enabled = !this.absorbTarget.IsExpeditionary;
 					this.contextFollowItem.Visible = true;
