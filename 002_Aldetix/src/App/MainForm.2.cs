@@ -36,7 +36,7 @@ namespace App
 		/// </summary>
 		private void AutoRenameUnits(List<Unit> units, bool selectRenamed, bool renameProtected)
 		{
-			this.BeginShowProgressBar();
+			this.CancelPickMode();
 			if (units.Count == 0)
 			{
 				return;
@@ -44,7 +44,7 @@ namespace App
 			bool showWarning = false;
 			// A single unit never asks for confirmation, and batch confirmation can be turned off
 			// in settings.
-			if (units.Count == 1 || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to rename the " + this.selectedUnits.Count + " selected units?", "Autorename units", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+			if (units.Count == 1 || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to rename the " + units.Count + " selected units?", "Autorename units", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				AppLog.Logger.Debug(string.Concat(new object[]
 				{
@@ -153,7 +153,7 @@ namespace App
 			// reported afterwards.
 			List<Unit> oldElements = new List<Unit>(unit.Elements);
 			TaggedReference transactionStatus = unit.ChangeHqLevel(type);
-			if (transactionStatus.Owner == ActionState.Success)
+			if (transactionStatus.Owner == InternalState.Initial)
 			{
 				this.addLogEntry("{1} is now HQ at the " + AssetLoader.FormationPlainNames[(int)unit.Formation] + " level", unit, null, LogLevel.Warning);
 				// A changed superior means the unit itself was detached; otherwise only elements
@@ -226,7 +226,7 @@ namespace App
 						{
 							// A null result counts that one HQ as failed; the loop still goes on
 							// to the remaining amount.
-							result = Unit.CreateHq(this.formation, parent, type, createHqDialog.Balance.ToString(CultureInfo.InvariantCulture));
+							result = Unit.CreateHq(this.formation, parent, type, createHqDialog.ProvinceId.ToString(CultureInfo.InvariantCulture));
 							if (result != null)
 							{
 								// The regiment is filled before Recalculate so that the HQ totals
@@ -237,7 +237,7 @@ namespace App
 								// The HQ is named among all units and its regiment among
 								// sub-units, so names only need to be free within each group.
 								this.AssignName(result, this.formation.GetSortedUnits(), createHqDialog.DefaultName, AppSettings.Settings.HQDefaultName);
-								this.AssignName(result.Units[0], this.formation.GetSubUnits(), createHqDialog.RegementDefaultName, AppSettings.Settings.HQRegDefaultName);
+								this.AssignName(result.Units[0], this.formation.GetSubUnits(), createHqDialog.RegimentDefaultName, AppSettings.Settings.HQRegDefaultName);
 								if (this.autoStaff)
 								{
 									result.SetStatic(true);
@@ -274,23 +274,24 @@ namespace App
 			int provinceId;
 			// A unit on a carrier or in a sea province cannot supply the key, so the first land
 			// province controlled by the country is used instead.
-			if (unit != null && unit.Carrier == null && !AssetLoader.MapBuilder.Provinces[unit.CurrentProvince].IsSea)
+			if (unit != null && unit.Carrier == null && !AssetLoader.MapBuilder.provincesById[unit.CurrentProvince].IsSea)
 			{
 				provinceId = unit.CurrentProvince;
 			}
 			else
 			{
-				Dictionary<int, Province>.Enumerator enumerator = AssetLoader.MapBuilder.Provinces.GetEnumerator();
-				while (true)
+				Dictionary<int, Province>.Enumerator enumerator = AssetLoader.MapBuilder.provincesById.GetEnumerator();
+				// With no such province the key stays 0.
+				provinceId = 0;
+				while (enumerator.MoveNext())
 				{
-					enumerator.MoveNext();
 					Province province = enumerator.Current.Value;
 					if (!province.IsSea && province.Controller.Equals(country.CountryTag))
 					{
+						provinceId = enumerator.Current.Key;
 						break;
 					}
 				}
-				provinceId = enumerator.Current.Key;
 			}
 			return provinceId;
 		}
@@ -320,7 +321,7 @@ namespace App
 
 		internal void DisbandUnits(List<Unit> units)
 		{
-			this.BeginShowProgressBar();
+			this.CancelPickMode();
 			if (units.Count == 0)
 			{
 				return;
@@ -330,11 +331,11 @@ namespace App
 			{
 				// A single unit asks only when ConfirmDisband is on; several units can also skip
 				// the prompt through ConfirmBatchActions.
-				confirmed = (AppSettings.Settings.ConfirmDisband == YesNoOption.No || MessageBox.Show(this, "Do you want to disband " + this.selectedUnits[0].Name + "?", "Disband Unit", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
+				confirmed = (AppSettings.Settings.ConfirmDisband == YesNoOption.No || MessageBox.Show(this, "Do you want to disband " + units[0].Name + "?", "Disband Unit", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
 			}
 			else
 			{
-				confirmed = (AppSettings.Settings.ConfirmDisband == YesNoOption.No || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to disband the " + this.selectedUnits.Count + " selected units?", "Disband Units", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
+				confirmed = (AppSettings.Settings.ConfirmDisband == YesNoOption.No || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to disband the " + units.Count + " selected units?", "Disband Units", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes);
 			}
 			if (confirmed)
 			{
@@ -352,7 +353,7 @@ namespace App
 				for (int i = units.Count - 1; i >= 0; i--)
 				{
 					TaggedReference transactionStatus = this.DisbandUnit(units[i]);
-					if (transactionStatus.Owner == ActionState.Success)
+					if (transactionStatus.Owner == InternalState.Initial)
 					{
 						// DisbandUnit stores the released manpower as a float in Tag, which is
 						// only set on success.
@@ -372,8 +373,8 @@ namespace App
 
 		private TaggedReference DisbandUnit(Unit unit)
 		{
-			TaggedReference transactionStatus = unit.Disband();
-			if (transactionStatus.Owner == ActionState.Success)
+			TaggedReference transactionStatus = unit.CanDisband();
+			if (transactionStatus.Owner == InternalState.Initial)
 			{
 				if (unit.Formation == FormationType.theatre)
 				{
@@ -387,7 +388,7 @@ namespace App
 				// The leader is read before the manpower is released, so the tree can still update
 				// that leader afterwards.
 				Leader leader = unit.AssignedLeader;
-				transactionStatus.Tag = unit.ReleaseManpower();
+				transactionStatus.Tag = unit.Disband();
 				this.treeBuilder.OnLeaderChanged(leader);
 				this.DeselectKilledElement(unit);
 			}
@@ -396,13 +397,13 @@ namespace App
 
 		private void AutoRenameElements(List<Unit> units, bool selectRenamed, bool renameProtected)
 		{
-			this.BeginShowProgressBar();
+			this.CancelPickMode();
 			if (units.Count == 0)
 			{
 				return;
 			}
 			bool showWarning = false;
-			if (units.Count == 1 || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to rename the elements of the " + this.selectedUnits.Count + " selected units?", "Autorename elements", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+			if (units.Count == 1 || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to rename the elements of the " + units.Count + " selected units?", "Autorename elements", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				AppLog.Logger.Debug(string.Concat(new object[]
 				{
@@ -488,13 +489,13 @@ namespace App
 		/// </summary>
 		private void ExplodeUnits(List<Unit> units)
 		{
-			this.BeginShowProgressBar();
+			this.CancelPickMode();
 			if (units.Count == 0)
 			{
 				return;
 			}
 			ActionLog actionResult = new ActionLog("Explode");
-			if (units.Count == 1 || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to explode the " + this.selectedUnits.Count + " selected units?", "Explode Units", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+			if (units.Count == 1 || AppSettings.Settings.ConfirmBatchActions == YesNoOption.No || MessageBox.Show(this, "Do you want to explode the " + units.Count + " selected units?", "Explode Units", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				AppLog.Logger.Debug(string.Concat(new object[]
 				{
@@ -517,7 +518,7 @@ namespace App
 					{
 						// target and source hold the values from the last transfer made for this
 						// unit.
-						actionResult.Changes.Add(new ReportEntry(transferStatus.target, "Exploded " + transferStatus.source.GetName()));
+						actionResult.Changes.Add(new ReportEntry(transferStatus.target, "Exploded " + transferStatus.source.Name));
 					}
 					else if (transferStatus.source != null)
 					{
@@ -559,13 +560,13 @@ namespace App
 			}));
 			Leader leader = unit.AssignedLeader;
 			TaggedReference transactionStatus = leader.CanChangeField(Leader.LeaderAspect.HqLevel);
-			if (transactionStatus.Owner == ActionState.Success)
+			if (transactionStatus.Owner == InternalState.Initial)
 			{
 				transactionStatus = leader.CanChangeField(Leader.LeaderAspect.Rank);
 			}
-			if (transactionStatus.Owner == ActionState.Success)
+			if (transactionStatus.Owner == InternalState.Initial)
 			{
-				if (this.ChangeHqLevel(unit, type).Owner == ActionState.Success)
+				if (this.ChangeHqLevel(unit, type).Owner == InternalState.Initial)
 				{
 					if (leader.IsActive && unit.AssignedLeader != leader)
 					{
@@ -609,13 +610,13 @@ namespace App
 			}
 			if (transferStatus.target != null)
 			{
-				// Keeps the target's units ordered by province after new ones are added.
-				transferStatus.target.Units.Sort(Unit.CompareByProvince);
+				// Keeps the target's units in the usual order (Unit.Compare) after new ones are added.
+				transferStatus.target.Units.Sort(Unit.Compare);
 			}
-			if (AppSettings.Settings.AutoMatchAirAndNavalLeaderRanks == PerformWhen.Off)
+			if (AppSettings.Settings.AutoMatchAirAndNavalLeaderRanks == YesNoOption.Yes)
 			{
 				transferStatus.sourceAutoRankChangeSuccessful = transferStatus.sourceParentUnit.SyncRankToUnit();
-				transferStatus.targetAutoRankChangeSuccessful = transferStatus.target != null && transferStatus.target.GetLeader().SyncRankToUnit();
+				transferStatus.targetAutoRankChangeSuccessful = transferStatus.target != null && transferStatus.target.AssignedLeader.SyncRankToUnit();
 			}
 			long flags = RefreshFlags.Tree | RefreshFlags.Selection | RefreshFlags.Maps;
 			// The selection after refresh follows what happened: a dissolved source clears it or
@@ -671,7 +672,7 @@ namespace App
 			}
 			if (transferStatus.targetAutoRankChangeSuccessful)
 			{
-				this.treeBuilder.OnLeaderChanged(transferStatus.target.GetLeader());
+				this.treeBuilder.OnLeaderChanged(transferStatus.target.AssignedLeader);
 			}
 			this.handleRefresh(flags);
 			ActionLog actionResult = new ActionLog("");
@@ -692,7 +693,7 @@ namespace App
 			// The two settings decide whether transfers are limited to the same province and
 			// whether the attack delay is ignored.
 			TaggedReference transactionStatus = element.TransferElement(target, AppSettings.Settings.LimitTransfersToSameProvince == RuleEnforcement.Strict, AppSettings.Settings.IgnoreAttackDelay == RuleEnforcement.Relaxed);
-			if (transactionStatus.Owner == ActionState.Success)
+			if (transactionStatus.Owner == InternalState.Initial)
 			{
 				transferStatus.target = element.Superior;
 				// The flags are only ever set to true here, so they build up over every element
@@ -700,8 +701,8 @@ namespace App
 				transferStatus.targetCreated |= (target == null);
 				// A source whose Data became null after the transfer has been dissolved.
 				transferStatus.sourceDone |= (transferStatus.source != null && transferStatus.source.Data == null);
-				// Set when the source survives but all its sub-elements are now plain elements.
-				transferStatus.sourceUpgraded |= (transferStatus.source != null && !transferStatus.sourceDone && transferStatus.source.AreAllSubElementsElements());
+				// Set when the source survives with a single element, so it shows at the level below.
+				transferStatus.sourceUpgraded |= (transferStatus.source != null && !transferStatus.sourceDone && transferStatus.source.IsSingleDivision());
 				if (target == null)
 				{
 					// A null target means TransferTo created a new unit, which is named after its
@@ -720,10 +721,10 @@ namespace App
 				{
 					if (transferStatus.source.Data == null)
 					{
-						this.PrintMessage("Transferred " + element.Name + " from " + transferStatus.source.GetName() + " (disbanded) to {1}", transferStatus.target, null, LogLevel.Warning);
+						this.addLogEntry("Transferred " + element.Name + " from " + transferStatus.source.Name + " (disbanded) to {1}", transferStatus.target, null, LogLevel.Warning);
 						return;
 					}
-					this.PrintMessage("Transferred " + element.Name + " from {1} to {2}", transferStatus.source, transferStatus.target, LogLevel.Warning);
+					this.addLogEntry("Transferred " + element.Name + " from {1} to {2}", transferStatus.source, transferStatus.target, LogLevel.Warning);
 					return;
 				}
 			}
@@ -737,10 +738,10 @@ namespace App
 				{
 					if (target == null)
 					{
-						this.PrintMessage("Could not transfer " + element.Name + " from {1} to new brigade", transferStatus.source, null, LogLevel.Info);
+						this.addLogEntry("Could not transfer " + element.Name + " from {1} to new brigade", transferStatus.source, null, LogLevel.Info);
 						return;
 					}
-					this.PrintMessage("Could not transfer " + element.Name + " from {1} to {2}", transferStatus.source, target, LogLevel.Info);
+					this.addLogEntry("Could not transfer " + element.Name + " from {1} to {2}", transferStatus.source, target, LogLevel.Info);
 				}
 			}
 		}
@@ -751,14 +752,14 @@ namespace App
 			{
 				// Deploy targets are filtered by whether the pending units include water and land
 				// units.
-				bool onWater = UnitQueries.ContainsAny(this.pendingUnits, RecruitMode.AutoAlt);
-				bool onLand = UnitQueries.ContainsAny(this.pendingUnits, RecruitMode.Manual);
-				SortedDictionary<string, Province> targets = AssetLoader.MapBuilder.GetDeployTargets(onWater, onLand);
+				bool onWater = UnitQueries.HasRecruitMode(this.pendingUnits, RecruitMode.AutoAlt);
+				bool onLand = UnitQueries.HasRecruitMode(this.pendingUnits, RecruitMode.Manual);
+				SortedDictionary<string, Province> targets = AssetLoader.MapBuilder.SelectIndex(onWater, onLand);
 				deployDialog.Setup("Deploy to", new List<string>(targets.Keys), null);
 				if (deployDialog.ShowDialog(this) == DialogResult.OK)
 				{
 					// The dialog returns a province name, which is looked up to get the ID.
-					int provinceId = AssetLoader.MapBuilder.ProvincesByName[deployDialog.Theatre].ProvinceId;
+					int provinceId = AssetLoader.MapBuilder.allByLabel[deployDialog.GetSelection()].ProvinceId;
 					this.TransferElementsToTheatre(this.pendingUnits, provinceId);
 				}
 			}
@@ -766,20 +767,29 @@ namespace App
 
 		private void AbsorbTheatres()
 		{
-			this.BeginShowProgressBar();
+			this.CancelPickMode();
 			using (AbsorbTheatresDialog absorbDialog = new AbsorbTheatresDialog())
 			{
 				if (absorbDialog.ShowDialog(this, this.absorbTarget) == DialogResult.OK)
 				{
 					AppLog.Logger.Debug("Action:AbsorbTheatres (" + this.absorbTarget.Name + ")");
 					List<Unit> theatres = UnitQueries.FilterByType(this.selectedUnits, FormationType.theatre);
+					if (!theatres.Contains(this.absorbTarget))
+					{
+						theatres.Add(this.absorbTarget);
+					}
 					// The registry must hold the selected theatres before their areas are merged
 					// into absorbTarget.
 					TerritoryRegistry.Initialize(theatres);
-					TerritoryRegistry.MergeAreas(this.absorbTarget, theatres);
+					TerritoryRegistry.MergeUnits(this.absorbTarget, theatres);
 					ActionLog actionResult = new ActionLog("Absorb Theatres");
 					for (int i = theatres.Count - 1; i >= 0; i--)
 					{
+						// absorbTarget keeps its area and is neither disbanded nor deselected.
+						if (theatres[i] == this.absorbTarget)
+						{
+							continue;
+						}
 						if (absorbDialog.AttachUnits)
 						{
 							foreach (Unit theatre in theatres)
@@ -840,7 +850,7 @@ namespace App
 			foreach (Unit current2 in list2)
 			{
 				this.DeselectKilledElement(current2);
-				this.RefreshSelection();
+				this.handleRefresh(RefreshFlags.Selection);
 				list.Remove(current2);
 			}
 			foreach (Unit current3 in list)
@@ -884,7 +894,7 @@ namespace App
 					{
 						actionResult.Changes.Add(new ReportEntry("Sent " + current.Name + " to " + countrySelectionDialog.Selection));
 						this.DeselectKilledElement(current);
-						this.RefreshSelection();
+						this.handleRefresh(RefreshFlags.Selection);
 						list.Remove(current);
 					}
 					foreach (Unit current2 in list)

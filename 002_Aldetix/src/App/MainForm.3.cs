@@ -534,7 +534,7 @@ namespace App
                 {
                     potentialAction = new TaggedReference();
                     // A formation can be detached only if it has a superior.
-                    potentialAction.Owner = draggedUnit.Superior != null ? InternalState.Allowed : InternalState.Denied;
+                    potentialAction.Owner = draggedUnit.Superior != null ? InternalState.Initial : InternalState.Loading;
                     potentialAction.Label = "Unit can be detached";
                 }
             }
@@ -544,13 +544,13 @@ namespace App
                 // The leader must be free to change assignment, and so must the leader already on
                 // the target formation.
                 potentialAction = leader.CanChangeField(Leader.LeaderAspect.Assignment);
-                if (potentialAction.Owner == InternalState.Allowed)
+                if (potentialAction.Owner == InternalState.Initial)
                 {
                     if (area != null)
                     {
                         potentialAction = area.AssignedLeader.CanChangeField(Leader.LeaderAspect.Assignment);
                     }
-                    if (potentialAction.Owner == InternalState.Allowed)
+                    if (potentialAction.Owner == InternalState.Initial)
                     {
                         if (area == null)
                         {
@@ -575,7 +575,7 @@ namespace App
             }
             StatusLog.SetHint(potentialAction.Label);
 
-            if (potentialAction.Owner == InternalState.Allowed)
+            if (potentialAction.Owner == InternalState.Initial)
             {
                 if (leader != null)
                 {
@@ -655,9 +655,8 @@ namespace App
                 }
                 else
                 {
-                    // A formation dropped on empty map goes through SelectMapItems instead of a
-                    // detach call.
-                    SelectMapItems(unit.AsList(), false);
+                    // A formation dropped on empty map is detached.
+                    DetachUnits(unit.AsList(), false);
                 }
             }
             else if (e.Data.GetDataPresent(typeof(Leader)))
@@ -699,7 +698,7 @@ namespace App
                     }
                     if (image != null)
                     {
-                        actionState = new ActionState(image, 15);
+                        actionState = new DragCursorSet(image, 15);
                     }
                 }
             }

@@ -737,6 +737,13 @@ namespace App
 			this.detailMap.MouseClick += new MouseEventHandler(this.OnMapMouseDown);
 			this.detailMap.MouseMove += new MouseEventHandler(this.HandleMapHover);
 			this.detailMap.Resize += new EventHandler(this.ResizeChartsToWidth);
+			this.detailMap.MouseClick += new MouseEventHandler(this.PickTargetOnMap);
+			this.detailMap.AddDragStartedHandler(this.StartDragCursor);
+			this.detailMap.DragDrop += new DragEventHandler(this.HandleDragDropOnMap);
+			this.detailMap.DragEnter += new DragEventHandler(this.HandleDragOverMap);
+			this.detailMap.DragOver += new DragEventHandler(this.HandleDragOverMap);
+			this.detailMap.GiveFeedback += new GiveFeedbackEventHandler(this.UseCustomDragCursors);
+			this.detailMap.QueryContinueDrag += new QueryContinueDragEventHandler(this.EndDragCursor);
 			this.secondaryTabs.Controls.Add(this.infoTab);
 			this.secondaryTabs.Controls.Add(this.legendTab);
 			this.secondaryTabs.Controls.Add(this.historyTab);
@@ -992,6 +999,7 @@ namespace App
 			this.compactButton.Name = "BtnUpgrade";
 			this.compactButton.Size = new Size(0x24, 0x25);
 			this.compactButton.Text = "toolStripButton1";
+			this.compactButton.Click += new EventHandler(this.ShowOrderDialog);
 			this.collapseButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
 			this.collapseButton.Image = (Image) resources.GetObject("BtnHqStance.Image");
 			this.collapseButton.ImageScaling = ToolStripItemImageScaling.None;
@@ -1026,7 +1034,7 @@ namespace App
 			this.lockButton.Name = "BtnExpeditionary";
 			this.lockButton.Size = new Size(0x24, 0x25);
 			this.lockButton.Text = "toolStripButton1";
-			this.lockButton.Click += new EventHandler(this.OnPinSelectedClicked);
+			this.lockButton.Click += new EventHandler(this.ReturnExpeditionaryClick);
 			this.lockButton.MouseUp += new MouseEventHandler(this.OnRightClickDetachUnits);
 			this.menuSeparatorN.Name = "sepTag";
 			this.menuSeparatorN.Size = new Size(6, 40);

@@ -420,9 +420,8 @@ namespace App
 					this.theatreOnlyItem.Enabled = this.absorbTarget.Formation == FormationType.theatre;
 					this.armyGroupItem.Enabled = (this.absorbTarget.Formation == FormationType.theatre) || (this.absorbTarget.Formation == FormationType.armygroup);
 					this.commandRangeItem.Enabled = ((this.absorbTarget.Formation == FormationType.theatre) || (this.absorbTarget.Formation == FormationType.armygroup)) || (this.absorbTarget.Formation == FormationType.army);
-					// The plain theatre item appears only when extended theatre commands are off.
-					// extendedOptionItem and theatreItem cover the case where they are on.
-					this.extendedTheatreItem.Visible = (AppSettings.Settings.ExtendedTheatreCommands == YesNoOption.No) && (this.absorbTarget.Formation == FormationType.theatre);
+					// Changing a theatre's area is one of the extended theatre commands.
+					this.extendedTheatreItem.Visible = (AppSettings.Settings.ExtendedTheatreCommands == YesNoOption.Yes) && (this.absorbTarget.Formation == FormationType.theatre);
 					// Other selected theatres, excluding the target itself. extendedPlainItem is
 					// enabled only if at least one remains.
 					List<Unit> lst = UnitQueries.a(this.selectedUnits, FormationType.theatre);
@@ -668,7 +667,7 @@ namespace App
 		
 		private void SetViewMode(object sender, System.EventArgs e)
 		{
-			this.SetPickMode(MapViewFilter.FI);
+			this.SetPickMode(MapViewFilter.RebaseToCarrier);
 		}
 		
 		private void OnDisplayModeChanged(object sender, System.EventArgs e)
@@ -712,13 +711,21 @@ namespace App
 		}
 		
 		/// <summary>
-		/// The dialog receives the selected units after UnitQueries.e has processed them, together
-		/// with the current country.
+		/// The dialog receives the elements of the selected units, together with the current
+		/// country, and upgrades those the user leaves ticked.
 		/// </summary>
 		private void ShowOrderDialog(object sender, System.EventArgs e)
 		{
-			OrderDialog dialog = new OrderDialog();
-			dialog.A(this, UnitQueries.e(this.selectedUnits), this.formation);
+			using (OrderDialog dialog = new OrderDialog())
+			{
+				ActionLog log = dialog.ShowFor(this, UnitQueries.GetElements(this.selectedUnits), this.formation);
+				if (log != null)
+				{
+					this.handleRefresh(RefreshFlags.View | RefreshFlags.InfoPanel);
+					this.addLogEntries(log);
+					this.AddActionResultToHistory(log);
+				}
+			}
 		}
 		
 		/// <summary>

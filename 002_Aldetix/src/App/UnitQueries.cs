@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Aldetix.Hoi3.Art.Core;
+using App.Units;
 
 namespace App
 {
@@ -49,6 +50,36 @@ namespace App
 				}
 				return false;
 			});
+		}
+
+		/// <summary>The elements of one unit type (Unit.TypeIndex).</summary>
+		internal static List<Unit> OfSameType(List<Unit> units, int typeIndex)
+		{
+			return units.FindAll(unit => unit.TypeIndex == typeIndex);
+		}
+
+		/// <summary>Whether any unit is of the domain: land (Auto), air (AutoAlt) or naval (Manual).</summary>
+		internal static bool HasRecruitMode(List<Unit> units, RecruitMode domain)
+		{
+			return units.Exists(unit => unit.Domain == domain);
+		}
+
+		/// <summary>The tagged units (Unit.Marked).</summary>
+		internal static List<Unit> GetFlaggedUnits(List<Unit> units)
+		{
+			return units.FindAll(unit => unit.Marked);
+		}
+
+		/// <summary>Whether any unit is an HQ, whose AI and stances can be set.</summary>
+		internal static bool ContainsHq(List<Unit> units)
+		{
+			return units.Exists(unit => unit.IsHq());
+		}
+
+		/// <summary>Whether any unit is a group of CAGs, which can rebase to a carrier.</summary>
+		internal static bool ContainsCagGroup(List<Unit> units)
+		{
+			return units.Exists(unit => unit.IsCagGroup());
 		}
 	}
 }

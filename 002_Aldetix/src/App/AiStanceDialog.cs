@@ -1,0 +1,75 @@
+using System;
+using System.Windows.Forms;
+
+namespace App
+{
+	/// <summary>
+	/// Sets whether an HQ is under AI control and the stances of its plan: land, air and naval.
+	/// With "apply to all" ticked, the caller gives the same settings to the remaining HQs.
+	/// </summary>
+	internal class AiStanceDialog : DialogLayout
+	{
+		private readonly CheckBox aiControlled = new CheckBox { Text = "Under AI control" };
+		private readonly ComboBox stance = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+		private readonly ComboBox primaryFormat = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+		private readonly ComboBox secondaryFormat = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+		private readonly CheckBox applyToAll = new CheckBox { Text = "Apply to all remaining HQs" };
+
+		internal AiStanceDialog()
+		{
+			AddRow(null, aiControlled);
+			AddRow("Stance", stance);
+			AddRow("Air stance", primaryFormat);
+			AddRow("Naval stance", secondaryFormat);
+			AddRow(null, applyToAll);
+			AddButtons();
+			foreach (object value in Enum.GetValues(typeof(Unit.ElementKind)))
+			{
+				stance.Items.Add(value);
+			}
+			foreach (object value in Enum.GetValues(typeof(Unit.CardFormat)))
+			{
+				primaryFormat.Items.Add(value);
+				secondaryFormat.Items.Add(value);
+			}
+		}
+
+		internal DialogResult ShowFor(IWin32Window owner, string title, bool isAiControlled, Unit.ElementKind currentStance, Unit.CardFormat primary, Unit.CardFormat secondary, bool toAll)
+		{
+			Text = title;
+			aiControlled.Checked = isAiControlled;
+			// A stance the save holds outside the known values leaves the list unchosen; OK then
+			// keeps the first value.
+			stance.SelectedItem = currentStance;
+			primaryFormat.SelectedItem = primary;
+			secondaryFormat.SelectedItem = secondary;
+			applyToAll.Checked = toAll;
+			return ShowDialog(owner);
+		}
+
+		internal bool GetAiControlled()
+		{
+			return aiControlled.Checked;
+		}
+
+		internal Unit.ElementKind GetStance()
+		{
+			return stance.SelectedItem != null ? (Unit.ElementKind)stance.SelectedItem : default(Unit.ElementKind);
+		}
+
+		internal Unit.CardFormat GetPrimaryFormat()
+		{
+			return primaryFormat.SelectedItem != null ? (Unit.CardFormat)primaryFormat.SelectedItem : default(Unit.CardFormat);
+		}
+
+		internal Unit.CardFormat GetSecondaryFormat()
+		{
+			return secondaryFormat.SelectedItem != null ? (Unit.CardFormat)secondaryFormat.SelectedItem : default(Unit.CardFormat);
+		}
+
+		internal bool GetApplyToAll()
+		{
+			return applyToAll.Checked;
+		}
+	}
+}
