@@ -655,9 +655,8 @@ namespace App
                 }
                 else
                 {
-                    // A formation dropped on empty map goes through SelectMapItems instead of a
-                    // detach call.
-                    SelectMapItems(unit.AsList(), false);
+                    // A formation dropped on empty map is detached.
+                    DetachUnits(unit.AsList(), false);
                 }
             }
             else if (e.Data.GetDataPresent(typeof(Leader)))
@@ -699,7 +698,7 @@ namespace App
                     }
                     if (image != null)
                     {
-                        actionState = new ActionState(image, 15);
+                        actionState = new DragCursorSet(image, 15);
                     }
                 }
             }
