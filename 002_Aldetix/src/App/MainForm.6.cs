@@ -572,7 +572,7 @@ namespace App {
 			if ((flags & RefreshFlags.Areas) == RefreshFlags.Areas) {
 				OperationalAreas.Rebuild();
 				foreach (Unit theatre in UnitQueries.FindByType(formation.GetUnitPool(), FormationType.theatre)) {
-					theatre.UpdateArea();
+					theatre.UpdateBackColor();
 				}
 			}
 			if ((flags & RefreshFlags.Highlights) == RefreshFlags.Highlights) {
@@ -709,9 +709,9 @@ namespace App {
 
 			// The distribute button depends only on the setting, not on the selection.
 			distributeButton.Enabled = AppSettings.Settings.EnableDivisionFactory == RuleEnforcement.Relaxed;
-			collapseButton.Enabled = b && UnitQueries.CanCollapse(selectedUnits);
+			collapseButton.Enabled = b && UnitQueries.ContainsHq(selectedUnits);
 			ungroupButton.Enabled = b;
-			mergeButton.Enabled = UnitQueries.CanMerge(selectedUnits);
+			mergeButton.Enabled = UnitQueries.ContainsCagGroup(selectedUnits);
 			// Lock is enabled only with the Relaxed setting and a non-empty selection.
 			lockButton.Enabled = AppSettings.Settings.EnableExpeditionaryActions != RuleEnforcement.Relaxed ? false : b;
 
