@@ -526,15 +526,15 @@ namespace App
 				}
 				this.pendingChange = RefreshMode.Clear;
 				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Layout | RefreshFlags.Status);
-				if (this.currentView == FilterCategory.VT_TREE && actionResult.Changes.Count > 0)
+				if (this.currentView == FilterCategory.Standard && actionResult.Changes.Count > 0)
 				{
-					this.selectedTab = this.defaultTab;
+					this.secondaryTabs.SelectedTab = this.defaultTab;
 				}
-				else if (this.currentView == FilterCategory.VT_ORGTREE)
+				else if (this.currentView == FilterCategory.Detail)
 				{
 					this.ShowUFViewClick();
 				}
-				else if (this.currentView == FilterCategory.VT_DETAIL && this.detailMode == FilterMode.DETAIL_ORGANISATION)
+				else if (this.currentView == FilterCategory.Detail && this.detailMode == FilterMode.Summary)
 				{
 					this.detailMap.ShowItem((IUnitRecord)((DetailsControl)(object)this.detailsPanel).SelectedObject, AttackKind.Siege, false);
 				}
@@ -914,9 +914,9 @@ namespace App
 				}
 			}
 			this.SetPinnedUnits(units, false);
-			// Saves the current view as the group kind before switching to the org tree.
+			// Saves the current view as the group kind before switching to Bulk grouped by formation.
 			this.groupKind = this.currentView;
-			this.SetView(FilterCategory.VT_ORGTREE, FilterMode.DETAIL_OVERVIEW);
+			this.SetFilterCategory(FilterCategory.Detail, FilterMode.Summary);
 			this.SetPickMode(MapViewFilter.SELECTED);
 		}
 	}

@@ -130,8 +130,8 @@ namespace App
 
         private void SaveFileClick(object sender, EventArgs e)
         {
-            // statsToSearch runs before the save, as it also does before filter clicks.
-            statsToSearch();
+            // Pick mode is cancelled before the save, as it also is before the layout buttons.
+            CancelPickMode();
             saveFile(true);
         }
 
@@ -164,7 +164,7 @@ namespace App
         {
             // Previews appear only while isBusy is set and the setting asks for previews on hover.
             if (isBusy
-                && AppSettings.Settings.OutlinerUnitTooltips == ToolTipMode.ShowOnHover)
+                && AppSettings.Settings.OutlinerUnitTooltips == YesNoOption.Yes)
             {
                 TreeNode target = formationTree.GetNodeAt(e.Location);
                 if (target != null && target.Tag != null)
@@ -438,9 +438,19 @@ namespace App
             }
         }
 
+        /// <summary>
+        /// BtnUnitTip turns the hover previews on or off; the next start keeps the choice.
+        /// </summary>
         private void ReloadOutlinerClick(object sender, EventArgs e)
         {
-            ReloadData();
+            isBusy = !isBusy;
+            redoButton.Checked = isBusy;
+            AppSettings.Settings.UnitTooltips = isBusy ? YesNoOption.Yes : YesNoOption.No;
+            if (!isBusy)
+            {
+                hideOutlinerToolTip();
+                hoverTarget = null;
+            }
         }
 
         private void OpenManualClick(object sender, EventArgs e)
@@ -774,46 +784,46 @@ namespace App
 
         private void FilterOneMouseDown(object sender, MouseEventArgs e)
         {
-            statsToSearch();
+            CancelPickMode();
             if (e.Button == MouseButtons.Left)
             {
-                selectStats(FilterCategory.First, FilterMode.Exclusive);
+                SetFilterCategory(FilterCategory.Standard, FilterMode.Cycle);
             }
             else if (e.Button == MouseButtons.Right
                 && (Control.ModifierKeys & Keys.Shift) != Keys.Shift
                 && (Control.ModifierKeys & Keys.Control) != Keys.Control)
             {
-                selectStats(FilterCategory.First);
+                SetFilterCategory(FilterCategory.Standard);
             }
         }
 
         private void FilterTwoMouseDown(object sender, MouseEventArgs e)
         {
-            statsToSearch();
+            CancelPickMode();
             if (e.Button == MouseButtons.Left)
             {
-                selectStats(FilterCategory.Second, FilterMode.Exclusive);
+                SetFilterCategory(FilterCategory.Detail, FilterMode.Cycle);
             }
             else if (e.Button == MouseButtons.Right
                 && (Control.ModifierKeys & Keys.Shift) != Keys.Shift
                 && (Control.ModifierKeys & Keys.Control) != Keys.Control)
             {
-                selectStats(FilterCategory.Second);
+                SetFilterCategory(FilterCategory.Detail);
             }
         }
 
         private void FilterThreeMouseDown(object sender, MouseEventArgs e)
         {
-            statsToSearch();
+            CancelPickMode();
             if (e.Button == MouseButtons.Left)
             {
-                selectStats(FilterCategory.Third, FilterMode.Exclusive);
+                SetFilterCategory(FilterCategory.Overlay, FilterMode.Cycle);
             }
             else if (e.Button == MouseButtons.Right
                 && (Control.ModifierKeys & Keys.Shift) != Keys.Shift
                 && (Control.ModifierKeys & Keys.Control) != Keys.Control)
             {
-                selectStats(FilterCategory.Third);
+                SetFilterCategory(FilterCategory.Overlay);
             }
         }
 

@@ -19,13 +19,13 @@ private void HandleShortcutKey(object sender, KeyEventArgs e){switch (e.KeyCode)
 /// The detail panel is collapsed first because the tabs are moved out of it into the floating
 /// window. Closing that window moves them back.
 /// </summary>
-private void ShowDetachedMapWindow(){if (!this.detailSplit.Panel2Collapsed){ToggleDetailPanel();}Form detachedForm = new Form();detachedForm.FormClosing += new FormClosingEventHandler(ReattachPanelOnClose);detachedForm.Controls.Add(this.secondaryTabs);detachedForm.Size = new Size(400, 800);detachedForm.Show();
+private void ShowDetachedMapWindow(){if (!this.detailSplit.Panel2Collapsed){toggleRightPanel();}Form detachedForm = new Form();detachedForm.FormClosing += new FormClosingEventHandler(ReattachPanelOnClose);detachedForm.Controls.Add(this.secondaryTabs);detachedForm.Size = new Size(400, 800);detachedForm.Show();
 }
 /// <summary>
 /// Re-adding the tabs reparents them from the closing form before it disposes its controls.
-/// ToggleDetailPanel then reopens the panel.
+/// toggleRightPanel then reopens the panel.
 /// </summary>
-private void ReattachPanelOnClose(object sender, FormClosingEventArgs e){this.detailSplit.Panel2.Controls.Add(secondaryTabs);ToggleDetailPanel();
+private void ReattachPanelOnClose(object sender, FormClosingEventArgs e){this.detailSplit.Panel2.Controls.Add(secondaryTabs);toggleRightPanel();
 }
 private void HandleRefreshRequest(object sender, EventArgs e){ReloadData();
 }
@@ -57,9 +57,9 @@ private void ShowUnitTransferDialog(object sender, EventArgs e){using (DivisionF
 }
 /// <summary>
 /// The last produced division becomes the log's focus unit. The pinned view is refreshed only in
-/// the Focused category.
+/// the Bulk category.
 /// </summary>
-private void ReportProducedDivisions(object sender, ItemsEventArgs e){long flags = RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Tree | RefreshFlags.Status;if (currentView == FilterCategory.Focused){flags |= RefreshFlags.View;}handleRefresh(flags);{var log = new ActionLog("Divisions produced by Divsion Builder");log.FocusUnit = e.Items()[e.Items().Count - 1];foreach (Unit unit in e.Items()){log.Changes.Add(new ReportEntry(unit, "Created {1}"));}RecordAction(log);addLogEntries(log);}
+private void ReportProducedDivisions(object sender, ItemsEventArgs e){long flags = RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Tree | RefreshFlags.Status;if (currentView == FilterCategory.Detail){flags |= RefreshFlags.View;}handleRefresh(flags);{var log = new ActionLog("Divisions produced by Divsion Builder");log.FocusUnit = e.Items()[e.Items().Count - 1];foreach (Unit unit in e.Items()){log.Changes.Add(new ReportEntry(unit, "Created {1}"));}RecordAction(log);addLogEntries(log);}
 }
 /// <summary>
 /// Pick mode is cancelled before the prompt. Answering No leaves the data untouched; otherwise the
@@ -125,13 +125,13 @@ private void TogglePinnedView(){if (currentView != 0){SetPinnedUnits(!groupItem.
 /// A null list unpins; any non-null list, even an empty one, pins. The menu item text always
 /// describes the action a click will perform next.
 /// </summary>
-private void SetPinnedUnits(List<Unit> units, bool refresh = true){autoStaff = !(units == null);groupItem.Checked = autoStaff;if (autoStaff){groupItem.Text = "Unpin units and display all";ApplyUnitSelectedState(units);}else{groupItem.Text = "Pin selected units and reduce view";}if (refresh){handleRefresh(RefreshFlags.Maps | RefreshFlags.View | RefreshFlags.View);}
+private void SetPinnedUnits(List<Unit> units, bool refresh = true){unitsPinned = !(units == null);groupItem.Checked = unitsPinned;if (unitsPinned){groupItem.Text = "Unpin units and display all";ApplyUnitSelectedState(units);}else{groupItem.Text = "Pin selected units and reduce view";}if (refresh){handleRefresh(RefreshFlags.Maps | RefreshFlags.View | RefreshFlags.View);}
 }
 /// <summary>
 /// Every unit in the formation gets a selected state, so units not in the list are cleared. The
 /// Contains call makes this quadratic in list size.
 /// </summary>
-private void ApplyUnitSelectedState(List<Unit> units){foreach (Unit unit in formation.GetUnits()){unit.SetSelected(units.Contains(unit));}
+private void ApplyUnitSelectedState(List<Unit> units){foreach (Unit unit in formation.GetUnits()){unit.Selected = units.Contains(unit);}
 }
 private void OnHqViewModeSelected(object sender, EventArgs e){SetPickMode(MapViewFilter.Rebase);
 }
@@ -174,7 +174,7 @@ private void BuildTabPages(){secondaryTabs.TabPages.Clear();secondaryTabs.TabPag
 /// scroll and selection handlers. The QueryContinueDrag handler is attached to detailMap rather
 /// than to the new map, so each call adds another subscription to detailMap.
 /// </summary>
-private TabPage CreateTabPage(ref TabPage page, ref MapView map, string title){page = new TabPage(title);page.Name = title;map = new MapView{BorderStyle = BorderStyle.FixedSingle,Dock = DockStyle.Fill,};map.SetShowGrid(false);map.SetShowLabels(false);map.SetSelectionColor(Settings.SelectionBoxColor);map.ContextMenuStrip = contextMenu;map.AllowDrop = true;map.MouseEnter += FocusSender;map.KeyDown += new KeyEventHandler(this.ScrollMapWithArrowKeys);map.AddDragStartedHandler(StartDragCursor);map.DragDrop += new DragEventHandler(this.HandleDragDropOnMap);map.DragEnter += new DragEventHandler(this.HandleDragOverMap);map.DragOver += new DragEventHandler(this.HandleDragOverMap);map.GiveFeedback += new GiveFeedbackEventHandler(this.UseCustomDragCursors);detailMap.QueryContinueDrag += new QueryContinueDragEventHandler(this.EndDragCursor);map.MouseClick += new MouseEventHandler(this.OnMapMouseDown);map.MouseMove += new MouseEventHandler(this.HandleMapHover);map.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.OnSelectionEvent));map.AddRegionSelectedHandler(new EventHandler<RegionKeyEventArgs>(this.OnSearchResultPicked));page.Controls.Add(map);return page;}
+private TabPage CreateTabPage(ref TabPage page, ref MapView map, string title){page = new TabPage(title);page.Name = title;map = new MapView{BorderStyle = BorderStyle.FixedSingle,Dock = DockStyle.Fill,};map.SetShowGrid(false);map.SetShowLabels(false);map.SetSelectionColor(Settings.SelectionBoxColor);map.ContextMenuStrip = contextMenu;map.AllowDrop = true;map.MouseEnter += FocusSender;map.KeyDown += new KeyEventHandler(this.ScrollMapWithArrowKeys);map.AddDragStartedHandler(StartDragCursor);map.DragDrop += new DragEventHandler(this.HandleDragDropOnMap);map.DragEnter += new DragEventHandler(this.HandleDragOverMap);map.DragOver += new DragEventHandler(this.HandleDragOverMap);map.GiveFeedback += new GiveFeedbackEventHandler(this.UseCustomDragCursors);detailMap.QueryContinueDrag += new QueryContinueDragEventHandler(this.EndDragCursor);map.MouseClick += new MouseEventHandler(this.OnMapMouseDown);map.MouseMove += new MouseEventHandler(this.HandleMapHover);map.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.OnSelectionChanged));map.AddRegionSelectedHandler(new EventHandler<RegionKeyEventArgs>(this.OnSearchResultPicked));page.Controls.Add(map);return page;}
 private void OnMapCaptureClick(object sender, MouseEventArgs e){Bitmap image = CaptureMapImage();if (e.Button == MouseButtons.Right){CopyBitmapToClipboard(image);}else{SaveBitmap(image);}
 }
 private void OnMouseUpSelectUnits(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){ToggleUnitFlags(selectedUnits);}else{ShowUnitsInZone(selectedUnits, true);}

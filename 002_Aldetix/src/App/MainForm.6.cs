@@ -219,7 +219,7 @@ namespace App {
 				if (primaryMap == null) {
 					primaryMap = secondaryMap;
 				}
-				autoStaff = false;
+				SetPinnedUnits(null, false);
 				pendingChange = RefreshMode.Replace;
 				if (mapRegion != null) {
 					mapRegion.ClearUnits();
@@ -699,7 +699,7 @@ namespace App {
 
 			// ----------------------------------
 
-			newButton.Enabled = currentView == FilterCategory.Split;
+			newButton.Enabled = currentView == FilterCategory.Standard;
 			pasteButton.Enabled = !(selectionHistory.Current() == null);
 			undoButton.Enabled = pasteButton.Enabled;
 
@@ -814,9 +814,9 @@ namespace App {
 
 		private MapViewContext createViewContext() {
 			MapViewContext context = new MapViewContext();
-			// With autoStaff only enabled units reach the view; new lists are built and the
-			// formation lists stay untouched.
-			if (autoStaff) {
+			// With pinned units only they reach the view; new lists are built and the formation
+			// lists stay untouched.
+			if (unitsPinned) {
 				context.AllElements = onlyShowEnabled(formation.GetSortedUnits());
 				context.VisibleElements = onlyShowEnabled(formation.GetUnitPool());
 			} else {
@@ -827,6 +827,7 @@ namespace App {
 			context.PrimaryFilter = defaultStance;
 			context.SecondaryFilter = lastStance;
 			context.TertiaryFilter = dragMode;
+			scaleCellSizes();
 			context.ZoomSizes = scaledCellSizes;
 			context.LayoutTabs = tabControl;
 			context.OobTab = detailTab;
@@ -859,7 +860,7 @@ namespace App {
 		private static List<Unit> onlyShowEnabled(List<Unit> units) {
 			List<Unit> result = new List<Unit>();
 			foreach (Unit unit in units) {
-				if (unit.IsEnabled()) {
+				if (unit.Selected) {
 					result.Add(unit);
 				}
 			}

@@ -34,9 +34,9 @@ namespace App
 		private FilterCategory currentView;
 		private FilterCategory groupKind;
 		private readonly string[] modeNames = new string[] { "None", "OOB", "GEO (0)", "GEO (0B)", "GEO (4)", "Bulk (grouped by formation)", "Bulk (grouped by Theatre)", "Bulk (grouped by filter)", "Bulk (grouped by country)" };
-		private FilterMode primarySort = FilterMode.Fq;
-		private FilterMode secondarySort = FilterMode.FR;
-		private FilterMode detailMode = FilterMode.Fs;
+		private FilterMode primarySort = FilterMode.Hierarchy;
+		private FilterMode secondarySort = FilterMode.Grid;
+		private FilterMode detailMode = FilterMode.Summary;
 		private List<TerrainKind> selectedStances = new List<TerrainKind>();
 		private List<FilterMode> sortModes = new List<FilterMode>();
 		private static readonly int leftColumnWidth;
@@ -292,6 +292,7 @@ namespace App
 		public MainForm()
 		{
 			InitializeComponent();
+			BuildTabPages();
 			InitializeSettingsPaths();
 			SetUpWindow();
 		}
@@ -319,6 +320,7 @@ namespace App
 			};
 			// Same length as cellSizes so that the two arrays can be indexed in parallel.
 			scaledCellSizes = new Size[cellSizes.Length];
+			scaleCellSizes();
 			Rectangle bounds = Screen.PrimaryScreen.Bounds;
 			// The width left for maps is the primary screen width minus both side columns. It is
 			// fixed at type load, so a later resolution change is not reflected.
@@ -479,11 +481,11 @@ namespace App
 					this.theatreMenuItem.Visible = false;
 					this.extendedTheatreItem.Visible = false;
 					this.brigadeEditItem.Visible = AppSettings.Settings.ExtendedTheatreCommands == YesNoOption.Yes;
-					// Collapse and its separator appear only in the Fp view. Grouping is offered
-					// in every view except Fo.
-					this.menuSeparatorJ.Visible = this.currentView == FilterCategory.Fp;
-					this.collapseItem.Visible = this.currentView == FilterCategory.Fp;
-					this.groupItem.Visible = this.currentView != FilterCategory.Fo;
+					// Fleets at home port and its separator appear only in the Geo view. Pinning is
+					// offered in every view except OOB.
+					this.menuSeparatorJ.Visible = this.currentView == FilterCategory.Overlay;
+					this.collapseItem.Visible = this.currentView == FilterCategory.Overlay;
+					this.groupItem.Visible = this.currentView != FilterCategory.Standard;
 					this.passiveItem.Visible = flag;
 					this.contextBreakItem.Visible = true;
 					this.contextHideItem.Visible = true;
@@ -722,49 +724,50 @@ namespace App
 		}
 		
 		/// <summary>
-		/// Each filter item maps to a category and a mode. The first four filters after "all" share
-		/// category FP, and the last three share Fp. An unknown sender does nothing.
+		/// Each item of the layout menu maps to a category and a variant. The four Bulk items
+		/// share category Detail, and the three Geo items share Overlay. An unknown sender does
+		/// nothing.
 		/// </summary>
 		private void OnFilterMenuClicked(object sender, System.EventArgs e)
 		{
 			ToolStripMenuItem item = (ToolStripMenuItem) sender;
 			if (item == this.filterAllItem)
 			{
-				this.A(FilterCategory.Fo, FilterMode.Fq);
+				this.SetFilterCategory(FilterCategory.Standard, FilterMode.Hierarchy);
 			}
 			else if (item == this.filterMajorItem)
 			{
-				this.A(FilterCategory.FP, FilterMode.Fs);
+				this.SetFilterCategory(FilterCategory.Detail, FilterMode.Summary);
 			}
 			else if (item == this.filterMinorItem)
 			{
-				this.A(FilterCategory.FP, FilterMode.FT);
+				this.SetFilterCategory(FilterCategory.Detail, FilterMode.Breakdown);
 			}
 			else if (item == this.filterSupplyItem)
 			{
-				this.A(FilterCategory.FP, FilterMode.Ft);
+				this.SetFilterCategory(FilterCategory.Detail, FilterMode.Comparison);
 			}
 			else if (item == this.filterAirItem)
 			{
-				this.A(FilterCategory.FP, FilterMode.FU);
+				this.SetFilterCategory(FilterCategory.Detail, FilterMode.Timeline);
 			}
 			else if (item == this.filterNavalItem)
 			{
-				this.A(FilterCategory.Fp, FilterMode.FR);
+				this.SetFilterCategory(FilterCategory.Overlay, FilterMode.Grid);
 			}
 			else if (item == this.filterLandItem)
 			{
-				this.A(FilterCategory.Fp, FilterMode.Fr);
+				this.SetFilterCategory(FilterCategory.Overlay, FilterMode.Radial);
 			}
 			else if (item == this.filterCustomItem)
 			{
-				this.A(FilterCategory.Fp, FilterMode.FS);
+				this.SetFilterCategory(FilterCategory.Overlay, FilterMode.Chain);
 			}
 		}
 		
 		private void RefreshLayout(object sender, System.EventArgs e)
 		{
-			this.af();
+			this.refreshLayout();
 		}
 	}
 }
