@@ -51,6 +51,10 @@ namespace App {
 			if (AppSettings.Settings.StartMaximized == YesNoOption.Yes) {
 				WindowState = FormWindowState.Maximized;
 			}
+			isBusy = AppSettings.Settings.UnitTooltips == YesNoOption.Yes;
+			redoButton.Checked = isBusy;
+			Unit.SetShowRebaseTargets(new List<Unit>(), AppSettings.Settings.ShowFleetsAtHomePort == YesNoOption.Yes);
+			collapseItem.Checked = Unit.ShowRebaseTargets;
 			markSaved();
 			updateTitle();
 		}
@@ -229,6 +233,7 @@ namespace App {
 		}
 
 		private void OnFormClosed(object sender, FormClosedEventArgs e) {
+			AppSettings.Save();
 			InternalSettings.Save();
 			PathSettings.Save();
 		}
