@@ -121,7 +121,7 @@ namespace App
 				{
 					if (selectRenamed)
 					{
-						this.SetSelectedElements(actionResult.GetChangedUnits(), false);
+						this.SelectUnitList(actionResult.GetChangedUnits(), false);
 					}
 					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.PrimaryMap);
 				}
@@ -473,7 +473,7 @@ namespace App
 				{
 					if (selectRenamed)
 					{
-						this.SetSelectedElements(actionResult.GetChangedUnits(), false);
+						this.SelectUnitList(actionResult.GetChangedUnits(), false);
 					}
 					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.PrimaryMap);
 				}
@@ -840,7 +840,7 @@ namespace App
 			foreach (Unit current2 in list2)
 			{
 				this.DeselectKilledElement(current2);
-				this.RefreshSelection();
+				this.handleRefresh(RefreshFlags.Selection);
 				list.Remove(current2);
 			}
 			foreach (Unit current3 in list)
@@ -884,7 +884,7 @@ namespace App
 					{
 						actionResult.Changes.Add(new ReportEntry("Sent " + current.Name + " to " + countrySelectionDialog.Selection));
 						this.DeselectKilledElement(current);
-						this.RefreshSelection();
+						this.handleRefresh(RefreshFlags.Selection);
 						list.Remove(current);
 					}
 					foreach (Unit current2 in list)

@@ -819,17 +819,17 @@ namespace App
 
         private void ResetViewClick(object sender, EventArgs e)
         {
-            ResetView();
+            DoSearch();
         }
 
         private void ShowAllLayersClick(object sender, EventArgs e)
         {
-            SetAllLayersVisible(true);
+            DoSelectionOfSearchResults(true);
         }
 
         private void HideAllLayersClick(object sender, EventArgs e)
         {
-            SetAllLayersVisible(false);
+            DoSelectionOfSearchResults(false);
         }
 
         private void OpenSelectedUnitClick(object sender, EventArgs e)

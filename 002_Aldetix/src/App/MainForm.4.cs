@@ -92,7 +92,7 @@ private void OnRightClickClearHqAi(object sender, MouseEventArgs e){if (e.Button
 /// is held. Clicking a selected marker with Control deselects just that marker. Without Control it
 /// clears the whole pending selection.
 /// </summary>
-private void OnMapLeftClickSelect(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Left){var marker = detailView.GetRoot().FindItemAt(e.Location.X + detailView.GetViewport().Left, e.Location.Y + detailView.GetViewport().Top) as FormationMarker;if (marker != null){bool addToSelection = (ModifierKeys & Keys.Control) == Keys.Control;if (!marker.Formation.ShowDetails){SelectUnits(marker.Formation.AsList(), addToSelection);}else if (!addToSelection){DeselectUnits(pendingUnits);}else{DeselectUnits(marker.Formation.AsList());}handleRefresh(RefreshFlags.Highlights | RefreshFlags.Buttons);}}
+private void OnMapLeftClickSelect(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Left && !endsBoxSelection(detailView, e)){var marker = detailView.GetRoot().FindItemAt(e.Location.X + detailView.GetViewport().Left, e.Location.Y + detailView.GetViewport().Top) as FormationMarker;if (marker != null){bool addToSelection = (ModifierKeys & Keys.Control) == Keys.Control;if (!marker.Formation.ShowDetails){SelectUnits(marker.Formation.AsList(), addToSelection);}else if (!addToSelection){DeselectUnits(pendingUnits);}else{DeselectUnits(marker.Formation.AsList());}handleRefresh(RefreshFlags.Highlights | RefreshFlags.Buttons);}}
 }
 private void SelectMapItems(List<IUnitRecord> items, bool addToSelection){var units = new List<Unit>();foreach (IUnitRecord item in items){units.Add(((FormationMarker)item).Formation);}SelectUnits(units, addToSelection);
 }
@@ -109,9 +109,9 @@ private void AddToSelection(Unit unit){if (!unit.ShowDetails){unit.ShowDetails =
 /// </summary>
 private void DeselectUnits(List<Unit> units){var copy = new List<Unit>(units);foreach (Unit unit in copy){RemoveFromSelection(unit);}
 }
-private void HandleTabClosed(object sender, MapSelectionEventArgs e){if (e.GetResult() == MoveResult.Moved){UpdateMoves();}UpdateSelectionInfo();
+private void HandleTabClosed(object sender, MapSelectionEventArgs e){if (e.GetResult() == MoveResult.Moved){UpdateMoves();}handleRefresh(RefreshFlags.Status);
 }
-private void HandleMapItemClick(object sender, RegionKeyEventArgs e){SelectMapItems((sender as MapView).GetRoot().GetItemsInRect(e.Bounds()), (e.Keys() & Keys.Control) == Keys.Control);handleRefresh(RefreshFlags.Highlights | RefreshFlags.Buttons);
+private void HandleMapItemClick(object sender, RegionKeyEventArgs e){pickedRegion = e.Bounds();SelectMapItems((sender as MapView).GetRoot().GetItemsInRect(e.Bounds()), (e.Keys() & Keys.Control) == Keys.Control);handleRefresh(RefreshFlags.Highlights | RefreshFlags.Buttons);
 }
 private void OnPinnedUnitsChanged(object sender, EventArgs e){if (pendingUnits.Count > 0){SetPickMode(MapViewFilter.Place);}
 }
@@ -164,7 +164,7 @@ private void HandleTabActivated(object sender, MapSelectionEventArgs e){handleRe
 /// </summary>
 private void HandleLeaderAction(object sender, LeaderActionArgs e){var leaders = formation.GetLeaders(e.GetLeaderIds());LayerKind action = e.GetAction();switch (action){case LayerKind.Base:AssignLeaders(selectedUnits, leaders, true);break;case LayerKind.Overlay:LocateUnits(Leader.CollectUnits(leaders), true);break;case LayerKind.OverlayAlt:foreach (Leader leader in leaders){SetLeaderRank(leader, leader.Rank + 1);}break;case LayerKind.Effects:foreach (Leader leader in leaders){SetLeaderRank(leader, leader.Rank - 1);}break;case LayerKind.EffectsAlt:NavigateToUnit(leaders[0].AssignedUnit, OrderKind.Center, true);break;default:throw new UnknownValueException("Unhandled LeaderActionType: " + e.GetAction());}
 }
-private void OnRightClickToggleDisplay(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){mapRegion.ToggleDisplay((ModifierKeys & Keys.Control) == Keys.Control);}
+private void OnRightClickToggleDisplay(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){ensureInitialized();mapRegion.SelectMatches((ModifierKeys & Keys.Control) == Keys.Control);}
 }
 private void BuildTabPages(){secondaryTabs.TabPages.Clear();secondaryTabs.TabPages.Add(this.CreateTabPage(ref tabGeneral, ref secondaryMap, "Theatres"));secondaryTabs.TabPages.Add(this.CreateTabPage(ref tabOrders, ref tertiaryMap, "Army groups"));secondaryTabs.TabPages.Add(this.CreateTabPage(ref tabMoves, ref quaternaryMap, "Armies"));secondaryTabs.TabPages.Add(this.CreateTabPage(ref tabTargets, ref mapLeft, "Corps"));secondaryTabs.TabPages.Add(this.CreateTabPage(ref tabTerritory, ref mapRight, "Divisions"));secondaryTabs.TabPages.Add(this.CreateTabPage(ref tabRoutes, ref mapOverview, "Air"));secondaryTabs.TabPages.Add(this.CreateTabPage(ref tabNotes, ref mapInset, "Sea"));secondaryTabs.TabPages.Add(this.CreateTabPage(ref defaultTab, ref mapPreview, "Brigades"));
 }
@@ -177,9 +177,9 @@ private void BuildTabPages(){secondaryTabs.TabPages.Clear();secondaryTabs.TabPag
 private TabPage CreateTabPage(ref TabPage page, ref MapView map, string title){page = new TabPage(title);page.Name = title;map = new MapView{BorderStyle = BorderStyle.FixedSingle,Dock = DockStyle.Fill,};map.SetShowGrid(false);map.SetShowLabels(false);map.SetSelectionColor(Settings.SelectionBoxColor);map.ContextMenuStrip = contextMenu;map.AllowDrop = true;map.MouseEnter += FocusSender;map.KeyDown += new KeyEventHandler(this.ScrollMapWithArrowKeys);map.AddDragStartedHandler(StartDragCursor);map.DragDrop += new DragEventHandler(this.HandleDragDropOnMap);map.DragEnter += new DragEventHandler(this.HandleDragOverMap);map.DragOver += new DragEventHandler(this.HandleDragOverMap);map.GiveFeedback += new GiveFeedbackEventHandler(this.UseCustomDragCursors);detailMap.QueryContinueDrag += new QueryContinueDragEventHandler(this.EndDragCursor);map.MouseClick += new MouseEventHandler(this.OnMapMouseDown);map.MouseMove += new MouseEventHandler(this.HandleMapHover);map.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.OnSelectionEvent));map.AddRegionSelectedHandler(new EventHandler<RegionKeyEventArgs>(this.OnSearchResultPicked));page.Controls.Add(map);return page;}
 private void OnMapCaptureClick(object sender, MouseEventArgs e){Bitmap image = CaptureMapImage();if (e.Button == MouseButtons.Right){CopyBitmapToClipboard(image);}else{SaveBitmap(image);}
 }
-private void OnMouseUpSelectUnits(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){ToggleUnitFlags(selectedUnits);}else{ShowUnitsInZone(selectedUnits, true);}
+private void OnMouseUpSelectUnits(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){ToggleUnitFlags(selectedUnits);}else{SetUnitFlags(selectedUnits, true);}
 }
-private void OnControlKeyToggle(object sender, EventArgs e){ToggleOverlays((ModifierKeys & Keys.Control) == Keys.Control);
+private void OnControlKeyToggle(object sender, EventArgs e){SelectFlaggedUnits((ModifierKeys & Keys.Control) == Keys.Control);
 }
 private void OnToggleInfoAreaClicked(object sender, EventArgs e){ToggleInfoArea();
 }

@@ -732,7 +732,7 @@ namespace App
 			this.detailMap.SetUseCache(true);
 			this.detailMap.SetViewArea(new Rectangle(0, 0, 720, 0x20d));
 			this.detailMap.SetZoomable(true);
-			this.detailMap.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.OnSelectionChanged));
+			this.detailMap.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.OnSelectionEvent));
 			this.detailMap.AddRegionSelectedHandler(new EventHandler<RegionKeyEventArgs>(this.OnSearchResultPicked));
 			this.detailMap.MouseClick += new MouseEventHandler(this.OnMapMouseDown);
 			this.detailMap.MouseMove += new MouseEventHandler(this.HandleMapHover);
@@ -1056,6 +1056,7 @@ namespace App
 			this.sortNameItem.Name = "miClearTags";
 			this.sortNameItem.Size = new Size(0xae, 0x16);
 			this.sortNameItem.Text = "Remove all tags";
+			this.sortNameItem.Click += new EventHandler(this.OnClearTagsClicked);
 			this.contextSeparatorA.Name = "sepQuickSelect";
 			this.contextSeparatorA.Size = new Size(6, 40);
 			this.printButton.DisplayStyle = ToolStripItemDisplayStyle.Image;

@@ -21,7 +21,7 @@ namespace App {
 		private void ShowDeployPanel() {
 			ensureInitialized();
 			if (!mapRegion.Visible) {
-				mapRegion.ShowFor(formation.GetSortedUnits(), formation, itemLayout, new ExpressionExplorerForm.SelectionCallback(SelectMapItems), this);
+				mapRegion.ShowFor(formation.GetSortedUnits(), formation, itemLayout, new ExpressionExplorerForm.SelectionCallback((units, addToSelection) => selectUnit(units, addToSelection, true, false, true)), this);
 			}
 		}
 
@@ -48,7 +48,7 @@ namespace App {
 			// && binds tighter than ||: refinement runs whenever reverseRefinement is set, but
 			// extendRefinement only counts while showTerritories is on.
 			if (reverseRefinement || extendRefinement && showTerritories) {
-				selectedUnits = refine(selectedUnits);
+				selectedUnits = drawSurface.Refine(selectedUnits);
 			}
 
 			foreach (Unit unit in selectedUnits) {
@@ -108,7 +108,7 @@ namespace App {
 		/// <summary>
 		/// Same flag as selection, but the unit is taken off pendingUnits instead of selectedUnits.
 		/// </summary>
-		private void embarkListedUnit(Unit unit) {
+		private void RemoveFromSelection(Unit unit) {
 			if (unit.ShowDetails) {
 				unit.ShowDetails = false;
 				pendingUnits.Remove(unit);
@@ -119,7 +119,7 @@ namespace App {
 
 		internal void DoSearch() {
 			if (mapHost.ShowDialog(this) == DialogResult.OK) {
-				selectionHistory.Search(formation.GetSortedUnits(), mapHost.Filter(), mapHost.IncludeSubordinates());
+				selectionHistory.Search(formation.GetOrderedUnits(), mapHost.SearchFields(), mapHost.SearchText());
 				DoSelectionOfSearchResults(false);
 				updateSelectedUnitsUI();
 			}
@@ -133,7 +133,7 @@ namespace App {
 			Unit unit = selectionHistory.Step(init);
 			if (unit != null) {
 				adjustView(unit, OrderKind.Center, true);
-				StatusLog.SetInfo(unit.Name + " (" + unit.GetUnitType().ShortName + ")");
+				StatusLog.SetInfo(unit.Name + " (" + AssetLoader.FormationPlainNames[(int)unit.Formation] + ")");
 			} else {
 				StatusLog.SetText("No units that match the search pattern were found.");
 			}
@@ -158,7 +158,7 @@ namespace App {
 				}
 				Unit unit = selectedUnits[pendingCount];
 				adjustView(unit, OrderKind.Center, true);
-				StatusLog.SetInfo(unit.Name + " (" + unit.GetUnitType().ShortName + ")");
+				StatusLog.SetInfo(unit.Name + " (" + AssetLoader.FormationPlainNames[(int)unit.Formation] + ")");
 			}
 		}
 

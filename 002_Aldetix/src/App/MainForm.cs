@@ -375,14 +375,14 @@ namespace App
 				this.findNextItem.Visible = false;
 				if (this.absorbTarget != null)
 				{
-					// Split and unlock are offered only when the target's B() holds.
-					this.contextSplitItem.Visible = this.absorbTarget.IsBaseFormation();
-					this.removeAllItem.Visible = UnitQueries.A(this.absorbTarget);
+					// "Subordinate units" and "First subordinate" are offered only for HQs.
+					this.contextSplitItem.Visible = this.absorbTarget.IsHq();
+					this.removeAllItem.Visible = UnitQueries.HasCargo(this.absorbTarget);
 					this.removeItem.Visible = this.absorbTarget.Carrier != null;
-					this.dividerItem.Visible = (this.absorbTarget.Superior != null) || (this.absorbTarget.Q() != null);
+					this.dividerItem.Visible = (this.absorbTarget.Superior != null) || (this.absorbTarget.OwningTheatre != null);
 					this.dividerEditItem.Visible = this.absorbTarget.Superior != null;
-					this.stackItem.Visible = this.absorbTarget.Q() != null;
-					this.unlockItem.Visible = this.absorbTarget.IsBaseFormation();
+					this.stackItem.Visible = this.absorbTarget.OwningTheatre != null;
+					this.unlockItem.Visible = this.absorbTarget.IsHq();
 					this.mergeItem.Visible = this.absorbTarget.Carrier != null;
 					// Placeholder leaders cannot be hidden, selected or attacked, so these items
 					// are switched off for them.
@@ -425,7 +425,7 @@ namespace App
 					this.extendedTheatreItem.Visible = (AppSettings.Settings.ExtendedTheatreCommands == YesNoOption.No) && (this.absorbTarget.Formation == FormationType.theatre);
 					// Other selected theatres, excluding the target itself. extendedPlainItem is
 					// enabled only if at least one remains.
-					List<Unit> lst = UnitQueries.a(this.selectedUnits, FormationType.theatre);
+					List<Unit> lst = UnitQueries.FilterByType(this.selectedUnits, FormationType.theatre);
 					lst.Remove(this.absorbTarget);
 					this.extendedPlainItem.Enabled = lst.Count > 0;
 					this.extendedOptionItem.Visible = AppSettings.Settings.ExtendedTheatreCommands == YesNoOption.Yes;
@@ -499,10 +499,10 @@ namespace App
 		private void SelectRelatedFormations(object sender, System.EventArgs e)
 		{
 			// Candidates come from the whole sorted unit list of the country, then they are
-			// narrowed to those matching the target's N() value.
+			// narrowed to those standing in the target's province.
 			List<Unit> lst = this.formation.GetSortedUnits();
-			lst = UnitQueries.A(lst, this.absorbTarget.CurrentProvince);
-			// Holding Ctrl while clicking is passed on as the flag to A. Every select handler
+			lst = UnitQueries.InProvince(lst, this.absorbTarget.CurrentProvince);
+			// Holding Ctrl while clicking is passed on as selectUnit's addToSelection. Every select handler
 			// below reads the key state the same way, at the moment of the click.
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
 			this.selectUnit(lst, flag, true, false, true);
@@ -526,7 +526,7 @@ namespace App
 		private void SelectUnitsInView(object sender, System.EventArgs e)
 		{
 			List<Unit> lst = this.formation.GetSortedUnits();
-			lst = UnitQueries.A(lst, this.activeMap);
+			lst = UnitQueries.InView(lst, this.activeMap);
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
 			this.selectUnit(lst, flag, true, false, true);
 		}
@@ -586,7 +586,7 @@ namespace App
 		/// </summary>
 		private void SelectWithSubordinates(object sender, System.EventArgs e)
 		{
-			List<Unit> list = UnitQueries.A(this.absorbTarget.ai());
+			List<Unit> list = UnitQueries.WithSubordinates(this.absorbTarget.Elements);
 			list.Add(this.absorbTarget);
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
 			this.selectUnit(list, flag, true, false, true);
@@ -595,7 +595,7 @@ namespace App
 		private void SelectTheatreFormations(object sender, System.EventArgs e)
 		{
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.A(UnitQueries.a(this.absorbTarget), flag, true, false, true);
+			this.selectUnit(UnitQueries.GetCargo(this.absorbTarget), flag, true, false, true);
 		}
 		
 		/// <summary>
@@ -605,7 +605,7 @@ namespace App
 		private void SelectParentChain(object sender, System.EventArgs e)
 		{
 			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.A(this.absorbTarget.Carrier.Superior.ai(), flag, true, false, true);
+			this.selectUnit(this.absorbTarget.Carrier.Superior.AsList(), flag, true, false, true);
 		}
 		
 		/// <summary>
@@ -618,8 +618,7 @@ namespace App
 			List<string> list = new List<string>();
 			foreach (Unit unit in this.formation.GetSortedUnits())
 			{
-				AssetLoader.MapBuilder.lZ.TryGetValue(unit.CurrentProvince, out province);
-				if (!list.Contains(province.Owner))
+				if (AssetLoader.MapBuilder.provincesById.TryGetValue(unit.CurrentProvince, out province) && !list.Contains(province.Owner))
 				{
 					list.Add(province.Owner);
 				}
@@ -629,8 +628,8 @@ namespace App
 			// nothing is preselected.
 			if (this.absorbTarget != null)
 			{
-				AssetLoader.MapBuilder.lZ.TryGetValue(this.absorbTarget.CurrentProvince, out province);
-				dialog.A("Select territories", list, province.Owner, true, true, true);
+				AssetLoader.MapBuilder.provincesById.TryGetValue(this.absorbTarget.CurrentProvince, out province);
+				dialog.A("Select territories", list, (province != null) ? province.Owner : "", true, true, true);
 			}
 			else
 			{
@@ -640,26 +639,27 @@ namespace App
 			if (dialog.ShowDialog(this) == DialogResult.OK)
 			{
 				List<Unit> lst = this.formation.GetSortedUnits();
-				lst = UnitQueries.A(lst, dialog.a(), AssetLoader.MapBuilder.lZ);
+				lst = UnitQueries.InTerritories(lst, dialog.a(), AssetLoader.MapBuilder.provincesById);
 				bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
 				this.selectUnit(lst, flag, true, false, true);
 			}
 		}
 		
 		/// <summary>
-		/// A copy of the list is passed because A may change selectedUnits while it walks the list.
-		/// The call is skipped entirely when nothing is selected.
+		/// A copy of the list is passed because selectUnit may change selectedUnits while it walks the list.
+		/// The call is skipped entirely when nothing is selected. Like Backspace, it refines even
+		/// while refinement is switched off.
 		/// </summary>
 		private void SelectAllVisible(object sender, System.EventArgs e)
 		{
 			if (this.selectedUnits.Count > 0)
 			{
-				this.selectUnit(new List<Unit>(this.selectedUnits), false, true, false, true);
+				this.selectUnit(new List<Unit>(this.selectedUnits), false, true, true, true);
 			}
 		}
 		
 		/// <summary>
-		/// Focuses the superior of the target's carrier with order kind Fj.
+		/// Centres the view on the superior of the target's carrier.
 		/// </summary>
 		private void SelectParentPane(object sender, System.EventArgs e)
 		{
@@ -712,13 +712,13 @@ namespace App
 		}
 		
 		/// <summary>
-		/// The dialog receives the selected units after UnitQueries.e has processed them, together
+		/// The dialog receives the elements (brigades, wings, ships) of the selected units, together
 		/// with the current country.
 		/// </summary>
 		private void ShowOrderDialog(object sender, System.EventArgs e)
 		{
 			OrderDialog dialog = new OrderDialog();
-			dialog.A(this, UnitQueries.e(this.selectedUnits), this.formation);
+			dialog.A(this, UnitQueries.GetElements(this.selectedUnits), this.formation);
 		}
 		
 		/// <summary>

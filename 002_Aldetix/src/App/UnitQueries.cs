@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Aldetix.Hoi3.Art.Core;
+using App.Units;
+using FilterEditor;
 
 namespace App
 {
@@ -49,6 +51,127 @@ namespace App
 				}
 				return false;
 			});
+		}
+
+		/// <summary>Whether the formation, or one of its elements (a carrier's ships), carries other units.</summary>
+		internal static bool HasCargo(Unit unit)
+		{
+			return unit.Cargo.Count > 0 || unit.Units.Exists(element => element.Cargo.Count > 0);
+		}
+
+		/// <summary>The units the formation and its elements carry: cargo first, then each element's CAGs.</summary>
+		internal static List<Unit> GetCargo(Unit unit)
+		{
+			List<Unit> result = new List<Unit>(unit.Cargo);
+			foreach (Unit element in unit.Units)
+			{
+				result.AddRange(element.Cargo);
+			}
+			return result;
+		}
+
+		/// <summary>The units that stand in the province (Unit.CurrentProvince).</summary>
+		internal static List<Unit> InProvince(List<Unit> units, int province)
+		{
+			return units.FindAll(unit => unit.CurrentProvince == province);
+		}
+
+		/// <summary>The units that have a marker anywhere on the view's chart, in the order of the list.</summary>
+		internal static List<Unit> InView(List<Unit> units, MapView view)
+		{
+			List<Unit> shown = new List<Unit>();
+			if (view.GetRoot() != null)
+			{
+				AddMarkedUnits(view.GetRoot(), shown);
+			}
+			return units.FindAll(shown.Contains);
+		}
+
+		private static void AddMarkedUnits(LayoutContainer container, List<Unit> shown)
+		{
+			foreach (IUnitRecord item in container.Children())
+			{
+				if (item is LayoutContainer)
+				{
+					AddMarkedUnits((LayoutContainer)item, shown);
+				}
+				else if (item is FormationMarker)
+				{
+					shown.Add(((FormationMarker)item).Formation);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The units that stand in a province owned by one of the owners (country tags); a province
+		/// missing from the table owns nothing.
+		/// </summary>
+		internal static List<Unit> InTerritories(List<Unit> units, List<string> owners, Dictionary<int, Province> provinces)
+		{
+			return units.FindAll(unit =>
+			{
+				Province province;
+				return provinces.TryGetValue(unit.CurrentProvince, out province) && owners.Contains(province.Owner);
+			});
+		}
+
+		/// <summary>The units the user has tagged (Unit.Marked).</summary>
+		internal static List<Unit> GetFlaggedUnits(List<Unit> units)
+		{
+			return units.FindAll(unit => unit.Marked);
+		}
+
+		/// <summary>How many of the units there are of each formation type, by type.</summary>
+		internal static SortedDictionary<FormationType, int> CountByType(List<Unit> units)
+		{
+			SortedDictionary<FormationType, int> counts = new SortedDictionary<FormationType, int>();
+			foreach (Unit unit in units)
+			{
+				int count;
+				counts.TryGetValue(unit.Formation, out count);
+				counts[unit.Formation] = count + 1;
+			}
+			return counts;
+		}
+
+		/// <summary>
+		/// The unit after (or, backwards, before) current in the list, or by group the first unit of
+		/// the next (previous) run of another formation type: the country's sorted list runs from the
+		/// highest formation level down, so its groups are the levels. Both wrap around at the ends;
+		/// a current unit not in the list gives the first (last) unit.
+		/// </summary>
+		internal static Unit FindNeighbour(List<Unit> units, Unit current, bool backwards, bool byGroup)
+		{
+			int count = units.Count;
+			int index = units.IndexOf(current);
+			if (count == 0 || index < 0)
+			{
+				return (count == 0) ? null : units[backwards ? count - 1 : 0];
+			}
+			if (!byGroup)
+			{
+				return units[(index + (backwards ? count - 1 : 1)) % count];
+			}
+			int start = GroupStart(units, index);
+			if (backwards)
+			{
+				return units[GroupStart(units, (start + count - 1) % count)];
+			}
+			int end = index;
+			while (end < count - 1 && units[end + 1].Formation == units[index].Formation)
+			{
+				end++;
+			}
+			return units[(end + 1) % count];
+		}
+
+		private static int GroupStart(List<Unit> units, int index)
+		{
+			while (index > 0 && units[index - 1].Formation == units[index].Formation)
+			{
+				index--;
+			}
+			return index;
 		}
 	}
 }
