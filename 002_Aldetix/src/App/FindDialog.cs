@@ -39,7 +39,7 @@ namespace App
 			ClientSize = new Size(300, 150);
 			textBox.SetBounds(10, 10, 280, 20);
 			AddCheckBox(unitNames, "Unit names", 40, true);
-			AddCheckBox(elementNames, "Brigade, wing and ship names (finds their unit)", 62, false);
+			AddCheckBox(elementNames, "Element names (gives their unit)", 62, false);
 			AddCheckBox(leaderNames, "Leader names", 84, false);
 			Button ok = new Button();
 			ok.Text = "Find";

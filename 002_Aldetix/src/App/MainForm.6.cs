@@ -21,7 +21,7 @@ namespace App {
 		private void ShowDeployPanel() {
 			ensureInitialized();
 			if (!mapRegion.Visible) {
-				mapRegion.ShowFor(formation.GetSortedUnits(), formation, itemLayout, new ExpressionExplorerForm.SelectionCallback((units, addToSelection) => selectUnit(units, addToSelection, true, false, true)), this);
+				mapRegion.ShowFor(formation.GetSortedUnits(), formation, itemLayout, new ExpressionExplorerForm.SelectionCallback((picked, addToSelection) => selectUnit(picked, addToSelection, true, false, true)), this);
 			}
 		}
 
