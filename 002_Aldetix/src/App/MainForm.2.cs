@@ -121,7 +121,7 @@ namespace App
 				{
 					if (selectRenamed)
 					{
-						this.SetSelectedElements(actionResult.GetChangedUnits(), false);
+						this.SelectUnitList(actionResult.GetChangedUnits(), false);
 					}
 					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.PrimaryMap);
 				}
@@ -473,7 +473,7 @@ namespace App
 				{
 					if (selectRenamed)
 					{
-						this.SetSelectedElements(actionResult.GetChangedUnits(), false);
+						this.SelectUnitList(actionResult.GetChangedUnits(), false);
 					}
 					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.PrimaryMap);
 				}
