@@ -143,6 +143,8 @@ namespace App
 		internal static bool ContainsCagGroup(List<Unit> units)
 		{
 			return units.Exists(unit => unit.IsCagGroup());
+		}
+
 		/// <summary>How many of the units there are of each formation type, by type.</summary>
 		internal static SortedDictionary<FormationType, int> CountByType(List<Unit> units)
 		{
