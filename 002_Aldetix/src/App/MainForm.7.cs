@@ -51,6 +51,8 @@ namespace App {
 			if (AppSettings.Settings.StartMaximized == YesNoOption.Yes) {
 				WindowState = FormWindowState.Maximized;
 			}
+			drawSurface = new DrawSurface();
+			mapHost = new FindDialog();
 			isBusy = AppSettings.Settings.UnitTooltips == YesNoOption.Yes;
 			redoButton.Checked = isBusy;
 			Unit.SetShowRebaseTargets(new List<Unit>(), AppSettings.Settings.ShowFleetsAtHomePort == YesNoOption.Yes);

@@ -395,8 +395,8 @@ namespace App
 					bool canChangeHq = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).Owner == InternalState.Initial;
 					bool canChangeLevel = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).Owner == InternalState.Initial;
 					this.contextMoveItem.Visible = true;
-					this.contextMoveItem.Enabled = this.absorbTarget.IsBaseFormation() && canChangeHq;
-					this.contextSelectItem.Enabled = ((this.absorbTarget.IsBaseFormation() && canChangeLevel) && canChangeHq) && !this.absorbTarget.AssignedLeader.IsPlaceholder;
+					this.contextMoveItem.Enabled = this.absorbTarget.IsHq() && canChangeHq;
+					this.contextSelectItem.Enabled = ((this.absorbTarget.IsHq() && canChangeLevel) && canChangeHq) && !this.absorbTarget.AssignedLeader.IsPlaceholder;
 					this.contextSelectItem.Visible = true;
 					this.contextAttackItem.Enabled = canChangeHq && !this.absorbTarget.AssignedLeader.IsPlaceholder;
 					this.contextAttackItem.Visible = true;

@@ -66,7 +66,7 @@ namespace App.Units
             DrawIcon(graphics, bitmap, left, top);
             if (IsVisible())
             {
-                bool HasMotherShip = Formation.IsBaseFormation() && Formation.Elements.Count > 0;
+                bool HasMotherShip = Formation.IsHq() && Formation.Elements.Count > 0;
                 // The link upward is drawn only when a superior exists and that superior is not a
                 // theatre.
                 bool HasFormationTypeGreaterThanTheatre = ((Formation.Superior != null) && (!Formation.Superior.Formation.Equals(FormationType.theatre)));
