@@ -28,26 +28,25 @@ namespace App
             // Cleared first so the reload does not leave the old rows in the table alongside the
             // new ones.
             this.table.Clear();
-            this.table.A(FilterManager.Filters.Count);
-            this.table.A(FilterManager.Filters);
+            this.table.AddRows(FilterManager.Filters.Count);
+            this.table.FillRows(FilterManager.Filters);
         }
 
         internal void SwapFilters(Filter first, Filter second)
         {
             FilterManager.exchangeFilters(first, second);
             FilterManager.save();
-            this.table.A(FilterManager.Filters);
+            this.table.FillRows(FilterManager.Filters);
         }
 
         internal void AddFilter(Filter filter)
         {
             FilterManager.addFilter(filter);
             FilterManager.save();
-            // New row goes just above the current last row, so that row stays last; with 5 rows
-            // the index is 4.
-            int index = this.table.Rows.Count - 1;
+            // The list appends, so the new row goes last; with 5 rows the index is 5.
+            int index = this.table.Rows.Count;
             DataRow row = this.table.NewRow();
-            this.table.A(row, index, filter);
+            this.table.FillRow(row, index, filter);
             this.table.Rows.InsertAt(row, index);
         }
 
@@ -57,11 +56,11 @@ namespace App
             // existing and pushes it down one place.
             int index = FilterManager.Filters.IndexOf(existing);
             DataRow row = this.table.NewRow();
-            this.table.A(row, index, filter);
+            this.table.FillRow(row, index, filter);
             this.table.Rows.InsertAt(row, index);
             FilterManager.insertFilter(existing, filter);
             FilterManager.save();
-            this.table.A(FilterManager.Filters);
+            this.table.FillRows(FilterManager.Filters);
         }
 
         internal void ApplyRevision()
@@ -69,17 +68,17 @@ namespace App
             FilterManager.changeRevision();
             FilterManager.validateFilters();
             FilterManager.save();
-            this.table.A(FilterManager.Filters);
+            this.table.FillRows(FilterManager.Filters);
         }
 
         internal void RemoveFilter(Filter filter)
         {
             // Index must be read before removeFilter, because afterwards IndexOf no longer finds
             // the filter and returns -1.
-            this.table.a(FilterManager.Filters.IndexOf(filter));
+            this.table.RemoveRow(FilterManager.Filters.IndexOf(filter));
             FilterManager.removeFilter(filter);
             FilterManager.save();
-            this.table.A(FilterManager.Filters);
+            this.table.FillRows(FilterManager.Filters);
         }
 
         internal void ReplaceFilter(Filter existing, Filter replacement)
@@ -89,12 +88,12 @@ namespace App
             int index = FilterManager.Filters.IndexOf(existing);
             FilterManager.replaceFilter(existing, replacement);
             FilterManager.save();
-            this.table.A(this.table.Rows[index], index, replacement);
+            this.table.FillRow(this.table.Rows[index], index, replacement);
         }
 
         internal void SearchRows(string text)
         {
-            this.table.A(text);
+            this.table.ShowTemplatesFor(text);
         }
     }
 }

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Aldetix.Common.DataTypes;
 using Aldetix.Hoi3.Art.Core;
-using Aldetix.Hoi3.Art.ColorSettings;
+using static Aldetix.Hoi3.Art.ColorSettings;
 using App.Units;
 using App.Events;
 using C;
@@ -50,16 +50,16 @@ private void ApplyFirstUnitTarget(object sender, EventArgs e){if (selectedUnits.
 private void OnRightClickDeselectUnits(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){ExplodeUnits(selectedUnits);}
 }
 /// <summary>
-/// Only undeployed divisions, sorted by name, are offered to the factory dialog. A full refresh
-/// follows even when the dialog is cancelled.
+/// Only undeployed divisions of a single brigade (the free brigades), sorted by name, are offered
+/// to the factory dialog. A full refresh follows even when the dialog is cancelled.
 /// </summary>
-private void ShowUnitTransferDialog(object sender, EventArgs e){using (DivisionFactoryForm factory = new DivisionFactoryForm()){SelectUnitList(selectedUnits, false);secondaryTabs.SelectedTab = tabTerritory;factory.LoadDivisions(UnitQueries.SortByName(UnitQueries.FilterUndeployed(UnitQueries.FilterDivisions(formation.GetUnits()))), formation);factory.AddCreatedHandler(new UnitChangedHandler(ReportProducedDivisions));factory.ShowDialog(this);}handleRefresh(RefreshFlags.View | RefreshFlags.LeaderPanel | RefreshFlags.InfoPanel | RefreshFlags.View | RefreshFlags.Maps);
+private void ShowUnitTransferDialog(object sender, EventArgs e){using (DivisionFactoryForm factory = new DivisionFactoryForm()){SelectUnitList(selectedUnits, false);secondaryTabs.SelectedTab = tabTerritory;factory.LoadDivisions(UnitQueries.SortByName(UnitQueries.FilterSingleDivisions(formation.Units)), formation);factory.AddCreatedHandler(new UnitChangedHandler(ReportProducedDivisions));factory.ShowDialog(this);}handleRefresh(RefreshFlags.View | RefreshFlags.LeaderPanel | RefreshFlags.InfoPanel | RefreshFlags.View | RefreshFlags.Maps);
 }
 /// <summary>
 /// The last produced division becomes the log's focus unit. The pinned view is refreshed only in
 /// the Focused category.
 /// </summary>
-private void ReportProducedDivisions(object sender, ItemsEventArgs e){long flags = RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Tree | RefreshFlags.Status;if (currentView == FilterCategory.Focused){flags |= RefreshFlags.View;}handleRefresh(flags);{var log = new ActionLog("Divisions produced by Divsion Builder");log.FocusUnit = e.Items()[e.Items().Count - 1];foreach (Unit unit in e.Items()){log.Changes.Add(new ReportEntry(unit, "Created {1}"));}RecordAction(log);addLogEntries(log);}
+private void ReportProducedDivisions(object sender, ItemsEventArgs e){long flags = RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Tree | RefreshFlags.Status;if (currentView == FilterCategory.Focused){flags |= RefreshFlags.View;}handleRefresh(flags);{var log = new ActionLog("Divisions produced by Divsion Builder");log.FocusUnit = e.Items[e.Items.Count - 1];foreach (Unit unit in e.Items){log.Changes.Add(new ReportEntry(unit, "Created {1}"));}RecordAction(log);addLogEntries(log);}
 }
 /// <summary>
 /// Pick mode is cancelled before the prompt. Answering No leaves the data untouched; otherwise the

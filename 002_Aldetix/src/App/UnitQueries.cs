@@ -50,5 +50,19 @@ namespace App
 				return false;
 			});
 		}
+
+		/// <summary>The divisions of a single brigade: the game's independent brigades.</summary>
+		internal static List<Unit> FilterSingleDivisions(List<Unit> units)
+		{
+			return units.FindAll(unit => unit.IsSingleDivision());
+		}
+
+		/// <summary>The units in a new list, ordered by name.</summary>
+		internal static List<Unit> SortByName(List<Unit> units)
+		{
+			List<Unit> result = new List<Unit>(units);
+			result.Sort((first, second) => string.Compare(first.Name, second.Name, System.StringComparison.CurrentCulture));
+			return result;
+		}
 	}
 }

@@ -10,6 +10,7 @@ namespace FilterEditor
     using App.Units;
     using App.Events;
     using Aldetix.Hoi3.Art.Filters2;
+    using NumericLeftRight;
 
     /// <summary>
     /// Steuert das Erstellen von Divisionen aus unabhängigen Brigaden.
@@ -32,7 +33,7 @@ namespace FilterEditor
         private HelpPopup quickHelp;
         private IContainer components = null;
         private DataGridView dgPool;
-        private NumericCounter loadReport;
+        private NumericSpinner loadReport;
         private Button btnBuild;
         private Button btnClose;
         private CheckBox chName;
@@ -76,7 +77,7 @@ namespace FilterEditor
             this.nation = nation;
 
             // start the division factory with selected brigades
-            FCData.DataSource = AssetLoader.MapBuilder.Provinces.Keys;
+            FCData.DataSource = AssetLoader.MapBuilder.allByLabel.Keys;
             factories.Clear();
 
             // Only land unit types get a row and a factory, so a brigade whose first sub-unit has
@@ -85,7 +86,7 @@ namespace FilterEditor
             for (int i = 0; i < AssetLoader.Units.Count; ++i)
             {
                 UnitIcon type = AssetLoader.Units[i];
-                if (type.Domain == UnitIcon.Classification.LAND)
+                if (type.Domain == RecruitMode.Auto)
                     factories.Add(i, new FlaggedRow(unitTable.AddRow(i, type)));
             }
 
@@ -127,6 +128,9 @@ namespace FilterEditor
 
             // load pool data into dataGridView
             unitBindingSource.DataSource = unitTable;
+            // Under Mono a grid generates its columns anew when its handle is created, dropping
+            // the set-up below: so the handle comes first.
+            IntPtr gridHandle = dgPool.Handle;
             dgPool.DataSource = unitBindingSource;
             // hide type of unit - its not needed, but a simple change of visibility will make it visible
             dgPool.Columns["UnitType"].Visible = false;
@@ -274,6 +278,10 @@ namespace FilterEditor
             // classify the existing units for the name filters
             FilterManager.classifyUnits(nation.GetSortedUnits());
             List<Unit> divisions = new List<Unit>();
+            // The new divisions stay among the undeployed units, which GetOrderedUnits leaves out,
+            // so free names are looked for among both.
+            List<Unit> named = new List<Unit>(nation.GetOrderedUnits());
+            named.AddRange(nation.Units);
             // create all divisions according to the input given
             int totalCreated = loadReport.Value;
             for (int i = 0; i < totalCreated; ++i)
@@ -293,7 +301,7 @@ namespace FilterEditor
                             // The location is set only on the first brigade, before anything is
                             // attached to it.
                             if (chLocation.Checked)
-                                division.setLocation(AssetLoader.MapBuilder.Provinces[(string)cbLocation.SelectedItem].Id);
+                                division.Location = AssetLoader.MapBuilder.allByLabel[(string)cbLocation.SelectedItem].ProvinceId;
                         }
                         else
                         {
@@ -311,11 +319,11 @@ namespace FilterEditor
                 // matching filter decides, and an empty result falls back to the "%a. Division"
                 // pattern.
                 if (chName.Checked && tbName.Text.Length > 0)
-                    division.setName(Renamer.getNextFreeName(nation.GetOrderedUnits(), division, tbName.Text));
+                    division.Name = Renamer.getNextFreeName(named, division, tbName.Text);
                 else
                 {
-                    name = Renamer.getNextFreeNameFromFilter(nation.GetOrderedUnits(), FilterManager.getMatchingFilter(division), division);
-                    division.setName(name.Length > 0 ? name : Renamer.getNextFreeName(nation.GetOrderedUnits(), division, "%a%. Division"));
+                    name = Renamer.getNextFreeNameFromFilter(named, FilterManager.getMatchingFilter(division), division);
+                    division.Name = name.Length > 0 ? name : Renamer.getNextFreeName(named, division, "%a%. Division");
                 }
 
                 divisions.Add(division);
@@ -399,7 +407,7 @@ namespace FilterEditor
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(DivisionFactoryForm));
             dgPool = new DataGridView();
-            loadReport = new NumericCounter();
+            loadReport = new NumericSpinner();
             btnBuild = new Button();
             btnClose = new Button();
             chName = new CheckBox();
@@ -416,6 +424,7 @@ namespace FilterEditor
             // dgPool
             // 
             dgPool.AllowUserToAddRows = false;
+            dgPool.ReadOnly = true;
             dgPool.AllowUserToDeleteRows = false;
             dgPool.AllowUserToResizeRows = false;
             dgPool.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
@@ -443,7 +452,7 @@ namespace FilterEditor
             loadReport.Size = new Size(193, 42);
             loadReport.TabIndex = 2;
             loadReport.Value = 0;
-            loadReport.CountChanged += new NumericCounter.CountChangedHandler(loadReport_ValueChanged);
+            loadReport.ValueChanged += new NumericSpinner.ValueChangedHandler(loadReport_ValueChanged);
             // 
             // btnBuild
             // 

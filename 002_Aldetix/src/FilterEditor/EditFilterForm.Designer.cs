@@ -166,7 +166,7 @@ namespace FilterEditor
             this.tbId.Name = "tbId";
             this.tbId.Size = new System.Drawing.Size(145, 20);
             this.tbId.TabIndex = 17;
-            this.tbId.KeyDown += new KeyEventHandler(this.tbId_KeyDown);
+            this.tbId.KeyPress += new KeyPressEventHandler(this.tbId_KeyPress);
             // 
             // btnExprHelp
             // 

@@ -146,7 +146,7 @@ namespace FilterEditor
             {
                 if ((string)helpPopup.Tag != "templ")
                 {
-                    helpPopup.ShowForm(this, "", AssetLoader.ScriptHelpLines, new Size(400, this.Height));
+                    helpPopup.Init(this, "", AssetLoader.ScriptHelpLines, new Size(400, this.Height));
                 }
                 // Coming from the expression help forces the popup visible; otherwise the current
                 // visibility is flipped.
@@ -157,7 +157,7 @@ namespace FilterEditor
             {
                 if ((string)helpPopup.Tag != "expr")
                 {
-                    helpPopup.ShowForm(this, "", AssetLoader.ConditionHelpLines, new Size(400, this.Height));
+                    helpPopup.Init(this, "", AssetLoader.ConditionHelpLines, new Size(400, this.Height));
                 }
                 // Mirror of the template case: coming from template help forces the popup visible.
                 this.helpPopup.Visible = (string)helpPopup.Tag == "templ" || !this.helpPopup.Visible;
@@ -195,23 +195,27 @@ namespace FilterEditor
         }
 
         /// <summary>
-        /// Cancel swaps in the snapshot taken in ApplyFilter, so a caller reading CurrentFilter
-        /// afterwards gets that copy. Edits already pushed into the original object by the
-        /// expression editor or the grid stay on it.
+        /// Cancel puts the snapshot taken in ApplyFilter back into the edited filter: the
+        /// expression editor and the grid had already written into it. Its validity, reset by the
+        /// expression, is checked again against the filter set, and the grid shows the restored
+        /// list.
         /// </summary>
         private void BtnCancel_Click(object sender, EventArgs e)
         {
-            filter = this.backup;
+            this.filter.BoolExpression = this.backup.BoolExpression;
+            this.filter.Templates.Clear();
+            this.filter.Templates.AddRange(this.backup.Templates);
+            this.bindingSource.ResetBindings(false);
+            this.filter.validate(FilterManager.Filters);
         }
 
-        private void tbId_KeyDown(object sender, KeyEventArgs e)
+        private void tbId_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // The listed key codes are swallowed so they never reach the ID text; every other key
+            // The listed characters are swallowed so they never reach the ID text; every other key
             // passes through unchanged.
-            if (e.KeyValue == 32 || e.KeyValue == 46 || e.KeyValue == 44 || e.KeyValue == 45 || e.KeyValue == 40 || e.KeyValue == 41 ||
-                e.KeyValue == 91 || e.KeyValue == 93)
+            if (" .,-()[]".IndexOf(e.KeyChar) >= 0)
             {
-                e.SuppressKeyPress = true;
+                e.Handled = true;
             }
         }
     }

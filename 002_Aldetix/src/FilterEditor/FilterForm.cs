@@ -85,7 +85,6 @@ namespace FilterEditor
             InitializeComponent();
             
             bindingSource = new BindingSource();
-            dgvFilters.DataSource = bindingSource;
 
             dgvFilters.DefaultCellStyle.BackColor = ColorSettings.Settings.BackColor;
             dgvFilters.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
@@ -137,6 +136,11 @@ namespace FilterEditor
         {
             filterGrid = grid;
             bindingSource.DataSource = filterGrid.Table;
+            // Under Mono a grid generates no columns when its binding source gets its list later,
+            // and generates them anew when its handle is created, dropping the set-up below: so
+            // the handle comes first and the grid is bound only now.
+            IntPtr gridHandle = dgvFilters.Handle;
+            dgvFilters.DataSource = bindingSource;
             this.SetupColumns();
         }
 
@@ -239,7 +243,8 @@ namespace FilterEditor
 
         private void EditSelected()
         {
-            if (editFilterForm.EditFilter(this.SelectedFilter, country, Owner) == DialogResult.OK)
+            // Like the other row buttons, does nothing when no row is current.
+            if (this.SelectedFilter != null && editFilterForm.EditFilter(this.SelectedFilter, country, Owner) == DialogResult.OK)
             {
                 filterGrid.ApplyRevision();
             }
@@ -472,7 +477,7 @@ namespace FilterEditor
             Filter filter = new Filter();
             filter.Name = "New Filter";
             filter.FilterId = FilterManager.getUniqueFilterId(filter);
-            ChoiceDialog selectUnitTypeForm = new ChoiceDialog();
+            DeployDialog selectUnitTypeForm = new DeployDialog();
             selectUnitTypeForm.Initialize("Formations", AssetLoader.FormationLongNames, "None");
             selectUnitTypeForm.ShowDialog();
             // A selected index of -1 (the "None" choice) leaves the expression empty. Otherwise
@@ -488,7 +493,7 @@ namespace FilterEditor
             filter.Name = "New Filter";
             filter.FilterId = FilterManager.getUniqueFilterId(filter);
 
-            ChoiceDialog selectUnitTypeForm = new ChoiceDialog();
+            DeployDialog selectUnitTypeForm = new DeployDialog();
             selectUnitTypeForm.Initialize("Formations", AssetLoader.FormationLongNames, "None");
             selectUnitTypeForm.ShowDialog();
             filter.BoolExpression = (selectUnitTypeForm.GetSelectedIndex() != -1) ? "form(" + AssetLoader.FormationShortNames[selectUnitTypeForm.GetSelectedIndex()] + ")" : "";

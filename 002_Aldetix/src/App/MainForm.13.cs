@@ -1,0 +1,18 @@
+using System;
+using System.Windows.Forms;
+using FilterEditor;
+
+namespace App {
+
+	public partial class MainForm : Form {
+
+		/// <summary>
+		/// BtnFilters: the filter list of the loaded set, to add, edit, order and change sets.
+		/// itemLayout is the window's one FilterForm, also the quick-select window's.
+		/// </summary>
+		private void OnPickFilterRequested(object sender, EventArgs e) {
+			ensureInitialized();
+			itemLayout.ShowEditor(this, FilterForm.FilterDialogMode.Manage, null, formation);
+		}
+	}
+}
