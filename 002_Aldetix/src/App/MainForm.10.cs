@@ -172,9 +172,9 @@ namespace App {
 				return;
 			}
 			using (DeployDialog dialog = new DeployDialog()) {
-				dialog.Setup("Rebase to carrier", new SortedSet<string>(carriers.Keys), null);
+				dialog.Initialize("Rebase to carrier", new List<string>(new SortedSet<string>(carriers.Keys)), null);
 				if (dialog.ShowDialog(this) == DialogResult.OK) {
-					RebaseUnitsToCarrier(selectedUnits, carriers[dialog.GetSelection()]);
+					RebaseUnitsToCarrier(selectedUnits, carriers[dialog.GetSelectedItem()]);
 				}
 			}
 		}

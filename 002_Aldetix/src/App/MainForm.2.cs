@@ -756,11 +756,11 @@ namespace App
 				bool onWater = UnitQueries.HasRecruitMode(this.pendingUnits, RecruitMode.AutoAlt);
 				bool onLand = UnitQueries.HasRecruitMode(this.pendingUnits, RecruitMode.Manual);
 				SortedDictionary<string, Province> targets = AssetLoader.MapBuilder.SelectIndex(onWater, onLand);
-				deployDialog.Setup("Deploy to", new List<string>(targets.Keys), null);
+				deployDialog.Initialize("Deploy to", new List<string>(targets.Keys), null);
 				if (deployDialog.ShowDialog(this) == DialogResult.OK)
 				{
 					// The dialog returns a province name, which is looked up to get the ID.
-					int provinceId = AssetLoader.MapBuilder.allByLabel[deployDialog.GetSelection()].ProvinceId;
+					int provinceId = AssetLoader.MapBuilder.allByLabel[deployDialog.GetSelectedItem()].ProvinceId;
 					this.TransferElementsToTheatre(this.pendingUnits, provinceId);
 				}
 			}

@@ -59,7 +59,7 @@ private void ShowUnitTransferDialog(object sender, EventArgs e){using (DivisionF
 /// The last produced division becomes the log's focus unit. The pinned view is refreshed only in
 /// the Bulk category.
 /// </summary>
-private void ReportProducedDivisions(object sender, ItemsEventArgs e){long flags = RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Tree | RefreshFlags.Status;if (currentView == FilterCategory.Detail){flags |= RefreshFlags.View;}handleRefresh(flags);{var log = new ActionLog("Divisions produced by Divsion Builder");log.FocusUnit = e.Items[e.Items.Count - 1];foreach (Unit unit in e.Items){log.Changes.Add(new ReportEntry(unit, "Created {1}"));}RecordAction(log);addLogEntries(log);}
+private void ReportProducedDivisions(object sender, ItemsEventArgs e){long flags = RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Tree | RefreshFlags.Status;if (currentView == FilterCategory.Detail){flags |= RefreshFlags.View;}handleRefresh(flags);{var log = new ActionLog("Divisions produced by Divsion Builder");log.FocusUnit = e.Items[e.Items.Count - 1];foreach (Unit unit in e.Items){log.Changes.Add(new ReportEntry(unit, "Created {1}"));}AddActionResultToHistory(log);addLogEntries(log);}
 }
 /// <summary>
 /// Pick mode is cancelled before the prompt. Answering No leaves the data untouched; otherwise the
@@ -141,7 +141,7 @@ private void OnRightClickRebase(object sender, MouseEventArgs e){if (e.Button ==
 /// The offered rebase targets depend on whether the selection contains AutoAlt and Manual
 /// recruit-mode units. The chosen name is looked up again in the Provinces table to get its id.
 /// </summary>
-private void RebaseSelectedUnits(){using (DeployDialog dialog = new DeployDialog()){bool hasAuto = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.AutoAlt);bool hasManual = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.Manual);var targets = AssetLoader.MapBuilder.SelectIndex(hasAuto, hasManual);dialog.Setup("Rebase to", new List<string>(targets.Keys), null);if (dialog.ShowDialog(this) == DialogResult.OK){int provinceId = AssetLoader.MapBuilder.allByLabel[dialog.GetSelection()].ProvinceId;RebaseUnits(selectedUnits, provinceId);}}
+private void RebaseSelectedUnits(){using (DeployDialog dialog = new DeployDialog()){bool hasAuto = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.AutoAlt);bool hasManual = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.Manual);var targets = AssetLoader.MapBuilder.SelectIndex(hasAuto, hasManual);dialog.Initialize("Rebase to", new List<string>(targets.Keys), null);if (dialog.ShowDialog(this) == DialogResult.OK){int provinceId = AssetLoader.MapBuilder.allByLabel[dialog.GetSelectedItem()].ProvinceId;RebaseUnits(selectedUnits, provinceId);}}
 }
 private void OnRightClickCollapse(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){DeployUnits();}
 }

@@ -188,6 +188,7 @@ namespace App {
 		private void ensureInitialized() {
 			if (itemLayout == null) {
 				itemLayout = new FilterForm();
+				itemLayout.BindFilterSet(new FilterGrid());
 			}
 			if (mapRegion == null) {
 				mapRegion = new ExpressionExplorerForm();
