@@ -495,7 +495,7 @@ namespace App {
 			foreach (Unit unit in new List<Unit>(units)) {
 				TaggedReference result = formation.ReturnUnit(unit, provinceId, AssetLoader.MapBuilder);
 				if (result.Owner == InternalState.Initial) {
-					embarkListedUnit(unit);
+					RemoveFromSelection(unit);
 					log.Changes.Add(new ReportEntry(unit, "{1} was deployed to " + place));
 				} else {
 					log.Failures.Add(new ReportEntry(unit, "{1} was not deployed to " + place + " - " + result.Label));
@@ -523,7 +523,7 @@ namespace App {
 				return;
 			}
 			unselect1Unit(unit);
-			embarkListedUnit(unit);
+			RemoveFromSelection(unit);
 		}
 
 		/// <summary>

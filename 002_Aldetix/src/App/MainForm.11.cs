@@ -143,7 +143,7 @@ namespace App {
 
 		/// <summary>Each unit loses its leader to a placeholder; the leader stays free in the list.</summary>
 		private void RemoveLeaders(List<Unit> units, bool selectChanged) {
-			this.BeginShowProgressBar();
+			this.CancelPickMode();
 			if (units.Count == 0) {
 				return;
 			}
@@ -173,7 +173,7 @@ namespace App {
 		/// changed to fit the unit (Leader.TryAssignUnit).
 		/// </summary>
 		private void AssignLeaders(List<Unit> units, List<Leader> leaders, bool selectChanged) {
-			this.BeginShowProgressBar();
+			this.CancelPickMode();
 			if (units.Count == 0 || leaders.Count == 0) {
 				return;
 			}
@@ -210,7 +210,7 @@ namespace App {
 		private void ReportLeaderChanges(ActionLog actionResult, bool selectChanged) {
 			if (actionResult.Changes.Count > 0) {
 				if (selectChanged) {
-					this.SetSelectedElements(actionResult.GetChangedUnits(), false);
+					this.SelectUnitList(actionResult.GetChangedUnits(), false);
 				}
 				handleRefresh(RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Unsaved);
 			}

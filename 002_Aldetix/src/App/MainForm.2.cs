@@ -530,13 +530,9 @@ namespace App
 				{
 					this.secondaryTabs.SelectedTab = this.defaultTab;
 				}
-				else if (this.currentView == FilterCategory.Detail)
+				else if (this.currentView == FilterCategory.Detail && actionResult.Changes.Count > 0)
 				{
-					this.ShowUFViewClick();
-				}
-				else if (this.currentView == FilterCategory.Detail && this.detailMode == FilterMode.Summary)
-				{
-					this.detailMap.ShowItem((IUnitRecord)((DetailsControl)(object)this.detailsPanel).SelectedObject, AttackKind.Siege, false);
+					this.adjustView(actionResult.Changes[0].FirstUnit, OrderKind.Center, false);
 				}
 				this.addLogEntries(actionResult);
 				this.AddActionResultToHistory(actionResult);

@@ -286,7 +286,7 @@ namespace App
                     }
                     else if (kind == HoverTarget.Expedition)
                     {
-                        target = marker.Formation.GetExpeditionKey();
+                        target = marker.Formation.ExpeditionaryOwner;
                         changed = hoverTarget is string ? !((string)target).Equals((string)hoverTarget) : true;
                     }
                     else if (kind == HoverTarget.Area)
@@ -313,7 +313,7 @@ namespace App
                             }
                             else if (kind == HoverTarget.Slot)
                             {
-                                previewImage = unit.GetSlotImage(slot);
+                                previewImage = unit.CreateTraitImage(slot);
                             }
                             else if (kind == HoverTarget.Expedition)
                             {

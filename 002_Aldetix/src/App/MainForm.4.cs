@@ -27,7 +27,7 @@ private void ShowDetachedMapWindow(){if (!this.detailSplit.Panel2Collapsed){togg
 /// </summary>
 private void ReattachPanelOnClose(object sender, FormClosingEventArgs e){this.detailSplit.Panel2.Controls.Add(secondaryTabs);toggleRightPanel();
 }
-private void HandleRefreshRequest(object sender, EventArgs e){ReloadData();
+private void HandleRefreshRequest(object sender, EventArgs e){FocusSender(sender, e);
 }
 private void MeasureListItem(object sender, MeasureItemEventArgs e){e.ItemHeight = menuBuilder.Font.Height + 2;
 }
@@ -173,7 +173,7 @@ private void BuildTabPages(){secondaryTabs.TabPages.Clear();secondaryTabs.TabPag
 /// caller's fields point at the new controls. Every map gets the same context menu, drag-and-drop,
 /// scroll and selection handlers.
 /// </summary>
-private TabPage CreateTabPage(ref TabPage page, ref MapView map, string title){page = new TabPage(title);page.Name = title;map = new MapView{BorderStyle = BorderStyle.FixedSingle,Dock = DockStyle.Fill,};map.SetShowGrid(false);map.SetShowLabels(false);map.SetSelectionColor(Settings.SelectionBoxColor);map.ContextMenuStrip = contextMenu;map.AllowDrop = true;map.MouseEnter += FocusSender;map.KeyDown += new KeyEventHandler(this.ScrollMapWithArrowKeys);map.AddDragStartedHandler(StartDragCursor);map.DragDrop += new DragEventHandler(this.HandleDragDropOnMap);map.DragEnter += new DragEventHandler(this.HandleDragOverMap);map.DragOver += new DragEventHandler(this.HandleDragOverMap);map.GiveFeedback += new GiveFeedbackEventHandler(this.UseCustomDragCursors);map.QueryContinueDrag += new QueryContinueDragEventHandler(this.EndDragCursor);map.MouseClick += new MouseEventHandler(this.OnMapMouseDown);map.MouseMove += new MouseEventHandler(this.HandleMapHover);map.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.OnSelectionChanged));map.AddRegionSelectedHandler(new EventHandler<RegionKeyEventArgs>(this.OnSearchResultPicked));page.Controls.Add(map);return page;}
+private TabPage CreateTabPage(ref TabPage page, ref MapView map, string title){page = new TabPage(title);page.Name = title;map = new MapView{BorderStyle = BorderStyle.FixedSingle,Dock = DockStyle.Fill,};map.SetShowGrid(false);map.SetShowLabels(false);map.SetSelectionColor(Settings.SelectionBoxColor);map.ContextMenuStrip = contextMenu;map.AllowDrop = true;map.MouseEnter += FocusSender;map.KeyDown += new KeyEventHandler(this.ScrollMapWithArrowKeys);map.AddDragStartedHandler(StartDragCursor);map.DragDrop += new DragEventHandler(this.HandleDragDropOnMap);map.DragEnter += new DragEventHandler(this.HandleDragOverMap);map.DragOver += new DragEventHandler(this.HandleDragOverMap);map.GiveFeedback += new GiveFeedbackEventHandler(this.UseCustomDragCursors);map.QueryContinueDrag += new QueryContinueDragEventHandler(this.EndDragCursor);map.MouseClick += new MouseEventHandler(this.OnMapMouseDown);map.MouseMove += new MouseEventHandler(this.HandleMapHover);map.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.OnSelectionEvent));map.AddRegionSelectedHandler(new EventHandler<RegionKeyEventArgs>(this.OnSearchResultPicked));page.Controls.Add(map);return page;}
 private void OnMapCaptureClick(object sender, MouseEventArgs e){Bitmap image = CaptureMapImage();if (e.Button == MouseButtons.Right){CopyBitmapToClipboard(image);}else{SaveBitmap(image);}
 }
 private void OnMouseUpSelectUnits(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){ToggleUnitFlags(selectedUnits);}else{SetUnitFlags(selectedUnits, true);}

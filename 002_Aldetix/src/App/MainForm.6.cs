@@ -571,13 +571,13 @@ namespace App {
 			}
 			if ((flags & RefreshFlags.Areas) == RefreshFlags.Areas) {
 				OperationalAreas.Rebuild();
-				foreach (Unit theatre in UnitQueries.FindByType(formation.GetUnitPool(), FormationType.theatre)) {
+				foreach (Unit theatre in UnitQueries.FilterByType(formation.GetUnitPool(), FormationType.theatre)) {
 					theatre.UpdateBackColor();
 				}
 			}
 			if ((flags & RefreshFlags.Highlights) == RefreshFlags.Highlights) {
 				foreach (Unit unit in formation.GetOrderedUnits()) {
-					unit.SetHighlighted(false);
+					unit.ShowBadges = false;
 				}
 			}
 			if ((flags & RefreshFlags.ModeRefresh) == RefreshFlags.ModeRefresh) {

@@ -235,6 +235,13 @@ namespace App {
 			}
 		}
 
+		/// <summary>"Debug Action": the cards show every technology level, not only those above 0, or stop.</summary>
+		private void RunDebugAction(object sender, EventArgs e) {
+			Unit.ShowDebug = !Unit.ShowDebug;
+			Unit.PrepareAll(formation.GetOrderedUnits());
+			handleRefresh(RefreshFlags.View);
+		}
+
 		private void OnFormClosed(object sender, FormClosedEventArgs e) {
 			AppSettings.Save();
 			InternalSettings.Save();

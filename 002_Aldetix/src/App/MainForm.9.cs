@@ -76,14 +76,6 @@ namespace App {
 			handleRefresh(RefreshFlags.Status);
 		}
 
-		/// <summary>
-		/// A map takes the keyboard focus when the mouse enters it, so that the wheel and the keys
-		/// reach the map under the mouse.
-		/// </summary>
-		private void FocusSender(object sender, EventArgs e) {
-			((Control)sender).Focus();
-		}
-
 		#endregion
 
 		#region Selection keys
