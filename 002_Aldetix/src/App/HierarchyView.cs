@@ -26,7 +26,7 @@ namespace App
 
         /// <summary>
         /// The tree needs each formation right after its superior (depth-first order); the tabs
-        /// take the formations and the regiments, wings and ships they hold.
+        /// take the formations by level.
         /// </summary>
         protected override void Execute()
         {
@@ -44,13 +44,6 @@ namespace App
             foreach (Unit formation in formations)
             {
                 AddToTab(formation);
-                if (formation.Units != null)
-                {
-                    foreach (Unit unit in formation.Units)
-                    {
-                        AddToTab(unit);
-                    }
-                }
             }
         }
 
@@ -61,7 +54,8 @@ namespace App
 
         private void AddToTab(Unit unit)
         {
-            UnitContainer tab = TabOf(unit.Formation);
+            // A division of a single brigade is listed with the brigades.
+            UnitContainer tab = unit.IsSingleDivision() ? Brigades : TabOf(unit.Formation);
             // A unit shows once in its tab, even when it is reached twice.
             if (tab != null && unit.Slots[tab.level] == null)
             {
@@ -83,13 +77,9 @@ namespace App
                     return Corps;
                 case FormationType.division:
                     return Divisions;
-                case FormationType.regiment:
-                    return Brigades;
                 case FormationType.air:
-                case FormationType.wing:
                     return Air;
                 case FormationType.navy:
-                case FormationType.ship:
                     return Naval;
             }
             return null;
