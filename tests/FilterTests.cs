@@ -15,7 +15,8 @@ public class FilterTests
     {
         if (ard == null)
         {
-            ard = StandIn.LoadCountry("ARD");
+            MainWindow.Open("ARD");
+            ard = MainWindow.Get<Country>("formation");
             FilterFactory.createDefaultFilters(out defaults);
             FilterManager.Filters = defaults;
             FilterManager.validateFilters();

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using Aldetix.Hoi3.Art;
 using App;
-using App.Units;
-using FilterEditor;
 
 /// <summary>The stand-in game of stubs/game, loaded once for the tests that need it.</summary>
 static class StandIn
@@ -27,20 +25,4 @@ static class StandIn
     }
 
     internal static string Save => Path.Combine(Game, "save games", "standin_1941.hoi3");
-
-    /// <summary>Reads the stand-in save and builds one country, as opening a save and choosing a country do.</summary>
-    internal static Country LoadCountry(string tag, string save = null)
-    {
-        Load();
-        ConfigNode root = ConfigReader.Read(save ?? Save);
-        ScenarioDates.Load(root);
-        IdCounters.Load(root);
-        ConfigParser.Save = root;
-        AssetLoader.MapBuilder.ApplyProvinceData(root);
-        Country country = new Country(CountryLoader.FindCountryNode(root, tag));
-        AssetLoader.ApplyTechnologyLevels(country);
-        country.SetCapacity(AppSettings.Settings.MaximumRegiments);
-        country.ResetUnitLinks();
-        return country;
-    }
 }
