@@ -1,4 +1,6 @@
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using NumericLeftRight;
 using Xunit;
@@ -30,14 +32,25 @@ public class LibraryTests
             form.Controls.Add(grid);
             form.Show();
 
-            void Press(int row, string button, int times)
+            void Press(int row, string button, int times, string key = null)
             {
                 grid.CurrentCell = grid.Rows[row].Cells[0];
                 grid.BeginEdit(true);
                 var spinner = Assert.IsAssignableFrom<NumericSpinner>(grid.EditingControl);
                 var b = spinner.Controls.OfType<Button>().Single(c => c.Text == button);
-                for (int i = 0; i < times; i++)
-                    b.PerformClick();
+                // A held modifier reaches the program through the display, as a user's would.
+                if (key != null)
+                    Hold("keydown " + key);
+                try
+                {
+                    for (int i = 0; i < times; i++)
+                        b.PerformClick();
+                }
+                finally
+                {
+                    if (key != null)
+                        Hold("keyup " + key);
+                }
                 grid.EndEdit();
             }
 
@@ -47,6 +60,20 @@ public class LibraryTests
             Assert.Equal(30, grid.Rows[0].Cells[0].Value);
             Press(1, "-", 5);
             Assert.Equal(-10, grid.Rows[1].Cells[0].Value);
+            Press(0, "-", 1, "shift");
+            Assert.Equal(25, grid.Rows[0].Cells[0].Value);
+            Press(0, "-", 1, "ctrl");
+            Assert.Equal(0, grid.Rows[0].Cells[0].Value);
+        }
+    }
+
+    static void Hold(string keys)
+    {
+        Process.Start("xdotool", keys).WaitForExit();
+        for (int i = 0; i < 20; i++)
+        {
+            Application.DoEvents();
+            Thread.Sleep(10);
         }
     }
 
