@@ -1,4 +1,7 @@
+using System.IO;
 using System.Linq;
+using Aldetix.Hoi3.Art;
+using Aldetix.Hoi3.Art.Filters2;
 using App;
 using App.Units;
 using Aldetix.Hoi3.Art.Core;
@@ -11,6 +14,9 @@ public class WindowTests
     public void TheWindowOpensASaveAndShowsTheChosenCountrysOrderOfBattle()
     {
         MainWindow.Open("ARD");
+        Assert.True(File.Exists(Path.Combine(AssetLoader.GetStoragePath(), "fs_default.xml")));
+        Assert.Equal(InternalSettings.Settings.FilterSet, FilterManager.FileName);
+        Assert.NotEmpty(FilterManager.Filters);
         Country country = MainWindow.Get<Country>("formation");
         Assert.Equal("ARD", country.CountryTag);
         MapView map = MainWindow.Get<MapView>("detailMap");
