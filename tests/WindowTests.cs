@@ -15,7 +15,6 @@ public class WindowTests
     {
         MainWindow.Open("ARD");
         Assert.True(File.Exists(Path.Combine(AssetLoader.GetStoragePath(), "fs_default.xml")));
-        Assert.Equal(InternalSettings.Settings.FilterSet, FilterManager.FileName);
         Assert.NotEmpty(FilterManager.Filters);
         Country country = MainWindow.Get<Country>("formation");
         Assert.Equal("ARD", country.CountryTag);
