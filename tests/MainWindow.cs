@@ -26,12 +26,14 @@ static class MainWindow
         return Form;
     }
 
-    /// <summary>Starts the window and opens the stand-in save, choosing the country in the dialog that asks.</summary>
-    internal static MainForm Open(string country)
+    /// <summary>Starts the window and opens the stand-in save (or another), choosing the country in the dialog that asks.</summary>
+    internal static MainForm Open(string country, string save = null)
     {
         Start();
-        Answer(country);
-        Call("OpenFile", StandIn.Save);
+        // Opening again shows the country shown before without asking: the answer is then not needed.
+        Timer answer = Answer(country);
+        Call("OpenFile", save ?? StandIn.Save);
+        answer.Stop();
         return Form;
     }
 
@@ -45,8 +47,8 @@ static class MainWindow
         return (T)typeof(MainForm).GetField(field, Any).GetValue(Form);
     }
 
-    /// <summary>Answers the next modal dialog with OK, after choosing item in its list when there is one.</summary>
-    internal static void Answer(string item)
+    /// <summary>Answers the next modal dialog with OK (or result), after choosing item in its list when there is one.</summary>
+    internal static Timer Answer(string item, DialogResult result = DialogResult.OK)
     {
         Timer timer = new Timer { Interval = 50 };
         timer.Tick += (sender, e) =>
@@ -58,8 +60,9 @@ static class MainWindow
             ListBox list = dialog.Controls.OfType<ListBox>().FirstOrDefault();
             if (list != null && item != null)
                 list.SelectedItem = item;
-            dialog.DialogResult = DialogResult.OK;
+            dialog.DialogResult = result;
         };
         timer.Start();
+        return timer;
     }
 }

@@ -82,10 +82,17 @@ namespace App {
 			}
 		}
 
-		/// <summary>Opens the web page in the system's browser.</summary>
+		/// <summary>
+		/// Opens the web page in the system's browser. Mono's shell execute does not pass a web
+		/// address on to the desktop, so on Unix it goes to xdg-open.
+		/// </summary>
 		private void OpenUrl(string url) {
 			try {
-				Process.Start(url);
+				if (Environment.OSVersion.Platform == PlatformID.Unix) {
+					Process.Start("xdg-open", url);
+				} else {
+					Process.Start(url);
+				}
 			} catch (Exception exception) {
 				AppLog.Logger.ErrorException("Opening " + url + " failed", exception);
 				MessageBox.Show(this, "Opening " + url + " failed.", "Opening web page failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);

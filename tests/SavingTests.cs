@@ -1,0 +1,73 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Aldetix.Hoi3.Art;
+using Aldetix.Hoi3.Art.Core;
+using App;
+using App.Units;
+using FilterEditor;
+using Xunit;
+
+public class SavingTests
+{
+    [Theory]
+    [InlineData(YesNoOption.Yes)]
+    [InlineData(YesNoOption.No)]
+    public void SavingWritesTheEditAndBacksUpTheOldFileWhenAsked(YesNoOption backup)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        string save = Path.Combine(folder, "copy.hoi3");
+        Directory.CreateDirectory(folder);
+        File.Copy(StandIn.Save, save);
+        MainWindow.Open("ARD", save);
+        Unit division = MainWindow.Get<Country>("formation").GetSortedUnits().Find(unit => unit.Name == "1st Infantry Division");
+        MainWindow.Call("DetachUnits", division.AsList(), false);
+        AppSettings.Settings.BackupFiles = backup;
+        MainWindow.Call("saveFile", false);
+
+        Assert.False(MainWindow.Get<bool>("hasUnsavedChanges"));
+        ConfigNode ardenia = CountryLoader.FindCountryNode(ConfigReader.Read(save), "ARD");
+        Assert.Contains(ardenia.setElements, node => node.Code == "division" && node.GetChild("name").Value == "\"1st Infantry Division\"");
+        string[] backups = Directory.GetFiles(folder, "copy_ART_*.hoi3");
+        Assert.Equal(backup == YesNoOption.Yes ? 1 : 0, backups.Length);
+        if (backups.Length == 1)
+            Assert.Equal(File.ReadAllBytes(StandIn.Save), File.ReadAllBytes(backups[0]));
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void ClosingWithUnsavedChangesAsksAndCancellingKeepsTheWindowOpen()
+    {
+        MainWindow.Open("ARD");
+        MainWindow.Call("markUnsaved");
+        FormClosingEventArgs closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+        MainWindow.Answer(null, DialogResult.Cancel);
+        MainWindow.Call("ConfirmSaveOnClose", null, closing);
+        Assert.True(closing.Cancel);
+    }
+
+    [Fact]
+    public void TheScreenshotIsTheWholeChartAndTheViewStaysPut()
+    {
+        MainWindow.Open("ARD");
+        MapView map = MainWindow.Get<MapView>("detailMap");
+        Rectangle view = map.GetViewport();
+        Size chart = (Size)typeof(MapView).GetMethod("ContentSize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map, null);
+        Bitmap image = (Bitmap)MainWindow.Call("CaptureMapImage");
+
+        Assert.Equal(new Size(Math.Max(chart.Width, view.Width), Math.Max(chart.Height, view.Height)), image.Size);
+        Assert.True(image.Height > view.Height);
+        Assert.Equal(view, map.GetViewport());
+        // The first and the last view of the chart are in the picture where they belong.
+        foreach (int corner in new[] { 0, int.MaxValue })
+        {
+            map.ScrollTo(corner, corner, false, true);
+            Rectangle part = map.CanvasBounds();
+            for (int i = 0; i < Math.Min(part.Width, part.Height); i += 5)
+                Assert.Equal(map.Canvas().GetPixel(i, i), image.GetPixel(part.X + i, part.Y + i));
+        }
+    }
+}
