@@ -30,6 +30,7 @@ namespace App
 			label.Text = "Keep only these units:";
 			label.SetBounds(10, 8, 200, 18);
 			levelList.CheckOnClick = true;
+			levelList.FormattingEnabled = true;
 			levelList.SetBounds(10, 28, 200, 125);
 			foreach (FormationType level in Levels)
 			{

@@ -29,7 +29,7 @@ namespace App
 		{
 			Text = "Quick select";
 			ShowInTaskbar = false;
-			ClientSize = new Size(500, 300);
+			ClientSize = new Size(640, 300);
 			editor.Dock = DockStyle.Fill;
 			editor.ExpressionChanged += new ExpressionEditor.EditorChangedHandler(OnExpressionChanged);
 			FlowLayoutPanel buttons = new FlowLayoutPanel();

@@ -176,7 +176,10 @@ private void BuildTabPages(){secondaryTabs.TabPages.Clear();secondaryTabs.TabPag
 private TabPage CreateTabPage(ref TabPage page, ref MapView map, string title){page = new TabPage(title);page.Name = title;map = new MapView{BorderStyle = BorderStyle.FixedSingle,Dock = DockStyle.Fill,};map.SetShowGrid(false);map.SetShowLabels(false);map.SetSelectionColor(Settings.SelectionBoxColor);map.ContextMenuStrip = contextMenu;map.AllowDrop = true;map.MouseEnter += FocusSender;map.KeyDown += new KeyEventHandler(this.ScrollMapWithArrowKeys);map.AddDragStartedHandler(StartDragCursor);map.DragDrop += new DragEventHandler(this.HandleDragDropOnMap);map.DragEnter += new DragEventHandler(this.HandleDragOverMap);map.DragOver += new DragEventHandler(this.HandleDragOverMap);map.GiveFeedback += new GiveFeedbackEventHandler(this.UseCustomDragCursors);map.QueryContinueDrag += new QueryContinueDragEventHandler(this.EndDragCursor);map.MouseClick += new MouseEventHandler(this.OnMapMouseDown);map.MouseMove += new MouseEventHandler(this.HandleMapHover);map.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.OnSelectionEvent));map.AddRegionSelectedHandler(new EventHandler<RegionKeyEventArgs>(this.OnSearchResultPicked));page.Controls.Add(map);return page;}
 private void OnMapCaptureClick(object sender, MouseEventArgs e){Bitmap image = CaptureMapImage();if (e.Button == MouseButtons.Right){CopyBitmapToClipboard(image);}else{SaveBitmap(image);}
 }
-private void OnMouseUpSelectUnits(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){ToggleUnitFlags(selectedUnits);}else{SetUnitFlags(selectedUnits, true);}
+/// <summary>
+/// BtnTag: left tags the selection, right toggles its tags; the release that opened the drop-down does neither.
+/// </summary>
+private void OnMouseUpSelectUnits(object sender, MouseEventArgs e){if (sortSplitButton.DropDown.Visible){return;}if (e.Button == MouseButtons.Right){ToggleUnitFlags(selectedUnits);}else{SetUnitFlags(selectedUnits, true);}
 }
 private void OnControlKeyToggle(object sender, EventArgs e){SelectFlaggedUnits((ModifierKeys & Keys.Control) == Keys.Control);
 }

@@ -588,10 +588,10 @@ namespace App {
 				flags = flags | RefreshFlags.Layout | RefreshFlags.PrimaryMap | RefreshFlags.InfoPanel | RefreshFlags.LeaderPanel;
 			}
 			if ((flags & RefreshFlags.Selection) == RefreshFlags.Selection) {
-				// After a Clear the selection is empty, so scrolling and showing a unit are
-				// skipped.
+				// The selection panel follows the selection, also when units left it; after a
+				// Clear showing a unit is skipped.
+				scrollToSelection();
 				if (pendingChange != RefreshMode.Clear) {
-					scrollToSelection();
 					treeBuilder.SelectedUnit = selectedUnits.Count > 0 ? selectedUnits[0] : null;
 				}
 				if (selectedUnits.Count > 0) {

@@ -519,7 +519,8 @@ namespace App
 			this.selectUnit(this.formation.GetSortedUnits(), flag, true, false, true);
 			// pendingChange is set before the refresh call so the refresh can read it.
 			this.pendingChange = flag ? RefreshMode.Append : RefreshMode.Replace;
-			this.handleRefresh(RefreshFlags.View);
+			// The view is built anew with an empty selection panel: Selection fills it again.
+			this.handleRefresh(RefreshFlags.View | RefreshFlags.Selection);
 		}
 		
 		private void SelectUnitsInView(object sender, System.EventArgs e)
