@@ -17,7 +17,9 @@ namespace App
         internal static void Write(string path, ConfigNode root, ProgressCallback progress, int step)
         {
             int lines = 0;
-            using (StreamWriter writer = new StreamWriter(path, false, Encoding.Default))
+            // The system's text encoding, without a byte-order mark, which the game does not read.
+            Encoding encoding = Encoding.Default.CodePage == Encoding.UTF8.CodePage ? new UTF8Encoding(false) : Encoding.Default;
+            using (StreamWriter writer = new StreamWriter(path, false, encoding))
             {
                 WriteChildren(writer, root, 0, progress, step, ref lines);
             }
