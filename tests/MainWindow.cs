@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Aldetix.Hoi3.Art;
 using App;
+using App.Units;
 
 /// <summary>The program's main window, started and driven as a user does, for the tests that need it.</summary>
 static class MainWindow
@@ -26,12 +27,21 @@ static class MainWindow
         return Form;
     }
 
-    /// <summary>Starts the window and opens the stand-in save, choosing the country in the dialog that asks.</summary>
-    internal static MainForm Open(string country)
+    /// <summary>
+    /// Starts the window and opens the stand-in save (or a copy of it), choosing the country in the dialog that
+    /// asks. A save opened again keeps the country shown, without asking: another country is chosen after it.
+    /// </summary>
+    internal static MainForm Open(string country, string save = null)
     {
         Start();
-        Answer(country);
-        Call("OpenFile", StandIn.Save);
+        if (Get<Country>("formation") == null)
+            Answer(country);
+        Call("OpenFile", save ?? StandIn.Save);
+        if (Get<Country>("formation").CountryTag != country)
+        {
+            Answer(country);
+            Call("selectCountry");
+        }
         return Form;
     }
 
@@ -45,7 +55,7 @@ static class MainWindow
         return (T)typeof(MainForm).GetField(field, Any).GetValue(Form);
     }
 
-    /// <summary>Answers the next modal dialog with OK, after choosing item in its list when there is one.</summary>
+    /// <summary>Answers the next modal dialog with OK, after choosing item in its list, or typing it in its first text box.</summary>
     internal static void Answer(string item)
     {
         Timer timer = new Timer { Interval = 50 };
@@ -58,6 +68,8 @@ static class MainWindow
             ListBox list = dialog.Controls.OfType<ListBox>().FirstOrDefault();
             if (list != null && item != null)
                 list.SelectedItem = item;
+            else if (item != null)
+                dialog.Controls.OfType<TextBox>().First().Text = item;
             dialog.DialogResult = DialogResult.OK;
         };
         timer.Start();

@@ -557,6 +557,7 @@ namespace App {
 			if (log.Changes.Count > 0) {
 				markUnsaved();
 			}
+			updateTabTitles();
 			if (log.FocusUnit != null && !log.FocusUnit.IsDeleted) {
 				selectUnit(log.FocusUnit.AsList(), false, false, false, true);
 				adjustView(log.FocusUnit, OrderKind.Center, true);

@@ -179,7 +179,7 @@ namespace App
 					this.treeBuilder.OnLeaderChanged(oldLeader);
 				}
 				this.pendingChange = RefreshMode.Replace;
-				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout);
+				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Unsaved | RefreshFlags.TabTitles);
 				this.adjustView(unit, OrderKind.IfHidden, true);
 			}
 			else
@@ -819,7 +819,7 @@ namespace App
 					// Resets the registry after the merge so that no merge state carries over.
 					TerritoryRegistry.ResetAll();
 					this.pendingChange = RefreshMode.Clear;
-					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas);
+					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas | RefreshFlags.Status);
 					actionResult.Changes.Add(new ReportEntry(this.absorbTarget, (string)null));
 					this.AddActionResultToHistory(actionResult);
 				}

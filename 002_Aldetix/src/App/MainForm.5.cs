@@ -612,7 +612,7 @@ namespace App
 			this.detailView.AddSelectionHandler(new EventHandler<MapSelectionEventArgs>(this.HandleTabClosed));
 			this.detailView.AddRegionSelectedHandler(new EventHandler<RegionKeyEventArgs>(this.HandleMapItemClick));
 			this.detailView.MouseClick += new MouseEventHandler(this.OnMapLeftClickSelect);
-			this.optionsPanel.AutoSize = true;
+			this.optionsPanel.AutoSize = false;
 			this.optionsPanel.Controls.Add(this.gridRadio);
 			this.optionsPanel.Controls.Add(this.flatRadio);
 			this.optionsPanel.Controls.Add(this.applyButton);

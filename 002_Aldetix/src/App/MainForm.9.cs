@@ -26,7 +26,7 @@ namespace App {
 		/// </summary>
 		private void OnMapMouseDown(object sender, MouseEventArgs e) {
 			MapView map = (MapView)sender;
-			if (e.Button != MouseButtons.Left || map.GetRoot() == null || endsBoxSelection(map, e)) {
+			if (e.Button != MouseButtons.Left || viewMode != MapViewFilter.SELECTED || map.GetRoot() == null || endsBoxSelection(map, e)) {
 				return;
 			}
 			FormationMarker marker = map.GetRoot().FindItemAt(e.X + map.GetViewport().Left, e.Y + map.GetViewport().Top) as FormationMarker;

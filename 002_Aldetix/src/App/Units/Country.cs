@@ -486,13 +486,13 @@ namespace App.Units {
 
                 // ad() is called only when unit.p() exists and its Country differs from the unit's
                 // j() value. The same test is applied to each element.
-                if (unitGroup.AssignedLeader != null && !unitGroup.AssignedLeader.Country.Equals(unitGroup.GetOwner())) {
+                if (unitGroup.AssignedLeader != null && !unitGroup.AssignedLeader.IsPlaceholder && !unitGroup.AssignedLeader.Country.Equals(unitGroup.GetOwner())) {
                     unitGroup.ResetLeader();
                 }
                 unitGroup.ExpeditionaryOwner = "---";
                 foreach (Unit element in unitGroup.Elements) {
                     element.ExpeditionaryOwner = "---";
-                    if (element.AssignedLeader != null && !element.AssignedLeader.Country.Equals(element.GetOwner())) {
+                    if (element.AssignedLeader != null && !element.AssignedLeader.IsPlaceholder && !element.AssignedLeader.Country.Equals(element.GetOwner())) {
                         element.ResetLeader();
                     }
                 }
