@@ -92,7 +92,7 @@ private void OnRightClickClearHqAi(object sender, MouseEventArgs e){if (e.Button
 /// is held. Clicking a selected marker with Control deselects just that marker. Without Control it
 /// clears the whole pending selection.
 /// </summary>
-private void OnMapLeftClickSelect(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Left && !endsBoxSelection(detailView, e)){var marker = detailView.GetRoot().FindItemAt(e.Location.X + detailView.GetViewport().Left, e.Location.Y + detailView.GetViewport().Top) as FormationMarker;if (marker != null){bool addToSelection = (ModifierKeys & Keys.Control) == Keys.Control;if (!marker.Formation.ShowDetails){SelectUnits(marker.Formation.AsList(), addToSelection);}else if (!addToSelection){DeselectUnits(pendingUnits);}else{DeselectUnits(marker.Formation.AsList());}handleRefresh(RefreshFlags.Highlights | RefreshFlags.Buttons);}}
+private void OnMapLeftClickSelect(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Left && !endsBoxSelection(detailView, e)){var marker = detailView.GetRoot().FindItemAt(e.Location.X + detailView.GetViewport().Left, e.Location.Y + detailView.GetViewport().Top) as FormationMarker;if (marker != null){bool addToSelection = (ModifierKeys & Keys.Control) == Keys.Control;if (!marker.Formation.ShowDetails){SelectUnits(marker.Formation.AsList(), addToSelection);}else if (!addToSelection){DeselectUnits(pendingUnits);}else{DeselectUnits(marker.Formation.AsList());}handleRefresh(RefreshFlags.Highlights | RefreshFlags.Buttons | RefreshFlags.Overview);}}
 }
 private void SelectMapItems(List<IUnitRecord> items, bool addToSelection){var units = new List<Unit>();foreach (IUnitRecord item in items){units.Add(((FormationMarker)item).Formation);}SelectUnits(units, addToSelection);
 }
@@ -111,7 +111,7 @@ private void DeselectUnits(List<Unit> units){var copy = new List<Unit>(units);fo
 }
 private void HandleTabClosed(object sender, MapSelectionEventArgs e){if (e.GetResult() == MoveResult.Moved){UpdateMoves();}handleRefresh(RefreshFlags.Status);
 }
-private void HandleMapItemClick(object sender, RegionKeyEventArgs e){pickedRegion = e.Bounds();SelectMapItems((sender as MapView).GetRoot().GetItemsInRect(e.Bounds()), (e.Keys() & Keys.Control) == Keys.Control);handleRefresh(RefreshFlags.Highlights | RefreshFlags.Buttons);
+private void HandleMapItemClick(object sender, RegionKeyEventArgs e){pickedRegion = e.Bounds();SelectMapItems((sender as MapView).GetRoot().GetItemsInRect(e.Bounds()), (e.Keys() & Keys.Control) == Keys.Control);handleRefresh(RefreshFlags.Highlights | RefreshFlags.Buttons | RefreshFlags.Overview);
 }
 private void OnPinnedUnitsChanged(object sender, EventArgs e){if (pendingUnits.Count > 0){SetPickMode(MapViewFilter.Place);}
 }
