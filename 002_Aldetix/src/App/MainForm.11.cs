@@ -212,7 +212,7 @@ namespace App {
 				if (selectChanged) {
 					this.SelectUnitList(actionResult.GetChangedUnits(), false);
 				}
-				handleRefresh(RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Unsaved);
+				handleRefresh(RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Unsaved | RefreshFlags.Selection);
 			}
 			addLogEntries(actionResult);
 			AddActionResultToHistory(actionResult);

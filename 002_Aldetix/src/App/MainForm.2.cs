@@ -24,7 +24,7 @@ namespace App
 			context.Dialog.NameAccepted += context.OnNameAccepted;
 			// Centres the dialog over detailMap, converted to screen coordinates because Show
 			// takes a screen position.
-			Point point = base.PointToScreen(new Point(this.detailMap.Left + (this.detailMap.Width - context.Dialog.Width) / 2, this.detailMap.Top + (this.detailMap.Height - context.Dialog.Height) / 2));
+			Point point = this.detailMap.PointToScreen(new Point((this.detailMap.Width - context.Dialog.Width) / 2, (this.detailMap.Height - context.Dialog.Height) / 2));
 			// The name is applied through context.OnNameAccepted when the user accepts, not when
 			// this method returns.
 			context.Dialog.Show(this, "Rename " + context.Unit.Name, context.Unit.Name, Aldetix.Hoi3.Art.Filters2.FilterManager.getNameAndTemplateFromAll(context.Unit.Ruleset.CountryTag, context.Unit.Formation), point, true, true);
@@ -123,7 +123,7 @@ namespace App
 					{
 						this.SelectUnitList(actionResult.GetChangedUnits(), false);
 					}
-					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.PrimaryMap);
+					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.Selection);
 				}
 				this.addLogEntries(actionResult);
 				this.AddActionResultToHistory(actionResult);
@@ -475,7 +475,7 @@ namespace App
 					{
 						this.SelectUnitList(actionResult.GetChangedUnits(), false);
 					}
-					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.PrimaryMap);
+					this.handleRefresh(RefreshFlags.Tree | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.PrimaryMap | RefreshFlags.Selection);
 				}
 				this.addLogEntries(actionResult);
 				this.AddActionResultToHistory(actionResult);

@@ -69,6 +69,8 @@ namespace App.Units
             this.InitLeadersTable();
             this.InitSelectedTable();
             this.LoadColumnWidths();
+            // The one-row grid above must hide Max. as the leaders grid does, or its cells shift.
+            this.ShowMaxColumn = false;
             this.ApplyIconSize();
             this.RefreshTable();
             // Taking focus on hover lets the mouse wheel scroll the grid without a click first.
