@@ -77,7 +77,8 @@ public class LeaderListTests
             LeaderListBox list = new LeaderListBox();
             form.Controls.Add(list);
             form.Show();
-            list.DisplayLeaders = StandIn.LoadCountry("ARD").Leaders;
+            MainWindow.Open("ARD");
+            list.DisplayLeaders = MainWindow.Get<Country>("formation").Leaders;
             list.Domain = domain;
             if (button >= 0)
             {
