@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Aldetix.Hoi3.Art;
 using App;
+using App.Units;
 
 /// <summary>The program's main window, started and driven as a user does, for the tests that need it.</summary>
 static class MainWindow
@@ -30,8 +31,15 @@ static class MainWindow
     internal static MainForm Open(string country)
     {
         Start();
-        Answer(country);
+        // OpenFile asks for the country only when none is shown: then the one shown is changed here.
+        Timer timer = Answer(country);
         Call("OpenFile", StandIn.Save);
+        timer.Stop();
+        if (Get<Country>("formation").CountryTag != country)
+        {
+            Answer(country);
+            Call("selectCountry");
+        }
         return Form;
     }
 
@@ -46,7 +54,7 @@ static class MainWindow
     }
 
     /// <summary>Answers the next modal dialog with OK, after choosing item in its list when there is one.</summary>
-    internal static void Answer(string item)
+    internal static Timer Answer(string item)
     {
         Timer timer = new Timer { Interval = 50 };
         timer.Tick += (sender, e) =>
@@ -61,5 +69,6 @@ static class MainWindow
             dialog.DialogResult = DialogResult.OK;
         };
         timer.Start();
+        return timer;
     }
 }

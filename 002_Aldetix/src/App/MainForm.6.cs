@@ -807,7 +807,7 @@ namespace App {
 		}
 
 		private void buildStandardView() {
-			Unit.PrepareAll(formation.GetOrderedUnits());
+			Unit.PrepareAll(formation.GetUnits());
 			if (primarySort == FilterMode.Hierarchy) {
 				detailsPanel = new HierarchyView(createViewContext(), createSymbolSheet());
 			} else {
@@ -872,7 +872,7 @@ namespace App {
 		}
 
 		private void buildDetailView() {
-			Unit.PrepareAll(formation.GetOrderedUnits());
+			Unit.PrepareAll(formation.GetUnits());
 			switch (detailMode) {
 				case FilterMode.Summary:
 					detailsPanel = new SummaryView(createViewContext(), createSymbolSheet());
@@ -891,7 +891,7 @@ namespace App {
 		}
 
 		private void buildOverlayView() {
-			Unit.PrepareAll(formation.GetOrderedUnits());
+			Unit.PrepareAll(formation.GetUnits());
 			detailsPanel = new ProvinceOverlay(createViewContext(), createSymbolSheet());
 			showSupply = false;
 			commandSetSecondary.SetText("Mode: " + modeNames[(int)secondarySort]);

@@ -693,20 +693,11 @@ namespace App
 			// Nothing is redrawn when the chosen mode equals the current one.
 			if (previous != Unit.DisplayMode)
 			{
-				// Entering or leaving SuppliesFuel changes province colouring, so every container
-				// in the detail map is recoloured. Switches between the other modes keep the
-				// current colours.
-				if ((previous == Unit.DisplayMode2.SuppliesFuel) || (Unit.DisplayMode == Unit.DisplayMode2.SuppliesFuel))
-				{
-					foreach (UnitContainer container in this.detailMap.GetRoot().Children())
-					{
-						ProvinceOverlay.ApplyProvinceColors(container);
-					}
-				}
 				// pendingChange must be set before A(RefreshFlags...) so that the refresh it
-				// triggers sees the new mode.
+				// triggers sees the new mode. ModeRefresh builds the Geo view again too, so its
+				// cards and province frames (bases, or supplies and fuel) show the new data.
 				this.pendingChange = RefreshMode.Replace;
-				this.handleRefresh(RefreshFlags.Selection | RefreshFlags.Status | RefreshFlags.InfoPanel | RefreshFlags.View);
+				this.handleRefresh(RefreshFlags.ModeRefresh | RefreshFlags.Selection | RefreshFlags.Status | RefreshFlags.InfoPanel | RefreshFlags.View);
 			}
 		}
 		

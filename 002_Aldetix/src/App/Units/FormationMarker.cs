@@ -283,20 +283,22 @@ namespace App.Units
                 int bottom = top + this.LevelAlt();
                 int lineY = bottom + (this.Size().Height / 2);
                 graphics.DrawLine(Pens.Black, new Point(centerX, bottom), new Point(centerX, lineY));
-                // With one child there is no horizontal bar, only the vertical stub.
-                if (Formation.Elements.Count > 1)
+                // The bar joins the leftmost and rightmost children shown at this level (the
+                // chart orders them as Unit.Compare does, not as Elements holds them); with one
+                // child there is only the vertical stub.
+                int leftX = int.MaxValue, rightX = int.MinValue;
+                foreach (Unit element in Formation.Elements)
                 {
-                    Unit firstUnit = Formation.Elements[0];
-                    Unit lastUnit = Formation.Elements[Formation.Elements.Count - 1];
-                    FormationMarker firstMarker = firstUnit.Slots[container.level];
-                    FormationMarker lastMarker = lastUnit.Slots[container.level];
-                    // The bar is skipped if either end child has no marker at this level.
-                    if ((firstMarker != null) && (lastMarker != null))
+                    FormationMarker marker = element.Slots[container.level];
+                    if (marker != null)
                     {
-                        centerX = (firstMarker.Strength() - area.Left) + (firstMarker.Level() / 2);
-                        int rightX = (lastMarker.Strength() - area.Left) + (lastMarker.Level() / 2);
-                        graphics.DrawLine(Pens.Black, new Point(centerX, lineY), new Point(rightX, lineY));
+                        leftX = Math.Min(leftX, (marker.Strength() - area.Left) + (marker.Level() / 2));
+                        rightX = Math.Max(rightX, (marker.Strength() - area.Left) + (marker.Level() / 2));
                     }
+                }
+                if (leftX < rightX)
+                {
+                    graphics.DrawLine(Pens.Black, new Point(leftX, lineY), new Point(rightX, lineY));
                 }
             }
         }
