@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Aldetix.Hoi3.Art.Filters2;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -34,6 +36,10 @@ static class MainWindow
     internal static MainForm Open(string country, string save = null)
     {
         Start();
+        // Tests may have left another filter set loaded: each opening starts from the default one.
+        List<Filter> filters;
+        FilterFactory.createDefaultFilters(out filters);
+        FilterManager.Filters = filters;
         if (Get<Country>("formation") == null)
             Answer(country);
         Call("OpenFile", save ?? StandIn.Save);
