@@ -5,19 +5,127 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Aldetix.Hoi3.Art;
 using Aldetix.Hoi3.Art.Filters2;
 using App;
 using App.Units;
 using FilterEditor;
 using Xunit;
 
-public class FilterFormsTests
+public class FilterFormsTests : IDisposable
 {
     static object Call(object form, string method, params object[] args) =>
         form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
 
     static Filter NewFilter(string name, string expression) =>
         new Filter { Name = name, FilterId = name, BoolExpression = expression };
+
+    /// <summary>Acts on the next modal dialogs in turn (e.g. choosing an item), then answers each with OK.</summary>
+    static void InTurn(params Action<Form>[] steps)
+    {
+        var queue = new Queue<Action<Form>>(steps);
+        Form last = null;
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (sender, e) =>
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            if (dialog == null || dialog == last)
+                return;
+            last = dialog;
+            queue.Dequeue()(dialog);
+            dialog.DialogResult = DialogResult.OK;
+            if (queue.Count == 0)
+                timer.Stop();
+        };
+        timer.Start();
+    }
+
+    static Action<Form> Choose(string item) => dialog =>
+    {
+        ListBox list = dialog.Controls.OfType<ListBox>().FirstOrDefault();
+        if (list != null)
+            list.SelectedItem = item;
+        else
+            dialog.Controls.OfType<TextBox>().Single().Text = item;
+    };
+
+    FilterForm form;
+    string before;
+
+    /// <summary>The window's filter list, switched by its Change set button to a new empty set fs_name.xml.</summary>
+    FilterForm NewSet(string name)
+    {
+        MainWindow.Start();
+        MainWindow.Call("ensureInitialized");
+        form = MainWindow.Get<FilterForm>("itemLayout");
+        before = FilterManager.FileName;
+        File.Delete(Path.Combine(FilterManager.Path, "fs_" + name + ".xml"));
+        InTurn(Choose("Create new filter set"), Choose(name));
+        Call(form, "btnChangeFilterSet_Click", null, EventArgs.Empty);
+        return form;
+    }
+
+    /// <summary>Chooses the set of before the test again: the tests after it expect the window's set.</summary>
+    public void Dispose()
+    {
+        if (form == null || !before.StartsWith("fs_") || !File.Exists(Path.Combine(FilterManager.Path, before)))
+            return;
+        InTurn(Choose(before));
+        Call(form, "btnChangeFilterSet_Click", null, EventArgs.Empty);
+    }
+
+    static string[] Saved() =>
+        Filter.DeserializeFilters(Path.Combine(FilterManager.Path, FilterManager.FileName)).Select(f => f.BoolExpression).ToArray();
+
+    [Fact]
+    public void ANewSetIsCreatedChosenAndRemembered()
+    {
+        NewSet("made");
+        Assert.Equal("fs_made.xml", FilterManager.FileName);
+        Assert.Empty(Saved());
+        Assert.Equal("fs_made.xml", InternalSettings.Settings.FilterSet);
+        Assert.Contains("<FilterSet>fs_made.xml</FilterSet>", File.ReadAllText(InternalSettings.SettingsFilePath));
+    }
+
+    [Fact]
+    public void AddedFiltersAreSavedAndMovingOneToTheBottomKeepsTheOthersOrder()
+    {
+        NewSet("moves");
+        InTurn(Choose("regiment"), Choose("division"), Choose("corps"));
+        for (int i = 0; i < 3; i++)
+            Call(form, "btnAdd_Click", null, EventArgs.Empty);
+        Assert.Equal(new[] { "form(reg)", "form(div)", "form(cps)" }, Saved());
+        Assert.All(FilterManager.Filters, filter => Assert.Equal(FilterValidity.Ok, filter.Validity));
+
+        form.SelectedFilter = FilterManager.Filters[0];
+        Call(form, "MoveButton_Click", form.Controls.OfType<ToolStrip>().Single().Items["BtnBottom"], EventArgs.Empty);
+        Assert.Equal(new[] { "form(div)", "form(cps)", "form(reg)" }, Saved());
+        Assert.Equal("form(reg)", form.SelectedFilter.BoolExpression);
+    }
+
+    [Fact]
+    public void AnInvalidExpressionShowsItsErrorAndTheFilterIsMarkedInvalidAndCanBeHidden()
+    {
+        NewSet("invalid");
+        InTurn(Choose("division"));
+        Call(form, "btnAdd_Click", null, EventArgs.Empty);
+        string error = null;
+        InTurn(dialog =>
+        {
+            var editor = dialog.Controls.OfType<ExpressionEditor>().Single();
+            editor.ExpressionText = "form(div) &";
+            error = editor.ErrorText;
+        });
+        Call(form, "btnEdit_Click", null, EventArgs.Empty);
+
+        Assert.StartsWith("line 1:", error);
+        Assert.Equal(new[] { "form(div) &" }, Saved());
+        Assert.Equal(FilterValidity.InvalidExpression, FilterManager.Filters[0].Validity);
+        var grid = (DataGridView)form.Controls["dgvFilters"];
+        ((CheckBox)form.Controls["panel1"].Controls["cbHideInvalid"]).Checked = true;
+        Assert.Equal(0, grid.Rows.Count);
+        ((CheckBox)form.Controls["panel1"].Controls["cbHideInvalid"]).Checked = false;
+    }
 
     [Fact]
     public void TheFilterListKeepsTheSetsOrderAndSavesEachChange()
@@ -29,9 +137,8 @@ public class FilterFormsTests
         Filter b = NewFilter("b", "min(ARM)"), c = NewFilter("c", "form(reg) & one(INF)");
         grid.AddFilter(b);
         grid.AddFilter(c);
-        grid.SwapFilters(FilterManager.Filters[0], c);
 
-        string[] order = { "c", "b", "a" };
+        string[] order = { "a", "b", "c" };
         Assert.Equal(order, grid.Table.Rows.Cast<DataRow>().Select(row => ((Filter)row["Filter"]).Name));
         Assert.Equal(new[] { 1, 2, 3 }, grid.Table.Rows.Cast<DataRow>().Select(row => (int)row["Priority"]));
         Assert.Equal((int)FilterValidity.InvalidExpression, grid.Table.Rows[1]["Validity"]);
@@ -63,34 +170,47 @@ public class FilterFormsTests
     }
 
     [Fact]
-    public void TheFactoryBuildsDivisionsFromFreeBrigadesUnderFreeNames()
+    public void TheFactoryBuildsDivisionsFromFreeBrigadesAtTheChosenProvinceIntoTheWindowAndTheSave()
     {
-        StandIn.Load();
-        var save = ConfigReader.Read(Path.Combine(StandIn.Game, "save games/standin_1941.hoi3"));
-        var country = new Country(CountryLoader.FindCountryNode(save, "ARD"));
-        country.SetCapacity(5);
-        AssetLoader.MapBuilder.IndexByController(country);
-        FilterManager.createDefaultFilterSet(Path.GetTempPath(), "fs_factory.xml");
+        MainWindow.Open("ARD");
+        Country country = MainWindow.Get<Country>("formation");
         var made = new List<Unit>();
-        using (var form = new DivisionFactoryForm())
+        object availableBefore = null, availableAfter = null;
+        bool limited = false;
+        InTurn(dialog =>
         {
-            form.LoadDivisions(UnitQueries.SortByName(UnitQueries.FilterSingleDivisions(country.Units)), country);
-            form.AddCreatedHandler((sender, e) => made.AddRange(e.Items));
-            var pool = (DataGridView)form.Controls["dgPool"];
+            ((DivisionFactoryForm)dialog).AddCreatedHandler((sender, e) => made.AddRange(e.Items));
+            var pool = (DataGridView)dialog.Controls["dgPool"];
+            Control panel = dialog.Controls["panel1"];
             int infantry = pool.Rows.Cast<DataGridViewRow>().First(row => (string)row.Cells["Type"].Value == "Infantry").Index;
-            Assert.Equal(6, pool.Rows[infantry].Cells["Available"].Value);
+            availableBefore = pool.Rows[infantry].Cells["Available"].Value;
             for (int slot = 5; slot < 8; slot++)
-                Call(form, "clickedOnCell", pool, new DataGridViewCellEventArgs(slot, infantry));
-            var count = (NumericLeftRight.NumericSpinner)form.Controls["panel1"].Controls["nlrCount"];
-            var build = (Button)form.Controls["panel1"].Controls["btnBuild"];
+                Call(dialog, "clickedOnCell", pool, new DataGridViewCellEventArgs(slot, infantry));
+            var count = (NumericLeftRight.NumericSpinner)panel.Controls["nlrCount"];
+            var build = (Button)panel.Controls["btnBuild"];
             count.Value = 3;
-            Assert.False(build.Enabled);
+            limited = !build.Enabled;
             count.Value = 2;
-            Call(form, "makeDivisionClick", build, EventArgs.Empty);
-            Assert.Equal(0, pool.Rows[infantry].Cells["Available"].Value);
-        }
+            ((CheckBox)panel.Controls["chLocation"]).Checked = true;
+            ((ComboBox)panel.Controls["cbLocation"]).SelectedItem = "[ARD]Millford";
+            Call(dialog, "makeDivisionClick", build, EventArgs.Empty);
+            availableAfter = pool.Rows[infantry].Cells["Available"].Value;
+        });
+        MainWindow.Call("ShowUnitTransferDialog", null, EventArgs.Empty);
+
+        Assert.Equal(6, availableBefore);
+        Assert.True(limited);
+        Assert.Equal(0, availableAfter);
         Assert.Equal(new[] { 3, 3 }, made.Select(division => division.Units.Count));
+        Assert.All(made, division => Assert.Equal(2, division.Location));
         Assert.Equal(2, made.Select(division => division.Name).Distinct().Count());
         Assert.Equal(new[] { "1st Artillery Brigade", "3rd Infantry Division" }, country.Units.Except(made).Select(unit => unit.Name));
+        Assert.Subset(new HashSet<Unit>(MainWindow.Get<BindingSource>("dataBindings").Cast<LogEntry>().Select(entry => entry.FirstUnit)), new HashSet<Unit>(made));
+
+        string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".hoi3");
+        typeof(MainForm).GetField("statusText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MainWindow.Form, saved);
+        MainWindow.Call("saveFile", false);
+        List<Unit> reread = StandIn.LoadCountry("ARD", saved).Units;
+        Assert.All(made, division => Assert.Equal(new[] { 3, 2 }, reread.Where(unit => unit.Name == division.Name).Select(unit => new[] { unit.Units.Count, unit.Location }).Single()));
     }
 }

@@ -30,8 +30,16 @@ static class MainWindow
     internal static MainForm Open(string country)
     {
         Start();
-        Answer(country);
+        Timer answer = Answer(country);
         Call("OpenFile", StandIn.Save);
+        // With a country already shown OpenFile asks nothing and shows it again: the answer must
+        // not go to a later dialog, and another country is chosen as a user does.
+        answer.Stop();
+        if (Get<App.Units.Country>("formation").CountryTag != country)
+        {
+            Answer(country);
+            Call("selectCountry");
+        }
         return Form;
     }
 
@@ -46,12 +54,12 @@ static class MainWindow
     }
 
     /// <summary>Answers the next modal dialog with OK, after choosing item in its list when there is one.</summary>
-    internal static void Answer(string item)
+    internal static Timer Answer(string item)
     {
         Timer timer = new Timer { Interval = 50 };
         timer.Tick += (sender, e) =>
         {
-            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
             if (dialog == null)
                 return;
             timer.Stop();
@@ -61,5 +69,6 @@ static class MainWindow
             dialog.DialogResult = DialogResult.OK;
         };
         timer.Start();
+        return timer;
     }
 }

@@ -1,6 +1,7 @@
 namespace App
 {
     using System;
+    using System.Collections.Generic;
     using Aldetix.Hoi3.Art.Filters2;
     using FilterEditor;
     using System.Data;
@@ -32,9 +33,17 @@ namespace App
             this.table.FillRows(FilterManager.Filters);
         }
 
-        internal void SwapFilters(Filter first, Filter second)
+        /// <summary>
+        /// Moves filter to target's place; the filters in between shift one place towards
+        /// filter's old place, so the others keep their order. The setter revalidates the set.
+        /// </summary>
+        internal void MoveFilter(Filter filter, Filter target)
         {
-            FilterManager.exchangeFilters(first, second);
+            List<Filter> filters = FilterManager.Filters;
+            int index = filters.IndexOf(target);
+            filters.Remove(filter);
+            filters.Insert(index, filter);
+            FilterManager.Filters = filters;
             FilterManager.save();
             this.table.FillRows(FilterManager.Filters);
         }

@@ -1101,6 +1101,7 @@ namespace App
 			this.distributeButton.ImageScaling = ToolStripItemImageScaling.None;
 			this.distributeButton.ImageTransparentColor = Color.Magenta;
 			this.distributeButton.Name = "BtnFactory";
+			this.distributeButton.Enabled = false;
 			this.distributeButton.Size = new Size(0x24, 0x25);
 			this.distributeButton.Text = "toolStripButton1";
 			this.distributeButton.Click += new EventHandler(this.ShowUnitTransferDialog);

@@ -109,16 +109,15 @@ namespace FilterEditor
         }
 
         /// <summary>
-        /// Needs country, which only EditFilter sets; from the constructor alone it is null and
-        /// this throws. The new row gets the current country's tag only when that country has no
-        /// template yet, or only the "***" one. Otherwise the Country cell is left for the user to
-        /// pick.
+        /// The new row gets the current country's tag only when that country has no template yet,
+        /// or only the "***" one. Otherwise, or with no save loaded (no country), the Country cell
+        /// is left for the user to pick.
         /// </summary>
         private void BtnAdd_Click(object sender, EventArgs e)
         {
             Template template = new Template();
-            Template t0 = this.filter.getTemplate(this.country.CountryTag);
-            if (t0 == null || t0.Country.Equals("***"))
+            Template t0 = this.country == null ? null : this.filter.getTemplate(this.country.CountryTag);
+            if (this.country != null && (t0 == null || t0.Country.Equals("***")))
             {
                 template.Country = this.country.CountryTag;
             }
