@@ -67,7 +67,7 @@ static class MainWindow
         Timer timer = new Timer { Interval = 50 };
         timer.Tick += (sender, e) =>
         {
-            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
             if (dialog == null)
                 return;
             timer.Stop();
