@@ -23,6 +23,8 @@ static class MainWindow
             PathSettings.Settings.LastRootPath = StandIn.Game;
             PathSettings.Settings.LastModFile = "";
             AppSettings.Settings.CheckForUpdate = YesNoOption.No;
+            // The window opens a save as it starts and asks for the country.
+            Answer("ARD");
             Form.Show();
             Application.DoEvents();
         }

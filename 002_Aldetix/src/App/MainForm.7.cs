@@ -63,7 +63,7 @@ namespace App {
 
 		/// <summary>
 		/// Finds the game folder (the registry on first start, then the paths used last), loads the
-		/// game's assets and the filter sets.
+		/// game's assets and the filter sets, then opens a save.
 		/// </summary>
 		private void OnFormShown(object sender, EventArgs e) {
 			if (AppSettings.Settings.LookUpHoi3Path == YesNoOption.Yes) {
@@ -100,6 +100,8 @@ namespace App {
 				ShowDefaultCursor();
 				Enabled = true;
 			}
+			// The window starts with a save, chosen as the load option last used says.
+			OnOpenRequested(this, EventArgs.Empty);
 		}
 
 		/// <summary>The installation folder the game's installer recorded in the registry, or null.</summary>
