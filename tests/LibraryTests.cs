@@ -20,7 +20,7 @@ public class LibraryTests
     [Fact]
     public void SpinnerButtonsEditTheCellWithinItsLimits()
     {
-        using (var form = new Form())
+        using (var form = new Form { Text = "SpinnerGrid" })
         {
             var grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
             var column = new NumericLeftRightColumn();
@@ -40,7 +40,7 @@ public class LibraryTests
                 var b = spinner.Controls.OfType<Button>().Single(c => c.Text == button);
                 // A held modifier reaches the program through the display, as a user's would.
                 if (key != null)
-                    Hold("keydown " + key);
+                    Hold("search --name SpinnerGrid windowfocus keydown " + key);
                 try
                 {
                     for (int i = 0; i < times; i++)
