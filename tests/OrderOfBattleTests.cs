@@ -340,4 +340,29 @@ public class OrderOfBattleTests
             Directory.Delete(folder, true);
         }
     }
+
+    [Fact]
+    public void ACagGroupRebasesToTheCarrierAndTheSavedFileHoldsTheOrder()
+    {
+        string copy = Path.Combine(Path.GetTempPath(), "carrier-" + Guid.NewGuid() + ".hoi3");
+        File.Copy(StandIn.Save, copy);
+        try
+        {
+            MainWindow.Open("BOR", copy);
+            Func<string, Unit> find = name => MainWindow.Get<Country>("formation").GetUnits().Find(unit => unit.Name == name);
+            Unit group = find("Fleet Air Group"), carrier = find("BNS Sovereign");
+            MainWindow.Call("RebaseUnitsToCarrier", group.AsList(), carrier);
+            Assert.Same(carrier, group.Carrier);
+            Assert.True(Logged("Fleet Air Group rebases to the carrier BNS Sovereign"));
+            MainWindow.Call("saveFile", false);
+
+            MainWindow.Open("BOR", copy);
+            ConfigNode order = find("Fleet Air Group").Data.GetChild("rebase_to_carrier");
+            Assert.Equal("220", order.GetChild("carrier_target").GetChild("id").Value);
+        }
+        finally
+        {
+            File.Delete(copy);
+        }
+    }
 }
