@@ -10,8 +10,25 @@ namespace App.Units {
 	static class ConfigParser {
 		// Leader definitions of each country tag, one child per leader, keyed by the leader id
 		internal static Dictionary<string, ConfigNode> LeadersByCountry = new Dictionary<string, ConfigNode>();
-		// The root of the open save
-		internal static ConfigNode Save;
+		// The root of the open save, and its countries that keep leader state, by tag
+		private static ConfigNode save;
+		private static Dictionary<string, ConfigNode> savedCountries = new Dictionary<string, ConfigNode>();
+
+		/// <summary>The open save; its countries with leader blocks are indexed once, as it is set.</summary>
+		internal static ConfigNode Save {
+			get { return save; }
+			set {
+				save = value;
+				savedCountries = new Dictionary<string, ConfigNode>();
+				if (save != null) {
+					foreach (ConfigNode country in save.setElements) {
+						if (country.GetChild("leader") != null && !savedCountries.ContainsKey(country.Code)) {
+							savedCountries.Add(country.Code, country);
+						}
+					}
+				}
+			}
+		}
 
 		/// <summary>Forgets every leader definition read so far.</summary>
 		internal static void Reset() {
@@ -41,15 +58,7 @@ namespace App.Units {
 
 		/// <summary>The leader's state in the save, found as FindLeader finds its definition.</summary>
 		internal static ConfigNode FindAssignment(ref string tag, string id, bool anyCountry) {
-			Dictionary<string, ConfigNode> countries = new Dictionary<string, ConfigNode>();
-			if (Save != null) {
-				foreach (ConfigNode country in Save.setElements) {
-					if (country.GetChild("leader") != null && !countries.ContainsKey(country.Code)) {
-						countries.Add(country.Code, country);
-					}
-				}
-			}
-			return Find(countries, ref tag, id, anyCountry, node => node.Code == "leader" ? node.GetChild("id").GetChild("id").Value : null);
+			return Find(savedCountries, ref tag, id, anyCountry, node => node.Code == "leader" ? node.GetChild("id").GetChild("id").Value : null);
 		}
 
 		private static ConfigNode Find(Dictionary<string, ConfigNode> countries, ref string tag, string id, bool anyCountry, System.Func<ConfigNode, string> idOf) {
