@@ -33,7 +33,7 @@ namespace App
             {
                 if (child.Code == ConfigNode.MultiValue)
                     writer.WriteLine(indent + child.Value.Trim());
-                else if (child.setElements.Count == 0 && child.Value.Length > 0)
+                else if (!child.IsBlock)
                     writer.WriteLine(indent + child.Code + "=" + child.Value);
                 else
                 {

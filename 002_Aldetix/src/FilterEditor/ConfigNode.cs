@@ -61,12 +61,18 @@ namespace FilterEditor
             Parent = null;
         }
 
+        /// <summary>
+        /// Written as `Code = { ... }` over several lines; otherwise one line: `Code = Value`, or the
+        /// bare values of a MULTIVALUE.
+        /// </summary>
+        public bool IsBlock => Code != MultiValue && (setElements.Count > 0 || Value.Length == 0);
+
         /// <summary>The number of lines SaveWriter writes for this node's children.</summary>
         public int CountLines()
         {
             int lines = 0;
             foreach (ConfigNode child in setElements)
-                lines += child.Code == MultiValue || (child.setElements.Count == 0 && child.Value.Length > 0) ? 1 : child.CountLines() + 3;
+                lines += child.IsBlock ? child.CountLines() + 3 : 1;
             return lines;
         }
 
