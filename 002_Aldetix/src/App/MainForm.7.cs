@@ -22,20 +22,16 @@ namespace App {
 			AppSettings.SettingsPath = Path.Combine(storage, "Settings.xml");
 			InternalSettings.SettingsFilePath = Path.Combine(storage, "InternalSettings.xml");
 			PathSettings.SettingsFilePath = Path.Combine(storage, "PathSettings.xml");
-			if (File.Exists(AppSettings.SettingsPath)) {
-				AppSettings.Load();
+			loadOrCreate(AppSettings.SettingsPath, AppSettings.Load, AppSettings.Save);
+			loadOrCreate(InternalSettings.SettingsFilePath, InternalSettings.Load, InternalSettings.Save);
+			loadOrCreate(PathSettings.SettingsFilePath, PathSettings.Load, PathSettings.Save);
+		}
+
+		private static void loadOrCreate(string path, Action load, Action save) {
+			if (File.Exists(path)) {
+				load();
 			} else {
-				AppSettings.Save();
-			}
-			if (File.Exists(InternalSettings.SettingsFilePath)) {
-				InternalSettings.Load();
-			} else {
-				InternalSettings.Save();
-			}
-			if (File.Exists(PathSettings.SettingsFilePath)) {
-				PathSettings.Load();
-			} else {
-				PathSettings.Save();
+				save();
 			}
 		}
 
