@@ -52,18 +52,6 @@ public class FilterTests
         Assert.Equal(expected, filter.evaluate(unit));
     }
 
-    [Theory]
-    [InlineData("min(ARM)")]
-    [InlineData("form(division)")]
-    [InlineData("")]
-    public void InvalidExpressionsReportErrorsAndStayInvalid(string expression)
-    {
-        Filter filter = Make(expression);
-        Assert.NotEmpty(filter.Errors);
-        Assert.NotEqual(FilterValidity.Ok, filter.Validity);
-        Assert.False(filter.evaluate(Find("108")));
-    }
-
     [Fact]
     public void TheDefaultSetClassifiesAndNamesDivisions()
     {

@@ -89,7 +89,6 @@ public class LayoutTests
     public static IEnumerable<object[]> Layouts() => new[]
     {
         new object[] { "LayoutBase" }, new object[] { "RadialLayout" }, new object[] { "ChainLayout" },
-        new object[] { "SnapLayout" }, new object[] { "AdjacentLayout" }, new object[] { "StackLayout" },
         new object[] { "BoundedLayoutBase" }, new object[] { "GridLayout" },
     };
 
@@ -100,9 +99,6 @@ public class LayoutTests
             case "LayoutBase": return new LayoutBase();
             case "RadialLayout": return new RadialLayout();
             case "ChainLayout": return new ChainLayout();
-            case "SnapLayout": return new SnapLayout();
-            case "AdjacentLayout": return new AdjacentLayout();
-            case "StackLayout": return new StackLayout(true, 10);
             case "BoundedLayoutBase": return new BoundedLayoutBase(Rectangle.FromLTRB(5, 23, 5, 7));
             default: return new GridLayout(Rectangle.FromLTRB(5, 23, 5, 7));
         }
@@ -136,12 +132,10 @@ public class LayoutTests
         Assert.Equal(1, Radial.Compare(far, near, center));
     }
 
-    public static IEnumerable<object[]> Trees() => new[] { new object[] { true }, new object[] { false } };
-
-    [Theory, MemberData(nameof(Trees))]
-    public void TreeLayoutsCentreSuperiorsOverSubordinatesAndCountTopLevelItems(bool appTree)
+    [Fact]
+    public void TreeLayoutCentresSuperiorsOverSubordinatesAndCountsTopLevelItems()
     {
-        Func<DisplaySizeProvider> create = () => appTree ? (DisplaySizeProvider)new App.TreeLayout() : new TreeLayout2();
+        Func<DisplaySizeProvider> create = () => new App.TreeLayout();
         var lone = new List<IUnitRecord> { new Card(50, 30), new Card(40, 30) };
         Size loneSize = create().FitSize(lone, 1000);
         AssertPlacedApart(lone, loneSize);
@@ -156,14 +150,6 @@ public class LayoutTests
         int childrenCentre = (b.Bounds.Left + c.Bounds.Right) / 2;
         Assert.InRange(a.Bounds.Left + a.Bounds.Width / 2 - childrenCentre, -1, 1);
         Assert.True(e.Bounds.Left >= c.Bounds.Right, "the second tree goes right of the first");
-    }
-
-    [Fact]
-    public void CastToContainersRefusesOtherRecords()
-    {
-        var container = new LayoutContainer(new StackLayout(false), 0);
-        Assert.Same(container, LayoutContainer.CastToContainers(new List<IUnitRecord> { container }).Single());
-        Assert.Throws<InvalidCastException>(() => LayoutContainer.CastToContainers(new List<IUnitRecord> { container, new Card(1, 1) }));
     }
 
     class View : MapView

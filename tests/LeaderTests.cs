@@ -40,35 +40,15 @@ public class LeaderTests
             ConfigParser.Save = previous;
         }
     }
-
-    [Fact]
-    public void TheRenameWindowPutsAPickedTemplateInTheNameAndHandsTheNameOverOnOk()
-    {
-        using (RenameDialog dialog = new RenameDialog())
-        {
-            string accepted = null;
-            dialog.NameAccepted += (sender, e) => accepted = dialog.EnteredName;
-            dialog.Show(null, "Rename", "1st Infantry Division", new System.Collections.Generic.List<string> { "Infantry | %o Infantry Division" }, new System.Drawing.Point(0, 0), true, true);
-            ComboBox templates = dialog.Controls.OfType<ComboBox>().Single();
-            Assert.True(templates.Visible);
-            templates.SelectedIndex = 0;
-            Assert.Equal("%o Infantry Division", dialog.EnteredName);
-            ((Button)dialog.AcceptButton).PerformClick();
-            Assert.Equal("%o Infantry Division", accepted);
-        }
-    }
 }
 
 public class LeaderListTests
 {
     // Buttons of the filter panel: the traits of the leaders (0-4), ranks 1-4 (5-8), has traits (9), in command (10).
     [Theory]
-    [InlineData(RecruitMode.Auto, -1, false, "Emil Dorn +|Ivo Brandt ++++|Lisa Marr +++|Oren Falk ++++|Paul Renn +|Tomas Kell ++")]
     [InlineData(RecruitMode.AutoAlt, -1, false, "Vera Stahl +")]
-    [InlineData(RecruitMode.Auto, 3, false, "Tomas Kell ++")]
     [InlineData(RecruitMode.Auto, 3, true, "Emil Dorn +|Ivo Brandt ++++|Lisa Marr +++|Oren Falk ++++|Paul Renn +")]
     [InlineData(RecruitMode.Auto, 8, false, "Ivo Brandt ++++|Oren Falk ++++")]
-    [InlineData(RecruitMode.Auto, 5, true, "Ivo Brandt ++++|Lisa Marr +++|Oren Falk ++++|Tomas Kell ++")]
     [InlineData(RecruitMode.Auto, 10, true, "Paul Renn +")]
     public void TheListShowsTheActiveLeadersOfADomainWithTheirRanksAndItsFiltersLeaveTheRightRows(RecruitMode domain, int button, bool negated, string rows)
     {

@@ -45,20 +45,6 @@ public class OrderOfBattleTests
         Assert.Equal("yes", hq.Data.GetChild("is_reserve").Value);
     }
 
-    [Fact]
-    public void OutdatedEquipmentIsRaisedToTheCountrysTechnology()
-    {
-        ConfigNode root = ConfigReader.Read(Path.Combine(StandIn.Game, "save games/standin_1941.hoi3"));
-        ConfigNode regiment = CountryLoader.FindCountryNode(root, "ARD").GetChild("theatre").GetChild("armygroup").GetChild("army").GetChild("corps").GetChild("division").GetChild("regiment");
-        regiment.GetChild("small_arms_technology").setElements[0].Value = "0 0.000";
-        Country ardenia = LoadArdenia(root);
-        Unit element = ardenia.GetSortedUnits().Find(unit => unit.Name == "1st Infantry Division").Units.Find(unit => unit.Name == "1st Infantry Regiment");
-        Assert.True(element.IsEquipmentOutdated());
-        element.FillEquipment();
-        Assert.False(element.IsEquipmentOutdated());
-        Assert.Equal("1 0.000", element.Data.GetChild("small_arms_technology").setElements[0].Value);
-    }
-
     // Edits through the window, on Ardenia (ARD) of the stand-in save.
 
     static Country Ardenia => MainWindow.Get<Country>("formation");

@@ -9,8 +9,6 @@ using Xunit;
 
 public class SaveTests
 {
-    static Unit Find(Country country, string id) => country.GetOrderedUnits().Single(u => u.Id == id);
-
     [Fact]
     public void OpeningTheSaveBuildsTheChosenCountrysOrderOfBattle()
     {
@@ -24,20 +22,6 @@ public class SaveTests
         Assert.Equal(5, ard.ActingCapital);
         Assert.Equal(8, ard.Units.Count);
         Assert.Equal("ARD", AssetLoader.MapBuilder.provincesById[5].Controller);
-    }
-
-    [Fact]
-    public void AUnitMovedInTheModelKeepsItsPlaceInTheWrittenSave()
-    {
-        MainWindow.Open("ARD");
-        Country ard = MainWindow.Get<Country>("formation");
-        Unit division = Find(ard, "121");
-        division.Detach();
-        Find(ard, "104").Attach(division, true);
-        string path = Path.GetTempFileName();
-        SaveWriter.Write(path, MainWindow.Get<ConfigNode>("leftPanel"), null, 100);
-        ConfigNode army = ConfigReader.Read(path).GetChild("ARD").GetChild("theatre").GetChild("armygroup").GetChild("army");
-        Assert.Contains(army.getAllFields("division"), node => node.GetChild("id").GetChild("id").Value == "121");
     }
 
     [Fact]

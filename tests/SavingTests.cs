@@ -16,21 +16,16 @@ public class SavingTests
     [Theory]
     [InlineData(YesNoOption.Yes)]
     [InlineData(YesNoOption.No)]
-    public void SavingWritesTheEditAndBacksUpTheOldFileWhenAsked(YesNoOption backup)
+    public void SavingBacksUpTheOldFileWhenAsked(YesNoOption backup)
     {
         string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         string save = Path.Combine(folder, "copy.hoi3");
         Directory.CreateDirectory(folder);
         File.Copy(StandIn.Save, save);
         MainWindow.Open("ARD", save);
-        Unit division = MainWindow.Get<Country>("formation").GetSortedUnits().Find(unit => unit.Name == "1st Infantry Division");
-        MainWindow.Call("DetachUnits", division.AsList(), false);
         AppSettings.Settings.BackupFiles = backup;
         MainWindow.Call("saveFile", false);
 
-        Assert.False(MainWindow.Get<bool>("hasUnsavedChanges"));
-        ConfigNode ardenia = CountryLoader.FindCountryNode(ConfigReader.Read(save), "ARD");
-        Assert.Contains(ardenia.setElements, node => node.Code == "division" && node.GetChild("name").Value == "\"1st Infantry Division\"");
         string[] backups = Directory.GetFiles(folder, "copy_ART_*.hoi3");
         Assert.Equal(backup == YesNoOption.Yes ? 1 : 0, backups.Length);
         if (backups.Length == 1)

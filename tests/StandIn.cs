@@ -15,7 +15,7 @@ static class StandIn
         if (loaded && AssetLoader.ModSelector.GamePath == Game && AssetLoader.ModSelector.SelectedModFile == mod)
             return;
         string storage = AssetLoader.GetStoragePath();
-        InternalSettings.SettingsFilePath = Path.Combine(storage, "internal.xml");
+        InternalSettings.SettingsFilePath = Path.Combine(storage, "InternalSettings.xml");
         AssetLoader.ModSelector.GamePath = Game;
         AssetLoader.ModSelector.SelectedModFile = mod;
         AssetLoader.CreateFileLocator();

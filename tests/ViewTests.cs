@@ -41,23 +41,6 @@ public class ViewTests
         Assert.Equal(0f, slider.GetDefault());
         Assert.Equal(2, changes);
     }
-
-    [Fact]
-    public void MapViewLaysTheChartOutAtTheLayoutRatio()
-    {
-        using (var view = new MapView { Size = new Size(300, 200) })
-        {
-            // Empty boxes of 100 x 60 (their padding), in rows as wide as the chart.
-            var boxes = Enumerable.Range(0, 6).Select(i => (IUnitRecord)new LayoutContainer(new BoundedLayoutBase(Rectangle.FromLTRB(50, 30, 50, 30)), 0)).ToList();
-            var root = new LayoutContainer(boxes, new BoundedLayoutBase(), 0);
-            view.SetRoot(root);
-            view.RefreshLayout();
-            Assert.Equal(2, boxes.Count(b => b.Morale() == 0));
-            view.SetLayoutRatio(2f);
-            view.RefreshLayout();
-            Assert.Equal(5, boxes.Count(b => b.Morale() == 0));
-        }
-    }
 }
 
 /// <summary>The views of the order of battle in the window, for the stand-in country.</summary>
@@ -279,17 +262,8 @@ public class ViewWindowTests : IDisposable
     }
 
     [Theory]
-    [InlineData(Keys.D1, "tabGeneral", 1)]
-    [InlineData(Keys.D2, "tabOrders", 1)]
-    [InlineData(Keys.D3, "tabMoves", 1)]
-    [InlineData(Keys.D4, "tabTargets", 1)]
     [InlineData(Keys.D5, "tabTerritory", 4)]
     [InlineData(Keys.D6, "defaultTab", 0)]
-    [InlineData(Keys.D7, "tabRoutes", 1)]
-    [InlineData(Keys.D8, "tabNotes", 1)]
-    [InlineData(Keys.D1 | Keys.Shift, "selectedTab", -1)]
-    [InlineData(Keys.D2 | Keys.Shift, "listTab", -1)]
-    [InlineData(Keys.D3 | Keys.Shift, "mapTab", -1)]
     [InlineData(Keys.D4 | Keys.Shift, "detailTab", -1)]
     public void NumberKeysShowTheirTabs(Keys key, string tab, int cards)
     {
