@@ -250,20 +250,22 @@ public class OrderOfBattleTests
         Open();
         Unit western = Find("Western Theatre Command");
         Target(western);
+        MainWindow.Answer("12 2 4 5");
+        MainWindow.Call("SetTheatreArea", null, EventArgs.Empty);
         MainWindow.Answer(null);
         MainWindow.Call("CreateIndependentTheatreHq", null, EventArgs.Empty);
         Unit other = Ardenia.GetUnitPool().Single(unit => unit.Formation == FormationType.theatre && unit != western);
         Target(other);
-        MainWindow.Answer("1 7");
+        MainWindow.Answer("2 7");
         MainWindow.Call("SetTheatreArea", null, EventArgs.Empty);
-        Assert.Equal("2 4 5", Area(western));
+        Assert.Equal("12 4 5", Area(western));
 
         MainWindow.Call("selectUnit", new List<Unit> { western, other }, false, false, false, true);
         Target(western);
         MainWindow.Answer(null);
         MainWindow.Call("AbsorbTheatreAreas", null, EventArgs.Empty);
         Assert.True(other.IsDeleted);
-        Assert.Equal("1 2 4 5 7", Area(western));
+        Assert.Equal("12 2 4 5 7", Area(western));
     }
 
     [Fact]

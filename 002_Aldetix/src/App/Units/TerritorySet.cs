@@ -65,9 +65,8 @@ internal class TerritorySet
     {
         if (bestStr.Remove(prov))
         {
-            // The province id is used as a regex pattern without escaping, and the first match is
-            // removed, which can be a substring of a longer id.
-            string regex = "^" + prov + "|" + prov + "|" + prov + "$";
+            // Only the whole id is removed, never a part of a longer one.
+            string regex = @"(?<!\S)" + Regex.Escape(prov) + @"(?!\S)";
             Regex re = new Regex(regex);
             Match ma = re.Match(provinces.Value);
             if (ma.Success)
