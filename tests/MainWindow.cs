@@ -63,7 +63,7 @@ static class MainWindow
         return (T)typeof(MainForm).GetField(field, Any).GetValue(Form);
     }
 
-    /// <summary>Answers the next modal dialog with OK (or result), after choosing item in its list, or typing it in its first text box.</summary>
+    /// <summary>Answers the next modal dialog with OK (or result), after choosing item in its list (or drop-down list, by the text shown), or typing it in its first text box.</summary>
     internal static Timer Answer(string item, DialogResult result = DialogResult.OK)
     {
         Timer timer = new Timer { Interval = 50 };
@@ -74,8 +74,11 @@ static class MainWindow
                 return;
             timer.Stop();
             ListBox list = dialog.Controls.OfType<ListBox>().FirstOrDefault();
+            ComboBox box = dialog.Controls.OfType<ComboBox>().FirstOrDefault();
             if (list != null && item != null)
                 list.SelectedItem = item;
+            else if (box != null && item != null)
+                box.SelectedIndex = box.FindStringExact(item);
             else if (item != null)
                 dialog.Controls.OfType<TextBox>().First().Text = item;
             dialog.DialogResult = result;

@@ -238,9 +238,10 @@ public class OrderOfBattleTests
     {
         Open();
         if (changed)
-            MainWindow.Answer(null);
+            MainWindow.Answer("4");
         MainWindow.Call("SetHqAiAndStance", Find(hq).AsList(), true);
         Assert.Equal(changed, MainWindow.Get<bool>("hasUnsavedChanges"));
+        Assert.Equal(changed ? 4 : 0, Find(hq).Stance);
         Assert.True(Logged("AI state/stance for " + hq + (changed ? " was changed" : " can not be changed while a superior HQ is under AI control")));
     }
 

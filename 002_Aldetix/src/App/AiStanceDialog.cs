@@ -10,9 +10,10 @@ namespace App
 	internal class AiStanceDialog : DialogLayout
 	{
 		private readonly CheckBox aiControlled = new CheckBox { Text = "Under AI control" };
-		private readonly ComboBox stance = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-		private readonly ComboBox primaryFormat = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-		private readonly ComboBox secondaryFormat = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+		// The lists show each value as the number the save holds ("D"), not the name of the enum that carries it.
+		private readonly ComboBox stance = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, FormatString = "D" };
+		private readonly ComboBox primaryFormat = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, FormatString = "D" };
+		private readonly ComboBox secondaryFormat = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, FormatString = "D" };
 		private readonly CheckBox applyToAll = new CheckBox { Text = "Apply to all remaining HQs" };
 
 		internal AiStanceDialog()
