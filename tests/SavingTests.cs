@@ -39,6 +39,25 @@ public class SavingTests
     }
 
     [Fact]
+    public void ASaveWithNoCountryLoadedFailsAndLeavesTheFileWhereItWas()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        string save = Path.Combine(folder, "copy.hoi3");
+        Directory.CreateDirectory(folder);
+        File.Copy(StandIn.Save, save);
+        MainWindow.Open("ARD", save);
+        // As at the start, when "Select country" is closed without a choice.
+        typeof(MainForm).GetField("formation", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(MainWindow.Form, null);
+        AppSettings.Settings.BackupFiles = YesNoOption.Yes;
+        MainWindow.Answer(null);
+        MainWindow.Call("saveFile", false);
+
+        Assert.Equal(new[] { save }, Directory.GetFiles(folder));
+        Assert.Equal(File.ReadAllBytes(StandIn.Save), File.ReadAllBytes(save));
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
     public void ClosingWithUnsavedChangesAsksAndCancellingKeepsTheWindowOpen()
     {
         MainWindow.Open("ARD");

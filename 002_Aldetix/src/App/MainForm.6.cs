@@ -477,14 +477,14 @@ namespace App {
 				dialog.SetProgressRange(100, lineCount);
 				dialog.ClearMessages();
 				dialog.CenterOnForm(this);
+				// Units are finalized before writing and their links reset afterwards, the same
+				// pairing used when loading a country.
+				formation.FinalizeUnits();
 				// The existing file is moved aside before writing, so only a file already on disk
 				// is backed up.
 				if (AppSettings.Settings.BackupFiles == YesNoOption.Yes && File.Exists(statusText)) {
 					backupFile();
 				}
-				// Units are finalized before writing and their links reset afterwards, the same
-				// pairing used when loading a country.
-				formation.FinalizeUnits();
 				StatusForm.GetInstance().LogMessage("Saving");
 				BackgroundTask.Run(new BackgroundTask.Work(writeSaveFile));
 				StatusForm.GetInstance().ShowStatus(-1);
