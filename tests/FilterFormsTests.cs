@@ -88,7 +88,7 @@ public class FilterFormsTests : IDisposable
     }
 
     [Fact]
-    public void AddedFiltersAreSavedAndMovingOneToTheBottomKeepsTheOthersOrder()
+    public void AddedFiltersAreSavedAndMovingOneToTheBottomSwapsItWithTheLast()
     {
         NewSet("moves");
         InTurn(Choose("regiment"), Choose("division"), Choose("corps"));
@@ -99,7 +99,7 @@ public class FilterFormsTests : IDisposable
 
         form.SelectedFilter = FilterManager.Filters[0];
         Call(form, "MoveButton_Click", form.Controls.OfType<ToolStrip>().Single().Items["BtnBottom"], EventArgs.Empty);
-        Assert.Equal(new[] { "form(div)", "form(cps)", "form(reg)" }, Saved());
+        Assert.Equal(new[] { "form(cps)", "form(div)", "form(reg)" }, Saved());
         Assert.Equal("form(reg)", form.SelectedFilter.BoolExpression);
     }
 

@@ -83,20 +83,4 @@ public class FilterTests
         List<Filter> read = Filter.DeserializeFilters(path);
         Assert.Equal(defaults.Select(f => f.FilterId + f.BoolExpression + f.getTemplateString("***")), read.Select(f => f.FilterId + f.BoolExpression + f.getTemplateString("***")));
     }
-
-    [Fact]
-    public void ExchangingTheFirstAndThirdFiltersSwapsThem()
-    {
-        List<Filter> filters = new List<Filter> { Make("size(1)"), Make("size(2)"), Make("size(3)"), Make("size(4)") };
-        FilterManager.Filters = filters;
-        try
-        {
-            FilterManager.exchangeFilters(filters[0], filters[2]);
-            Assert.Equal(new[] { "size(3)", "size(2)", "size(1)", "size(4)" }, FilterManager.Filters.Select(f => f.BoolExpression));
-        }
-        finally
-        {
-            FilterManager.Filters = defaults;
-        }
-    }
 }

@@ -1,7 +1,6 @@
 namespace App
 {
     using System;
-    using System.Collections.Generic;
     using Aldetix.Hoi3.Art.Filters2;
     using FilterEditor;
     using System.Data;
@@ -33,17 +32,9 @@ namespace App
             this.table.FillRows(FilterManager.Filters);
         }
 
-        /// <summary>
-        /// Moves filter to target's place; the filters in between shift one place towards
-        /// filter's old place, so the others keep their order. The setter revalidates the set.
-        /// </summary>
-        internal void MoveFilter(Filter filter, Filter target)
+        internal void SwapFilters(Filter first, Filter second)
         {
-            List<Filter> filters = FilterManager.Filters;
-            int index = filters.IndexOf(target);
-            filters.Remove(filter);
-            filters.Insert(index, filter);
-            FilterManager.Filters = filters;
+            FilterManager.exchangeFilters(first, second);
             FilterManager.save();
             this.table.FillRows(FilterManager.Filters);
         }

@@ -388,8 +388,9 @@ namespace FilterEditor
         /// <summary>
         /// The button's Tag holds a signed row offset ("-10000", "-5", "-1", "1", "5", "10000").
         /// The target row is clamped to the grid, so the large values reach the first or last row.
-        /// The selected filter then takes the target row's place and the rows between shift one
-        /// place. Example: row 3 with Tag "-5" gives -2, clamped to 0, so rows 0-2 become 1-3.
+        /// The selected filter is then swapped with the filter on the target row, not shifted past
+        /// the rows between. Example: row 3 with Tag "-5" gives -2, clamped to 0, so rows 0 and 3
+        /// trade places.
         /// </summary>
         private void MoveButton_Click(object sender, EventArgs e)
         {
@@ -408,8 +409,8 @@ namespace FilterEditor
 
                 Filter filter = this.SelectedFilter;
                 Filter filter1 = (Filter)dgvFilters.Rows[num1].Cells["Filter"].Value;
-                filterGrid.MoveFilter(filter, filter1);
-                // The move changes the rows, so the same Filter object is found again by reference
+                filterGrid.SwapFilters(filter, filter1);
+                // The swap changes the rows, so the same Filter object is found again by reference
                 // to keep it selected.
                 this.SelectedFilter = filter;
             }
