@@ -192,6 +192,7 @@ public class FilterFormsTests : IDisposable
             limited = !build.Enabled;
             count.Value = 2;
             ((CheckBox)panel.Controls["chLocation"]).Checked = true;
+            ((CheckBox)panel.Controls["chName"]).Checked = true;
             ((ComboBox)panel.Controls["cbLocation"]).SelectedItem = "[ARD]Millford";
             Call(dialog, "makeDivisionClick", build, EventArgs.Empty);
             availableAfter = pool.Rows[infantry].Cells["Available"].Value;
@@ -203,7 +204,7 @@ public class FilterFormsTests : IDisposable
         Assert.Equal(0, availableAfter);
         Assert.Equal(new[] { 3, 3 }, made.Select(division => division.Units.Count));
         Assert.All(made, division => Assert.Equal(2, division.Location));
-        Assert.Equal(2, made.Select(division => division.Name).Distinct().Count());
+        Assert.Equal(new[] { "A. Division", "B. Division" }, made.Select(division => division.Name));
         Assert.Equal(new[] { "1st Artillery Brigade", "3rd Infantry Division" }, country.Units.Except(made).Select(unit => unit.Name));
         Assert.Subset(new HashSet<Unit>(MainWindow.Get<BindingSource>("dataBindings").Cast<LogEntry>().Select(entry => entry.FirstUnit)), new HashSet<Unit>(made));
 

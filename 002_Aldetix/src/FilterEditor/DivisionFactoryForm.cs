@@ -316,7 +316,7 @@ namespace FilterEditor
                 // set division name according to name scheme
                 string name;
                 // A custom pattern is used only when it is checked and non-empty; otherwise the
-                // matching filter decides, and an empty result falls back to the "%a. Division"
+                // matching filter decides, and an empty result falls back to the "%a%. Division"
                 // pattern.
                 if (chName.Checked && tbName.Text.Length > 0)
                     division.Name = Renamer.getNextFreeName(named, division, tbName.Text);
@@ -508,7 +508,7 @@ namespace FilterEditor
             tbName.Name = "tbName";
             tbName.Size = new Size(193, 20);
             tbName.TabIndex = 12;
-            tbName.Text = "%a. Division";
+            tbName.Text = "%a%. Division";
             // 
             // cbLocation
             // 
