@@ -104,6 +104,21 @@ public class FilterFormsTests : IDisposable
     }
 
     [Fact]
+    public void ClosingTheFilterListRegroupsBulkGroupedByFilter()
+    {
+        MainWindow.Open("ARD");
+        MainWindow.Get<ToolStripItem>("filterSupplyItem").PerformClick();
+        NewSet("regroup");
+        InTurn(Choose("division"));
+        Call(form, "btnAdd_Click", null, EventArgs.Empty);
+        InTurn(dialog => { });
+        MainWindow.Call("OnPickFilterRequested", null, EventArgs.Empty);
+        string[] groups = MainWindow.Get<MapView>("detailMap").GetRoot().Children().Cast<UnitContainer>().Select(group => group.LabelText()).ToArray();
+        MainWindow.Call("SetFilterCategory", FilterCategory.Standard, FilterMode.Hierarchy);
+        Assert.Equal(new[] { "New Filter", "No matching filter" }, groups.OrderBy(label => label));
+    }
+
+    [Fact]
     public void AnInvalidExpressionShowsItsErrorAndTheFilterIsMarkedInvalidAndCanBeHidden()
     {
         NewSet("invalid");
