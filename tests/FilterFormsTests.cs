@@ -119,6 +119,22 @@ public class FilterFormsTests : IDisposable
     }
 
     [Fact]
+    public void TheFilterListOpenedAgainAfterQuickSelectShowsTheSameColumns()
+    {
+        MainWindow.Open("ARD");
+        MainWindow.Call("ShowDeployPanel");
+        var quick = MainWindow.Get<ExpressionExplorerForm>("mapRegion");
+        var shown = new List<string[]>();
+        Action<Form> columns = dialog => shown.Add(((DataGridView)dialog.Controls["dgvFilters"]).Columns.Cast<DataGridViewColumn>().Where(column => column.Visible).Select(column => column.Name).ToArray());
+        InTurn(columns);
+        Call(quick, "LoadFilter");
+        quick.Hide();
+        InTurn(columns);
+        MainWindow.Call("OnPickFilterRequested", null, EventArgs.Empty);
+        Assert.All(shown, names => Assert.Equal(new[] { "Priority", "Name", "ID", "Expression", "Templates" }, names));
+    }
+
+    [Fact]
     public void AnInvalidExpressionShowsItsErrorAndTheFilterIsMarkedInvalidAndCanBeHidden()
     {
         NewSet("invalid");

@@ -199,6 +199,10 @@ namespace FilterEditor
             btnSaveAsNew.Visible = save;
 
             dgvFilters.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            // Under Mono a closed dialog drops the grid's handle, and the new one generates the
+            // columns anew (see BindFilterSet): so the handle comes first, then the set-up again.
+            IntPtr gridHandle = dgvFilters.Handle;
+            this.SetupColumns();
 
             if (needsRefresh)
             {
