@@ -20,8 +20,8 @@ public class FilterFormsTests : IDisposable
     static Filter NewFilter(string name, string expression) =>
         new Filter { Name = name, FilterId = name, BoolExpression = expression };
 
-    /// <summary>Acts on the next modal dialogs in turn (e.g. choosing an item), then answers each with OK.</summary>
-    static void InTurn(params Action<Form>[] steps)
+    /// <summary>Acts on the next modal dialogs in turn (e.g. choosing an item), then answers each with OK; stopped, it drops the steps left.</summary>
+    static Timer InTurn(params Action<Form>[] steps)
     {
         var queue = new Queue<Action<Form>>(steps);
         Form last = null;
@@ -38,6 +38,7 @@ public class FilterFormsTests : IDisposable
                 timer.Stop();
         };
         timer.Start();
+        return timer;
     }
 
     static Action<Form> Choose(string item) => dialog =>
@@ -132,6 +133,31 @@ public class FilterFormsTests : IDisposable
         InTurn(columns);
         MainWindow.Call("OnPickFilterRequested", null, EventArgs.Empty);
         Assert.All(shown, names => Assert.Equal(new[] { "Priority", "Name", "ID", "Expression", "Templates" }, names));
+    }
+
+    [Fact]
+    public void ADoubleClickOnARowOfTheReadOnlyDefaultSetNeitherEditsNorOverwritesIt()
+    {
+        NewSet("unused");
+        InTurn(Choose(FilterManager.defaultFiltersFn));
+        Call(form, "btnChangeFilterSet_Click", null, EventArgs.Empty);
+        string file = Path.Combine(FilterManager.Path, FilterManager.defaultFiltersFn), saved = File.ReadAllText(file);
+        var doubleClick = new DataGridViewCellMouseEventArgs(1, 0, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+        Action<Form> onFirstRow = dialog =>
+        {
+            // An editor the double-click opens gets another expression.
+            Timer edit = InTurn(editor => editor.Controls.OfType<ExpressionEditor>().Single().ExpressionText = "form(div)");
+            form.SelectedFilter = FilterManager.Filters[0];
+            Call(dialog, "dgvFilters_CellMouseDoubleClick", dialog.Controls["dgvFilters"], doubleClick);
+            edit.Stop();
+        };
+        InTurn(onFirstRow);
+        MainWindow.Call("OnPickFilterRequested", null, EventArgs.Empty);
+        MainWindow.Call("ShowDeployPanel");
+        InTurn(onFirstRow);
+        Call(MainWindow.Get<ExpressionExplorerForm>("mapRegion"), "SaveFilter");
+        MainWindow.Get<ExpressionExplorerForm>("mapRegion").Hide();
+        Assert.Equal(saved, File.ReadAllText(file));
     }
 
     [Fact]

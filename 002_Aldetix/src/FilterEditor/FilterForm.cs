@@ -533,6 +533,7 @@ namespace FilterEditor
 
         /// <summary>
         /// A double-click performs the main action of the current mode: select, overwrite or edit.
+        /// Overwrite and edit follow FilterManager.AllowModify, as their buttons do.
         /// </summary>
         private void dgvFilters_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
         {
@@ -540,11 +541,11 @@ namespace FilterEditor
             {
                 DialogResult = DialogResult.OK;
             }
-            else if (mode == FilterForm.FilterDialogMode.Save)
+            else if (mode == FilterForm.FilterDialogMode.Save && FilterManager.AllowModify)
             {
                 this.OverwriteSelected();
             }
-            else if (mode == FilterForm.FilterDialogMode.Manage)
+            else if (mode == FilterForm.FilterDialogMode.Manage && FilterManager.AllowModify)
             {
                 this.EditSelected();
             }
