@@ -149,6 +149,12 @@ namespace FilterEditor
 
             DataGridViewColumn i;
             
+            // These columns stay in the table for filtering and lookup but are not shown. They are
+            // hidden first, as Mono sizes the Fill column when it is set, not again when others hide.
+            dgvFilters.Columns["Formations"].Visible = false;
+            dgvFilters.Columns["Validity"].Visible = false;
+            dgvFilters.Columns["Filter"].Visible = false;
+
             i = dgvFilters.Columns["Priority"];
             i.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
             
@@ -168,11 +174,6 @@ namespace FilterEditor
             i.DefaultCellStyle.Font = new Font(FontFamily.GenericMonospace, dgvFilters.Font.Size);
             i.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
             i.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-
-            // These columns stay in the table for filtering and lookup but are not shown.
-            dgvFilters.Columns["Formations"].Visible = false;
-            dgvFilters.Columns["Validity"].Visible = false;
-            dgvFilters.Columns["Filter"].Visible = false;
         }
 
         /// <summary>
