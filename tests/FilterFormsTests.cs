@@ -20,8 +20,8 @@ public class FilterFormsTests : IDisposable
     static Filter NewFilter(string name, string expression) =>
         new Filter { Name = name, FilterId = name, BoolExpression = expression };
 
-    /// <summary>Acts on the next modal dialogs in turn (e.g. choosing an item), then answers each with OK.</summary>
-    static void InTurn(params Action<Form>[] steps)
+    /// <summary>Acts on the next modal dialogs in turn (e.g. choosing an item), then answers each with OK; stopped, it drops the steps left.</summary>
+    static Timer InTurn(params Action<Form>[] steps)
     {
         var queue = new Queue<Action<Form>>(steps);
         Form last = null;
@@ -38,6 +38,7 @@ public class FilterFormsTests : IDisposable
                 timer.Stop();
         };
         timer.Start();
+        return timer;
     }
 
     static Action<Form> Choose(string item) => dialog =>
@@ -88,7 +89,7 @@ public class FilterFormsTests : IDisposable
     }
 
     [Fact]
-    public void AddedFiltersAreSavedAndMovingOneToTheBottomKeepsTheOthersOrder()
+    public void AddedFiltersAreSavedAndMovingOneToTheBottomSwapsItWithTheLast()
     {
         NewSet("moves");
         InTurn(Choose("regiment"), Choose("division"), Choose("corps"));
@@ -99,8 +100,64 @@ public class FilterFormsTests : IDisposable
 
         form.SelectedFilter = FilterManager.Filters[0];
         Call(form, "MoveButton_Click", form.Controls.OfType<ToolStrip>().Single().Items["BtnBottom"], EventArgs.Empty);
-        Assert.Equal(new[] { "form(div)", "form(cps)", "form(reg)" }, Saved());
+        Assert.Equal(new[] { "form(cps)", "form(div)", "form(reg)" }, Saved());
         Assert.Equal("form(reg)", form.SelectedFilter.BoolExpression);
+    }
+
+    [Fact]
+    public void ClosingTheFilterListRegroupsBulkGroupedByFilter()
+    {
+        MainWindow.Open("ARD");
+        MainWindow.Get<ToolStripItem>("filterSupplyItem").PerformClick();
+        NewSet("regroup");
+        InTurn(Choose("division"));
+        Call(form, "btnAdd_Click", null, EventArgs.Empty);
+        InTurn(dialog => { });
+        MainWindow.Call("OnPickFilterRequested", null, EventArgs.Empty);
+        string[] groups = MainWindow.Get<MapView>("detailMap").GetRoot().Children().Cast<UnitContainer>().Select(group => group.LabelText()).ToArray();
+        MainWindow.Call("SetFilterCategory", FilterCategory.Standard, FilterMode.Hierarchy);
+        Assert.Equal(new[] { "New Filter", "No matching filter" }, groups.OrderBy(label => label));
+    }
+
+    [Fact]
+    public void TheFilterListOpenedAgainAfterQuickSelectShowsTheSameColumns()
+    {
+        MainWindow.Open("ARD");
+        MainWindow.Call("ShowDeployPanel");
+        var quick = MainWindow.Get<ExpressionExplorerForm>("mapRegion");
+        var shown = new List<string[]>();
+        Action<Form> columns = dialog => shown.Add(((DataGridView)dialog.Controls["dgvFilters"]).Columns.Cast<DataGridViewColumn>().Where(column => column.Visible).Select(column => column.Name).ToArray());
+        InTurn(columns);
+        Call(quick, "LoadFilter");
+        quick.Hide();
+        InTurn(columns);
+        MainWindow.Call("OnPickFilterRequested", null, EventArgs.Empty);
+        Assert.All(shown, names => Assert.Equal(new[] { "Priority", "Name", "ID", "Expression", "Templates" }, names));
+    }
+
+    [Fact]
+    public void ADoubleClickOnARowOfTheReadOnlyDefaultSetNeitherEditsNorOverwritesIt()
+    {
+        NewSet("unused");
+        InTurn(Choose(FilterManager.defaultFiltersFn));
+        Call(form, "btnChangeFilterSet_Click", null, EventArgs.Empty);
+        string file = Path.Combine(FilterManager.Path, FilterManager.defaultFiltersFn), saved = File.ReadAllText(file);
+        var doubleClick = new DataGridViewCellMouseEventArgs(1, 0, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+        Action<Form> onFirstRow = dialog =>
+        {
+            // An editor the double-click opens gets another expression.
+            Timer edit = InTurn(editor => editor.Controls.OfType<ExpressionEditor>().Single().ExpressionText = "form(div)");
+            form.SelectedFilter = FilterManager.Filters[0];
+            Call(dialog, "dgvFilters_CellMouseDoubleClick", dialog.Controls["dgvFilters"], doubleClick);
+            edit.Stop();
+        };
+        InTurn(onFirstRow);
+        MainWindow.Call("OnPickFilterRequested", null, EventArgs.Empty);
+        MainWindow.Call("ShowDeployPanel");
+        InTurn(onFirstRow);
+        Call(MainWindow.Get<ExpressionExplorerForm>("mapRegion"), "SaveFilter");
+        MainWindow.Get<ExpressionExplorerForm>("mapRegion").Hide();
+        Assert.Equal(saved, File.ReadAllText(file));
     }
 
     [Fact]
@@ -192,6 +249,7 @@ public class FilterFormsTests : IDisposable
             limited = !build.Enabled;
             count.Value = 2;
             ((CheckBox)panel.Controls["chLocation"]).Checked = true;
+            ((CheckBox)panel.Controls["chName"]).Checked = true;
             ((ComboBox)panel.Controls["cbLocation"]).SelectedItem = "[ARD]Millford";
             Call(dialog, "makeDivisionClick", build, EventArgs.Empty);
             availableAfter = pool.Rows[infantry].Cells["Available"].Value;
@@ -203,7 +261,7 @@ public class FilterFormsTests : IDisposable
         Assert.Equal(0, availableAfter);
         Assert.Equal(new[] { 3, 3 }, made.Select(division => division.Units.Count));
         Assert.All(made, division => Assert.Equal(2, division.Location));
-        Assert.Equal(2, made.Select(division => division.Name).Distinct().Count());
+        Assert.Equal(new[] { "A. Division", "B. Division" }, made.Select(division => division.Name));
         Assert.Equal(new[] { "1st Artillery Brigade", "3rd Infantry Division" }, country.Units.Except(made).Select(unit => unit.Name));
         Assert.Subset(new HashSet<Unit>(MainWindow.Get<BindingSource>("dataBindings").Cast<LogEntry>().Select(entry => entry.FirstUnit)), new HashSet<Unit>(made));
 

@@ -149,6 +149,12 @@ namespace FilterEditor
 
             DataGridViewColumn i;
             
+            // These columns stay in the table for filtering and lookup but are not shown. They are
+            // hidden first, as Mono sizes the Fill column when it is set, not again when others hide.
+            dgvFilters.Columns["Formations"].Visible = false;
+            dgvFilters.Columns["Validity"].Visible = false;
+            dgvFilters.Columns["Filter"].Visible = false;
+
             i = dgvFilters.Columns["Priority"];
             i.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
             
@@ -168,11 +174,6 @@ namespace FilterEditor
             i.DefaultCellStyle.Font = new Font(FontFamily.GenericMonospace, dgvFilters.Font.Size);
             i.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
             i.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-
-            // These columns stay in the table for filtering and lookup but are not shown.
-            dgvFilters.Columns["Formations"].Visible = false;
-            dgvFilters.Columns["Validity"].Visible = false;
-            dgvFilters.Columns["Filter"].Visible = false;
         }
 
         /// <summary>
@@ -199,6 +200,10 @@ namespace FilterEditor
             btnSaveAsNew.Visible = save;
 
             dgvFilters.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            // Under Mono a closed dialog drops the grid's handle, and the new one generates the
+            // columns anew (see BindFilterSet): so the handle comes first, then the set-up again.
+            IntPtr gridHandle = dgvFilters.Handle;
+            this.SetupColumns();
 
             if (needsRefresh)
             {
@@ -388,8 +393,9 @@ namespace FilterEditor
         /// <summary>
         /// The button's Tag holds a signed row offset ("-10000", "-5", "-1", "1", "5", "10000").
         /// The target row is clamped to the grid, so the large values reach the first or last row.
-        /// The selected filter then takes the target row's place and the rows between shift one
-        /// place. Example: row 3 with Tag "-5" gives -2, clamped to 0, so rows 0-2 become 1-3.
+        /// The selected filter is then swapped with the filter on the target row, not shifted past
+        /// the rows between. Example: row 3 with Tag "-5" gives -2, clamped to 0, so rows 0 and 3
+        /// trade places.
         /// </summary>
         private void MoveButton_Click(object sender, EventArgs e)
         {
@@ -408,8 +414,8 @@ namespace FilterEditor
 
                 Filter filter = this.SelectedFilter;
                 Filter filter1 = (Filter)dgvFilters.Rows[num1].Cells["Filter"].Value;
-                filterGrid.MoveFilter(filter, filter1);
-                // The move changes the rows, so the same Filter object is found again by reference
+                filterGrid.SwapFilters(filter, filter1);
+                // The swap changes the rows, so the same Filter object is found again by reference
                 // to keep it selected.
                 this.SelectedFilter = filter;
             }
@@ -528,6 +534,7 @@ namespace FilterEditor
 
         /// <summary>
         /// A double-click performs the main action of the current mode: select, overwrite or edit.
+        /// Overwrite and edit follow FilterManager.AllowModify, as their buttons do.
         /// </summary>
         private void dgvFilters_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
         {
@@ -535,11 +542,11 @@ namespace FilterEditor
             {
                 DialogResult = DialogResult.OK;
             }
-            else if (mode == FilterForm.FilterDialogMode.Save)
+            else if (mode == FilterForm.FilterDialogMode.Save && FilterManager.AllowModify)
             {
                 this.OverwriteSelected();
             }
-            else if (mode == FilterForm.FilterDialogMode.Manage)
+            else if (mode == FilterForm.FilterDialogMode.Manage && FilterManager.AllowModify)
             {
                 this.EditSelected();
             }
