@@ -144,6 +144,33 @@ public class LeaderWindowTests
     }
 
     [Fact]
+    public void TheSettingsShowTheListsButtonsMaxSkillPortraitsAndSelectedLeaderRowAtOnce()
+    {
+        MainWindow.Open("ARD");
+        MainWindow.Get<TabControl>("tabControl").SelectedTab = MainWindow.Get<TabPage>("mapTab");
+        MainWindow.Call("HandleShortcutKey", null, new KeyEventArgs(Keys.Delete));
+        Control buttons = MainWindow.Get<LeaderListBox>("treeBuilder").Controls.Find("pnActions", true)[0];
+        AppSettings before = AppSettings.Settings;
+        var shown = (before.ShowLeaderListActionButtons, before.ShowMaxLeaderSkill, before.LeaderPortraits, before.KeepSelectedLeaderVisible);
+        try
+        {
+            MainWindow.ChangeSettings(s => (s.ShowLeaderListActionButtons, s.ShowMaxLeaderSkill, s.LeaderPortraits, s.KeepSelectedLeaderVisible) = (YesNoOption.Yes, YesNoOption.Yes, LeaderPortraitSizes.Large, YesNoOption.Yes));
+            Assert.True(buttons.Visible);
+            Assert.True(Grid("dgLeaders").Columns[4].Visible && Grid("dgSelected").Columns[4].Visible);
+            Assert.True(Grid("dgLeaders").Columns[0].Visible);
+            Assert.Equal(33, Grid("dgLeaders").Columns[0].Width);
+            // No unit is selected: the row of its leader stays.
+            Assert.True(Grid("dgSelected").Visible);
+            MainWindow.ChangeSettings(s => (s.ShowLeaderListActionButtons, s.ShowMaxLeaderSkill, s.LeaderPortraits, s.KeepSelectedLeaderVisible) = (YesNoOption.No, YesNoOption.No, LeaderPortraitSizes.None, YesNoOption.No));
+            Assert.False(buttons.Visible || Grid("dgLeaders").Columns[4].Visible || Grid("dgLeaders").Columns[0].Visible || Grid("dgSelected").Visible);
+        }
+        finally
+        {
+            MainWindow.ChangeSettings(s => (s.ShowLeaderListActionButtons, s.ShowMaxLeaderSkill, s.LeaderPortraits, s.KeepSelectedLeaderVisible) = shown);
+        }
+    }
+
+    [Fact]
     public void TheListGoesToALeadersUnitAndTheMenuFindsAUnitsLeaderInTheList()
     {
         MainWindow.Open("ARD");

@@ -63,6 +63,14 @@ static class MainWindow
         return (T)typeof(MainForm).GetField(field, Any).GetValue(Form);
     }
 
+    /// <summary>Changes settings as the settings dialog (BtnSettings) does, in place, and closes it with OK.</summary>
+    internal static void ChangeSettings(Action<AppSettings> change)
+    {
+        change(AppSettings.Settings);
+        Answer(null);
+        Call("OpenSettingsClick", null, EventArgs.Empty);
+    }
+
     /// <summary>Answers the next modal dialog with OK (or result), after choosing item in its list, or typing it in its first text box.</summary>
     internal static Timer Answer(string item, DialogResult result = DialogResult.OK)
     {

@@ -326,6 +326,48 @@ public class ViewWindowTests : IDisposable
     }
 
     [Fact]
+    public void AnElementsPreviewIsItsCardWithTheTechLevelsTheSettingsAskFor()
+    {
+        string copy = Path.Combine(Path.GetTempPath(), "techs-" + Guid.NewGuid() + ".hoi3");
+        // The 1st Infantry Regiment's small arms are at level 0, its infantry activation at 2.
+        File.WriteAllText(copy, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(StandIn.Save), "(\"1st Infantry Regiment\".*?small_arms_technology = \\{ )1", "${1}0"));
+        MainWindow.Open("ARD", copy);
+        File.Delete(copy);
+        MapView map = MainWindow.Get<MapView>("detailMap");
+        if (!MainWindow.Get<bool>("isBusy"))
+            Click("redoButton");
+        AppSettings settings = AppSettings.Settings;
+        var shown = (settings.DisplayTechLevels, settings.DisplayTechsLevelZero);
+        // Hovers the division's first element after the mouse was off the map.
+        Func<int> preview = () =>
+        {
+            FormationMarker card = Cards(Root).Single(c => c.Formation.Name == "1st Infantry Division");
+            Rectangle element = card.Formation.ElementBounds[(int)MainWindow.Get<TerrainKind>("defaultStance")];
+            map.ScrollTo(card.Strength() - 20, card.StrengthAlt() - 20, false, false);
+            Rectangle port = map.GetViewport();
+            MainWindow.Call("HandleMapHover", map, new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0));
+            MainWindow.Call("HandleMapHover", map, new MouseEventArgs(MouseButtons.None, 0, card.Strength() + element.X + 2 - port.X, card.StrengthAlt() + element.Y + 2 - port.Y, 0));
+            Assert.Equal("1st Infantry Regiment", ((Unit)MainWindow.Get<object>("hoverTarget")).Name);
+            return MainWindow.Get<Bitmap>("previewImage").Height;
+        };
+        try
+        {
+            MainWindow.ChangeSettings(s => (s.DisplayTechLevels, s.DisplayTechsLevelZero) = (YesNoOption.No, YesNoOption.No));
+            int basic = preview();
+            MainWindow.ChangeSettings(s => s.DisplayTechLevels = YesNoOption.Yes);
+            int aboveZero = preview();
+            MainWindow.ChangeSettings(s => s.DisplayTechsLevelZero = YesNoOption.Yes);
+            // A heading and a line for the one tech level above zero, then one more for small arms.
+            Assert.Equal(basic + 8 + Unit.SmallFont.Height, aboveZero);
+            Assert.Equal(aboveZero + Unit.SmallFont.Height, preview());
+        }
+        finally
+        {
+            MainWindow.ChangeSettings(s => (s.DisplayTechLevels, s.DisplayTechsLevelZero) = shown);
+        }
+    }
+
+    [Fact]
     public void HoveringACardShowsItsPreviewWhileUnitTooltipsAreOn()
     {
         MainWindow.Open("ARD");

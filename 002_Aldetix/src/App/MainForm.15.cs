@@ -67,9 +67,10 @@ namespace App {
 		}
 
 		/// <summary>
-		/// BtnSettings. The dialog edits AppSettings in place; afterwards the settings are saved, and
-		/// with a country loaded the buttons and the view are refreshed, as some settings decide what
-		/// is enabled and how the chart is laid out. The others are read where they are used.
+		/// BtnSettings. The dialog edits AppSettings in place; afterwards the settings are saved and
+		/// the leader list and the cards follow them, and with a country loaded the cards are drawn
+		/// again and the buttons and the view are refreshed, as some settings decide what is enabled
+		/// and how the chart is laid out. The others are read where they are used.
 		/// </summary>
 		private void OpenSettingsClick(object sender, EventArgs e) {
 			if (layoutData == null) {
@@ -77,7 +78,9 @@ namespace App {
 			}
 			layoutData.ShowDialog(this);
 			AppSettings.Save();
+			applyDisplaySettings();
 			if (formation != null) {
+				Unit.PrepareAll(formation.GetUnits());
 				handleRefresh(RefreshFlags.View | RefreshFlags.Buttons);
 			}
 		}

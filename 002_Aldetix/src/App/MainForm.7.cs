@@ -53,8 +53,24 @@ namespace App {
 			redoButton.Checked = isBusy;
 			Unit.SetShowRebaseTargets(new List<Unit>(), AppSettings.Settings.ShowFleetsAtHomePort == YesNoOption.Yes);
 			collapseItem.Checked = Unit.ShowRebaseTargets;
+			applyDisplaySettings();
 			markSaved();
 			updateTitle();
+		}
+
+		/// <summary>
+		/// The leader list and the cards as the settings say: here as the window sets itself up
+		/// and again when the settings dialog closes.
+		/// </summary>
+		private void applyDisplaySettings() {
+			AppSettings settings = AppSettings.Settings;
+			treeBuilder.IsActionBarVisible = settings.ShowLeaderListActionButtons == YesNoOption.Yes;
+			treeBuilder.ShowMaxColumn = settings.ShowMaxLeaderSkill == YesNoOption.Yes;
+			treeBuilder.ShowPortraitColumn = settings.LeaderPortraits != LeaderPortraitSizes.None;
+			treeBuilder.IconSize = settings.LeaderPortraits == LeaderPortraitSizes.Large ? ViewMode.Detailed : ViewMode.Compact;
+			treeBuilder.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
+			Unit.ShowExtended = settings.DisplayTechLevels == YesNoOption.Yes;
+			Unit.ShowDebug = settings.DisplayTechsLevelZero == YesNoOption.Yes;
 		}
 
 		/// <summary>

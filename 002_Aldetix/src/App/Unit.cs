@@ -3394,7 +3394,8 @@ namespace App
 
 		public Bitmap GetImage(TerrainKind format = TerrainKind.MountainAlt)
 		{
-			if (IsUnit)
+			// An element's hover preview (Plains) is its detail card; elsewhere it is its icon.
+			if (IsUnit && format != TerrainKind.Plains)
 			{
 				return UnitType.Icon;
 			}
