@@ -1,5 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Aldetix.Hoi3.Art;
 using Aldetix.Hoi3.Art.Filters2;
 using App;
@@ -24,5 +27,31 @@ public class WindowTests
         MainWindow.Answer("ARD");
         MainWindow.Call("selectCountry");
         Assert.Same(country, MainWindow.Get<Country>("formation"));
+    }
+
+    [Fact]
+    public void TheActionLogWidensToTheRightWhileTheMouseIsOverItAsTheSettingSays()
+    {
+        MainWindow.Start();
+        SplitContainer panes = MainWindow.Get<SplitContainer>("mainSplit");
+        Control log = MainWindow.Get<Control>("menuBuilder");
+        Action<string> mouse = name => typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(log, new object[] { EventArgs.Empty });
+        int width = panes.SplitterDistance;
+        YesNoOption expand = AppSettings.Settings.ExpandLogOnMouseOver;
+        try
+        {
+            foreach (YesNoOption setting in new[] { YesNoOption.Yes, YesNoOption.No })
+            {
+                AppSettings.Settings.ExpandLogOnMouseOver = setting;
+                mouse("OnMouseEnter");
+                Assert.Equal(setting == YesNoOption.Yes ? width + 300 : width, panes.SplitterDistance);
+                mouse("OnMouseLeave");
+                Assert.Equal(width, panes.SplitterDistance);
+            }
+        }
+        finally
+        {
+            AppSettings.Settings.ExpandLogOnMouseOver = expand;
+        }
     }
 }

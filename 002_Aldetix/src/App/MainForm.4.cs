@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Aldetix.Common.DataTypes;
+using Aldetix.Hoi3.Art;
 using Aldetix.Hoi3.Art.Core;
 using static Aldetix.Hoi3.Art.ColorSettings;
 using App.Units;
@@ -27,7 +28,14 @@ private void ShowDetachedMapWindow(){if (!this.detailSplit.Panel2Collapsed){togg
 /// </summary>
 private void ReattachPanelOnClose(object sender, FormClosingEventArgs e){this.detailSplit.Panel2.Controls.Add(secondaryTabs);toggleRightPanel();
 }
-private void HandleRefreshRequest(object sender, EventArgs e){FocusSender(sender, e);
+/// <summary>
+/// The action log takes the focus as the mouse enters it and, as ExpandLogOnMouseOver says, widens
+/// its pane by PaneWidth to the right until the mouse leaves it (CollapseLog).
+/// </summary>
+private void HandleRefreshRequest(object sender, EventArgs e){FocusSender(sender, e);if (AppSettings.Settings.ExpandLogOnMouseOver == YesNoOption.Yes){collapsedLogWidth = mainSplit.SplitterDistance;mainSplit.SplitterDistance += PaneWidth;}
+}
+private int collapsedLogWidth;
+private void CollapseLog(object sender, EventArgs e){if (collapsedLogWidth > 0){mainSplit.SplitterDistance = collapsedLogWidth;collapsedLogWidth = 0;}
 }
 private void MeasureListItem(object sender, MeasureItemEventArgs e){e.ItemHeight = menuBuilder.Font.Height + 2;
 }

@@ -707,6 +707,7 @@ namespace App
 			this.menuBuilder.DrawItem += new DrawItemEventHandler(this.DrawUnitListItem);
 			this.menuBuilder.MeasureItem += new MeasureItemEventHandler(this.MeasureListItem);
 			this.menuBuilder.MouseEnter += new EventHandler(this.HandleRefreshRequest);
+			this.menuBuilder.MouseLeave += new EventHandler(this.CollapseLog);
 			this.menuBuilder.MouseMove += new MouseEventHandler(this.UpdateUnitTooltip);
 			this.menuBuilder.MouseUp += new MouseEventHandler(this.ShowUnitFromList);
 			this.detailSplit.Dock = DockStyle.Fill;
