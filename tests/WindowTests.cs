@@ -30,6 +30,21 @@ public class WindowTests
     }
 
     [Fact]
+    public void TheActionLogKeepsItsNewest800Entries()
+    {
+        MainWindow.Open("ARD");
+        BindingSource log = MainWindow.Get<BindingSource>("dataBindings");
+        ActionLog changes = new ActionLog("Many changes");
+        for (int i = 0; i < 900; i++)
+            changes.Changes.Add(new ReportEntry("Change " + i));
+        MainWindow.Call("addLogEntries", changes);
+        Assert.Equal(800, log.Count);
+        MainWindow.Call("addLogEntry", "Newest", null, null, LogLevel.Info);
+        Assert.Equal(800, log.Count);
+        Assert.Equal("Newest", log[0].ToString());
+    }
+
+    [Fact]
     public void TheActionLogWidensToTheRightWhileTheMouseIsOverItAsTheSettingSays()
     {
         MainWindow.Start();

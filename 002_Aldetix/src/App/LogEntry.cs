@@ -77,6 +77,11 @@ namespace App
 			entryLimit = limit;
 		}
 
+		internal int GetEntryLimit()
+		{
+			return entryLimit;
+		}
+
 		internal void SetFollowTail(bool follow)
 		{
 			followTail = follow;

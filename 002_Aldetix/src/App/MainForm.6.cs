@@ -923,8 +923,8 @@ namespace App {
 			dataBindings.Insert(0, entry);
 			dataBindings.MoveFirst();
 			// New entries go to the top, so the oldest bottom entry is dropped once the count
-			// passes PaneMinWidth.
-			if (dataBindings.Count > PaneMinWidth) {
+			// passes the log's entry limit.
+			if (dataBindings.Count > menuBuilder.GetEntryLimit()) {
 				dataBindings.RemoveAt(dataBindings.Count - 1);
 			}
 			commandSetPrimary.ShowMessage(entry.Text(), paletteColors[(int)entry.Level()]);
@@ -935,14 +935,14 @@ namespace App {
 
 		private void addLogEntries(ActionLog log) {
 			ensureInitialized();
-			// entries[0] is treated as the latest; only the last PaneMinWidth entries are
-			// inserted, each at the top, so the list is trimmed to that limit afterwards.
+			// entries[0] is treated as the latest; only the last entries up to the log's entry
+			// limit are inserted, each at the top, so the list is trimmed to that limit afterwards.
 			List<LogEntry> entries = log.GetEntries(999999);
 			if (entries.Count > 0) {
 				LogEntry latest = entries[0];
 				commandSetPrimary.ShowMessage(latest.Text(), paletteColors[(int)latest.Level()]);
 			}
-			int start = entries.Count > PaneMinWidth ? entries.Count - PaneMinWidth : 0;
+			int start = entries.Count > menuBuilder.GetEntryLimit() ? entries.Count - menuBuilder.GetEntryLimit() : 0;
 			for (int i = start; i < entries.Count; i++) {
 				LogEntry entry = entries[i];
 				dataBindings.Insert(0, entry);
@@ -950,7 +950,7 @@ namespace App {
 					AppLog.Logger.Debug(entry.Text());
 				}
 			}
-			while (dataBindings.Count > PaneMinWidth) {
+			while (dataBindings.Count > menuBuilder.GetEntryLimit()) {
 				dataBindings.RemoveAt(dataBindings.Count - 1);
 			}
 			dataBindings.MoveFirst();
