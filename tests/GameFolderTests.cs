@@ -23,6 +23,9 @@ public class GameFolderTests
         Assert.Equal(9, App.Units.ConfigParser.LeadersByCountry["ARD"].setElements.Count);
     }
 
+    /// <summary>The map's name of province 1, from the map cache (map.bin) when an earlier start left one.</summary>
+    static string Province1() => AssetLoader.MapBuilder.provincesById.Values.Single(p => p.ProvinceId == 1).Name;
+
     [Fact]
     public void TheModsReplacedFileWinsOverTheGames()
     {
@@ -30,6 +33,7 @@ public class GameFolderTests
         try
         {
             Assert.Equal("Ardenburg (mod)", AssetLoader.Localisation["PROV1"][1]);
+            Assert.Equal("Ardenburg (mod)", Province1());
             Assert.EndsWith("localisation/provinces.csv", AssetLoader.Files.ResolveFile("localisation\\provinces.csv").Replace('\\', '/'));
             Assert.Contains("/mod/", AssetLoader.Files.ResolveFile("localisation\\provinces.csv").Replace('\\', '/'));
         }
@@ -37,6 +41,7 @@ public class GameFolderTests
         {
             StandIn.Load();
         }
+        Assert.Equal("Ardenburg", Province1());
     }
 
     [Fact]

@@ -225,12 +225,14 @@ namespace App
 		{
 			MapBuilder = new ProvinceMap(AssetLoader.Folders.ProvinceDefinitionFile, AssetLoader.Folders.ProvincesBitmap, Localisation, new ProgressCallback(status.SetProgressValue));
 			string mapPath = Path.Combine(AssetLoader.GetStoragePath(), "map.bin");
-			// The cached map is reused only if the file exists and the hashes of both the
-			// definitions source and the provinces bitmap still match the stored ones; any change
-			// to either forces a rebuild.
+			// The cached map holds the province names, so it is reused only if the file exists and
+			// the hashes of the definitions source, the provinces bitmap and the province names
+			// (the mod's file while a mod has one) still match the stored ones; any change to one
+			// of them forces a rebuild.
 			bool upToDate = File.Exists(mapPath)
 				&& FileHash.Matches(FileHash.Compute(Folders.ProvinceDefinitionFile), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions)
-				&& FileHash.Matches(FileHash.Compute(Folders.ProvincesBitmap), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap);
+				&& FileHash.Matches(FileHash.Compute(Folders.ProvincesBitmap), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap)
+				&& FileHash.Matches(FileHash.Compute(Folders.ProvinceNamesFile), Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvinceNames);
 			if (!upToDate)
 			{
 				// Progress range 1..4 matches MapBuildSteps.
@@ -242,6 +244,7 @@ namespace App
 				AssetLoader.MapBuilder.SaveBinary(mapPath);
 				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvincesBitmap = FileHash.ToText(FileHash.Compute(Folders.ProvincesBitmap));
 				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashDefinitions = FileHash.ToText(FileHash.Compute(Folders.ProvinceDefinitionFile));
+				Aldetix.Hoi3.Art.InternalSettings.Settings.MapHashProvinceNames = FileHash.ToText(FileHash.Compute(Folders.ProvinceNamesFile));
 				Aldetix.Hoi3.Art.InternalSettings.Save();
 				status.ShowStatus(-1);
 				return;

@@ -35,6 +35,7 @@ namespace App
 		public string TraitsFile;
 		public string ProvinceDefinitionFile;
 		public string ProvincesBitmap;
+		public string ProvinceNamesFile;
 		public string CountriesFile;
 		public string UnknownCounterImage;
 		public System.Collections.Generic.List<string> CounterGfxFiles;
@@ -48,6 +49,7 @@ namespace App
 			this.TraitsFile = resolver.ResolveFile ("common\\traits.txt");
 			this.ProvinceDefinitionFile = resolver.ResolveFile ("map\\definition.csv");
 			this.ProvincesBitmap = resolver.ResolveFile ("map\\provinces.bmp");
+			this.ProvinceNamesFile = resolver.ResolveFile ("localisation\\provinces.csv");
 			this.CountriesFile = resolver.ResolveFile ("common\\countries.txt");
 			// Path.Combine adds no second backslash when the first part already ends with one.
 			this.UnknownCounterImage = resolver.ResolveFile (Path.Combine (this.SmallCountersPath, "unknown.dds"));
