@@ -213,7 +213,7 @@ namespace App {
 		}
 
 		private void updateTitle() {
-			string title = "ART";
+			string title = AssetLoader.AppAcronym;
 			if (statusText != null) {
 				title += " - " + Path.GetFileName(statusText);
 			}
