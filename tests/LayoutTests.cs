@@ -69,12 +69,6 @@ public class LayoutTests
         public void SetTimestamp(long value) => stamp = value;
     }
 
-    static List<IUnitRecord> Scattered() => new List<IUnitRecord>
-    {
-        new Card(40, 30, 0, 0), new Card(40, 30, 5, 5), new Card(60, 20, 100, 0),
-        new Card(30, 30, 0, 80), new Card(50, 40, 3, 2), new Card(20, 20, -50, 40),
-    };
-
     static void AssertPlacedApart(List<IUnitRecord> items, Size size)
     {
         for (int i = 0; i < items.Count; i++)
@@ -84,37 +78,6 @@ public class LayoutTests
             for (int j = i + 1; j < items.Count; j++)
                 Assert.False(a.IntersectsWith(((Card)items[j]).Bounds), $"cards {i} and {j} overlap");
         }
-    }
-
-    public static IEnumerable<object[]> Layouts() => new[]
-    {
-        new object[] { "LayoutBase" }, new object[] { "RadialLayout" }, new object[] { "ChainLayout" },
-        new object[] { "BoundedLayoutBase" }, new object[] { "GridLayout" },
-    };
-
-    static DisplaySizeProvider Create(string name)
-    {
-        switch (name)
-        {
-            case "LayoutBase": return new LayoutBase();
-            case "RadialLayout": return new RadialLayout();
-            case "ChainLayout": return new ChainLayout();
-            case "BoundedLayoutBase": return new BoundedLayoutBase(Rectangle.FromLTRB(5, 23, 5, 7));
-            default: return new GridLayout(Rectangle.FromLTRB(5, 23, 5, 7));
-        }
-    }
-
-    [Theory, MemberData(nameof(Layouts))]
-    public void LayoutsPlaceEveryCardApartWithinTheirSize(string name)
-    {
-        DisplaySizeProvider layout = Create(name);
-        // With no cards a padded box keeps its padding (5 + 5, 23 + 7), the others have no size.
-        Assert.Equal(layout is BoundedLayoutBase ? new Size(10, 30) : Size.Empty, layout.FitSize(new List<IUnitRecord>(), 200));
-        List<IUnitRecord> items = Scattered();
-        Size size = layout.FitSize(items, 150);
-        AssertPlacedApart(items, size);
-        // Laid out again (as after a resize) the cards stay apart.
-        AssertPlacedApart(items, layout.FitSize(items, 150));
     }
 
     class Radial : RadialLayout

@@ -21,6 +21,15 @@ public class WindowTests
         Assert.NotEmpty(FilterManager.Filters);
         Country country = MainWindow.Get<Country>("formation");
         Assert.Equal("ARD", country.CountryTag);
+        // The order of battle built from the save: the theatre chain down to the brigades, leader, capital.
+        Unit theatre = country.GetUnitPool().Single(u => u.Formation == FormationType.theatre);
+        Assert.Equal("Western Theatre Command", theatre.Name.Trim('"'));
+        Unit division = theatre.Elements[0].Elements[0].Elements[0].Elements.First(u => u.Id == "108");
+        Assert.Equal(new[] { "109", "110", "111", "112" }, division.Units.Select(u => u.Id));
+        Assert.Equal("Emil Dorn", division.AssignedLeader.Name);
+        Assert.Equal(5, country.ActingCapital);
+        Assert.Equal(8, country.Units.Count);
+        Assert.Equal("ARD", AssetLoader.MapBuilder.provincesById[5].Controller);
         MapView map = MainWindow.Get<MapView>("detailMap");
         Assert.Contains(map.GetRoot().Children().OfType<FormationMarker>(), marker => marker.Formation.Formation == FormationType.theatre);
 
