@@ -68,10 +68,20 @@ public class FilterFormsTests : IDisposable
     /// <summary>Chooses the set of before the test again: the tests after it expect the window's set.</summary>
     public void Dispose()
     {
+        form?.Hide();
         if (form == null || !before.StartsWith("fs_") || !File.Exists(Path.Combine(FilterManager.Path, before)))
             return;
         InTurn(Choose(before));
         Call(form, "btnChangeFilterSet_Click", null, EventArgs.Empty);
+    }
+
+    /// <summary>Hands the grid the mouse events of a click (or a double click) on its first row.</summary>
+    static void Mouse(DataGridView grid, int clicks, params string[] events)
+    {
+        System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(1, 0, false);
+        foreach (string name in events)
+            typeof(DataGridView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(MouseEventArgs) }, null)
+                .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, clicks, cell.X + 5, cell.Y + 5, 0) });
     }
 
     static string[] Saved() =>
@@ -109,6 +119,11 @@ public class FilterFormsTests : IDisposable
         NewSet("invalid");
         InTurn(Choose("division"));
         Call(form, "btnAdd_Click", null, EventArgs.Empty);
+        // The list as Filters opens it, then shown to the mouse: a double click on the row edits it.
+        InTurn(dialog => { });
+        MainWindow.Call("OnPickFilterRequested", null, EventArgs.Empty);
+        form.Show();
+        var grid = (DataGridView)form.Controls["dgvFilters"];
         string error = null;
         InTurn(dialog =>
         {
@@ -116,12 +131,17 @@ public class FilterFormsTests : IDisposable
             editor.ExpressionText = "form(div) &";
             error = editor.ErrorText;
         });
-        Call(form, "btnEdit_Click", null, EventArgs.Empty);
+        Mouse(grid, 1, "OnMouseDown", "OnMouseClick", "OnMouseUp");
+        Mouse(grid, 2, "OnMouseDown", "OnMouseDoubleClick", "OnMouseUp");
+        // After the set is changed the list shows its row, and a click chooses it.
+        InTurn(Choose("fs_invalid.xml"));
+        Call(form, "btnChangeFilterSet_Click", null, EventArgs.Empty);
+        Mouse(grid, 1, "OnMouseDown", "OnMouseClick", "OnMouseUp");
+        Assert.Same(FilterManager.Filters.Single(), form.SelectedFilter);
 
         Assert.StartsWith("line 1:", error);
         Assert.Equal(new[] { "form(div) &" }, Saved());
         Assert.Equal(FilterValidity.InvalidExpression, FilterManager.Filters[0].Validity);
-        var grid = (DataGridView)form.Controls["dgvFilters"];
         ((CheckBox)form.Controls["panel1"].Controls["cbHideInvalid"]).Checked = true;
         Assert.Equal(0, grid.Rows.Count);
         ((CheckBox)form.Controls["panel1"].Controls["cbHideInvalid"]).Checked = false;

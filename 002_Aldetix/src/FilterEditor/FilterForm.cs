@@ -741,6 +741,9 @@ namespace FilterEditor
             dgvFilters.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             dgvFilters.Dock = DockStyle.Fill;
             dgvFilters.EditMode = DataGridViewEditMode.EditProgrammatically;
+            // Read-only as well: Mono starts a cell edit on a second click of the current cell
+            // whatever the EditMode, and FilterGrid.Refresh would clear the table under it.
+            dgvFilters.ReadOnly = true;
             dgvFilters.Location = new Point(0, 29);
             dgvFilters.MultiSelect = false;
             dgvFilters.Name = "dgvFilters";
