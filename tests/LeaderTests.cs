@@ -102,12 +102,14 @@ public class LeaderWindowTests
 
     static string Assignment(string leader) => (string)Grid("dgLeaders").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == leader).Cells[6].Value;
 
-    /// <summary>Clicks a cell of the leader list (the rank cell's right half promotes, its left half demotes).</summary>
+    /// <summary>Clicks a cell of the leader list, as the window hands the grid a click (the rank cell's right half promotes, its left half demotes).</summary>
     static void ClickList(string leader, int column, MouseButtons button, int x = 0)
     {
-        int row = Grid("dgLeaders").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == leader).Index;
-        typeof(LeaderListBox).GetMethod("dgLeaders_CellMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-            .Invoke(MainWindow.Get<LeaderListBox>("treeBuilder"), new object[] { null, new DataGridViewCellMouseEventArgs(column, row, x, 5, new MouseEventArgs(button, 1, 0, 0, 0)) });
+        DataGridView grid = Grid("dgLeaders");
+        Rectangle cell = grid.GetCellDisplayRectangle(column, grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == leader).Index, false);
+        typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(grid, new object[] { new MouseEventArgs(button, 1, cell.X + x, cell.Y + 5, 0) });
+        Application.DoEvents();
     }
 
     /// <summary>The unit the context menu opens on.</summary>
@@ -141,6 +143,14 @@ public class LeaderWindowTests
         ClickList("Paul Renn", 6, MouseButtons.Right);
         Assert.True(corps.AssignedLeader.IsPlaceholder);
         Assert.Equal("", Assignment("Paul Renn"));
+        // With "in command" negated the list shows the free leaders: the last one, assigned, leaves it.
+        CheckBox inCommand = (CheckBox)MainWindow.Get<LeaderListBox>("treeBuilder").Controls.Find("pnFilters", true)[0].Controls[10];
+        inCommand.Text = "x";
+        inCommand.Checked = true;
+        ClickList("Tomas Kell", 6, MouseButtons.Right);
+        inCommand.Checked = false;
+        inCommand.Text = "";
+        Assert.Equal("Tomas Kell", corps.AssignedLeader.Name);
     }
 
     [Fact]

@@ -174,7 +174,7 @@ namespace App.Units
             this.dgLeaders.TabIndex = 9;
             this.dgLeaders.CellDoubleClick += new global::System.Windows.Forms.DataGridViewCellEventHandler(this.dgLeaders_CellDoubleClick);
             this.dgLeaders.CellFormatting += new global::System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dgLeaders_CellFormatting);
-            this.dgLeaders.CellMouseClick += new global::System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgLeaders_CellMouseClick);
+            this.dgLeaders.CellMouseClick += (sender, e) => this.BeginInvoke(new global::System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgLeaders_CellMouseClick), sender, e);
             this.dgLeaders.CellMouseMove += new global::System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgLeaders_CellMouseMove);
             this.dgLeaders.ColumnHeaderMouseClick += new global::System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgLeaders_ColumnHeaderMouseClick);
             this.dgLeaders.ColumnWidthChanged += new global::System.Windows.Forms.DataGridViewColumnEventHandler(this.dgLeaders_ColumnWidthChanged);

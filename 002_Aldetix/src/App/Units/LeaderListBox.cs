@@ -752,7 +752,9 @@ namespace App.Units
         }
 
         /// <summary>
-        ///     Event handler for click (left or right).
+        ///     Event handler for click (left or right), run once the grid's click is done (the
+        ///     designer posts it): the action can take the row out of the list, and Mono's grid
+        ///     reads the clicked row after raising the event.
         /// </summary>
         /// <param name="sender">object. The DataGridView itself (sender).</param>
         /// <param name="e">DataGridViewCellMouseEventArgs. The event arguments.</param>
