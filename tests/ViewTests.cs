@@ -14,10 +14,17 @@ using Xunit;
 
 public class ViewTests
 {
-    class Slider : OutlinerFilter
+    /// <summary>A tool strip, handing the mouse on to the slider the way it does in the window.</summary>
+    class Strip : ToolStrip
     {
+        internal OutlinerFilter Slider;
+
+        /// <summary>A drag from x1 to x2 of the slider (its own coordinates).</summary>
         internal void Drag(int x1, int x2)
         {
+            x1 += Slider.Bounds.Left;
+            x2 += Slider.Bounds.Left;
+            OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, x1, 18, 0));
             OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x1, 18, 0));
             OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, x2, 18, 0));
             OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x2, 18, 0));
@@ -27,16 +34,18 @@ public class ViewTests
     [Fact]
     public void RatioSliderReportsTheValueWhereADragEnds()
     {
-        var slider = new Slider { Size = new Size(40, 37) };
+        var slider = new OutlinerFilter { Size = new Size(40, 37) };
+        var strip = new Strip { Slider = slider, Width = 300 };
+        strip.Items.AddRange(new ToolStripItem[] { new ToolStripButton { AutoSize = false, Width = 100 }, slider });
         slider.SetTrackLength(20);
         int changes = 0;
         slider.AddValueChanged((s, e) => changes++);
         // The track runs from x 10 to 30.
-        slider.Drag(10, 25);
+        strip.Drag(10, 25);
         Assert.Equal(0.75f, slider.GetDefault(), 3);
-        slider.Drag(0, 100);
+        strip.Drag(0, 100);
         Assert.Equal(1f, slider.GetDefault());
-        slider.Drag(30, 30);
+        strip.Drag(30, 30);
         slider.SetValue(-1f);
         Assert.Equal(0f, slider.GetDefault());
         Assert.Equal(2, changes);

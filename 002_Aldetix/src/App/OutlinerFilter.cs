@@ -25,6 +25,7 @@ namespace App
         private Color trackColor = SystemColors.ControlLight;
         private Color selectedTrackColor = SystemColors.ControlDark;
         private event EventHandler valueChanged;
+        private static readonly bool OnMono = Type.GetType("Mono.Runtime") != null;
 
         /// <summary>
         /// The item keeps the size it is given (its text is not shown).
@@ -95,6 +96,11 @@ namespace App
 
         private float ValueAt(int x)
         {
+            // Mono's ToolStrip hands its items the mouse in the strip's coordinates, not the item's.
+            if (OnMono)
+            {
+                x -= Bounds.Left;
+            }
             return Math.Max(0f, Math.Min(1f, (x - Track().Left) / (float)trackLength));
         }
 
@@ -129,6 +135,19 @@ namespace App
                 {
                     valueChanged(this, EventArgs.Empty);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Mono's ToolStrip hands the rest of a drag that leaves the item to no item, and the
+        /// leave carries that move's mouse (in the strip's coordinates): the drag ends there.
+        /// </summary>
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            if (dragging && e is MouseEventArgs)
+            {
+                OnMouseUp((MouseEventArgs)e);
             }
         }
 
