@@ -192,9 +192,20 @@ public class SelectionTests
         quick.SelectMatches(false);
         type("form(");
         quick.SelectMatches(true);
-        quick.Hide();
         Assert.Equal(4, Selected().Count);
         Assert.All(MainWindow.Get<List<Unit>>("selectedUnits"), unit => Assert.Equal(FormationType.division, unit.Formation));
+        // Closed by its Close button (a click leaves the focus on it), it opens again by Space, pressed on the display
+        // after a click on the map, and stays open.
+        Button close = quick.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Close");
+        close.Focus();
+        close.PerformClick();
+        MapView map = MainWindow.Get<MapView>("detailMap");
+        Point at = map.PointToScreen(new Point(20, map.Height - 40));
+        System.Diagnostics.Process.Start("xdotool", $"mousemove {at.X} {at.Y} click 1 sleep 0.2 key space mousemove restore").WaitForExit();
+        for (int i = 0; i < 20; i++, System.Threading.Thread.Sleep(10))
+            Application.DoEvents();
+        Assert.True(quick.Visible);
+        quick.Hide();
     }
 
     [Fact]

@@ -67,6 +67,9 @@ namespace App
 			this.filterForm = filterForm;
 			this.callback = callback;
 			UpdateMatches();
+			// The focus goes to the expression: Mono clicks a focused button (Close, once clicked)
+			// on the key-up of the Space that opened the window.
+			ActiveControl = editor;
 			Show(owner);
 		}
 
