@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using NumericLeftRight;
@@ -100,13 +101,21 @@ public class LibraryTests
             list.HostForm = form;
             form.Show();
 
+            // The pointer comes to rest on the list: Mono raises its MouseEnter, then a MouseLeave on the overlay
+            // that appears under the pointer.
+            var pointer = Cursor.Position;
+            Cursor.Position = list.PointToScreen(new System.Drawing.Point(10, 10));
             list.Enter();
             var overlay = list.GetActiveListBox();
+            typeof(Control).GetMethod("OnMouseLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(overlay, new object[] { System.EventArgs.Empty });
+            Assert.Same(overlay, list.GetActiveListBox());
             Assert.NotSame(list, overlay);
             Assert.Same(form, overlay.Parent);
             Assert.Equal(200, overlay.Width);
             Assert.Equal(3, overlay.Items.Count);
 
+            // The pointer goes back where it was, off the overlay, and the overlay loses the focus.
+            Cursor.Position = pointer;
             other.Focus();
             Application.DoEvents();
             Assert.Same(list, list.GetActiveListBox());

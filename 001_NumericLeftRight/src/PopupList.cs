@@ -16,7 +16,10 @@ namespace NumericLeftRight
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            RequestHide();
+            // Mono raises a MouseLeave as the overlay appears under the pointer: only a pointer
+            // outside the overlay hides it.
+            if (!ClientRectangle.Contains(PointToClient(MousePosition)))
+                RequestHide();
         }
 
         /// <inheritdoc/>
