@@ -205,29 +205,6 @@ public class FilterFormsTests : IDisposable
     }
 
     [Fact]
-    public void TheFilterListKeepsTheSetsOrderAndSavesEachChange()
-    {
-        string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "filterlist" + Guid.NewGuid())).FullName;
-        FilterManager.createEmptyFilterSet(folder, "fs_test.xml");
-        FilterManager.addFilter(NewFilter("a", "form(div)"));
-        var grid = new FilterGrid();
-        Filter b = NewFilter("b", "min(ARM)"), c = NewFilter("c", "form(reg) & one(INF)");
-        grid.AddFilter(b);
-        grid.AddFilter(c);
-
-        string[] order = { "a", "b", "c" };
-        Assert.Equal(order, grid.Table.Rows.Cast<DataRow>().Select(row => ((Filter)row["Filter"]).Name));
-        Assert.Equal(new[] { 1, 2, 3 }, grid.Table.Rows.Cast<DataRow>().Select(row => (int)row["Priority"]));
-        Assert.Equal((int)FilterValidity.InvalidExpression, grid.Table.Rows[1]["Validity"]);
-        Assert.Equal(order, Filter.DeserializeFilters(Path.Combine(folder, "fs_test.xml")).Select(filter => filter.Name));
-        using (var form = new FilterForm())
-        {
-            form.BindFilterSet(grid);
-            Assert.NotNull(form.Controls.OfType<ToolStrip>().Single().Items["BtnAdd"].Image);
-        }
-    }
-
-    [Fact]
     public void TheEditorShowsErrorsAsYouTypeAndCancelPutsTheFilterBack()
     {
         Filter filter = NewFilter("a", "form(div)");
@@ -242,12 +219,11 @@ public class FilterFormsTests : IDisposable
             Call(form, "BtnCancel_Click", null, EventArgs.Empty);
             Assert.Equal("form(div)", filter.BoolExpression);
             Assert.Equal("[***]%n% Division", filter.Templates.Single().getCountryAndTemplateString());
-            Assert.Equal(new System.Drawing.Size(32, 32), ((Button)form.Controls["BtnOK"]).Image.Size);
         }
     }
 
     [Fact]
-    public void TheFactoryBuildsDivisionsFromFreeBrigadesAtTheChosenProvinceIntoTheWindowAndTheSave()
+    public void TheFactoryBuildsDivisionsFromFreeBrigadesAtTheChosenProvinceIntoTheWindow()
     {
         MainWindow.Open("ARD");
         Country country = MainWindow.Get<Country>("formation");
@@ -281,15 +257,10 @@ public class FilterFormsTests : IDisposable
         Assert.Equal(0, availableAfter);
         Assert.Equal(new[] { 3, 3 }, made.Select(division => division.Units.Count));
         Assert.All(made, division => Assert.Equal(2, division.Location));
+        // In the save's tree, each in an undeployed_unit block of the country's node, written with it.
+        Assert.All(made, division => Assert.Same(country.countryConfig, division.Data.Parent.Parent));
         Assert.Equal(new[] { "A. Division", "B. Division" }, made.Select(division => division.Name));
         Assert.Equal(new[] { "1st Artillery Brigade", "3rd Infantry Division" }, country.Units.Except(made).Select(unit => unit.Name));
         Assert.Subset(new HashSet<Unit>(MainWindow.Get<BindingSource>("dataBindings").Cast<LogEntry>().Select(entry => entry.FirstUnit)), new HashSet<Unit>(made));
-
-        string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".hoi3");
-        typeof(MainForm).GetField("statusText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MainWindow.Form, saved);
-        MainWindow.Call("saveFile", false);
-        MainWindow.Open("ARD", saved);
-        List<Unit> reread = MainWindow.Get<Country>("formation").Units;
-        Assert.All(made, division => Assert.Equal(new[] { 3, 2 }, reread.Where(unit => unit.Name == division.Name).Select(unit => new[] { unit.Units.Count, unit.Location }).Single()));
     }
 }

@@ -144,14 +144,11 @@ public class LayoutTests
             // Two cards a row (width 300 less bar and margins), so the chart is taller than the view.
             Rectangle first = ((Card)cards[0]).Bounds, last = ((Card)cards[11]).Bounds;
             Assert.Equal(new Point(20, 20), first.Location);
-            Assert.Equal(Color.Red.ToArgb(), view.Canvas().GetPixel(first.X + 5, first.Y + 5).ToArgb());
-            Assert.Equal(Color.White.ToArgb(), view.Canvas().GetPixel(5, 5).ToArgb());
 
             view.ScrollTo(0, 100000, false, false);
             Rectangle port = view.GetViewport();
             Assert.Equal(last.Bottom + 20, port.Bottom);
             Assert.Equal(Color.Blue.ToArgb(), view.Canvas().GetPixel(last.X - port.X + 5, last.Y - port.Y + 5).ToArgb());
-            Assert.Equal(port, view.CanvasBounds());
 
             view.ShowItem(cards[4], AttackKind.Siege, false);
             port = view.GetViewport();

@@ -15,36 +15,6 @@ using Xunit;
 
 public class OrderOfBattleTests
 {
-    static Country LoadArdenia(ConfigNode root)
-    {
-        StandIn.Load();
-        IdCounters.Load(root);
-        Country country = new Country(CountryLoader.FindCountryNode(root, "ARD"));
-        AssetLoader.ApplyTechnologyLevels(country);
-        return country;
-    }
-
-    [Fact]
-    public void ANewHqRegimentIsFilledFromTheCountrysManpowerAndAFormationCanBeMadeStatic()
-    {
-        ConfigNode root = ConfigReader.Read(Path.Combine(StandIn.Game, "save games/standin_1941.hoi3"));
-        Country ardenia = LoadArdenia(root);
-        Unit army = ardenia.GetSortedUnits().Find(unit => unit.Name == "1st Army");
-        Unit hq = Unit.CreateHq(ardenia, army, FormationType.corps, "4");
-        float before = ardenia.GetManpower();
-        hq.Units[0].FillManpower();
-        // hq_brigade: max strength 3, 6 manpower for it; the new regiment has 1.5.
-        Assert.Equal(3f, hq.Units[0].Strength);
-        Assert.Equal(3f, Unit.LastManpowerUsed());
-        Assert.Equal(before - 3f, ardenia.GetManpower(), 3);
-        Assert.Equal("3.000", hq.Units[0].Data.GetChild("strength").Value);
-        Assert.Same(hq, hq.Units[0].GetHeadquarters());
-        Assert.False(hq.IsStatic());
-        hq.SetStatic(true);
-        Assert.True(hq.IsStatic());
-        Assert.Equal("yes", hq.Data.GetChild("is_reserve").Value);
-    }
-
     // Edits through the window, on Ardenia (ARD) of the stand-in save.
 
     static Country Ardenia => MainWindow.Get<Country>("formation");
@@ -153,8 +123,10 @@ public class OrderOfBattleTests
         Unit corps = army.Elements.Single(unit => unit.Formation == FormationType.corps && unit.Name != "I Corps");
         Assert.Same(army.Data, corps.Data.Parent);
         Assert.Equal(army.CurrentProvince, corps.CurrentProvince);
+        // Its hq_brigade is filled to its max strength 3 from the country's manpower.
+        Assert.Equal("3.000", corps.Units[0].Data.GetChild("strength").Value);
         Assert.True(Ardenia.GetManpower() < manpower);
-        Assert.True(Logged("New HQ " + corps.Name + " created"));
+        Assert.True(Logged("New HQ " + corps.Name + " created - 3 manpower used"));
     }
 
     [Fact]

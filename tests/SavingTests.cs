@@ -14,41 +14,29 @@ using Xunit;
 public class SavingTests
 {
     [Theory]
-    [InlineData(YesNoOption.Yes)]
-    [InlineData(YesNoOption.No)]
-    public void SavingBacksUpTheOldFileWhenAsked(YesNoOption backup)
+    [InlineData(YesNoOption.Yes, true)]
+    [InlineData(YesNoOption.No, true)]
+    [InlineData(YesNoOption.Yes, false)]
+    public void SavingBacksUpTheOldFileWhenAskedAndASaveThatFailsLeavesItWhereItWas(YesNoOption backup, bool country)
     {
         string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         string save = Path.Combine(folder, "copy.hoi3");
         Directory.CreateDirectory(folder);
         File.Copy(StandIn.Save, save);
         MainWindow.Open("ARD", save);
+        if (!country)
+        {
+            // As at the start, when "Select country" is closed without a choice: the save fails with its message.
+            typeof(MainForm).GetField("formation", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(MainWindow.Form, null);
+            MainWindow.Answer(null);
+        }
         AppSettings.Settings.BackupFiles = backup;
         MainWindow.Call("saveFile", false);
 
         string[] backups = Directory.GetFiles(folder, "copy_ART_*.hoi3");
-        Assert.Equal(backup == YesNoOption.Yes ? 1 : 0, backups.Length);
-        if (backups.Length == 1)
-            Assert.Equal(File.ReadAllBytes(StandIn.Save), File.ReadAllBytes(backups[0]));
-        Directory.Delete(folder, true);
-    }
-
-    [Fact]
-    public void ASaveWithNoCountryLoadedFailsAndLeavesTheFileWhereItWas()
-    {
-        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        string save = Path.Combine(folder, "copy.hoi3");
-        Directory.CreateDirectory(folder);
-        File.Copy(StandIn.Save, save);
-        MainWindow.Open("ARD", save);
-        // As at the start, when "Select country" is closed without a choice.
-        typeof(MainForm).GetField("formation", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(MainWindow.Form, null);
-        AppSettings.Settings.BackupFiles = YesNoOption.Yes;
-        MainWindow.Answer(null);
-        MainWindow.Call("saveFile", false);
-
-        Assert.Equal(new[] { save }, Directory.GetFiles(folder));
-        Assert.Equal(File.ReadAllBytes(StandIn.Save), File.ReadAllBytes(save));
+        Assert.Equal(backup == YesNoOption.Yes && country ? 1 : 0, backups.Length);
+        if (backups.Length == 1 || !country)
+            Assert.Equal(File.ReadAllBytes(StandIn.Save), File.ReadAllBytes(country ? backups[0] : save));
         Directory.Delete(folder, true);
     }
 
