@@ -21,7 +21,6 @@ namespace App
 	public partial class MainForm : Form
 	{
 		private const int PaneWidth = 300;
-		private const int PaneMinWidth = 200;
 		private const string ManualUrl = "http://www.oob-tool.example/manual/contents.php";
 		private const string HomeUrl = "http://www.oob-tool.example/index.php";
 		private const string BugReportUrl = "http://www.oob-tool.example/bug_reports.php";
