@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -142,6 +143,66 @@ public class ViewWindowTests : IDisposable
         Assert.Equal(4, centres.Count);
         for (int i = 1; i < centres.Count; i++)
             Assert.Equal(Color.Black.ToArgb(), map.Canvas().GetPixel((centres[i - 1] + centres[i]) / 2 - port.X, bar).ToArgb());
+    }
+
+    [Fact]
+    public void ArmyGroupHQsStandLeftOfTheirSubordinatesOrAboveThem()
+    {
+        MainWindow.Open("BOR");
+        try
+        {
+            MainWindow.ChangeSettings(settings => settings.ArmyGroupHQPosition = ArmyGroupHQPosition.Left);
+            List<FormationMarker> cards = Cards(Root);
+            FormationMarker group = cards.Single(card => card.Formation.Name == "Army Group North");
+            Assert.All(cards.Where(card => card != group), card => Assert.True(card.Strength() > group.Strength() + group.Level()));
+            MainWindow.ChangeSettings(settings => settings.ArmyGroupHQPosition = ArmyGroupHQPosition.Top);
+            cards = Cards(Root);
+            group = cards.Single(card => card.Formation.Name == "Army Group North");
+            FormationMarker army = cards.Single(card => card.Formation.Name == "2nd Army");
+            Assert.True(group.StrengthAlt() + group.LevelAlt() < army.StrengthAlt());
+            Assert.True(army.Strength() < group.Strength() + group.Level() && group.Strength() < army.Strength() + army.Level());
+        }
+        finally
+        {
+            MainWindow.ChangeSettings(settings => settings.ArmyGroupHQPosition = ArmyGroupHQPosition.Left);
+        }
+    }
+
+    [Theory]
+    [InlineData(MouseWheelMode.Zoom, false)]
+    [InlineData(MouseWheelMode.Scroll, true)]
+    public void TheWheelOverTheChartZoomsOrScrollsAsTheWheelModeSays(MouseWheelMode mode, bool shiftZooms)
+    {
+        MainWindow.Open("ARD");
+        MainWindow.ChangeSettings(settings => settings.MouseWheelMode = mode);
+        MapView map = MainWindow.Get<MapView>("detailMap");
+        map.Focus();
+        map.ScrollTo(0, 0, false, false);
+        Point at = map.PointToScreen(new Point(map.Width / 2, map.Height / 2));
+        // The zooming step goes up (larger cards), the scrolling one down.
+        void Wheel(bool shift)
+        {
+            // Shift is let go only once the window has taken the wheel step.
+            foreach (string command in new[] { $"mousemove {at.X} {at.Y} {(shift ? "keydown shift " : "")}click {(shift == shiftZooms ? 4 : 5)}", "keyup shift" })
+            {
+                Process.Start("xdotool", command).WaitForExit();
+                for (int i = 0; i < 20; i++, System.Threading.Thread.Sleep(10))
+                    Application.DoEvents();
+            }
+        }
+        try
+        {
+            TerrainKind level = MainWindow.Get<TerrainKind>("defaultStance");
+            Wheel(false);
+            Wheel(true);
+            Assert.True(MainWindow.Get<TerrainKind>("defaultStance") > level);
+            Assert.True(map.GetViewport().Y > 0);
+            Assert.Equal(0, map.GetViewport().X);
+        }
+        finally
+        {
+            MainWindow.ChangeSettings(settings => settings.MouseWheelMode = MouseWheelMode.Zoom);
+        }
     }
 
     [Fact]

@@ -32,6 +32,14 @@ namespace App
         {
             List<Unit> formations = DepthFirst(Formations(context.AllElements));
             root.AddChildren(formations);
+            // Left: the army group HQs stand in a column of their own, left of the tree.
+            foreach (Unit formation in formations)
+            {
+                if (Unit.ShowTooltips && formation.Formation == FormationType.armygroup)
+                {
+                    formation.Slots[MainLevel].SetTimestamp(1);
+                }
+            }
 
             Theatres = CreateTab(symbols.NavySymbolsAlt, 0);
             ArmyGroups = CreateTab(symbols.AirSymbols, 1);

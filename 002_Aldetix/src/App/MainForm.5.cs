@@ -743,6 +743,7 @@ namespace App
 			this.detailMap.Resize += new EventHandler(this.ResizeChartsToWidth);
 			this.detailMap.MouseClick += new MouseEventHandler(this.PickTargetOnMap);
 			this.detailMap.AddDragStartedHandler(this.StartDragCursor);
+			this.detailMap.AddZoomHandler(new EventHandler<MouseEventArgs>(this.ZoomOnWheel));
 			this.detailMap.DragDrop += new DragEventHandler(this.HandleDragDropOnMap);
 			this.detailMap.DragEnter += new DragEventHandler(this.HandleDragOverMap);
 			this.detailMap.DragOver += new DragEventHandler(this.HandleDragOverMap);

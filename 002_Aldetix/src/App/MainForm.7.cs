@@ -71,6 +71,7 @@ namespace App {
 			treeBuilder.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
 			Unit.ShowExtended = settings.DisplayTechLevels == YesNoOption.Yes;
 			Unit.ShowDebug = settings.DisplayTechsLevelZero == YesNoOption.Yes;
+			Unit.ShowTooltips = settings.ArmyGroupHQPosition == ArmyGroupHQPosition.Left;
 		}
 
 		/// <summary>

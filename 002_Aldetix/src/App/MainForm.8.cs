@@ -245,6 +245,13 @@ namespace App {
 		}
 
 		/// <summary>
+		/// The zoom wheel over the main map: down a detail level smaller, up one larger.
+		/// </summary>
+		private void ZoomOnWheel(object sender, MouseEventArgs e) {
+			CycleLevel(e.Delta < 0);
+		}
+
+		/// <summary>
 		/// Shift+, and Shift+.: the main map's cards one detail level down (backwards) or up, among
 		/// the levels the settings let into the sequence ("Zoom level sequence"); past the last one
 		/// the level stays.

@@ -44,14 +44,14 @@ namespace App
                 this.WIDTH_RESTRICTION = WIDTH_RESTRICTION;
                 visited = new List<List<IUnitRecord>>();
                 visited.Add(new List<IUnitRecord>());
-                List<IUnitRecord> detachedShapes = gatherDetachedShapes(Elems);
 
                 PrepareVisitedList(Elems);
                 TransformPositions();
                 AlignCoordinates();
 
-                // Detached items are removed from Elems before layout, so the tree steps below
-                // never see them; only afterwards is the tree shifted right and the column filled.
+                // Detached items are laid out in the tree first, so that their subordinates keep
+                // their places; then the tree is shifted right and they are moved to the column.
+                List<IUnitRecord> detachedShapes = gatherDetachedShapes(Elems);
                 if (detachedShapes.Count > 0)
                 {
                     int DELTA = Spacing.Width + 52;
@@ -143,32 +143,25 @@ namespace App
             // final before its parent sums it.
             int row2 = visited.Count - 2;
             int rowWidth, currentRowWidth;
-            long flags;
             List<IUnitRecord> childs;
             for (; row2 >= 0; row2--)
             {
                 foreach (IUnitRecord t in visited[row2])
                 {
-                    flags = t.Timestamp();
-                    // Items with bit 1 set in Timestamp are never widened to their children's
-                    // span.
-                    if ((flags & 1L) == 0)
+                    rowWidth = 0;
+                    childs = GetChilds(t, row2);
+                    foreach (IUnitRecord child in childs)
                     {
-                        rowWidth = 0;
-                        childs = GetChilds(t, row2);
-                        foreach (IUnitRecord child in childs)
-                        {
-                            rowWidth += child.Turn();
-                        }
-                        // n children need n - 1 gaps, e.g. widths 50 and 70 with spacing 10 give
-                        // 130; a parent only grows, never shrinks below its own width.
-                        rowWidth += ((childs.Count - 1) * Spacing.Width);
+                        rowWidth += child.Turn();
+                    }
+                    // n children need n - 1 gaps, e.g. widths 50 and 70 with spacing 10 give
+                    // 130; a parent only grows, never shrinks below its own width.
+                    rowWidth += ((childs.Count - 1) * Spacing.Width);
 
-                        // Autoresize (e.g. generalizations)
-                        if (rowWidth > t.Level())
-                        {
-                            t.SetTurn(rowWidth);
-                        }
+                    // Autoresize (e.g. generalizations)
+                    if (rowWidth > t.Level())
+                    {
+                        t.SetTurn(rowWidth);
                     }
 
                 }
@@ -335,12 +328,6 @@ namespace App
                 moveTo = t.Morale() + t.LevelAlt() + Spacing.Height;
                 GrowMaxSize(t);
             }
-            // Inserting in reverse at index 0 keeps the detached items at the front of Elems in
-            // their original order.
-            for (int i = detachedShapes.Count - 1; i >= 0; i--)
-            {
-                Elems.Insert(0, detachedShapes[i]);
-            }
         }
 
         /// <summary>
@@ -391,7 +378,7 @@ namespace App
         }
 
         /// <summary>
-        /// Items with bit 1 set in Timestamp count as detached and are taken out of elems in place.
+        /// Items with bit 1 set in Timestamp count as detached; they stay in elems, in their places.
         /// </summary>
         private static List<IUnitRecord> gatherDetachedShapes(List<IUnitRecord> elems)
         {
@@ -406,8 +393,6 @@ namespace App
                     result.Add(t);
                 }
             }
-
-            ListUtil.RemoveElementsFromList<IUnitRecord>(elems, result);
 
             return result;
         }
