@@ -78,4 +78,30 @@ public class WindowTests
             AppSettings.Settings.ExpandLogOnMouseOver = expand;
         }
     }
+
+    [Fact]
+    public void EachStatusStripClearsItsMessageOnceItsDurationHasPassedAndKeepsTheHint()
+    {
+        MainWindow.Open("ARD");
+        AppSettings before = AppSettings.Settings;
+        var durations = (before.ActionFeedbackDuration, before.LayoutModeMessageDuration, before.InfoMessageDuration);
+        Func<string, int, string> shown = (strip, item) => MainWindow.Get<CommandSet>(strip).Items[item].Text;
+        Action<int> wait = ms => { for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents(); };
+        try
+        {
+            MainWindow.ChangeSettings(s => (s.ActionFeedbackDuration, s.LayoutModeMessageDuration, s.InfoMessageDuration) = (100, 60000, 1500));
+            MainWindow.Call("RefreshView");
+            MainWindow.Call("addLogEntry", "Done", null, null, LogLevel.Info);
+            MainWindow.Get<CommandSet>("StatusLog").SetHint("Click the HQ");
+            wait(500);
+            Assert.Equal(new[] { "", "Mode: OOB", "10 unit(s) selected" }, new[] { shown("commandSetPrimary", 0), shown("commandSetSecondary", 0), shown("StatusLog", 0) });
+            wait(1500);
+            Assert.Equal(new[] { "", "Click the HQ" }, new[] { shown("StatusLog", 0), shown("StatusLog", 1) });
+        }
+        finally
+        {
+            MainWindow.ChangeSettings(s => (s.ActionFeedbackDuration, s.LayoutModeMessageDuration, s.InfoMessageDuration) = durations);
+            MainWindow.Get<CommandSet>("StatusLog").SetHint();
+        }
+    }
 }

@@ -59,7 +59,8 @@ namespace App {
 		}
 
 		/// <summary>
-		/// The leader list and the cards as the settings say: here as the window sets itself up
+		/// The leader list, the cards and how long the status strips show their messages as the
+		/// settings say: here as the window sets itself up
 		/// and again when the settings dialog closes.
 		/// </summary>
 		private void applyDisplaySettings() {
@@ -71,6 +72,9 @@ namespace App {
 			treeBuilder.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
 			Unit.ShowExtended = settings.DisplayTechLevels == YesNoOption.Yes;
 			Unit.ShowDebug = settings.DisplayTechsLevelZero == YesNoOption.Yes;
+			commandSetPrimary.Duration = settings.ActionFeedbackDuration;
+			commandSetSecondary.Duration = settings.LayoutModeMessageDuration;
+			StatusLog.Duration = settings.InfoMessageDuration;
 		}
 
 		/// <summary>
