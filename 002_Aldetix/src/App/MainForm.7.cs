@@ -59,8 +59,9 @@ namespace App {
 		}
 
 		/// <summary>
-		/// The leader list and the cards as the settings say: here as the window sets itself up
-		/// and again when the settings dialog closes.
+		/// The leader list, the cards (and the army group HQs' place in OOB) and how long the status
+		/// strips show their messages as the settings say: here as the window sets itself up and
+		/// again when the settings dialog closes.
 		/// </summary>
 		private void applyDisplaySettings() {
 			AppSettings settings = AppSettings.Settings;
@@ -72,6 +73,9 @@ namespace App {
 			Unit.ShowExtended = settings.DisplayTechLevels == YesNoOption.Yes;
 			Unit.ShowDebug = settings.DisplayTechsLevelZero == YesNoOption.Yes;
 			Unit.ShowTooltips = settings.ArmyGroupHQPosition == ArmyGroupHQPosition.Left;
+			commandSetPrimary.Duration = settings.ActionFeedbackDuration;
+			commandSetSecondary.Duration = settings.LayoutModeMessageDuration;
+			StatusLog.Duration = settings.InfoMessageDuration;
 		}
 
 		/// <summary>
