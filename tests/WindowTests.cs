@@ -78,4 +78,27 @@ public class WindowTests
             AppSettings.Settings.ExpandLogOnMouseOver = expand;
         }
     }
+
+    [Fact]
+    public void TheActionButtonsStandInTheirOwnToolbarAtTheChosenEdgeOfTheChartOrInTheCommandBar()
+    {
+        MainWindow.Start();
+        ToolStrip toolbar = MainWindow.Get<ToolStrip>("mainToolbar");
+        Assert.Equal(DockStyle.Right, toolbar.Dock);
+        Assert.Same(MainWindow.Get<MapView>("detailMap").Parent, toolbar.Parent);
+        Assert.Equal(new[] { "BtnAttach", "BtnExpeditionary" }, new[] { toolbar.Items[0].Name, toolbar.Items[16].Name });
+        try
+        {
+            MainWindow.ChangeSettings(s => s.ActionButtonPosition = ActionBtnPosition.Top);
+            Assert.Equal(DockStyle.Top, MainWindow.Get<ToolStrip>("mainToolbar").Dock);
+            MainWindow.ChangeSettings(s => s.ActionButtonPosition = ActionBtnPosition.Combined);
+            Assert.Null(MainWindow.Get<ToolStrip>("mainToolbar"));
+            ToolStripItemCollection commandBar = MainWindow.Get<ToolStrip>("secondaryToolbar").Items;
+            Assert.Equal(commandBar.IndexOf(commandBar["sepAttach"]) + 18, commandBar.IndexOf(commandBar["sepTag"]));
+        }
+        finally
+        {
+            MainWindow.ChangeSettings(s => s.ActionButtonPosition = ActionBtnPosition.Right);
+        }
+    }
 }

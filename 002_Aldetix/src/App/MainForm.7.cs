@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Aldetix.Hoi3.Art;
@@ -59,8 +60,8 @@ namespace App {
 		}
 
 		/// <summary>
-		/// The leader list and the cards as the settings say: here as the window sets itself up
-		/// and again when the settings dialog closes.
+		/// The leader list, the cards and the action buttons as the settings say: here as the window
+		/// sets itself up and again when the settings dialog closes.
 		/// </summary>
 		private void applyDisplaySettings() {
 			AppSettings settings = AppSettings.Settings;
@@ -71,6 +72,39 @@ namespace App {
 			treeBuilder.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
 			Unit.ShowExtended = settings.DisplayTechLevels == YesNoOption.Yes;
 			Unit.ShowDebug = settings.DisplayTechsLevelZero == YesNoOption.Yes;
+			placeActionButtons(settings.ActionButtonPosition);
+		}
+
+		/// <summary>
+		/// The action buttons (BtnAttach to BtnExpeditionary, after sepAttach) stand in the command bar
+		/// when combined, otherwise in a toolbar of their own at that edge of the chart, which F5 hides.
+		/// </summary>
+		private void placeActionButtons(ActionBtnPosition position) {
+			int first = secondaryToolbar.Items.IndexOf(toolbarSeparatorA) + 1;
+			// Mono's Add and Insert leave an item in its old toolbar as well: it is taken out first.
+			if (mainToolbar != null) {
+				for (int i = first; mainToolbar.Items.Count > 0; i++) {
+					ToolStripItem button = mainToolbar.Items[0];
+					mainToolbar.Items.RemoveAt(0);
+					secondaryToolbar.Items.Insert(i, button);
+				}
+				mainToolbar.Dispose();
+				mainToolbar = null;
+			}
+			if (position != ActionBtnPosition.Combined) {
+				mainToolbar = new ToolStrip();
+				mainToolbar.AutoSize = false;
+				mainToolbar.GripStyle = ToolStripGripStyle.Hidden;
+				mainToolbar.Size = new Size(0x28, 0x28);
+				mainToolbar.Dock = (DockStyle) Enum.Parse(typeof(DockStyle), position.ToString());
+				while (secondaryToolbar.Items[first] != menuSeparatorN) {
+					ToolStripItem button = secondaryToolbar.Items[first];
+					secondaryToolbar.Items.RemoveAt(first);
+					mainToolbar.Items.Add(button);
+				}
+				detailSplit.Panel1.Controls.Add(mainToolbar);
+			}
+			toolbarSeparatorA.Visible = mainToolbar == null;
 		}
 
 		/// <summary>
