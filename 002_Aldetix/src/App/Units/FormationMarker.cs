@@ -283,10 +283,11 @@ namespace App.Units
                 int bottom = top + this.LevelAlt();
                 int lineY = bottom + (this.Size().Height / 2);
                 graphics.DrawLine(Pens.Black, new Point(centerX, bottom), new Point(centerX, lineY));
-                // The bar joins the leftmost and rightmost children shown at this level (the
-                // chart orders them as Unit.Compare does, not as Elements holds them); with one
-                // child there is only the vertical stub.
-                int leftX = int.MaxValue, rightX = int.MinValue;
+                // The bar joins the stub and the leftmost and rightmost children shown at this
+                // level (the chart orders them as Unit.Compare does, not as Elements holds them, and
+                // an army group HQ may stand in the column at the left); with one child below there
+                // is only the vertical stub.
+                int leftX = centerX, rightX = centerX;
                 foreach (Unit element in Formation.Elements)
                 {
                     FormationMarker marker = element.Slots[container.level];
