@@ -235,6 +235,17 @@ public class LeaderWindowTests
         Assert.Contains("Infantry Bde 1", SavedNames(save));
     }
 
+    [Fact]
+    public void ASelectedUnitRenamedByHandStaysInTheSelectionPanel()
+    {
+        MainWindow.Open("ARD");
+        Unit group = Find("1st Air Group");
+        MainWindow.Call("SelectUnitList", group.AsList(), true);
+        MainWindow.Call("OnInspectFirst", null, EventArgs.Empty);
+        Accept("9th Air Group");
+        Assert.Same(group, ((FormationMarker)MainWindow.Get<ViewState>("detailsPanel").SelectionContainer.Children().Single()).Formation);
+    }
+
     /// <summary>Presses a button of the next modal dialog.</summary>
     static void Press(string button)
     {

@@ -585,6 +585,9 @@ namespace App {
 			}
 			if ((flags & RefreshFlags.View) == RefreshFlags.View) {
 				InvokeViewMode_UpdateOrIds();
+				// The view's selection map shows the units still selected.
+				detailsPanel.SelectionContainer.ClearChildren();
+				detailsPanel.SelectionContainer.AddChildren(selectedUnits);
 				flags = flags | RefreshFlags.Layout | RefreshFlags.PrimaryMap | RefreshFlags.InfoPanel | RefreshFlags.LeaderPanel;
 			}
 			if ((flags & RefreshFlags.Selection) == RefreshFlags.Selection) {
