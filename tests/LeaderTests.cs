@@ -216,7 +216,7 @@ public class LeaderWindowTests
     static IEnumerable<string> SavedNames(ConfigNode node) => node.setElements.SelectMany(n => n.Code == "name" ? new[] { n.Value.Trim('"') } : SavedNames(n));
 
     [Fact]
-    public void ADivisionRenamedByHandAndARegimentByATemplateKeepTheirNamesInTheTreeAndTheSave()
+    public void ADivisionRenamedByHandStaysInTheSelectionPanelAndItAndARegimentRenamedByATemplateKeepTheirNamesInTheTreeAndTheSave()
     {
         MainWindow.Open("ARD");
         Unit division = Find("2nd Infantry Division");
@@ -224,6 +224,7 @@ public class LeaderWindowTests
         MainWindow.Call("OnInspectFirst", null, EventArgs.Empty);
         // Quotes would end the name early in the save.
         Accept("Ardenian \"Guard\" Division");
+        Assert.Same(division, ((FormationMarker)MainWindow.Get<ViewState>("detailsPanel").SelectionContainer.Children().Single()).Formation);
         Target(division);
         MainWindow.Call("OpenUnitMenuClick", new ToolStripMenuItem { Tag = 0 }, EventArgs.Empty);
         Accept("Infantry Bde %n%");
@@ -233,17 +234,6 @@ public class LeaderWindowTests
         ConfigNode save = SaveAndRead();
         Assert.Contains("Ardenian Guard Division", SavedNames(save));
         Assert.Contains("Infantry Bde 1", SavedNames(save));
-    }
-
-    [Fact]
-    public void ASelectedUnitRenamedByHandStaysInTheSelectionPanel()
-    {
-        MainWindow.Open("ARD");
-        Unit group = Find("1st Air Group");
-        MainWindow.Call("SelectUnitList", group.AsList(), true);
-        MainWindow.Call("OnInspectFirst", null, EventArgs.Empty);
-        Accept("9th Air Group");
-        Assert.Same(group, ((FormationMarker)MainWindow.Get<ViewState>("detailsPanel").SelectionContainer.Children().Single()).Formation);
     }
 
     /// <summary>Presses a button of the next modal dialog.</summary>
