@@ -63,6 +63,24 @@ public class FilterTests
     }
 
     [Fact]
+    public void ARegimentMatchedAgainKeepsTheRuleThatTookIt()
+    {
+        Unit regiment = Find("108").Units[0];
+        Filter guard = FilterFactory.createFilter("Guard Brigade", "GRD", "form(reg) & one(INF)", "[***]Guard Bde %n%");
+        FilterManager.Filters = new List<Filter> { guard, defaults.Single(f => f.FilterId == "INF") };
+        try
+        {
+            // The element renamer asks again for each rename under the same revision.
+            Assert.Same(guard, FilterManager.getMatchingFilter(regiment));
+            Assert.Same(guard, FilterManager.getMatchingFilter(regiment));
+        }
+        finally
+        {
+            FilterManager.Filters = defaults;
+        }
+    }
+
+    [Fact]
     public void AFilterSetWrittenAndReadBackIsTheSame()
     {
         Find("108");

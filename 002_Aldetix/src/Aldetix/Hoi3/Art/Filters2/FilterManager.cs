@@ -231,9 +231,10 @@ namespace Aldetix.Hoi3.Art.Filters2
 
         /// <summary>
         /// Returns the first rule whose expression accepts the unit, or null if none does. A match
-        /// stamps the unit with the current revision. Only non-IsUnit entries also record the
-        /// rule's id hash. With a current stamp, the rule is looked up again by that stored hash
-        /// instead of being evaluated.
+        /// of a non-IsUnit entry records the rule's id hash and stamps the unit with the current
+        /// revision; IsUnit entries keep their type hash and are evaluated each time. With a
+        /// current stamp, the rule is looked up again by that stored hash instead of being
+        /// evaluated.
         /// </summary>
         internal static Filter getMatchingFilter(Unit unit)
         {
@@ -250,8 +251,8 @@ namespace Aldetix.Hoi3.Art.Filters2
                         if (!unit.IsUnit)
                         {
                             unit.TypeHash = f.FilterIdHash;
+                            unit.CachedSpeed = _filterRev;
                         }
-                        unit.CachedSpeed = _filterRev;
                         break;
                     }
                 }
