@@ -83,7 +83,7 @@ namespace Aldetix.Hoi3.Art.Filters
                         }
                         else if (c == 'N' || c == 'O' || c == 'R' || c == 'A')
                         {
-                            this.generatorPlaceholder = "%" + c + "$";
+                            string placeholder = "%" + c + "$";
                             String str = "";
                             switch (c)
                             {
@@ -104,11 +104,12 @@ namespace Aldetix.Hoi3.Art.Filters
 
                             // Replace swaps every occurrence of the same placeholder, so a
                             // repeated "%N$" shows one value and the counter advances once.
-                            this.template = this.template.Replace(this.generatorPlaceholder, str);
+                            this.template = this.template.Replace(placeholder, str);
 
-                            // Moves the index past the inserted text so digits or letters it
-                            // contains are never scanned as the start of a new placeholder.
-                            i += str.Length;
+                            // Moves the index to the last inserted character, so the loop increment
+                            // lands just past the inserted text and digits or letters it contains
+                            // are never scanned as the start of a new placeholder.
+                            i += str.Length - 1;
                         }
                         else
                         {
@@ -207,9 +208,13 @@ namespace Aldetix.Hoi3.Art.Filters
                         replacement = parent.getName();
                         break;
                     case 'w':
-                        // Int32.Parse throws when the parameter is null, which happens when
-                        // parseReference found no digit from 1 to 9 after 'w'.
-                        replacement = extractWord(parent.getName(), Int32.Parse(parsed.parameter, CultureInfo.InvariantCulture));
+                        // The parameter is null when parseReference found no digit from 1 to 9
+                        // after 'w'; the reference then becomes empty.
+                        if (parsed.parameter != null)
+                        {
+                            replacement = extractWord(parent.getName(), Int32.Parse(parsed.parameter, CultureInfo.InvariantCulture));
+                        }
+
                         break;
                     case 'c':
                         int questionMarkPos = parsed.parameter.IndexOf('?');
@@ -273,13 +278,15 @@ namespace Aldetix.Hoi3.Art.Filters
                                 case 'd':
                                     break;
                                 case 'c':
-                                    // Drops the three leading characters and the final '$'; this
-                                    // assumes the "!.$" option is not used, since otherwise the
-                                    // main part has no trailing '$'.
-                                    parsed.parameter = part.Substring(3, part.Length - 4);
+                                    // Drops the three leading characters and the final '$', which
+                                    // the main part has only when no option such as "!.$" follows.
+                                    parsed.parameter = part.Substring(3).TrimEnd('$');
                                     break;
                                 case 'e':
-                                    if (part.Length > 3)
+                                    // Without its own tag character, as in "%se$", the double
+                                    // quote is the tag.
+                                    parsed.parameter = "\"";
+                                    if (part.Length > 3 && part[3] != '$')
                                     {
                                         parsed.parameter = part[3].ToString();
                                     }
@@ -356,12 +363,15 @@ namespace Aldetix.Hoi3.Art.Filters
                         if (c == 'N' || c == 'O' || c == 'R' || c == 'A')
                         {
                             string valueString = template.Substring(i + 2, j - (i + 2));
-                            // On a missing or unparsable value, scanning stops, the template stays
-                            // unchanged, and TryParse sets the counter to 0.
-                            if (valueString.Length <= 0 || !Int32.TryParse(valueString, out counter))
+                            // On a missing or unparsable value, scanning stops and the template and
+                            // the counter stay unchanged.
+                            int value;
+                            if (valueString.Length <= 0 || !Int32.TryParse(valueString, out value))
                             {
                                 break;
                             }
+
+                            counter = value;
 
                             template = template.Substring(0, i) + template.Substring(j + 1, template.Length - (j + 1));
 
