@@ -96,10 +96,28 @@ public class LayoutTests
     }
 
     [Fact]
-    public void TreeLayoutCentresSuperiorsOverSubordinatesAndCountsTopLevelItems()
+    public void LayoutsStartFromTheCentreCardWhenAnotherLiesOnIt()
+    {
+        foreach (LayoutBase layout in new[] { new LayoutBase(), new RadialLayout() })
+        {
+            // A row of 16 cards and one more on the 8th, before it in the list: the sort puts the
+            // 8th first, though the one before it is the centre card.
+            var items = Enumerable.Range(0, 16).Select(i => (IUnitRecord)new Card(10, 10, 20 * i)).ToList();
+            items.Insert(1, new Card(10, 10, 140));
+            var fit = System.Threading.Tasks.Task.Run(() => layout.FitSize(items, 1000));
+            Assert.True(fit.Wait(10000), layout.GetType().Name + " never ends");
+            AssertPlacedApart(items, fit.Result);
+        }
+    }
+
+    [Fact]
+    public void TreeLayoutCentresSuperiorsOverSubordinatesAndCountsTopLevelAndDetachedItems()
     {
         Func<DisplaySizeProvider> create = () => new App.TreeLayout();
-        var lone = new List<IUnitRecord> { new Card(50, 30), new Card(40, 30) };
+        // The third is detached (as an army group HQ in the left column) with nothing under it.
+        var detached = new Card(30, 30);
+        detached.SetTimestamp(1);
+        var lone = new List<IUnitRecord> { new Card(50, 30), new Card(40, 30), detached };
         Size loneSize = create().FitSize(lone, 1000);
         AssertPlacedApart(lone, loneSize);
         Assert.True(loneSize.Width >= 100 && loneSize.Height == 30, loneSize.ToString());

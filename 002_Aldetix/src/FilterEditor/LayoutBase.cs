@@ -69,9 +69,12 @@ namespace FilterEditor
         {
             centerUnit = FindCentralUnit();
 
-            // After sorting, the nearest unit sits first, and that is normally the centre unit
-            // itself at distance 0; placement starts from index 1 on that basis.
+            // After sorting, the nearest units sit first; the centre unit is then put at the very
+            // front, as a unit at its own place ties with it and the sort may put that one first.
+            // Placement starts from index 1 on that basis.
             units.Sort(CompareToCenter);
+            units.Remove(centerUnit);
+            units.Insert(0, centerUnit);
         }
 
         // relocates all brigades around zero

@@ -74,6 +74,8 @@ namespace FilterEditor
         {
             centerUnit = FindCentralUnit();
             units.Sort(CompareToCenter);
+            units.Remove(centerUnit);
+            units.Insert(0, centerUnit);
         }
 
         /// <summary>

@@ -267,8 +267,8 @@ namespace FilterEditor
 
         /// <summary>
         /// Each staggered item is placed at the midpoint of its first and last anchors' tops, then
-        /// pushed down so it never overlaps the one above. With no anchor, anchors[0] is null and
-        /// this throws.
+        /// pushed down so it never overlaps the one above. With no anchor it goes below the one
+        /// above.
         /// </summary>
         private void PositionStaggered(List<IUnitRecord> items, List<IUnitRecord> staggered)
         {
@@ -284,9 +284,14 @@ namespace FilterEditor
                 {
                     item.SetMorale(anchors[0].Morale() + (anchors[1].Morale() - anchors[0].Morale())/2); 
                 }
-                else
+                else if (anchors[0] != null)
                 {
                     item.SetMorale(anchors[0].Morale()); 
+                }
+                else
+                {
+                    // Connected to nothing: it simply goes below the previous staggered item.
+                    item.SetMorale(height);
                 }
 
                 if (item.Morale() < height)
