@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -66,6 +67,33 @@ public class LibraryTests
             Press(0, "-", 1, "ctrl");
             Assert.Equal(0, grid.Rows[0].Cells[0].Value);
         }
+    }
+
+    [Fact]
+    public void PaintedCellsShowTheirValueInTheirOwnLimits()
+    {
+        // Each grid paints its cells through the thread's one painting spinner, which it takes as a child; the first
+        // grid's form is gone when the second paints.
+        int Painted(int min, int max, int value)
+        {
+            using (var form = new Form())
+            {
+                var grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
+                var column = new NumericLeftRightColumn();
+                grid.Columns.Add(column);
+                column.MinValue = min;
+                column.MaxValue = max;
+                grid.Rows.Add((object)value);
+                form.Controls.Add(grid);
+                form.Show();
+                using (var bitmap = new Bitmap(grid.Width, grid.Height))
+                    grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
+                return grid.Controls.OfType<NumericSpinner>().Single().Value;
+            }
+        }
+
+        Assert.Equal(500, Painted(0, 1000, 500));
+        Assert.Equal(-8, Painted(-20, -5, -8));
     }
 
     static void Hold(string keys)

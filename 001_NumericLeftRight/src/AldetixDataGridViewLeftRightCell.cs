@@ -343,7 +343,10 @@ namespace NumericLeftRight
                     // it doesn't give us a way to paint just the spin buttons in the cell's appearance.
                     // To get around this limitation, we temporarily parent the cell spin in the grid's
                     // control area off-screen, so that we can draw it using 100% of its visuals, then
-                    // bring in the bitmap, and update the parent.
+                    // bring in the bitmap, and update the parent. Disposing that grid disposes the spinner
+                    // too, so the next grid to paint takes a new one.
+                    if (_leftRightControl.IsDisposed)
+                        _leftRightControl = new NumericSpinner();
                     if (_leftRightControl.Parent == null || !_leftRightControl.Parent.Visible)
                         _leftRightControl.Parent = DataGridView;
 
@@ -567,12 +570,19 @@ namespace NumericLeftRight
             SizeF size;
             using (var graphics = CreateGraphics())
             {
-                size = graphics.MeasureString(new string('9', _numericMaxValue), font);
+                size = graphics.MeasureString(new string('9', _numericMaxValue.ToString().Length), font);
             }
 
+            var oldFont = lValue.Font;
             lValue.Font = font;
             btnDec.Font = font;
             btnInc.Font = font;
+            // The font replaced is released; a control that keeps a font equal to the new one
+            // keeps its own, and the new one is released instead.
+            if (lValue.Font == font)
+                oldFont.Dispose();
+            else
+                font.Dispose();
 
             // The buttons are square with a side equal to the client height, one at each end. The
             // label fills the gap: a 100x22 client gives buttons of 22 and a 56 px label at X =
