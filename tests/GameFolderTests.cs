@@ -45,6 +45,35 @@ public class GameFolderTests
     }
 
     [Fact]
+    public void AModsUserFolderWithoutAGameFolderOfItsOwnLeavesTheGamesFiles()
+    {
+        // The mod's user folder among the documents holds nothing but its saves.
+        string user = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Paradox Interactive", "Hearts of Iron III", "standin_user");
+        string mod = Path.Combine(Path.GetTempPath(), "standin_user.mod");
+        Directory.CreateDirectory(Path.Combine(user, "save games"));
+        File.WriteAllText(mod, "name=\"User folder\"\nuser_dir=\"standin_user\"\n");
+        try
+        {
+            AssetLoader.ModSelector.UseDocumentsMode = true;
+            AssetLoader.ModSelector.GamePath = StandIn.Game;
+            AssetLoader.ModSelector.SelectedModFile = mod;
+            AssetLoader.CreateFileLocator();
+            AssetLoader.CreatePaths();
+            AssetLoader.LoadAssets();
+            Assert.Equal(20, AssetLoader.Units.Count);
+            Assert.Equal(3, AssetLoader.CountryFlags.Count);
+        }
+        finally
+        {
+            AssetLoader.ModSelector.UseDocumentsMode = false;
+            AssetLoader.ModSelector.GamePath = "";
+            Directory.Delete(user, true);
+            File.Delete(mod);
+            StandIn.Load();
+        }
+    }
+
+    [Fact]
     public void AUnitTypeWithoutItsSpeedStopsLoading()
     {
         string game = Path.Combine(Path.GetTempPath(), "standin-broken");

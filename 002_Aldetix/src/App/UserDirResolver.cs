@@ -66,7 +66,7 @@ namespace App {
 				{
 					// Merge order is game, user folder, mod; later writes win for the same
 					// relative name.
-					if (Info.HasUserDir()) {
+					if (Info.HasUserDir() && Directory.Exists(Path.Combine(Info.UserDirPath, path))) {
 						string[] userFiles = Directory.GetFiles(Path.Combine(Info.UserDirPath, path), pattern);
 						foreach (string userFile in userFiles) {
 							files[userFile.Substring(Info.UserDirPath.Length)] = userFile;
