@@ -105,9 +105,10 @@ namespace App
 				this.ModsPath = Path.Combine (this.gamePath, "mod");
 			}
 			if (Directory.Exists (this.ModsPath)) {
-				// If the mods folder is missing, ModFiles keeps its previous value, which starts
-				// as null.
 				this.ModFiles = Directory.GetFiles (this.ModsPath, "*.mod");
+			} else {
+				// Without a mods folder there are no mods, whatever the previous folder held.
+				this.ModFiles = new string[0];
 			}
 		}
 
