@@ -48,6 +48,8 @@ public class WindowTests
             changes.Changes.Add(new ReportEntry("Change " + i));
         MainWindow.Call("addLogEntries", changes);
         Assert.Equal(800, log.Count);
+        // The summary comes first, then the changes in their order, down to the limit.
+        Assert.Equal(new[] { "Many changes: 900 done, 0 not done", "Change 0", "Change 798" }, new[] { log[0].ToString(), log[1].ToString(), log[799].ToString() });
         MainWindow.Call("addLogEntry", "Newest", null, null, LogLevel.Info);
         Assert.Equal(800, log.Count);
         Assert.Equal("Newest", log[0].ToString());

@@ -938,15 +938,16 @@ namespace App {
 
 		private void addLogEntries(ActionLog log) {
 			ensureInitialized();
-			// entries[0] is treated as the latest; only the last entries up to the log's entry
-			// limit are inserted, each at the top, so the list is trimmed to that limit afterwards.
+			// entries[0] is treated as the latest: the first entries up to the log's entry limit
+			// are inserted at the top, the last of them first, so entries[0] ends on top; the list
+			// is trimmed to that limit afterwards.
 			List<LogEntry> entries = log.GetEntries(999999);
 			if (entries.Count > 0) {
 				LogEntry latest = entries[0];
 				commandSetPrimary.ShowMessage(latest.Text(), paletteColors[(int)latest.Level()]);
 			}
-			int start = entries.Count > menuBuilder.GetEntryLimit() ? entries.Count - menuBuilder.GetEntryLimit() : 0;
-			for (int i = start; i < entries.Count; i++) {
+			int start = Math.Min(entries.Count, menuBuilder.GetEntryLimit()) - 1;
+			for (int i = start; i >= 0; i--) {
 				LogEntry entry = entries[i];
 				dataBindings.Insert(0, entry);
 				if (InternalSettings.Settings.VerboseLogging == YesNoOption.Yes) {
