@@ -789,18 +789,13 @@ namespace App
 						}
 						if (absorbDialog.AttachUnits)
 						{
-							foreach (Unit theatre in theatres)
+							Unit theatre = theatres[i];
+							for (int j = theatre.Elements.Count - 1; j >= 0; j--)
 							{
-								if (theatre != this.absorbTarget)
-								{
-									for (int j = theatre.Elements.Count - 1; j >= 0; j--)
-									{
-										Unit element = theatre.Elements[j];
-										this.absorbTarget.Attach(element);
-									}
-									this.addLogEntry("All units of {1} were attached to {2}", theatre, this.absorbTarget, LogLevel.Warning);
-								}
+								Unit element = theatre.Elements[j];
+								this.absorbTarget.Attach(element);
 							}
+							this.addLogEntry("All units of {1} were attached to {2}", theatre, this.absorbTarget, LogLevel.Warning);
 						}
 						if (absorbDialog.DisbandAbsorbed)
 						{
