@@ -95,7 +95,7 @@ namespace App
             }
             else
             {
-                mainTooltip.SetToolTip(menuBuilder, "");
+                mainTooltip.SetToolTip(menuBuilder.GetListBox(), "");
                 // Resetting to -1 makes the next row entered count as a change, even if it is the
                 // row left before.
                 lastHoverIndex = -1;

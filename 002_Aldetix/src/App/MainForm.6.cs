@@ -335,7 +335,9 @@ namespace App {
 						MapView view = marker.Command();
 						// Draws into the view's backing canvas first, then invalidates only the
 						// marker's bounds to repaint that area.
-						marker.Draw(Graphics.FromImage(view.Canvas()), view.CanvasBounds());
+						using (Graphics graphics = Graphics.FromImage(view.Canvas())) {
+							marker.Draw(graphics, view.CanvasBounds());
+						}
 						view.Invalidate(marker.DrawBounds, true);
 					}
 				}
