@@ -866,40 +866,42 @@ namespace App
 			{
 				AppLog.Logger.Debug("Action:SendExpeditionaryUnits");
 				List<Unit> list = new List<Unit>(units);
-				SelectionDialog<string> countrySelectionDialog = new SelectionDialog<string>();
-				List<string> list2 = ScenarioDates.GetRelatedCountries(this.formation.CountryTag);
-				countrySelectionDialog.Setup("Select country", list2, "", false, true, true);
-				// The dialog is already set up, but it is never shown when there are no related
-				// countries.
-				if (list2.Count == 0)
+				using (SelectionDialog<string> countrySelectionDialog = new SelectionDialog<string>())
 				{
-					MainForm.commandSetPrimary.ShowMessage("No valid target countries for sending expeditionary units found", MainForm.paletteColors[1]);
-					return;
-				}
-				if (countrySelectionDialog.ShowDialog(this) == DialogResult.OK)
-				{
-					// Units that are not returned by DetachAndCollect were not sent, and they
-					// remain in list for the failure report.
-					List<Unit> list3 = this.formation.DetachAndCollect(list, CountryLoader.FindCountryNode(this.leftPanel, countrySelectionDialog.SelectedItem()));
-					ActionLog actionResult = new ActionLog("Send Expeditionary Units");
-					foreach (Unit current in list3)
+					List<string> list2 = ScenarioDates.GetRelatedCountries(this.formation.CountryTag);
+					countrySelectionDialog.Setup("Select country", list2, "", false, true, true);
+					// The dialog is already set up, but it is never shown when there are no related
+					// countries.
+					if (list2.Count == 0)
 					{
-						actionResult.Changes.Add(new ReportEntry("Sent " + current.Name + " to " + countrySelectionDialog.SelectedItem()));
-						this.DeselectKilledElement(current);
-						this.handleRefresh(RefreshFlags.Selection);
-						list.Remove(current);
+						MainForm.commandSetPrimary.ShowMessage("No valid target countries for sending expeditionary units found", MainForm.paletteColors[1]);
+						return;
 					}
-					foreach (Unit current2 in list)
+					if (countrySelectionDialog.ShowDialog(this) == DialogResult.OK)
 					{
-						actionResult.Failures.Add(new ReportEntry(current2, "{1} could not be sent"));
+						// Units that are not returned by DetachAndCollect were not sent, and they
+						// remain in list for the failure report.
+						List<Unit> list3 = this.formation.DetachAndCollect(list, CountryLoader.FindCountryNode(this.leftPanel, countrySelectionDialog.SelectedItem()));
+						ActionLog actionResult = new ActionLog("Send Expeditionary Units");
+						foreach (Unit current in list3)
+						{
+							actionResult.Changes.Add(new ReportEntry("Sent " + current.Name + " to " + countrySelectionDialog.SelectedItem()));
+							this.DeselectKilledElement(current);
+							this.handleRefresh(RefreshFlags.Selection);
+							list.Remove(current);
+						}
+						foreach (Unit current2 in list)
+						{
+							actionResult.Failures.Add(new ReportEntry(current2, "{1} could not be sent"));
+						}
+						if (list3.Count > 0)
+						{
+							this.pendingChange = RefreshMode.Clear;
+							this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas | RefreshFlags.Status);
+						}
+						this.addLogEntries(actionResult);
+						this.AddActionResultToHistory(actionResult);
 					}
-					if (list3.Count > 0)
-					{
-						this.pendingChange = RefreshMode.Clear;
-						this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas | RefreshFlags.Status);
-					}
-					this.addLogEntries(actionResult);
-					this.AddActionResultToHistory(actionResult);
 				}
 			}
 		}

@@ -738,7 +738,10 @@ namespace App
                 LogEntry data = (LogEntry)menuBuilder.Items[e.Index];
                 // The fill stops one pixel short of the row height, which leaves a one-pixel gap
                 // between rows.
-                e.Graphics.FillRectangle(data.GetBackground(), e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height - 1);
+                using (Brush background = data.GetBackground())
+                {
+                    e.Graphics.FillRectangle(background, e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height - 1);
+                }
                 float xx = e.Bounds.Location.X;
                 float yy = e.Bounds.Location.Y;
                 // Up to five text parts are drawn side by side. Parts 1 and 3 are bold and get 4
@@ -759,8 +762,11 @@ namespace App
                             font = RegularFont;
                             plusX = 0;
                         }
-                        // A new SolidBrush is created for every part drawn.
-                        e.Graphics.DrawString(data.Texts[i], font, new SolidBrush(menuBuilder.ForeColor), xx + plusX, yy - 1);
+                        // A new SolidBrush is created and disposed for every part drawn.
+                        using (SolidBrush brush = new SolidBrush(menuBuilder.ForeColor))
+                        {
+                            e.Graphics.DrawString(data.Texts[i], font, brush, xx + plusX, yy - 1);
+                        }
                         SizeF s = e.Graphics.MeasureString(data.Texts[i], font);
                         xx += s.Width + plusX;
                     }

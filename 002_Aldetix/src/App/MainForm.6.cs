@@ -446,17 +446,18 @@ namespace App {
 		}
 
 		private void selectCountry() {
-			SelectionDialog<string> dialog = new SelectionDialog<string>();
-			dialog.Setup("Select country", CountryLoader.GetCountryTags(leftPanel), InternalSettings.Settings.LastCountry, false, true, formation != null);
-			if (dialog.ShowDialog(this) == DialogResult.OK) {
-				string countryTag = dialog.SelectedItem();
-				// Reloads when showUnits is set or a different country tag is chosen; picking the
-				// loaded country again does nothing.
-				if (showUnits || !formation.CountryTag.Equals(countryTag)) {
-					showUnits = false;
-					InternalSettings.Settings.LastCountry = countryTag;
-					InternalSettings.Save();
-					loadCountry(countryTag);
+			using (SelectionDialog<string> dialog = new SelectionDialog<string>()) {
+				dialog.Setup("Select country", CountryLoader.GetCountryTags(leftPanel), InternalSettings.Settings.LastCountry, false, true, formation != null);
+				if (dialog.ShowDialog(this) == DialogResult.OK) {
+					string countryTag = dialog.SelectedItem();
+					// Reloads when showUnits is set or a different country tag is chosen; picking the
+					// loaded country again does nothing.
+					if (showUnits || !formation.CountryTag.Equals(countryTag)) {
+						showUnits = false;
+						InternalSettings.Settings.LastCountry = countryTag;
+						InternalSettings.Save();
+						loadCountry(countryTag);
+					}
 				}
 			}
 		}

@@ -622,25 +622,27 @@ namespace App
 					list.Add(province.Owner);
 				}
 			}
-			SelectionDialog<string> dialog = new SelectionDialog<string>();
-			// With a formation under the mouse, its province owner is preselected. Otherwise
-			// nothing is preselected.
-			if (this.absorbTarget != null)
+			using (SelectionDialog<string> dialog = new SelectionDialog<string>())
 			{
-				AssetLoader.MapBuilder.provincesById.TryGetValue(this.absorbTarget.CurrentProvince, out province);
-				dialog.Setup("Select territories", list, (province != null) ? province.Owner : "", true, true, true);
-			}
-			else
-			{
-				dialog.Setup("Select territories", list, "", true, true, true);
-			}
-			// The selection changes only when the dialog is confirmed. Cancel leaves it as it was.
-			if (dialog.ShowDialog(this) == DialogResult.OK)
-			{
-				List<Unit> lst = this.formation.GetSortedUnits();
-				lst = UnitQueries.InTerritories(lst, dialog.SelectedItems(), AssetLoader.MapBuilder.provincesById);
-				bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-				this.selectUnit(lst, flag, true, false, true);
+				// With a formation under the mouse, its province owner is preselected. Otherwise
+				// nothing is preselected.
+				if (this.absorbTarget != null)
+				{
+					AssetLoader.MapBuilder.provincesById.TryGetValue(this.absorbTarget.CurrentProvince, out province);
+					dialog.Setup("Select territories", list, (province != null) ? province.Owner : "", true, true, true);
+				}
+				else
+				{
+					dialog.Setup("Select territories", list, "", true, true, true);
+				}
+				// The selection changes only when the dialog is confirmed. Cancel leaves it as it was.
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					List<Unit> lst = this.formation.GetSortedUnits();
+					lst = UnitQueries.InTerritories(lst, dialog.SelectedItems(), AssetLoader.MapBuilder.provincesById);
+					bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+					this.selectUnit(lst, flag, true, false, true);
+				}
 			}
 		}
 		
