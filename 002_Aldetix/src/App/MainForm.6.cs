@@ -335,7 +335,9 @@ namespace App {
 						MapView view = marker.Command();
 						// Draws into the view's backing canvas first, then invalidates only the
 						// marker's bounds to repaint that area.
-						marker.Draw(Graphics.FromImage(view.Canvas()), view.CanvasBounds());
+						using (Graphics graphics = Graphics.FromImage(view.Canvas())) {
+							marker.Draw(graphics, view.CanvasBounds());
+						}
 						view.Invalidate(marker.DrawBounds, true);
 					}
 				}
@@ -444,17 +446,18 @@ namespace App {
 		}
 
 		private void selectCountry() {
-			SelectionDialog<string> dialog = new SelectionDialog<string>();
-			dialog.Setup("Select country", CountryLoader.GetCountryTags(leftPanel), InternalSettings.Settings.LastCountry, false, true, formation != null);
-			if (dialog.ShowDialog(this) == DialogResult.OK) {
-				string countryTag = dialog.SelectedItem();
-				// Reloads when showUnits is set or a different country tag is chosen; picking the
-				// loaded country again does nothing.
-				if (showUnits || !formation.CountryTag.Equals(countryTag)) {
-					showUnits = false;
-					InternalSettings.Settings.LastCountry = countryTag;
-					InternalSettings.Save();
-					loadCountry(countryTag);
+			using (SelectionDialog<string> dialog = new SelectionDialog<string>()) {
+				dialog.Setup("Select country", CountryLoader.GetCountryTags(leftPanel), InternalSettings.Settings.LastCountry, false, true, formation != null);
+				if (dialog.ShowDialog(this) == DialogResult.OK) {
+					string countryTag = dialog.SelectedItem();
+					// Reloads when showUnits is set or a different country tag is chosen; picking the
+					// loaded country again does nothing.
+					if (showUnits || !formation.CountryTag.Equals(countryTag)) {
+						showUnits = false;
+						InternalSettings.Settings.LastCountry = countryTag;
+						InternalSettings.Save();
+						loadCountry(countryTag);
+					}
 				}
 			}
 		}
@@ -938,15 +941,16 @@ namespace App {
 
 		private void addLogEntries(ActionLog log) {
 			ensureInitialized();
-			// entries[0] is treated as the latest; only the last entries up to the log's entry
-			// limit are inserted, each at the top, so the list is trimmed to that limit afterwards.
+			// entries[0] is treated as the latest: the first entries up to the log's entry limit
+			// are inserted at the top, the last of them first, so entries[0] ends on top; the list
+			// is trimmed to that limit afterwards.
 			List<LogEntry> entries = log.GetEntries(999999);
 			if (entries.Count > 0) {
 				LogEntry latest = entries[0];
 				commandSetPrimary.ShowMessage(latest.Text(), paletteColors[(int)latest.Level()]);
 			}
-			int start = entries.Count > menuBuilder.GetEntryLimit() ? entries.Count - menuBuilder.GetEntryLimit() : 0;
-			for (int i = start; i < entries.Count; i++) {
+			int start = Math.Min(entries.Count, menuBuilder.GetEntryLimit()) - 1;
+			for (int i = start; i >= 0; i--) {
 				LogEntry entry = entries[i];
 				dataBindings.Insert(0, entry);
 				if (InternalSettings.Settings.VerboseLogging == YesNoOption.Yes) {
