@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Aldetix.Hoi3.Art;
 using Aldetix.Hoi3.Art.Filters2;
@@ -171,6 +172,31 @@ public class FilterFormsTests : IDisposable
     }
 
     [Fact]
+    public void AnExpressionSavedAsNewIntoAnEmptySetIsKeptAndStillShowsInAColumnNarrowerThanACharacter()
+    {
+        MainWindow.Open("ARD");
+        NewSet("quick");
+        MainWindow.Call("ShowDeployPanel");
+        var quick = MainWindow.Get<ExpressionExplorerForm>("mapRegion");
+        quick.Controls.OfType<ExpressionEditor>().Single().ExpressionText = "form(div)";
+        InTurn(dialog =>
+        {
+            InTurn(Choose("Quick"));
+            Call(dialog, "btnSaveAsNew_Click", null, EventArgs.Empty);
+        });
+        Call(quick, "SaveFilter");
+        quick.Hide();
+        Assert.Equal(new[] { "form(div)" }, Saved());
+
+        // The user drags the Expression column as narrow as it goes; its cells are formatted again.
+        var grid = (DataGridView)form.Controls["dgvFilters"];
+        grid.Columns["Expression"].Width = grid.Columns["Expression"].MinimumWidth;
+        var cell = new DataGridViewCellFormattingEventArgs(3, 0, "form(div)", typeof(string), grid.Columns["Expression"].DefaultCellStyle);
+        Assert.True(Task.Run(() => Call(form, "dgvFilters_CellFormatting", grid, cell)).Wait(5000));
+        Assert.Equal("form(div)", cell.Value);
+    }
+
+    [Fact]
     public void AnInvalidExpressionShowsItsErrorAndTheFilterIsMarkedInvalidAndCanBeHidden()
     {
         NewSet("invalid");
@@ -237,6 +263,8 @@ public class FilterFormsTests : IDisposable
             Control panel = dialog.Controls["panel1"];
             int infantry = pool.Rows.Cast<DataGridViewRow>().First(row => (string)row.Cells["Type"].Value == "Infantry").Index;
             availableBefore = pool.Rows[infantry].Cells["Available"].Value;
+            // As the grid formats its column headers (row -1) to paint them.
+            Call(dialog, "dgPool_CellFormatting", pool, new DataGridViewCellFormattingEventArgs(4, -1, "Needed", typeof(string), new DataGridViewCellStyle()));
             for (int slot = 5; slot < 8; slot++)
                 Call(dialog, "clickedOnCell", pool, new DataGridViewCellEventArgs(slot, infantry));
             var count = (NumericLeftRight.NumericSpinner)panel.Controls["nlrCount"];

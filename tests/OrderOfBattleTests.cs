@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using Aldetix.Hoi3.Art;
 using Aldetix.Hoi3.Art.Core;
@@ -268,6 +270,23 @@ public class OrderOfBattleTests
         MainWindow.Call("ReturnExpeditionaryUnits", volunteers.AsList());
         Assert.Same(calder, volunteers.Data.Parent);
         Assert.True(Logged("Returned Calder Volunteer Division to CAL"));
+    }
+
+    [Fact]
+    public void AMilitaryConstructionIsWrittenWithDecimalPointsUnderACommaLocale()
+    {
+        Open();
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            ConfigNode construction = SaveTemplates.CreateMilitaryConstruction(Find("2nd Infantry Division"), 0, "1", 12.5f, 30.25f);
+            Assert.Equal(new[] { "12.5", "30.25", "2.466667" }, new[] { "cost", "duration", "manpower" }.Select(code => construction.GetChild(code).Value));
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
     }
 
     [Fact]

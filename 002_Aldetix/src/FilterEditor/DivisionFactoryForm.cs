@@ -255,6 +255,10 @@ namespace FilterEditor
         {
             // colorizes dgPool
 
+            // header cells have no row to colour
+            if (e.RowIndex == -1)
+                return;
+
             // update cell color for amount of units
             // if there are not enough units for factory creation
             int available = (int)dgPool.Rows[e.RowIndex].Cells["Available"].Value;

@@ -325,6 +325,7 @@ namespace FilterEditor
                     flag = true;
                 }
             }
+            nameEntryForm.Dispose();
             if (nameEntryForm.DialogResult != DialogResult.OK)
             {
                 return "";
@@ -425,23 +426,24 @@ namespace FilterEditor
         /// Long expressions may have no spaces, so word wrap would have nowhere to break them. A
         /// space is inserted after every run of characters that fits the column width. Example: a
         /// 300 px column with 7 px characters gives 42, so spaces go in at 42, 85, 128 and on. The
-        /// step is num2 + 1 because each inserted space shifts the later positions by one. Only the
-        /// display value changes; the bound data does not.
+        /// step is num2 + 1 because each inserted space shifts the later positions by one. A column
+        /// narrower than one character gets no spaces. Only the display value changes; the bound
+        /// data does not. The column's header cell (row -1) is left as it is.
         /// </summary>
         private void dgvFilters_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (e.ColumnIndex == ColExpression)
+            if (e.ColumnIndex == ColExpression && e.RowIndex != -1)
             {
                 DataGridViewColumn item = dgvFilters.Columns[e.ColumnIndex];
                 string str = (string)e.Value;
 
                 // Measures one character of the monospace column font. This assumes every
                 // character has that same width.
-                int width = TextRenderer.MeasureText(dgvFilters.CreateGraphics(), "x", e.CellStyle.Font, new Size(50, 50), TextFormatFlags.NoPadding).Width;
+                int width = TextRenderer.MeasureText("x", e.CellStyle.Font, new Size(50, 50), TextFormatFlags.NoPadding).Width;
                 int num2 = item.Width / width;
                 StringBuilder builder = new StringBuilder(str);
                 int num3 = num2;
-                for (int i = num2; num3 < str.Length; i = i + num2 + 1)
+                for (int i = num2; num2 > 0 && num3 < str.Length; i = i + num2 + 1)
                 {
                     builder.Insert(i, " ");
                     num3 = num3 + num2;
@@ -466,7 +468,15 @@ namespace FilterEditor
                 if (textInputForm.ShowDialog(this) == DialogResult.OK)
                 {
                     newFilter.Name = textInputForm.GetInput();
-                    this.InsertFilter(newFilter);
+                    // With no row selected (an empty set, or all rows hidden) it goes at the end.
+                    if (this.SelectedFilter != null)
+                    {
+                        this.InsertFilter(newFilter);
+                    }
+                    else
+                    {
+                        this.AddFilter(newFilter);
+                    }
                     DialogResult = DialogResult.OK;
                 }
             }
@@ -488,6 +498,7 @@ namespace FilterEditor
             // A selected index of -1 (the "None" choice) leaves the expression empty. Otherwise
             // the new filter starts as form(<short name>) for the chosen formation.
             filter.BoolExpression = (selectUnitTypeForm.GetSelectedIndex() != -1) ? "form(" + AssetLoader.FormationShortNames[selectUnitTypeForm.GetSelectedIndex()] + ")" : "";
+            selectUnitTypeForm.Dispose();
             this.InsertFilter(filter);
         }
 
@@ -502,6 +513,7 @@ namespace FilterEditor
             selectUnitTypeForm.Initialize("Formations", AssetLoader.FormationLongNames, "None");
             selectUnitTypeForm.ShowDialog();
             filter.BoolExpression = (selectUnitTypeForm.GetSelectedIndex() != -1) ? "form(" + AssetLoader.FormationShortNames[selectUnitTypeForm.GetSelectedIndex()] + ")" : "";
+            selectUnitTypeForm.Dispose();
             this.AddFilter(filter);
         }
 
@@ -615,6 +627,7 @@ namespace FilterEditor
                     MessageBox.Show(this, (changeFilterSetForm.GetSelectedItem() + " could not be loaded successfully."), "Changing filter set failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
+            changeFilterSetForm.Dispose();
         }
 
         /// <summary>

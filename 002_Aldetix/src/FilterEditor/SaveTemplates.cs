@@ -174,10 +174,10 @@ namespace FilterEditor
             ConfigNode ret = new ConfigNode("military_construction");
             ret.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
             ret.addEl(new ConfigNode("size", "1"));
-            // Cost and duration are formatted with the current culture, so locales with a comma
-            // decimal separator write commas.
-            ret.addEl(new ConfigNode("cost", cost.ToString()));
-            ret.addEl(new ConfigNode("duration", duration.ToString()));
+            // Cost and duration are written with the invariant culture, so the decimal separator
+            // is a point whatever the locale.
+            ret.addEl(new ConfigNode("cost", cost.ToString(CultureInfo.InvariantCulture)));
+            ret.addEl(new ConfigNode("duration", duration.ToString(CultureInfo.InvariantCulture)));
             ret.addEl(new ConfigNode("progress", "0.000"));
             ret.addEl(new ConfigNode("status", "1.000"));
             ret.addEl(new ConfigNode("country", unit.Ruleset.CountryTag));
@@ -185,7 +185,7 @@ namespace FilterEditor
             // The unit under construction gets its own new id, apart from the construction id
             // above.
             ret.addEl(CreateIdNode("unit", IdCounters.NextId(), IdCounters.DefaultId()));
-            ret.addEl(new ConfigNode("manpower", unit.Strength.ToString()));
+            ret.addEl(new ConfigNode("manpower", unit.Strength.ToString(CultureInfo.InvariantCulture)));
             if (unit.Superior != null)
             {
                 ret.addEl(CreateIdNode("target", unit.Superior.Id, IdCounters.DefaultId()));
