@@ -60,6 +60,9 @@ public class LeaderListTests
             MainWindow.Open("ARD");
             list.DisplayLeaders = MainWindow.Get<Country>("formation").Leaders;
             list.Domain = domain;
+            DataGridView grid = list.Controls.Find("dgLeaders", true).OfType<DataGridView>().Single();
+            string Rows() => string.Join("|", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value + " " + r.Cells[2].Value));
+            string all = Rows();
             if (button >= 0)
             {
                 CheckBox filter = (CheckBox)list.Controls.Find("pnFilters", true)[0].Controls[button];
@@ -67,8 +70,10 @@ public class LeaderListTests
                 filter.Text = negated ? "x" : "";
                 filter.Checked = true;
             }
-            DataGridView grid = list.Controls.Find("dgLeaders", true).OfType<DataGridView>().Single();
-            Assert.Equal(rows, string.Join("|", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value + " " + r.Cells[2].Value)));
+            Assert.Equal(rows, Rows());
+            // Leaders set again (the save opened again) get a new filter panel: no box of the old one filters.
+            list.DisplayLeaders = MainWindow.Get<Country>("formation").Leaders;
+            Assert.Equal(all, Rows());
         }
     }
 }
@@ -178,6 +183,15 @@ public class LeaderWindowTests
         MainWindow.Call("GoToLeader", null, EventArgs.Empty);
         Assert.Same(MainWindow.Get<TabPage>("mapTab"), MainWindow.Get<TabControl>("tabControl").SelectedTab);
         Assert.Equal("Lisa Marr", Grid("dgLeaders").SelectedRows.Cast<DataGridViewRow>().Single().Cells[1].Value);
+        // A click on the assignment of the selected unit's leader row goes to that unit, whichever row the list has selected.
+        MainWindow.Call("SelectUnitList", Find("1st Infantry Division").AsList(), true);
+        Grid("dgLeaders").ClearSelection();
+        Grid("dgLeaders").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "Paul Renn").Selected = true;
+        map.ScrollHorizontal(-10000);
+        map.ScrollVertical(-10000);
+        typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(Grid("dgSelected"), new object[] { new DataGridViewCellEventArgs(6, 0) });
+        Assert.True(map.GetViewport().Contains(card));
     }
 
     [Theory]

@@ -189,6 +189,17 @@ public class OrderOfBattleTests
         Assert.True(MainWindow.Get<bool>("hasUnsavedChanges"));
     }
 
+    [Fact]
+    public void ATheatreLoweredToAnArmyGroupIsNoLongerItsOwnTheatre()
+    {
+        Open();
+        Unit theatre = Find("Western Theatre Command");
+        Target(theatre);
+        MainWindow.Call("SetHqArmyGroup", null, EventArgs.Empty);
+        Assert.Equal(FormationType.armygroup, theatre.Formation);
+        Assert.Null(theatre.OwningTheatre);
+    }
+
     [Theory]
     [InlineData("Western Theatre Command", true)]
     [InlineData("I Corps", false)]
@@ -315,11 +326,18 @@ public class OrderOfBattleTests
             MainWindow.Call("RebaseUnitsToCarrier", group.AsList(), carrier);
             Assert.Same(carrier, group.Carrier);
             Assert.True(Logged("Fleet Air Group rebases to the carrier BNS Sovereign"));
+            // Sent to an air base instead, the group leaves the carrier it never reached; then back to the carrier.
+            MainWindow.Call("RebaseUnits", group.AsList(), 9);
+            Assert.Null(group.Carrier);
+            Assert.Null(group.Data.GetChild("rebase_to_carrier"));
+            MainWindow.Call("RebaseUnitsToCarrier", group.AsList(), carrier);
             MainWindow.Call("saveFile", false);
 
             MainWindow.Open("BOR", copy);
             ConfigNode order = find("Fleet Air Group").Data.GetChild("rebase_to_carrier");
             Assert.Equal("220", order.GetChild("carrier_target").GetChild("id").Value);
+            // Read back, the group is still on its way to the carrier.
+            Assert.Equal(ReplaceMode.SwapAlt, find("Fleet Air Group").RebaseMode);
         }
         finally
         {

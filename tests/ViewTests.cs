@@ -331,6 +331,19 @@ public class ViewWindowTests : IDisposable
         Assert.Equal(all, Cards(Root).Count);
     }
 
+    [Fact]
+    public void AnArmyGroupPinnedWithoutItsArmiesIsDrawnAloneInTheOrgChart()
+    {
+        MainWindow.Open("ARD");
+        Click("filterMajorItem");
+        MainWindow.Call("selectUnit", Find("1st Army Group").AsList(), false, false, false, true);
+        Key(Keys.N);
+        // The org chart keeps the pins: the army group HQ, in the left column, has no army to join.
+        Click("filterAllItem");
+        Assert.Equal(new[] { "1st Army Group" }, Names(Cards(Root).Select(card => card.Formation)));
+        MainWindow.Get<MapView>("detailMap").Canvas();
+    }
+
     [Theory]
     [InlineData(Keys.D5, "tabTerritory", 4)]
     [InlineData(Keys.D6, "defaultTab", 0)]

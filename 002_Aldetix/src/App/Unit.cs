@@ -752,7 +752,7 @@ namespace App
 				{
 					return node.Value.Substring(1, node.Value.Length - 2);
 				}
-				return "1.1.1.0";
+				return "1948.1.1.0";
 			}
 			set
 			{
@@ -1693,10 +1693,11 @@ namespace App
 				if (current == FormationType.theatre && level != FormationType.theatre)
 				{
 					// Leaving theatre level: the territory registry is rebuilt from the remaining
-					// theatres before this one is removed from it.
+					// theatres before this one is removed from it. A theatre has no superior, so it
+					// and its subtree are left without a theatre.
 					TerritoryRegistry.Initialize(UnitQueries.FilterByType(Ruleset.GetUnitPool(), FormationType.theatre));
 					TerritoryRegistry.UnregisterCountry(this);
-					UpdateTheatre();
+					SetTheatre(null);
 				}
 				Formation = level;
 				if (current != FormationType.theatre && level == FormationType.theatre)
@@ -1835,7 +1836,7 @@ namespace App
 		{
 			if (Superior != null)
 			{
-				Superior.Elements.Remove(this);
+				Superior.Units.Remove(this);
 				Superior = null;
 				Theatre = null;
 			}
@@ -2116,10 +2117,18 @@ namespace App
 				Data.GetChild("start_date").detach();
 				Data.GetChild("path").detach();
 				// When the pending rebase is withdrawn, an air group that was moved onto a new
-				// carrier is loaded back onto the carrier remembered in Previous.
+				// carrier is loaded back onto the carrier remembered in Previous, or taken off the
+				// new one when it had none.
 				if (Carrier != Previous)
 				{
-					Previous.LoadCargo(this);
+					if (Previous != null)
+					{
+						Previous.LoadCargo(this);
+					}
+					else
+					{
+						Carrier.UnloadCargo(this);
+					}
 				}
 			}
 			// Keep marks "no rebase pending"; UpdateCargoCount counts only cargo in this mode, so
@@ -3029,12 +3038,18 @@ namespace App
 					// readiness level otherwise.
 					if (AssetLoader.ModSelector.UseDocumentsMode && CombinedArmsLevel > 0)
 					{
-						g.FillPolygon(new SolidBrush(ReadinessColors[CombinedArmsLevel]), points);
+						using (SolidBrush brush = new SolidBrush(ReadinessColors[CombinedArmsLevel]))
+						{
+							g.FillPolygon(brush, points);
+						}
 						g.DrawLine(Pens.Black, points[0], points[1]);
 					}
 					else if (!AssetLoader.ModSelector.UseDocumentsMode && ReadinessLevel > 0)
 					{
-						g.FillPolygon(new SolidBrush(StatusColors[ReadinessLevel]), points);
+						using (SolidBrush brush = new SolidBrush(StatusColors[ReadinessLevel]))
+						{
+							g.FillPolygon(brush, points);
+						}
 						g.DrawLine(Pens.Black, points[0], points[1]);
 					}
 				}
@@ -3049,7 +3064,7 @@ namespace App
 						new Point(size.Width - 1, corner),
 						new Point(size.Width - 1, 1)
 					};
-					g.FillPolygon(new SolidBrush(Color.Lime), points);
+					g.FillPolygon(Brushes.Lime, points);
 					g.DrawLine(Pens.Black, points[0], points[1]);
 				}
 				if (!InRange)
@@ -3060,7 +3075,7 @@ namespace App
 						new Point(7, 1),
 						new Point(1, 7)
 					};
-					g.FillPolygon(new SolidBrush(Color.Orange), points);
+					g.FillPolygon(Brushes.Orange, points);
 					g.DrawLine(Pens.Black, points[1], points[2]);
 				}
 			}
@@ -3073,7 +3088,7 @@ namespace App
 					new Point(size.Width - 1, size.Height - 13),
 					new Point(size.Width - 1, size.Height - 1)
 				};
-				g.FillPolygon(new SolidBrush(Color.Fuchsia), points);
+				g.FillPolygon(Brushes.Fuchsia, points);
 				g.DrawLine(Pens.Black, points[0], points[1]);
 			}
 		}

@@ -147,17 +147,20 @@ namespace App.Units
 
         /// <summary>
         /// Draws a vertical bar beside this marker spanning its child markers, and a connector from
-        /// this icon to the bar. It does nothing when there are no elements.
+        /// this icon to the bar. It does nothing when no element has a marker at this level.
         /// </summary>
         private void DrawChildBracket(Graphics graphics, int left, int top, ref Rectangle area)
         {
             if (Formation.Elements.Count > 0)
             {
                 List<FormationMarker> markers = GetMarkers(Formation.Elements, container.level);
+                // GetMarkers skips elements with no marker at this level (units left out by
+                // pinning), so the list can be shorter than the element count, or empty.
+                if (markers.Count == 0)
+                {
+                    return;
+                }
                 Size size = container.algorithm.GetDefaultSize();
-                // Indexes the list by the element count, not by the marker count. GetMarkers skips
-                // elements with no marker at this level, so the list can be shorter than the
-                // element count.
                 FormationMarker first = markers[0];
                 FormationMarker last = markers[markers.Count - 1];
                 // The bar starts 10 pixels above the first child. The height adds 10 back, so the
@@ -178,8 +181,10 @@ namespace App.Units
                 // Offsets the bar 4 pixels per unit of DisplayFlags % 10, so sibling bars stack
                 // side by side instead of overlapping. For example, flags 23 give an offset of 12.
                 int x = ((left + this.Level()) + 6) + (4 * (Formation.DisplayFlags % 10));
-                // Creates a new brush on each call and never disposes it.
-                graphics.FillRectangle(new SolidBrush(Formation.BackColor), x, y, 4, height);
+                using (SolidBrush brush = new SolidBrush(Formation.BackColor))
+                {
+                    graphics.FillRectangle(brush, x, y, 4, height);
+                }
                 graphics.DrawRectangle(Pens.Black, x, y, 4, height);
                 int centerY = top + (this.LevelAlt() / 2);
                 // When the bar ends above the icon's vertical center, a second segment extends the

@@ -397,7 +397,12 @@ namespace App.Units
             _FlowLayoutPanel.SuspendLayout();
             while (_FlowLayoutPanel.Controls.Count > 0)
             {
+                System.Windows.Forms.Control _Control = _FlowLayoutPanel.Controls[_FlowLayoutPanel.Controls.Count - 1];
                 _FlowLayoutPanel.Controls.RemoveAt(_FlowLayoutPanel.Controls.Count - 1);
+                // A removed box leaves the tooltip and is disposed with the font it was given.
+                this.filterToolTip.SetToolTip(_Control, null);
+                _Control.Font.Dispose();
+                _Control.Dispose();
             }
             this.traitFilters.Clear();
             this.rankFilters.Clear();
@@ -984,7 +989,7 @@ namespace App.Units
                 }
                 else
                 {
-                    string _SelectedLeaderName = this.dgSelected.Rows[0].Cells[0].Value.ToString();
+                    string _SelectedLeaderName = this.dgSelected.Rows[0].Cells[NameColumn].Value.ToString();
                     e.ToolTipText = "Left-click to go to " + _SelectedLeaderName;
                 }
             }

@@ -96,8 +96,10 @@ namespace App.Units
 				{
 					Rectangle bounds = UnitIcon.GetOpaqueBounds(this.Icon);
 					// Crops away transparent borders so the drawn size matches the visible
-					// artwork.
-					this.Icon = this.Icon.Clone(bounds, this.Icon.PixelFormat);
+					// artwork; the loaded bitmap is released once cropped.
+					Bitmap loaded = this.Icon;
+					this.Icon = loaded.Clone(bounds, loaded.PixelFormat);
+					loaded.Dispose();
 				}
 				else
 				{
