@@ -47,8 +47,9 @@ public class GameFolderTests
     [Fact]
     public void AModsUserFolderWithoutAGameFolderOfItsOwnLeavesTheGamesFiles()
     {
+        StandIn.Load();
         // The mod's user folder among the documents holds nothing but its saves.
-        string user = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Paradox Interactive", "Hearts of Iron III", "standin_user");
+        string user = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ModInfo.GameFolder, "standin_user");
         string mod = Path.Combine(Path.GetTempPath(), "standin_user.mod");
         Directory.CreateDirectory(Path.Combine(user, "save games"));
         File.WriteAllText(mod, "name=\"User folder\"\nuser_dir=\"standin_user\"\n");
