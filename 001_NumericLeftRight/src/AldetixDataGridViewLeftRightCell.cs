@@ -21,7 +21,7 @@ namespace NumericLeftRight
         [ThreadStatic]
         private static Bitmap _cellImage;
         [ThreadStatic]
-        private static NumericSpinner _leftRightControl;
+        private static NumericSpinner _paintingSpinner;
         private Int32 _minimum;
         private Int32 _maximum;
         /// <summary>Mono's grid lacks the editing panel and some of the cell plumbing.</summary>
@@ -46,11 +46,11 @@ namespace NumericLeftRight
                 _cellImage = new Bitmap(DefaultColumnWidth, ButtonHeight);
             }
 
-            if (_leftRightControl == null)
+            if (_paintingSpinner == null)
             {
-                _leftRightControl = new NumericSpinner();
-                _leftRightControl.Maximum = DefaultMaximum;
-                _leftRightControl.Minimum = DefaultMinimum;
+                _paintingSpinner = new NumericSpinner();
+                _paintingSpinner.Maximum = DefaultMaximum;
+                _paintingSpinner.Minimum = DefaultMinimum;
             }
 
             _minimum = DefaultMinimum;
@@ -59,7 +59,7 @@ namespace NumericLeftRight
         #endregion
 
         #region Methods
-        LeftRightEditingControl GetEditingControl => DataGridView?.EditingControl as LeftRightEditingControl;
+        LeftRightEditingControl CurrentEditingControl => DataGridView?.EditingControl as LeftRightEditingControl;
 
         /// <inheritdoc/>
         public override Type EditType => typeof(LeftRightEditingControl);
@@ -152,7 +152,6 @@ namespace NumericLeftRight
         /// </summary>
         Rectangle GetAdjustedRectangle(Rectangle r, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            r.X = r.X;
             r.Y -= 2;
             r.Width = Math.Max(0, r.Width);
             r.Height = Math.Max(0, r.Height);
@@ -199,10 +198,10 @@ namespace NumericLeftRight
             // Reports no preferred size (-1, -1) unless this grid is editing with a
             // LeftRightEditingControl. Otherwise it returns the shared painting spinner's client
             // size.
-            if (DataGridView == null || GetEditingControl == null)
+            if (DataGridView == null || CurrentEditingControl == null)
                 return new Size(-1, -1);
 
-            return _leftRightControl.ClientSize;
+            return _paintingSpinner.ClientSize;
         }
 
         /// <inheritdoc/>
@@ -274,7 +273,7 @@ namespace NumericLeftRight
 
             var dataGridViewEditingControl = DataGridView.EditingControl as LeftRightEditingControl;
 
-            if ((dataGridViewEditingControl == null) || (rowIndex != ((IDataGridViewEditingControl)dataGridViewEditingControl).EditingControlRowIndex))
+            if ((dataGridViewEditingControl == null) || (rowIndex != dataGridViewEditingControl.EditingControlRowIndex))
                 return false;
 
             return true;
@@ -345,26 +344,26 @@ namespace NumericLeftRight
                     // control area off-screen, so that we can draw it using 100% of its visuals, then
                     // bring in the bitmap, and update the parent. Disposing that grid disposes the spinner
                     // too, so the next grid to paint takes a new one.
-                    if (_leftRightControl.IsDisposed)
-                        _leftRightControl = new NumericSpinner();
-                    if (_leftRightControl.Parent == null || !_leftRightControl.Parent.Visible)
-                        _leftRightControl.Parent = DataGridView;
+                    if (_paintingSpinner.IsDisposed)
+                        _paintingSpinner = new NumericSpinner();
+                    if (_paintingSpinner.Parent == null || !_paintingSpinner.Parent.Visible)
+                        _paintingSpinner.Parent = DataGridView;
 
-                    _leftRightControl.Width = valBounds.Width; // Make the cell width and height the same as the spin width and height,
-                    _leftRightControl.Height = valBounds.Height;
-                    _leftRightControl.RightToLeft = DataGridView.RightToLeft;
+                    _paintingSpinner.Width = valBounds.Width; // Make the cell width and height the same as the spin width and height,
+                    _paintingSpinner.Height = valBounds.Height;
+                    _paintingSpinner.RightToLeft = DataGridView.RightToLeft;
                     // With a height of 20 the spinner sits at Y = -120, above the grid's visible
                     // area.
-                    _leftRightControl.Location = new Point(0, -_leftRightControl.Height - 100); // Put it far enough off screen that it won't accidentally flash in the corner.
+                    _paintingSpinner.Location = new Point(0, -_paintingSpinner.Height - 100); // Put it far enough off screen that it won't accidentally flash in the corner.
 
                     // Same integer-string rule as InitializeEditingControl. The shared spinner
                     // takes this cell's limits first, so its Value setter clamps to them.
-                    _leftRightControl.Minimum = Minimum;
-                    _leftRightControl.Maximum = Maximum;
+                    _paintingSpinner.Minimum = Minimum;
+                    _paintingSpinner.Maximum = Maximum;
                     if (formattedValue is string formattedSpinValue && formattedSpinValue.Length > 0)
-                        _leftRightControl.Value = Int32.Parse(formattedSpinValue);
+                        _paintingSpinner.Value = Int32.Parse(formattedSpinValue);
                     else
-                        _leftRightControl.Value = 0;
+                        _paintingSpinner.Value = 0;
 
                     var controlImageRectangle = new Rectangle(0, 0, valBounds.Width, valBounds.Height);
 
@@ -372,7 +371,7 @@ namespace NumericLeftRight
                     if (controlImageRectangle.Width > 0 && controlImageRectangle.Height > 0)
                     {
                         // Tell our control to draw itself into an off-screen bitmap that we can use as the cell's visuals
-                        _leftRightControl.DrawToBitmap(_cellImage, controlImageRectangle);
+                        _paintingSpinner.DrawToBitmap(_cellImage, controlImageRectangle);
 
                         // Draw that bitmap as our own visuals
                         graphics.DrawImage(_cellImage, new Rectangle(valBounds.Location, valBounds.Size), controlImageRectangle, GraphicsUnit.Pixel);
@@ -435,7 +434,7 @@ namespace NumericLeftRight
             // If the cell is in edit mode, the editing control must be updated as well, since it
             // contains a property with its own maximum value.
             if (CellCurrentlyInEditMode(rowIndex))
-                GetEditingControl.Maximum = integerMaxValue;
+                CurrentEditingControl.Maximum = integerMaxValue;
         }
 
         /// <summary>Changes the minumum integer value of the cell at the row position specified.</summary>
@@ -461,11 +460,11 @@ namespace NumericLeftRight
             // If the cell is in edit mode, the editing control must be updated as well, since it
             // contains a property with its own minimum value.
             if (CellCurrentlyInEditMode(rowIndex))
-                GetEditingControl.Minimum = integerMinValue;
+                CurrentEditingControl.Minimum = integerMinValue;
         }
 
         /// <summary>Returns a string representation of the cell.</summary>
-        public override String ToString() => $"DataGridViewNumericLeftRightCell {{ ColumnIndex={ColumnIndex}, RowIndex={RowIndex} }}";
+        public override String ToString() => $"NumericLeftRightCell {{ ColumnIndex={ColumnIndex}, RowIndex={RowIndex} }}";
         #endregion
 
         #region Event Handlers
@@ -489,9 +488,9 @@ namespace NumericLeftRight
             base.OnMouseClick(e);
             // While the editing control is shown but not focused, a click is forwarded to the
             // button under the point, so one click both reaches the cell and presses the button.
-            if (GetEditingControl != null && !GetEditingControl.Focused)
+            if (CurrentEditingControl != null && !CurrentEditingControl.Focused)
             {
-                if (GetEditingControl.GetChildAtPoint(e.Location) is Button ctl)
+                if (CurrentEditingControl.GetChildAtPoint(e.Location) is Button ctl)
                 {
                     // Just perform the click event.
                     ctl.PerformClick();
@@ -506,15 +505,15 @@ namespace NumericLeftRight
     public class NumericSpinner : UserControl
     {
         #region Declarations
-        private int _numericMinValue;
-        private int _numericMaxValue;
+        private int _minimum;
+        private int _maximum;
         private int _value;
 
         // Represents the method that handles the ValueChanged event.
         public delegate void ValueChangedHandler(Object sender, EventArgs e);
-        ValueChangedHandler _event;
+        ValueChangedHandler _valueChanged;
 
-        private IContainer m_IComponentContainer;
+        private IContainer components;
 
         #region Designer
         private Button btnDec;
@@ -530,7 +529,7 @@ namespace NumericLeftRight
             InitializeComponent();
 
             lValue.Text = _value.ToString();
-            _numericMaxValue = 100;
+            _maximum = NumericLeftRightCell.DefaultMaximum;
 
             btnDec.Click += BtnDec_Click;
             btnInc.Click += BtnInc_Click;
@@ -538,14 +537,14 @@ namespace NumericLeftRight
         #endregion
 
         #region Events
-        void BtnDec_Click(Object sender, EventArgs e) => Value = Value - GetUpDownPlusValue();
-        void BtnInc_Click(Object sender, EventArgs e) => Value = Value + GetUpDownPlusValue();
+        void BtnDec_Click(Object sender, EventArgs e) => Value = Value - GetStep();
+        void BtnInc_Click(Object sender, EventArgs e) => Value = Value + GetStep();
 
         /// <summary>
         /// Shift gives 5 and Control gives 25; Shift wins when both are held. Value clamps the
         /// result, so 98 plus 5 stops at 100.
         /// </summary>
-        private static Int32 GetUpDownPlusValue()
+        private static Int32 GetStep()
         {
             if ((ModifierKeys & Keys.Shift).Equals(Keys.Shift))
                 return 5;
@@ -570,7 +569,7 @@ namespace NumericLeftRight
             SizeF size;
             using (var graphics = CreateGraphics())
             {
-                size = graphics.MeasureString(new string('9', _numericMaxValue.ToString().Length), font);
+                size = graphics.MeasureString(new string('9', _maximum.ToString().Length), font);
             }
 
             var oldFont = lValue.Font;
@@ -611,13 +610,13 @@ namespace NumericLeftRight
             {
                 // The maximum is tested first. ValueChanged is raised only when the stored value
                 // actually changes.
-                if (value > _numericMaxValue)
+                if (value > _maximum)
                 {
-                    value = _numericMaxValue;
+                    value = _maximum;
                 }
-                else if (value < _numericMinValue)
+                else if (value < _minimum)
                 {
-                    value = _numericMinValue;
+                    value = _minimum;
                 }
 
                 if (_value != value)
@@ -635,16 +634,16 @@ namespace NumericLeftRight
         /// <summary>Gets or sets the maximum integer value for the left-right control.</summary>
         public Int32 Maximum
         {
-            get => _numericMaxValue;
+            get => _maximum;
             set
             {
-                if (_numericMaxValue != value)
+                if (_maximum != value)
                 {
-                    _numericMaxValue = value;
+                    _maximum = value;
                     // Lowering the maximum below the current value clamps the value and so raises
                     // ValueChanged.
-                    if (_value > _numericMaxValue)
-                        Value = _numericMaxValue;
+                    if (_value > _maximum)
+                        Value = _maximum;
 
                     // Layout is redone after a maximum change. Changing the minimum does not redo
                     // it.
@@ -658,14 +657,14 @@ namespace NumericLeftRight
         /// <summary>Gets or sets the minimum integer value for the left-right control.</summary>
         public Int32 Minimum
         {
-            get => _numericMinValue;
+            get => _minimum;
             set
             {
-                if (_numericMinValue != value)
+                if (_minimum != value)
                 {
-                    _numericMinValue = value;
-                    if (_value < _numericMinValue)
-                        Value = _numericMinValue;
+                    _minimum = value;
+                    if (_value < _minimum)
+                        Value = _minimum;
                 }
             }
         }
@@ -675,23 +674,23 @@ namespace NumericLeftRight
         /// <summary>Occurs when the value changes.</summary>
         public event ValueChangedHandler ValueChanged
         {
-            add => _event += value;
-            remove => _event -= value;
+            add => _valueChanged += value;
+            remove => _valueChanged -= value;
         }
 
         /// <summary>Raises the ValueChanged event.</summary>
-        protected virtual void OnValueChanged(EventArgs e) => _event?.Invoke(this, e);
+        protected virtual void OnValueChanged(EventArgs e) => _valueChanged?.Invoke(this, e);
 
         void RaiseValueChanged() => OnValueChanged(new EventArgs());
         #endregion
 
-        #region Code Refactoring
+        #region Component Designer generated code
         /// <inheritdoc/>
         protected override void Dispose(Boolean disposing)
         {
-            if (disposing && (m_IComponentContainer != null))
+            if (disposing && (components != null))
             {
-                m_IComponentContainer.Dispose();
+                components.Dispose();
             }
 
             base.Dispose(disposing);
@@ -759,10 +758,10 @@ namespace NumericLeftRight
     public class PopupListBox : ListBox
     {
         #region Declarations
-        private int _dropDownWidth;
-        private bool _autoDropDown;
-        private Form _baseForm;
-        private PopupList lbDropDown = new PopupList();
+        private int _popupWidth;
+        private bool _popupEnabled;
+        private Form _hostForm;
+        private PopupList lbPopup = new PopupList();
         #endregion
 
         #region Constructor
@@ -773,52 +772,52 @@ namespace NumericLeftRight
         /// </summary>
         public PopupListBox()
         {
-            lbDropDown.Visible = false;
-            lbDropDown.DrawItem += LbDropDown_DrawItem;
-            lbDropDown.MeasureItem += LbDropDown_MeasureItem;
-            lbDropDown.HideRequested += LbDropDown_HideRequested;
-            lbDropDown.MouseDown += LbDropDown_MouseDown;
-            lbDropDown.MouseMove += LbDropDown_MouseMove;
-            lbDropDown.MouseUp += LbDropDown_MouseUp;
-            lbDropDown.MouseClick += LbDropDown_MouseClick;
+            lbPopup.Visible = false;
+            lbPopup.DrawItem += LbPopup_DrawItem;
+            lbPopup.MeasureItem += LbPopup_MeasureItem;
+            lbPopup.HideRequested += LbPopup_HideRequested;
+            lbPopup.MouseDown += LbPopup_MouseDown;
+            lbPopup.MouseMove += LbPopup_MouseMove;
+            lbPopup.MouseUp += LbPopup_MouseUp;
+            lbPopup.MouseClick += LbPopup_MouseClick;
         }
         #endregion
 
         #region Event Handlers
-        private void LbDropDown_MeasureItem(object sender, MeasureItemEventArgs e)
+        private void LbPopup_MeasureItem(object sender, MeasureItemEventArgs e)
         {
             OnMeasureItem(e);
         }
 
-        private void LbDropDown_MouseClick(object sender, MouseEventArgs e)
+        private void LbPopup_MouseClick(object sender, MouseEventArgs e)
         {
             OnMouseClick(e);
         }
 
-        private void LbDropDown_MouseUp(object sender, MouseEventArgs e)
+        private void LbPopup_MouseUp(object sender, MouseEventArgs e)
         {
             OnMouseUp(e);
         }
 
-        private void LbDropDown_MouseMove(object sender, MouseEventArgs e)
+        private void LbPopup_MouseMove(object sender, MouseEventArgs e)
         {
             OnMouseMove(e);
         }
 
-        private void LbDropDown_MouseDown(object sender, MouseEventArgs e)
+        private void LbPopup_MouseDown(object sender, MouseEventArgs e)
         {
             OnMouseDown(e);
         }
 
-        private void LbDropDown_HideRequested(object sender, EventArgs e)
+        private void LbPopup_HideRequested(object sender, EventArgs e)
         {
             // The scroll position is copied back before hiding, so this list shows where the
             // overlay was left.
-            TopIndex = lbDropDown.TopIndex;
-            lbDropDown.Visible = false;
+            TopIndex = lbPopup.TopIndex;
+            lbPopup.Visible = false;
         }
 
-        private void LbDropDown_DrawItem(object sender, DrawItemEventArgs e)
+        private void LbPopup_DrawItem(object sender, DrawItemEventArgs e)
         {
             OnDrawItem(e);
         }
@@ -835,16 +834,16 @@ namespace NumericLeftRight
             {
                 // BackColor and DrawMode are mirrored onto the overlay so both draw alike.
                 base.BackColor = value;
-                lbDropDown.BackColor = value;
+                lbPopup.BackColor = value;
             }
         } //end Backcolor
 
         protected override void OnGotFocus(EventArgs e)
         {
             //Make the text box to get focus and let the listbox get mouse events
-            if (lbDropDown.Visible)
+            if (lbPopup.Visible)
             {
-                lbDropDown.Focus();
+                lbPopup.Focus();
             }
             else
             {
@@ -857,9 +856,9 @@ namespace NumericLeftRight
             int i;
             // The point must be in the coordinates of whichever list is currently visible. 65535
             // is treated like -1.
-            if (lbDropDown.Visible)
+            if (lbPopup.Visible)
             {
-                i = lbDropDown.IndexFromPoint(pt);
+                i = lbPopup.IndexFromPoint(pt);
             }
             else
             {
@@ -881,13 +880,13 @@ namespace NumericLeftRight
         /// </summary>
         public ListBox GetActiveListBox()
         {
-            if (lbDropDown.Visible == false)
+            if (lbPopup.Visible == false)
             {
                 return this;
             }
             else
             {
-                return lbDropDown;
+                return lbPopup;
             }
         } //end GetActiveListBox
 
@@ -895,17 +894,17 @@ namespace NumericLeftRight
         {
             get
             {
-                return _baseForm;
+                return _hostForm;
             }
             set
             {
-                _baseForm = value;
-                if (_baseForm != null)
+                _hostForm = value;
+                if (_hostForm != null)
                 {
                     // The overlay must live on the form to be drawn above sibling controls.
                     // HostForm must be set before PopupEnabled has a visible effect.
-                    _baseForm.Controls.Add(lbDropDown);
-                    lbDropDown.BringToFront();
+                    _hostForm.Controls.Add(lbPopup);
+                    lbPopup.BringToFront();
                 }
             }
         } //end HostForm
@@ -914,7 +913,7 @@ namespace NumericLeftRight
         /// Adds the offsets of every ancestor below the form. A list at (10,20) inside a panel at
         /// (100,50) ends at (110,70) in form coordinates.
         /// </summary>
-        private Point findLocationOnForm(Control c, int x, int y)
+        private Point FindLocationOnForm(Control c, int x, int y)
         {
             while (!(c.Parent == null))
             {
@@ -931,29 +930,29 @@ namespace NumericLeftRight
             }
 
             return new Point(x, y);
-        } //end findLocationOnForm
+        } //end FindLocationOnForm
 
         protected override void OnMouseEnter(EventArgs e)
         {
             base.OnMouseEnter(e);
             if (PopupEnabled)
             {
-                lbDropDown.SuspendLayout();
-                lbDropDown.Location = findLocationOnForm(this, Left, Top);
+                lbPopup.SuspendLayout();
+                lbPopup.Location = FindLocationOnForm(this, Left, Top);
                 //Make sure the drop down list is wider than the textbox
-                if (_dropDownWidth < this.Width)
+                if (_popupWidth < this.Width)
                 {
-                    _dropDownWidth = this.Width;
+                    _popupWidth = this.Width;
                 }
-                lbDropDown.Size = new Size(_dropDownWidth, this.Height);
+                lbPopup.Size = new Size(_popupWidth, this.Height);
                 // Items are recopied on every mouse enter, so changes made to this list since the
                 // last show appear in the overlay.
-                lbDropDown.Items.Clear();
-                lbDropDown.Items.AddRange(this.Items);
-                lbDropDown.TopIndex = this.TopIndex;
-                lbDropDown.ResumeLayout();
-                lbDropDown.Visible = true;
-                lbDropDown.Focus();
+                lbPopup.Items.Clear();
+                lbPopup.Items.AddRange(this.Items);
+                lbPopup.TopIndex = this.TopIndex;
+                lbPopup.ResumeLayout();
+                lbPopup.Visible = true;
+                lbPopup.Focus();
             }
         } //end OnMouseEnter
 
@@ -967,7 +966,7 @@ namespace NumericLeftRight
             set
             {
                 base.DrawMode = value;
-                lbDropDown.DrawMode = value;
+                lbPopup.DrawMode = value;
             }
         } //end DrawMode
 
@@ -975,11 +974,11 @@ namespace NumericLeftRight
         {
             get
             {
-                return _dropDownWidth;
+                return _popupWidth;
             }
             set
             {
-                _dropDownWidth = value;
+                _popupWidth = value;
             }
         } //end PopupWidth
 
@@ -987,11 +986,11 @@ namespace NumericLeftRight
         {
             get
             {
-                return _autoDropDown;
+                return _popupEnabled;
             }
             set
             {
-                _autoDropDown = value;
+                _popupEnabled = value;
             }
         } //end PopupEnabled
         #endregion

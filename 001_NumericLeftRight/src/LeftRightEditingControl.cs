@@ -60,11 +60,11 @@ namespace NumericLeftRight
         {
             // The cell style is ignored. The control and the editing panel both take the system
             // Control color, so the spinner looks the same as the painted cell image.
-            var transparentColor = Color.FromKnownColor(KnownColor.Control);
+            var controlColor = Color.FromKnownColor(KnownColor.Control);
 
-            this.BackColor = transparentColor;
+            this.BackColor = controlColor;
             if (!NumericLeftRightCell.OnMono)
-                _dataGridView.EditingPanel.BackColor = transparentColor;
+                _dataGridView.EditingPanel.BackColor = controlColor;
         }
 
         /// <inheritdoc/>
@@ -80,7 +80,7 @@ namespace NumericLeftRight
         {
             // Only the first change is reported, until EditingControlValueChanged is set back to
             // false.
-            if (_valueChanged == true)
+            if (_valueChanged)
                 return;
 
             _valueChanged = true;

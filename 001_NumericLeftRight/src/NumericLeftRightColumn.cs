@@ -24,16 +24,16 @@ namespace NumericLeftRight
         {
             get
             {
-                if (LeftRightCheckBoxCellTemplate == null)
+                if (LeftRightCellTemplate == null)
                     throw new InvalidOperationException("Operation cannot be completed because this DataGridViewColumn does not have a CellTemplate.");
-                return LeftRightCheckBoxCellTemplate.Maximum;
+                return LeftRightCellTemplate.Maximum;
             }
             set
             {
-                if (LeftRightCheckBoxCellTemplate == null)
+                if (LeftRightCellTemplate == null)
                     throw new InvalidOperationException("Operation cannot be completed because this DataGridViewColumn does not have a CellTemplate.");
                 // The template is updated first so rows added later are cloned with the new limit.
-                LeftRightCheckBoxCellTemplate.Maximum = value;
+                LeftRightCellTemplate.Maximum = value;
                 if (DataGridView != null)
                 {
                     DataGridViewRowCollection rowCollection = DataGridView.Rows;
@@ -55,10 +55,9 @@ namespace NumericLeftRight
             }
         }
         /// <summary>
-        /// The designer writes MaxValue only when it differs from 100, which must match
-        /// NumericLeftRightCell.DefaultMaximum.
+        /// The designer writes MaxValue only when it differs from NumericLeftRightCell.DefaultMaximum.
         /// </summary>
-        private bool ShouldSerializeMaxValue() => !MaxValue.Equals(100);
+        private bool ShouldSerializeMaxValue() => !MaxValue.Equals(NumericLeftRightCell.DefaultMaximum);
 
         [Category("Data")]
         [Description("Indicates the minimum value for the numeric left-right cells.")]
@@ -67,15 +66,15 @@ namespace NumericLeftRight
         {
             get
             {
-                if (LeftRightCheckBoxCellTemplate == null)
+                if (LeftRightCellTemplate == null)
                     throw new InvalidOperationException("Operation cannot be completed because this DataGridViewColumn does not have a CellTemplate.");
-                return LeftRightCheckBoxCellTemplate.Minimum;
+                return LeftRightCellTemplate.Minimum;
             }
             set
             {
-                if (LeftRightCheckBoxCellTemplate == null)
+                if (LeftRightCellTemplate == null)
                     throw new InvalidOperationException("Operation cannot be completed because this DataGridViewColumn does not have a CellTemplate.");
-                LeftRightCheckBoxCellTemplate.Minimum = value;
+                LeftRightCellTemplate.Minimum = value;
                 if (DataGridView != null)
                 {
                     DataGridViewRowCollection rowCollection = DataGridView.Rows;
@@ -92,10 +91,9 @@ namespace NumericLeftRight
             }
         }
         /// <summary>
-        /// The designer writes MinValue only when it differs from 0, which must match
-        /// NumericLeftRightCell.DefaultMinimum.
+        /// The designer writes MinValue only when it differs from NumericLeftRightCell.DefaultMinimum.
         /// </summary>
-        private bool ShouldSerializeMinValue() => !MinValue.Equals(0);
+        private bool ShouldSerializeMinValue() => !MinValue.Equals(NumericLeftRightCell.DefaultMinimum);
 
         /// <summary>Returns or sets the cell template.</summary>
         [Browsable(false)]
@@ -109,10 +107,10 @@ namespace NumericLeftRight
             set
             {
                 // Null is accepted. Any other type is rejected so that the cast in
-                // LeftRightCheckBoxCellTemplate cannot fail.
+                // LeftRightCellTemplate cannot fail.
                 if ((value != null) && !(value is NumericLeftRightCell))
                     throw new InvalidCastException("Value provided for CellTemplate must be of type " +
-                        "Aldetix.Common.Controls.DataGridViewNumericLeftRightCell or derive from it.");
+                        "NumericLeftRight.NumericLeftRightCell or derive from it.");
 
                 base.CellTemplate = value;
             }
@@ -124,7 +122,7 @@ namespace NumericLeftRight
         /// Null when no template is set. The MinValue and MaxValue accessors check for that before
         /// using it.
         /// </summary>
-        NumericLeftRightCell LeftRightCheckBoxCellTemplate
+        NumericLeftRightCell LeftRightCellTemplate
         {
             get
             {
@@ -133,7 +131,7 @@ namespace NumericLeftRight
         }
 
         /// <summary>Returns a string representation of the column.</summary>
-        public override string ToString() => $"DataGridViewNumericLeftRightColumn {{ Name={Name}, Index={Index} }}";
+        public override string ToString() => $"NumericLeftRightColumn {{ Name={Name}, Index={Index} }}";
         #endregion
     }
 }
