@@ -74,11 +74,9 @@ namespace Aldetix.Hoi3.Art.Filters2
         /// </summary>
         public static void load(string path, string fn)
         {
-            List<Filter> tmp;
             string p = System.IO.Path.Combine(path, fn);
             C.AppLog.Logger.Debug("Loading filters from "+ p);
-            tmp = Filter.DeserializeFilters(p);
-            _filters = tmp;
+            _filters = Filter.DeserializeFilters(p);
             _path = path;
             _fn = fn;
             changeRevision();
