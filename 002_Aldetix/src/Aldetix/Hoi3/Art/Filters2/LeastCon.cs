@@ -35,7 +35,7 @@ namespace Aldetix.Hoi3.Art.Filters2
         public override bool eval(App.Unit unit)
         {
             var matches = 0;
-            int count = 0;
+            int nonMatches = 0;
 
             // The target type decides which units are counted as members.
             var targetUnits = unit.GetTargets(_targetType);
@@ -45,7 +45,7 @@ namespace Aldetix.Hoi3.Art.Filters2
                 // get hash
                 var memberHash = memberUnit.GetTypeHash();
 
-                // compare; a member that matches none of the ids adds to count
+                // compare; a member that matches none of the ids adds to nonMatches
                 bool found = false;
                 foreach (var hash in _hashs)
                 {
@@ -59,12 +59,12 @@ namespace Aldetix.Hoi3.Art.Filters2
                 if (found)
                     ++matches;
                 else
-                    ++count;
+                    ++nonMatches;
             }
 
             // Needs at least one match, and strictly fewer matches than members that match none.
             // Zero members give false.
-            return matches > 0 && matches < count;
+            return matches > 0 && matches < nonMatches;
         }
 
         public override System.Collections.Generic.List<IEvaluable> getChildren()

@@ -1,7 +1,7 @@
 namespace Aldetix.Hoi3.Art.Filters2
 {
     /// <summary>
-    /// Same as LeastCon except that matches may equal the count.
+    /// Same as LeastCon except that matches may equal the non-matches.
     /// </summary>
     public class LeastEqCon : Condition
     {
@@ -33,7 +33,7 @@ namespace Aldetix.Hoi3.Art.Filters2
         public override bool eval(App.Unit unit)
         {
             int matches = 0;
-            int count = 0;
+            int nonMatches = 0;
 
             var targetUnits = unit.GetTargets(_targetType);
 
@@ -42,7 +42,7 @@ namespace Aldetix.Hoi3.Art.Filters2
                 // get hash
                 int memberHash = memberUnit.GetTypeHash();
 
-                // compare; a member that matches none of the ids adds to count
+                // compare; a member that matches none of the ids adds to nonMatches
                 bool found = false;
                 foreach (var hash in _hashs) {
                     if (memberHash == hash) {
@@ -54,12 +54,12 @@ namespace Aldetix.Hoi3.Art.Filters2
                 if (found)
                     ++matches;
                 else
-                    ++count;
+                    ++nonMatches;
             }
 
-            // Differs from LeastCon only in using <=, so a tie such as 2 matches against a count
-            // of 2 passes.
-            return matches > 0 && matches <= count;
+            // Differs from LeastCon only in using <=, so a tie such as 2 matches against 2
+            // non-matches passes.
+            return matches > 0 && matches <= nonMatches;
         }
 
         public override System.Collections.Generic.List<IEvaluable> getChildren()
