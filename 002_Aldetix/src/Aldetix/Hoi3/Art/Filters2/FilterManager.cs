@@ -60,9 +60,9 @@ namespace Aldetix.Hoi3.Art.Filters2
         /// </summary>
         public static void createDefaultFilterSet(string defaultPath, string defaultFn)
         {
-            List<Filter> _f;
-            FilterFactory.createDefaultFilters(out _f);
-            _filters = _f;
+            List<Filter> defaultFilters;
+            FilterFactory.createDefaultFilters(out defaultFilters);
+            _filters = defaultFilters;
             var p = System.IO.Path.Combine(defaultPath, defaultFn);
             Filter.SerializeFilters(_filters, p);
             InternalSettings.Settings.FilterSet = p;            

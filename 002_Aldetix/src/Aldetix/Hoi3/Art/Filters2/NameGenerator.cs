@@ -170,14 +170,14 @@ namespace Aldetix.Hoi3.Art.Filters2
 				case 'c':
 					// Removes the leading "%sc" and trailing '%', e.g. "%scGuard?G:L%" gives
 					// "Guard?G:L".
-					string reference2 = reference.Substring(3, reference.Length - 4);
-					int posQMark = reference2.IndexOf('?');
-					int posColon = reference2.IndexOf(':');
+					string condition = reference.Substring(3, reference.Length - 4);
+					int posQMark = condition.IndexOf('?');
+					int posColon = condition.IndexOf(':');
 					if (posQMark != -1 && posColon != -1 && posColon > posQMark)
 					{
-						string first = reference2.Substring(0, posQMark);
-						string second = reference2.Substring(posQMark + 1, posColon - posQMark - 1);
-						string third = reference2.Substring(posColon + 1, reference2.Length - posColon - 1);
+						string first = condition.Substring(0, posQMark);
+						string second = condition.Substring(posQMark + 1, posColon - posQMark - 1);
+						string third = condition.Substring(posColon + 1, condition.Length - posColon - 1);
 
 						// Case-insensitive test: if the superior's name contains the first part,
 						// the second part is used, else the third.
