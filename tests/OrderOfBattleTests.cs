@@ -270,7 +270,7 @@ public class OrderOfBattleTests
     public void ADivisionIsSentToAnAllyAndTheVolunteersReturnHome()
     {
         Open();
-        ConfigNode calder = CountryLoader.FindCountryNode(MainWindow.Get<ConfigNode>("leftPanel"), "CAL");
+        ConfigNode calder = CountryLoader.FindCountryNode(MainWindow.Get<ConfigNode>("saveRoot"), "CAL");
         Unit division = Find("2nd Infantry Division"), volunteers = Find("Calder Volunteer Division");
         MainWindow.Answer("CAL");
         MainWindow.Call("SendExpeditionaryUnits", division.AsList());

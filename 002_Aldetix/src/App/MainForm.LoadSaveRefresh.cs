@@ -181,7 +181,7 @@ namespace App {
 
 				AppLog.Logger.Info("Parsing country data for " + fileName);
 
-				rightPanel = CountryLoader.FindCountryNode(leftPanel, fileName);
+				countryNode = CountryLoader.FindCountryNode(saveRoot, fileName);
 
 				OperationalAreas.Rebuild();
 
@@ -202,7 +202,7 @@ namespace App {
 				BackgroundTask.Run(new BackgroundTask.Work(setUpCountry));
 				dialog.StepProgress();
 
-				AppLog.Logger.Debug("Disembarking units for " + rightPanel.Code);
+				AppLog.Logger.Debug("Disembarking units for " + countryNode.Code);
 				BackgroundTask.Run(new BackgroundTask.Work(formation.ResetUnitLinks));
 				dialog.StepProgress();
 				BackgroundTask.Run(new BackgroundTask.Work(fillLeaderListing));
@@ -239,10 +239,10 @@ namespace App {
 		}
 
 		private void setUpCountry() {
-			StatusForm.GetInstance().LogMessage("Setting up country " + rightPanel.Code);
+			StatusForm.GetInstance().LogMessage("Setting up country " + countryNode.Code);
 			Unit.StrictLeaders = AppSettings.Settings.StopOnUndefinedLeaders == YesNoOption.Yes;
 			Unit.ShowLeaders = AppSettings.Settings.DeployRequiresConnectionToCapital == RuleEnforcement.Strict;
-			formation = new Country(rightPanel);
+			formation = new Country(countryNode);
 			AssetLoader.ApplyTechnologyLevels(formation);
 			formation.SetCapacity(AppSettings.Settings.MaximumRegiments);
 			StatusForm.GetInstance().ShowStatus(-1);
@@ -447,7 +447,7 @@ namespace App {
 
 		private void selectCountry() {
 			using (SelectionDialog<string> dialog = new SelectionDialog<string>()) {
-				dialog.Setup("Select country", CountryLoader.GetCountryTags(leftPanel), InternalSettings.Settings.LastCountry, false, true, formation != null);
+				dialog.Setup("Select country", CountryLoader.GetCountryTags(saveRoot), InternalSettings.Settings.LastCountry, false, true, formation != null);
 				if (dialog.ShowDialog(this) == DialogResult.OK) {
 					string countryTag = dialog.SelectedItem();
 					// Reloads when showUnits is set or a different country tag is chosen; picking the
@@ -475,7 +475,7 @@ namespace App {
 			try {
 				Enabled = false;
 				ShowWaitCursor();
-				int lineCount = leftPanel.CountLines();
+				int lineCount = saveRoot.CountLines();
 				dialog.SetWindowText("Saving ...");
 				dialog.SetProgressRange(100, lineCount);
 				dialog.ClearMessages();
@@ -556,7 +556,7 @@ namespace App {
 		}
 
 		private void writeSaveFile() {
-			SaveWriter.Write(statusText, leftPanel.Root, new ProgressCallback(StatusForm.GetInstance().SetProgressValue), 100);
+			SaveWriter.Write(statusText, saveRoot.Root, new ProgressCallback(StatusForm.GetInstance().SetProgressValue), 100);
 		}
 
 		// ----

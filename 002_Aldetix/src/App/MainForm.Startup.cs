@@ -206,12 +206,12 @@ namespace App {
 				ShowWaitCursor();
 				status.ClearMessages();
 				status.LogMessage("Reading " + Path.GetFileName(path));
-				leftPanel = ConfigReader.Read(path);
+				saveRoot = ConfigReader.Read(path);
 				statusText = path;
-				ScenarioDates.Load(leftPanel);
-				IdCounters.Load(leftPanel);
-				ConfigParser.Save = leftPanel;
-				AssetLoader.MapBuilder.ApplyProvinceData(leftPanel);
+				ScenarioDates.Load(saveRoot);
+				IdCounters.Load(saveRoot);
+				ConfigParser.Save = saveRoot;
+				AssetLoader.MapBuilder.ApplyProvinceData(saveRoot);
 				PathSettings.Settings.LastFile = path;
 				PathSettings.Save();
 				status.ShowStatus(-1);
@@ -223,7 +223,7 @@ namespace App {
 				ShowDefaultCursor();
 				Enabled = true;
 			}
-			if (formation != null && CountryLoader.FindCountryNode(leftPanel, formation.CountryTag) != null) {
+			if (formation != null && CountryLoader.FindCountryNode(saveRoot, formation.CountryTag) != null) {
 				showUnits = false;
 				loadCountry(formation.CountryTag);
 			} else {
@@ -232,7 +232,7 @@ namespace App {
 		}
 
 		private void OnRefreshMapRequested(object sender, EventArgs e) {
-			if (leftPanel != null) {
+			if (saveRoot != null) {
 				selectCountry();
 			}
 		}

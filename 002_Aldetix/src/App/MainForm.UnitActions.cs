@@ -838,7 +838,7 @@ namespace App
 			}
 			// DetachUnits returns only the units that were returned; the rest stay in list and are
 			// reported as failures.
-			List<Unit> list2 = this.formation.DetachUnits(units, this.leftPanel);
+			List<Unit> list2 = this.formation.DetachUnits(units, this.saveRoot);
 			foreach (Unit current2 in list2)
 			{
 				this.DeselectKilledElement(current2);
@@ -881,7 +881,7 @@ namespace App
 					{
 						// Units that are not returned by DetachAndCollect were not sent, and they
 						// remain in list for the failure report.
-						List<Unit> list3 = this.formation.DetachAndCollect(list, CountryLoader.FindCountryNode(this.leftPanel, countrySelectionDialog.SelectedItem()));
+						List<Unit> list3 = this.formation.DetachAndCollect(list, CountryLoader.FindCountryNode(this.saveRoot, countrySelectionDialog.SelectedItem()));
 						ActionLog actionResult = new ActionLog("Send Expeditionary Units");
 						foreach (Unit current in list3)
 						{

@@ -95,9 +95,9 @@ namespace App
 		private Unit absorbTarget;
 		private FormationMarker hitResult;
 		private string statusText;
-		private ConfigNode leftPanel;
+		private ConfigNode saveRoot;
 		private Country formation;
-		private ConfigNode rightPanel;
+		private ConfigNode countryNode;
 		private string latestVersion;
 		private bool showTerritories;
 		private bool showUnits;
