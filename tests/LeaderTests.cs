@@ -104,7 +104,7 @@ public class LeaderWindowTests
     static ConfigNode SaveAndRead()
     {
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".hoi3");
-        typeof(MainForm).GetField("statusText", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(MainWindow.Form, file);
+        typeof(MainForm).GetField("savePath", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(MainWindow.Form, file);
         MainWindow.Call("saveFile", false);
         ConfigNode save = ConfigReader.Read(file);
         File.Delete(file);

@@ -71,9 +71,9 @@ private void ReportProducedDivisions(object sender, ItemsEventArgs e){long flags
 }
 /// <summary>
 /// Pick mode is cancelled before the prompt. Answering No leaves the data untouched; otherwise the
-/// file named by statusText is reloaded and the history cleared.
+/// file named by savePath is reloaded and the history cleared.
 /// </summary>
-private void RevertToLastSave(object sender, EventArgs e){CancelPickMode();if (hasUnsavedChanges){var answer = MessageBox.Show(this, "There are unsaved changes. Do you really want to revert to the last saved version?", "Unsaved changes", MessageBoxButtons.YesNo, MessageBoxIcon.Question);if (answer == DialogResult.No){return;}}OpenFile(statusText);clearHighlights();
+private void RevertToLastSave(object sender, EventArgs e){CancelPickMode();if (hasUnsavedChanges){var answer = MessageBox.Show(this, "There are unsaved changes. Do you really want to revert to the last saved version?", "Unsaved changes", MessageBoxButtons.YesNo, MessageBoxIcon.Question);if (answer == DialogResult.No){return;}}OpenFile(savePath);clearHighlights();
 }
 /// <summary>
 /// The superior is captured before Detach so the unit can be put back under it if CreateNewHqs

@@ -465,11 +465,11 @@ namespace App {
 		private void saveFile(bool askForFileName) {
 			if (askForFileName) {
 				saveDialog.InitialDirectory = AssetLoader.ModSelector.SaveGamesPath;
-				saveDialog.FileName = statusText;
+				saveDialog.FileName = savePath;
 				if (saveDialog.ShowDialog(this) == DialogResult.Cancel) {
 					return;
 				}
-				statusText = saveDialog.FileName;
+				savePath = saveDialog.FileName;
 			}
 			StatusForm dialog = StatusForm.GetInstance();
 			try {
@@ -485,7 +485,7 @@ namespace App {
 				formation.FinalizeUnits();
 				// The existing file is moved aside before writing, so only a file already on disk
 				// is backed up.
-				if (AppSettings.Settings.BackupFiles == YesNoOption.Yes && File.Exists(statusText)) {
+				if (AppSettings.Settings.BackupFiles == YesNoOption.Yes && File.Exists(savePath)) {
 					backupFile();
 				}
 				StatusForm.GetInstance().LogMessage("Saving");
@@ -493,14 +493,14 @@ namespace App {
 				StatusForm.GetInstance().ShowStatus(-1);
 				formation.ResetUnitLinks();
 				markSaved();
-				StatusLog.SetText("Saved file as " + statusText);
+				StatusLog.SetText("Saved file as " + savePath);
 				updateTitle();
 			} catch (Exception exception) {
-				AppLog.Logger.ErrorException("Saving " + statusText + " failed", exception);
-				MessageBox.Show(this, "Saving " + statusText + " failed.", "Saving failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				AppLog.Logger.ErrorException("Saving " + savePath + " failed", exception);
+				MessageBox.Show(this, "Saving " + savePath + " failed.", "Saving failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			} finally {
 				// The last file path is stored even when saving fails.
-				PathSettings.Settings.LastFile = statusText;
+				PathSettings.Settings.LastFile = savePath;
 				PathSettings.Save();
 				ShowDefaultCursor();
 				Enabled = true;
@@ -516,15 +516,15 @@ namespace App {
 				// Only digits of the local date and time strings are kept, so separators from the
 				// culture never reach the file name.
 				string timestamp = digitsOnly(DateTime.Now.ToShortDateString()) + "_" + digitsOnly(DateTime.Now.ToLongTimeString());
-				backupPath = Path.Combine(Path.GetDirectoryName(statusText), Path.GetFileNameWithoutExtension(statusText) + "_ART_" + timestamp + Path.GetExtension(statusText));
+				backupPath = Path.Combine(Path.GetDirectoryName(savePath), Path.GetFileNameWithoutExtension(savePath) + "_ART_" + timestamp + Path.GetExtension(savePath));
 				if (File.Exists(backupPath)) {
 					Thread.Sleep(500);
 				}
 			} while (File.Exists(backupPath));
 			// Move, not copy: the original file no longer exists until writeSaveFile creates it
 			// again.
-			File.Move(statusText, backupPath);
-			StatusForm.GetInstance().AppendLine("Backed up " + statusText + " to " + backupPath + ".");
+			File.Move(savePath, backupPath);
+			StatusForm.GetInstance().AppendLine("Backed up " + savePath + " to " + backupPath + ".");
 		}
 
 		public void ShowWaitCursor() {
@@ -556,7 +556,7 @@ namespace App {
 		}
 
 		private void writeSaveFile() {
-			SaveWriter.Write(statusText, saveRoot.Root, new ProgressCallback(StatusForm.GetInstance().SetProgressValue), 100);
+			SaveWriter.Write(savePath, saveRoot.Root, new ProgressCallback(StatusForm.GetInstance().SetProgressValue), 100);
 		}
 
 		// ----

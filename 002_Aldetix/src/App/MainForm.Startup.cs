@@ -207,7 +207,7 @@ namespace App {
 				status.ClearMessages();
 				status.LogMessage("Reading " + Path.GetFileName(path));
 				saveRoot = ConfigReader.Read(path);
-				statusText = path;
+				savePath = path;
 				ScenarioDates.Load(saveRoot);
 				IdCounters.Load(saveRoot);
 				ConfigParser.Save = saveRoot;
@@ -253,8 +253,8 @@ namespace App {
 
 		private void updateTitle() {
 			string title = AssetLoader.AppAcronym;
-			if (statusText != null) {
-				title += " - " + Path.GetFileName(statusText);
+			if (savePath != null) {
+				title += " - " + Path.GetFileName(savePath);
 			}
 			if (formation != null) {
 				title += " - " + formation.CountryTag;

@@ -94,7 +94,7 @@ namespace App
 		private bool isBusy;
 		private Unit absorbTarget;
 		private FormationMarker hitResult;
-		private string statusText;
+		private string savePath;
 		private ConfigNode saveRoot;
 		private Country formation;
 		private ConfigNode countryNode;
