@@ -59,7 +59,7 @@ public class FilterFormsTests : IDisposable
     {
         MainWindow.Start();
         MainWindow.Call("ensureInitialized");
-        form = MainWindow.Get<FilterForm>("itemLayout");
+        form = MainWindow.Get<FilterForm>("filterForm");
         before = FilterManager.FileName;
         File.Delete(Path.Combine(FilterManager.Path, "fs_" + name + ".xml"));
         InTurn(Choose("Create new filter set"), Choose(name));
@@ -135,7 +135,7 @@ public class FilterFormsTests : IDisposable
     {
         MainWindow.Open("ARD");
         MainWindow.Call("ShowDeployPanel");
-        var quick = MainWindow.Get<ExpressionExplorerForm>("mapRegion");
+        var quick = MainWindow.Get<ExpressionExplorerForm>("expressionExplorer");
         var shown = new List<string[]>();
         Action<Form> columns = dialog => shown.Add(((DataGridView)dialog.Controls["dgvFilters"]).Columns.Cast<DataGridViewColumn>().Where(column => column.Visible).Select(column => column.Name).ToArray());
         InTurn(columns);
@@ -166,8 +166,8 @@ public class FilterFormsTests : IDisposable
         MainWindow.Call("OnPickFilterRequested", null, EventArgs.Empty);
         MainWindow.Call("ShowDeployPanel");
         InTurn(onFirstRow);
-        Call(MainWindow.Get<ExpressionExplorerForm>("mapRegion"), "SaveFilter");
-        MainWindow.Get<ExpressionExplorerForm>("mapRegion").Hide();
+        Call(MainWindow.Get<ExpressionExplorerForm>("expressionExplorer"), "SaveFilter");
+        MainWindow.Get<ExpressionExplorerForm>("expressionExplorer").Hide();
         Assert.Equal(saved, File.ReadAllText(file));
     }
 
@@ -177,7 +177,7 @@ public class FilterFormsTests : IDisposable
         MainWindow.Open("ARD");
         NewSet("quick");
         MainWindow.Call("ShowDeployPanel");
-        var quick = MainWindow.Get<ExpressionExplorerForm>("mapRegion");
+        var quick = MainWindow.Get<ExpressionExplorerForm>("expressionExplorer");
         quick.Controls.OfType<ExpressionEditor>().Single().ExpressionText = "form(div)";
         InTurn(dialog =>
         {

@@ -150,7 +150,7 @@ public class SelectionTests
     {
         MainWindow.Open("ARD");
         MainWindow.Call("ShowDeployPanel");
-        var quick = MainWindow.Get<ExpressionExplorerForm>("mapRegion");
+        var quick = MainWindow.Get<ExpressionExplorerForm>("expressionExplorer");
         Action<string> type = text => quick.GetType().GetMethod("OnExpressionChanged", Any).Invoke(quick, new object[] { null, text });
         type("form(div)");
         quick.SelectMatches(false);

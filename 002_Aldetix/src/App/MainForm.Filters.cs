@@ -8,12 +8,12 @@ namespace App {
 
 		/// <summary>
 		/// BtnFilters: the filter list of the loaded set, to add, edit, order and change sets.
-		/// itemLayout is the window's one FilterForm, also the quick-select window's. On closing
+		/// filterForm is the window's one FilterForm, also the quick-select window's. On closing
 		/// the views are built anew, so Bulk "grouped by filter" follows the changed filters.
 		/// </summary>
 		private void OnPickFilterRequested(object sender, EventArgs e) {
 			ensureInitialized();
-			itemLayout.ShowEditor(this, FilterForm.FilterDialogMode.Manage, null, formation);
+			filterForm.ShowEditor(this, FilterForm.FilterDialogMode.Manage, null, formation);
 			handleRefresh(RefreshFlags.View | RefreshFlags.Maps);
 		}
 	}

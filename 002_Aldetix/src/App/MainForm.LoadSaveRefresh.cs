@@ -20,8 +20,8 @@ namespace App {
 
 		private void ShowDeployPanel() {
 			ensureInitialized();
-			if (!mapRegion.Visible) {
-				mapRegion.ShowFor(formation.GetSortedUnits(), formation, itemLayout, new ExpressionExplorerForm.SelectionCallback((picked, addToSelection) => selectUnit(picked, addToSelection, true, false, true)), this);
+			if (!expressionExplorer.Visible) {
+				expressionExplorer.ShowFor(formation.GetSortedUnits(), formation, filterForm, new ExpressionExplorerForm.SelectionCallback((picked, addToSelection) => selectUnit(picked, addToSelection, true, false, true)), this);
 			}
 		}
 
@@ -221,8 +221,8 @@ namespace App {
 				}
 				SetPinnedUnits(null, false);
 				pendingChange = RefreshMode.Replace;
-				if (mapRegion != null) {
-					mapRegion.ClearUnits();
+				if (expressionExplorer != null) {
+					expressionExplorer.ClearUnits();
 				}
 				handleRefresh(RefreshFlags.Selection | RefreshFlags.Tree | RefreshFlags.Search | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.ModeRefresh);
 				dialog.ShowStatus(-1);

@@ -73,10 +73,10 @@ namespace App {
 		/// and how the chart is laid out. The others are read where they are used.
 		/// </summary>
 		private void OpenSettingsClick(object sender, EventArgs e) {
-			if (layoutData == null) {
-				layoutData = new SettingsForm();
+			if (settingsForm == null) {
+				settingsForm = new SettingsForm();
 			}
-			layoutData.ShowDialog(this);
+			settingsForm.ShowDialog(this);
 			AppSettings.Save();
 			applyDisplaySettings();
 			if (formation != null) {

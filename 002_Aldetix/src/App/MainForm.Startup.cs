@@ -239,12 +239,12 @@ namespace App {
 
 		/// <summary>Creates, once, the windows that the main window hands units to, and binds the log.</summary>
 		private void ensureInitialized() {
-			if (itemLayout == null) {
-				itemLayout = new FilterForm();
-				itemLayout.BindFilterSet(new FilterGrid());
+			if (filterForm == null) {
+				filterForm = new FilterForm();
+				filterForm.BindFilterSet(new FilterGrid());
 			}
-			if (mapRegion == null) {
-				mapRegion = new ExpressionExplorerForm();
+			if (expressionExplorer == null) {
+				expressionExplorer = new ExpressionExplorerForm();
 			}
 			if (menuBuilder.DataSource == null) {
 				menuBuilder.DataSource = dataBindings;

@@ -50,9 +50,9 @@ namespace App
 		private static int availableWidth;
 		private static int initialWidth;
 		private static float[] widthRatios;
-		private SettingsForm layoutData;
-		private FilterForm itemLayout;
-		private ExpressionExplorerForm mapRegion;
+		private SettingsForm settingsForm;
+		private FilterForm filterForm;
+		private ExpressionExplorerForm expressionExplorer;
 		private DrawSurface drawSurface;
 		private IMapHost mapHost;
 		private List<Unit> selectedUnits = new List<Unit>();
