@@ -214,7 +214,7 @@ namespace App {
 				// Selection, list items and log bindings from the previous country are dropped
 				// before the full refresh below rebuilds every view.
 				selectedUnits.Clear();
-				units.Clear();
+				logEntries.Clear();
 				dataBindings.ResetBindings(false);
 				if (primaryMap == null) {
 					primaryMap = secondaryMap;

@@ -64,7 +64,7 @@ namespace App
 		internal static CommandSet commandSetPrimary;
 		internal static CommandSet commandSetSecondary;
 		internal static CommandSet StatusLog;
-		internal static List<LogEntry> units = new List<LogEntry>();
+		internal static List<LogEntry> logEntries = new List<LogEntry>();
 		private TabPage tabGeneral;
 		private TabPage tabOrders;
 		private TabPage tabMoves;
