@@ -174,14 +174,14 @@ namespace App {
 			}
 		}
 
-		private void loadCountry(string fileName) {
+		private void loadCountry(string countryTag) {
 			StatusForm dialog = StatusForm.GetInstance();
 			try {
 				ShowWaitCursor();
 
-				AppLog.Logger.Info("Parsing country data for " + fileName);
+				AppLog.Logger.Info("Parsing country data for " + countryTag);
 
-				countryNode = CountryLoader.FindCountryNode(saveRoot, fileName);
+				countryNode = CountryLoader.FindCountryNode(saveRoot, countryTag);
 
 				OperationalAreas.Rebuild();
 
