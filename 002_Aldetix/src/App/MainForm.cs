@@ -366,10 +366,10 @@ namespace App
 				this.displayListItem.Checked = Unit.DisplayMode == Unit.DisplayMode2.StrengthOrganisation;
 				this.displayDetailItem.Checked = Unit.DisplayMode == Unit.DisplayMode2.SuppliesFuel;
 				this.displayCompactItem.Checked = Unit.DisplayMode == Unit.DisplayMode2.Attack;
-				// flag is true when the menu opened on lastMap. That view hides gridMenuItem and
+				// onLastMap is true when the menu opened on lastMap. That view hides gridMenuItem and
 				// is the only one that shows passiveItem.
-				bool flag = this.activeMap == this.lastMap;
-				this.gridMenuItem.Visible = !flag;
+				bool onLastMap = this.activeMap == this.lastMap;
+				this.gridMenuItem.Visible = !onLastMap;
 				this.showPanelItem.Enabled = this.checkedFormations.Count > 0;
 				this.findNextItem.Visible = false;
 				if (this.absorbTarget != null)
@@ -464,7 +464,7 @@ namespace App
 					this.panelToggleItem.Visible = true;
 					this.removeItem.Visible = false;
 					this.removeAllItem.Visible = false;
-					this.menuSeparatorE.Visible = !flag;
+					this.menuSeparatorE.Visible = !onLastMap;
 					this.contextMoveItem.Visible = false;
 					this.contextSelectItem.Visible = false;
 					this.contextAttackItem.Visible = false;
@@ -482,7 +482,7 @@ namespace App
 					this.menuSeparatorJ.Visible = this.currentView == FilterCategory.Overlay;
 					this.collapseItem.Visible = this.currentView == FilterCategory.Overlay;
 					this.groupItem.Visible = this.currentView != FilterCategory.Standard;
-					this.passiveItem.Visible = flag;
+					this.passiveItem.Visible = onLastMap;
 					this.contextBreakItem.Visible = true;
 					this.contextHideItem.Visible = true;
 					this.contextShowItem.Visible = true;
@@ -502,8 +502,8 @@ namespace App
 			lst = UnitQueries.InProvince(lst, this.absorbTarget.CurrentProvince);
 			// Holding Ctrl while clicking is passed on as selectUnit's addToSelection. Every select handler
 			// below reads the key state the same way, at the moment of the click.
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(lst, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(lst, addToSelection, true, false, true);
 		}
 		
 		private void OnRefreshClicked(object sender, System.EventArgs e)
@@ -514,10 +514,10 @@ namespace App
 		private void RefreshView()
 		{
 			// Ctrl chooses between refresh modes FL and FN as well as the selection flag.
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(this.formation.GetSortedUnits(), flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(this.formation.GetSortedUnits(), addToSelection, true, false, true);
 			// pendingChange is set before the refresh call so the refresh can read it.
-			this.pendingChange = flag ? RefreshMode.Append : RefreshMode.Replace;
+			this.pendingChange = addToSelection ? RefreshMode.Append : RefreshMode.Replace;
 			// The view is built anew with an empty selection panel: Selection fills it again.
 			this.handleRefresh(RefreshFlags.View | RefreshFlags.Selection);
 		}
@@ -526,8 +526,8 @@ namespace App
 		{
 			List<Unit> lst = this.formation.GetSortedUnits();
 			lst = UnitQueries.InView(lst, this.activeMap);
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(lst, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(lst, addToSelection, true, false, true);
 		}
 		
 		private void HighlightFormations(object sender, System.EventArgs e)
@@ -537,14 +537,14 @@ namespace App
 		
 		private void SelectHistoryItems(object sender, System.EventArgs e)
 		{
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(this.selectionHistory.GetResults(), flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(this.selectionHistory.GetResults(), addToSelection, true, false, true);
 		}
 		
 		private void SelectCheckedFormations(object sender, System.EventArgs e)
 		{
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(this.checkedFormations, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(this.checkedFormations, addToSelection, true, false, true);
 		}
 		
 		/// <summary>
@@ -561,8 +561,8 @@ namespace App
 					list.Add(unit);
 				}
 			}
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(list, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(list, addToSelection, true, false, true);
 		}
 		
 		private void SelectUnflaggedFormations(object sender, System.EventArgs e)
@@ -575,8 +575,8 @@ namespace App
 					list.Add(unit);
 				}
 			}
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(list, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(list, addToSelection, true, false, true);
 		}
 		
 		/// <summary>
@@ -587,14 +587,14 @@ namespace App
 		{
 			List<Unit> list = UnitQueries.WithSubordinates(this.absorbTarget.Elements);
 			list.Add(this.absorbTarget);
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(list, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(list, addToSelection, true, false, true);
 		}
 		
 		private void SelectTheatreFormations(object sender, System.EventArgs e)
 		{
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(UnitQueries.GetCargo(this.absorbTarget), flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(UnitQueries.GetCargo(this.absorbTarget), addToSelection, true, false, true);
 		}
 		
 		/// <summary>
@@ -603,8 +603,8 @@ namespace App
 		/// </summary>
 		private void SelectParentChain(object sender, System.EventArgs e)
 		{
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(this.absorbTarget.Carrier.Superior.AsList(), flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(this.absorbTarget.Carrier.Superior.AsList(), addToSelection, true, false, true);
 		}
 		
 		/// <summary>
@@ -640,8 +640,8 @@ namespace App
 				{
 					List<Unit> lst = this.formation.GetSortedUnits();
 					lst = UnitQueries.InTerritories(lst, dialog.SelectedItems(), AssetLoader.MapBuilder.provincesById);
-					bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-					this.selectUnit(lst, flag, true, false, true);
+					bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+					this.selectUnit(lst, addToSelection, true, false, true);
 				}
 			}
 		}
