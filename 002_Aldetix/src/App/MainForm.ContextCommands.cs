@@ -11,7 +11,7 @@ using FilterEditor;
 namespace App {
 
 	/// <summary>
-	/// Editing the order of battle (issue 10): the HQ items of the context menu, the edit
+	/// Editing the order of battle: the HQ items of the context menu, the edit
 	/// buttons, pick modes, attach, detach, rebase, deploy, and the marks of the last result.
 	/// </summary>
 	public partial class MainForm : Form {
