@@ -831,15 +831,15 @@ namespace App
 			List<Unit> list = new List<Unit>(units);
 			// Owner tags are recorded before detaching, so the report can name the country each
 			// unit returned to.
-			Dictionary<Unit, string> dictionary = new Dictionary<Unit, string>();
+			Dictionary<Unit, string> owners = new Dictionary<Unit, string>();
 			foreach (Unit current in list)
 			{
-				dictionary.Add(current, current.GetOwner());
+				owners.Add(current, current.GetOwner());
 			}
 			// DetachUnits returns only the units that were returned; the rest stay in list and are
 			// reported as failures.
-			List<Unit> list2 = this.formation.DetachUnits(units, this.saveRoot);
-			foreach (Unit current2 in list2)
+			List<Unit> returned = this.formation.DetachUnits(units, this.saveRoot);
+			foreach (Unit current2 in returned)
 			{
 				this.DeselectKilledElement(current2);
 				this.handleRefresh(RefreshFlags.Selection);
@@ -849,9 +849,9 @@ namespace App
 			{
 				actionResult.Failures.Add(new ReportEntry(current3, current3.Name + " could not be returned"));
 			}
-			foreach (Unit current4 in list2)
+			foreach (Unit current4 in returned)
 			{
-				string text = "Returned " + current4.Name + " to " + dictionary[current4];
+				string text = "Returned " + current4.Name + " to " + owners[current4];
 				actionResult.Changes.Add(new ReportEntry(text));
 				this.pendingChange = RefreshMode.Clear;
 				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas | RefreshFlags.Status);
@@ -868,11 +868,11 @@ namespace App
 				List<Unit> list = new List<Unit>(units);
 				using (SelectionDialog<string> countrySelectionDialog = new SelectionDialog<string>())
 				{
-					List<string> list2 = ScenarioDates.GetRelatedCountries(this.formation.CountryTag);
-					countrySelectionDialog.Setup("Select country", list2, "", false, true, true);
+					List<string> relatedCountries = ScenarioDates.GetRelatedCountries(this.formation.CountryTag);
+					countrySelectionDialog.Setup("Select country", relatedCountries, "", false, true, true);
 					// The dialog is already set up, but it is never shown when there are no related
 					// countries.
-					if (list2.Count == 0)
+					if (relatedCountries.Count == 0)
 					{
 						MainForm.commandSetPrimary.ShowMessage("No valid target countries for sending expeditionary units found", MainForm.paletteColors[1]);
 						return;
@@ -881,9 +881,9 @@ namespace App
 					{
 						// Units that are not returned by DetachAndCollect were not sent, and they
 						// remain in list for the failure report.
-						List<Unit> list3 = this.formation.DetachAndCollect(list, CountryLoader.FindCountryNode(this.saveRoot, countrySelectionDialog.SelectedItem()));
+						List<Unit> sent = this.formation.DetachAndCollect(list, CountryLoader.FindCountryNode(this.saveRoot, countrySelectionDialog.SelectedItem()));
 						ActionLog actionResult = new ActionLog("Send Expeditionary Units");
-						foreach (Unit current in list3)
+						foreach (Unit current in sent)
 						{
 							actionResult.Changes.Add(new ReportEntry("Sent " + current.Name + " to " + countrySelectionDialog.SelectedItem()));
 							this.DeselectKilledElement(current);
@@ -894,7 +894,7 @@ namespace App
 						{
 							actionResult.Failures.Add(new ReportEntry(current2, "{1} could not be sent"));
 						}
-						if (list3.Count > 0)
+						if (sent.Count > 0)
 						{
 							this.pendingChange = RefreshMode.Clear;
 							this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Areas | RefreshFlags.Status);
