@@ -252,7 +252,7 @@ public class FilterFormsTests : IDisposable
     public void TheFactoryBuildsDivisionsFromFreeBrigadesAtTheChosenProvinceIntoTheWindow()
     {
         MainWindow.Open("ARD");
-        Country country = MainWindow.Get<Country>("formation");
+        Country country = MainWindow.Get<Country>("country");
         var made = new List<Unit>();
         object availableBefore = null, availableAfter = null;
         bool limited = false;

@@ -16,7 +16,7 @@ public class FilterTests
         if (ard == null)
         {
             MainWindow.Open("ARD");
-            ard = MainWindow.Get<Country>("formation");
+            ard = MainWindow.Get<Country>("country");
             FilterFactory.createDefaultFilters(out defaults);
             FilterManager.Filters = defaults;
             FilterManager.validateFilters();

@@ -58,7 +58,7 @@ public class LeaderListTests
             form.Controls.Add(list);
             form.Show();
             MainWindow.Open("ARD");
-            list.DisplayLeaders = MainWindow.Get<Country>("formation").Leaders;
+            list.DisplayLeaders = MainWindow.Get<Country>("country").Leaders;
             list.Domain = domain;
             DataGridView grid = list.Controls.Find("dgLeaders", true).OfType<DataGridView>().Single();
             string Rows() => string.Join("|", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value + " " + r.Cells[2].Value));
@@ -72,7 +72,7 @@ public class LeaderListTests
             }
             Assert.Equal(rows, Rows());
             // Leaders set again (the save opened again) get a new filter panel: no box of the old one filters.
-            list.DisplayLeaders = MainWindow.Get<Country>("formation").Leaders;
+            list.DisplayLeaders = MainWindow.Get<Country>("country").Leaders;
             Assert.Equal(all, Rows());
         }
     }
@@ -81,7 +81,7 @@ public class LeaderListTests
 /// <summary>The leader list and the renaming, used in the window as a person does.</summary>
 public class LeaderWindowTests
 {
-    static Unit Find(string name) => MainWindow.Get<Country>("formation").GetSortedUnits().Find(u => u.Name == name);
+    static Unit Find(string name) => MainWindow.Get<Country>("country").GetSortedUnits().Find(u => u.Name == name);
 
     static DataGridView Grid(string name) => MainWindow.Get<LeaderListBox>("treeBuilder").Controls.Find(name, true).OfType<DataGridView>().Single();
 
@@ -285,7 +285,7 @@ public class LeaderWindowTests
     public void AutoRenamingGivesTheDivisionsTheirFiltersNamesInOrderAndAsksBeforeRenamingAProtectedName()
     {
         MainWindow.Open("ARD");
-        List<Unit> divisions = MainWindow.Get<Country>("formation").GetSortedUnits().FindAll(u => u.Formation == FormationType.division);
+        List<Unit> divisions = MainWindow.Get<Country>("country").GetSortedUnits().FindAll(u => u.Formation == FormationType.division);
         Unit calder = Find("Calder Volunteer Division");
         calder.SetName("Calder Volunteers..");
         MainWindow.Call("SelectUnitList", divisions, true);

@@ -42,10 +42,10 @@ static class MainWindow
         List<Filter> filters;
         FilterFactory.createDefaultFilters(out filters);
         FilterManager.Filters = filters;
-        if (Get<Country>("formation") == null)
+        if (Get<Country>("country") == null)
             Answer(country);
         Call("OpenFile", save ?? StandIn.Save);
-        if (Get<Country>("formation").CountryTag != country)
+        if (Get<Country>("country").CountryTag != country)
         {
             Answer(country);
             Call("selectCountry");

@@ -19,7 +19,7 @@ public class OrderOfBattleTests
 {
     // Edits through the window, on Ardenia (ARD) of the stand-in save.
 
-    static Country Ardenia => MainWindow.Get<Country>("formation");
+    static Country Ardenia => MainWindow.Get<Country>("country");
 
     /// <summary>Opens the save again, with an empty action log.</summary>
     static void Open(string save = null)
@@ -321,7 +321,7 @@ public class OrderOfBattleTests
             Assert.False(MainWindow.Get<bool>("hasUnsavedChanges"));
 
             MainWindow.Open("ARD", copy);
-            List<Unit> saved = MainWindow.Get<Country>("formation").GetUnits();
+            List<Unit> saved = MainWindow.Get<Country>("country").GetUnits();
             Assert.Null(saved.Find(unit => unit.Name == "2nd Infantry Division").Superior);
             Assert.Equal("1", saved.Find(unit => unit.Name == "1st Air Group").Data.GetChild("rebase_air").GetChild("province").Value);
             Assert.Equal("1 0.000", saved.Find(unit => unit.Name == "1st Infantry Regiment").Data.GetChild("small_arms_technology").setElements[0].Value);
@@ -340,7 +340,7 @@ public class OrderOfBattleTests
         try
         {
             MainWindow.Open("BOR", copy);
-            Func<string, Unit> find = name => MainWindow.Get<Country>("formation").GetUnits().Find(unit => unit.Name == name);
+            Func<string, Unit> find = name => MainWindow.Get<Country>("country").GetUnits().Find(unit => unit.Name == name);
             Unit group = find("Fleet Air Group"), carrier = find("BNS Sovereign");
             MainWindow.Call("RebaseUnitsToCarrier", group.AsList(), carrier);
             Assert.Same(carrier, group.Carrier);

@@ -27,7 +27,7 @@ public class SavingTests
         if (!country)
         {
             // As at the start, when "Select country" is closed without a choice: the save fails with its message.
-            typeof(MainForm).GetField("formation", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(MainWindow.Form, null);
+            typeof(MainForm).GetField("country", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(MainWindow.Form, null);
             MainWindow.Answer(null);
         }
         AppSettings.Settings.BackupFiles = backup;

@@ -16,7 +16,7 @@ public class SelectionTests
 {
     const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-    static Unit UnitNamed(string name) => MainWindow.Get<Country>("formation").GetSortedUnits().Find(unit => unit.Name == name);
+    static Unit UnitNamed(string name) => MainWindow.Get<Country>("country").GetSortedUnits().Find(unit => unit.Name == name);
 
     static List<string> Selected() => MainWindow.Get<List<Unit>>("selectedUnits").ConvertAll(unit => unit.Name);
 
@@ -79,7 +79,7 @@ public class SelectionTests
     {
         MainWindow.Open("ARD");
         var search = new EntitySearch();
-        search.Search(MainWindow.Get<Country>("formation").GetOrderedUnits(), new HashSet<DisplayMode> { field }, text);
+        search.Search(MainWindow.Get<Country>("country").GetOrderedUnits(), new HashSet<DisplayMode> { field }, text);
         List<Unit> results = search.GetResults();
         Assert.Equal(found, results.ConvertAll(unit => unit.Name).OrderBy(name => name));
         Assert.Null(search.Current());
@@ -109,7 +109,7 @@ public class SelectionTests
         Assert.Equal(new[] { "Calder Volunteer Division", "Home Fleet" }, Selected().OrderBy(name => name));
         MainWindow.Call("OnClearTagsClicked", null, EventArgs.Empty);
         Assert.Equal("2 unit(s) untagged", Status(0));
-        Assert.Empty(UnitQueries.GetFlaggedUnits(MainWindow.Get<Country>("formation").GetSortedUnits()));
+        Assert.Empty(UnitQueries.GetFlaggedUnits(MainWindow.Get<Country>("country").GetSortedUnits()));
     }
     [Fact]
     public void AClickOnACardSelectsItsUnitAndABoxTheUnitsWhoseCardsItTouches()
@@ -135,10 +135,10 @@ public class SelectionTests
         press(Keys.Control | Keys.A);
         Assert.Equal(10, Selected().Count);
         press(Keys.X);
-        Unit first = MainWindow.Get<Country>("formation").GetSortedUnits()[0];
+        Unit first = MainWindow.Get<Country>("country").GetSortedUnits()[0];
         Assert.Equal(new[] { first.Name }, Selected());
         press(Keys.Next);
-        Assert.Equal(new[] { UnitQueries.FindNeighbour(MainWindow.Get<Country>("formation").GetSortedUnits(), first, false, false).Name }, Selected());
+        Assert.Equal(new[] { UnitQueries.FindNeighbour(MainWindow.Get<Country>("country").GetSortedUnits(), first, false, false).Name }, Selected());
         press(Keys.Delete);
         Assert.Empty(Selected());
         press(Keys.F12);

@@ -68,9 +68,9 @@ public class ViewWindowTests : IDisposable
     /// <summary>Leaves the window as the other tests expect it: ARD in OOB, all units, strength, the usual cards.</summary>
     public void Dispose()
     {
-        if (MainWindow.Get<Country>("formation") == null)
+        if (MainWindow.Get<Country>("country") == null)
             return;
-        if (MainWindow.Get<Country>("formation").CountryTag != "ARD")
+        if (MainWindow.Get<Country>("country").CountryTag != "ARD")
             MainWindow.Open("ARD");
         MainWindow.Call("SetPinnedUnits", null, false);
         Unit.DisplayMode = Unit.DisplayMode2.Strength;
@@ -104,7 +104,7 @@ public class ViewWindowTests : IDisposable
     }
 
     static IEnumerable<string> Names(IEnumerable<Unit> units) => units.Select(unit => unit.Name).OrderBy(name => name);
-    static Unit Find(string name) => MainWindow.Get<Country>("formation").GetSortedUnits().Single(unit => unit.Name == name);
+    static Unit Find(string name) => MainWindow.Get<Country>("country").GetSortedUnits().Single(unit => unit.Name == name);
 
     [Theory]
     [InlineData("filterAllItem", "HierarchyView", "TreeLayout")]
@@ -122,7 +122,7 @@ public class ViewWindowTests : IDisposable
         Assert.Equal(view, View.GetType().Name);
         Assert.Equal(layout, Root.algorithm.GetType().Name);
         // Bulk groups the divisions, air and naval formations; OOB and Geo show every formation.
-        IEnumerable<Unit> expected = MainWindow.Get<Country>("formation").GetSortedUnits().Where(unit => !unit.IsUnit
+        IEnumerable<Unit> expected = MainWindow.Get<Country>("country").GetSortedUnits().Where(unit => !unit.IsUnit
             && (view == "HierarchyView" || view == "ProvinceOverlay" || unit.Formation == FormationType.division || unit.Formation == FormationType.air || unit.Formation == FormationType.navy));
         Assert.Equal(Names(expected), Names(Cards(Root).Select(card => card.Formation)));
     }
@@ -255,7 +255,7 @@ public class ViewWindowTests : IDisposable
         MainWindow.Open("ARD");
         Click(layout);
         Click("displayTilesItem");
-        Unit division = Find("1st Infantry Division"), undeployed = MainWindow.Get<Country>("formation").Units[0];
+        Unit division = Find("1st Infantry Division"), undeployed = MainWindow.Get<Country>("country").Units[0];
         byte[] before = Card(division), beforeUndeployed = Card(undeployed);
         if (key)
         {

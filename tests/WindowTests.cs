@@ -19,7 +19,7 @@ public class WindowTests
         MainWindow.Open("ARD");
         Assert.True(File.Exists(Path.Combine(AssetLoader.GetStoragePath(), "fs_default.xml")));
         Assert.NotEmpty(FilterManager.Filters);
-        Country country = MainWindow.Get<Country>("formation");
+        Country country = MainWindow.Get<Country>("country");
         Assert.Equal("ARD", country.CountryTag);
         // The order of battle built from the save: the theatre chain down to the brigades, leader, capital.
         Unit theatre = country.GetUnitPool().Single(u => u.Formation == FormationType.theatre);
@@ -35,7 +35,7 @@ public class WindowTests
 
         MainWindow.Answer("ARD");
         MainWindow.Call("selectCountry");
-        Assert.Same(country, MainWindow.Get<Country>("formation"));
+        Assert.Same(country, MainWindow.Get<Country>("country"));
     }
 
     [Fact]

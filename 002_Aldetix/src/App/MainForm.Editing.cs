@@ -109,7 +109,7 @@ namespace App {
 		private void SetTheatreArea(object sender, EventArgs e) {
 			CancelPickMode();
 			Unit theatre = absorbTarget;
-			TerritoryRegistry.Initialize(UnitQueries.FilterByType(formation.GetUnitPool(), FormationType.theatre));
+			TerritoryRegistry.Initialize(UnitQueries.FilterByType(country.GetUnitPool(), FormationType.theatre));
 			using (TheatreAreaDialog dialog = new TheatreAreaDialog()) {
 				if (dialog.ShowDialog(this, theatre, TerritoryRegistry.GetProvinceText(theatre)) == DialogResult.OK) {
 					AppLog.Logger.Debug("Action:SetTheatreArea (" + theatre.Name + ")");
@@ -160,7 +160,7 @@ namespace App {
 			}
 			CancelPickMode();
 			Dictionary<string, Unit> carriers = new Dictionary<string, Unit>();
-			foreach (Unit fleet in UnitQueries.FilterByType(formation.GetSortedUnits(), FormationType.navy)) {
+			foreach (Unit fleet in UnitQueries.FilterByType(country.GetSortedUnits(), FormationType.navy)) {
 				foreach (Unit ship in fleet.Units) {
 					if (ship.UnitType.IsAnimatedSequence) {
 						carriers[ship.Name + " (" + fleet.Name + ")"] = ship;
@@ -358,7 +358,7 @@ namespace App {
 				return;
 			}
 			AppLog.Logger.Debug("Action:AttachToNearest (" + units.Count + ")");
-			List<Unit> hqs = formation.GetSortedUnits().FindAll(unit => unit.IsHq());
+			List<Unit> hqs = country.GetSortedUnits().FindAll(unit => unit.IsHq());
 			ActionLog log = new ActionLog("Attach to nearest HQ");
 			foreach (Unit unit in new List<Unit>(units)) {
 				if (unit.Superior != null) {
@@ -395,7 +395,7 @@ namespace App {
 		/// <summary>Attaches each unit to the theatre whose area of operations holds the unit's province.</summary>
 		private void AttachToTheatre(List<Unit> units) {
 			CancelPickMode();
-			List<Unit> theatres = UnitQueries.FilterByType(formation.GetUnitPool(), FormationType.theatre);
+			List<Unit> theatres = UnitQueries.FilterByType(country.GetUnitPool(), FormationType.theatre);
 			if (units.Count == 0 || theatres.Count == 0) {
 				return;
 			}
@@ -493,7 +493,7 @@ namespace App {
 			AppLog.Logger.Debug("Action:DeployUnits (" + units.Count + "," + provinceId + ")");
 			string place = AssetLoader.MapBuilder.provincesById[provinceId].Label;
 			foreach (Unit unit in new List<Unit>(units)) {
-				TaggedReference result = formation.ReturnUnit(unit, provinceId, AssetLoader.MapBuilder);
+				TaggedReference result = country.ReturnUnit(unit, provinceId, AssetLoader.MapBuilder);
 				if (result.Owner == InternalState.Initial) {
 					RemoveFromSelection(unit);
 					log.Changes.Add(new ReportEntry(unit, "{1} was deployed to " + place));

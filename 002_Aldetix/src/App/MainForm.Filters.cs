@@ -13,7 +13,7 @@ namespace App {
 		/// </summary>
 		private void OnPickFilterRequested(object sender, EventArgs e) {
 			ensureInitialized();
-			filterForm.ShowEditor(this, FilterForm.FilterDialogMode.Manage, null, formation);
+			filterForm.ShowEditor(this, FilterForm.FilterDialogMode.Manage, null, country);
 			handleRefresh(RefreshFlags.View | RefreshFlags.Maps);
 		}
 	}

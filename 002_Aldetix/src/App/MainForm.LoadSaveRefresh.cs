@@ -21,7 +21,7 @@ namespace App {
 		private void ShowDeployPanel() {
 			ensureInitialized();
 			if (!expressionExplorer.Visible) {
-				expressionExplorer.ShowFor(formation.GetSortedUnits(), formation, filterForm, new ExpressionExplorerForm.SelectionCallback((picked, addToSelection) => selectUnit(picked, addToSelection, true, false, true)), this);
+				expressionExplorer.ShowFor(country.GetSortedUnits(), country, filterForm, new ExpressionExplorerForm.SelectionCallback((picked, addToSelection) => selectUnit(picked, addToSelection, true, false, true)), this);
 			}
 		}
 
@@ -119,7 +119,7 @@ namespace App {
 
 		internal void DoSearch() {
 			if (mapHost.ShowDialog(this) == DialogResult.OK) {
-				selectionHistory.Search(formation.GetOrderedUnits(), mapHost.SearchFields(), mapHost.SearchText());
+				selectionHistory.Search(country.GetOrderedUnits(), mapHost.SearchFields(), mapHost.SearchText());
 				DoSelectionOfSearchResults(false);
 				updateSelectedUnitsUI();
 			}
@@ -185,11 +185,11 @@ namespace App {
 
 				OperationalAreas.Rebuild();
 
-				// Units of the previously loaded formation are finalized before it is replaced by
+				// Units of the previously loaded country are finalized before it is replaced by
 				// setUpCountry below.
-				if (formation != null) {
-					AppLog.Logger.Debug("Reembarking units for " + formation.countryConfig.Code);
-					formation.FinalizeUnits();
+				if (country != null) {
+					AppLog.Logger.Debug("Reembarking units for " + country.countryConfig.Code);
+					country.FinalizeUnits();
 				}
 
 				dialog.CenterOnForm(this);
@@ -197,18 +197,18 @@ namespace App {
 				// Four progress steps follow, one after each background stage and one after the
 				// GUI reset.
 				dialog.SetProgressRange(1, 4);
-				// setUpCountry assigns formation, so the ResetUnitLinks delegate below must be
-				// built after this call returns, or it would bind to the old formation.
+				// setUpCountry assigns country, so the ResetUnitLinks delegate below must be
+				// built after this call returns, or it would bind to the old country.
 				BackgroundTask.Run(new BackgroundTask.Work(setUpCountry));
 				dialog.StepProgress();
 
 				AppLog.Logger.Debug("Disembarking units for " + countryNode.Code);
-				BackgroundTask.Run(new BackgroundTask.Work(formation.ResetUnitLinks));
+				BackgroundTask.Run(new BackgroundTask.Work(country.ResetUnitLinks));
 				dialog.StepProgress();
 				BackgroundTask.Run(new BackgroundTask.Work(fillLeaderListing));
 				dialog.StepProgress();
 
-				AssetLoader.MapBuilder.IndexByController(formation);
+				AssetLoader.MapBuilder.IndexByController(country);
 
 				dialog.LogMessage("Initializing GUI");
 				// Selection, list items and log bindings from the previous country are dropped
@@ -242,9 +242,9 @@ namespace App {
 			StatusForm.GetInstance().LogMessage("Setting up country " + countryNode.Code);
 			Unit.StrictLeaders = AppSettings.Settings.StopOnUndefinedLeaders == YesNoOption.Yes;
 			Unit.ShowLeaders = AppSettings.Settings.DeployRequiresConnectionToCapital == RuleEnforcement.Strict;
-			formation = new Country(countryNode);
-			AssetLoader.ApplyTechnologyLevels(formation);
-			formation.SetCapacity(AppSettings.Settings.MaximumRegiments);
+			country = new Country(countryNode);
+			AssetLoader.ApplyTechnologyLevels(country);
+			country.SetCapacity(AppSettings.Settings.MaximumRegiments);
 			StatusForm.GetInstance().ShowStatus(-1);
 		}
 
@@ -359,7 +359,7 @@ namespace App {
 
 		private void updateTabTitles() {
 			setTabText(selectedTab, "Selected (" + selectedUnits.Count + ")");
-			setTabText(detailTab, "Undeployed (" + formation.Units.Count + ")");
+			setTabText(detailTab, "Undeployed (" + country.Units.Count + ")");
 			if (currentView == FilterCategory.Standard && primarySort == FilterMode.Hierarchy) {
 				HierarchyView view = (HierarchyView)detailsPanel;
 				setTabText(tabGeneral, "Theatres (" + view.Theatres.Children().Count + ")");
@@ -405,7 +405,7 @@ namespace App {
 
 			// Grouping nodes are filled during the walk but attached after it, so they always
 			// appear below the formation roots.
-			buildTreeFormation(formation.GetUnitPool(), formationTree.Nodes, independantLandUnitTreeNode, airTreeNode, navalTreeNode, independantBrigTreeNode);
+			buildTreeFormation(country.GetUnitPool(), formationTree.Nodes, independantLandUnitTreeNode, airTreeNode, navalTreeNode, independantBrigTreeNode);
 
 			formationTree.Nodes.Add(independantTreeNode);
 			independantTreeNode.Nodes.Add(independantLandUnitTreeNode);
@@ -447,12 +447,12 @@ namespace App {
 
 		private void selectCountry() {
 			using (SelectionDialog<string> dialog = new SelectionDialog<string>()) {
-				dialog.Setup("Select country", CountryLoader.GetCountryTags(saveRoot), InternalSettings.Settings.LastCountry, false, true, formation != null);
+				dialog.Setup("Select country", CountryLoader.GetCountryTags(saveRoot), InternalSettings.Settings.LastCountry, false, true, country != null);
 				if (dialog.ShowDialog(this) == DialogResult.OK) {
 					string countryTag = dialog.SelectedItem();
 					// Reloads when showUnits is set or a different country tag is chosen; picking the
 					// loaded country again does nothing.
-					if (showUnits || !formation.CountryTag.Equals(countryTag)) {
+					if (showUnits || !country.CountryTag.Equals(countryTag)) {
 						showUnits = false;
 						InternalSettings.Settings.LastCountry = countryTag;
 						InternalSettings.Save();
@@ -482,7 +482,7 @@ namespace App {
 				dialog.CenterOnForm(this);
 				// Units are finalized before writing and their links reset afterwards, the same
 				// pairing used when loading a country.
-				formation.FinalizeUnits();
+				country.FinalizeUnits();
 				// The existing file is moved aside before writing, so only a file already on disk
 				// is backed up.
 				if (AppSettings.Settings.BackupFiles == YesNoOption.Yes && File.Exists(savePath)) {
@@ -491,7 +491,7 @@ namespace App {
 				StatusForm.GetInstance().LogMessage("Saving");
 				BackgroundTask.Run(new BackgroundTask.Work(writeSaveFile));
 				StatusForm.GetInstance().ShowStatus(-1);
-				formation.ResetUnitLinks();
+				country.ResetUnitLinks();
 				markSaved();
 				StatusLog.SetText("Saved file as " + savePath);
 				updateTitle();
@@ -574,12 +574,12 @@ namespace App {
 			}
 			if ((flags & RefreshFlags.Areas) == RefreshFlags.Areas) {
 				OperationalAreas.Rebuild();
-				foreach (Unit theatre in UnitQueries.FilterByType(formation.GetUnitPool(), FormationType.theatre)) {
+				foreach (Unit theatre in UnitQueries.FilterByType(country.GetUnitPool(), FormationType.theatre)) {
 					theatre.UpdateBackColor();
 				}
 			}
 			if ((flags & RefreshFlags.Highlights) == RefreshFlags.Highlights) {
-				foreach (Unit unit in formation.GetOrderedUnits()) {
+				foreach (Unit unit in country.GetOrderedUnits()) {
 					unit.ShowBadges = false;
 				}
 			}
@@ -813,7 +813,7 @@ namespace App {
 		}
 
 		private void buildStandardView() {
-			Unit.PrepareAll(formation.GetUnits());
+			Unit.PrepareAll(country.GetUnits());
 			if (primarySort == FilterMode.Hierarchy) {
 				detailsPanel = new HierarchyView(createViewContext(), createSymbolSheet());
 			} else {
@@ -824,16 +824,16 @@ namespace App {
 
 		private MapViewContext createViewContext() {
 			MapViewContext context = new MapViewContext();
-			// With pinned units only they reach the view; new lists are built and the formation
+			// With pinned units only they reach the view; new lists are built and the country's
 			// lists stay untouched.
 			if (unitsPinned) {
-				context.AllElements = onlyShowEnabled(formation.GetSortedUnits());
-				context.VisibleElements = onlyShowEnabled(formation.GetUnitPool());
+				context.AllElements = onlyShowEnabled(country.GetSortedUnits());
+				context.VisibleElements = onlyShowEnabled(country.GetUnitPool());
 			} else {
-				context.AllElements = formation.GetSortedUnits();
-				context.VisibleElements = formation.GetUnitPool();
+				context.AllElements = country.GetSortedUnits();
+				context.VisibleElements = country.GetUnitPool();
 			}
-			context.SelectedElements = formation.Units;
+			context.SelectedElements = country.Units;
 			context.PrimaryFilter = defaultStance;
 			context.SecondaryFilter = lastStance;
 			context.TertiaryFilter = dragMode;
@@ -878,7 +878,7 @@ namespace App {
 		}
 
 		private void buildDetailView() {
-			Unit.PrepareAll(formation.GetUnits());
+			Unit.PrepareAll(country.GetUnits());
 			switch (detailMode) {
 				case FilterMode.Summary:
 					detailsPanel = new SummaryView(createViewContext(), createSymbolSheet());
@@ -897,7 +897,7 @@ namespace App {
 		}
 
 		private void buildOverlayView() {
-			Unit.PrepareAll(formation.GetUnits());
+			Unit.PrepareAll(country.GetUnits());
 			detailsPanel = new ProvinceOverlay(createViewContext(), createSymbolSheet());
 			showSupply = false;
 			commandSetSecondary.SetText("Mode: " + modeNames[(int)secondarySort]);
@@ -918,7 +918,7 @@ namespace App {
 			}
 			StatusForm.GetInstance().AppendLine("Building leader table");
 			AppLog.Logger.Info("Building leader table");
-			treeBuilder.DisplayLeaders = formation.Leaders;
+			treeBuilder.DisplayLeaders = country.Leaders;
 		}
 
 		// ----
@@ -1009,8 +1009,8 @@ namespace App {
 		}
 
 		private void clearHighlights() {
-			List<Unit> allUnits = formation.GetSortedUnits();
-			// Units no longer in the formation are skipped but still dropped from the list by the
+			List<Unit> allUnits = country.GetSortedUnits();
+			// Units no longer in the country are skipped but still dropped from the list by the
 			// Clear below.
 			foreach (Unit unit in checkedFormations) {
 				if (allUnits.Contains(unit)) {

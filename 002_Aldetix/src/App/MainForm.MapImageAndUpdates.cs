@@ -79,8 +79,8 @@ namespace App {
 			settingsForm.ShowDialog(this);
 			AppSettings.Save();
 			applyDisplaySettings();
-			if (formation != null) {
-				Unit.PrepareAll(formation.GetUnits());
+			if (country != null) {
+				Unit.PrepareAll(country.GetUnits());
 				handleRefresh(RefreshFlags.View | RefreshFlags.Buttons);
 			}
 		}

@@ -67,11 +67,11 @@ namespace App {
 		private void ApplyUnitName(Unit unit, string text) {
 			// The window does not block the main one: by now the unit may be gone, or another
 			// country loaded.
-			if (unit.IsDeleted || unit.Ruleset != formation) {
+			if (unit.IsDeleted || unit.Ruleset != country) {
 				return;
 			}
 			AppLog.Logger.Debug("Action:ApplyUnitName (" + unit.Name + "," + text + ")");
-			List<Unit> others = unit.IsUnit ? formation.GetSubUnits() : formation.GetSortedUnits();
+			List<Unit> others = unit.IsUnit ? country.GetSubUnits() : country.GetSortedUnits();
 			// Quotes would end the name early in the save.
 			string name = Renamer.getNextFreeName(others, unit, text.Replace("\"", "").Trim());
 			ActionLog actionResult = new ActionLog("Rename");

@@ -118,7 +118,7 @@ namespace App {
 		/// view on it.
 		/// </summary>
 		private void selectNeighbour(bool backwards, bool byGroup, bool showUnit) {
-			Unit unit = UnitQueries.FindNeighbour(formation.GetSortedUnits(), GetFocusedUnit(), backwards, byGroup);
+			Unit unit = UnitQueries.FindNeighbour(country.GetSortedUnits(), GetFocusedUnit(), backwards, byGroup);
 			if (unit != null) {
 				selectUnit(unit.AsList(), false, false, false, true);
 				if (showUnit) {
@@ -141,7 +141,7 @@ namespace App {
 		/// Lists each theatre with the formations under it, and the units under no theatre.
 		/// </summary>
 		private void ShowTheatreOverview() {
-			List<Unit> units = formation.GetSortedUnits();
+			List<Unit> units = country.GetSortedUnits();
 			string text = "";
 			foreach (Unit theatre in UnitQueries.FilterByType(units, FormationType.theatre)) {
 				text += theatre.Name + ": " + describeCounts(UnitQueries.WithSubordinates(theatre.Elements)) + "\n";
@@ -198,7 +198,7 @@ namespace App {
 		}
 
 		private void ClearUnitFlags() {
-			SetUnitFlags(UnitQueries.GetFlaggedUnits(formation.GetSortedUnits()), false);
+			SetUnitFlags(UnitQueries.GetFlaggedUnits(country.GetSortedUnits()), false);
 		}
 
 		private void OnClearTagsClicked(object sender, EventArgs e) {
@@ -206,7 +206,7 @@ namespace App {
 		}
 
 		private void SelectFlaggedUnits(bool addToSelection) {
-			selectUnit(UnitQueries.GetFlaggedUnits(formation.GetSortedUnits()), addToSelection, true, false, true);
+			selectUnit(UnitQueries.GetFlaggedUnits(country.GetSortedUnits()), addToSelection, true, false, true);
 		}
 
 		#endregion

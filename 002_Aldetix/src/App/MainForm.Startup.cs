@@ -223,9 +223,9 @@ namespace App {
 				ShowDefaultCursor();
 				Enabled = true;
 			}
-			if (formation != null && CountryLoader.FindCountryNode(saveRoot, formation.CountryTag) != null) {
+			if (country != null && CountryLoader.FindCountryNode(saveRoot, country.CountryTag) != null) {
 				showUnits = false;
-				loadCountry(formation.CountryTag);
+				loadCountry(country.CountryTag);
 			} else {
 				selectCountry();
 			}
@@ -256,8 +256,8 @@ namespace App {
 			if (savePath != null) {
 				title += " - " + Path.GetFileName(savePath);
 			}
-			if (formation != null) {
-				title += " - " + formation.CountryTag;
+			if (country != null) {
+				title += " - " + country.CountryTag;
 			}
 			Text = hasUnsavedChanges ? title + " *" : title;
 		}
@@ -273,8 +273,8 @@ namespace App {
 		}
 
 		private void refreshStatus() {
-			if (formation != null) {
-				StatusLog.SetInfo("Manpower left: " + formation.GetManpower().ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+			if (country != null) {
+				StatusLog.SetInfo("Manpower left: " + country.GetManpower().ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 			}
 			updateTitle();
 		}
@@ -291,7 +291,7 @@ namespace App {
 		/// <summary>"Debug Action": the cards show every technology level, not only those above 0, or stop.</summary>
 		private void RunDebugAction(object sender, EventArgs e) {
 			Unit.ShowDebug = !Unit.ShowDebug;
-			Unit.PrepareAll(formation.GetOrderedUnits());
+			Unit.PrepareAll(country.GetOrderedUnits());
 			handleRefresh(RefreshFlags.View);
 		}
 

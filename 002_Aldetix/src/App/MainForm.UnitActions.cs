@@ -59,7 +59,7 @@ namespace App
 				ActionLog actionResult = new ActionLog("Auto Rename");
 				// Classifies all units before the loop so that getMatchingFilter can find a filter
 				// for each unit.
-				Aldetix.Hoi3.Art.Filters2.FilterManager.classifyUnits(this.formation.GetSortedUnits());
+				Aldetix.Hoi3.Art.Filters2.FilterManager.classifyUnits(this.country.GetSortedUnits());
 				foreach (Unit unit in units)
 				{
 					bool renamed = false;
@@ -99,7 +99,7 @@ namespace App
 					// confirmed are false, so the unit is skipped.
 					if (!isProtected || renameProtected || confirmed)
 					{
-						string nextFreeNameFromFilter = Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeNameFromFilter(this.formation.GetSortedUnits(), Aldetix.Hoi3.Art.Filters2.FilterManager.getMatchingFilter(unit), unit);
+						string nextFreeNameFromFilter = Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeNameFromFilter(this.country.GetSortedUnits(), Aldetix.Hoi3.Art.Filters2.FilterManager.getMatchingFilter(unit), unit);
 						// An empty result means the filter gave no name; getting back the current
 						// name does not count as a rename.
 						if (nextFreeNameFromFilter.Length > 0 && !nextFreeNameFromFilter.Equals(unit.Name))
@@ -212,13 +212,13 @@ namespace App
 				")"
 			}));
 			Unit result = null;
-			if (Unit.CanCreateHq(this.formation, parent, type))
+			if (Unit.CanCreateHq(this.country, parent, type))
 			{
 				using (CreateHqDialog createHqDialog = new CreateHqDialog())
 				{
 					// Province the dialog starts from: the location unit's own province if it has
 					// one on land.
-					int id = MainForm.FindHqKey(location, this.formation);
+					int id = MainForm.FindHqKey(location, this.country);
 					ActionLog actionResult = new ActionLog("Create New HQ");
 					if (createHqDialog.ShowDialog(this, "Create new HQ", "", "", id, maxAmount) == DialogResult.OK)
 					{
@@ -226,7 +226,7 @@ namespace App
 						{
 							// A null result counts that one HQ as failed; the loop still goes on
 							// to the remaining amount.
-							result = Unit.CreateHq(this.formation, parent, type, createHqDialog.ProvinceId.ToString(CultureInfo.InvariantCulture));
+							result = Unit.CreateHq(this.country, parent, type, createHqDialog.ProvinceId.ToString(CultureInfo.InvariantCulture));
 							if (result != null)
 							{
 								// The regiment is filled before Recalculate so that the HQ totals
@@ -236,8 +236,8 @@ namespace App
 								result.Recalculate();
 								// The HQ is named among all units and its regiment among
 								// sub-units, so names only need to be free within each group.
-								this.AssignName(result, this.formation.GetSortedUnits(), createHqDialog.DefaultName, AppSettings.Settings.HQDefaultName);
-								this.AssignName(result.Units[0], this.formation.GetSubUnits(), createHqDialog.RegimentDefaultName, AppSettings.Settings.HQRegDefaultName);
+								this.AssignName(result, this.country.GetSortedUnits(), createHqDialog.DefaultName, AppSettings.Settings.HQDefaultName);
+								this.AssignName(result.Units[0], this.country.GetSubUnits(), createHqDialog.RegimentDefaultName, AppSettings.Settings.HQRegDefaultName);
 								if (this.autoStaff)
 								{
 									result.SetStatic(true);
@@ -315,7 +315,7 @@ namespace App
 			{
 				// A given base name is made unique among all sorted units, not among
 				// existingUnits.
-				unit.SetName(Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeName(this.formation.GetSortedUnits(), unit, baseName));
+				unit.SetName(Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeName(this.country.GetSortedUnits(), unit, baseName));
 			}
 		}
 
@@ -380,7 +380,7 @@ namespace App
 				{
 					// The registry is rebuilt from the current theatres before the disbanded one
 					// is unregistered, so the change applies to current data.
-					TerritoryRegistry.Initialize(UnitQueries.FilterByType(this.formation.GetUnitPool(), FormationType.theatre));
+					TerritoryRegistry.Initialize(UnitQueries.FilterByType(this.country.GetUnitPool(), FormationType.theatre));
 					TerritoryRegistry.UnregisterCountry(unit);
 					// The operational area is removed by colour only if no theatre still uses it.
 					OperationalAreas.RemoveIfEmpty(unit.BackColor);
@@ -452,7 +452,7 @@ namespace App
 						}
 						if (!isProtected || renameProtected || confirmed)
 						{
-							string nextFreeNameFromFilter = Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeNameFromFilter(this.formation.GetSubUnits(), Aldetix.Hoi3.Art.Filters2.FilterManager.getMatchingFilter(element), element);
+							string nextFreeNameFromFilter = Aldetix.Hoi3.Art.Filters2.Renamer.getNextFreeNameFromFilter(this.country.GetSubUnits(), Aldetix.Hoi3.Art.Filters2.FilterManager.getMatchingFilter(element), element);
 							if (nextFreeNameFromFilter.Length > 0 && !nextFreeNameFromFilter.Equals(element.Name))
 							{
 								string oldName = element.Name;
@@ -712,7 +712,7 @@ namespace App
 						AppSettings.Settings.FleetDefaultName
 					};
 					// defaultNames is indexed by Domain in the order brigade, air, fleet.
-					this.AssignName(target, this.formation.GetSortedUnits(), "", defaultNames[(int)target.Domain]);
+					this.AssignName(target, this.country.GetSortedUnits(), "", defaultNames[(int)target.Domain]);
 				}
 				if (printMessages)
 				{
@@ -838,7 +838,7 @@ namespace App
 			}
 			// DetachUnits returns only the units that were returned; the rest stay in list and are
 			// reported as failures.
-			List<Unit> returned = this.formation.DetachUnits(units, this.saveRoot);
+			List<Unit> returned = this.country.DetachUnits(units, this.saveRoot);
 			foreach (Unit current2 in returned)
 			{
 				this.DeselectKilledElement(current2);
@@ -868,7 +868,7 @@ namespace App
 				List<Unit> list = new List<Unit>(units);
 				using (SelectionDialog<string> countrySelectionDialog = new SelectionDialog<string>())
 				{
-					List<string> relatedCountries = ScenarioDates.GetRelatedCountries(this.formation.CountryTag);
+					List<string> relatedCountries = ScenarioDates.GetRelatedCountries(this.country.CountryTag);
 					countrySelectionDialog.Setup("Select country", relatedCountries, "", false, true, true);
 					// The dialog is already set up, but it is never shown when there are no related
 					// countries.
@@ -881,7 +881,7 @@ namespace App
 					{
 						// Units that are not returned by DetachAndCollect were not sent, and they
 						// remain in list for the failure report.
-						List<Unit> sent = this.formation.DetachAndCollect(list, CountryLoader.FindCountryNode(this.saveRoot, countrySelectionDialog.SelectedItem()));
+						List<Unit> sent = this.country.DetachAndCollect(list, CountryLoader.FindCountryNode(this.saveRoot, countrySelectionDialog.SelectedItem()));
 						ActionLog actionResult = new ActionLog("Send Expeditionary Units");
 						foreach (Unit current in sent)
 						{
@@ -910,7 +910,7 @@ namespace App
 		{
 			units = new List<Unit>(units);
 			// Adds every flagged unit to the given units, without duplicates, before pinning them.
-			foreach (Unit unit in UnitQueries.GetFlaggedUnits(this.formation.GetSortedUnits()))
+			foreach (Unit unit in UnitQueries.GetFlaggedUnits(this.country.GetSortedUnits()))
 			{
 				if (!units.Contains(unit))
 				{

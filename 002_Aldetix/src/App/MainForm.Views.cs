@@ -83,7 +83,7 @@ namespace App {
 			}
 			currentView = category;
 			detailSplit.Panel2Collapsed = category != FilterCategory.Standard || !newButton.Checked;
-			if (formation != null) {
+			if (country != null) {
 				pendingChange = RefreshMode.Replace;
 				handleRefresh(RefreshFlags.ModeRefresh | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Selection | RefreshFlags.CenterDetailMap);
 			} else {
@@ -238,7 +238,7 @@ namespace App {
 		}
 
 		private void refreshDetailLevel() {
-			if (formation != null) {
+			if (country != null) {
 				pendingChange = RefreshMode.Replace;
 				handleRefresh(RefreshFlags.ModeRefresh | RefreshFlags.View | RefreshFlags.Selection);
 			}
@@ -280,7 +280,7 @@ namespace App {
 		/// are.
 		/// </summary>
 		private void ToggleFleetsAtHome(object sender, EventArgs e) {
-			Unit.SetShowRebaseTargets(formation.GetSortedUnits(), !Unit.ShowRebaseTargets);
+			Unit.SetShowRebaseTargets(country.GetSortedUnits(), !Unit.ShowRebaseTargets);
 			collapseItem.Checked = Unit.ShowRebaseTargets;
 			pendingChange = RefreshMode.Replace;
 			handleRefresh(RefreshFlags.ModeRefresh | RefreshFlags.View | RefreshFlags.Selection);

@@ -96,7 +96,7 @@ namespace App
 		private FormationMarker hitResult;
 		private string savePath;
 		private ConfigNode saveRoot;
-		private Country formation;
+		private Country country;
 		private ConfigNode countryNode;
 		private string latestVersion;
 		private bool showTerritories;
@@ -498,7 +498,7 @@ namespace App
 		{
 			// Candidates come from the whole sorted unit list of the country, then they are
 			// narrowed to those standing in the target's province.
-			List<Unit> lst = this.formation.GetSortedUnits();
+			List<Unit> lst = this.country.GetSortedUnits();
 			lst = UnitQueries.InProvince(lst, this.absorbTarget.CurrentProvince);
 			// Holding Ctrl while clicking is passed on as selectUnit's addToSelection. Every select handler
 			// below reads the key state the same way, at the moment of the click.
@@ -515,7 +515,7 @@ namespace App
 		{
 			// Ctrl chooses between refresh modes FL and FN as well as the selection flag.
 			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(this.formation.GetSortedUnits(), addToSelection, true, false, true);
+			this.selectUnit(this.country.GetSortedUnits(), addToSelection, true, false, true);
 			// pendingChange is set before the refresh call so the refresh can read it.
 			this.pendingChange = addToSelection ? RefreshMode.Append : RefreshMode.Replace;
 			// The view is built anew with an empty selection panel: Selection fills it again.
@@ -524,7 +524,7 @@ namespace App
 		
 		private void SelectUnitsInView(object sender, System.EventArgs e)
 		{
-			List<Unit> lst = this.formation.GetSortedUnits();
+			List<Unit> lst = this.country.GetSortedUnits();
 			lst = UnitQueries.InView(lst, this.activeMap);
 			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
 			this.selectUnit(lst, addToSelection, true, false, true);
@@ -615,7 +615,7 @@ namespace App
 		{
 			Province province;
 			List<string> list = new List<string>();
-			foreach (Unit unit in this.formation.GetSortedUnits())
+			foreach (Unit unit in this.country.GetSortedUnits())
 			{
 				if (AssetLoader.MapBuilder.provincesById.TryGetValue(unit.CurrentProvince, out province) && !list.Contains(province.Owner))
 				{
@@ -638,7 +638,7 @@ namespace App
 				// The selection changes only when the dialog is confirmed. Cancel leaves it as it was.
 				if (dialog.ShowDialog(this) == DialogResult.OK)
 				{
-					List<Unit> lst = this.formation.GetSortedUnits();
+					List<Unit> lst = this.country.GetSortedUnits();
 					lst = UnitQueries.InTerritories(lst, dialog.SelectedItems(), AssetLoader.MapBuilder.provincesById);
 					bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
 					this.selectUnit(lst, addToSelection, true, false, true);
@@ -711,7 +711,7 @@ namespace App
 		{
 			using (OrderDialog dialog = new OrderDialog())
 			{
-				ActionLog log = dialog.ShowFor(this, UnitQueries.GetElements(this.selectedUnits), this.formation);
+				ActionLog log = dialog.ShowFor(this, UnitQueries.GetElements(this.selectedUnits), this.country);
 				if (log != null)
 				{
 					this.handleRefresh(RefreshFlags.View | RefreshFlags.InfoPanel);
