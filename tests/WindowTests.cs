@@ -60,7 +60,7 @@ public class WindowTests
     {
         MainWindow.Start();
         SplitContainer panes = MainWindow.Get<SplitContainer>("mainSplit");
-        Control log = MainWindow.Get<Control>("menuBuilder");
+        Control log = MainWindow.Get<Control>("lbLog");
         Action<string> mouse = name => typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(log, new object[] { EventArgs.Empty });
         int width = panes.SplitterDistance;
         YesNoOption expand = AppSettings.Settings.ExpandLogOnMouseOver;

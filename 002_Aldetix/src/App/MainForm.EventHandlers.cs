@@ -22,12 +22,12 @@ namespace App
         /// </summary>
         private void ShowUnitFromList(object sender, MouseEventArgs e)
         {
-            int index = menuBuilder.IndexFromPoint(e.Location);
+            int index = lbLog.IndexFromPoint(e.Location);
             if (index == -1)
             {
                 return;
             }
-            // Items are read from dataBindings here but from menuBuilder.Items in the tooltip and
+            // Items are read from dataBindings here but from lbLog.Items in the tooltip and
             // draw handlers; both are indexed with the same listbox index.
             LogEntry record = (LogEntry)dataBindings.List[index];
             if (record == null)
@@ -66,8 +66,8 @@ namespace App
 
         private void UpdateUnitTooltip(object sender, MouseEventArgs e)
         {
-            int ttip = menuBuilder.IndexFromPoint(e.Location);
-            if (ttip >= 0 && ttip < menuBuilder.Items.Count)
+            int ttip = lbLog.IndexFromPoint(e.Location);
+            if (ttip >= 0 && ttip < lbLog.Items.Count)
             {
                 // The tooltip is rebuilt only when the hovered row changes, so moving the mouse
                 // within one row does not reset it.
@@ -75,7 +75,7 @@ namespace App
                 {
                     lastHoverIndex = ttip;
 
-                    LogEntry record = menuBuilder.Items[ttip] as LogEntry;
+                    LogEntry record = lbLog.Items[ttip] as LogEntry;
                     // Starts as a single space so that a row naming no units still gets non-empty
                     // tooltip text. A row with only a second unit ends up with text starting with
                     // a space and a comma.
@@ -88,14 +88,14 @@ namespace App
                     {
                         text += ", right-click to show the second";
                     }
-                    ListBox listBox = menuBuilder.GetListBox();
+                    ListBox listBox = lbLog.GetListBox();
                     mainTooltip.ToolTipTitle = record.GetSummary();
                     mainTooltip.SetToolTip(listBox, text);
                 }
             }
             else
             {
-                mainTooltip.SetToolTip(menuBuilder.GetListBox(), "");
+                mainTooltip.SetToolTip(lbLog.GetListBox(), "");
                 // Resetting to -1 makes the next row entered count as a change, even if it is the
                 // row left before.
                 lastHoverIndex = -1;
@@ -735,7 +735,7 @@ namespace App
         {
             if (e.Index != -1)
             {
-                LogEntry data = (LogEntry)menuBuilder.Items[e.Index];
+                LogEntry data = (LogEntry)lbLog.Items[e.Index];
                 // The fill stops one pixel short of the row height, which leaves a one-pixel gap
                 // between rows.
                 using (Brush background = data.GetBackground())
@@ -763,7 +763,7 @@ namespace App
                             plusX = 0;
                         }
                         // A new SolidBrush is created and disposed for every part drawn.
-                        using (SolidBrush brush = new SolidBrush(menuBuilder.ForeColor))
+                        using (SolidBrush brush = new SolidBrush(lbLog.ForeColor))
                         {
                             e.Graphics.DrawString(data.Texts[i], font, brush, xx + plusX, yy - 1);
                         }

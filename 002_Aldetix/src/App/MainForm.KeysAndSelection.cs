@@ -37,7 +37,7 @@ private void HandleRefreshRequest(object sender, EventArgs e){FocusSender(sender
 private int collapsedLogWidth;
 private void CollapseLog(object sender, EventArgs e){if (collapsedLogWidth > 0){mainSplit.SplitterDistance = collapsedLogWidth;collapsedLogWidth = 0;}
 }
-private void MeasureListItem(object sender, MeasureItemEventArgs e){e.ItemHeight = menuBuilder.Font.Height + 2;
+private void MeasureListItem(object sender, MeasureItemEventArgs e){e.ItemHeight = lbLog.Font.Height + 2;
 }
 /// <summary>
 /// The 40-pixel inset keeps the chart and status log narrower than the map.

@@ -930,7 +930,7 @@ namespace App {
 			dataBindings.MoveFirst();
 			// New entries go to the top, so the oldest bottom entry is dropped once the count
 			// passes the log's entry limit.
-			if (dataBindings.Count > menuBuilder.GetEntryLimit()) {
+			if (dataBindings.Count > lbLog.GetEntryLimit()) {
 				dataBindings.RemoveAt(dataBindings.Count - 1);
 			}
 			commandSetPrimary.ShowMessage(entry.Text(), paletteColors[(int)entry.Level()]);
@@ -949,7 +949,7 @@ namespace App {
 				LogEntry latest = entries[0];
 				commandSetPrimary.ShowMessage(latest.Text(), paletteColors[(int)latest.Level()]);
 			}
-			int start = Math.Min(entries.Count, menuBuilder.GetEntryLimit()) - 1;
+			int start = Math.Min(entries.Count, lbLog.GetEntryLimit()) - 1;
 			for (int i = start; i >= 0; i--) {
 				LogEntry entry = entries[i];
 				dataBindings.Insert(0, entry);
@@ -957,7 +957,7 @@ namespace App {
 					AppLog.Logger.Debug(entry.Text());
 				}
 			}
-			while (dataBindings.Count > menuBuilder.GetEntryLimit()) {
+			while (dataBindings.Count > lbLog.GetEntryLimit()) {
 				dataBindings.RemoveAt(dataBindings.Count - 1);
 			}
 			dataBindings.MoveFirst();

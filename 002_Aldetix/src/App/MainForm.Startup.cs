@@ -246,8 +246,8 @@ namespace App {
 			if (expressionExplorer == null) {
 				expressionExplorer = new ExpressionExplorerForm();
 			}
-			if (menuBuilder.DataSource == null) {
-				menuBuilder.DataSource = dataBindings;
+			if (lbLog.DataSource == null) {
+				lbLog.DataSource = dataBindings;
 			}
 		}
 

@@ -177,7 +177,7 @@ namespace App
 		private ToolStripButton aboutButton;
 		private ToolStripButton settingsButton;
 		private ToolStripSeparator menuSeparatorD;
-		private LogListBox menuBuilder;
+		private LogListBox lbLog;
 		private ToolStripMenuItem theatreMenuItem;
 		private ToolStripSeparator menuSeparatorE;
 		private ToolStripSeparator menuSeparatorF;
