@@ -83,7 +83,7 @@ public class LeaderWindowTests
 {
     static Unit Find(string name) => MainWindow.Get<Country>("country").GetSortedUnits().Find(u => u.Name == name);
 
-    static DataGridView Grid(string name) => MainWindow.Get<LeaderListBox>("treeBuilder").Controls.Find(name, true).OfType<DataGridView>().Single();
+    static DataGridView Grid(string name) => MainWindow.Get<LeaderListBox>("lbLeaders").Controls.Find(name, true).OfType<DataGridView>().Single();
 
     static string Assignment(string leader) => (string)Grid("dgLeaders").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == leader).Cells[6].Value;
 
@@ -129,7 +129,7 @@ public class LeaderWindowTests
         Assert.True(corps.AssignedLeader.IsPlaceholder);
         Assert.Equal("", Assignment("Paul Renn"));
         // With "in command" negated the list shows the free leaders: the last one, assigned, leaves it.
-        CheckBox inCommand = (CheckBox)MainWindow.Get<LeaderListBox>("treeBuilder").Controls.Find("pnFilters", true)[0].Controls[10];
+        CheckBox inCommand = (CheckBox)MainWindow.Get<LeaderListBox>("lbLeaders").Controls.Find("pnFilters", true)[0].Controls[10];
         inCommand.Text = "x";
         inCommand.Checked = true;
         ClickList("Tomas Kell", 6, MouseButtons.Right);
@@ -144,7 +144,7 @@ public class LeaderWindowTests
         MainWindow.Open("ARD");
         MainWindow.Get<TabControl>("tabControl").SelectedTab = MainWindow.Get<TabPage>("mapTab");
         MainWindow.Call("HandleShortcutKey", null, new KeyEventArgs(Keys.Delete));
-        Control buttons = MainWindow.Get<LeaderListBox>("treeBuilder").Controls.Find("pnActions", true)[0];
+        Control buttons = MainWindow.Get<LeaderListBox>("lbLeaders").Controls.Find("pnActions", true)[0];
         AppSettings before = AppSettings.Settings;
         var shown = (before.ShowLeaderListActionButtons, before.ShowMaxLeaderSkill, before.LeaderPortraits, before.KeepSelectedLeaderVisible);
         try

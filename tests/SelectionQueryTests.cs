@@ -218,7 +218,7 @@ public class SelectionTests
         }
         Target("I Corps");
         MainWindow.Call("GoToLeader", null, EventArgs.Empty);
-        Assert.Same(UnitNamed("I Corps"), MainWindow.Get<LeaderListBox>("treeBuilder").SelectedUnit);
+        Assert.Same(UnitNamed("I Corps"), MainWindow.Get<LeaderListBox>("lbLeaders").SelectedUnit);
         TreeNode node = (TreeNode)MainWindow.Call("SearchTree", UnitNamed("1st Army"), MainWindow.Get<TreeView>("formationTree").Nodes);
         MainWindow.Call("OnTreeNodeSelected", null, new TreeViewEventArgs(node, TreeViewAction.Unknown));
         Assert.Empty(Selected());

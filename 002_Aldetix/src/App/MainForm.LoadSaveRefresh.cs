@@ -598,7 +598,7 @@ namespace App {
 				// Clear showing a unit is skipped.
 				scrollToSelection();
 				if (pendingChange != RefreshMode.Clear) {
-					treeBuilder.SelectedUnit = selectedUnits.Count > 0 ? selectedUnits[0] : null;
+					lbLeaders.SelectedUnit = selectedUnits.Count > 0 ? selectedUnits[0] : null;
 				}
 				if (selectedUnits.Count > 0) {
 					// The first selected unit gets Snap and every other one NoSnap, so exactly one
@@ -918,7 +918,7 @@ namespace App {
 			}
 			StatusForm.GetInstance().AppendLine("Building leader table");
 			AppLog.Logger.Info("Building leader table");
-			treeBuilder.DisplayLeaders = country.Leaders;
+			lbLeaders.DisplayLeaders = country.Leaders;
 		}
 
 		// ----

@@ -134,7 +134,7 @@ namespace App {
 				if (unit != null && leader.AssignedUnit == null) {
 					addLogEntry("Removed " + leader.Name + " from {1}", unit, null, LogLevel.Warning);
 				}
-				treeBuilder.OnLeaderChanged(leader);
+				lbLeaders.OnLeaderChanged(leader);
 				handleRefresh(RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.Unsaved);
 			} else {
 				addLogEntry("The rank of " + leader.Name + " was not changed - " + transactionStatus.Label, unit, null, LogLevel.Info);
@@ -158,7 +158,7 @@ namespace App {
 				TaggedReference transactionStatus = unit.ResetLeader();
 				if (transactionStatus.Owner == InternalState.Initial) {
 					actionResult.Changes.Add(new ReportEntry(unit, leader.Name + " was removed from {1}"));
-					treeBuilder.OnLeaderChanged(leader);
+					lbLeaders.OnLeaderChanged(leader);
 				} else {
 					actionResult.Failures.Add(new ReportEntry(unit, leader.Name + " was not removed from {1} - " + transactionStatus.Label));
 				}
@@ -197,8 +197,8 @@ namespace App {
 					if (formerUnit != null) {
 						actionResult.Changes.Add(new ReportEntry(formerUnit, leader.Name + " was removed from {1}"));
 					}
-					treeBuilder.OnLeaderChanged(leader);
-					treeBuilder.OnLeaderChanged(formerLeader);
+					lbLeaders.OnLeaderChanged(leader);
+					lbLeaders.OnLeaderChanged(formerLeader);
 				} else {
 					actionResult.Failures.Add(new ReportEntry(unit, leader.Name + " could not be assigned to {1} (domain, rank or assignment does not allow it)"));
 				}

@@ -239,7 +239,7 @@ namespace App {
 		/// <summary>Shows the target's leader in the leader list.</summary>
 		private void GoToLeader(object sender, EventArgs e) {
 			tabControl.SelectedTab = mapTab;
-			treeBuilder.OnLeaderSelected(absorbTarget.AssignedLeader);
+			lbLeaders.OnLeaderSelected(absorbTarget.AssignedLeader);
 		}
 
 		#endregion

@@ -66,11 +66,11 @@ namespace App {
 		/// </summary>
 		private void applyDisplaySettings() {
 			AppSettings settings = AppSettings.Settings;
-			treeBuilder.IsActionBarVisible = settings.ShowLeaderListActionButtons == YesNoOption.Yes;
-			treeBuilder.ShowMaxColumn = settings.ShowMaxLeaderSkill == YesNoOption.Yes;
-			treeBuilder.ShowPortraitColumn = settings.LeaderPortraits != LeaderPortraitSizes.None;
-			treeBuilder.IconSize = settings.LeaderPortraits == LeaderPortraitSizes.Large ? ViewMode.Detailed : ViewMode.Compact;
-			treeBuilder.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
+			lbLeaders.IsActionBarVisible = settings.ShowLeaderListActionButtons == YesNoOption.Yes;
+			lbLeaders.ShowMaxColumn = settings.ShowMaxLeaderSkill == YesNoOption.Yes;
+			lbLeaders.ShowPortraitColumn = settings.LeaderPortraits != LeaderPortraitSizes.None;
+			lbLeaders.IconSize = settings.LeaderPortraits == LeaderPortraitSizes.Large ? ViewMode.Detailed : ViewMode.Compact;
+			lbLeaders.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
 			Unit.ShowExtended = settings.DisplayTechLevels == YesNoOption.Yes;
 			Unit.ShowDebug = settings.DisplayTechsLevelZero == YesNoOption.Yes;
 			Unit.ShowTooltips = settings.ArmyGroupHQPosition == ArmyGroupHQPosition.Left;
@@ -269,7 +269,7 @@ namespace App {
 		}
 
 		private void refreshLeaderPanel() {
-			treeBuilder.RefreshUnitLeaders();
+			lbLeaders.RefreshUnitLeaders();
 		}
 
 		private void refreshStatus() {

@@ -140,7 +140,7 @@ namespace App
 			this.SearchTree(unit, this.formationTree.Nodes).Text = unit.GetSymbol() + " " + unit.Name;
 			if (unit.AssignedLeader.IsActive)
 			{
-				this.treeBuilder.OnLeaderChanged(unit.AssignedLeader);
+				this.lbLeaders.OnLeaderChanged(unit.AssignedLeader);
 			}
 		}
 
@@ -176,7 +176,7 @@ namespace App
 				if (!oldLeader.IsPlaceholder && unit.AssignedLeader != oldLeader)
 				{
 					this.addLogEntry("Removed " + oldLeader.Name + " from {1}", unit, null, LogLevel.Warning);
-					this.treeBuilder.OnLeaderChanged(oldLeader);
+					this.lbLeaders.OnLeaderChanged(oldLeader);
 				}
 				this.pendingChange = RefreshMode.Replace;
 				this.handleRefresh(RefreshFlags.Tree | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.InfoPanel | RefreshFlags.Layout | RefreshFlags.Unsaved | RefreshFlags.TabTitles);
@@ -389,7 +389,7 @@ namespace App
 				// that leader afterwards.
 				Leader leader = unit.AssignedLeader;
 				transactionStatus.Tag = unit.Disband();
-				this.treeBuilder.OnLeaderChanged(leader);
+				this.lbLeaders.OnLeaderChanged(leader);
 				this.DeselectKilledElement(unit);
 			}
 			return transactionStatus;
@@ -639,12 +639,12 @@ namespace App
 			{
 				this.DeselectKilledElement(transferStatus.source);
 				flags |= (RefreshFlags.Layout | RefreshFlags.Status | RefreshFlags.View | RefreshFlags.View | RefreshFlags.InfoPanel);
-				this.treeBuilder.OnLeaderChanged(transferStatus.sourceParentUnit);
+				this.lbLeaders.OnLeaderChanged(transferStatus.sourceParentUnit);
 			}
 			else if (transferStatus.sourceUpgraded)
 			{
 				flags |= (RefreshFlags.Layout | RefreshFlags.Status | RefreshFlags.View | RefreshFlags.View | RefreshFlags.InfoPanel);
-				this.treeBuilder.OnLeaderChanged(transferStatus.sourceParentUnit);
+				this.lbLeaders.OnLeaderChanged(transferStatus.sourceParentUnit);
 			}
 			else
 			{
@@ -665,11 +665,11 @@ namespace App
 			}
 			if (transferStatus.sourceDone || transferStatus.sourceUpgraded || transferStatus.sourceAutoRankChangeSuccessful)
 			{
-				this.treeBuilder.OnLeaderChanged(transferStatus.sourceParentUnit);
+				this.lbLeaders.OnLeaderChanged(transferStatus.sourceParentUnit);
 			}
 			if (transferStatus.targetAutoRankChangeSuccessful)
 			{
-				this.treeBuilder.OnLeaderChanged(transferStatus.target.AssignedLeader);
+				this.lbLeaders.OnLeaderChanged(transferStatus.target.AssignedLeader);
 			}
 			this.handleRefresh(flags);
 			ActionLog actionResult = new ActionLog("");

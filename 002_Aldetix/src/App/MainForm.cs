@@ -232,7 +232,7 @@ namespace App
 		private TabPage listTab;
 		private TreeView formationTree;
 		private TabPage mapTab;
-		private LeaderListBox treeBuilder;
+		private LeaderListBox lbLeaders;
 		private TabPage detailTab;
 		private FilterEditor.MapView detailView;
 		private Panel optionsPanel;
