@@ -31,7 +31,7 @@ public class SelectionTests
     [InlineData("OnRefreshClicked", null, 10, null)]
     [InlineData("SelectWithSubordinates", "1st Army", 6, "1st Armored Division,1st Army,1st Infantry Division,2nd Infantry Division,Calder Volunteer Division,I Corps")]
     [InlineData("SelectRelatedFormations", "1st Army", 3, "1st Army,Calder Volunteer Division,Home Fleet")]
-    [InlineData("HighlightFormations", "1st Army", 0, "")]
+    [InlineData("ClearSelectionClick", "1st Army", 0, "")]
     [InlineData("SelectTerritories", "I Corps", 10, null)]
     public void TheSelectMenuItemsSelectTheUnitsTheyNameAndShowThemInTheSelectionPanel(string item, string target, int count, string names)
     {

@@ -224,9 +224,9 @@ public class ViewWindowTests : IDisposable
         MainWindow.Open("ARD");
         Click("filterMajorItem");
         // Right-click on Bulk: its next variant; left-click on Geo: Geo; M: the next category, keeping its variant.
-        MainWindow.Call("FilterTwoMouseDown", null, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+        MainWindow.Call("BulkButtonMouseUp", null, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
         Assert.IsType<BreakdownView>(View);
-        MainWindow.Call("FilterThreeMouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        MainWindow.Call("GeoButtonMouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
         Assert.IsType<ProvinceOverlay>(View);
         Assert.True(MainWindow.Get<ToolStripButton>("cutButton").Checked);
         Key(Keys.M);

@@ -288,7 +288,7 @@ namespace App
 			this.contextDeleteItem.Name = "noneClearSelectionToolStripMenuItem";
 			this.contextDeleteItem.Size = new Size(0xd6, 0x16);
 			this.contextDeleteItem.Text = "None (Clear selection)";
-			this.contextDeleteItem.Click += new EventHandler(this.HighlightFormations);
+			this.contextDeleteItem.Click += new EventHandler(this.ClearSelectionClick);
 			this.menuSeparatorK.Name = "toolStripSeparator1";
 			this.menuSeparatorK.Size = new Size(0xd3, 6);
 			this.contextCutItem.Name = "miSelectAll";
@@ -1029,7 +1029,7 @@ namespace App
 			this.ungroupButton.Name = "BtnRebase";
 			this.ungroupButton.Size = new Size(0x24, 0x25);
 			this.ungroupButton.Text = "Rebase to airfield or port";
-			this.ungroupButton.Click += new EventHandler(this.OnHqViewModeSelected);
+			this.ungroupButton.Click += new EventHandler(this.RebaseClick);
 			this.ungroupButton.MouseUp += new MouseEventHandler(this.OnRightClickRebase);
 			this.mergeButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
 			this.mergeButton.Image = (Image) resources.GetObject("BtnRebaseToCarrier.Image");
@@ -1038,7 +1038,7 @@ namespace App
 			this.mergeButton.Name = "BtnRebaseToCarrier";
 			this.mergeButton.Size = new Size(0x24, 0x25);
 			this.mergeButton.Text = "Rebase to Carrier";
-			this.mergeButton.Click += new EventHandler(this.SetViewMode);
+			this.mergeButton.Click += new EventHandler(this.RebaseToCarrierClick);
 			this.mergeButton.MouseUp += new MouseEventHandler(this.HandleRightClick);
 			this.lockButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
 			this.lockButton.Image = (Image) resources.GetObject("BtnExpeditionary.Image");
@@ -1186,7 +1186,7 @@ namespace App
 			this.stopButton.Size = new Size(0x24, 0x24);
 			this.stopButton.Text = "OOB";
 			this.stopButton.ToolTipText = "Toggle layout mode";
-			this.stopButton.MouseUp += new MouseEventHandler(this.FilterOneMouseDown);
+			this.stopButton.MouseUp += new MouseEventHandler(this.OobButtonMouseUp);
 			this.sortButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
 			this.sortButton.Image = (Image) resources.GetObject("BtnBulk.Image");
 			this.sortButton.ImageScaling = ToolStripItemImageScaling.None;
@@ -1194,7 +1194,7 @@ namespace App
 			this.sortButton.Name = "BtnBulk";
 			this.sortButton.Size = new Size(0x24, 0x24);
 			this.sortButton.Text = "Bulk";
-			this.sortButton.MouseUp += new MouseEventHandler(this.FilterTwoMouseDown);
+			this.sortButton.MouseUp += new MouseEventHandler(this.BulkButtonMouseUp);
 			this.cutButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
 			this.cutButton.Image = (Image) resources.GetObject("BtnGeo.Image");
 			this.cutButton.ImageScaling = ToolStripItemImageScaling.None;
@@ -1202,7 +1202,7 @@ namespace App
 			this.cutButton.Name = "BtnGeo";
 			this.cutButton.Size = new Size(0x24, 0x24);
 			this.cutButton.Text = "Geo";
-			this.cutButton.MouseUp += new MouseEventHandler(this.FilterThreeMouseDown);
+			this.cutButton.MouseUp += new MouseEventHandler(this.GeoButtonMouseUp);
 			this.menuSeparatorH.Name = "toolStripSeparator10";
 			this.menuSeparatorH.Size = new Size(6, 0x31);
 			this.zoomOutButton.DisplayStyle = ToolStripItemDisplayStyle.Image;

@@ -787,7 +787,7 @@ namespace App
             RenameUnit(absorbTarget, activeMap);
         }
 
-        private void FilterOneMouseDown(object sender, MouseEventArgs e)
+        private void OobButtonMouseUp(object sender, MouseEventArgs e)
         {
             CancelPickMode();
             if (e.Button == MouseButtons.Left)
@@ -802,7 +802,7 @@ namespace App
             }
         }
 
-        private void FilterTwoMouseDown(object sender, MouseEventArgs e)
+        private void BulkButtonMouseUp(object sender, MouseEventArgs e)
         {
             CancelPickMode();
             if (e.Button == MouseButtons.Left)
@@ -817,7 +817,7 @@ namespace App
             }
         }
 
-        private void FilterThreeMouseDown(object sender, MouseEventArgs e)
+        private void GeoButtonMouseUp(object sender, MouseEventArgs e)
         {
             CancelPickMode();
             if (e.Button == MouseButtons.Left)

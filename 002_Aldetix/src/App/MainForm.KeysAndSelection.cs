@@ -141,7 +141,7 @@ private void SetPinnedUnits(List<Unit> units, bool refresh = true){unitsPinned =
 /// </summary>
 private void ApplyUnitSelectedState(List<Unit> units){foreach (Unit unit in country.GetUnits()){unit.Selected = units.Contains(unit);}
 }
-private void OnHqViewModeSelected(object sender, EventArgs e){SetPickMode(MapViewFilter.Rebase);
+private void RebaseClick(object sender, EventArgs e){SetPickMode(MapViewFilter.Rebase);
 }
 private void OnRightClickRebase(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){RebaseSelectedUnits();}
 }

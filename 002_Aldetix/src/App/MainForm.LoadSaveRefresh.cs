@@ -587,7 +587,7 @@ namespace App {
 				showSupply = true;
 			}
 			if ((flags & RefreshFlags.View) == RefreshFlags.View) {
-				InvokeViewMode_UpdateOrIds();
+				buildView();
 				// The view's selection map shows the units still selected.
 				detailsPanel.SelectionContainer.ClearChildren();
 				detailsPanel.SelectionContainer.AddChildren(selectedUnits);
@@ -802,7 +802,7 @@ namespace App {
 
 		// ----
 
-		private void InvokeViewMode_UpdateOrIds() {
+		private void buildView() {
 			if (currentView == FilterCategory.Standard) {
 				buildStandardView();
 			} else if (currentView == FilterCategory.Detail) {

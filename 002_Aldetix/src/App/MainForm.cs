@@ -530,7 +530,7 @@ namespace App
 			this.selectUnit(lst, addToSelection, true, false, true);
 		}
 		
-		private void HighlightFormations(object sender, System.EventArgs e)
+		private void ClearSelectionClick(object sender, System.EventArgs e)
 		{
 			this.unselectUnit(this.selectedUnits, true);
 		}
@@ -667,7 +667,7 @@ namespace App
 			this.adjustView(this.absorbTarget.Carrier.Superior, OrderKind.Center, true);
 		}
 		
-		private void SetViewMode(object sender, System.EventArgs e)
+		private void RebaseToCarrierClick(object sender, System.EventArgs e)
 		{
 			this.SetPickMode(MapViewFilter.RebaseToCarrier);
 		}
