@@ -28,9 +28,9 @@ public class SelectionTests
     static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Any).GetValue(owner);
 
     [Theory]
-    [InlineData("OnRefreshClicked", null, 10, null)]
+    [InlineData("SelectAllClick", null, 10, null)]
     [InlineData("SelectWithSubordinates", "1st Army", 6, "1st Armored Division,1st Army,1st Infantry Division,2nd Infantry Division,Calder Volunteer Division,I Corps")]
-    [InlineData("SelectRelatedFormations", "1st Army", 3, "1st Army,Calder Volunteer Division,Home Fleet")]
+    [InlineData("SelectSameProvince", "1st Army", 3, "1st Army,Calder Volunteer Division,Home Fleet")]
     [InlineData("ClearSelectionClick", "1st Army", 0, "")]
     [InlineData("SelectTerritories", "I Corps", 10, null)]
     public void TheSelectMenuItemsSelectTheUnitsTheyNameAndShowThemInTheSelectionPanel(string item, string target, int count, string names)
@@ -66,7 +66,7 @@ public class SelectionTests
         Assert.Equal(second, Status(2));
         MainWindow.Call("DoSelectionOfSearchResults", true);
         Assert.Equal(first, Status(2));
-        MainWindow.Call("SelectHistoryItems", null, EventArgs.Empty);
+        MainWindow.Call("SelectSearchResults", null, EventArgs.Empty);
         Assert.Equal(new[] { "1st Infantry Division", "2nd Infantry Division" }, Selected().OrderBy(name => name));
     }
 
@@ -94,7 +94,7 @@ public class SelectionTests
     {
         MainWindow.Open("ARD");
         Target("1st Army");
-        MainWindow.Call("SelectRelatedFormations", null, EventArgs.Empty);
+        MainWindow.Call("SelectSameProvince", null, EventArgs.Empty);
         MainWindow.Call("ToggleUnitFlags", MainWindow.Get<List<Unit>>("selectedUnits"));
         Assert.Equal("3 unit(s) tagged", Status(0));
         MainWindow.Call("selectUnit", UnitNamed("1st Army").AsList(), false, false, false, true);
@@ -181,12 +181,12 @@ public class SelectionTests
         MainWindow.Form.InfoAreaVisible = true;
         try
         {
-            MainWindow.Call("RefreshView");
+            MainWindow.Call("SelectAllUnits");
             Assert.Equal("4 unit(s) selected [eliminated by refinement: 6]", Status(0));
             MainWindow.Call("ToggleInfoArea");
-            MainWindow.Call("RefreshView");
+            MainWindow.Call("SelectAllUnits");
             Assert.Equal(10, Selected().Count);
-            MainWindow.Call("SelectAllVisible", null, EventArgs.Empty);
+            MainWindow.Call("RefineSelection", null, EventArgs.Empty);
             Assert.Equal(4, Selected().Count);
         }
         finally

@@ -92,7 +92,7 @@ public class WindowTests
         try
         {
             MainWindow.ChangeSettings(s => (s.ActionFeedbackDuration, s.LayoutModeMessageDuration, s.InfoMessageDuration) = (100, 60000, 1500));
-            MainWindow.Call("RefreshView");
+            MainWindow.Call("SelectAllUnits");
             MainWindow.Call("addLogEntry", "Done", null, null, LogLevel.Info);
             MainWindow.Get<CommandSet>("StatusLog").SetHint("Click the HQ");
             wait(500);

@@ -294,7 +294,7 @@ namespace App
 			this.contextCutItem.Name = "miSelectAll";
 			this.contextCutItem.Size = new Size(0xd6, 0x16);
 			this.contextCutItem.Text = "All units";
-			this.contextCutItem.Click += new EventHandler(this.OnRefreshClicked);
+			this.contextCutItem.Click += new EventHandler(this.SelectAllClick);
 			this.gridMenuItem.Name = "miSelectAllView";
 			this.gridMenuItem.Size = new Size(0xd6, 0x16);
 			this.gridMenuItem.Text = "All units from this view";
@@ -326,11 +326,11 @@ namespace App
 			this.removeAllItem.Name = "miSelectCargo";
 			this.removeAllItem.Size = new Size(0xd6, 0x16);
 			this.removeAllItem.Text = "CAGs / Cargo";
-			this.removeAllItem.Click += new EventHandler(this.SelectTheatreFormations);
+			this.removeAllItem.Click += new EventHandler(this.SelectCargo);
 			this.contextMergeItem.Name = "miSelectSameProvince";
 			this.contextMergeItem.Size = new Size(0xd6, 0x16);
 			this.contextMergeItem.Text = "Units in the same province";
-			this.contextMergeItem.Click += new EventHandler(this.SelectRelatedFormations);
+			this.contextMergeItem.Click += new EventHandler(this.SelectSameProvince);
 			this.panelToggleItem.Name = "miSelectByTerritory";
 			this.panelToggleItem.Size = new Size(0xd6, 0x16);
 			this.panelToggleItem.Text = "Units by territory";
@@ -338,13 +338,13 @@ namespace App
 			this.viewMenuItem.Name = "miSelectSearch";
 			this.viewMenuItem.Size = new Size(0xd6, 0x16);
 			this.viewMenuItem.Text = "Search results";
-			this.viewMenuItem.Click += new EventHandler(this.SelectHistoryItems);
+			this.viewMenuItem.Click += new EventHandler(this.SelectSearchResults);
 			this.menuSeparatorL.Name = "toolStripSeparator3";
 			this.menuSeparatorL.Size = new Size(0xd3, 6);
 			this.sortOrderItem.Name = "miRefineSelection";
 			this.sortOrderItem.Size = new Size(0xd6, 0x16);
 			this.sortOrderItem.Text = "Refine current selection";
-			this.sortOrderItem.Click += new EventHandler(this.SelectAllVisible);
+			this.sortOrderItem.Click += new EventHandler(this.RefineSelection);
 			this.dividerItem.DropDownItems.AddRange(new ToolStripItem[] { this.dividerEditItem, this.stackItem, this.unlockItem, this.mergeItem, this.hideItem });
 			this.dividerItem.Name = "miGoTo";
 			this.dividerItem.Size = new Size(0x105, 0x16);

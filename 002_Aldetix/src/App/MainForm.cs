@@ -494,7 +494,7 @@ namespace App
 			}
 		}
 		
-		private void SelectRelatedFormations(object sender, System.EventArgs e)
+		private void SelectSameProvince(object sender, System.EventArgs e)
 		{
 			// Candidates come from the whole sorted unit list of the country, then they are
 			// narrowed to those standing in the target's province.
@@ -506,12 +506,12 @@ namespace App
 			this.selectUnit(lst, addToSelection, true, false, true);
 		}
 		
-		private void OnRefreshClicked(object sender, System.EventArgs e)
+		private void SelectAllClick(object sender, System.EventArgs e)
 		{
-			this.RefreshView();
+			this.SelectAllUnits();
 		}
 		
-		private void RefreshView()
+		private void SelectAllUnits()
 		{
 			// Ctrl chooses between refresh modes FL and FN as well as the selection flag.
 			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
@@ -535,7 +535,7 @@ namespace App
 			this.unselectUnit(this.selectedUnits, true);
 		}
 		
-		private void SelectHistoryItems(object sender, System.EventArgs e)
+		private void SelectSearchResults(object sender, System.EventArgs e)
 		{
 			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
 			this.selectUnit(this.selectionHistory.GetResults(), addToSelection, true, false, true);
@@ -591,7 +591,7 @@ namespace App
 			this.selectUnit(list, addToSelection, true, false, true);
 		}
 		
-		private void SelectTheatreFormations(object sender, System.EventArgs e)
+		private void SelectCargo(object sender, System.EventArgs e)
 		{
 			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
 			this.selectUnit(UnitQueries.GetCargo(this.absorbTarget), addToSelection, true, false, true);
@@ -651,7 +651,7 @@ namespace App
 		/// The call is skipped entirely when nothing is selected. Like Backspace, it refines even
 		/// while refinement is switched off.
 		/// </summary>
-		private void SelectAllVisible(object sender, System.EventArgs e)
+		private void RefineSelection(object sender, System.EventArgs e)
 		{
 			if (this.selectedUnits.Count > 0)
 			{
