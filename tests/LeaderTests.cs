@@ -58,7 +58,7 @@ public class LeaderListTests
             form.Controls.Add(list);
             form.Show();
             MainWindow.Open("ARD");
-            list.DisplayLeaders = MainWindow.Get<Country>("formation").Leaders;
+            list.DisplayLeaders = MainWindow.Get<Country>("country").Leaders;
             list.Domain = domain;
             DataGridView grid = list.Controls.Find("dgLeaders", true).OfType<DataGridView>().Single();
             string Rows() => string.Join("|", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value + " " + r.Cells[2].Value));
@@ -72,7 +72,7 @@ public class LeaderListTests
             }
             Assert.Equal(rows, Rows());
             // Leaders set again (the save opened again) get a new filter panel: no box of the old one filters.
-            list.DisplayLeaders = MainWindow.Get<Country>("formation").Leaders;
+            list.DisplayLeaders = MainWindow.Get<Country>("country").Leaders;
             Assert.Equal(all, Rows());
         }
     }
@@ -81,9 +81,9 @@ public class LeaderListTests
 /// <summary>The leader list and the renaming, used in the window as a person does.</summary>
 public class LeaderWindowTests
 {
-    static Unit Find(string name) => MainWindow.Get<Country>("formation").GetSortedUnits().Find(u => u.Name == name);
+    static Unit Find(string name) => MainWindow.Get<Country>("country").GetSortedUnits().Find(u => u.Name == name);
 
-    static DataGridView Grid(string name) => MainWindow.Get<LeaderListBox>("treeBuilder").Controls.Find(name, true).OfType<DataGridView>().Single();
+    static DataGridView Grid(string name) => MainWindow.Get<LeaderListBox>("lbLeaders").Controls.Find(name, true).OfType<DataGridView>().Single();
 
     static string Assignment(string leader) => (string)Grid("dgLeaders").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == leader).Cells[6].Value;
 
@@ -104,7 +104,7 @@ public class LeaderWindowTests
     static ConfigNode SaveAndRead()
     {
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".hoi3");
-        typeof(MainForm).GetField("statusText", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(MainWindow.Form, file);
+        typeof(MainForm).GetField("savePath", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(MainWindow.Form, file);
         MainWindow.Call("saveFile", false);
         ConfigNode save = ConfigReader.Read(file);
         File.Delete(file);
@@ -129,7 +129,7 @@ public class LeaderWindowTests
         Assert.True(corps.AssignedLeader.IsPlaceholder);
         Assert.Equal("", Assignment("Paul Renn"));
         // With "in command" negated the list shows the free leaders: the last one, assigned, leaves it.
-        CheckBox inCommand = (CheckBox)MainWindow.Get<LeaderListBox>("treeBuilder").Controls.Find("pnFilters", true)[0].Controls[10];
+        CheckBox inCommand = (CheckBox)MainWindow.Get<LeaderListBox>("lbLeaders").Controls.Find("pnFilters", true)[0].Controls[10];
         inCommand.Text = "x";
         inCommand.Checked = true;
         ClickList("Tomas Kell", 6, MouseButtons.Right);
@@ -144,7 +144,7 @@ public class LeaderWindowTests
         MainWindow.Open("ARD");
         MainWindow.Get<TabControl>("tabControl").SelectedTab = MainWindow.Get<TabPage>("mapTab");
         MainWindow.Call("HandleShortcutKey", null, new KeyEventArgs(Keys.Delete));
-        Control buttons = MainWindow.Get<LeaderListBox>("treeBuilder").Controls.Find("pnActions", true)[0];
+        Control buttons = MainWindow.Get<LeaderListBox>("lbLeaders").Controls.Find("pnActions", true)[0];
         AppSettings before = AppSettings.Settings;
         var shown = (before.ShowLeaderListActionButtons, before.ShowMaxLeaderSkill, before.LeaderPortraits, before.KeepSelectedLeaderVisible);
         try
@@ -285,7 +285,7 @@ public class LeaderWindowTests
     public void AutoRenamingGivesTheDivisionsTheirFiltersNamesInOrderAndAsksBeforeRenamingAProtectedName()
     {
         MainWindow.Open("ARD");
-        List<Unit> divisions = MainWindow.Get<Country>("formation").GetSortedUnits().FindAll(u => u.Formation == FormationType.division);
+        List<Unit> divisions = MainWindow.Get<Country>("country").GetSortedUnits().FindAll(u => u.Formation == FormationType.division);
         Unit calder = Find("Calder Volunteer Division");
         calder.SetName("Calder Volunteers..");
         MainWindow.Call("SelectUnitList", divisions, true);

@@ -16,7 +16,7 @@ public class SelectionTests
 {
     const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-    static Unit UnitNamed(string name) => MainWindow.Get<Country>("formation").GetSortedUnits().Find(unit => unit.Name == name);
+    static Unit UnitNamed(string name) => MainWindow.Get<Country>("country").GetSortedUnits().Find(unit => unit.Name == name);
 
     static List<string> Selected() => MainWindow.Get<List<Unit>>("selectedUnits").ConvertAll(unit => unit.Name);
 
@@ -28,10 +28,10 @@ public class SelectionTests
     static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Any).GetValue(owner);
 
     [Theory]
-    [InlineData("OnRefreshClicked", null, 10, null)]
+    [InlineData("SelectAllClick", null, 10, null)]
     [InlineData("SelectWithSubordinates", "1st Army", 6, "1st Armored Division,1st Army,1st Infantry Division,2nd Infantry Division,Calder Volunteer Division,I Corps")]
-    [InlineData("SelectRelatedFormations", "1st Army", 3, "1st Army,Calder Volunteer Division,Home Fleet")]
-    [InlineData("HighlightFormations", "1st Army", 0, "")]
+    [InlineData("SelectSameProvince", "1st Army", 3, "1st Army,Calder Volunteer Division,Home Fleet")]
+    [InlineData("ClearSelectionClick", "1st Army", 0, "")]
     [InlineData("SelectTerritories", "I Corps", 10, null)]
     public void TheSelectMenuItemsSelectTheUnitsTheyNameAndShowThemInTheSelectionPanel(string item, string target, int count, string names)
     {
@@ -66,7 +66,7 @@ public class SelectionTests
         Assert.Equal(second, Status(2));
         MainWindow.Call("DoSelectionOfSearchResults", true);
         Assert.Equal(first, Status(2));
-        MainWindow.Call("SelectHistoryItems", null, EventArgs.Empty);
+        MainWindow.Call("SelectSearchResults", null, EventArgs.Empty);
         Assert.Equal(new[] { "1st Infantry Division", "2nd Infantry Division" }, Selected().OrderBy(name => name));
     }
 
@@ -79,7 +79,7 @@ public class SelectionTests
     {
         MainWindow.Open("ARD");
         var search = new EntitySearch();
-        search.Search(MainWindow.Get<Country>("formation").GetOrderedUnits(), new HashSet<DisplayMode> { field }, text);
+        search.Search(MainWindow.Get<Country>("country").GetOrderedUnits(), new HashSet<DisplayMode> { field }, text);
         List<Unit> results = search.GetResults();
         Assert.Equal(found, results.ConvertAll(unit => unit.Name).OrderBy(name => name));
         Assert.Null(search.Current());
@@ -94,7 +94,7 @@ public class SelectionTests
     {
         MainWindow.Open("ARD");
         Target("1st Army");
-        MainWindow.Call("SelectRelatedFormations", null, EventArgs.Empty);
+        MainWindow.Call("SelectSameProvince", null, EventArgs.Empty);
         MainWindow.Call("ToggleUnitFlags", MainWindow.Get<List<Unit>>("selectedUnits"));
         Assert.Equal("3 unit(s) tagged", Status(0));
         MainWindow.Call("selectUnit", UnitNamed("1st Army").AsList(), false, false, false, true);
@@ -109,7 +109,7 @@ public class SelectionTests
         Assert.Equal(new[] { "Calder Volunteer Division", "Home Fleet" }, Selected().OrderBy(name => name));
         MainWindow.Call("OnClearTagsClicked", null, EventArgs.Empty);
         Assert.Equal("2 unit(s) untagged", Status(0));
-        Assert.Empty(UnitQueries.GetFlaggedUnits(MainWindow.Get<Country>("formation").GetSortedUnits()));
+        Assert.Empty(UnitQueries.GetFlaggedUnits(MainWindow.Get<Country>("country").GetSortedUnits()));
     }
     [Fact]
     public void AClickOnACardSelectsItsUnitAndABoxTheUnitsWhoseCardsItTouches()
@@ -135,10 +135,10 @@ public class SelectionTests
         press(Keys.Control | Keys.A);
         Assert.Equal(10, Selected().Count);
         press(Keys.X);
-        Unit first = MainWindow.Get<Country>("formation").GetSortedUnits()[0];
+        Unit first = MainWindow.Get<Country>("country").GetSortedUnits()[0];
         Assert.Equal(new[] { first.Name }, Selected());
         press(Keys.Next);
-        Assert.Equal(new[] { UnitQueries.FindNeighbour(MainWindow.Get<Country>("formation").GetSortedUnits(), first, false, false).Name }, Selected());
+        Assert.Equal(new[] { UnitQueries.FindNeighbour(MainWindow.Get<Country>("country").GetSortedUnits(), first, false, false).Name }, Selected());
         press(Keys.Delete);
         Assert.Empty(Selected());
         press(Keys.F12);
@@ -150,7 +150,7 @@ public class SelectionTests
     {
         MainWindow.Open("ARD");
         MainWindow.Call("ShowDeployPanel");
-        var quick = MainWindow.Get<ExpressionExplorerForm>("mapRegion");
+        var quick = MainWindow.Get<ExpressionExplorerForm>("expressionExplorer");
         Action<string> type = text => quick.GetType().GetMethod("OnExpressionChanged", Any).Invoke(quick, new object[] { null, text });
         type("form(div)");
         quick.SelectMatches(false);
@@ -181,12 +181,12 @@ public class SelectionTests
         MainWindow.Form.InfoAreaVisible = true;
         try
         {
-            MainWindow.Call("RefreshView");
+            MainWindow.Call("SelectAllUnits");
             Assert.Equal("4 unit(s) selected [eliminated by refinement: 6]", Status(0));
             MainWindow.Call("ToggleInfoArea");
-            MainWindow.Call("RefreshView");
+            MainWindow.Call("SelectAllUnits");
             Assert.Equal(10, Selected().Count);
-            MainWindow.Call("SelectAllVisible", null, EventArgs.Empty);
+            MainWindow.Call("RefineSelection", null, EventArgs.Empty);
             Assert.Equal(4, Selected().Count);
         }
         finally
@@ -218,7 +218,7 @@ public class SelectionTests
         }
         Target("I Corps");
         MainWindow.Call("GoToLeader", null, EventArgs.Empty);
-        Assert.Same(UnitNamed("I Corps"), MainWindow.Get<LeaderListBox>("treeBuilder").SelectedUnit);
+        Assert.Same(UnitNamed("I Corps"), MainWindow.Get<LeaderListBox>("lbLeaders").SelectedUnit);
         TreeNode node = (TreeNode)MainWindow.Call("SearchTree", UnitNamed("1st Army"), MainWindow.Get<TreeView>("formationTree").Nodes);
         MainWindow.Call("OnTreeNodeSelected", null, new TreeViewEventArgs(node, TreeViewAction.Unknown));
         Assert.Empty(Selected());

@@ -19,7 +19,7 @@ public class WindowTests
         MainWindow.Open("ARD");
         Assert.True(File.Exists(Path.Combine(AssetLoader.GetStoragePath(), "fs_default.xml")));
         Assert.NotEmpty(FilterManager.Filters);
-        Country country = MainWindow.Get<Country>("formation");
+        Country country = MainWindow.Get<Country>("country");
         Assert.Equal("ARD", country.CountryTag);
         // The order of battle built from the save: the theatre chain down to the brigades, leader, capital.
         Unit theatre = country.GetUnitPool().Single(u => u.Formation == FormationType.theatre);
@@ -35,7 +35,7 @@ public class WindowTests
 
         MainWindow.Answer("ARD");
         MainWindow.Call("selectCountry");
-        Assert.Same(country, MainWindow.Get<Country>("formation"));
+        Assert.Same(country, MainWindow.Get<Country>("country"));
     }
 
     [Fact]
@@ -60,7 +60,7 @@ public class WindowTests
     {
         MainWindow.Start();
         SplitContainer panes = MainWindow.Get<SplitContainer>("mainSplit");
-        Control log = MainWindow.Get<Control>("menuBuilder");
+        Control log = MainWindow.Get<Control>("lbLog");
         Action<string> mouse = name => typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(log, new object[] { EventArgs.Empty });
         int width = panes.SplitterDistance;
         YesNoOption expand = AppSettings.Settings.ExpandLogOnMouseOver;
@@ -92,7 +92,7 @@ public class WindowTests
         try
         {
             MainWindow.ChangeSettings(s => (s.ActionFeedbackDuration, s.LayoutModeMessageDuration, s.InfoMessageDuration) = (100, 60000, 1500));
-            MainWindow.Call("RefreshView");
+            MainWindow.Call("SelectAllUnits");
             MainWindow.Call("addLogEntry", "Done", null, null, LogLevel.Info);
             MainWindow.Get<CommandSet>("StatusLog").SetHint("Click the HQ");
             wait(500);

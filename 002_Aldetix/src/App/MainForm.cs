@@ -50,9 +50,9 @@ namespace App
 		private static int availableWidth;
 		private static int initialWidth;
 		private static float[] widthRatios;
-		private SettingsForm layoutData;
-		private FilterForm itemLayout;
-		private ExpressionExplorerForm mapRegion;
+		private SettingsForm settingsForm;
+		private FilterForm filterForm;
+		private ExpressionExplorerForm expressionExplorer;
 		private DrawSurface drawSurface;
 		private IMapHost mapHost;
 		private List<Unit> selectedUnits = new List<Unit>();
@@ -64,7 +64,7 @@ namespace App
 		internal static CommandSet commandSetPrimary;
 		internal static CommandSet commandSetSecondary;
 		internal static CommandSet StatusLog;
-		internal static List<LogEntry> units = new List<LogEntry>();
+		internal static List<LogEntry> logEntries = new List<LogEntry>();
 		private TabPage tabGeneral;
 		private TabPage tabOrders;
 		private TabPage tabMoves;
@@ -94,10 +94,10 @@ namespace App
 		private bool isBusy;
 		private Unit absorbTarget;
 		private FormationMarker hitResult;
-		private string statusText;
-		private ConfigNode leftPanel;
-		private Country formation;
-		private ConfigNode rightPanel;
+		private string savePath;
+		private ConfigNode saveRoot;
+		private Country country;
+		private ConfigNode countryNode;
 		private string latestVersion;
 		private bool showTerritories;
 		private bool showUnits;
@@ -177,7 +177,7 @@ namespace App
 		private ToolStripButton aboutButton;
 		private ToolStripButton settingsButton;
 		private ToolStripSeparator menuSeparatorD;
-		private LogListBox menuBuilder;
+		private LogListBox lbLog;
 		private ToolStripMenuItem theatreMenuItem;
 		private ToolStripSeparator menuSeparatorE;
 		private ToolStripSeparator menuSeparatorF;
@@ -232,7 +232,7 @@ namespace App
 		private TabPage listTab;
 		private TreeView formationTree;
 		private TabPage mapTab;
-		private LeaderListBox treeBuilder;
+		private LeaderListBox lbLeaders;
 		private TabPage detailTab;
 		private FilterEditor.MapView detailView;
 		private Panel optionsPanel;
@@ -366,10 +366,10 @@ namespace App
 				this.displayListItem.Checked = Unit.DisplayMode == Unit.DisplayMode2.StrengthOrganisation;
 				this.displayDetailItem.Checked = Unit.DisplayMode == Unit.DisplayMode2.SuppliesFuel;
 				this.displayCompactItem.Checked = Unit.DisplayMode == Unit.DisplayMode2.Attack;
-				// flag is true when the menu opened on lastMap. That view hides gridMenuItem and
+				// onLastMap is true when the menu opened on lastMap. That view hides gridMenuItem and
 				// is the only one that shows passiveItem.
-				bool flag = this.activeMap == this.lastMap;
-				this.gridMenuItem.Visible = !flag;
+				bool onLastMap = this.activeMap == this.lastMap;
+				this.gridMenuItem.Visible = !onLastMap;
 				this.showPanelItem.Enabled = this.checkedFormations.Count > 0;
 				this.findNextItem.Visible = false;
 				if (this.absorbTarget != null)
@@ -464,7 +464,7 @@ namespace App
 					this.panelToggleItem.Visible = true;
 					this.removeItem.Visible = false;
 					this.removeAllItem.Visible = false;
-					this.menuSeparatorE.Visible = !flag;
+					this.menuSeparatorE.Visible = !onLastMap;
 					this.contextMoveItem.Visible = false;
 					this.contextSelectItem.Visible = false;
 					this.contextAttackItem.Visible = false;
@@ -482,7 +482,7 @@ namespace App
 					this.menuSeparatorJ.Visible = this.currentView == FilterCategory.Overlay;
 					this.collapseItem.Visible = this.currentView == FilterCategory.Overlay;
 					this.groupItem.Visible = this.currentView != FilterCategory.Standard;
-					this.passiveItem.Visible = flag;
+					this.passiveItem.Visible = onLastMap;
 					this.contextBreakItem.Visible = true;
 					this.contextHideItem.Visible = true;
 					this.contextShowItem.Visible = true;
@@ -494,57 +494,57 @@ namespace App
 			}
 		}
 		
-		private void SelectRelatedFormations(object sender, System.EventArgs e)
+		private void SelectSameProvince(object sender, System.EventArgs e)
 		{
 			// Candidates come from the whole sorted unit list of the country, then they are
 			// narrowed to those standing in the target's province.
-			List<Unit> lst = this.formation.GetSortedUnits();
+			List<Unit> lst = this.country.GetSortedUnits();
 			lst = UnitQueries.InProvince(lst, this.absorbTarget.CurrentProvince);
 			// Holding Ctrl while clicking is passed on as selectUnit's addToSelection. Every select handler
 			// below reads the key state the same way, at the moment of the click.
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(lst, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(lst, addToSelection, true, false, true);
 		}
 		
-		private void OnRefreshClicked(object sender, System.EventArgs e)
+		private void SelectAllClick(object sender, System.EventArgs e)
 		{
-			this.RefreshView();
+			this.SelectAllUnits();
 		}
 		
-		private void RefreshView()
+		private void SelectAllUnits()
 		{
 			// Ctrl chooses between refresh modes FL and FN as well as the selection flag.
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(this.formation.GetSortedUnits(), flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(this.country.GetSortedUnits(), addToSelection, true, false, true);
 			// pendingChange is set before the refresh call so the refresh can read it.
-			this.pendingChange = flag ? RefreshMode.Append : RefreshMode.Replace;
+			this.pendingChange = addToSelection ? RefreshMode.Append : RefreshMode.Replace;
 			// The view is built anew with an empty selection panel: Selection fills it again.
 			this.handleRefresh(RefreshFlags.View | RefreshFlags.Selection);
 		}
 		
 		private void SelectUnitsInView(object sender, System.EventArgs e)
 		{
-			List<Unit> lst = this.formation.GetSortedUnits();
+			List<Unit> lst = this.country.GetSortedUnits();
 			lst = UnitQueries.InView(lst, this.activeMap);
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(lst, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(lst, addToSelection, true, false, true);
 		}
 		
-		private void HighlightFormations(object sender, System.EventArgs e)
+		private void ClearSelectionClick(object sender, System.EventArgs e)
 		{
 			this.unselectUnit(this.selectedUnits, true);
 		}
 		
-		private void SelectHistoryItems(object sender, System.EventArgs e)
+		private void SelectSearchResults(object sender, System.EventArgs e)
 		{
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(this.selectionHistory.GetResults(), flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(this.selectionHistory.GetResults(), addToSelection, true, false, true);
 		}
 		
 		private void SelectCheckedFormations(object sender, System.EventArgs e)
 		{
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(this.checkedFormations, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(this.checkedFormations, addToSelection, true, false, true);
 		}
 		
 		/// <summary>
@@ -561,8 +561,8 @@ namespace App
 					list.Add(unit);
 				}
 			}
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(list, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(list, addToSelection, true, false, true);
 		}
 		
 		private void SelectUnflaggedFormations(object sender, System.EventArgs e)
@@ -575,8 +575,8 @@ namespace App
 					list.Add(unit);
 				}
 			}
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(list, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(list, addToSelection, true, false, true);
 		}
 		
 		/// <summary>
@@ -587,14 +587,14 @@ namespace App
 		{
 			List<Unit> list = UnitQueries.WithSubordinates(this.absorbTarget.Elements);
 			list.Add(this.absorbTarget);
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(list, flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(list, addToSelection, true, false, true);
 		}
 		
-		private void SelectTheatreFormations(object sender, System.EventArgs e)
+		private void SelectCargo(object sender, System.EventArgs e)
 		{
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(UnitQueries.GetCargo(this.absorbTarget), flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(UnitQueries.GetCargo(this.absorbTarget), addToSelection, true, false, true);
 		}
 		
 		/// <summary>
@@ -603,8 +603,8 @@ namespace App
 		/// </summary>
 		private void SelectParentChain(object sender, System.EventArgs e)
 		{
-			bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-			this.selectUnit(this.absorbTarget.Carrier.Superior.AsList(), flag, true, false, true);
+			bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+			this.selectUnit(this.absorbTarget.Carrier.Superior.AsList(), addToSelection, true, false, true);
 		}
 		
 		/// <summary>
@@ -615,7 +615,7 @@ namespace App
 		{
 			Province province;
 			List<string> list = new List<string>();
-			foreach (Unit unit in this.formation.GetSortedUnits())
+			foreach (Unit unit in this.country.GetSortedUnits())
 			{
 				if (AssetLoader.MapBuilder.provincesById.TryGetValue(unit.CurrentProvince, out province) && !list.Contains(province.Owner))
 				{
@@ -638,10 +638,10 @@ namespace App
 				// The selection changes only when the dialog is confirmed. Cancel leaves it as it was.
 				if (dialog.ShowDialog(this) == DialogResult.OK)
 				{
-					List<Unit> lst = this.formation.GetSortedUnits();
+					List<Unit> lst = this.country.GetSortedUnits();
 					lst = UnitQueries.InTerritories(lst, dialog.SelectedItems(), AssetLoader.MapBuilder.provincesById);
-					bool flag = (Control.ModifierKeys & Keys.Control) == Keys.Control;
-					this.selectUnit(lst, flag, true, false, true);
+					bool addToSelection = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+					this.selectUnit(lst, addToSelection, true, false, true);
 				}
 			}
 		}
@@ -651,7 +651,7 @@ namespace App
 		/// The call is skipped entirely when nothing is selected. Like Backspace, it refines even
 		/// while refinement is switched off.
 		/// </summary>
-		private void SelectAllVisible(object sender, System.EventArgs e)
+		private void RefineSelection(object sender, System.EventArgs e)
 		{
 			if (this.selectedUnits.Count > 0)
 			{
@@ -667,7 +667,7 @@ namespace App
 			this.adjustView(this.absorbTarget.Carrier.Superior, OrderKind.Center, true);
 		}
 		
-		private void SetViewMode(object sender, System.EventArgs e)
+		private void RebaseToCarrierClick(object sender, System.EventArgs e)
 		{
 			this.SetPickMode(MapViewFilter.RebaseToCarrier);
 		}
@@ -711,7 +711,7 @@ namespace App
 		{
 			using (OrderDialog dialog = new OrderDialog())
 			{
-				ActionLog log = dialog.ShowFor(this, UnitQueries.GetElements(this.selectedUnits), this.formation);
+				ActionLog log = dialog.ShowFor(this, UnitQueries.GetElements(this.selectedUnits), this.country);
 				if (log != null)
 				{
 					this.handleRefresh(RefreshFlags.View | RefreshFlags.InfoPanel);

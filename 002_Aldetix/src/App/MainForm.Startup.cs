@@ -66,11 +66,11 @@ namespace App {
 		/// </summary>
 		private void applyDisplaySettings() {
 			AppSettings settings = AppSettings.Settings;
-			treeBuilder.IsActionBarVisible = settings.ShowLeaderListActionButtons == YesNoOption.Yes;
-			treeBuilder.ShowMaxColumn = settings.ShowMaxLeaderSkill == YesNoOption.Yes;
-			treeBuilder.ShowPortraitColumn = settings.LeaderPortraits != LeaderPortraitSizes.None;
-			treeBuilder.IconSize = settings.LeaderPortraits == LeaderPortraitSizes.Large ? ViewMode.Detailed : ViewMode.Compact;
-			treeBuilder.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
+			lbLeaders.IsActionBarVisible = settings.ShowLeaderListActionButtons == YesNoOption.Yes;
+			lbLeaders.ShowMaxColumn = settings.ShowMaxLeaderSkill == YesNoOption.Yes;
+			lbLeaders.ShowPortraitColumn = settings.LeaderPortraits != LeaderPortraitSizes.None;
+			lbLeaders.IconSize = settings.LeaderPortraits == LeaderPortraitSizes.Large ? ViewMode.Detailed : ViewMode.Compact;
+			lbLeaders.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
 			Unit.ShowExtended = settings.DisplayTechLevels == YesNoOption.Yes;
 			Unit.ShowDebug = settings.DisplayTechsLevelZero == YesNoOption.Yes;
 			Unit.ShowTooltips = settings.ArmyGroupHQPosition == ArmyGroupHQPosition.Left;
@@ -206,12 +206,12 @@ namespace App {
 				ShowWaitCursor();
 				status.ClearMessages();
 				status.LogMessage("Reading " + Path.GetFileName(path));
-				leftPanel = ConfigReader.Read(path);
-				statusText = path;
-				ScenarioDates.Load(leftPanel);
-				IdCounters.Load(leftPanel);
-				ConfigParser.Save = leftPanel;
-				AssetLoader.MapBuilder.ApplyProvinceData(leftPanel);
+				saveRoot = ConfigReader.Read(path);
+				savePath = path;
+				ScenarioDates.Load(saveRoot);
+				IdCounters.Load(saveRoot);
+				ConfigParser.Save = saveRoot;
+				AssetLoader.MapBuilder.ApplyProvinceData(saveRoot);
 				PathSettings.Settings.LastFile = path;
 				PathSettings.Save();
 				status.ShowStatus(-1);
@@ -223,41 +223,41 @@ namespace App {
 				ShowDefaultCursor();
 				Enabled = true;
 			}
-			if (formation != null && CountryLoader.FindCountryNode(leftPanel, formation.CountryTag) != null) {
+			if (country != null && CountryLoader.FindCountryNode(saveRoot, country.CountryTag) != null) {
 				showUnits = false;
-				loadCountry(formation.CountryTag);
+				loadCountry(country.CountryTag);
 			} else {
 				selectCountry();
 			}
 		}
 
 		private void OnRefreshMapRequested(object sender, EventArgs e) {
-			if (leftPanel != null) {
+			if (saveRoot != null) {
 				selectCountry();
 			}
 		}
 
 		/// <summary>Creates, once, the windows that the main window hands units to, and binds the log.</summary>
 		private void ensureInitialized() {
-			if (itemLayout == null) {
-				itemLayout = new FilterForm();
-				itemLayout.BindFilterSet(new FilterGrid());
+			if (filterForm == null) {
+				filterForm = new FilterForm();
+				filterForm.BindFilterSet(new FilterGrid());
 			}
-			if (mapRegion == null) {
-				mapRegion = new ExpressionExplorerForm();
+			if (expressionExplorer == null) {
+				expressionExplorer = new ExpressionExplorerForm();
 			}
-			if (menuBuilder.DataSource == null) {
-				menuBuilder.DataSource = dataBindings;
+			if (lbLog.DataSource == null) {
+				lbLog.DataSource = dataBindings;
 			}
 		}
 
 		private void updateTitle() {
 			string title = AssetLoader.AppAcronym;
-			if (statusText != null) {
-				title += " - " + Path.GetFileName(statusText);
+			if (savePath != null) {
+				title += " - " + Path.GetFileName(savePath);
 			}
-			if (formation != null) {
-				title += " - " + formation.CountryTag;
+			if (country != null) {
+				title += " - " + country.CountryTag;
 			}
 			Text = hasUnsavedChanges ? title + " *" : title;
 		}
@@ -269,12 +269,12 @@ namespace App {
 		}
 
 		private void refreshLeaderPanel() {
-			treeBuilder.RefreshUnitLeaders();
+			lbLeaders.RefreshUnitLeaders();
 		}
 
 		private void refreshStatus() {
-			if (formation != null) {
-				StatusLog.SetInfo("Manpower left: " + formation.GetManpower().ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+			if (country != null) {
+				StatusLog.SetInfo("Manpower left: " + country.GetManpower().ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 			}
 			updateTitle();
 		}
@@ -291,7 +291,7 @@ namespace App {
 		/// <summary>"Debug Action": the cards show every technology level, not only those above 0, or stop.</summary>
 		private void RunDebugAction(object sender, EventArgs e) {
 			Unit.ShowDebug = !Unit.ShowDebug;
-			Unit.PrepareAll(formation.GetOrderedUnits());
+			Unit.PrepareAll(country.GetOrderedUnits());
 			handleRefresh(RefreshFlags.View);
 		}
 

@@ -20,8 +20,8 @@ namespace App {
 
 		private void ShowDeployPanel() {
 			ensureInitialized();
-			if (!mapRegion.Visible) {
-				mapRegion.ShowFor(formation.GetSortedUnits(), formation, itemLayout, new ExpressionExplorerForm.SelectionCallback((picked, addToSelection) => selectUnit(picked, addToSelection, true, false, true)), this);
+			if (!expressionExplorer.Visible) {
+				expressionExplorer.ShowFor(country.GetSortedUnits(), country, filterForm, new ExpressionExplorerForm.SelectionCallback((picked, addToSelection) => selectUnit(picked, addToSelection, true, false, true)), this);
 			}
 		}
 
@@ -119,7 +119,7 @@ namespace App {
 
 		internal void DoSearch() {
 			if (mapHost.ShowDialog(this) == DialogResult.OK) {
-				selectionHistory.Search(formation.GetOrderedUnits(), mapHost.SearchFields(), mapHost.SearchText());
+				selectionHistory.Search(country.GetOrderedUnits(), mapHost.SearchFields(), mapHost.SearchText());
 				DoSelectionOfSearchResults(false);
 				updateSelectedUnitsUI();
 			}
@@ -174,22 +174,22 @@ namespace App {
 			}
 		}
 
-		private void loadCountry(string fileName) {
+		private void loadCountry(string countryTag) {
 			StatusForm dialog = StatusForm.GetInstance();
 			try {
 				ShowWaitCursor();
 
-				AppLog.Logger.Info("Parsing country data for " + fileName);
+				AppLog.Logger.Info("Parsing country data for " + countryTag);
 
-				rightPanel = CountryLoader.FindCountryNode(leftPanel, fileName);
+				countryNode = CountryLoader.FindCountryNode(saveRoot, countryTag);
 
 				OperationalAreas.Rebuild();
 
-				// Units of the previously loaded formation are finalized before it is replaced by
+				// Units of the previously loaded country are finalized before it is replaced by
 				// setUpCountry below.
-				if (formation != null) {
-					AppLog.Logger.Debug("Reembarking units for " + formation.countryConfig.Code);
-					formation.FinalizeUnits();
+				if (country != null) {
+					AppLog.Logger.Debug("Reembarking units for " + country.countryConfig.Code);
+					country.FinalizeUnits();
 				}
 
 				dialog.CenterOnForm(this);
@@ -197,32 +197,32 @@ namespace App {
 				// Four progress steps follow, one after each background stage and one after the
 				// GUI reset.
 				dialog.SetProgressRange(1, 4);
-				// setUpCountry assigns formation, so the ResetUnitLinks delegate below must be
-				// built after this call returns, or it would bind to the old formation.
+				// setUpCountry assigns country, so the ResetUnitLinks delegate below must be
+				// built after this call returns, or it would bind to the old country.
 				BackgroundTask.Run(new BackgroundTask.Work(setUpCountry));
 				dialog.StepProgress();
 
-				AppLog.Logger.Debug("Disembarking units for " + rightPanel.Code);
-				BackgroundTask.Run(new BackgroundTask.Work(formation.ResetUnitLinks));
+				AppLog.Logger.Debug("Disembarking units for " + countryNode.Code);
+				BackgroundTask.Run(new BackgroundTask.Work(country.ResetUnitLinks));
 				dialog.StepProgress();
 				BackgroundTask.Run(new BackgroundTask.Work(fillLeaderListing));
 				dialog.StepProgress();
 
-				AssetLoader.MapBuilder.IndexByController(formation);
+				AssetLoader.MapBuilder.IndexByController(country);
 
 				dialog.LogMessage("Initializing GUI");
 				// Selection, list items and log bindings from the previous country are dropped
 				// before the full refresh below rebuilds every view.
 				selectedUnits.Clear();
-				units.Clear();
+				logEntries.Clear();
 				dataBindings.ResetBindings(false);
 				if (primaryMap == null) {
 					primaryMap = secondaryMap;
 				}
 				SetPinnedUnits(null, false);
 				pendingChange = RefreshMode.Replace;
-				if (mapRegion != null) {
-					mapRegion.ClearUnits();
+				if (expressionExplorer != null) {
+					expressionExplorer.ClearUnits();
 				}
 				handleRefresh(RefreshFlags.Selection | RefreshFlags.Tree | RefreshFlags.Search | RefreshFlags.View | RefreshFlags.Maps | RefreshFlags.ModeRefresh);
 				dialog.ShowStatus(-1);
@@ -239,12 +239,12 @@ namespace App {
 		}
 
 		private void setUpCountry() {
-			StatusForm.GetInstance().LogMessage("Setting up country " + rightPanel.Code);
+			StatusForm.GetInstance().LogMessage("Setting up country " + countryNode.Code);
 			Unit.StrictLeaders = AppSettings.Settings.StopOnUndefinedLeaders == YesNoOption.Yes;
 			Unit.ShowLeaders = AppSettings.Settings.DeployRequiresConnectionToCapital == RuleEnforcement.Strict;
-			formation = new Country(rightPanel);
-			AssetLoader.ApplyTechnologyLevels(formation);
-			formation.SetCapacity(AppSettings.Settings.MaximumRegiments);
+			country = new Country(countryNode);
+			AssetLoader.ApplyTechnologyLevels(country);
+			country.SetCapacity(AppSettings.Settings.MaximumRegiments);
 			StatusForm.GetInstance().ShowStatus(-1);
 		}
 
@@ -359,7 +359,7 @@ namespace App {
 
 		private void updateTabTitles() {
 			setTabText(selectedTab, "Selected (" + selectedUnits.Count + ")");
-			setTabText(detailTab, "Undeployed (" + formation.Units.Count + ")");
+			setTabText(detailTab, "Undeployed (" + country.Units.Count + ")");
 			if (currentView == FilterCategory.Standard && primarySort == FilterMode.Hierarchy) {
 				HierarchyView view = (HierarchyView)detailsPanel;
 				setTabText(tabGeneral, "Theatres (" + view.Theatres.Children().Count + ")");
@@ -405,7 +405,7 @@ namespace App {
 
 			// Grouping nodes are filled during the walk but attached after it, so they always
 			// appear below the formation roots.
-			buildTreeFormation(formation.GetUnitPool(), formationTree.Nodes, independantLandUnitTreeNode, airTreeNode, navalTreeNode, independantBrigTreeNode);
+			buildTreeFormation(country.GetUnitPool(), formationTree.Nodes, independantLandUnitTreeNode, airTreeNode, navalTreeNode, independantBrigTreeNode);
 
 			formationTree.Nodes.Add(independantTreeNode);
 			independantTreeNode.Nodes.Add(independantLandUnitTreeNode);
@@ -447,12 +447,12 @@ namespace App {
 
 		private void selectCountry() {
 			using (SelectionDialog<string> dialog = new SelectionDialog<string>()) {
-				dialog.Setup("Select country", CountryLoader.GetCountryTags(leftPanel), InternalSettings.Settings.LastCountry, false, true, formation != null);
+				dialog.Setup("Select country", CountryLoader.GetCountryTags(saveRoot), InternalSettings.Settings.LastCountry, false, true, country != null);
 				if (dialog.ShowDialog(this) == DialogResult.OK) {
 					string countryTag = dialog.SelectedItem();
 					// Reloads when showUnits is set or a different country tag is chosen; picking the
 					// loaded country again does nothing.
-					if (showUnits || !formation.CountryTag.Equals(countryTag)) {
+					if (showUnits || !country.CountryTag.Equals(countryTag)) {
 						showUnits = false;
 						InternalSettings.Settings.LastCountry = countryTag;
 						InternalSettings.Save();
@@ -465,42 +465,42 @@ namespace App {
 		private void saveFile(bool askForFileName) {
 			if (askForFileName) {
 				saveDialog.InitialDirectory = AssetLoader.ModSelector.SaveGamesPath;
-				saveDialog.FileName = statusText;
+				saveDialog.FileName = savePath;
 				if (saveDialog.ShowDialog(this) == DialogResult.Cancel) {
 					return;
 				}
-				statusText = saveDialog.FileName;
+				savePath = saveDialog.FileName;
 			}
 			StatusForm dialog = StatusForm.GetInstance();
 			try {
 				Enabled = false;
 				ShowWaitCursor();
-				int lineCount = leftPanel.CountLines();
+				int lineCount = saveRoot.CountLines();
 				dialog.SetWindowText("Saving ...");
 				dialog.SetProgressRange(100, lineCount);
 				dialog.ClearMessages();
 				dialog.CenterOnForm(this);
 				// Units are finalized before writing and their links reset afterwards, the same
 				// pairing used when loading a country.
-				formation.FinalizeUnits();
+				country.FinalizeUnits();
 				// The existing file is moved aside before writing, so only a file already on disk
 				// is backed up.
-				if (AppSettings.Settings.BackupFiles == YesNoOption.Yes && File.Exists(statusText)) {
+				if (AppSettings.Settings.BackupFiles == YesNoOption.Yes && File.Exists(savePath)) {
 					backupFile();
 				}
 				StatusForm.GetInstance().LogMessage("Saving");
 				BackgroundTask.Run(new BackgroundTask.Work(writeSaveFile));
 				StatusForm.GetInstance().ShowStatus(-1);
-				formation.ResetUnitLinks();
+				country.ResetUnitLinks();
 				markSaved();
-				StatusLog.SetText("Saved file as " + statusText);
+				StatusLog.SetText("Saved file as " + savePath);
 				updateTitle();
 			} catch (Exception exception) {
-				AppLog.Logger.ErrorException("Saving " + statusText + " failed", exception);
-				MessageBox.Show(this, "Saving " + statusText + " failed.", "Saving failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				AppLog.Logger.ErrorException("Saving " + savePath + " failed", exception);
+				MessageBox.Show(this, "Saving " + savePath + " failed.", "Saving failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			} finally {
 				// The last file path is stored even when saving fails.
-				PathSettings.Settings.LastFile = statusText;
+				PathSettings.Settings.LastFile = savePath;
 				PathSettings.Save();
 				ShowDefaultCursor();
 				Enabled = true;
@@ -516,15 +516,15 @@ namespace App {
 				// Only digits of the local date and time strings are kept, so separators from the
 				// culture never reach the file name.
 				string timestamp = digitsOnly(DateTime.Now.ToShortDateString()) + "_" + digitsOnly(DateTime.Now.ToLongTimeString());
-				backupPath = Path.Combine(Path.GetDirectoryName(statusText), Path.GetFileNameWithoutExtension(statusText) + "_ART_" + timestamp + Path.GetExtension(statusText));
+				backupPath = Path.Combine(Path.GetDirectoryName(savePath), Path.GetFileNameWithoutExtension(savePath) + "_ART_" + timestamp + Path.GetExtension(savePath));
 				if (File.Exists(backupPath)) {
 					Thread.Sleep(500);
 				}
 			} while (File.Exists(backupPath));
 			// Move, not copy: the original file no longer exists until writeSaveFile creates it
 			// again.
-			File.Move(statusText, backupPath);
-			StatusForm.GetInstance().AppendLine("Backed up " + statusText + " to " + backupPath + ".");
+			File.Move(savePath, backupPath);
+			StatusForm.GetInstance().AppendLine("Backed up " + savePath + " to " + backupPath + ".");
 		}
 
 		public void ShowWaitCursor() {
@@ -556,7 +556,7 @@ namespace App {
 		}
 
 		private void writeSaveFile() {
-			SaveWriter.Write(statusText, leftPanel.Root, new ProgressCallback(StatusForm.GetInstance().SetProgressValue), 100);
+			SaveWriter.Write(savePath, saveRoot.Root, new ProgressCallback(StatusForm.GetInstance().SetProgressValue), 100);
 		}
 
 		// ----
@@ -574,12 +574,12 @@ namespace App {
 			}
 			if ((flags & RefreshFlags.Areas) == RefreshFlags.Areas) {
 				OperationalAreas.Rebuild();
-				foreach (Unit theatre in UnitQueries.FilterByType(formation.GetUnitPool(), FormationType.theatre)) {
+				foreach (Unit theatre in UnitQueries.FilterByType(country.GetUnitPool(), FormationType.theatre)) {
 					theatre.UpdateBackColor();
 				}
 			}
 			if ((flags & RefreshFlags.Highlights) == RefreshFlags.Highlights) {
-				foreach (Unit unit in formation.GetOrderedUnits()) {
+				foreach (Unit unit in country.GetOrderedUnits()) {
 					unit.ShowBadges = false;
 				}
 			}
@@ -587,7 +587,7 @@ namespace App {
 				showSupply = true;
 			}
 			if ((flags & RefreshFlags.View) == RefreshFlags.View) {
-				InvokeViewMode_UpdateOrIds();
+				buildView();
 				// The view's selection map shows the units still selected.
 				detailsPanel.SelectionContainer.ClearChildren();
 				detailsPanel.SelectionContainer.AddChildren(selectedUnits);
@@ -598,7 +598,7 @@ namespace App {
 				// Clear showing a unit is skipped.
 				scrollToSelection();
 				if (pendingChange != RefreshMode.Clear) {
-					treeBuilder.SelectedUnit = selectedUnits.Count > 0 ? selectedUnits[0] : null;
+					lbLeaders.SelectedUnit = selectedUnits.Count > 0 ? selectedUnits[0] : null;
 				}
 				if (selectedUnits.Count > 0) {
 					// The first selected unit gets Snap and every other one NoSnap, so exactly one
@@ -802,7 +802,7 @@ namespace App {
 
 		// ----
 
-		private void InvokeViewMode_UpdateOrIds() {
+		private void buildView() {
 			if (currentView == FilterCategory.Standard) {
 				buildStandardView();
 			} else if (currentView == FilterCategory.Detail) {
@@ -813,7 +813,7 @@ namespace App {
 		}
 
 		private void buildStandardView() {
-			Unit.PrepareAll(formation.GetUnits());
+			Unit.PrepareAll(country.GetUnits());
 			if (primarySort == FilterMode.Hierarchy) {
 				detailsPanel = new HierarchyView(createViewContext(), createSymbolSheet());
 			} else {
@@ -824,16 +824,16 @@ namespace App {
 
 		private MapViewContext createViewContext() {
 			MapViewContext context = new MapViewContext();
-			// With pinned units only they reach the view; new lists are built and the formation
+			// With pinned units only they reach the view; new lists are built and the country's
 			// lists stay untouched.
 			if (unitsPinned) {
-				context.AllElements = onlyShowEnabled(formation.GetSortedUnits());
-				context.VisibleElements = onlyShowEnabled(formation.GetUnitPool());
+				context.AllElements = onlyShowEnabled(country.GetSortedUnits());
+				context.VisibleElements = onlyShowEnabled(country.GetUnitPool());
 			} else {
-				context.AllElements = formation.GetSortedUnits();
-				context.VisibleElements = formation.GetUnitPool();
+				context.AllElements = country.GetSortedUnits();
+				context.VisibleElements = country.GetUnitPool();
 			}
-			context.SelectedElements = formation.Units;
+			context.SelectedElements = country.Units;
 			context.PrimaryFilter = defaultStance;
 			context.SecondaryFilter = lastStance;
 			context.TertiaryFilter = dragMode;
@@ -878,7 +878,7 @@ namespace App {
 		}
 
 		private void buildDetailView() {
-			Unit.PrepareAll(formation.GetUnits());
+			Unit.PrepareAll(country.GetUnits());
 			switch (detailMode) {
 				case FilterMode.Summary:
 					detailsPanel = new SummaryView(createViewContext(), createSymbolSheet());
@@ -897,7 +897,7 @@ namespace App {
 		}
 
 		private void buildOverlayView() {
-			Unit.PrepareAll(formation.GetUnits());
+			Unit.PrepareAll(country.GetUnits());
 			detailsPanel = new ProvinceOverlay(createViewContext(), createSymbolSheet());
 			showSupply = false;
 			commandSetSecondary.SetText("Mode: " + modeNames[(int)secondarySort]);
@@ -918,7 +918,7 @@ namespace App {
 			}
 			StatusForm.GetInstance().AppendLine("Building leader table");
 			AppLog.Logger.Info("Building leader table");
-			treeBuilder.DisplayLeaders = formation.Leaders;
+			lbLeaders.DisplayLeaders = country.Leaders;
 		}
 
 		// ----
@@ -930,7 +930,7 @@ namespace App {
 			dataBindings.MoveFirst();
 			// New entries go to the top, so the oldest bottom entry is dropped once the count
 			// passes the log's entry limit.
-			if (dataBindings.Count > menuBuilder.GetEntryLimit()) {
+			if (dataBindings.Count > lbLog.GetEntryLimit()) {
 				dataBindings.RemoveAt(dataBindings.Count - 1);
 			}
 			commandSetPrimary.ShowMessage(entry.Text(), paletteColors[(int)entry.Level()]);
@@ -949,7 +949,7 @@ namespace App {
 				LogEntry latest = entries[0];
 				commandSetPrimary.ShowMessage(latest.Text(), paletteColors[(int)latest.Level()]);
 			}
-			int start = Math.Min(entries.Count, menuBuilder.GetEntryLimit()) - 1;
+			int start = Math.Min(entries.Count, lbLog.GetEntryLimit()) - 1;
 			for (int i = start; i >= 0; i--) {
 				LogEntry entry = entries[i];
 				dataBindings.Insert(0, entry);
@@ -957,7 +957,7 @@ namespace App {
 					AppLog.Logger.Debug(entry.Text());
 				}
 			}
-			while (dataBindings.Count > menuBuilder.GetEntryLimit()) {
+			while (dataBindings.Count > lbLog.GetEntryLimit()) {
 				dataBindings.RemoveAt(dataBindings.Count - 1);
 			}
 			dataBindings.MoveFirst();
@@ -1009,8 +1009,8 @@ namespace App {
 		}
 
 		private void clearHighlights() {
-			List<Unit> allUnits = formation.GetSortedUnits();
-			// Units no longer in the formation are skipped but still dropped from the list by the
+			List<Unit> allUnits = country.GetSortedUnits();
+			// Units no longer in the country are skipped but still dropped from the list by the
 			// Clear below.
 			foreach (Unit unit in checkedFormations) {
 				if (allUnits.Contains(unit)) {
