@@ -6,7 +6,7 @@ using FilterEditor;
 
 namespace App
 {
-	/// <summary>Unit members for the edits of the order of battle (issue 10).</summary>
+	/// <summary>Unit members for the edits of the order of battle.</summary>
 	public partial class Unit
 	{
 		private static float lastManpowerUsed;
