@@ -83,8 +83,8 @@ namespace App
 		private Dictionary<string, MapLabel> techLevels;
 		private int techLevelCount;
 		internal double Distance;
-		internal static float[] MaxReadiness;
-		internal static float[] MaxReadinessFallback;
+		internal static float[] MaxSpeed;
+		internal static float[] MaxRange;
 		public bool ShowDetails;
 		public bool ShowBadges;
 		public bool ShowNames;
@@ -1450,8 +1450,8 @@ namespace App
 			// Bar widths scale each unit against the per-domain maxima filled by CalculateMaxima,
 			// which must run first; a domain whose maximum stayed 0 divides by zero and the
 			// float-to-int cast of the resulting infinity or NaN gives an undefined bar width.
-			speedBar = (int)(speed / MaxReadiness[(int)Domain] * AssetLoader.CounterSizeSmall.Width);
-			rangeBar = (int)(range / MaxReadinessFallback[(int)Domain] * AssetLoader.CounterSizeSmall.Width);
+			speedBar = (int)(speed / MaxSpeed[(int)Domain] * AssetLoader.CounterSizeSmall.Width);
+			rangeBar = (int)(range / MaxRange[(int)Domain] * AssetLoader.CounterSizeSmall.Width);
 		}
 
 		internal void UpdateFormationPerformanceBars()
@@ -2189,18 +2189,18 @@ namespace App
 
 		internal static void CalculateMaxima(List<Unit> units)
 		{
-			MaxReadiness = new float[3];
-			MaxReadinessFallback = new float[3];
+			MaxSpeed = new float[3];
+			MaxRange = new float[3];
 			foreach (Unit current in units)
 			{
 				int index = (int)current.Domain;
-				if (current.range > MaxReadinessFallback[index])
+				if (current.range > MaxRange[index])
 				{
-					MaxReadinessFallback[index] = current.range;
+					MaxRange[index] = current.range;
 				}
-				if (current.speed > MaxReadiness[index])
+				if (current.speed > MaxSpeed[index])
 				{
-					MaxReadiness[index] = current.speed;
+					MaxSpeed[index] = current.speed;
 				}
 			}
 		}
