@@ -67,7 +67,7 @@ namespace App {
 		private void ApplyUnitName(Unit unit, string text) {
 			// The window does not block the main one: by now the unit may be gone, or another
 			// country loaded.
-			if (unit.IsDeleted || unit.Ruleset != formation) {
+			if (unit.IsDeleted || unit.Country != formation) {
 				return;
 			}
 			AppLog.Logger.Debug("Action:ApplyUnitName (" + unit.Name + "," + text + ")");

@@ -27,7 +27,7 @@ namespace App
 			Point point = this.detailMap.PointToScreen(new Point((this.detailMap.Width - context.Dialog.Width) / 2, (this.detailMap.Height - context.Dialog.Height) / 2));
 			// The name is applied through context.OnNameAccepted when the user accepts, not when
 			// this method returns.
-			context.Dialog.Show(this, "Rename " + context.Unit.Name, context.Unit.Name, Aldetix.Hoi3.Art.Filters2.FilterManager.getNameAndTemplateFromAll(context.Unit.Ruleset.CountryTag, context.Unit.Formation), point, true, true);
+			context.Dialog.Show(this, "Rename " + context.Unit.Name, context.Unit.Name, Aldetix.Hoi3.Art.Filters2.FilterManager.getNameAndTemplateFromAll(context.Unit.Country.CountryTag, context.Unit.Formation), point, true, true);
 		}
 
 		/// <summary>

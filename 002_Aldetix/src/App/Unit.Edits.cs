@@ -41,10 +41,10 @@ namespace App
 				return;
 			}
 			float needed = (UnitType.ScaleX - Strength) / UnitType.ScaleX * UnitType.ScaleY;
-			float available = Ruleset.GetManpower();
+			float available = Country.GetManpower();
 			float used = needed <= available ? needed : available;
 			float strength = Strength + (needed > 0f ? (UnitType.ScaleX - Strength) * used / needed : UnitType.ScaleX - Strength);
-			Ruleset.SetManpower(available - used);
+			Country.SetManpower(available - used);
 			lastManpowerUsed = used;
 			SetValue("strength", strength.ToString("0.000", CultureInfo.InvariantCulture));
 			LoadStrength();

@@ -26,7 +26,7 @@ namespace App
 		internal const float SpeedFactor = 2f;
 
 		#region Fields
-		internal readonly Country Ruleset;
+		internal readonly Country Country;
 		internal ConfigNode Data;
 		internal ConfigNode Plan;
 		internal List<Unit> Elements;
@@ -111,7 +111,7 @@ namespace App
 		{
 			Data = data;
 			Superior = superior;
-			Ruleset = country;
+			Country = country;
 			LoadName();
 			LoadFormationType();
 			LoadUnitType();
@@ -342,7 +342,7 @@ namespace App
 				result.Label = "Element is already part of target";
 				result.Owner = InternalState.Loaded;
 			}
-			else if (target != null && target.Units.Count >= Ruleset.GetCapacity(Domain))
+			else if (target != null && target.Units.Count >= Country.GetCapacity(Domain))
 			{
 				result.Label = "No room left in target";
 			}
@@ -544,7 +544,7 @@ namespace App
 				string id = parent.setElements[0].Value;
 				string type = parent.setElements[1].Value;
 
-				foreach (Unit current in Ruleset.GetSortedUnits())
+				foreach (Unit current in Country.GetSortedUnits())
 				{
 					if (id == current.Id && type == current.IdType)
 					{
@@ -619,8 +619,8 @@ namespace App
 			bool isLand = Domain == RecruitMode.Auto;
 			// The connection check runs only while ShowLeaders is on; otherwise every province
 			// counts as connected.
-			bool connected = !ShowLeaders || map.FindRoute(Ruleset.ActingCapital, provinceId, RecruitMode.Auto, Ruleset.CountryTag).Count > 0;
-			bool controlled = province.Controller.Equals(Ruleset.CountryTag);
+			bool connected = !ShowLeaders || map.FindRoute(Country.ActingCapital, provinceId, RecruitMode.Auto, Country.CountryTag).Count > 0;
+			bool controlled = province.Controller.Equals(Country.CountryTag);
 			bool landOk = !isLand || (!province.IsSea && connected);
 			bool isAir = Domain == RecruitMode.AutoAlt;
 			bool airOk = !isAir || province.HasAirBase;
@@ -633,7 +633,7 @@ namespace App
 			{
 				if (!controlled)
 				{
-					result.Label = "Target province is not controlled by " + Ruleset.CountryTag;
+					result.Label = "Target province is not controlled by " + Country.CountryTag;
 				}
 				else if (!landOk)
 				{
@@ -1561,7 +1561,7 @@ namespace App
 				}
 				if ((styles & 16) == 16)
 				{
-					CombinedArmsBonus += Ruleset.ManpowerBonus;
+					CombinedArmsBonus += Country.ManpowerBonus;
 				}
 			}
 
@@ -1619,7 +1619,7 @@ namespace App
 				}
 				else
 				{
-					unit.Ruleset.RemoveUnit(unit);
+					unit.Country.RemoveUnit(unit);
 				}
 				Elements.Add(unit);
 				unit.Superior = this;
@@ -1660,8 +1660,8 @@ namespace App
 				Unit previous = Superior;
 				Superior.Elements.Remove(this);
 				Superior = null;
-				Ruleset.AddUnit(this);
-				Data.MoveTo(Ruleset.countryConfig);
+				Country.AddUnit(this);
+				Data.MoveTo(Country.countryConfig);
 				UpdateTheatre();
 				UpdateDistance();
 				Invalidate(true);
@@ -1695,7 +1695,7 @@ namespace App
 					// Leaving theatre level: the territory registry is rebuilt from the remaining
 					// theatres before this one is removed from it. A theatre has no superior, so it
 					// and its subtree are left without a theatre.
-					TerritoryRegistry.Initialize(UnitQueries.FilterByType(Ruleset.GetUnitPool(), FormationType.theatre));
+					TerritoryRegistry.Initialize(UnitQueries.FilterByType(Country.GetUnitPool(), FormationType.theatre));
 					TerritoryRegistry.UnregisterCountry(this);
 					SetTheatre(null);
 				}
@@ -1769,11 +1769,11 @@ namespace App
 			}
 			else if (IsNew)
 			{
-				Ruleset.Units.Remove(this);
+				Country.Units.Remove(this);
 			}
 			else
 			{
-				Ruleset.RemoveUnit(this);
+				Country.RemoveUnit(this);
 			}
 
 			// New units are removed through their parent node's list; loaded units remove their
@@ -1785,7 +1785,7 @@ namespace App
 			else
 			{
 				Data.detach();
-				Ruleset.MarkDirty();
+				Country.MarkDirty();
 			}
 
 			Data = null;
@@ -1848,7 +1848,7 @@ namespace App
 			// Refund scales the element's cost by its strength share: strength 2 of 3 with cost 6
 			// returns 4 manpower.
 			refund += Strength / UnitType.ScaleX * UnitType.ScaleY;
-			Country country = Ruleset;
+			Country country = Country;
 			// Each element adds its refund to manpower once here; Disband sums the same amounts
 			// only as its return value.
 			country.SetManpower(country.GetManpower() + refund);
@@ -1882,9 +1882,9 @@ namespace App
 					{
 						node = SaveTemplates.CreateFleet(Superior.rebaseProvince.ToString(CultureInfo.InvariantCulture), Superior.rebaseProvince.ToString());
 					}
-					target = new Unit(node, null, Ruleset);
-					Ruleset.AddUnit(target);
-					Ruleset.countryConfig.addEl(node);
+					target = new Unit(node, null, Country);
+					Country.AddUnit(target);
+					Country.countryConfig.addEl(node);
 					// A CAG split off from a group on a carrier starts its new group on the same
 					// carrier, so the carrier's cargo list stays complete.
 					if (UnitType.HasOverlay && Superior.Carrier != null)
@@ -2210,7 +2210,7 @@ namespace App
 		private void CalculateRank()
 		{
 			List<LabelGroup> groups;
-			if (UnitType.Relations.TryGetValue(Ruleset.CountryTag, out groups))
+			if (UnitType.Relations.TryGetValue(Country.CountryTag, out groups))
 			{
 				int best = 0;
 				for (int i = 0; i < groups.Count; i++)
@@ -2277,7 +2277,7 @@ namespace App
 			}
 			else
 			{
-				Ruleset.RemoveUnit(this);
+				Country.RemoveUnit(this);
 			}
 			// The carrier becomes the new superior; Carrier must be set, so this path is only
 			// valid for a unit that is currently embarked.
@@ -2295,7 +2295,7 @@ namespace App
 			}
 			else
 			{
-				Ruleset.RemoveUnit(this);
+				Country.RemoveUnit(this);
 			}
 			Superior = Carrier;
 			Carrier.Elements.Add(this);
@@ -2330,8 +2330,8 @@ namespace App
 				return;
 			}
 			Superior = null;
-			Ruleset.AddUnit(this);
-			Data.MoveTo(Ruleset.countryConfig);
+			Country.AddUnit(this);
+			Data.MoveTo(Country.countryConfig);
 		}
 
 		private void EmbarkOnCarrier(Unit newSuperior)
@@ -2352,8 +2352,8 @@ namespace App
 				return;
 			}
 			Superior = null;
-			Ruleset.AddUnit(this);
-			Data.MoveTo(Ruleset.countryConfig);
+			Country.AddUnit(this);
+			Data.MoveTo(Country.countryConfig);
 		}
 
 		internal static int Compare(Unit first, Unit second)
@@ -2445,7 +2445,7 @@ namespace App
 		{
 			if (!IsExpeditionary)
 			{
-				return Ruleset.CountryTag;
+				return Country.CountryTag;
 			}
 			return ExpeditionaryOwner;
 		}

@@ -101,7 +101,7 @@ namespace FilterEditor
             ret.addEl(CreateIdNode("id", IdCounters.NextTheatreId(), IdCounters.DefaultTheatreId()));
             ret.addEl(CreateProvinces());
             ret.addEl(CreateIdNode("unit", unit.Id, IdCounters.DefaultId()));
-            ret.addEl(new ConfigNode("country", "\""+unit.Ruleset.CountryTag+"\""));
+            ret.addEl(new ConfigNode("country", "\""+unit.Country.CountryTag+"\""));
             ret.addEl(new ConfigNode("hot", "no"));
             return ret;
         }
@@ -180,8 +180,8 @@ namespace FilterEditor
             ret.addEl(new ConfigNode("duration", duration.ToString(CultureInfo.InvariantCulture)));
             ret.addEl(new ConfigNode("progress", "0.000"));
             ret.addEl(new ConfigNode("status", "1.000"));
-            ret.addEl(new ConfigNode("country", unit.Ruleset.CountryTag));
-            ret.addEl(new ConfigNode("builder", unit.Ruleset.CountryTag));
+            ret.addEl(new ConfigNode("country", unit.Country.CountryTag));
+            ret.addEl(new ConfigNode("builder", unit.Country.CountryTag));
             // The unit under construction gets its own new id, apart from the construction id
             // above.
             ret.addEl(CreateIdNode("unit", IdCounters.NextId(), IdCounters.DefaultId()));

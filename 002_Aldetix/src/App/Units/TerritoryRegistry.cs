@@ -17,7 +17,7 @@ internal class TerritoryRegistry
         provinceMappings.Clear();
         // Uses the first unit's ruleset, so the list must not be empty. Units with no matching
         // area get a new, empty one.
-        List<ConfigNode> theatres = units[0].Ruleset.aiNode.getAllFields("area_theatre");
+        List<ConfigNode> theatres = units[0].Country.aiNode.getAllFields("area_theatre");
         foreach (Unit unit in units)
         {
             ConfigNode area = findElementForUnit(unit, theatres);
@@ -132,7 +132,7 @@ internal class TerritoryRegistry
     internal static void RegisterCountry(Unit selectedUnit)
     {
         ConfigNode air = SaveTemplates.CreateAreaTheatre(selectedUnit);
-        selectedUnit.Ruleset.aiNode.addEl(air);
+        selectedUnit.Country.aiNode.addEl(air);
         provinceMappings.Add(selectedUnit, new TerritorySet(air));
     }
     internal static void UnregisterCountry(Unit selectedUnit)
