@@ -204,7 +204,6 @@ namespace App
 		internal static readonly Pen MagentaPen = new Pen(Brushes.Magenta, 2);
 		internal static Pen WhitePen = new Pen(Brushes.White, 2);
 		internal static readonly Pen BlackPen = Pens.Black;
-		internal static readonly Pen BlackPen2 = Pens.Black;
 
 		internal static readonly Brush BlackBrush = Brushes.Black;
 		internal static readonly Brush BlueBrush = Brushes.Blue;

@@ -232,13 +232,13 @@ namespace App.Units
                 }
                 int y = top - (((int)textSize.Height) / 2);
                 y -= 2;
-                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                graphics.DrawLines(Unit.BlackPen, new Point[] { 
                                             new Point(x, y), 
                                             new Point(x + 6, y) });
-                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                graphics.DrawLines(Unit.BlackPen, new Point[] { 
                                             new Point(x, y),
                                             new Point(x + 3, y - 3) });
-                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                graphics.DrawLines(Unit.BlackPen, new Point[] { 
                                             new Point(x, y), 
                                             new Point(x + 3, y + 3) });
                 // The text is measured with UnderlineFont but drawn with SmallFont, so the
@@ -267,13 +267,13 @@ namespace App.Units
                 int x = left + (this.Level() - 6);
                 int y = top - (((int)textSize.Height) / 2);
                 y -= 2;
-                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                graphics.DrawLines(Unit.BlackPen, new Point[] { 
                                             new Point(x, y), 
                                             new Point(x + 6, y) });
-                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                graphics.DrawLines(Unit.BlackPen, new Point[] { 
                                             new Point(x + 6, y),
                                             new Point((x + 6) - 3, y - 3) });
-                graphics.DrawLines(Unit.BlackPen2, new Point[] { 
+                graphics.DrawLines(Unit.BlackPen, new Point[] { 
                                             new Point(x + 6, y), 
                                             new Point((x + 6) - 3, y + 3) });
 
