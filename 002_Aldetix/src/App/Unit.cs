@@ -240,7 +240,7 @@ namespace App
 			// Types 2 to 4 can be HQs under this unit, and only if they are lower than this unit's
 			// own type.
 			bool isHqLevel = (int)type > 1 && (int)type < 5;
-			bool isLower = (int)formationType > (int)type;
+			bool isLower = formationType > type;
 			// A theatre has no limit; other HQs accept at most five land elements unless the
 			// setting is Relaxed.
 			bool hasRoom = formationType == FormationType.theatre || AppSettings.Settings.HQSubordinateLimits == RuleEnforcement.Relaxed || CountElements(RecruitMode.Auto) < 5;
@@ -297,11 +297,11 @@ namespace App
 			TaggedReference result = new TaggedReference();
 			result.Owner = InternalState.Loading;
 
-			if ((int)Formation < (int)lowest || (int)Formation > (int)highest)
+			if (Formation < lowest || Formation > highest)
 			{
 				result.Label = "Cannot change HQ level - not an HQ";
 			}
-			else if ((int)type < (int)lowest || (int)type > (int)highest)
+			else if (type < lowest || type > highest)
 			{
 				result.Label = "Cannot change HQ level - invalid level";
 			}
@@ -405,7 +405,7 @@ namespace App
 				bool isLandHq = GetDomain() == RecruitMode.Auto && (int)formationType > 1;
 				// Air or naval formations can attach to any land HQ; land formations need a
 				// strictly lower type number.
-				bool isHigher = unit.GetDomain() != RecruitMode.Auto || (int)formationType > (int)unit.formationType;
+				bool isHigher = unit.GetDomain() != RecruitMode.Auto || formationType > unit.formationType;
 				// The five-element limit applies only in the strict setting, never to a theatre,
 				// and only when a land unit is being attached.
 				bool isFull = (int)AppSettings.Settings.HQSubordinateLimits == 0 &&
@@ -1707,7 +1707,7 @@ namespace App
 				}
 				// Formation order by type number: a unit that is now at or above its superior's
 				// level is detached, and elements at or above the new level are detached too.
-				if (Superior != null && (int)formationType >= (int)Superior.formationType)
+				if (Superior != null && formationType >= Superior.formationType)
 				{
 					Detach();
 				}
@@ -1715,7 +1715,7 @@ namespace App
 				List<Unit> elements = new List<Unit>(Elements);
 				foreach (Unit element in elements)
 				{
-					if ((int)element.formationType >= (int)formationType)
+					if (element.formationType >= formationType)
 					{
 						element.Detach();
 					}
@@ -2144,7 +2144,7 @@ namespace App
 
 			foreach (Unit current in units)
 			{
-				list.Add((IUnitRecord)current.Slots[index]);
+				list.Add(current.Slots[index]);
 			}
 
 			return list;
@@ -2360,11 +2360,11 @@ namespace App
 			// Higher formation types sort first; ties are broken by unit reference height, or by
 			// theatre and then by data-node hash, so the order is stable in a run but can change
 			// between runs.
-			if ((int)first.formationType > (int)second.formationType)
+			if (first.formationType > second.formationType)
 			{
 				return -1;
 			}
-			if ((int)first.formationType < (int)second.formationType)
+			if (first.formationType < second.formationType)
 			{
 				return 1;
 			}
