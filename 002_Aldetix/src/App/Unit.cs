@@ -408,7 +408,7 @@ namespace App
 				bool isHigher = unit.GetDomain() != RecruitMode.Auto || formationType > unit.formationType;
 				// The five-element limit applies only in the strict setting, never to a theatre,
 				// and only when a land unit is being attached.
-				bool isFull = (int)AppSettings.Settings.HQSubordinateLimits == 0 &&
+				bool isFull = AppSettings.Settings.HQSubordinateLimits == RuleEnforcement.Strict &&
 					formationType != FormationType.theatre &&
 					CountElements(RecruitMode.Auto) >= 5 &&
 					unit.GetDomain() == RecruitMode.Auto;
@@ -1188,7 +1188,7 @@ namespace App
 			}
 			// Types 0, wing and ship are single elements; all other types are formations holding
 			// Units and Elements.
-			IsUnit = (int)formationType == 0 || formationType == FormationType.wing || formationType == FormationType.ship;
+			IsUnit = formationType == FormationType.regiment || formationType == FormationType.wing || formationType == FormationType.ship;
 		}
 
 		internal string GetLeaderId()
@@ -2428,7 +2428,7 @@ namespace App
 				return new List<Unit>(new Unit[] { this });
 			}
 			// Any non-zero target type returns the element units; type 0 returns sub-formations.
-			if ((int)targetType != 0)
+			if (targetType != EvalTargetType.Unit)
 			{
 				return Units;
 			}
@@ -3289,7 +3289,7 @@ namespace App
 			Dictionary<FormationType, int> counts = new Dictionary<FormationType, int>();
 			foreach (Unit current in Elements)
 			{
-				if ((int)current.formationType != 0)
+				if (current.formationType != FormationType.regiment)
 				{
 					FormationType key = current.IsSingleDivision() ? current.formationType - 1 : current.formationType;
 					int count;
