@@ -384,11 +384,9 @@ namespace App
         {
             List<IUnitRecord> result = new List<IUnitRecord>();
 
-            long flg;
             foreach (IUnitRecord t in elems)
             {
-                flg = t.Timestamp();
-                if ((flg & 1L) > 0)
+                if ((t.Timestamp() & 1L) > 0)
                 {
                     result.Add(t);
                 }

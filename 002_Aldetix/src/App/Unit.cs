@@ -1847,10 +1847,9 @@ namespace App
 			// Refund scales the element's cost by its strength share: strength 2 of 3 with cost 6
 			// returns 4 manpower.
 			refund += Strength / UnitType.ScaleX * UnitType.ScaleY;
-			Country country = Country;
 			// Each element adds its refund to manpower once here; Disband sums the same amounts
 			// only as its return value.
-			country.SetManpower(country.GetManpower() + refund);
+			Country.SetManpower(Country.GetManpower() + refund);
 			return refund;
 		}
 
@@ -2531,8 +2530,7 @@ namespace App
 
 		private void EnsureCard(TerrainKind format)
 		{
-			Size size = CardSizes[(int)format];
-			EnsureCard(format, size);
+			EnsureCard(format, CardSizes[(int)format]);
 		}
 
 		private void EnsureCard(TerrainKind format, Size size)
@@ -2559,7 +2557,6 @@ namespace App
 			{
 				// The detail card grows by one text line per shown tech level plus a heading line.
 				height = size.Height + (rows + 1) * SmallFont.Height + 16;
-				EnsureCard(TerrainKind.Plains, new Size(size.Width, height));
 			}
 			else
 			{
