@@ -2783,22 +2783,22 @@ namespace App
 				Rectangle layoutRectangle = new Rectangle(2, 2, size.Width - flagWidth - 2, (int)nameSize.Height);
 				graphics.DrawString(name, SmallFont, BlackBrush, layoutRectangle);
 
-				Rectangle rectangle = new Rectangle(2, layoutRectangle.Bottom + 2, layoutRectangle.Width, layoutRectangle.Height);
-				DrawLeaderName(graphics, rectangle);
+				Rectangle leaderRect = new Rectangle(2, layoutRectangle.Bottom + 2, layoutRectangle.Width, layoutRectangle.Height);
+				DrawLeaderName(graphics, leaderRect);
 				Bitmap bitmap = GetMirroredMarker(false);
-				graphics.DrawImage(bitmap, size.Width - bitmap.Width - 2, rectangle.Top);
-				Rectangle rectangle2 = new Rectangle(2, rectangle.Bottom + 2, PortraitSize.Width, PortraitSize.Height);
+				graphics.DrawImage(bitmap, size.Width - bitmap.Width - 2, leaderRect.Top);
+				Rectangle portraitRect = new Rectangle(2, leaderRect.Bottom + 2, PortraitSize.Width, PortraitSize.Height);
 				// A single division's portrait is inset by 4 and 5 pixels on each side to mark it
 				// apart from HQ portraits.
-				Rectangle destRect = IsSingleDivision() ? new Rectangle(rectangle2.Left + portraitInset.Width, rectangle2.Top + portraitInset.Height, rectangle2.Width - 2 * portraitInset.Width, rectangle2.Height - 2 * portraitInset.Height) : rectangle2;
+				Rectangle destRect = IsSingleDivision() ? new Rectangle(portraitRect.Left + portraitInset.Width, portraitRect.Top + portraitInset.Height, portraitRect.Width - 2 * portraitInset.Width, portraitRect.Height - 2 * portraitInset.Height) : portraitRect;
 				CardBounds[5] = destRect;
 				graphics.DrawImage(leader.GetPortrait(), destRect);
-				int y = rectangle2.Top;
-				rectangle2 = DrawLeaderTraits(graphics, TerrainKind.MountainAlt, rectangle2, (float)y, leader.TraitsImage);
+				int y = portraitRect.Top;
+				portraitRect = DrawLeaderTraits(graphics, TerrainKind.MountainAlt, portraitRect, (float)y, leader.TraitsImage);
 				y += leader.FullTraitsImage.Height + 1;
-				DrawUnitGrid(graphics, new Point(rectangle2.Right + 1, y), TerrainKind.MountainAlt);
+				DrawUnitGrid(graphics, new Point(portraitRect.Right + 1, y), TerrainKind.MountainAlt);
 				int x = size.Width - bitmap.Width - AssetLoader.InfoAreaIcons[ExperienceLevel].Width - 4;
-				y = rectangle2.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
+				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
 				DrawBars(graphics, x, y + 1);
 				DrawStatusIcons(graphics, x, y);
 				DrawCorners(graphics, TerrainKind.MountainAlt);
@@ -2836,28 +2836,28 @@ namespace App
 				}
 
 				// Formation name
-				Rectangle rectangle = new Rectangle(2, 2, width - flagWidth - 2, (int)nameSize.Height);
-				graphics.DrawString(name, SmallFont, BlackBrush, rectangle);
+				Rectangle nameRect = new Rectangle(2, 2, width - flagWidth - 2, (int)nameSize.Height);
+				graphics.DrawString(name, SmallFont, BlackBrush, nameRect);
 
 				// Leader name
-				Rectangle rectangle2 = new Rectangle(2, rectangle.Bottom + gap, rectangle.Width, rectangle.Height);
-				DrawLeaderName(graphics, rectangle2);
+				Rectangle leaderRect = new Rectangle(2, nameRect.Bottom + gap, nameRect.Width, nameRect.Height);
+				DrawLeaderName(graphics, leaderRect);
 
 				Bitmap bitmap = GetMirroredMarker(false);
-				graphics.DrawImage(bitmap, width - bitmap.Width - 2, rectangle2.Top);
+				graphics.DrawImage(bitmap, width - bitmap.Width - 2, leaderRect.Top);
 
 				// Leader portrait
-				Rectangle rectangle3 = new Rectangle(2, rectangle2.Bottom + gap, PortraitSize.Width, PortraitSize.Height);
-				Rectangle destRect = IsSingleDivision() ? new Rectangle(rectangle3.Left + portraitInset.Width, rectangle3.Top + portraitInset.Height, rectangle3.Width - 2 * portraitInset.Width, rectangle3.Height - 2 * portraitInset.Height) : rectangle3;
+				Rectangle portraitRect = new Rectangle(2, leaderRect.Bottom + gap, PortraitSize.Width, PortraitSize.Height);
+				Rectangle destRect = IsSingleDivision() ? new Rectangle(portraitRect.Left + portraitInset.Width, portraitRect.Top + portraitInset.Height, portraitRect.Width - 2 * portraitInset.Width, portraitRect.Height - 2 * portraitInset.Height) : portraitRect;
 				CardBounds[6] = destRect;
 				graphics.DrawImage(leader.GetPortrait(), destRect);
 
 				// Leader skill
-				int y = rectangle3.Top + gap;
-				DrawLeaderTraits(graphics, TerrainKind.Water, rectangle3, (float)y, leader.TraitsImage);
+				int y = portraitRect.Top + gap;
+				DrawLeaderTraits(graphics, TerrainKind.Water, portraitRect, (float)y, leader.TraitsImage);
 
-				int x = rectangle3.Right + 1;
-				y = rectangle3.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
+				int x = portraitRect.Right + 1;
+				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
 				Province province;
 				AssetLoader.MapBuilder.provincesById.TryGetValue(CurrentProvince, out province);
 				if (province != null)
@@ -2880,7 +2880,7 @@ namespace App
 					graphics.DrawString(Carrier.name, SmallFont, BlackBrush, layoutRectangle);
 				}
 				x = width - AssetLoader.InfoAreaIcons[ExperienceLevel].Width - 2;
-				y = rectangle3.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
+				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
 
 				DrawStatusIcons(graphics, x, y);
 				DrawBars(graphics, x - 1, y + 1);
@@ -2906,22 +2906,22 @@ namespace App
 			SizeF superiorSize = TextRenderer.MeasureText(pair.second, SmallFont);
 			y += (int)superiorSize.Height + spacing;
 			int flagWidth = IsExpeditionary ? SmallFont.Height : 0;
-			Rectangle rectangle = new Rectangle(2, y, width - flagWidth - 2, SmallFont.Height);
+			Rectangle nameRect = new Rectangle(2, y, width - flagWidth - 2, SmallFont.Height);
 			y += SmallFont.Height + 2;
-			Rectangle rectangle2 = new Rectangle(2, y, rectangle.Width, rectangle.Height);
+			Rectangle leaderRect = new Rectangle(2, y, nameRect.Width, nameRect.Height);
 			y += SmallFont.Height;
 			Bitmap bitmap = GetMirroredMarker(false);
-			Rectangle rectangle3 = new Rectangle(2, y, PortraitSize.Width, PortraitSize.Height);
-			Rectangle destRect = IsSingleDivision() ? new Rectangle(rectangle3.Left + portraitInset.Width, rectangle3.Top + portraitInset.Height, rectangle3.Width - 2 * portraitInset.Width, rectangle3.Height - 2 * portraitInset.Height) : rectangle3;
+			Rectangle portraitRect = new Rectangle(2, y, PortraitSize.Width, PortraitSize.Height);
+			Rectangle destRect = IsSingleDivision() ? new Rectangle(portraitRect.Left + portraitInset.Width, portraitRect.Top + portraitInset.Height, portraitRect.Width - 2 * portraitInset.Width, portraitRect.Height - 2 * portraitInset.Height) : portraitRect;
 			CardBounds[7] = destRect;
 			// The full card's height is worked out before drawing so the bitmap can fit the unit
 			// list and summary text.
 			y += PortraitSize.Height + spacing;
-			Point dest = new Point(width - bitmap.Width - 2, rectangle.Top);
+			Point dest = new Point(width - bitmap.Width - 2, nameRect.Top);
 			int listHeight = GetUnitListHeight(999);
 			y += listHeight + spacing;
 			string text = "";
-			Rectangle rectangle4 = Rectangle.Empty;
+			Rectangle textRect = Rectangle.Empty;
 			if (formationType == FormationType.theatre)
 			{
 				text = DescribeTheatre();
@@ -2933,7 +2933,7 @@ namespace App
 			if (text.Length > 0)
 			{
 				SizeF textSize = TextRenderer.MeasureText(text, SmallFont);
-				rectangle4 = new Rectangle(2, y, width, (int)textSize.Height);
+				textRect = new Rectangle(2, y, width, (int)textSize.Height);
 				y += (int)textSize.Height;
 			}
 			y += 8;
@@ -2945,19 +2945,19 @@ namespace App
 				graphics.DrawString(pair.second, SmallFont, BlackBrush, 2f, 2f + theatreSize.Height);
 				y = (int)(2f + theatreSize.Height + superiorSize.Height + (float)gap);
 				graphics.DrawLine(Pens.Black, 2, y, width - 2 - 1, y);
-				graphics.DrawString(name, SmallFont, BlackBrush, rectangle);
+				graphics.DrawString(name, SmallFont, BlackBrush, nameRect);
 				if (IsExpeditionary)
 				{
 					DrawExpeditionaryFlag(graphics, TerrainKind.WaterAlt, SmallFont.Height);
 				}
-				DrawLeaderName(graphics, rectangle2);
+				DrawLeaderName(graphics, leaderRect);
 				graphics.DrawImage(bitmap, dest);
 				graphics.DrawImage(leader.GetPortrait(), destRect);
-				y = rectangle3.Top;
-				DrawLeaderTraits(graphics, TerrainKind.WaterAlt, rectangle3, (float)y, leader.LargeTraitsImage);
-				int x = rectangle3.Right + 1;
+				y = portraitRect.Top;
+				DrawLeaderTraits(graphics, TerrainKind.WaterAlt, portraitRect, (float)y, leader.LargeTraitsImage);
+				int x = portraitRect.Right + 1;
 
-				y = rectangle3.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
+				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
 
 				Province province;
 				AssetLoader.MapBuilder.provincesById.TryGetValue(CurrentProvince, out province);
@@ -2995,13 +2995,13 @@ namespace App
 				}
 				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
 				{
-					float carrierWidth = right - (float)(rectangle3.Right + 1);
-					RectangleF layoutRectangle = new RectangleF((float)(rectangle3.Right + 1), (float)y, carrierWidth, (float)SmallFont.Height);
+					float carrierWidth = right - (float)(portraitRect.Right + 1);
+					RectangleF layoutRectangle = new RectangleF((float)(portraitRect.Right + 1), (float)y, carrierWidth, (float)SmallFont.Height);
 					graphics.DrawString(Carrier.name, SmallFont, BlackBrush, layoutRectangle);
 				}
-				y = rectangle3.Bottom + gap;
+				y = portraitRect.Bottom + gap;
 				graphics.DrawLine(Pens.Black, 2, y, width - 2 - 1, y);
-				y = rectangle3.Bottom + spacing;
+				y = portraitRect.Bottom + spacing;
 				// The unit list here has up to 31 lines and shows each ship's carried elements,
 				// drawn right to left from the bars.
 				DrawUnitList(graphics, new Point(2, y), dest.X, 31, TerrainKind.WaterAlt, true);
@@ -3010,7 +3010,7 @@ namespace App
 				if (text.Length > 0)
 				{
 					graphics.DrawLine(Pens.Black, 2, y, width - 2, y);
-					graphics.DrawString(text, SmallFont, BlackBrush, rectangle4);
+					graphics.DrawString(text, SmallFont, BlackBrush, textRect);
 				}
 				DrawCorners(graphics, TerrainKind.WaterAlt);
 			}
