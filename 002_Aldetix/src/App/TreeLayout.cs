@@ -141,15 +141,15 @@ namespace App
 
             // Rows are walked bottom-up from the second-last one so each child's width (Turn) is
             // final before its parent sums it.
-            int row2 = visited.Count - 2;
+            int level = visited.Count - 2;
             int rowWidth, currentRowWidth;
             List<IUnitRecord> childs;
-            for (; row2 >= 0; row2--)
+            for (; level >= 0; level--)
             {
-                foreach (IUnitRecord t in visited[row2])
+                foreach (IUnitRecord t in visited[level])
                 {
                     rowWidth = 0;
-                    childs = GetChilds(t, row2);
+                    childs = GetChilds(t, level);
                     foreach (IUnitRecord child in childs)
                     {
                         rowWidth += child.Turn();
@@ -176,7 +176,7 @@ namespace App
             int[] rowXNodeValue = new int[visited.Count];
             int rowY = 0;
             int maxRowY = 0;
-            int t;
+            int height;
             foreach (IUnitRecord e in visited[0])
             {
                 // Wrapping only happens when the row already holds an item, so an item wider than
@@ -202,11 +202,11 @@ namespace App
 
                 rowXNodeValue[0] += (e.Turn() + Spacing.Width);
                 GrowMaxSize(e);
-                t = GetYaxis(e, 0);
-                e.SetPhase(t);
-                if (t > maxRowY)
+                height = GetYaxis(e, 0);
+                e.SetPhase(height);
+                if (height > maxRowY)
                 {
-                    maxRowY = t;
+                    maxRowY = height;
                 }
             }
 
@@ -214,24 +214,24 @@ namespace App
             for (int row = 1; row < visited.Count; row++)
             {
                 parent = null;
-                foreach (IUnitRecord t1 in visited[row])
+                foreach (IUnitRecord child in visited[row])
                 {
                     // Children of one parent are assumed to be adjacent in the row; the cursor
                     // jumps back under a parent whenever the parent changes.
-                    if (t1.Commander() != parent)
+                    if (child.Commander() != parent)
                     {
-                        parent = t1.Commander();
+                        parent = child.Commander();
                         // Starts the child group at the left edge of the parent's slot, i.e.
                         // parent centre minus half the slot width.
                         rowXNodeValue[row] = parent.Experience() + parent.Level() / 2 - parent.Turn() / 2;
                        
                     }
-                         t1.SetLevel(rowXNodeValue[row] + (t1.Turn() - t1.Level())/2);
+                         child.SetLevel(rowXNodeValue[row] + (child.Turn() - child.Level())/2);
                     
                     // Children sit one Spacing.Height below the bottom of their parent.
-                    t1.SetMorale(parent.Morale() + parent.LevelAlt() + Spacing.Height);
-                    rowXNodeValue[row] += (t1.Turn() + Spacing.Width);
-                    GrowMaxSize(t1);
+                    child.SetMorale(parent.Morale() + parent.LevelAlt() + Spacing.Height);
+                    rowXNodeValue[row] += (child.Turn() + Spacing.Width);
+                    GrowMaxSize(child);
                 }
             }
         }
@@ -297,21 +297,21 @@ namespace App
         private void MoveInSeparateColumn(List<IUnitRecord> Elems, List<IUnitRecord> detachedShapes)
         {
             int moveTo = 0;
-            IUnitRecord[] ts;
+            IUnitRecord[] connected;
             foreach (IUnitRecord t in detachedShapes)
             {
-                ts = findParentMinMax(Elems, t);
+                connected = findParentMinMax(Elems, t);
 
                 t.SetLevel(0);
-                if (ts[1] != null)
+                if (connected[1] != null)
                 {
                     // A detached item goes halfway between the first and last connected items, or
                     // level with the only one.
-                    t.SetMorale(ts[0].Morale() + (ts[1].Morale() - ts[0].Morale()) / 2);
+                    t.SetMorale(connected[0].Morale() + (connected[1].Morale() - connected[0].Morale()) / 2);
                 }
-                else if (ts[0] != null)
+                else if (connected[0] != null)
                 {
-                    t.SetMorale(ts[0].Morale());
+                    t.SetMorale(connected[0].Morale());
                 }
                 else
                 {
@@ -337,22 +337,22 @@ namespace App
         {
             // Slot 0 holds the first connected item and slot 1 the last; slot 0 stays null when
             // nothing is connected.
-            IUnitRecord[] newlyPositioned = new IUnitRecord[2];
+            IUnitRecord[] connected = new IUnitRecord[2];
             foreach (IUnitRecord t in Elems)
             {
                 if (t.IndexOf(Detached) != 0)
                 {
-                    if (newlyPositioned[0] == null)
+                    if (connected[0] == null)
                     {
-                        newlyPositioned[0] = t;
+                        connected[0] = t;
                     }
                     else
                     {
-                        newlyPositioned[1] = t;
+                        connected[1] = t;
                     }
                 }
             }
-            return newlyPositioned;
+            return connected;
         }
 
         private void MoveByChildArea(List<IUnitRecord> elems, int WidthMove)
