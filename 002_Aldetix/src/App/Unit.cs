@@ -1126,7 +1126,7 @@ namespace App
 					// fill the bar.
 					if (Strength <= UnitType.ScaleX)
 					{
-						StrengthBar = (int)Math.Round((double)(Strength / UnitType.ScaleX * AssetLoader.CounterSizeLarge.Width));
+						StrengthBar = (int)Math.Round(Strength / UnitType.ScaleX * AssetLoader.CounterSizeLarge.Width);
 						return;
 					}
 					StrengthBar = AssetLoader.CounterSizeLarge.Width;
@@ -1144,7 +1144,7 @@ namespace App
 					Organisation = float.Parse(node.Value, CultureInfo.InvariantCulture);
 					if (Organisation <= 100f)
 					{
-						OrganisationBar = (int)Math.Round((double)(Organisation / 100f * AssetLoader.CounterSizeLarge.Width));
+						OrganisationBar = (int)Math.Round(Organisation / 100f * AssetLoader.CounterSizeLarge.Width);
 						return;
 					}
 					OrganisationBar = AssetLoader.CounterSizeLarge.Width;
@@ -1162,7 +1162,7 @@ namespace App
 					supplies = float.Parse(node.Value, CultureInfo.InvariantCulture);
 					// Supplies and fuel are read as fractions, so 0.5 fills half the small
 					// counter.
-					supplyBar = (int)Math.Round((double)(supplies * AssetLoader.CounterSizeSmall.Width));
+					supplyBar = (int)Math.Round(supplies * AssetLoader.CounterSizeSmall.Width);
 				}
 			}
 		}
@@ -1175,7 +1175,7 @@ namespace App
 				if (node != null)
 				{
 					fuel = float.Parse(node.Value, CultureInfo.InvariantCulture);
-					fuelBar = (int)Math.Round((double)(fuel * AssetLoader.CounterSizeSmall.Width));
+					fuelBar = (int)Math.Round(fuel * AssetLoader.CounterSizeSmall.Width);
 				}
 			}
 		}
@@ -2246,7 +2246,7 @@ namespace App
 				int dy = own.Position.Y - hq.Position.Y;
 				// Map distance times 4 is compared with the command range of the superior's level;
 				// command range 0 means out of range whenever the distance is not 0.
-				Distance = Math.Sqrt((double)(dx * dx + dy * dy)) * 4d;
+				Distance = Math.Sqrt(dx * dx + dy * dy) * 4d;
 				InRange = Distance <= commandRanges[(int)Superior.formationType];
 				return;
 			}
