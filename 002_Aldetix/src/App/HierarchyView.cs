@@ -35,7 +35,7 @@ namespace App
             // Left: the army group HQs stand in a column of their own, left of the tree.
             foreach (Unit formation in formations)
             {
-                if (Unit.ShowTooltips && formation.Formation == FormationType.armygroup)
+                if (Unit.ArmyGroupHqsLeft && formation.Formation == FormationType.armygroup)
                 {
                     formation.Slots[MainLevel].SetTimestamp(1);
                 }

@@ -73,7 +73,7 @@ namespace App {
 			treeBuilder.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
 			Unit.ShowExtended = settings.DisplayTechLevels == YesNoOption.Yes;
 			Unit.ShowDebug = settings.DisplayTechsLevelZero == YesNoOption.Yes;
-			Unit.ShowTooltips = settings.ArmyGroupHQPosition == ArmyGroupHQPosition.Left;
+			Unit.ArmyGroupHqsLeft = settings.ArmyGroupHQPosition == ArmyGroupHQPosition.Left;
 			commandSetPrimary.Duration = settings.ActionFeedbackDuration;
 			commandSetSecondary.Duration = settings.LayoutModeMessageDuration;
 			StatusLog.Duration = settings.InfoMessageDuration;

@@ -227,7 +227,7 @@ namespace App
 			Color.Green,
 		};
 
-		internal static bool ShowTooltips = true;
+		internal static bool ArmyGroupHqsLeft = true;
 		internal static bool ShowExtended = true;
 		internal static bool ShowDebug = false;
 		internal static Color DefaultBack = Color.WhiteSmoke;

@@ -70,7 +70,7 @@ namespace App.Units
                 // The link upward is drawn only when a superior exists and that superior is not a
                 // theatre.
                 bool HasFormationTypeGreaterThanTheatre = ((Formation.Superior != null) && (!Formation.Superior.Formation.Equals(FormationType.theatre)));
-                bool ShowFormationCount = (Formation.Formation == FormationType.armygroup && Unit.ShowTooltips);
+                bool ShowFormationCount = (Formation.Formation == FormationType.armygroup && Unit.ArmyGroupHqsLeft);
 
                 if (HasMotherShip)
                 {
@@ -203,13 +203,13 @@ namespace App.Units
         }
 
         /// <summary>
-        /// With tooltips on and an armygroup superior, draws a left-pointing arrow and the
+        /// With army group HQs on the left and an armygroup superior, draws a left-pointing arrow and the
         /// superior's name, clipped to Turn() pixels. Otherwise draws a plain line up to half the
         /// parent size above the icon.
         /// </summary>
         private void DrawParentLink(Graphics graphics, int left, int top)
         {
-            if (Unit.ShowTooltips && Formation.Superior.Formation.Equals(FormationType.armygroup))
+            if (Unit.ArmyGroupHqsLeft && Formation.Superior.Formation.Equals(FormationType.armygroup))
             {
                 SizeF textSize = graphics.MeasureString(Formation.Superior.Name, Unit.UnderlineFont);
                 // The label width includes 6 pixels for the arrow shaft and a 2-pixel gap before
@@ -253,13 +253,13 @@ namespace App.Units
         }
 
         /// <summary>
-        /// For an armygroup with tooltips on, draws a right-pointing arrow and the element count at
+        /// For an armygroup with army group HQs on the left, draws a right-pointing arrow and the element count at
         /// the icon's right edge. Otherwise draws a line down from the icon plus a horizontal bar
         /// joining the centers of the first and last children.
         /// </summary>
         internal void DrawCountLabel(Graphics graphics, int left, int top, ref Rectangle area)
         {
-            if (Unit.ShowTooltips && Formation.Formation.Equals(FormationType.armygroup))
+            if (Unit.ArmyGroupHqsLeft && Formation.Formation.Equals(FormationType.armygroup))
             {
                 // Uses invariant culture so the count formats the same regardless of locale.
                 string text = "(" + Formation.Elements.Count.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
