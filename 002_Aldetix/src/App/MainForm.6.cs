@@ -241,7 +241,7 @@ namespace App {
 		private void setUpCountry() {
 			StatusForm.GetInstance().LogMessage("Setting up country " + rightPanel.Code);
 			Unit.StrictLeaders = AppSettings.Settings.StopOnUndefinedLeaders == YesNoOption.Yes;
-			Unit.ShowLeaders = AppSettings.Settings.DeployRequiresConnectionToCapital == RuleEnforcement.Strict;
+			Unit.RequireCapitalConnection = AppSettings.Settings.DeployRequiresConnectionToCapital == RuleEnforcement.Strict;
 			formation = new Country(rightPanel);
 			AssetLoader.ApplyTechnologyLevels(formation);
 			formation.SetCapacity(AppSettings.Settings.MaximumRegiments);

@@ -148,7 +148,7 @@ namespace App
 		#region Static Settings
 		private static bool showRebaseTargets = true;
 
-		internal static bool ShowLeaders = true;
+		internal static bool RequireCapitalConnection = true;
 
 		internal static bool StrictLeaders = true;
 
@@ -616,9 +616,9 @@ namespace App
 			Province province = map.provincesById[provinceId];
 
 			bool isLand = Domain == RecruitMode.Auto;
-			// The connection check runs only while ShowLeaders is on; otherwise every province
+			// The connection check runs only while RequireCapitalConnection is on; otherwise every province
 			// counts as connected.
-			bool connected = !ShowLeaders || map.FindRoute(Country.ActingCapital, provinceId, RecruitMode.Auto, Country.CountryTag).Count > 0;
+			bool connected = !RequireCapitalConnection || map.FindRoute(Country.ActingCapital, provinceId, RecruitMode.Auto, Country.CountryTag).Count > 0;
 			bool controlled = province.Controller.Equals(Country.CountryTag);
 			bool landOk = !isLand || (!province.IsSea && connected);
 			bool isAir = Domain == RecruitMode.AutoAlt;
