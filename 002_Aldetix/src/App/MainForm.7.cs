@@ -71,7 +71,7 @@ namespace App {
 			treeBuilder.ShowPortraitColumn = settings.LeaderPortraits != LeaderPortraitSizes.None;
 			treeBuilder.IconSize = settings.LeaderPortraits == LeaderPortraitSizes.Large ? ViewMode.Detailed : ViewMode.Compact;
 			treeBuilder.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
-			Unit.ShowExtended = settings.DisplayTechLevels == YesNoOption.Yes;
+			Unit.ShowTechLevels = settings.DisplayTechLevels == YesNoOption.Yes;
 			Unit.ShowDebug = settings.DisplayTechsLevelZero == YesNoOption.Yes;
 			Unit.ArmyGroupHqsLeft = settings.ArmyGroupHQPosition == ArmyGroupHQPosition.Left;
 			commandSetPrimary.Duration = settings.ActionFeedbackDuration;

@@ -228,7 +228,7 @@ namespace App
 		};
 
 		internal static bool ArmyGroupHqsLeft = true;
-		internal static bool ShowExtended = true;
+		internal static bool ShowTechLevels = true;
 		internal static bool ShowDebug = false;
 		internal static Color DefaultBack = Color.WhiteSmoke;
 		internal static DisplayMode2 DisplayMode = DisplayMode2.Strength;
@@ -2553,7 +2553,7 @@ namespace App
 			Size size = CardSizes[0];
 			int height;
 			int rows = ShowDebug ? UnitType.Countries.Count : techLevelCount;
-			if (ShowExtended)
+			if (ShowTechLevels)
 			{
 				// The detail card grows by one text line per shown tech level plus a heading line.
 				height = size.Height + (rows + 1) * SmallFont.Height + 16;
@@ -2586,7 +2586,7 @@ namespace App
 				graphics.DrawLine(Pens.Black, 2, y, CardSizes[0].Width - 2 - 1, y);
 				y += 4;
 				graphics.DrawString("M[" + RankIndex + "] " + rankTitle, SmallFont, Brushes.Black, 2f, (float)y);
-				if (ShowExtended && techLevels != null && techLevels.Count > 0)
+				if (ShowTechLevels && techLevels != null && techLevels.Count > 0)
 				{
 					y += SmallFont.Height + 4;
 					graphics.DrawLine(Pens.Black, 2, y, CardSizes[0].Width - 2 - 1, y);
