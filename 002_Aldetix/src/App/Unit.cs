@@ -218,7 +218,7 @@ namespace App
 			Color.LightGray
 		};
 
-		internal static readonly Color[] ReadinessColors = new Color[]
+		internal static readonly Color[] CombinedArmsColors = new Color[]
 		{
 			Color.LightGray,
 			Color.Red,
@@ -1565,7 +1565,7 @@ namespace App
 			}
 
 			// Level is bonus / 5, capped at 4: 15 gives 3, 20 or more gives 4; this picks
-			// ReadinessColors.
+			// CombinedArmsColors.
 			if (CombinedArmsBonus < 20)
 			{
 				CombinedArmsLevel = CombinedArmsBonus / 5;
@@ -3034,7 +3034,7 @@ namespace App
 					// readiness level otherwise.
 					if (AssetLoader.ModSelector.UseDocumentsMode && CombinedArmsLevel > 0)
 					{
-						using (SolidBrush brush = new SolidBrush(ReadinessColors[CombinedArmsLevel]))
+						using (SolidBrush brush = new SolidBrush(CombinedArmsColors[CombinedArmsLevel]))
 						{
 							g.FillPolygon(brush, points);
 						}
