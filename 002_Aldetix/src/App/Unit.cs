@@ -95,10 +95,10 @@ namespace App
 		internal bool InRange = true;
 		private Bitmap[] cards = new Bitmap[8];
 		private bool[] cardDirty = new bool[] { true, true, true, true, true, true, true, true };
-		internal Rectangle[] CardBounds = new Rectangle[8];
+		internal Rectangle[] PortraitBounds = new Rectangle[8];
 		internal Rectangle[] ElementBounds = new Rectangle[8];
-		internal Rectangle[] ChildBounds = new Rectangle[8];
-		internal Rectangle[] StackBounds = new Rectangle[8];
+		internal Rectangle[] TraitBounds = new Rectangle[8];
+		internal Rectangle[] FlagBounds = new Rectangle[8];
 		internal FormationMarker[] Slots = new FormationMarker[12];
 		#endregion
 
@@ -2674,7 +2674,7 @@ namespace App
 			{
 				g.DrawString("R", BoldFont, Brushes.Black, (float)(rectangle.Left + rectangle.Width / 2 - 5), (float)(rectangle.Top + rectangle.Height / 2 - 7));
 			}
-			StackBounds[(int)format] = rectangle;
+			FlagBounds[(int)format] = rectangle;
 			return flagWidth;
 		}
 
@@ -2791,7 +2791,7 @@ namespace App
 				// A single division's portrait is inset by 4 and 5 pixels on each side to mark it
 				// apart from HQ portraits.
 				Rectangle destRect = IsSingleDivision() ? new Rectangle(portraitRect.Left + portraitInset.Width, portraitRect.Top + portraitInset.Height, portraitRect.Width - 2 * portraitInset.Width, portraitRect.Height - 2 * portraitInset.Height) : portraitRect;
-				CardBounds[5] = destRect;
+				PortraitBounds[5] = destRect;
 				graphics.DrawImage(leader.GetPortrait(), destRect);
 				int y = portraitRect.Top;
 				portraitRect = DrawLeaderTraits(graphics, TerrainKind.MountainAlt, portraitRect, (float)y, leader.TraitsImage);
@@ -2808,7 +2808,7 @@ namespace App
 		private Rectangle DrawLeaderTraits(Graphics g, TerrainKind format, Rectangle portrait, float y, Bitmap traits)
 		{
 			g.DrawImage(traits, (float)portrait.Right, y);
-			ChildBounds[(int)format] = new Rectangle(portrait.Right, (int)y, traits.Width, traits.Height);
+			TraitBounds[(int)format] = new Rectangle(portrait.Right, (int)y, traits.Width, traits.Height);
 			string skill = leader.Skill.ToString(CultureInfo.InvariantCulture);
 			SizeF skillSize = g.MeasureString(skill, SmallFont);
 			RectangleF skillRect = new RectangleF((float)portrait.Right - skillSize.Width + 1f, (float)portrait.Bottom - skillSize.Height + 1f, skillSize.Width - 1f, skillSize.Height - 1f);
@@ -2849,7 +2849,7 @@ namespace App
 				// Leader portrait
 				Rectangle portraitRect = new Rectangle(2, leaderRect.Bottom + gap, PortraitSize.Width, PortraitSize.Height);
 				Rectangle destRect = IsSingleDivision() ? new Rectangle(portraitRect.Left + portraitInset.Width, portraitRect.Top + portraitInset.Height, portraitRect.Width - 2 * portraitInset.Width, portraitRect.Height - 2 * portraitInset.Height) : portraitRect;
-				CardBounds[6] = destRect;
+				PortraitBounds[6] = destRect;
 				graphics.DrawImage(leader.GetPortrait(), destRect);
 
 				// Leader skill
@@ -2913,7 +2913,7 @@ namespace App
 			Bitmap bitmap = GetMirroredMarker(false);
 			Rectangle portraitRect = new Rectangle(2, y, PortraitSize.Width, PortraitSize.Height);
 			Rectangle destRect = IsSingleDivision() ? new Rectangle(portraitRect.Left + portraitInset.Width, portraitRect.Top + portraitInset.Height, portraitRect.Width - 2 * portraitInset.Width, portraitRect.Height - 2 * portraitInset.Height) : portraitRect;
-			CardBounds[7] = destRect;
+			PortraitBounds[7] = destRect;
 			// The full card's height is worked out before drawing so the bitmap can fit the unit
 			// list and summary text.
 			y += PortraitSize.Height + spacing;

@@ -492,7 +492,7 @@ namespace App.Units
                 }
                 return this.Formation;
             }
-            if (this.Formation.CardBounds[(int)this.terrain].Contains(x, y))
+            if (this.Formation.PortraitBounds[(int)this.terrain].Contains(x, y))
             {
                 return this.Formation.AssignedLeader;
             }
@@ -510,7 +510,7 @@ namespace App.Units
             {
                 int x = pointX - this.Strength();
                 int y = pointY - this.StrengthAlt();
-                Rectangle rectangle = this.Formation.ChildBounds[(int)this.terrain];
+                Rectangle rectangle = this.Formation.TraitBounds[(int)this.terrain];
                 if (rectangle.Contains(x, y))
                 {
                     int index = (x - rectangle.Left) / 0x12;
@@ -688,7 +688,7 @@ namespace App.Units
             {
                 int x = pointX - this.Strength();
                 int y = pointY - this.StrengthAlt();
-                return this.Formation.StackBounds[(int)this.terrain].Contains(x, y);
+                return this.Formation.FlagBounds[(int)this.terrain].Contains(x, y);
             }
             return false;
         }
