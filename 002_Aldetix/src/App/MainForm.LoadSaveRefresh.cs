@@ -241,7 +241,7 @@ namespace App {
 		private void setUpCountry() {
 			StatusForm.GetInstance().LogMessage("Setting up country " + countryNode.Code);
 			Unit.StrictLeaders = AppSettings.Settings.StopOnUndefinedLeaders == YesNoOption.Yes;
-			Unit.ShowLeaders = AppSettings.Settings.DeployRequiresConnectionToCapital == RuleEnforcement.Strict;
+			Unit.RequireCapitalConnection = AppSettings.Settings.DeployRequiresConnectionToCapital == RuleEnforcement.Strict;
 			country = new Country(countryNode);
 			AssetLoader.ApplyTechnologyLevels(country);
 			country.SetCapacity(AppSettings.Settings.MaximumRegiments);

@@ -71,9 +71,9 @@ namespace App {
 			lbLeaders.ShowPortraitColumn = settings.LeaderPortraits != LeaderPortraitSizes.None;
 			lbLeaders.IconSize = settings.LeaderPortraits == LeaderPortraitSizes.Large ? ViewMode.Detailed : ViewMode.Compact;
 			lbLeaders.ShowSelectedPanel = settings.KeepSelectedLeaderVisible == YesNoOption.Yes;
-			Unit.ShowExtended = settings.DisplayTechLevels == YesNoOption.Yes;
+			Unit.ShowTechLevels = settings.DisplayTechLevels == YesNoOption.Yes;
 			Unit.ShowDebug = settings.DisplayTechsLevelZero == YesNoOption.Yes;
-			Unit.ShowTooltips = settings.ArmyGroupHQPosition == ArmyGroupHQPosition.Left;
+			Unit.ArmyGroupHqsLeft = settings.ArmyGroupHQPosition == ArmyGroupHQPosition.Left;
 			commandSetPrimary.Duration = settings.ActionFeedbackDuration;
 			commandSetSecondary.Duration = settings.LayoutModeMessageDuration;
 			StatusLog.Duration = settings.InfoMessageDuration;

@@ -26,7 +26,7 @@ namespace App
 		internal const float SpeedFactor = 2f;
 
 		#region Fields
-		internal readonly Country Ruleset;
+		internal readonly Country Country;
 		internal ConfigNode Data;
 		internal ConfigNode Plan;
 		internal List<Unit> Elements;
@@ -83,8 +83,8 @@ namespace App
 		private Dictionary<string, MapLabel> techLevels;
 		private int techLevelCount;
 		internal double Distance;
-		internal static float[] MaxReadiness;
-		internal static float[] MaxReadinessFallback;
+		internal static float[] MaxSpeed;
+		internal static float[] MaxRange;
 		public bool ShowDetails;
 		public bool ShowBadges;
 		public bool ShowNames;
@@ -95,10 +95,10 @@ namespace App
 		internal bool InRange = true;
 		private Bitmap[] cards = new Bitmap[8];
 		private bool[] cardDirty = new bool[] { true, true, true, true, true, true, true, true };
-		internal Rectangle[] CardBounds = new Rectangle[8];
+		internal Rectangle[] PortraitBounds = new Rectangle[8];
 		internal Rectangle[] ElementBounds = new Rectangle[8];
-		internal Rectangle[] ChildBounds = new Rectangle[8];
-		internal Rectangle[] StackBounds = new Rectangle[8];
+		internal Rectangle[] TraitBounds = new Rectangle[8];
+		internal Rectangle[] FlagBounds = new Rectangle[8];
 		internal FormationMarker[] Slots = new FormationMarker[12];
 		#endregion
 
@@ -111,7 +111,7 @@ namespace App
 		{
 			Data = data;
 			Superior = superior;
-			Ruleset = country;
+			Country = country;
 			LoadName();
 			LoadFormationType();
 			LoadUnitType();
@@ -148,7 +148,7 @@ namespace App
 		#region Static Settings
 		private static bool showRebaseTargets = true;
 
-		internal static bool ShowLeaders = true;
+		internal static bool RequireCapitalConnection = true;
 
 		internal static bool StrictLeaders = true;
 
@@ -204,7 +204,6 @@ namespace App
 		internal static readonly Pen MagentaPen = new Pen(Brushes.Magenta, 2);
 		internal static Pen WhitePen = new Pen(Brushes.White, 2);
 		internal static readonly Pen BlackPen = Pens.Black;
-		internal static readonly Pen BlackPen2 = Pens.Black;
 
 		internal static readonly Brush BlackBrush = Brushes.Black;
 		internal static readonly Brush BlueBrush = Brushes.Blue;
@@ -219,7 +218,7 @@ namespace App
 			Color.LightGray
 		};
 
-		internal static readonly Color[] ReadinessColors = new Color[]
+		internal static readonly Color[] CombinedArmsColors = new Color[]
 		{
 			Color.LightGray,
 			Color.Red,
@@ -228,8 +227,8 @@ namespace App
 			Color.Green,
 		};
 
-		internal static bool ShowTooltips = true;
-		internal static bool ShowExtended = true;
+		internal static bool ArmyGroupHqsLeft = true;
+		internal static bool ShowTechLevels = true;
 		internal static bool ShowDebug = false;
 		internal static Color DefaultBack = Color.WhiteSmoke;
 		internal static DisplayMode2 DisplayMode = DisplayMode2.Strength;
@@ -241,7 +240,7 @@ namespace App
 			// Types 2 to 4 can be HQs under this unit, and only if they are lower than this unit's
 			// own type.
 			bool isHqLevel = (int)type > 1 && (int)type < 5;
-			bool isLower = (int)formationType > (int)type;
+			bool isLower = formationType > type;
 			// A theatre has no limit; other HQs accept at most five land elements unless the
 			// setting is Relaxed.
 			bool hasRoom = formationType == FormationType.theatre || AppSettings.Settings.HQSubordinateLimits == RuleEnforcement.Relaxed || CountElements(RecruitMode.Auto) < 5;
@@ -298,11 +297,11 @@ namespace App
 			TaggedReference result = new TaggedReference();
 			result.Owner = InternalState.Loading;
 
-			if ((int)Formation < (int)lowest || (int)Formation > (int)highest)
+			if (Formation < lowest || Formation > highest)
 			{
 				result.Label = "Cannot change HQ level - not an HQ";
 			}
-			else if ((int)type < (int)lowest || (int)type > (int)highest)
+			else if (type < lowest || type > highest)
 			{
 				result.Label = "Cannot change HQ level - invalid level";
 			}
@@ -342,7 +341,7 @@ namespace App
 				result.Label = "Element is already part of target";
 				result.Owner = InternalState.Loaded;
 			}
-			else if (target != null && target.Units.Count >= Ruleset.GetCapacity(Domain))
+			else if (target != null && target.Units.Count >= Country.GetCapacity(Domain))
 			{
 				result.Label = "No room left in target";
 			}
@@ -406,10 +405,10 @@ namespace App
 				bool isLandHq = GetDomain() == RecruitMode.Auto && (int)formationType > 1;
 				// Air or naval formations can attach to any land HQ; land formations need a
 				// strictly lower type number.
-				bool isHigher = unit.GetDomain() != RecruitMode.Auto || (int)formationType > (int)unit.formationType;
+				bool isHigher = unit.GetDomain() != RecruitMode.Auto || formationType > unit.formationType;
 				// The five-element limit applies only in the strict setting, never to a theatre,
 				// and only when a land unit is being attached.
-				bool isFull = (int)AppSettings.Settings.HQSubordinateLimits == 0 &&
+				bool isFull = AppSettings.Settings.HQSubordinateLimits == RuleEnforcement.Strict &&
 					formationType != FormationType.theatre &&
 					CountElements(RecruitMode.Auto) >= 5 &&
 					unit.GetDomain() == RecruitMode.Auto;
@@ -544,7 +543,7 @@ namespace App
 				string id = parent.setElements[0].Value;
 				string type = parent.setElements[1].Value;
 
-				foreach (Unit current in Ruleset.GetSortedUnits())
+				foreach (Unit current in Country.GetSortedUnits())
 				{
 					if (id == current.Id && type == current.IdType)
 					{
@@ -617,10 +616,10 @@ namespace App
 			Province province = map.provincesById[provinceId];
 
 			bool isLand = Domain == RecruitMode.Auto;
-			// The connection check runs only while ShowLeaders is on; otherwise every province
+			// The connection check runs only while RequireCapitalConnection is on; otherwise every province
 			// counts as connected.
-			bool connected = !ShowLeaders || map.FindRoute(Ruleset.ActingCapital, provinceId, RecruitMode.Auto, Ruleset.CountryTag).Count > 0;
-			bool controlled = province.Controller.Equals(Ruleset.CountryTag);
+			bool connected = !RequireCapitalConnection || map.FindRoute(Country.ActingCapital, provinceId, RecruitMode.Auto, Country.CountryTag).Count > 0;
+			bool controlled = province.Controller.Equals(Country.CountryTag);
 			bool landOk = !isLand || (!province.IsSea && connected);
 			bool isAir = Domain == RecruitMode.AutoAlt;
 			bool airOk = !isAir || province.HasAirBase;
@@ -633,7 +632,7 @@ namespace App
 			{
 				if (!controlled)
 				{
-					result.Label = "Target province is not controlled by " + Ruleset.CountryTag;
+					result.Label = "Target province is not controlled by " + Country.CountryTag;
 				}
 				else if (!landOk)
 				{
@@ -1127,7 +1126,7 @@ namespace App
 					// fill the bar.
 					if (Strength <= UnitType.ScaleX)
 					{
-						StrengthBar = (int)Math.Round((double)(Strength / UnitType.ScaleX * AssetLoader.CounterSizeLarge.Width));
+						StrengthBar = (int)Math.Round(Strength / UnitType.ScaleX * AssetLoader.CounterSizeLarge.Width);
 						return;
 					}
 					StrengthBar = AssetLoader.CounterSizeLarge.Width;
@@ -1145,7 +1144,7 @@ namespace App
 					Organisation = float.Parse(node.Value, CultureInfo.InvariantCulture);
 					if (Organisation <= 100f)
 					{
-						OrganisationBar = (int)Math.Round((double)(Organisation / 100f * AssetLoader.CounterSizeLarge.Width));
+						OrganisationBar = (int)Math.Round(Organisation / 100f * AssetLoader.CounterSizeLarge.Width);
 						return;
 					}
 					OrganisationBar = AssetLoader.CounterSizeLarge.Width;
@@ -1163,7 +1162,7 @@ namespace App
 					supplies = float.Parse(node.Value, CultureInfo.InvariantCulture);
 					// Supplies and fuel are read as fractions, so 0.5 fills half the small
 					// counter.
-					supplyBar = (int)Math.Round((double)(supplies * AssetLoader.CounterSizeSmall.Width));
+					supplyBar = (int)Math.Round(supplies * AssetLoader.CounterSizeSmall.Width);
 				}
 			}
 		}
@@ -1176,7 +1175,7 @@ namespace App
 				if (node != null)
 				{
 					fuel = float.Parse(node.Value, CultureInfo.InvariantCulture);
-					fuelBar = (int)Math.Round((double)(fuel * AssetLoader.CounterSizeSmall.Width));
+					fuelBar = (int)Math.Round(fuel * AssetLoader.CounterSizeSmall.Width);
 				}
 			}
 		}
@@ -1189,7 +1188,7 @@ namespace App
 			}
 			// Types 0, wing and ship are single elements; all other types are formations holding
 			// Units and Elements.
-			IsUnit = (int)formationType == 0 || formationType == FormationType.wing || formationType == FormationType.ship;
+			IsUnit = formationType == FormationType.regiment || formationType == FormationType.wing || formationType == FormationType.ship;
 		}
 
 		internal string GetLeaderId()
@@ -1450,8 +1449,8 @@ namespace App
 			// Bar widths scale each unit against the per-domain maxima filled by CalculateMaxima,
 			// which must run first; a domain whose maximum stayed 0 divides by zero and the
 			// float-to-int cast of the resulting infinity or NaN gives an undefined bar width.
-			speedBar = (int)(speed / MaxReadiness[(int)Domain] * AssetLoader.CounterSizeSmall.Width);
-			rangeBar = (int)(range / MaxReadinessFallback[(int)Domain] * AssetLoader.CounterSizeSmall.Width);
+			speedBar = (int)(speed / MaxSpeed[(int)Domain] * AssetLoader.CounterSizeSmall.Width);
+			rangeBar = (int)(range / MaxRange[(int)Domain] * AssetLoader.CounterSizeSmall.Width);
 		}
 
 		internal void UpdateFormationPerformanceBars()
@@ -1561,12 +1560,12 @@ namespace App
 				}
 				if ((styles & 16) == 16)
 				{
-					CombinedArmsBonus += Ruleset.ManpowerBonus;
+					CombinedArmsBonus += Country.ManpowerBonus;
 				}
 			}
 
 			// Level is bonus / 5, capped at 4: 15 gives 3, 20 or more gives 4; this picks
-			// ReadinessColors.
+			// CombinedArmsColors.
 			if (CombinedArmsBonus < 20)
 			{
 				CombinedArmsLevel = CombinedArmsBonus / 5;
@@ -1619,7 +1618,7 @@ namespace App
 				}
 				else
 				{
-					unit.Ruleset.RemoveUnit(unit);
+					unit.Country.RemoveUnit(unit);
 				}
 				Elements.Add(unit);
 				unit.Superior = this;
@@ -1660,8 +1659,8 @@ namespace App
 				Unit previous = Superior;
 				Superior.Elements.Remove(this);
 				Superior = null;
-				Ruleset.AddUnit(this);
-				Data.MoveTo(Ruleset.countryConfig);
+				Country.AddUnit(this);
+				Data.MoveTo(Country.countryConfig);
 				UpdateTheatre();
 				UpdateDistance();
 				Invalidate(true);
@@ -1695,7 +1694,7 @@ namespace App
 					// Leaving theatre level: the territory registry is rebuilt from the remaining
 					// theatres before this one is removed from it. A theatre has no superior, so it
 					// and its subtree are left without a theatre.
-					TerritoryRegistry.Initialize(UnitQueries.FilterByType(Ruleset.GetUnitPool(), FormationType.theatre));
+					TerritoryRegistry.Initialize(UnitQueries.FilterByType(Country.GetUnitPool(), FormationType.theatre));
 					TerritoryRegistry.UnregisterCountry(this);
 					SetTheatre(null);
 				}
@@ -1708,7 +1707,7 @@ namespace App
 				}
 				// Formation order by type number: a unit that is now at or above its superior's
 				// level is detached, and elements at or above the new level are detached too.
-				if (Superior != null && (int)formationType >= (int)Superior.formationType)
+				if (Superior != null && formationType >= Superior.formationType)
 				{
 					Detach();
 				}
@@ -1716,7 +1715,7 @@ namespace App
 				List<Unit> elements = new List<Unit>(Elements);
 				foreach (Unit element in elements)
 				{
-					if ((int)element.formationType >= (int)formationType)
+					if (element.formationType >= formationType)
 					{
 						element.Detach();
 					}
@@ -1769,11 +1768,11 @@ namespace App
 			}
 			else if (IsNew)
 			{
-				Ruleset.Units.Remove(this);
+				Country.Units.Remove(this);
 			}
 			else
 			{
-				Ruleset.RemoveUnit(this);
+				Country.RemoveUnit(this);
 			}
 
 			// New units are removed through their parent node's list; loaded units remove their
@@ -1785,7 +1784,7 @@ namespace App
 			else
 			{
 				Data.detach();
-				Ruleset.MarkDirty();
+				Country.MarkDirty();
 			}
 
 			Data = null;
@@ -1848,10 +1847,9 @@ namespace App
 			// Refund scales the element's cost by its strength share: strength 2 of 3 with cost 6
 			// returns 4 manpower.
 			refund += Strength / UnitType.ScaleX * UnitType.ScaleY;
-			Country country = Ruleset;
 			// Each element adds its refund to manpower once here; Disband sums the same amounts
 			// only as its return value.
-			country.SetManpower(country.GetManpower() + refund);
+			Country.SetManpower(Country.GetManpower() + refund);
 			return refund;
 		}
 
@@ -1882,9 +1880,9 @@ namespace App
 					{
 						node = SaveTemplates.CreateFleet(Superior.rebaseProvince.ToString(CultureInfo.InvariantCulture), Superior.rebaseProvince.ToString());
 					}
-					target = new Unit(node, null, Ruleset);
-					Ruleset.AddUnit(target);
-					Ruleset.countryConfig.addEl(node);
+					target = new Unit(node, null, Country);
+					Country.AddUnit(target);
+					Country.countryConfig.addEl(node);
 					// A CAG split off from a group on a carrier starts its new group on the same
 					// carrier, so the carrier's cargo list stays complete.
 					if (UnitType.HasOverlay && Superior.Carrier != null)
@@ -2145,7 +2143,7 @@ namespace App
 
 			foreach (Unit current in units)
 			{
-				list.Add((IUnitRecord)current.Slots[index]);
+				list.Add(current.Slots[index]);
 			}
 
 			return list;
@@ -2189,18 +2187,18 @@ namespace App
 
 		internal static void CalculateMaxima(List<Unit> units)
 		{
-			MaxReadiness = new float[3];
-			MaxReadinessFallback = new float[3];
+			MaxSpeed = new float[3];
+			MaxRange = new float[3];
 			foreach (Unit current in units)
 			{
 				int index = (int)current.Domain;
-				if (current.range > MaxReadinessFallback[index])
+				if (current.range > MaxRange[index])
 				{
-					MaxReadinessFallback[index] = current.range;
+					MaxRange[index] = current.range;
 				}
-				if (current.speed > MaxReadiness[index])
+				if (current.speed > MaxSpeed[index])
 				{
-					MaxReadiness[index] = current.speed;
+					MaxSpeed[index] = current.speed;
 				}
 			}
 		}
@@ -2210,7 +2208,7 @@ namespace App
 		private void CalculateRank()
 		{
 			List<LabelGroup> groups;
-			if (UnitType.Relations.TryGetValue(Ruleset.CountryTag, out groups))
+			if (UnitType.Relations.TryGetValue(Country.CountryTag, out groups))
 			{
 				int best = 0;
 				for (int i = 0; i < groups.Count; i++)
@@ -2248,7 +2246,7 @@ namespace App
 				int dy = own.Position.Y - hq.Position.Y;
 				// Map distance times 4 is compared with the command range of the superior's level;
 				// command range 0 means out of range whenever the distance is not 0.
-				Distance = Math.Sqrt((double)(dx * dx + dy * dy)) * 4d;
+				Distance = Math.Sqrt(dx * dx + dy * dy) * 4d;
 				InRange = Distance <= commandRanges[(int)Superior.formationType];
 				return;
 			}
@@ -2277,7 +2275,7 @@ namespace App
 			}
 			else
 			{
-				Ruleset.RemoveUnit(this);
+				Country.RemoveUnit(this);
 			}
 			// The carrier becomes the new superior; Carrier must be set, so this path is only
 			// valid for a unit that is currently embarked.
@@ -2295,7 +2293,7 @@ namespace App
 			}
 			else
 			{
-				Ruleset.RemoveUnit(this);
+				Country.RemoveUnit(this);
 			}
 			Superior = Carrier;
 			Carrier.Elements.Add(this);
@@ -2330,8 +2328,8 @@ namespace App
 				return;
 			}
 			Superior = null;
-			Ruleset.AddUnit(this);
-			Data.MoveTo(Ruleset.countryConfig);
+			Country.AddUnit(this);
+			Data.MoveTo(Country.countryConfig);
 		}
 
 		private void EmbarkOnCarrier(Unit newSuperior)
@@ -2352,8 +2350,8 @@ namespace App
 				return;
 			}
 			Superior = null;
-			Ruleset.AddUnit(this);
-			Data.MoveTo(Ruleset.countryConfig);
+			Country.AddUnit(this);
+			Data.MoveTo(Country.countryConfig);
 		}
 
 		internal static int Compare(Unit first, Unit second)
@@ -2361,11 +2359,11 @@ namespace App
 			// Higher formation types sort first; ties are broken by unit reference height, or by
 			// theatre and then by data-node hash, so the order is stable in a run but can change
 			// between runs.
-			if ((int)first.formationType > (int)second.formationType)
+			if (first.formationType > second.formationType)
 			{
 				return -1;
 			}
-			if ((int)first.formationType < (int)second.formationType)
+			if (first.formationType < second.formationType)
 			{
 				return 1;
 			}
@@ -2429,7 +2427,7 @@ namespace App
 				return new List<Unit>(new Unit[] { this });
 			}
 			// Any non-zero target type returns the element units; type 0 returns sub-formations.
-			if ((int)targetType != 0)
+			if (targetType != EvalTargetType.Unit)
 			{
 				return Units;
 			}
@@ -2445,7 +2443,7 @@ namespace App
 		{
 			if (!IsExpeditionary)
 			{
-				return Ruleset.CountryTag;
+				return Country.CountryTag;
 			}
 			return ExpeditionaryOwner;
 		}
@@ -2532,8 +2530,7 @@ namespace App
 
 		private void EnsureCard(TerrainKind format)
 		{
-			Size size = CardSizes[(int)format];
-			EnsureCard(format, size);
+			EnsureCard(format, CardSizes[(int)format]);
 		}
 
 		private void EnsureCard(TerrainKind format, Size size)
@@ -2556,11 +2553,10 @@ namespace App
 			Size size = CardSizes[0];
 			int height;
 			int rows = ShowDebug ? UnitType.Countries.Count : techLevelCount;
-			if (ShowExtended)
+			if (ShowTechLevels)
 			{
 				// The detail card grows by one text line per shown tech level plus a heading line.
 				height = size.Height + (rows + 1) * SmallFont.Height + 16;
-				EnsureCard(TerrainKind.Plains, new Size(size.Width, height));
 			}
 			else
 			{
@@ -2590,7 +2586,7 @@ namespace App
 				graphics.DrawLine(Pens.Black, 2, y, CardSizes[0].Width - 2 - 1, y);
 				y += 4;
 				graphics.DrawString("M[" + RankIndex + "] " + rankTitle, SmallFont, Brushes.Black, 2f, (float)y);
-				if (ShowExtended && techLevels != null && techLevels.Count > 0)
+				if (ShowTechLevels && techLevels != null && techLevels.Count > 0)
 				{
 					y += SmallFont.Height + 4;
 					graphics.DrawLine(Pens.Black, 2, y, CardSizes[0].Width - 2 - 1, y);
@@ -2678,7 +2674,7 @@ namespace App
 			{
 				g.DrawString("R", BoldFont, Brushes.Black, (float)(rectangle.Left + rectangle.Width / 2 - 5), (float)(rectangle.Top + rectangle.Height / 2 - 7));
 			}
-			StackBounds[(int)format] = rectangle;
+			FlagBounds[(int)format] = rectangle;
 			return flagWidth;
 		}
 
@@ -2787,22 +2783,22 @@ namespace App
 				Rectangle layoutRectangle = new Rectangle(2, 2, size.Width - flagWidth - 2, (int)nameSize.Height);
 				graphics.DrawString(name, SmallFont, BlackBrush, layoutRectangle);
 
-				Rectangle rectangle = new Rectangle(2, layoutRectangle.Bottom + 2, layoutRectangle.Width, layoutRectangle.Height);
-				DrawLeaderName(graphics, rectangle);
+				Rectangle leaderRect = new Rectangle(2, layoutRectangle.Bottom + 2, layoutRectangle.Width, layoutRectangle.Height);
+				DrawLeaderName(graphics, leaderRect);
 				Bitmap bitmap = GetMirroredMarker(false);
-				graphics.DrawImage(bitmap, size.Width - bitmap.Width - 2, rectangle.Top);
-				Rectangle rectangle2 = new Rectangle(2, rectangle.Bottom + 2, PortraitSize.Width, PortraitSize.Height);
+				graphics.DrawImage(bitmap, size.Width - bitmap.Width - 2, leaderRect.Top);
+				Rectangle portraitRect = new Rectangle(2, leaderRect.Bottom + 2, PortraitSize.Width, PortraitSize.Height);
 				// A single division's portrait is inset by 4 and 5 pixels on each side to mark it
 				// apart from HQ portraits.
-				Rectangle destRect = IsSingleDivision() ? new Rectangle(rectangle2.Left + portraitInset.Width, rectangle2.Top + portraitInset.Height, rectangle2.Width - 2 * portraitInset.Width, rectangle2.Height - 2 * portraitInset.Height) : rectangle2;
-				CardBounds[5] = destRect;
+				Rectangle destRect = IsSingleDivision() ? new Rectangle(portraitRect.Left + portraitInset.Width, portraitRect.Top + portraitInset.Height, portraitRect.Width - 2 * portraitInset.Width, portraitRect.Height - 2 * portraitInset.Height) : portraitRect;
+				PortraitBounds[5] = destRect;
 				graphics.DrawImage(leader.GetPortrait(), destRect);
-				int y = rectangle2.Top;
-				rectangle2 = DrawLeaderTraits(graphics, TerrainKind.MountainAlt, rectangle2, (float)y, leader.TraitsImage);
+				int y = portraitRect.Top;
+				portraitRect = DrawLeaderTraits(graphics, TerrainKind.MountainAlt, portraitRect, (float)y, leader.TraitsImage);
 				y += leader.FullTraitsImage.Height + 1;
-				DrawUnitGrid(graphics, new Point(rectangle2.Right + 1, y), TerrainKind.MountainAlt);
+				DrawUnitGrid(graphics, new Point(portraitRect.Right + 1, y), TerrainKind.MountainAlt);
 				int x = size.Width - bitmap.Width - AssetLoader.InfoAreaIcons[ExperienceLevel].Width - 4;
-				y = rectangle2.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
+				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
 				DrawBars(graphics, x, y + 1);
 				DrawStatusIcons(graphics, x, y);
 				DrawCorners(graphics, TerrainKind.MountainAlt);
@@ -2812,7 +2808,7 @@ namespace App
 		private Rectangle DrawLeaderTraits(Graphics g, TerrainKind format, Rectangle portrait, float y, Bitmap traits)
 		{
 			g.DrawImage(traits, (float)portrait.Right, y);
-			ChildBounds[(int)format] = new Rectangle(portrait.Right, (int)y, traits.Width, traits.Height);
+			TraitBounds[(int)format] = new Rectangle(portrait.Right, (int)y, traits.Width, traits.Height);
 			string skill = leader.Skill.ToString(CultureInfo.InvariantCulture);
 			SizeF skillSize = g.MeasureString(skill, SmallFont);
 			RectangleF skillRect = new RectangleF((float)portrait.Right - skillSize.Width + 1f, (float)portrait.Bottom - skillSize.Height + 1f, skillSize.Width - 1f, skillSize.Height - 1f);
@@ -2840,28 +2836,28 @@ namespace App
 				}
 
 				// Formation name
-				Rectangle rectangle = new Rectangle(2, 2, width - flagWidth - 2, (int)nameSize.Height);
-				graphics.DrawString(name, SmallFont, BlackBrush, rectangle);
+				Rectangle nameRect = new Rectangle(2, 2, width - flagWidth - 2, (int)nameSize.Height);
+				graphics.DrawString(name, SmallFont, BlackBrush, nameRect);
 
 				// Leader name
-				Rectangle rectangle2 = new Rectangle(2, rectangle.Bottom + gap, rectangle.Width, rectangle.Height);
-				DrawLeaderName(graphics, rectangle2);
+				Rectangle leaderRect = new Rectangle(2, nameRect.Bottom + gap, nameRect.Width, nameRect.Height);
+				DrawLeaderName(graphics, leaderRect);
 
 				Bitmap bitmap = GetMirroredMarker(false);
-				graphics.DrawImage(bitmap, width - bitmap.Width - 2, rectangle2.Top);
+				graphics.DrawImage(bitmap, width - bitmap.Width - 2, leaderRect.Top);
 
 				// Leader portrait
-				Rectangle rectangle3 = new Rectangle(2, rectangle2.Bottom + gap, PortraitSize.Width, PortraitSize.Height);
-				Rectangle destRect = IsSingleDivision() ? new Rectangle(rectangle3.Left + portraitInset.Width, rectangle3.Top + portraitInset.Height, rectangle3.Width - 2 * portraitInset.Width, rectangle3.Height - 2 * portraitInset.Height) : rectangle3;
-				CardBounds[6] = destRect;
+				Rectangle portraitRect = new Rectangle(2, leaderRect.Bottom + gap, PortraitSize.Width, PortraitSize.Height);
+				Rectangle destRect = IsSingleDivision() ? new Rectangle(portraitRect.Left + portraitInset.Width, portraitRect.Top + portraitInset.Height, portraitRect.Width - 2 * portraitInset.Width, portraitRect.Height - 2 * portraitInset.Height) : portraitRect;
+				PortraitBounds[6] = destRect;
 				graphics.DrawImage(leader.GetPortrait(), destRect);
 
 				// Leader skill
-				int y = rectangle3.Top + gap;
-				DrawLeaderTraits(graphics, TerrainKind.Water, rectangle3, (float)y, leader.TraitsImage);
+				int y = portraitRect.Top + gap;
+				DrawLeaderTraits(graphics, TerrainKind.Water, portraitRect, (float)y, leader.TraitsImage);
 
-				int x = rectangle3.Right + 1;
-				y = rectangle3.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
+				int x = portraitRect.Right + 1;
+				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
 				Province province;
 				AssetLoader.MapBuilder.provincesById.TryGetValue(CurrentProvince, out province);
 				if (province != null)
@@ -2884,7 +2880,7 @@ namespace App
 					graphics.DrawString(Carrier.name, SmallFont, BlackBrush, layoutRectangle);
 				}
 				x = width - AssetLoader.InfoAreaIcons[ExperienceLevel].Width - 2;
-				y = rectangle3.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
+				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
 
 				DrawStatusIcons(graphics, x, y);
 				DrawBars(graphics, x - 1, y + 1);
@@ -2910,22 +2906,22 @@ namespace App
 			SizeF superiorSize = TextRenderer.MeasureText(pair.second, SmallFont);
 			y += (int)superiorSize.Height + spacing;
 			int flagWidth = IsExpeditionary ? SmallFont.Height : 0;
-			Rectangle rectangle = new Rectangle(2, y, width - flagWidth - 2, SmallFont.Height);
+			Rectangle nameRect = new Rectangle(2, y, width - flagWidth - 2, SmallFont.Height);
 			y += SmallFont.Height + 2;
-			Rectangle rectangle2 = new Rectangle(2, y, rectangle.Width, rectangle.Height);
+			Rectangle leaderRect = new Rectangle(2, y, nameRect.Width, nameRect.Height);
 			y += SmallFont.Height;
 			Bitmap bitmap = GetMirroredMarker(false);
-			Rectangle rectangle3 = new Rectangle(2, y, PortraitSize.Width, PortraitSize.Height);
-			Rectangle destRect = IsSingleDivision() ? new Rectangle(rectangle3.Left + portraitInset.Width, rectangle3.Top + portraitInset.Height, rectangle3.Width - 2 * portraitInset.Width, rectangle3.Height - 2 * portraitInset.Height) : rectangle3;
-			CardBounds[7] = destRect;
+			Rectangle portraitRect = new Rectangle(2, y, PortraitSize.Width, PortraitSize.Height);
+			Rectangle destRect = IsSingleDivision() ? new Rectangle(portraitRect.Left + portraitInset.Width, portraitRect.Top + portraitInset.Height, portraitRect.Width - 2 * portraitInset.Width, portraitRect.Height - 2 * portraitInset.Height) : portraitRect;
+			PortraitBounds[7] = destRect;
 			// The full card's height is worked out before drawing so the bitmap can fit the unit
 			// list and summary text.
 			y += PortraitSize.Height + spacing;
-			Point dest = new Point(width - bitmap.Width - 2, rectangle.Top);
+			Point dest = new Point(width - bitmap.Width - 2, nameRect.Top);
 			int listHeight = GetUnitListHeight(999);
 			y += listHeight + spacing;
 			string text = "";
-			Rectangle rectangle4 = Rectangle.Empty;
+			Rectangle textRect = Rectangle.Empty;
 			if (formationType == FormationType.theatre)
 			{
 				text = DescribeTheatre();
@@ -2937,7 +2933,7 @@ namespace App
 			if (text.Length > 0)
 			{
 				SizeF textSize = TextRenderer.MeasureText(text, SmallFont);
-				rectangle4 = new Rectangle(2, y, width, (int)textSize.Height);
+				textRect = new Rectangle(2, y, width, (int)textSize.Height);
 				y += (int)textSize.Height;
 			}
 			y += 8;
@@ -2949,19 +2945,19 @@ namespace App
 				graphics.DrawString(pair.second, SmallFont, BlackBrush, 2f, 2f + theatreSize.Height);
 				y = (int)(2f + theatreSize.Height + superiorSize.Height + (float)gap);
 				graphics.DrawLine(Pens.Black, 2, y, width - 2 - 1, y);
-				graphics.DrawString(name, SmallFont, BlackBrush, rectangle);
+				graphics.DrawString(name, SmallFont, BlackBrush, nameRect);
 				if (IsExpeditionary)
 				{
 					DrawExpeditionaryFlag(graphics, TerrainKind.WaterAlt, SmallFont.Height);
 				}
-				DrawLeaderName(graphics, rectangle2);
+				DrawLeaderName(graphics, leaderRect);
 				graphics.DrawImage(bitmap, dest);
 				graphics.DrawImage(leader.GetPortrait(), destRect);
-				y = rectangle3.Top;
-				DrawLeaderTraits(graphics, TerrainKind.WaterAlt, rectangle3, (float)y, leader.LargeTraitsImage);
-				int x = rectangle3.Right + 1;
+				y = portraitRect.Top;
+				DrawLeaderTraits(graphics, TerrainKind.WaterAlt, portraitRect, (float)y, leader.LargeTraitsImage);
+				int x = portraitRect.Right + 1;
 
-				y = rectangle3.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
+				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
 
 				Province province;
 				AssetLoader.MapBuilder.provincesById.TryGetValue(CurrentProvince, out province);
@@ -2999,13 +2995,13 @@ namespace App
 				}
 				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
 				{
-					float carrierWidth = right - (float)(rectangle3.Right + 1);
-					RectangleF layoutRectangle = new RectangleF((float)(rectangle3.Right + 1), (float)y, carrierWidth, (float)SmallFont.Height);
+					float carrierWidth = right - (float)(portraitRect.Right + 1);
+					RectangleF layoutRectangle = new RectangleF((float)(portraitRect.Right + 1), (float)y, carrierWidth, (float)SmallFont.Height);
 					graphics.DrawString(Carrier.name, SmallFont, BlackBrush, layoutRectangle);
 				}
-				y = rectangle3.Bottom + gap;
+				y = portraitRect.Bottom + gap;
 				graphics.DrawLine(Pens.Black, 2, y, width - 2 - 1, y);
-				y = rectangle3.Bottom + spacing;
+				y = portraitRect.Bottom + spacing;
 				// The unit list here has up to 31 lines and shows each ship's carried elements,
 				// drawn right to left from the bars.
 				DrawUnitList(graphics, new Point(2, y), dest.X, 31, TerrainKind.WaterAlt, true);
@@ -3014,7 +3010,7 @@ namespace App
 				if (text.Length > 0)
 				{
 					graphics.DrawLine(Pens.Black, 2, y, width - 2, y);
-					graphics.DrawString(text, SmallFont, BlackBrush, rectangle4);
+					graphics.DrawString(text, SmallFont, BlackBrush, textRect);
 				}
 				DrawCorners(graphics, TerrainKind.WaterAlt);
 			}
@@ -3038,7 +3034,7 @@ namespace App
 					// readiness level otherwise.
 					if (AssetLoader.ModSelector.UseDocumentsMode && CombinedArmsLevel > 0)
 					{
-						using (SolidBrush brush = new SolidBrush(ReadinessColors[CombinedArmsLevel]))
+						using (SolidBrush brush = new SolidBrush(CombinedArmsColors[CombinedArmsLevel]))
 						{
 							g.FillPolygon(brush, points);
 						}
@@ -3290,7 +3286,7 @@ namespace App
 			Dictionary<FormationType, int> counts = new Dictionary<FormationType, int>();
 			foreach (Unit current in Elements)
 			{
-				if ((int)current.formationType != 0)
+				if (current.formationType != FormationType.regiment)
 				{
 					FormationType key = current.IsSingleDivision() ? current.formationType - 1 : current.formationType;
 					int count;

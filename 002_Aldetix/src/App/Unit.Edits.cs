@@ -6,7 +6,7 @@ using FilterEditor;
 
 namespace App
 {
-	/// <summary>Unit members for the edits of the order of battle (issue 10).</summary>
+	/// <summary>Unit members for the edits of the order of battle.</summary>
 	public partial class Unit
 	{
 		private static float lastManpowerUsed;
@@ -41,10 +41,10 @@ namespace App
 				return;
 			}
 			float needed = (UnitType.ScaleX - Strength) / UnitType.ScaleX * UnitType.ScaleY;
-			float available = Ruleset.GetManpower();
+			float available = Country.GetManpower();
 			float used = needed <= available ? needed : available;
 			float strength = Strength + (needed > 0f ? (UnitType.ScaleX - Strength) * used / needed : UnitType.ScaleX - Strength);
-			Ruleset.SetManpower(available - used);
+			Country.SetManpower(available - used);
 			lastManpowerUsed = used;
 			SetValue("strength", strength.ToString("0.000", CultureInfo.InvariantCulture));
 			LoadStrength();
