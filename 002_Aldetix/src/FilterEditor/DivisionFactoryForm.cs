@@ -33,7 +33,7 @@ namespace FilterEditor
         private HelpPopup quickHelp;
         private IContainer components = null;
         private DataGridView dgPool;
-        private NumericSpinner loadReport;
+        private NumericSpinner nlrCount;
         private Button btnBuild;
         private Button btnClose;
         private CheckBox chName;
@@ -49,7 +49,7 @@ namespace FilterEditor
         /// </summary>
         private Dictionary<int, FlaggedRow> factories = new Dictionary<int, FlaggedRow>();
         private BindingSource unitBindingSource = new BindingSource();
-        private BindingSource FCData = new BindingSource();
+        private BindingSource locationBindingSource = new BindingSource();
 
         public DivisionFactoryForm()
         {
@@ -77,7 +77,7 @@ namespace FilterEditor
             this.nation = nation;
 
             // start the division factory with selected brigades
-            FCData.DataSource = AssetLoader.MapBuilder.allByLabel.Keys;
+            locationBindingSource.DataSource = AssetLoader.MapBuilder.allByLabel.Keys;
             factories.Clear();
 
             // Only land unit types get a row and a factory, so a brigade whose first sub-unit has
@@ -124,7 +124,7 @@ namespace FilterEditor
         private void init()
         {
             // fill list with locations
-            cbLocation.DataSource = FCData;
+            cbLocation.DataSource = locationBindingSource;
 
             // load pool data into dataGridView
             unitBindingSource.DataSource = unitTable;
@@ -169,9 +169,9 @@ namespace FilterEditor
 
             // The hidden UnitType cell holds the factory key, so this stays correct after the grid
             // is sorted or rows are removed.
-            int rowIndex = (int)dgPool.Rows[e.RowIndex].Cells["UnitType"].Value;
+            int typeIndex = (int)dgPool.Rows[e.RowIndex].Cells["UnitType"].Value;
 
-            FlaggedRow factory = factories[rowIndex];
+            FlaggedRow factory = factories[typeIndex];
             int brigadeOffsetIndex = e.ColumnIndex - DynamicColumnsStart;
             // Each click flips the flag, so clicking the same cell twice restores the previous
             // state.
@@ -196,10 +196,10 @@ namespace FilterEditor
                 // the use of more brigades in a division would create an important usability issue
                 foreach (FlaggedRow f in factories.Values)
                     if (f != factory && f.SetFlag(brigadeIndex, false))
-                        f.Needed = f.SelectedCount * loadReport.Value;
+                        f.Needed = f.SelectedCount * nlrCount.Value;
             }
             // calc new needed value
-            factory.Needed = factory.SelectedCount * loadReport.Value;
+            factory.Needed = factory.SelectedCount * nlrCount.Value;
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace FilterEditor
         private void update()
         {
             foreach (FlaggedRow factory in factories.Values)
-                factory.Needed = factory.SelectedCount * loadReport.Value;
+                factory.Needed = factory.SelectedCount * nlrCount.Value;
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace FilterEditor
             bool valid = true;
             int units = 0;
             // check every factory for complete unit amount
-            if (loadReport.Value == 0)
+            if (nlrCount.Value == 0)
                 valid = false;
             else
                 foreach (FlaggedRow factory in factories.Values)
@@ -245,7 +245,7 @@ namespace FilterEditor
             e.Cancel = true;
         }
 
-        private void loadReport_ValueChanged(object sender, EventArgs e)
+        private void nlrCount_ValueChanged(object sender, EventArgs e)
         {
             update();
             updateSummary();
@@ -287,7 +287,7 @@ namespace FilterEditor
             List<Unit> named = new List<Unit>(nation.GetOrderedUnits());
             named.AddRange(nation.Units);
             // create all divisions according to the input given
-            int totalCreated = loadReport.Value;
+            int totalCreated = nlrCount.Value;
             for (int i = 0; i < totalCreated; ++i)
             {
                 // The first selected brigade becomes the division, and every later one has its
@@ -411,7 +411,7 @@ namespace FilterEditor
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(DivisionFactoryForm));
             dgPool = new DataGridView();
-            loadReport = new NumericSpinner();
+            nlrCount = new NumericSpinner();
             btnBuild = new Button();
             btnClose = new Button();
             chName = new CheckBox();
@@ -448,15 +448,15 @@ namespace FilterEditor
             // 
             // nlrCount
             // 
-            loadReport.Location = new Point(3, 109);
-            loadReport.Maximum = 999;
-            loadReport.Minimum = 0;
-            loadReport.Name = "nlrCount";
-            loadReport.Padding = new Padding(1);
-            loadReport.Size = new Size(193, 42);
-            loadReport.TabIndex = 2;
-            loadReport.Value = 0;
-            loadReport.ValueChanged += new NumericSpinner.ValueChangedHandler(loadReport_ValueChanged);
+            nlrCount.Location = new Point(3, 109);
+            nlrCount.Maximum = 999;
+            nlrCount.Minimum = 0;
+            nlrCount.Name = "nlrCount";
+            nlrCount.Padding = new Padding(1);
+            nlrCount.Size = new Size(193, 42);
+            nlrCount.TabIndex = 2;
+            nlrCount.Value = 0;
+            nlrCount.ValueChanged += new NumericSpinner.ValueChangedHandler(nlrCount_ValueChanged);
             // 
             // btnBuild
             // 
@@ -531,7 +531,7 @@ namespace FilterEditor
             panel1.Controls.Add(label1);
             panel1.Controls.Add(cbLocation);
             panel1.Controls.Add(chName);
-            panel1.Controls.Add(loadReport);
+            panel1.Controls.Add(nlrCount);
             panel1.Controls.Add(chLocation);
             panel1.Controls.Add(btnBuild);
             panel1.Controls.Add(tbName);
