@@ -73,25 +73,25 @@ namespace FilterEditor
             {
                 columnsInitialized = true;
                 dgTemplates.AutoGenerateColumns = false;
-                DataGridViewComboBoxColumn com = new DataGridViewComboBoxColumn();
-                com.Name = "Country";
-                com.DataPropertyName = "Country";
-                var comCell = new DataGridViewComboBoxCell();
-                comCell.Items.Add("***");
-                comCell.Items.AddRange(AssetLoader.CountryCodes);
-                comCell.FlatStyle = FlatStyle.Popup;
-                comCell.MaxDropDownItems = 20;
-                comCell.Sorted = true;
-                com.CellTemplate = comCell;
-                com.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
-                this.dgTemplates.Columns.Add(com);
+                DataGridViewComboBoxColumn countryColumn = new DataGridViewComboBoxColumn();
+                countryColumn.Name = "Country";
+                countryColumn.DataPropertyName = "Country";
+                var countryCell = new DataGridViewComboBoxCell();
+                countryCell.Items.Add("***");
+                countryCell.Items.AddRange(AssetLoader.CountryCodes);
+                countryCell.FlatStyle = FlatStyle.Popup;
+                countryCell.MaxDropDownItems = 20;
+                countryCell.Sorted = true;
+                countryColumn.CellTemplate = countryCell;
+                countryColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+                this.dgTemplates.Columns.Add(countryColumn);
 
-                DataGridViewColumn tem = new DataGridViewTextBoxColumn();
-                tem.Name = "Template";
-                tem.DataPropertyName = "TemplateStr";
-                tem.FillWeight = 200;
-                tem.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-                this.dgTemplates.Columns.Add(tem);
+                DataGridViewColumn templateColumn = new DataGridViewTextBoxColumn();
+                templateColumn.Name = "Template";
+                templateColumn.DataPropertyName = "TemplateStr";
+                templateColumn.FillWeight = 200;
+                templateColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+                this.dgTemplates.Columns.Add(templateColumn);
 
                 this.dgTemplates.EditMode = DataGridViewEditMode.EditOnEnter;
                 this.dgTemplates.DataSource = this.bindingSource;
@@ -116,8 +116,8 @@ namespace FilterEditor
         private void BtnAdd_Click(object sender, EventArgs e)
         {
             Template template = new Template();
-            Template t0 = this.country == null ? null : this.filter.getTemplate(this.country.CountryTag);
-            if (this.country != null && (t0 == null || t0.Country.Equals("***")))
+            Template countryTemplate = this.country == null ? null : this.filter.getTemplate(this.country.CountryTag);
+            if (this.country != null && (countryTemplate == null || countryTemplate.Country.Equals("***")))
             {
                 template.Country = this.country.CountryTag;
             }
