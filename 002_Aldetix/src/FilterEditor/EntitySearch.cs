@@ -11,7 +11,7 @@ namespace FilterEditor
     {
         private List<Unit> source, matches;
         private int index;
-        private bool active, searchNames, searchSuperiors, searchTypes;
+        private bool active, searchNames, searchSuperiors, searchLeaders;
         private string query = "";
 
         internal EntitySearch()
@@ -23,7 +23,7 @@ namespace FilterEditor
             // Each display mode flag turns on one search field: names, superiors or leaders.
             searchNames = modes.Contains(DisplayMode.Windowed);
             searchSuperiors = modes.Contains(DisplayMode.Fullscreen);
-            searchTypes = modes.Contains(DisplayMode.Borderless);
+            searchLeaders = modes.Contains(DisplayMode.Borderless);
             query = text.ToUpperInvariant();
 
             matches = new List<Unit>();
@@ -38,7 +38,7 @@ namespace FilterEditor
                         matches.Add(item.Superior);
                     }
                 }
-                else if ((searchNames && item.Name.ToUpperInvariant().Contains(query)) || (searchTypes && item.AssignedLeader.Name.ToUpperInvariant().Contains(query)))
+                else if ((searchNames && item.Name.ToUpperInvariant().Contains(query)) || (searchLeaders && item.AssignedLeader.Name.ToUpperInvariant().Contains(query)))
                 {
                     matches.Add(item);
                 }

@@ -58,11 +58,11 @@ namespace FilterEditor
         /// change, and the return value says whether one happened. Setting the same value twice
         /// counts once.
         /// </summary>
-        internal bool SetFlag(int data, bool val)
+        internal bool SetFlag(int index, bool val)
         {
-            if ((bool) this.row[FlagOffset + data] != val)
+            if ((bool) this.row[FlagOffset + index] != val)
             {
-                this.row[FlagOffset + data] = val;
+                this.row[FlagOffset + index] = val;
                 this.row.AcceptChanges();
                 if (val)
                 {
@@ -77,9 +77,9 @@ namespace FilterEditor
             return false;
         }
 
-        internal bool GetFlag(int data)
+        internal bool GetFlag(int index)
         {
-            return (bool) this.row[FlagOffset + data];
+            return (bool) this.row[FlagOffset + index];
         }
     }
 }
