@@ -22,15 +22,15 @@ public class LayoutTests
         bool active = true;
 
         internal Card(int w, int h, int x = 0, int y = 0) { this.w = w; this.h = h; this.x = x; this.y = y; }
-        internal Rectangle Bounds => new Rectangle(Strength(), StrengthAlt(), w, h);
-        public int Level() => w;
-        public int LevelAlt() => h;
-        public int Strength() => x + (parent == null ? 0 : parent.Strength());
-        public int StrengthAlt() => y + (parent == null ? 0 : parent.StrengthAlt());
-        public int Experience() => x;
-        public void SetLevel(int value) => x = value;
-        public int Morale() => y;
-        public void SetMorale(int value) => y = value;
+        internal Rectangle Bounds => new Rectangle(AbsoluteX(), AbsoluteY(), w, h);
+        public int Width() => w;
+        public int Height() => h;
+        public int AbsoluteX() => x + (parent == null ? 0 : parent.AbsoluteX());
+        public int AbsoluteY() => y + (parent == null ? 0 : parent.AbsoluteY());
+        public int OffsetX() => x;
+        public void SetOffsetX(int value) => x = value;
+        public int OffsetY() => y;
+        public void SetOffsetY(int value) => y = value;
         public bool IsActive() => active;
         public void SetActive(bool value) => active = value;
         public bool IsReserve() => true;
@@ -53,7 +53,7 @@ public class LayoutTests
         public void Draw(Graphics g, Rectangle area)
         {
             using (var brush = new SolidBrush(Color))
-                g.FillRectangle(brush, Strength() - area.Left, StrengthAlt() - area.Top, w, h);
+                g.FillRectangle(brush, AbsoluteX() - area.Left, AbsoluteY() - area.Top, w, h);
         }
         public bool IsVisible() => false;
         public Size Size() => parent.Size();
@@ -150,8 +150,8 @@ public class LayoutTests
         {
             var cards = Enumerable.Range(0, 12).Select(i => (IUnitRecord)new Card(100, 60) { Color = i == 11 ? Color.Blue : Color.Red }).ToList();
             var root = new LayoutContainer(new BoundedLayoutBase(), 0);
-            root.SetLevel(20);
-            root.SetMorale(20);
+            root.SetOffsetX(20);
+            root.SetOffsetY(20);
             root.AddChildren(cards);
             view.SetRoot(root);
             view.SetSelectable(true);

@@ -173,7 +173,7 @@ public class LeaderWindowTests
         map.ScrollHorizontal(-10000);
         map.ScrollVertical(-10000);
         FormationMarker marker = (FormationMarker)MainWindow.Call("getMarker", Find("1st Infantry Division"));
-        Rectangle card = new Rectangle(marker.Strength(), marker.StrengthAlt(), marker.Level(), marker.LevelAlt());
+        Rectangle card = new Rectangle(marker.AbsoluteX(), marker.AbsoluteY(), marker.Width(), marker.Height());
         Assert.False(map.GetViewport().Contains(card));
         // A left click on the assignment goes to the unit.
         ClickList("Emil Dorn", 6, MouseButtons.Left);

@@ -118,9 +118,9 @@ public class SelectionTests
         MapView map = MainWindow.Get<MapView>("detailMap");
         FormationMarker army = UnitNamed("1st Army").Slots[0], corps = UnitNamed("I Corps").Slots[0];
         Rectangle view = map.GetViewport();
-        MainWindow.Call("OnMapMouseDown", map, new MouseEventArgs(MouseButtons.Left, 1, army.Strength() + 5 - view.Left, army.StrengthAlt() + 5 - view.Top, 0));
+        MainWindow.Call("OnMapMouseDown", map, new MouseEventArgs(MouseButtons.Left, 1, army.AbsoluteX() + 5 - view.Left, army.AbsoluteY() + 5 - view.Top, 0));
         Assert.Equal(new[] { "1st Army" }, Selected());
-        Rectangle box = Rectangle.FromLTRB(army.Strength(), army.StrengthAlt(), corps.Strength() + 5, corps.StrengthAlt() + 5);
+        Rectangle box = Rectangle.FromLTRB(army.AbsoluteX(), army.AbsoluteY(), corps.AbsoluteX() + 5, corps.AbsoluteY() + 5);
         MainWindow.Call("OnSearchResultPicked", map, new RegionKeyEventArgs(box, Keys.None));
         // The release that ends the box comes as a click on its corner, on I Corps: it picks nothing.
         MainWindow.Call("OnMapMouseDown", map, new MouseEventArgs(MouseButtons.Left, 1, box.Right - view.Left, box.Bottom - view.Top, 0));
@@ -201,7 +201,7 @@ public class SelectionTests
     {
         MainWindow.Open("ARD");
         MapView map = MainWindow.Get<MapView>("detailMap");
-        Func<string, bool> inView = name => map.GetViewport().Contains(new Rectangle(UnitNamed(name).Slots[0].Strength(), UnitNamed(name).Slots[0].StrengthAlt(), 20, 20));
+        Func<string, bool> inView = name => map.GetViewport().Contains(new Rectangle(UnitNamed(name).Slots[0].AbsoluteX(), UnitNamed(name).Slots[0].AbsoluteY(), 20, 20));
         Size size = MainWindow.Form.ClientSize;
         MainWindow.Form.ClientSize = new Size(700, 450);
         try

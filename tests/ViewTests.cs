@@ -84,7 +84,7 @@ public class ViewWindowTests : IDisposable
     static void Key(Keys key) => MainWindow.Call("HandleShortcutKey", null, new KeyEventArgs(key));
     static LayoutContainer Root => MainWindow.Get<MapView>("detailMap").GetRoot();
     static object View => MainWindow.Get<object>("detailsPanel");
-    static Rectangle Bounds(IUnitRecord item) => new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt());
+    static Rectangle Bounds(IUnitRecord item) => new Rectangle(item.AbsoluteX(), item.AbsoluteY(), item.Width(), item.Height());
 
     /// <summary>The cards below the container; siblings must not overlap.</summary>
     static List<FormationMarker> Cards(LayoutContainer container)
@@ -135,11 +135,11 @@ public class ViewWindowTests : IDisposable
         Click("contextLockItem");
         List<FormationMarker> cards = Cards(Root);
         FormationMarker corps = cards.Single(card => card.Formation.Name == "I Corps");
-        List<int> centres = cards.Where(card => card.Formation.Superior == corps.Formation).Select(card => card.Strength() + card.Level() / 2).OrderBy(x => x).ToList();
+        List<int> centres = cards.Where(card => card.Formation.Superior == corps.Formation).Select(card => card.AbsoluteX() + card.Width() / 2).OrderBy(x => x).ToList();
         MapView map = MainWindow.Get<MapView>("detailMap");
-        map.ScrollTo(centres[0] - 10, corps.StrengthAlt() - 10, false, false);
+        map.ScrollTo(centres[0] - 10, corps.AbsoluteY() - 10, false, false);
         Rectangle port = map.GetViewport();
-        int bar = corps.StrengthAlt() + corps.LevelAlt() + corps.Size().Height / 2 - port.Y;
+        int bar = corps.AbsoluteY() + corps.Height() + corps.Size().Height / 2 - port.Y;
         Assert.Equal(4, centres.Count);
         for (int i = 1; i < centres.Count; i++)
             Assert.Equal(Color.Black.ToArgb(), map.Canvas().GetPixel((centres[i - 1] + centres[i]) / 2 - port.X, bar).ToArgb());
@@ -154,13 +154,13 @@ public class ViewWindowTests : IDisposable
             MainWindow.ChangeSettings(settings => settings.ArmyGroupHQPosition = ArmyGroupHQPosition.Left);
             List<FormationMarker> cards = Cards(Root);
             FormationMarker group = cards.Single(card => card.Formation.Name == "Army Group North");
-            Assert.All(cards.Where(card => card != group), card => Assert.True(card.Strength() > group.Strength() + group.Level()));
+            Assert.All(cards.Where(card => card != group), card => Assert.True(card.AbsoluteX() > group.AbsoluteX() + group.Width()));
             MainWindow.ChangeSettings(settings => settings.ArmyGroupHQPosition = ArmyGroupHQPosition.Top);
             cards = Cards(Root);
             group = cards.Single(card => card.Formation.Name == "Army Group North");
             FormationMarker army = cards.Single(card => card.Formation.Name == "2nd Army");
-            Assert.True(group.StrengthAlt() + group.LevelAlt() < army.StrengthAlt());
-            Assert.True(army.Strength() < group.Strength() + group.Level() && group.Strength() < army.Strength() + army.Level());
+            Assert.True(group.AbsoluteY() + group.Height() < army.AbsoluteY());
+            Assert.True(army.AbsoluteX() < group.AbsoluteX() + group.Width() && group.AbsoluteX() < army.AbsoluteX() + army.Width());
         }
         finally
         {
@@ -273,7 +273,7 @@ public class ViewWindowTests : IDisposable
     public void DetailLevelsResizeTheCards()
     {
         MainWindow.Open("ARD");
-        Func<int> height = () => Cards(Root).Single(card => card.Formation.Name == "1st Army").LevelAlt();
+        Func<int> height = () => Cards(Root).Single(card => card.Formation.Name == "1st Army").Height();
         int normal = height();
         Key(Keys.Oemcomma | Keys.Shift);
         int smaller = height();
@@ -295,7 +295,7 @@ public class ViewWindowTests : IDisposable
         {
             MainWindow.Get<OutlinerFilter>("outlinerFilter").SetValue(value);
             MainWindow.Call("ResetOutlinerFilter", null, EventArgs.Empty);
-            return Root.Children().Select(group => group.StrengthAlt()).Distinct().ToArray();
+            return Root.Children().Select(group => group.AbsoluteY()).Distinct().ToArray();
         };
         Assert.Equal(2, slide(0f).Length);
         Assert.Single(slide(1f));
@@ -400,10 +400,10 @@ public class ViewWindowTests : IDisposable
         {
             FormationMarker card = Cards(Root).Single(c => c.Formation.Name == "1st Infantry Division");
             Rectangle element = card.Formation.ElementBounds[(int)MainWindow.Get<TerrainKind>("defaultStance")];
-            map.ScrollTo(card.Strength() - 20, card.StrengthAlt() - 20, false, false);
+            map.ScrollTo(card.AbsoluteX() - 20, card.AbsoluteY() - 20, false, false);
             Rectangle port = map.GetViewport();
             MainWindow.Call("HandleMapHover", map, new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0));
-            MainWindow.Call("HandleMapHover", map, new MouseEventArgs(MouseButtons.None, 0, card.Strength() + element.X + 2 - port.X, card.StrengthAlt() + element.Y + 2 - port.Y, 0));
+            MainWindow.Call("HandleMapHover", map, new MouseEventArgs(MouseButtons.None, 0, card.AbsoluteX() + element.X + 2 - port.X, card.AbsoluteY() + element.Y + 2 - port.Y, 0));
             Assert.Equal("1st Infantry Regiment", ((Unit)MainWindow.Get<object>("hoverTarget")).Name);
             return MainWindow.Get<Bitmap>("previewImage").Height;
         };
@@ -431,9 +431,9 @@ public class ViewWindowTests : IDisposable
         bool on = MainWindow.Get<bool>("isBusy");
         MapView map = MainWindow.Get<MapView>("detailMap");
         FormationMarker card = Cards(Root).First();
-        map.ScrollTo(card.Strength() - 20, card.StrengthAlt() - 20, false, false);
+        map.ScrollTo(card.AbsoluteX() - 20, card.AbsoluteY() - 20, false, false);
         Rectangle port = map.GetViewport();
-        var hover = new MouseEventArgs(MouseButtons.None, 0, card.Strength() - port.X + 5, card.StrengthAlt() - port.Y + 5, 0);
+        var hover = new MouseEventArgs(MouseButtons.None, 0, card.AbsoluteX() - port.X + 5, card.AbsoluteY() - port.Y + 5, 0);
         for (int i = 0; i < 2; i++)
         {
             Click("redoButton");

@@ -342,38 +342,38 @@ namespace App
         /// </summary>
         private void PositionTooltip(MapView mapView, ref int x, ref int y, FormationMarker marker, Size size)
         {
-            // Strength and StrengthAlt are used here as the marker's map position; right and
+            // AbsoluteX and AbsoluteY are the marker's map position; right and
             // bottom are where the far corner of a preview would fall.
-            int right = marker.Strength() - mapView.GetViewport().Left + size.Width;
-            int bottom = marker.StrengthAlt() - mapView.GetViewport().Top + size.Height;
+            int right = marker.AbsoluteX() - mapView.GetViewport().Left + size.Width;
+            int bottom = marker.AbsoluteY() - mapView.GetViewport().Top + size.Height;
             Point farCorner = PointToClient(mapView.PointToScreen(new Point(right, bottom)));
 
             int offsetX;
             // If a preview to the lower right would leave the form, it flips left so that it
-            // overlaps the marker by a quarter of Level. Example: a width of 200 and a Level of 40
+            // overlaps the marker by a quarter of its Width. Example: a width of 200 and a Width of 40
             // give offsetX = -(200 - 10) = -190.
             if (farCorner.X > Bounds.Width)
             {
-                offsetX = -(size.Width - marker.Level() / 4);
+                offsetX = -(size.Width - marker.Width() / 4);
             }
             else
             {
                 // Otherwise it starts three quarters of the way across the marker. Integer
-                // division comes first: a Level of 40 gives 40/4*3 = 30.
-                offsetX = marker.Level() / 4 * 3;
+                // division comes first: a Width of 40 gives 40/4*3 = 30.
+                offsetX = marker.Width() / 4 * 3;
             }
             int offsetY;
             if (farCorner.Y > Bounds.Height)
             {
-                offsetY = -(size.Height - marker.LevelAlt() / 4);
+                offsetY = -(size.Height - marker.Height() / 4);
             }
             else
             {
-                offsetY = marker.LevelAlt() / 4 * 3;
+                offsetY = marker.Height() / 4 * 3;
             }
 
-            x = marker.Strength() - mapView.GetViewport().Left + offsetX;
-            y = marker.StrengthAlt() - mapView.GetViewport().Top + offsetY;
+            x = marker.AbsoluteX() - mapView.GetViewport().Left + offsetX;
+            y = marker.AbsoluteY() - mapView.GetViewport().Top + offsetY;
             // Both corners are converted through screen coordinates into form coordinates, because
             // the bounds checked are the form's, not the map's.
             Point nearCorner = PointToClient(mapView.PointToScreen(new Point(x, y)));

@@ -299,12 +299,12 @@ namespace App {
 				List<IUnitRecord> children = detailsPanel.SelectionContainer.Children();
 				int height = 0;
 				foreach (IUnitRecord child in children) {
-					height += child.LevelAlt();
+					height += child.Height();
 				}
 				// When the whole selection fits in lastMap's height, scroll to the first child and
 				// stop.
 				if (height <= lastMap.Height) {
-					lastMap.ScrollTo(0, children[0].StrengthAlt(), false, false);
+					lastMap.ScrollTo(0, children[0].AbsoluteY(), false, false);
 					return;
 				}
 				for (int i = units.Count - 1; i >= 0; i--) {
@@ -323,7 +323,7 @@ namespace App {
 				// Scrolls so the target's bottom edge sits at the bottom of the view. Example:
 				// target at 900 with height 40 in a 600-high map scrolls to 900 - (600 - 40) =
 				// 340.
-				lastMap.ScrollTo(0, target.StrengthAlt() - (lastMap.Height - target.LevelAlt()), false, false);
+				lastMap.ScrollTo(0, target.AbsoluteY() - (lastMap.Height - target.Height()), false, false);
 			}
 		}
 
@@ -651,7 +651,7 @@ namespace App {
 		private void centerPrimaryMap() {
 			// Finds the item nearest the centre of the root container; an immovable item is
 			// brought into view, and with no item the map scrolls to the origin.
-			IUnitRecord item = primaryMap.GetRoot().FindNearestItem(primaryMap.GetRoot().Strength() + primaryMap.GetRoot().Level() / 2, primaryMap.GetRoot().StrengthAlt() + primaryMap.GetRoot().LevelAlt() / 2);
+			IUnitRecord item = primaryMap.GetRoot().FindNearestItem(primaryMap.GetRoot().AbsoluteX() + primaryMap.GetRoot().Width() / 2, primaryMap.GetRoot().AbsoluteY() + primaryMap.GetRoot().Height() / 2);
 			if (item != null) {
 				if (!item.CanMove()) {
 					primaryMap.ShowItem(item, AttackKind.Ranged, true);
@@ -667,7 +667,7 @@ namespace App {
 				detailMap.ScrollTo(0, 0, false, true);
 				return;
 			}
-			IUnitRecord item = detailMap.GetRoot().FindNearestItem(detailMap.GetRoot().Strength() + detailMap.GetRoot().Level() / 2, detailMap.GetRoot().StrengthAlt() + detailMap.GetRoot().LevelAlt() / 2);
+			IUnitRecord item = detailMap.GetRoot().FindNearestItem(detailMap.GetRoot().AbsoluteX() + detailMap.GetRoot().Width() / 2, detailMap.GetRoot().AbsoluteY() + detailMap.GetRoot().Height() / 2);
 			if (item != null) {
 				if (!item.CanMove()) {
 					detailMap.ShowItem(item, AttackKind.Siege, true);

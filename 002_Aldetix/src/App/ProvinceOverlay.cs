@@ -67,8 +67,8 @@ namespace App
             // units are not lost from view.
             if (AssetLoader.MapBuilder.provincesById.TryGetValue(provinceId, out iz))
             {
-                ((LayoutContainer)cp).SetLevel(iz.Position.X);
-                ((LayoutContainer)cp).SetMorale(iz.Position.Y);
+                ((LayoutContainer)cp).SetOffsetX(iz.Position.X);
+                ((LayoutContainer)cp).SetOffsetY(iz.Position.Y);
                 // The province position feeds level and morale above; the label shows the
                 // province's own label text.
                 cp.SetLabel(true, iz.Label, null, null);
@@ -178,8 +178,8 @@ namespace App
         protected override void Initialize()
         {
             this.root = new UnitContainer((DisplaySizeProvider)context.MapPanel ?? new LayoutBase(), 0);
-            ((LayoutContainer)this.root).SetMorale(20);
-            ((LayoutContainer)this.root).SetLevel(20);
+            ((LayoutContainer)this.root).SetOffsetY(20);
+            ((LayoutContainer)this.root).SetOffsetX(20);
             this.root.SetTerrain(context.PrimaryFilter);
             symbols.ArmySymbols.SetRoot(root);
         }

@@ -135,7 +135,7 @@ namespace App
             {
                 foreach (IUnitRecord t in row)
                 {
-                    t.SetTurn(t.Level());
+                    t.SetTurn(t.Width());
                 }
             }
 
@@ -159,7 +159,7 @@ namespace App
                     rowWidth += ((childs.Count - 1) * Spacing.Width);
 
                     // Autoresize (e.g. generalizations)
-                    if (rowWidth > t.Level())
+                    if (rowWidth > t.Width())
                     {
                         t.SetTurn(rowWidth);
                     }
@@ -195,10 +195,10 @@ namespace App
                         maxRowY = 0;
                     }
                 }
-                // Level is the item's own width and Turn the width of its slot, so this centres
+                // Width() is the item's own width and Turn the width of its slot, so this centres
                 // the item in its slot, e.g. slot 130 and width 50 put it 40 in.
-                e.SetLevel(rowXNodeValue[0] + (e.Turn() - e.Level())/2);
-                    e.SetMorale(rowY);
+                e.SetOffsetX(rowXNodeValue[0] + (e.Turn() - e.Width())/2);
+                    e.SetOffsetY(rowY);
 
                 rowXNodeValue[0] += (e.Turn() + Spacing.Width);
                 GrowMaxSize(e);
@@ -223,13 +223,13 @@ namespace App
                         parent = t1.Commander();
                         // Starts the child group at the left edge of the parent's slot, i.e.
                         // parent centre minus half the slot width.
-                        rowXNodeValue[row] = parent.Experience() + parent.Level() / 2 - parent.Turn() / 2;
+                        rowXNodeValue[row] = parent.OffsetX() + parent.Width() / 2 - parent.Turn() / 2;
                        
                     }
-                         t1.SetLevel(rowXNodeValue[row] + (t1.Turn() - t1.Level())/2);
+                         t1.SetOffsetX(rowXNodeValue[row] + (t1.Turn() - t1.Width())/2);
                     
                     // Children sit one Spacing.Height below the bottom of their parent.
-                    t1.SetMorale(parent.Morale() + parent.LevelAlt() + Spacing.Height);
+                    t1.SetOffsetY(parent.OffsetY() + parent.Height() + Spacing.Height);
                     rowXNodeValue[row] += (t1.Turn() + Spacing.Width);
                     GrowMaxSize(t1);
                 }
@@ -241,13 +241,13 @@ namespace App
         /// </summary>
         private void GrowMaxSize(IUnitRecord t)
         {
-            if (t.Experience() + t.Level() > maxSize.Width)
+            if (t.OffsetX() + t.Width() > maxSize.Width)
             {
-                maxSize.Width = t.Experience() + t.Level();
+                maxSize.Width = t.OffsetX() + t.Width();
             }
-            if (t.Morale() + t.LevelAlt() > maxSize.Height)
+            if (t.OffsetY() + t.Height() > maxSize.Height)
             {
-                maxSize.Height = t.Morale() + t.LevelAlt();
+                maxSize.Height = t.OffsetY() + t.Height();
             }
         }
 
@@ -269,11 +269,11 @@ namespace App
                         MaxChildH = ch;
                     }
                 }
-                return node.LevelAlt() + MaxChildH + Spacing.Height;
+                return node.Height() + MaxChildH + Spacing.Height;
             }
             else
             {
-                return node.LevelAlt() + Spacing.Height;
+                return node.Height() + Spacing.Height;
             }
         }
 
@@ -302,30 +302,30 @@ namespace App
             {
                 ts = findParentMinMax(Elems, t);
 
-                t.SetLevel(0);
+                t.SetOffsetX(0);
                 if (ts[1] != null)
                 {
                     // A detached item goes halfway between the first and last connected items, or
                     // level with the only one.
-                    t.SetMorale(ts[0].Morale() + (ts[1].Morale() - ts[0].Morale()) / 2);
+                    t.SetOffsetY(ts[0].OffsetY() + (ts[1].OffsetY() - ts[0].OffsetY()) / 2);
                 }
                 else if (ts[0] != null)
                 {
-                    t.SetMorale(ts[0].Morale());
+                    t.SetOffsetY(ts[0].OffsetY());
                 }
                 else
                 {
                     // Connected to nothing: it simply goes below the previous detached item.
-                    t.SetMorale(moveTo);
+                    t.SetOffsetY(moveTo);
                 }
                 // Keeps detached items from overlapping: each starts no higher than the bottom of
                 // the previous one plus spacing.
-                if (t.Morale() < moveTo)
+                if (t.OffsetY() < moveTo)
                 {
-                    t.SetMorale(moveTo);
+                    t.SetOffsetY(moveTo);
                 }
 
-                moveTo = t.Morale() + t.LevelAlt() + Spacing.Height;
+                moveTo = t.OffsetY() + t.Height() + Spacing.Height;
                 GrowMaxSize(t);
             }
         }
@@ -359,7 +359,7 @@ namespace App
         {
             foreach (IUnitRecord t in elems)
             {
-                t.SetLevel(t.Experience() + WidthMove);
+                t.SetOffsetX(t.OffsetX() + WidthMove);
             }
             maxSize.Width += WidthMove;
         }
@@ -369,9 +369,9 @@ namespace App
             int maxWidth = 0;
             foreach (IUnitRecord t in elems)
             {
-                if (t.Level() > maxWidth)
+                if (t.Width() > maxWidth)
                 {
-                    maxWidth = t.Level();
+                    maxWidth = t.Width();
                 }
             }
             return maxWidth;

@@ -135,8 +135,8 @@ namespace App
         protected UnitContainer CreateRoot(MapView map, DisplaySizeProvider layout, int level, TerrainKind style, int margin)
         {
             UnitContainer container = new UnitContainer(layout, level);
-            ((LayoutContainer)container).SetLevel(margin);
-            ((LayoutContainer)container).SetMorale(margin);
+            ((LayoutContainer)container).SetOffsetX(margin);
+            ((LayoutContainer)container).SetOffsetY(margin);
             container.SetTerrain(style);
             if (context.ZoomSizes != null && (int)style < context.ZoomSizes.Length && !context.ZoomSizes[(int)style].IsEmpty)
             {

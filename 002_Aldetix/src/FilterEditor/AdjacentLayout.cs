@@ -15,8 +15,8 @@ namespace FilterEditor
                 IUnitRecord nextPoint = FindNearestUnit(units[i], placedUnits);
 
                 double dX, dY;
-                ComputeDirection(units[i].Experience(), units[i].Morale(),
-                    nextPoint.Experience(), nextPoint.Morale(), out dX, out dY);
+                ComputeDirection(units[i].OffsetX(), units[i].OffsetY(),
+                    nextPoint.OffsetX(), nextPoint.OffsetY(), out dX, out dY);
 
                 SlideUnit(units[i], dX, dY, spacing.Width, true);
                 SlideUnit(units[i], dX, dY, spacing.Width, false);

@@ -48,18 +48,18 @@ namespace FilterEditor
             int x = 0, y = 0, rowHeight = 0, right = 0, bottom = 0;
             foreach (IUnitRecord item in items)
             {
-                if (x > 0 && x + item.Level() > width)
+                if (x > 0 && x + item.Width() > width)
                 {
                     x = 0;
                     y += rowHeight + spacing.Height;
                     rowHeight = 0;
                 }
-                item.SetLevel(padding.Left + x);
-                item.SetMorale(padding.Top + y);
-                x += item.Level() + spacing.Width;
-                rowHeight = System.Math.Max(rowHeight, item.LevelAlt());
+                item.SetOffsetX(padding.Left + x);
+                item.SetOffsetY(padding.Top + y);
+                x += item.Width() + spacing.Width;
+                rowHeight = System.Math.Max(rowHeight, item.Height());
                 right = System.Math.Max(right, x - spacing.Width);
-                bottom = System.Math.Max(bottom, y + item.LevelAlt());
+                bottom = System.Math.Max(bottom, y + item.Height());
             }
             return new Size(padding.Left + right + padding.Right, padding.Top + bottom + padding.Bottom);
         }

@@ -29,8 +29,8 @@ namespace FilterEditor
                     positions[secondPoint].X, positions[secondPoint].Y,
                     out dX, out dY);
 
-                units[i].SetLevel(units[secondPoint].Experience());
-                units[i].SetMorale(units[secondPoint].Morale());
+                units[i].SetOffsetX(units[secondPoint].OffsetX());
+                units[i].SetOffsetY(units[secondPoint].OffsetY());
                 SlideUnit(units[i], dX, dY, spacing.Width, false);
                 placedUnits.Add(units[i]);
             }

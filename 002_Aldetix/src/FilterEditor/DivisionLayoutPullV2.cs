@@ -64,8 +64,8 @@ namespace FilterEditor
         public Cluster(IUnitRecord unit)
         {
             members.Add(unit);
-            centerX = unit.Experience() + unit.Level() / 2;
-            centerY = unit.Morale() + unit.LevelAlt() / 2;
+            centerX = unit.OffsetX() + unit.Width() / 2;
+            centerY = unit.OffsetY() + unit.Height() / 2;
         }
 
         internal bool Overlaps(Cluster other)
@@ -75,8 +75,8 @@ namespace FilterEditor
                 {
                     IUnitRecord first = members[i];
                     IUnitRecord second = other.members[j];
-                    Rectangle firstRect = new Rectangle(first.Experience(), first.Morale(), first.Level(), first.LevelAlt());
-                    Rectangle secondRect = new Rectangle(second.Experience(), second.Morale(), second.Level(), second.LevelAlt());
+                    Rectangle firstRect = new Rectangle(first.OffsetX(), first.OffsetY(), first.Width(), first.Height());
+                    Rectangle secondRect = new Rectangle(second.OffsetX(), second.OffsetY(), second.Width(), second.Height());
                     if (firstRect.IntersectsWith(secondRect))
                         return true;
                 }
@@ -93,8 +93,8 @@ namespace FilterEditor
             centerY = 0;
             foreach (IUnitRecord unit in members)
             {
-                centerX += unit.Experience() + unit.Level() / 2;
-                centerY += unit.Morale() + unit.LevelAlt() / 2;
+                centerX += unit.OffsetX() + unit.Width() / 2;
+                centerY += unit.OffsetY() + unit.Height() / 2;
             }
             centerX /= members.Count;
             centerY /= members.Count;
@@ -104,8 +104,8 @@ namespace FilterEditor
         {
             foreach (IUnitRecord unit in members)
             {
-                unit.SetLevel(unit.Experience() + dX);
-                unit.SetMorale(unit.Morale() + dY);
+                unit.SetOffsetX(unit.OffsetX() + dX);
+                unit.SetOffsetY(unit.OffsetY() + dY);
             }
             centerX += dX;
             centerY += dY;

@@ -10,14 +10,14 @@ namespace FilterEditor
     /// </summary>
     public interface IUnitRecord
     {
-        int Level();
-        int LevelAlt();
-        int Strength();
-        int StrengthAlt();
-        int Experience();
-        void SetLevel(int value);
-        int Morale();
-        void SetMorale(int value);
+        int Width();
+        int Height();
+        int AbsoluteX();
+        int AbsoluteY();
+        int OffsetX();
+        void SetOffsetX(int value);
+        int OffsetY();
+        void SetOffsetY(int value);
         bool IsActive();
         void SetActive(bool value);
         bool IsReserve();

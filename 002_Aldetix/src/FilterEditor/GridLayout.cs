@@ -36,7 +36,7 @@ namespace FilterEditor
             int i = 0, j = 0;
             foreach (IUnitRecord item in items)
             {
-                i += item.Level();
+                i += item.Width();
                 j++;
             }
             return j == 0 ? 0 : i/j;

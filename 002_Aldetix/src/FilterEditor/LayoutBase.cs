@@ -86,17 +86,17 @@ namespace FilterEditor
             // find min
             foreach (IUnitRecord Point in units)
             {
-                if (Point.Experience() < minx) minx = Point.Experience();
-                if (Point.Morale() < miny) miny = Point.Morale();
+                if (Point.OffsetX() < minx) minx = Point.OffsetX();
+                if (Point.OffsetY() < miny) miny = Point.OffsetY();
             }
 
             // update
             foreach (IUnitRecord Point in units)
             {
-                // Experience and Morale act as the icon's X and Y; subtracting the minima makes
+                // OffsetX and OffsetY are the icon's X and Y; subtracting the minima makes
                 // the smallest coordinate 0 on each axis.
-                Point.SetLevel(Point.Experience() - minx);
-                Point.SetMorale(Point.Morale() - miny);
+                Point.SetOffsetX(Point.OffsetX() - minx);
+                Point.SetOffsetY(Point.OffsetY() - miny);
             }
         }
 
@@ -107,8 +107,8 @@ namespace FilterEditor
             for (int i = 1; i < units.Count; ++i)
             {
                 double dX, dY;
-                ComputeDirection(units[i].Experience(), units[i].Morale(),
-                    centerUnit.Experience(), centerUnit.Morale(),
+                ComputeDirection(units[i].OffsetX(), units[i].OffsetY(),
+                    centerUnit.OffsetX(), centerUnit.OffsetY(),
                     out dX, out dY);
                 // move brigade toward the first one until it intersects
                 SlideUnit(units[i], dX, dY, spacing.Width, true);
@@ -129,30 +129,29 @@ namespace FilterEditor
             // moving toward the target means stepping against the direction
             if (first) factor = -factor;
             bool intersected;
-            double X = point.Experience();
-            double Y = point.Morale();
+            double X = point.OffsetX();
+            double Y = point.OffsetY();
             do
             {
                 intersected = false;
                 X += deltaX * factor;
                 Y += deltaY * factor;
-                point.SetLevel((int)X);
-                point.SetMorale((int)Y);
+                point.SetOffsetX((int)X);
+                point.SetOffsetY((int)Y);
 
                 // check against all placed brigades
                 foreach (IUnitRecord bs in placedUnits)
                 {
                     // enlarges the moved brigade by the collision margin
                     Rectangle originalRect = new Rectangle(
-                                            point.Experience() - CollisionMargin.Width,
-                                            point.Morale() - CollisionMargin.Height,
-                                            point.Level() + CollisionMargin.Width * 2,
-                                            point.LevelAlt() + CollisionMargin.Height * 2
+                                            point.OffsetX() - CollisionMargin.Width,
+                                            point.OffsetY() - CollisionMargin.Height,
+                                            point.Width() + CollisionMargin.Width * 2,
+                                            point.Height() + CollisionMargin.Height * 2
                     );
                     Rectangle rect = new Rectangle(
-                                           bs.Experience(), bs.Morale(), bs.Level(), bs.LevelAlt()
+                                           bs.OffsetX(), bs.OffsetY(), bs.Width(), bs.Height()
                     );
-                    // Level and LevelAlt act as the width and height of the icon.
                     intersected = intersected || rect.IntersectsWith(originalRect);
                     // The approach phase can stop at the first contact, while the retreat phase
                     // has to check every placed icon.
@@ -193,8 +192,8 @@ namespace FilterEditor
 
             foreach (IUnitRecord Point in units)
             {
-                X += Point.Experience();
-                Y += Point.Morale();
+                X += Point.OffsetX();
+                Y += Point.OffsetY();
             }
             X /= units.Count;
             Y /= units.Count;
@@ -205,7 +204,7 @@ namespace FilterEditor
 
         protected IUnitRecord FindNearestUnit(IUnitRecord point, List<IUnitRecord> Brigades)
         {
-            return FindNearestUnit(point.Experience(), point.Morale(), Brigades, point, Brigades.Count - 1);
+            return FindNearestUnit(point.OffsetX(), point.OffsetY(), Brigades, point, Brigades.Count - 1);
         }
 
         protected virtual IUnitRecord FindNearestUnit(int X, int Y, List<IUnitRecord> PointList, IUnitRecord originalPoint, int MaxIndex)
@@ -225,8 +224,8 @@ namespace FilterEditor
                 if (originalPoint == Point)
                     continue;
 
-                int deltaX = X - Point.Experience();
-                int deltaY = Y - Point.Morale();
+                int deltaX = X - Point.OffsetX();
+                int deltaY = Y - Point.OffsetY();
 
                 double dist = Math.Sqrt(deltaX * deltaX + deltaY * deltaY);
 
@@ -256,9 +255,9 @@ namespace FilterEditor
 
             foreach (IUnitRecord Point in units)
             {
-                int right = Point.Experience() + Point.Level();
+                int right = Point.OffsetX() + Point.Width();
                 if (right > maxX) maxX = right;
-                int bottom = Point.Morale() + Point.LevelAlt();
+                int bottom = Point.OffsetY() + Point.Height();
                 if (bottom > maxY) maxY = bottom;
             }
             // Measured from 0, so it assumes NormalizeOrigin has already put the smallest
@@ -268,11 +267,11 @@ namespace FilterEditor
 
         protected static int CompareDistance(IUnitRecord first, IUnitRecord second, IUnitRecord center)
         {
-            int dX1 = first.Experience() - center.Experience();
-            int dY1 = first.Morale() - center.Morale();
+            int dX1 = first.OffsetX() - center.OffsetX();
+            int dY1 = first.OffsetY() - center.OffsetY();
             double dist1 = Math.Sqrt(dX1 * dX1 + dY1 * dY1);
-            int dX2 = second.Experience() - center.Experience();
-            int dY2 = second.Morale() - center.Morale();
+            int dX2 = second.OffsetX() - center.OffsetX();
+            int dY2 = second.OffsetY() - center.OffsetY();
             double dist2 = Math.Sqrt(dX2 * dX2 + dY2 * dY2);
             if (dist1 < dist2)
                 return -1;
@@ -300,8 +299,8 @@ namespace FilterEditor
                 if (point == Point)
                     continue;
 
-                int deltaX = point.Experience() - Point.Experience();
-                int deltaY = point.Morale() - Point.Morale();
+                int deltaX = point.OffsetX() - Point.OffsetX();
+                int deltaY = point.OffsetY() - Point.OffsetY();
 
                 double dist = Math.Sqrt(deltaX * deltaX + deltaY * deltaY);
 
@@ -324,8 +323,8 @@ namespace FilterEditor
 
             for (int i = 0; i < units.Count; i++)
             {
-                positions[i].X = units[i].Experience();
-                positions[i].Y = units[i].Morale();
+                positions[i].X = units[i].OffsetX();
+                positions[i].Y = units[i].OffsetY();
             }
         }
 
@@ -336,8 +335,8 @@ namespace FilterEditor
         {
             for (int i = 0; i < units.Count; i++)
             {
-                units[i].SetLevel(positions[i].X);
-                units[i].SetMorale(positions[i].Y);
+                units[i].SetOffsetX(positions[i].X);
+                units[i].SetOffsetY(positions[i].Y);
             }
         }
 

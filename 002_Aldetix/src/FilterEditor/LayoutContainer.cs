@@ -15,7 +15,7 @@ namespace FilterEditor
         internal delegate void PaintHandler(Graphics g, Size borderSize);
 
         /// <summary>
-        /// left and top are relative to the parent; Strength() and StrengthAlt() turn them into
+        /// left and top are relative to the parent; AbsoluteX() and AbsoluteY() turn them into
         /// absolute coordinates by walking up the parent chain.
         /// </summary>
         private int phase, left, top, turn;
@@ -169,7 +169,7 @@ namespace FilterEditor
                         }
                         continue;
                     }
-                    Rectangle r = new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt());
+                    Rectangle r = new Rectangle(item.AbsoluteX(), item.AbsoluteY(), item.Width(), item.Height());
                     if (r.Contains(x, y))
                     {
                         return item;
@@ -191,7 +191,7 @@ namespace FilterEditor
                     LayoutContainer c = item as LayoutContainer;
                     if (c != null)
                     {
-                        Rectangle r = new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt());
+                        Rectangle r = new Rectangle(item.AbsoluteX(), item.AbsoluteY(), item.Width(), item.Height());
                         if (r.Contains(x, y)) {
                             IUnitRecord ret = c.FindItemOrContainerAt(x, y);
                             if (ret != null) {
@@ -221,7 +221,7 @@ namespace FilterEditor
                     LayoutContainer c = item as LayoutContainer;
                     if (c != null)
                     {
-                        Rectangle r = new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt());
+                        Rectangle r = new Rectangle(item.AbsoluteX(), item.AbsoluteY(), item.Width(), item.Height());
                         if (r.Contains(x, y))
                         {
                             return c;
@@ -255,8 +255,8 @@ namespace FilterEditor
                     }
                     if (resultItem != null)
                     {
-                        int xDiff = resultItem.Strength() + (resultItem.Level() / 2) - x;
-                        int yDiff = resultItem.StrengthAlt() + (resultItem.LevelAlt() / 2) - y;
+                        int xDiff = resultItem.AbsoluteX() + (resultItem.Width() / 2) - x;
+                        int yDiff = resultItem.AbsoluteY() + (resultItem.Height() / 2) - y;
                         // The int products can overflow only for coordinates beyond about 46000,
                         // far outside any layout here.
                         double dist = System.Math.Sqrt(xDiff * xDiff + yDiff * yDiff);
@@ -324,7 +324,7 @@ namespace FilterEditor
                     halfPen = (int)(borderPen.Width / 2);
                     // The border sits 2 pixels outside the content box and is offset by half the
                     // pen width, so wide pens do not cover the children.
-                    g.DrawRectangle(borderPen, Strength() - r.Left + halfPen - 2, StrengthAlt() - r.Top + halfPen - 2, Level() - halfPen + 3, LevelAlt() - halfPen + 3);
+                    g.DrawRectangle(borderPen, AbsoluteX() - r.Left + halfPen - 2, AbsoluteY() - r.Top + halfPen - 2, Width() - halfPen + 3, Height() - halfPen + 3);
 
                 }
                 if (filterActive)
@@ -350,70 +350,70 @@ namespace FilterEditor
                         // Icons are laid right to left from the right edge; what is left in margin
                         // becomes the label width. Example: width 100 and two 16-pixel icons leave
                         // 66.
-                        int margin = Level();
+                        int margin = Width();
                         foreach (Bitmap image in icons)
                         {
                             margin -= image.Width + 1;
                             // Icons are always drawn at 16x16, but the spacing uses each bitmap's
                             // own width.
-                            g.DrawImage(image, Strength() - r.Left + margin, StrengthAlt() - r.Top + penWidth - 1, 16, 16);
+                            g.DrawImage(image, AbsoluteX() - r.Left + margin, AbsoluteY() - r.Top + penWidth - 1, 16, 16);
                         }
                         // A view can switch every label off (MapView.SetShowLabels).
                         if (labelVisible && (viewport == null || viewport.LabelsShown()))
                         {
                             // Hit bounds are stored in absolute coordinates, unlike the drawn
                             // rectangle, so IsLabelHit takes absolute points.
-                            labelBounds = new RectangleF(Strength() + penWidth, StrengthAlt() + penWidth, margin, labelFont.Size * 2);
-                            g.DrawString(labelText, labelFont, labelBrush, new RectangleF(Strength() - r.Left + penWidth, StrengthAlt() - r.Top + penWidth, margin, labelFont.Size * 2));
+                            labelBounds = new RectangleF(AbsoluteX() + penWidth, AbsoluteY() + penWidth, margin, labelFont.Size * 2);
+                            g.DrawString(labelText, labelFont, labelBrush, new RectangleF(AbsoluteX() - r.Left + penWidth, AbsoluteY() - r.Top + penWidth, margin, labelFont.Size * 2));
                         }
                     }
                 }
             }
         }
-        public int Strength() {
+        public int AbsoluteX() {
             if (Parent() == null)
             {
-                return this.Experience();
+                return this.OffsetX();
             }
-            return left + Parent().Strength();
+            return left + Parent().AbsoluteX();
         }
-        public int StrengthAlt() {
+        public int AbsoluteY() {
             if (Parent() == null)
             {
-                return Morale();
+                return OffsetY();
             }
-            return top + Parent().StrengthAlt();
+            return top + Parent().AbsoluteY();
         }
-        public int Experience()
+        public int OffsetX()
         {
             {
                 return left;
             }
         }
 
-        public void SetLevel(int value)
+        public void SetOffsetX(int value)
         {
             left = value;
         }
 
-        public int Morale()
+        public int OffsetY()
         {
             {
                 return top;
             }
         }
 
-        public void SetMorale(int value)
+        public void SetOffsetY(int value)
         {
             top = value;
         }
 
-        public int Level()
+        public int Width()
         {
             return size.Width;
         }
 
-        public int LevelAlt()
+        public int Height()
         {
             return size.Height;
         }
@@ -473,12 +473,12 @@ namespace FilterEditor
         /// </summary>
         public bool CanMove()
         {
-            return !(viewport.GetViewport().IntersectsWith(new Rectangle(Strength(), StrengthAlt(), Level(), LevelAlt())) == false);
+            return !(viewport.GetViewport().IntersectsWith(new Rectangle(AbsoluteX(), AbsoluteY(), Width(), Height())) == false);
         }
 
         public bool Contains2(Rectangle area)
         {
-            return area.IntersectsWith(new Rectangle(Strength(), StrengthAlt(), Level(), LevelAlt()));
+            return area.IntersectsWith(new Rectangle(AbsoluteX(), AbsoluteY(), Width(), Height()));
         }
 
         /// <summary>
@@ -550,7 +550,7 @@ namespace FilterEditor
                 {
                     ret.AddRange(c.GetItemsInRect(area));
                 }
-                else if(new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt()).IntersectsWith(area))
+                else if(new Rectangle(item.AbsoluteX(), item.AbsoluteY(), item.Width(), item.Height()).IntersectsWith(area))
                 {
                     ret.Add(item);
                 }

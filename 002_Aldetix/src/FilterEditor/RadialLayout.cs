@@ -19,8 +19,8 @@ namespace FilterEditor
                 // Measured from icon centres instead of top-left corners, so icons of different
                 // sizes are spaced around the middle.
                 ComputeDirection(
-                    unit.Experience() + unit.Level() / 2, unit.Morale() + unit.LevelAlt() / 2,
-                    centerUnit.Experience() + centerUnit.Level() / 2, centerUnit.Morale() + centerUnit.LevelAlt() / 2,
+                    unit.OffsetX() + unit.Width() / 2, unit.OffsetY() + unit.Height() / 2,
+                    centerUnit.OffsetX() + centerUnit.Width() / 2, centerUnit.OffsetY() + centerUnit.Height() / 2,
                     out dX, out dY);
                 SlideUnit(units[i], dX, dY, spacing.Width, true);
                 SlideUnit(units[i], dX, dY, spacing.Width, false);
@@ -34,8 +34,8 @@ namespace FilterEditor
 
             foreach (IUnitRecord Point in units)
             {
-                X += Point.Experience() + Point.Level() / 2;
-                Y += Point.Morale() + Point.LevelAlt() / 2;
+                X += Point.OffsetX() + Point.Width() / 2;
+                Y += Point.OffsetY() + Point.Height() / 2;
             }
             X /= units.Count;
             Y /= units.Count;
@@ -56,8 +56,8 @@ namespace FilterEditor
                 if (originalPoint == Point)
                     continue;
 
-                int deltaX = X - (Point.Experience() + Point.Level() / 2);
-                int deltaY = Y - (Point.Morale() + Point.LevelAlt() / 2);
+                int deltaX = X - (Point.OffsetX() + Point.Width() / 2);
+                int deltaY = Y - (Point.OffsetY() + Point.Height() / 2);
 
                 double dist = Math.Sqrt(deltaX * deltaX + deltaY * deltaY);
 
@@ -85,11 +85,11 @@ namespace FilterEditor
         protected new static int CompareDistance(IUnitRecord first, IUnitRecord second, IUnitRecord center)
         {
             // Distances between icon centres: the top-left corner plus half the size.
-            double dX1 = (first.Experience() + first.Level() / 2.0) - (center.Experience() + center.Level() / 2.0);
-            double dY1 = (first.Morale() + first.LevelAlt() / 2.0) - (center.Morale() + center.LevelAlt() / 2.0);
+            double dX1 = (first.OffsetX() + first.Width() / 2.0) - (center.OffsetX() + center.Width() / 2.0);
+            double dY1 = (first.OffsetY() + first.Height() / 2.0) - (center.OffsetY() + center.Height() / 2.0);
             double dist1 = Math.Sqrt(dX1 * dX1 + dY1 * dY1);
-            double dX2 = (second.Experience() + second.Level() / 2.0) - (center.Experience() + center.Level() / 2.0);
-            double dY2 = (second.Morale() + second.LevelAlt() / 2.0) - (center.Morale() + center.LevelAlt() / 2.0);
+            double dX2 = (second.OffsetX() + second.Width() / 2.0) - (center.OffsetX() + center.Width() / 2.0);
+            double dY2 = (second.OffsetY() + second.Height() / 2.0) - (center.OffsetY() + center.Height() / 2.0);
             double dist2 = Math.Sqrt(dX2 * dX2 + dY2 * dY2);
             if (dist1 < dist2)
                 return -1;

@@ -14,14 +14,14 @@ namespace FilterEditor
                 IUnitRecord nextPoint = FindNearestUnit(units[i], placedUnits);
                 double dX, dY;
                 ComputeDirection(
-                    units[i].Experience(), units[i].Morale(),
-                    nextPoint.Experience(), nextPoint.Morale(),
+                    units[i].OffsetX(), units[i].OffsetY(),
+                    nextPoint.OffsetX(), nextPoint.OffsetY(),
                     out dX, out dY);
 
                 // The icon starts exactly on its nearest neighbour and is only pushed outward, so
                 // it ends at the smallest gap that clears every icon.
-                units[i].SetLevel(nextPoint.Experience());
-                units[i].SetMorale(nextPoint.Morale());
+                units[i].SetOffsetX(nextPoint.OffsetX());
+                units[i].SetOffsetY(nextPoint.OffsetY());
                 SlideUnit(units[i], dX, dY, spacing.Width, false);
                 
                 placedUnits.Add(units[i]);

@@ -45,20 +45,20 @@ namespace FilterEditor
                 {
                     // Items at least as wide as the width go flush left, since centring would give
                     // a negative x.
-                    item.SetLevel(item.Level() < width ? (centerItems ? (width - item.Level()) / 2 : 0) : 0);
-                    item.SetMorale(y);
+                    item.SetOffsetX(item.Width() < width ? (centerItems ? (width - item.Width()) / 2 : 0) : 0);
+                    item.SetOffsetY(y);
 
                     // The gap comes after every item, but size uses only the item bottoms, so
                     // there is no trailing gap.
-                    y += item.LevelAlt() + itemSpacing.Height;
+                    y += item.Height() + itemSpacing.Height;
 
-                    if (item.Experience() + item.Level() > size.Width)
+                    if (item.OffsetX() + item.Width() > size.Width)
                     {
-                        size.Width = item.Experience() + item.Level();
+                        size.Width = item.OffsetX() + item.Width();
                     }
-                    if (item.Morale() + item.LevelAlt() > size.Height)
+                    if (item.OffsetY() + item.Height() > size.Height)
                     {
-                        size.Height = item.Morale() + item.LevelAlt();
+                        size.Height = item.OffsetY() + item.Height();
                     }
                 }
             }

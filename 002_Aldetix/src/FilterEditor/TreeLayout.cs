@@ -29,8 +29,8 @@ namespace FilterEditor
                 ComputeDirection(positions[i].X, positions[i].Y,
                     positions[second].X, positions[second].Y,
                     out dX, out dY);
-                units[i].SetLevel(units[second].Experience());
-                units[i].SetMorale(units[second].Morale());
+                units[i].SetOffsetX(units[second].OffsetX());
+                units[i].SetOffsetY(units[second].OffsetY());
                 SlideUnit(units[i], dX, dY, spacing.Width, false);
                 placedUnits.Add(units[i]);
             }

@@ -121,7 +121,7 @@ namespace FilterEditor
             {
                 foreach (IUnitRecord item in items)
                 {
-                    item.SetTurn(item.Level());
+                    item.SetTurn(item.Width());
                 }
             }
             // Calculate correct withs
@@ -141,7 +141,7 @@ namespace FilterEditor
                         // Example: children 50 and 30 wide with spacing 10 need 90. With no
                         // children the width is -10, which never beats the item's own width.
                         width += (subItems.Count - 1) * itemSpacing.Width;
-                        if (width > item.Level())
+                        if (width > item.Width())
                         {
                             item.SetTurn(width);
                         }
@@ -176,8 +176,8 @@ namespace FilterEditor
                     }
                 }
 
-                item.SetLevel(x[0] + (item.Turn() - item.Level()) / 2);
-                item.SetMorale(y);
+                item.SetOffsetX(x[0] + (item.Turn() - item.Width()) / 2);
+                item.SetOffsetY(y);
 
                 x[0] += item.Turn() + itemSpacing.Width;
                 GrowSize(item);
@@ -201,10 +201,10 @@ namespace FilterEditor
                         parent = item.Commander();
                         // Each group of siblings starts at its parent's centre minus half the
                         // parent's subtree width, so the group is centred under the parent.
-                        x[level] = parent.Experience() + parent.Level() / 2 - parent.Turn() / 2;
+                        x[level] = parent.OffsetX() + parent.Width() / 2 - parent.Turn() / 2;
                     }
-                    item.SetLevel(x[level] + (item.Turn() - item.Level())/2);
-                    item.SetMorale(parent.Morale() + parent.LevelAlt() + itemSpacing.Height);
+                    item.SetOffsetX(x[level] + (item.Turn() - item.Width())/2);
+                    item.SetOffsetY(parent.OffsetY() + parent.Height() + itemSpacing.Height);
 
                     x[level] += item.Turn() + itemSpacing.Width;
                     GrowSize(item);
@@ -217,13 +217,13 @@ namespace FilterEditor
         /// </summary>
         private void GrowSize(IUnitRecord item)
         {
-            if (item.Experience() + item.Level() > size.Width)
+            if (item.OffsetX() + item.Width() > size.Width)
             {
-                size.Width = item.Experience() + item.Level();
+                size.Width = item.OffsetX() + item.Width();
             }
-            if (item.Morale() + item.LevelAlt() > size.Height)
+            if (item.OffsetY() + item.Height() > size.Height)
             {
-                size.Height = item.Morale() + item.LevelAlt();
+                size.Height = item.OffsetY() + item.Height();
             }
         }
         /// <summary>
@@ -244,9 +244,9 @@ namespace FilterEditor
                         highest = itemHighest;
                     }
                 }
-                return parent.LevelAlt() + highest + itemSpacing.Height;
+                return parent.Height() + highest + itemSpacing.Height;
             }
-            return parent.LevelAlt() + itemSpacing.Height;
+            return parent.Height() + itemSpacing.Height;
         }
 
         private List<IUnitRecord> GetSubItems(IUnitRecord item, int level)
@@ -278,27 +278,27 @@ namespace FilterEditor
             {
                 anchors = FindAnchors(items, item);
 
-                item.SetLevel(0); 
+                item.SetOffsetX(0); 
 
                 if (anchors[1] != null)
                 {
-                    item.SetMorale(anchors[0].Morale() + (anchors[1].Morale() - anchors[0].Morale())/2); 
+                    item.SetOffsetY(anchors[0].OffsetY() + (anchors[1].OffsetY() - anchors[0].OffsetY())/2); 
                 }
                 else if (anchors[0] != null)
                 {
-                    item.SetMorale(anchors[0].Morale()); 
+                    item.SetOffsetY(anchors[0].OffsetY()); 
                 }
                 else
                 {
                     // Connected to nothing: it simply goes below the previous staggered item.
-                    item.SetMorale(height);
+                    item.SetOffsetY(height);
                 }
 
-                if (item.Morale() < height)
+                if (item.OffsetY() < height)
                 {
-                    item.SetMorale(height);
+                    item.SetOffsetY(height);
                 }
-                height = item.Morale() + item.LevelAlt() + itemSpacing.Height;
+                height = item.OffsetY() + item.Height() + itemSpacing.Height;
                 GrowSize(item);
             }
             // Inserted back in reverse so the staggered items keep their order at the front of the
@@ -338,7 +338,7 @@ namespace FilterEditor
         {
             foreach (IUnitRecord item in items)
             {
-                item.SetLevel(item.Experience() + p);
+                item.SetOffsetX(item.OffsetX() + p);
             }
             size.Width += p;
         }
@@ -348,9 +348,9 @@ namespace FilterEditor
             int width = 0;
             foreach (IUnitRecord item in items)
             {
-                if (item.Level() > width)
+                if (item.Width() > width)
                 {
-                    width = item.Level();
+                    width = item.Width();
                 }
             }
             return width;

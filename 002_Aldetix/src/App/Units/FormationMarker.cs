@@ -56,10 +56,10 @@ namespace App.Units
         /// </summary>
         public void Draw(Graphics graphics, Rectangle area)
         {
-            int left = ((this.Strength() - area.Left) * 1);
-            int top = ((this.StrengthAlt() - area.Top) * 1);
+            int left = ((this.AbsoluteX() - area.Left) * 1);
+            int top = ((this.AbsoluteY() - area.Top) * 1);
 
-            // The bitmap depends on the terrain kind, and Level() and LevelAlt() read their width
+            // The bitmap depends on the terrain kind, and Width() and Height() read their width
             // and height from the same bitmap, so changing the terrain also changes the marker's
             // size.
             Bitmap bitmap = Formation.GetCard(this.terrain);
@@ -166,38 +166,38 @@ namespace App.Units
                 // The bar starts 10 pixels above the first child. The height adds 10 back, so the
                 // bar reaches the bottom of the last child's phase extent minus the algorithm's
                 // size height.
-                int y = ((first.StrengthAlt() - area.Top) - 10);
+                int y = ((first.AbsoluteY() - area.Top) - 10);
                 int height;
                 if (Formation.Elements.Count > 1)
                 {
-                    height = (((last.StrengthAlt() - area.Top) - y) + last.Phase()) - size.Height;
+                    height = (((last.AbsoluteY() - area.Top) - y) + last.Phase()) - size.Height;
                     height += 10;
                 }
                 else
                 {
-                    height = (((first.StrengthAlt() - area.Top) - y) + first.Phase()) - size.Height;
+                    height = (((first.AbsoluteY() - area.Top) - y) + first.Phase()) - size.Height;
                     height += 10;
                 }
                 // Offsets the bar 4 pixels per unit of DisplayFlags % 10, so sibling bars stack
                 // side by side instead of overlapping. For example, flags 23 give an offset of 12.
-                int x = ((left + this.Level()) + 6) + (4 * (Formation.DisplayFlags % 10));
+                int x = ((left + this.Width()) + 6) + (4 * (Formation.DisplayFlags % 10));
                 using (SolidBrush brush = new SolidBrush(Formation.BackColor))
                 {
                     graphics.FillRectangle(brush, x, y, 4, height);
                 }
                 graphics.DrawRectangle(Pens.Black, x, y, 4, height);
-                int centerY = top + (this.LevelAlt() / 2);
+                int centerY = top + (this.Height() / 2);
                 // When the bar ends above the icon's vertical center, a second segment extends the
                 // bar down to the connector. Otherwise the connector meets the bar's left edge
                 // directly.
                 if ((y + height) < centerY)
                 {
-                    graphics.DrawLine(Pens.Black, (left + this.Level()), top + (this.LevelAlt() / 2), x + 2, centerY);
+                    graphics.DrawLine(Pens.Black, (left + this.Width()), top + (this.Height() / 2), x + 2, centerY);
                     graphics.DrawLine(Pens.Black, x + 2, y + height, x + 2, centerY);
                 }
                 else
                 {
-                    graphics.DrawLine(Pens.Black, (left + this.Level()), top + (this.LevelAlt() / 2), x, centerY);
+                    graphics.DrawLine(Pens.Black, (left + this.Width()), top + (this.Height() / 2), x, centerY);
                 }
             }
         }
@@ -222,12 +222,12 @@ namespace App.Units
                 {
                     // Centers the label horizontally over the icon; the result is negative when
                     // the label is wider than the icon.
-                    x = left + ((this.Level() - maxWidth) / 2);
+                    x = left + ((this.Width() - maxWidth) / 2);
                     width = maxWidth;
                 }
                 else
                 {
-                    x = left + ((this.Level() - labelWidth) / 2);
+                    x = left + ((this.Width() - labelWidth) / 2);
                     width = labelWidth;
                 }
                 int y = top - (((int)textSize.Height) / 2);
@@ -247,7 +247,7 @@ namespace App.Units
             }
             else
             {
-                int x = left + (this.Level() / 2);
+                int x = left + (this.Width() / 2);
                 graphics.DrawLine(Pens.Black, new Point(x, top - (this.Size().Height / 2)), new Point(x, top));
             }
         }
@@ -264,7 +264,7 @@ namespace App.Units
                 // Uses invariant culture so the count formats the same regardless of locale.
                 string text = "(" + Formation.Elements.Count.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
                 SizeF textSize = graphics.MeasureString(text, Unit.SmallFont);
-                int x = left + (this.Level() - 6);
+                int x = left + (this.Width() - 6);
                 int y = top - (((int)textSize.Height) / 2);
                 y -= 2;
                 graphics.DrawLines(Unit.BlackPen2, new Point[] { 
@@ -284,8 +284,8 @@ namespace App.Units
             }
             else
             {
-                int centerX = left + (this.Level() / 2);
-                int bottom = top + this.LevelAlt();
+                int centerX = left + (this.Width() / 2);
+                int bottom = top + this.Height();
                 int lineY = bottom + (this.Size().Height / 2);
                 graphics.DrawLine(Pens.Black, new Point(centerX, bottom), new Point(centerX, lineY));
                 // The bar joins the stub and the leftmost and rightmost children shown at this
@@ -298,8 +298,8 @@ namespace App.Units
                     FormationMarker marker = element.Slots[container.level];
                     if (marker != null)
                     {
-                        leftX = Math.Min(leftX, (marker.Strength() - area.Left) + (marker.Level() / 2));
-                        rightX = Math.Max(rightX, (marker.Strength() - area.Left) + (marker.Level() / 2));
+                        leftX = Math.Min(leftX, (marker.AbsoluteX() - area.Left) + (marker.Width() / 2));
+                        rightX = Math.Max(rightX, (marker.AbsoluteX() - area.Left) + (marker.Width() / 2));
                     }
                 }
                 if (leftX < rightX)
@@ -311,7 +311,7 @@ namespace App.Units
 
         public bool Contains2(Rectangle area)
         {
-            return area.IntersectsWith(new Rectangle(this.Strength(), this.StrengthAlt(), this.Level(), this.LevelAlt()));
+            return area.IntersectsWith(new Rectangle(this.AbsoluteX(), this.AbsoluteY(), this.Width(), this.Height()));
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace App.Units
         public bool CanMove()
         {
             Rectangle rectangle = this.mapView.GetViewport();
-            Rectangle bounds = new Rectangle(this.Strength(), this.StrengthAlt(), this.Level(), this.LevelAlt());
+            Rectangle bounds = new Rectangle(this.AbsoluteX(), this.AbsoluteY(), this.Width(), this.Height());
             return rectangle.IntersectsWith(bounds);
         }
 
@@ -346,53 +346,53 @@ namespace App.Units
         /// The absolute X is this offset plus the parent chain's absolute X; a null parent marks
         /// the root.
         /// </summary>
-        public int Strength()
+        public int AbsoluteX()
         {
             if (this.parent == null)
             {
                 return this.offsetX;
             }
-            return (this.offsetX + this.parent.Strength());
+            return (this.offsetX + this.parent.AbsoluteX());
         }
 
-        public int StrengthAlt()
+        public int AbsoluteY()
         {
             if (this.parent == null)
             {
                 return this.offsetY;
             }
-            return (this.offsetY + this.parent.StrengthAlt());
+            return (this.offsetY + this.parent.AbsoluteY());
         }
 
         /// <summary>
         /// Returns the raw offset relative to the parent, not the absolute position.
         /// </summary>
-        public int Experience()
+        public int OffsetX()
         {
             return this.offsetX;
         }
 
-        public void SetLevel(int value)
+        public void SetOffsetX(int value)
         {
             this.offsetX = value;
         }
 
-        public int Morale()
+        public int OffsetY()
         {
             return this.offsetY;
         }
 
-        public void SetMorale(int value)
+        public void SetOffsetY(int value)
         {
             this.offsetY = value;
         }
 
-        public int Level()
+        public int Width()
         {
             return this.Formation.GetCard(this.terrain).Width;
         }
 
-        public int LevelAlt()
+        public int Height()
         {
             return this.Formation.GetCard(this.terrain).Height;
         }
@@ -475,8 +475,8 @@ namespace App.Units
         /// </summary>
         public object GetValue(int pointX, int pointY)
         {
-            int x = pointX - this.Strength();
-            int y = pointY - this.StrengthAlt();
+            int x = pointX - this.AbsoluteX();
+            int y = pointY - this.AbsoluteY();
             Rectangle rectangle = this.Formation.ElementBounds[(int)this.terrain];
             if (rectangle.Contains(x, y))
             {
@@ -508,8 +508,8 @@ namespace App.Units
 
             if (((this.terrain == TerrainKind.MountainAlt) || (this.terrain == TerrainKind.Water)) || (this.terrain == TerrainKind.WaterAlt))
             {
-                int x = pointX - this.Strength();
-                int y = pointY - this.StrengthAlt();
+                int x = pointX - this.AbsoluteX();
+                int y = pointY - this.AbsoluteY();
                 Rectangle rectangle = this.Formation.ChildBounds[(int)this.terrain];
                 if (rectangle.Contains(x, y))
                 {
@@ -534,8 +534,8 @@ namespace App.Units
 
             if (this.terrain != TerrainKind.PlainsAlt)
             {
-                int x = pointX - this.Strength();
-                int y = pointY - this.StrengthAlt();
+                int x = pointX - this.AbsoluteX();
+                int y = pointY - this.AbsoluteY();
                 if (x < 8)
                 {
                     if (y < 8)
@@ -548,7 +548,7 @@ namespace App.Units
                     }
                     else
                     {
-                        bool flag = y > (this.LevelAlt() - 8);
+                        bool flag = y > (this.Height() - 8);
                         if (flag)
                         {
                             // The bottom-left button's condition depends on the mod selector: a
@@ -563,7 +563,7 @@ namespace App.Units
                 }
                 else
                 {
-                    bool flag = x > (this.Level() - 8);
+                    bool flag = x > (this.Width() - 8);
                     if (flag)
                     {
                         if (y < 8)
@@ -576,7 +576,7 @@ namespace App.Units
                         }
                         else
                         {
-                            bool flag4 = (y > (this.LevelAlt() - 8)) && this.Formation.Marked;
+                            bool flag4 = (y > (this.Height() - 8)) && this.Formation.Marked;
                             if (flag4)
                             {
                                 none = SortOrder2.DescendingAlt;
@@ -686,8 +686,8 @@ namespace App.Units
 
             if ((((this.terrain == TerrainKind.ForestAlt) || (this.terrain == TerrainKind.Mountain)) || (this.terrain == TerrainKind.MountainAlt)) || ((this.terrain == TerrainKind.Water) || (this.terrain == TerrainKind.WaterAlt)))
             {
-                int x = pointX - this.Strength();
-                int y = pointY - this.StrengthAlt();
+                int x = pointX - this.AbsoluteX();
+                int y = pointY - this.AbsoluteY();
                 return this.Formation.StackBounds[(int)this.terrain].Contains(x, y);
             }
             return false;
