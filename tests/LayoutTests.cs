@@ -57,10 +57,10 @@ public class LayoutTests
         }
         public bool IsVisible() => false;
         public Size Size() => parent.Size();
-        public int Turn() => turn;
-        public int Phase() => phase;
-        public void SetTurn(int value) => turn = value;
-        public void SetPhase(int value) => phase = value;
+        public int SubtreeWidth() => turn;
+        public int SubtreeHeight() => phase;
+        public void SetSubtreeWidth(int value) => turn = value;
+        public void SetSubtreeHeight(int value) => phase = value;
         public object GetValue(int row, int column) => this;
         public object GetValueAt(int row, int column) => this;
         public object Payload() => payload;

@@ -135,11 +135,11 @@ namespace App
             {
                 foreach (IUnitRecord t in row)
                 {
-                    t.SetTurn(t.Width());
+                    t.SetSubtreeWidth(t.Width());
                 }
             }
 
-            // Rows are walked bottom-up from the second-last one so each child's width (Turn) is
+            // Rows are walked bottom-up from the second-last one so each child's width (SubtreeWidth) is
             // final before its parent sums it.
             int row2 = visited.Count - 2;
             int rowWidth, currentRowWidth;
@@ -152,7 +152,7 @@ namespace App
                     childs = GetChilds(t, row2);
                     foreach (IUnitRecord child in childs)
                     {
-                        rowWidth += child.Turn();
+                        rowWidth += child.SubtreeWidth();
                     }
                     // n children need n - 1 gaps, e.g. widths 50 and 70 with spacing 10 give
                     // 130; a parent only grows, never shrinks below its own width.
@@ -161,7 +161,7 @@ namespace App
                     // Autoresize (e.g. generalizations)
                     if (rowWidth > t.Width())
                     {
-                        t.SetTurn(rowWidth);
+                        t.SetSubtreeWidth(rowWidth);
                     }
 
                 }
@@ -181,7 +181,7 @@ namespace App
             {
                 // Wrapping only happens when the row already holds an item, so an item wider than
                 // the limit still gets placed on an empty row.
-                Boolean wrap = rowXNodeValue[0] + e.Turn() > WIDTH_RESTRICTION;
+                Boolean wrap = rowXNodeValue[0] + e.SubtreeWidth() > WIDTH_RESTRICTION;
                 if (rowXNodeValue[0]>0)
                 {
                     if (wrap)
@@ -195,15 +195,15 @@ namespace App
                         maxRowY = 0;
                     }
                 }
-                // Width() is the item's own width and Turn the width of its slot, so this centres
+                // Width() is the item's own width and SubtreeWidth() the width of its slot, so this centres
                 // the item in its slot, e.g. slot 130 and width 50 put it 40 in.
-                e.SetOffsetX(rowXNodeValue[0] + (e.Turn() - e.Width())/2);
+                e.SetOffsetX(rowXNodeValue[0] + (e.SubtreeWidth() - e.Width())/2);
                     e.SetOffsetY(rowY);
 
-                rowXNodeValue[0] += (e.Turn() + Spacing.Width);
+                rowXNodeValue[0] += (e.SubtreeWidth() + Spacing.Width);
                 GrowMaxSize(e);
                 t = GetYaxis(e, 0);
-                e.SetPhase(t);
+                e.SetSubtreeHeight(t);
                 if (t > maxRowY)
                 {
                     maxRowY = t;
@@ -223,14 +223,14 @@ namespace App
                         parent = t1.Commander();
                         // Starts the child group at the left edge of the parent's slot, i.e.
                         // parent centre minus half the slot width.
-                        rowXNodeValue[row] = parent.OffsetX() + parent.Width() / 2 - parent.Turn() / 2;
+                        rowXNodeValue[row] = parent.OffsetX() + parent.Width() / 2 - parent.SubtreeWidth() / 2;
                        
                     }
-                         t1.SetOffsetX(rowXNodeValue[row] + (t1.Turn() - t1.Width())/2);
+                         t1.SetOffsetX(rowXNodeValue[row] + (t1.SubtreeWidth() - t1.Width())/2);
                     
                     // Children sit one Spacing.Height below the bottom of their parent.
                     t1.SetOffsetY(parent.OffsetY() + parent.Height() + Spacing.Height);
-                    rowXNodeValue[row] += (t1.Turn() + Spacing.Width);
+                    rowXNodeValue[row] += (t1.SubtreeWidth() + Spacing.Width);
                     GrowMaxSize(t1);
                 }
             }

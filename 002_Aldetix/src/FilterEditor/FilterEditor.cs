@@ -38,10 +38,10 @@ namespace FilterEditor
         void Draw(Graphics graphics, Rectangle bounds);
         bool IsVisible();
         Size Size();
-        int Turn();
-        int Phase();
-        void SetTurn(int value);
-        void SetPhase(int value);
+        int SubtreeWidth();
+        int SubtreeHeight();
+        void SetSubtreeWidth(int value);
+        void SetSubtreeHeight(int value);
         object GetValue(int row, int column);
         object GetValueAt(int row, int column);
         object Payload();

@@ -18,7 +18,7 @@ namespace FilterEditor
         /// left and top are relative to the parent; AbsoluteX() and AbsoluteY() turn them into
         /// absolute coordinates by walking up the parent chain.
         /// </summary>
-        private int phase, left, top, turn;
+        private int subtreeHeight, left, top, subtreeWidth;
         internal int level;
         protected List<IUnitRecord> children;
         public DisplaySizeProvider algorithm;
@@ -458,14 +458,14 @@ namespace FilterEditor
             return active;
         }
 
-        public void SetTurn(int value)
+        public void SetSubtreeWidth(int value)
         {
-            turn = value;
+            subtreeWidth = value;
         }
 
-        public int Turn()
+        public int SubtreeWidth()
         {
-            return turn;
+            return subtreeWidth;
         }
 
         /// <summary>
@@ -575,14 +575,14 @@ namespace FilterEditor
             return ret;
         }
 
-        public void SetPhase(int value)
+        public void SetSubtreeHeight(int value)
         {
-            phase = value;
+            subtreeHeight = value;
         }
 
-        public int Phase()
+        public int SubtreeHeight()
         {
-            return phase;
+            return subtreeHeight;
         }
 
 

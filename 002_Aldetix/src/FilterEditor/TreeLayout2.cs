@@ -110,7 +110,7 @@ namespace FilterEditor
         }
 
         /// <summary>
-        /// Turn holds the width a subtree needs: its own width, or the sum of its children's widths
+        /// SubtreeWidth holds the width a subtree needs: its own width, or the sum of its children's widths
         /// plus gaps if that is larger. Rows are done from the deepest up, so children are finished
         /// first.
         /// </summary>
@@ -121,7 +121,7 @@ namespace FilterEditor
             {
                 foreach (IUnitRecord item in items)
                 {
-                    item.SetTurn(item.Width());
+                    item.SetSubtreeWidth(item.Width());
                 }
             }
             // Calculate correct withs
@@ -136,14 +136,14 @@ namespace FilterEditor
                         List<IUnitRecord> subItems = GetSubItems(item, i);
                         foreach (IUnitRecord subItem in subItems)
                         {
-                            width += subItem.Turn();
+                            width += subItem.SubtreeWidth();
                         }
                         // Example: children 50 and 30 wide with spacing 10 need 90. With no
                         // children the width is -10, which never beats the item's own width.
                         width += (subItems.Count - 1) * itemSpacing.Width;
                         if (width > item.Width())
                         {
-                            item.SetTurn(width);
+                            item.SetSubtreeWidth(width);
                         }
                     }
                 }
@@ -163,7 +163,7 @@ namespace FilterEditor
             int nodeHeight;
             foreach (IUnitRecord item in levels[0])
             {
-                newRow = x[0] + item.Turn() > maxWidth;
+                newRow = x[0] + item.SubtreeWidth() > maxWidth;
                 if (x[0] > 0)
                 {
                     if (newRow)
@@ -176,13 +176,13 @@ namespace FilterEditor
                     }
                 }
 
-                item.SetOffsetX(x[0] + (item.Turn() - item.Width()) / 2);
+                item.SetOffsetX(x[0] + (item.SubtreeWidth() - item.Width()) / 2);
                 item.SetOffsetY(y);
 
-                x[0] += item.Turn() + itemSpacing.Width;
+                x[0] += item.SubtreeWidth() + itemSpacing.Width;
                 GrowSize(item);
                 nodeHeight = SubtreeHeight(item, 0);
-                item.SetPhase(nodeHeight);
+                item.SetSubtreeHeight(nodeHeight);
 
                 if (nodeHeight > rowHeight)
                 {
@@ -201,12 +201,12 @@ namespace FilterEditor
                         parent = item.Commander();
                         // Each group of siblings starts at its parent's centre minus half the
                         // parent's subtree width, so the group is centred under the parent.
-                        x[level] = parent.OffsetX() + parent.Width() / 2 - parent.Turn() / 2;
+                        x[level] = parent.OffsetX() + parent.Width() / 2 - parent.SubtreeWidth() / 2;
                     }
-                    item.SetOffsetX(x[level] + (item.Turn() - item.Width())/2);
+                    item.SetOffsetX(x[level] + (item.SubtreeWidth() - item.Width())/2);
                     item.SetOffsetY(parent.OffsetY() + parent.Height() + itemSpacing.Height);
 
-                    x[level] += item.Turn() + itemSpacing.Width;
+                    x[level] += item.SubtreeWidth() + itemSpacing.Width;
                     GrowSize(item);
                 }
             }
@@ -227,7 +227,7 @@ namespace FilterEditor
             }
         }
         /// <summary>
-        /// Height of the subtree including one spacing per level, stored in Phase on top-level
+        /// Height of the subtree including one spacing per level, stored in SubtreeHeight on top-level
         /// items.
         /// </summary>
         private int SubtreeHeight(IUnitRecord parent, int level)

@@ -164,18 +164,18 @@ namespace App.Units
                 FormationMarker first = markers[0];
                 FormationMarker last = markers[markers.Count - 1];
                 // The bar starts 10 pixels above the first child. The height adds 10 back, so the
-                // bar reaches the bottom of the last child's phase extent minus the algorithm's
+                // bar reaches the bottom of the last child's subtree height minus the algorithm's
                 // size height.
                 int y = ((first.AbsoluteY() - area.Top) - 10);
                 int height;
                 if (Formation.Elements.Count > 1)
                 {
-                    height = (((last.AbsoluteY() - area.Top) - y) + last.Phase()) - size.Height;
+                    height = (((last.AbsoluteY() - area.Top) - y) + last.SubtreeHeight()) - size.Height;
                     height += 10;
                 }
                 else
                 {
-                    height = (((first.AbsoluteY() - area.Top) - y) + first.Phase()) - size.Height;
+                    height = (((first.AbsoluteY() - area.Top) - y) + first.SubtreeHeight()) - size.Height;
                     height += 10;
                 }
                 // Offsets the bar 4 pixels per unit of DisplayFlags % 10, so sibling bars stack
@@ -204,7 +204,7 @@ namespace App.Units
 
         /// <summary>
         /// With tooltips on and an armygroup superior, draws a left-pointing arrow and the
-        /// superior's name, clipped to Turn() pixels. Otherwise draws a plain line up to half the
+        /// superior's name, clipped to SubtreeWidth() pixels. Otherwise draws a plain line up to half the
         /// parent size above the icon.
         /// </summary>
         private void DrawParentLink(Graphics graphics, int left, int top)
@@ -215,7 +215,7 @@ namespace App.Units
                 // The label width includes 6 pixels for the arrow shaft and a 2-pixel gap before
                 // the text.
                 int labelWidth = ((int) textSize.Width) + 6 + 2;
-                int maxWidth = this.Turn();
+                int maxWidth = this.SubtreeWidth();
                 int x;
                 int width;
                 if (labelWidth > maxWidth)
@@ -332,12 +332,12 @@ namespace App.Units
             }
         }
 
-        public int Phase()
+        public int SubtreeHeight()
         {
             return this.phase;
         }
 
-        public void SetPhase(int value)
+        public void SetSubtreeHeight(int value)
         {
             this.phase = value;
         }
@@ -446,12 +446,12 @@ namespace App.Units
             return this.mapView;
         }
 
-        public void SetTurn(int value)
+        public void SetSubtreeWidth(int value)
         {
             this.turn = value;
         }
 
-        public int Turn()
+        public int SubtreeWidth()
         {
             return this.turn;
         }
