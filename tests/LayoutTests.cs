@@ -36,8 +36,8 @@ public class LayoutTests
         public bool IsReserve() => true;
         public IUnitRecord Parent() => parent;
         public void SetParent(IUnitRecord value) => parent = value;
-        public MapView Command() => view;
-        public void SetCommand(MapView value) => view = value;
+        public MapView View() => view;
+        public void SetView(MapView value) => view = value;
         public List<IUnitRecord> Children() => new List<IUnitRecord>();
         public IUnitRecord Commander() => Boss;
         public List<IUnitRecord> Subordinates() => new List<IUnitRecord>();
@@ -48,8 +48,8 @@ public class LayoutTests
                 if (c == ancestor) return depth;
             return 0;
         }
-        public bool CanMove() => view.GetViewport().IntersectsWith(Bounds);
-        public bool Contains2(Rectangle area) => area.IntersectsWith(Bounds);
+        public bool IsInView() => view.GetViewport().IntersectsWith(Bounds);
+        public bool IntersectsWith(Rectangle area) => area.IntersectsWith(Bounds);
         public void Draw(Graphics g, Rectangle area)
         {
             using (var brush = new SolidBrush(Color))
@@ -157,7 +157,7 @@ public class LayoutTests
             view.SetSelectable(true);
             view.SetBoxSelect(true);
             view.RefreshLayout();
-            Assert.Same(view, cards[0].Command());
+            Assert.Same(view, cards[0].View());
 
             // Two cards a row (width 300 less bar and margins), so the chart is taller than the view.
             Rectangle first = ((Card)cards[0]).Bounds, last = ((Card)cards[11]).Bounds;

@@ -286,7 +286,7 @@ namespace App {
 			// selection does not fit.
 			List<Unit> units = new List<Unit>();
 			foreach (FormationMarker marker in lastMap.GetRoot().Children()) {
-				if (!marker.Formation.IsDeleted && marker.CanMove()) {
+				if (!marker.Formation.IsDeleted && marker.IsInView()) {
 					units.Add(marker.Formation);
 				}
 			}
@@ -332,7 +332,7 @@ namespace App {
 				// A unit may have a marker in several map slots; empty slots are null and skipped.
 				foreach (FormationMarker marker in unit.Slots) {
 					if (marker != null) {
-						MapView view = marker.Command();
+						MapView view = marker.View();
 						// Draws into the view's backing canvas first, then invalidates only the
 						// marker's bounds to repaint that area.
 						using (Graphics graphics = Graphics.FromImage(view.Canvas())) {
@@ -653,7 +653,7 @@ namespace App {
 			// brought into view, and with no item the map scrolls to the origin.
 			IUnitRecord item = primaryMap.GetRoot().FindNearestItem(primaryMap.GetRoot().AbsoluteX() + primaryMap.GetRoot().Width() / 2, primaryMap.GetRoot().AbsoluteY() + primaryMap.GetRoot().Height() / 2);
 			if (item != null) {
-				if (!item.CanMove()) {
+				if (!item.IsInView()) {
 					primaryMap.ShowItem(item, AttackKind.Ranged, true);
 				}
 			} else {
@@ -669,7 +669,7 @@ namespace App {
 			}
 			IUnitRecord item = detailMap.GetRoot().FindNearestItem(detailMap.GetRoot().AbsoluteX() + detailMap.GetRoot().Width() / 2, detailMap.GetRoot().AbsoluteY() + detailMap.GetRoot().Height() / 2);
 			if (item != null) {
-				if (!item.CanMove()) {
+				if (!item.IsInView()) {
 					detailMap.ShowItem(item, AttackKind.Siege, true);
 				}
 			} else {
@@ -973,7 +973,7 @@ namespace App {
 
 		private void adjustView(FormationMarker marker, OrderKind orderKind, bool selectTab) {
 			if (marker != null) {
-				MapView view = marker.Command();
+				MapView view = marker.View();
 				if (selectTab) {
 					if (view == secondaryMap) {
 						secondaryTabs.SelectedTab = tabGeneral;
@@ -995,7 +995,7 @@ namespace App {
 				}
 				// Center always scrolls; IfHidden scrolls only when the AdjustView setting is Yes
 				// and the marker cannot move.
-				if (orderKind == OrderKind.Center || AppSettings.Settings.AdjustView == YesNoOption.Yes && orderKind == OrderKind.IfHidden && !marker.CanMove()) {
+				if (orderKind == OrderKind.Center || AppSettings.Settings.AdjustView == YesNoOption.Yes && orderKind == OrderKind.IfHidden && !marker.IsInView()) {
 					view.ShowItem(marker, AttackKind.Siege, false);
 				}
 			}

@@ -23,8 +23,8 @@ namespace FilterEditor
         bool IsReserve();
         IUnitRecord Parent();
         void SetParent(IUnitRecord parent);
-        MapView Command();
-        void SetCommand(MapView command);
+        MapView View();
+        void SetView(MapView view);
         /// <summary>
         /// Children and Subordinates both return lists of records. IndexOf locates a child within
         /// this record.
@@ -33,8 +33,8 @@ namespace FilterEditor
         IUnitRecord Commander();
         List<IUnitRecord> Subordinates();
         int IndexOf(IUnitRecord child);
-        bool CanMove();
-        bool Contains2(Rectangle bounds);
+        bool IsInView();
+        bool IntersectsWith(Rectangle bounds);
         void Draw(Graphics graphics, Rectangle bounds);
         bool IsVisible();
         Size Size();

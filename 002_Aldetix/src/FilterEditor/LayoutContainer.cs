@@ -71,9 +71,9 @@ namespace FilterEditor
             foreach(IUnitRecord item in items)
             {
                 item.SetParent(this);
-                // viewport is still null here, so children get a null view until SetCommand is
+                // viewport is still null here, so children get a null view until SetView is
                 // called on this container.
-                item.SetCommand(viewport);
+                item.SetView(viewport);
             }
             active = true;
             borderPen = DefaultPen;
@@ -87,14 +87,14 @@ namespace FilterEditor
         private static Font DefaultFont = new Font(System.Drawing.FontFamily.GenericSansSerif, 8);
 
         /// <summary>
-        /// Pushes the view down the whole subtree, because children read it in CanMove.
+        /// Pushes the view down the whole subtree, because children read it in IsInView.
         /// </summary>
-        public void SetCommand(MapView view)
+        public void SetView(MapView view)
         {
             viewport = view;
             foreach (IUnitRecord item in children)
             {
-                item.SetCommand(viewport);
+                item.SetView(viewport);
             }
         }
 
@@ -103,7 +103,7 @@ namespace FilterEditor
             return children.Count;
         }
 
-        public MapView Command() { return viewport; }
+        public MapView View() { return viewport; }
 
         internal virtual void AddChildren(List<IUnitRecord> l)
         {
@@ -127,7 +127,7 @@ namespace FilterEditor
                 c.children.Remove(item);
             }
             item.SetParent(this);
-            item.SetCommand(viewport);
+            item.SetView(viewport);
         }
 
         internal void ClearChildren()
@@ -471,12 +471,12 @@ namespace FilterEditor
         /// <summary>
         /// True when this container's absolute bounds intersect the view's rectangle.
         /// </summary>
-        public bool CanMove()
+        public bool IsInView()
         {
             return !(viewport.GetViewport().IntersectsWith(new Rectangle(AbsoluteX(), AbsoluteY(), Width(), Height())) == false);
         }
 
-        public bool Contains2(Rectangle area)
+        public bool IntersectsWith(Rectangle area)
         {
             return area.IntersectsWith(new Rectangle(AbsoluteX(), AbsoluteY(), Width(), Height()));
         }

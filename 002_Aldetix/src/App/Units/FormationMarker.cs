@@ -309,7 +309,7 @@ namespace App.Units
             }
         }
 
-        public bool Contains2(Rectangle area)
+        public bool IntersectsWith(Rectangle area)
         {
             return area.IntersectsWith(new Rectangle(this.AbsoluteX(), this.AbsoluteY(), this.Width(), this.Height()));
         }
@@ -317,7 +317,7 @@ namespace App.Units
         /// <summary>
         /// True when the marker's rectangle overlaps the map view's rectangle H().
         /// </summary>
-        public bool CanMove()
+        public bool IsInView()
         {
             Rectangle rectangle = this.mapView.GetViewport();
             Rectangle bounds = new Rectangle(this.AbsoluteX(), this.AbsoluteY(), this.Width(), this.Height());
@@ -436,12 +436,12 @@ namespace App.Units
             return this.active;
         }
 
-        public void SetCommand(MapView value)
+        public void SetView(MapView value)
         {
             this.mapView = value;
         }
 
-        public MapView Command()
+        public MapView View()
         {
             return this.mapView;
         }
