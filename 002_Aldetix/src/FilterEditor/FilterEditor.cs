@@ -42,8 +42,8 @@ namespace FilterEditor
         int SubtreeHeight();
         void SetSubtreeWidth(int value);
         void SetSubtreeHeight(int value);
-        object GetValue(int row, int column);
-        object GetValueAt(int row, int column);
+        object GetValue(int x, int y);
+        object GetValueAt(int x, int y);
         object Payload();
         void SetPayload(object payload);
         long Timestamp();

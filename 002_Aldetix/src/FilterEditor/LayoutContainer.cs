@@ -36,10 +36,10 @@ namespace FilterEditor
         private IUnitRecord parent = null;
         private bool borderVisible = false, filterActive = false;
 
-        public LayoutContainer(DisplaySizeProvider layoutMethod, int layoutGap)
+        public LayoutContainer(DisplaySizeProvider layoutMethod, int level)
         {
             algorithm = layoutMethod;
-            level = layoutGap;
+            this.level = level;
             children = new List<IUnitRecord>();
             active = true;
             borderPen = DefaultPen;
@@ -47,10 +47,10 @@ namespace FilterEditor
             labelFont = DefaultFont;
             labelText = "";
         }
-        public LayoutContainer(IUnitRecord item, DisplaySizeProvider layoutMethod, int layoutGap)
+        public LayoutContainer(IUnitRecord item, DisplaySizeProvider layoutMethod, int level)
         {
             algorithm = layoutMethod;
-            level = layoutGap;
+            this.level = level;
             children = new List<IUnitRecord>();
             active = true;
             borderPen = DefaultPen;
@@ -63,9 +63,9 @@ namespace FilterEditor
         /// Adopts the given list itself rather than copying it, so later changes to either list
         /// show in both.
         /// </summary>
-        public LayoutContainer(List<IUnitRecord> items, DisplaySizeProvider layoutMethod, int layoutGap)
+        public LayoutContainer(List<IUnitRecord> items, DisplaySizeProvider layoutMethod, int level)
         {
-            level = layoutGap;
+            this.level = level;
             algorithm = layoutMethod;
             children = items;
             foreach(IUnitRecord item in items)
@@ -274,9 +274,9 @@ namespace FilterEditor
         /// <summary>
         /// A null pen keeps the current pen, so visibility can be toggled alone.
         /// </summary>
-        internal void SetBorder(bool badge, Pen pen)
+        internal void SetBorder(bool visible, Pen pen)
         {
-            borderVisible = badge;
+            borderVisible = visible;
             if (pen != null)
             {
                 this.borderPen = pen;
@@ -286,9 +286,9 @@ namespace FilterEditor
         /// <summary>
         /// Null arguments keep the current text, brush and font.
         /// </summary>
-        internal void SetLabel(bool m, string text, Brush brush = null, Font font = null)
+        internal void SetLabel(bool visible, string text, Brush brush = null, Font font = null)
         {
-            labelVisible = m;
+            labelVisible = visible;
             if (text != null)
             {
                 labelText = text;

@@ -21,30 +21,30 @@ namespace FilterEditor
     internal class UnitContainer : LayoutContainer, IUnitRecord, IUnitOrders
     {
         public TerrainKind style;
-        public UnitContainer(List<Unit> units, DisplaySizeProvider layoutMethod, int layoutGap)
-            : base(layoutMethod, layoutGap)
+        public UnitContainer(List<Unit> units, DisplaySizeProvider layoutMethod, int level)
+            : base(layoutMethod, level)
         {
             this.AddChildren(units);
         }
 
-        public UnitContainer(DisplaySizeProvider layoutMethod, int layoutGap)
-            : base(layoutMethod, layoutGap)
+        public UnitContainer(DisplaySizeProvider layoutMethod, int level)
+            : base(layoutMethod, level)
         {
         }
 
-        private bool filterEnabled = true;
+        private bool showFrames = true;
 
         /// <summary>
         /// Whether the markers in this container draw their frames (outline and badge corners).
         /// </summary>
         public bool ShowsFrames()
         {
-            return filterEnabled;
+            return showFrames;
         }
 
         public void SetShowFrames(bool value)
         {
-            filterEnabled = value;
+            showFrames = value;
         }
 
         public void SetTerrain(TerrainKind terrain)
@@ -92,10 +92,10 @@ namespace FilterEditor
             this.AddUnitItem(new FormationMarker(unit, level));
         }
 
-        internal void AddUnitItem(IUnitOrders before)
+        internal void AddUnitItem(IUnitOrders item)
         {
-            this.AddChild((IUnitRecord)before);
-            before.SetTerrain(style);
+            this.AddChild((IUnitRecord)item);
+            item.SetTerrain(style);
         }
 
         /// <summary>
