@@ -320,8 +320,7 @@ namespace FilterEditor
             {
                 if (borderVisible)
                 {
-                    int halfPen = 0;
-                    halfPen = (int)(borderPen.Width / 2);
+                    int halfPen = (int)(borderPen.Width / 2);
                     // The border sits 2 pixels outside the content box and is offset by half the
                     // pen width, so wide pens do not cover the children.
                     g.DrawRectangle(borderPen, AbsoluteX() - r.Left + halfPen - 2, AbsoluteY() - r.Top + halfPen - 2, Width() - halfPen + 3, Height() - halfPen + 3);

@@ -94,7 +94,7 @@ namespace FilterEditor
 
         internal void AddUnitItem(IUnitOrders item)
         {
-            this.AddChild((IUnitRecord)item);
+            this.AddChild(item);
             item.SetTerrain(style);
         }
 
@@ -106,7 +106,7 @@ namespace FilterEditor
         {
             if (container != null)
             {
-                this.AddChild((IUnitRecord)container);
+                this.AddChild(container);
                 if (applyStyle)
                 {
                     container.SetTerrain(style);
