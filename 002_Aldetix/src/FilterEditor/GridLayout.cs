@@ -20,10 +20,10 @@ namespace FilterEditor
         /// </summary>
         public override Size ComputeSize(List<IUnitRecord> items, int width)
         {
-            double squares = System.Math.Round(System.Math.Sqrt(items.Count));
-            int avarageSize = AverageWidth(items);
+            double columns = System.Math.Round(System.Math.Sqrt(items.Count));
+            int averageWidth = AverageWidth(items);
 
-            width = (int)((avarageSize + spacing.Width) * squares - spacing.Width);
+            width = (int)((averageWidth + spacing.Width) * columns - spacing.Width);
 
             return base.ComputeSize(items, width);
         }
@@ -33,13 +33,13 @@ namespace FilterEditor
         /// </summary>
         int AverageWidth(List<IUnitRecord> items)
         {
-            int i = 0, j = 0;
+            int sum = 0, count = 0;
             foreach (IUnitRecord item in items)
             {
-                i += item.Width();
-                j++;
+                sum += item.Width();
+                count++;
             }
-            return j == 0 ? 0 : i/j;
+            return count == 0 ? 0 : sum/count;
         }
     }
 }

@@ -35,10 +35,10 @@ namespace FilterEditor
         /// </summary>
         internal static string NextId()
         {
-            int i = nextId;
+            int id = nextId;
             nextId++;
             idNode.Value = nextId.ToString(CultureInfo.InvariantCulture);
-            return i.ToString(CultureInfo.InvariantCulture);
+            return id.ToString(CultureInfo.InvariantCulture);
         }
 
 
@@ -53,10 +53,10 @@ namespace FilterEditor
         /// </summary>
         internal static string NextTheatreId()
         {
-            int i = nextTheatreId;
+            int id = nextTheatreId;
             nextTheatreId++;
             theatreNode.Value = nextTheatreId.ToString(CultureInfo.InvariantCulture);
-            return i.ToString(CultureInfo.InvariantCulture);
+            return id.ToString(CultureInfo.InvariantCulture);
         }
 
         internal static string DefaultTheatreId()

@@ -129,8 +129,8 @@ namespace FilterEditor
             {
                 foreach (IUnitRecord item in levels[i])
                 {
-                    long level = item.Timestamp();
-                    if ((level & 1) == 0)
+                    long flags = item.Timestamp();
+                    if ((flags & 1) == 0)
                     {
                         int width = 0;
                         List<IUnitRecord> subItems = GetSubItems(item, i);
@@ -334,13 +334,13 @@ namespace FilterEditor
         /// <summary>
         /// Moves only the given items; children of containers are relative to them and move too.
         /// </summary>
-        private void ShiftRight(List<IUnitRecord> items, int p)
+        private void ShiftRight(List<IUnitRecord> items, int offset)
         {
             foreach (IUnitRecord item in items)
             {
-                item.SetOffsetX(item.OffsetX() + p);
+                item.SetOffsetX(item.OffsetX() + offset);
             }
-            size.Width += p;
+            size.Width += offset;
         }
 
         private static int MaxWidth(List<IUnitRecord> items)
@@ -365,8 +365,8 @@ namespace FilterEditor
             List<IUnitRecord> staggered = new List<IUnitRecord>();
             foreach (IUnitRecord item in items)
             {
-                long j = item.Timestamp();
-                if ((j & 1) > 0)
+                long flags = item.Timestamp();
+                if ((flags & 1) > 0)
                 {
                     staggered.Add(item);
                 }
