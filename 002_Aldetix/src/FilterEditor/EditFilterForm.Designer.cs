@@ -147,7 +147,7 @@ namespace FilterEditor
             this.ConEd.Size = new System.Drawing.Size(496, 255);
             this.ConEd.ErrorText = "";
             this.ConEd.TabIndex = 15;
-            this.ConEd.ExpressionChanged += new ExpressionEditor.EditorChangedHandler(this.ConEd_ConEdChanged);
+            this.ConEd.ExpressionChanged += new ExpressionEditor.EditorChangedHandler(this.ConEd_ExpressionChanged);
             // 
             // label1
             // 

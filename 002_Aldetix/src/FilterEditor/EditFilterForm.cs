@@ -180,7 +180,7 @@ namespace FilterEditor
         /// Runs on every expression change and writes through to the edited filter at once. Only
         /// the first error is shown.
         /// </summary>
-        private void ConEd_ConEdChanged(object sender, string expression)
+        private void ConEd_ExpressionChanged(object sender, string expression)
         {
             this.filter.BoolExpression = expression;
             if (this.filter.Errors.Count > 0)
