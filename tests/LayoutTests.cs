@@ -65,8 +65,8 @@ public class LayoutTests
         public object GetValueAt(int row, int column) => this;
         public object Payload() => payload;
         public void SetPayload(object value) => payload = value;
-        public long Timestamp() => stamp;
-        public void SetTimestamp(long value) => stamp = value;
+        public long Flags() => stamp;
+        public void SetFlags(long value) => stamp = value;
     }
 
     static void AssertPlacedApart(List<IUnitRecord> items, Size size)
@@ -116,7 +116,7 @@ public class LayoutTests
         Func<DisplaySizeProvider> create = () => new App.TreeLayout();
         // The third is detached (as an army group HQ in the left column) with nothing under it.
         var detached = new Card(30, 30);
-        detached.SetTimestamp(1);
+        detached.SetFlags(1);
         var lone = new List<IUnitRecord> { new Card(50, 30), new Card(40, 30), detached };
         Size loneSize = create().FitSize(lone, 1000);
         AssertPlacedApart(lone, loneSize);

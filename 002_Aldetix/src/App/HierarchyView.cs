@@ -37,7 +37,7 @@ namespace App
             {
                 if (Unit.ShowTooltips && formation.Formation == FormationType.armygroup)
                 {
-                    formation.Slots[MainLevel].SetTimestamp(1);
+                    formation.Slots[MainLevel].SetFlags(1);
                 }
             }
 

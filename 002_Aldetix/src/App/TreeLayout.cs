@@ -92,7 +92,7 @@ namespace App
                             if (visited.Count < currentLevel + 1)
                                 visited.Add(new List<IUnitRecord>());
                         }
-                        else if ((t.Timestamp() & 2L) > 0
+                        else if ((t.Flags() & 2L) > 0
                             && t.Commander() == previous.Commander())
                         {
                             // Position shape in the same column
@@ -378,7 +378,7 @@ namespace App
         }
 
         /// <summary>
-        /// Items with bit 1 set in Timestamp count as detached; they stay in elems, in their places.
+        /// Items with bit 1 set in Flags count as detached; they stay in elems, in their places.
         /// </summary>
         private static List<IUnitRecord> gatherDetachedShapes(List<IUnitRecord> elems)
         {
@@ -387,7 +387,7 @@ namespace App
             long flg;
             foreach (IUnitRecord t in elems)
             {
-                flg = t.Timestamp();
+                flg = t.Flags();
                 if ((flg & 1L) > 0)
                 {
                     result.Add(t);

@@ -46,8 +46,8 @@ namespace FilterEditor
         object GetValueAt(int x, int y);
         object Payload();
         void SetPayload(object payload);
-        long Timestamp();
-        void SetTimestamp(long timestamp);
+        long Flags();
+        void SetFlags(long flags);
     }
     #endregion
 

@@ -26,7 +26,7 @@ namespace FilterEditor
         private RectangleF labelBounds;
         private bool active, labelVisible;
         private object payload;
-        private long timestamp;
+        private long flags;
         private Pen borderPen;
         private Brush labelBrush;
         private Font labelFont;
@@ -526,13 +526,13 @@ namespace FilterEditor
             payload = value;
         }
 
-        public long Timestamp()
+        public long Flags()
         {
-            return timestamp;
+            return flags;
         }
-        public void SetTimestamp(long value)
+        public void SetFlags(long value)
         {
-            timestamp = value;
+            flags = value;
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace FilterEditor
 {
     /// <summary>
     /// Tree layout: each top-level item is centred over its subordinates. Items with the low
-    /// Timestamp bit set are taken out and stacked in a column on the left.
+    /// Flags bit set are taken out and stacked in a column on the left.
     /// </summary>
     internal class TreeLayout2 : DisplaySizeProvider
     {
@@ -129,7 +129,7 @@ namespace FilterEditor
             {
                 foreach (IUnitRecord item in levels[i])
                 {
-                    long flags = item.Timestamp();
+                    long flags = item.Flags();
                     if ((flags & 1) == 0)
                     {
                         int width = 0;
@@ -357,7 +357,7 @@ namespace FilterEditor
         }
 
         /// <summary>
-        /// Items with the low Timestamp bit set are staggered; ListUtil.RemoveElementsFromList is then given the list
+        /// Items with the low Flags bit set are staggered; ListUtil.RemoveElementsFromList is then given the list
         /// and the staggered subset.
         /// </summary>
         private static List<IUnitRecord> ExtractStaggered(List<IUnitRecord> items)
@@ -365,7 +365,7 @@ namespace FilterEditor
             List<IUnitRecord> staggered = new List<IUnitRecord>();
             foreach (IUnitRecord item in items)
             {
-                long flags = item.Timestamp();
+                long flags = item.Flags();
                 if ((flags & 1) > 0)
                 {
                     staggered.Add(item);

@@ -626,12 +626,12 @@ namespace App.Units
             this.payload = value;
         }
 
-        public long Timestamp()
+        public long Flags()
         {
             return this.timestamp;
         }
 
-        public void SetTimestamp(long value)
+        public void SetFlags(long value)
         {
             this.timestamp = value;
         }
