@@ -41,7 +41,7 @@ public class LayoutTests
         public List<IUnitRecord> Children() => new List<IUnitRecord>();
         public IUnitRecord Commander() => Boss;
         public List<IUnitRecord> Subordinates() => new List<IUnitRecord>();
-        public int IndexOf(IUnitRecord ancestor)
+        public int GetDepth(IUnitRecord ancestor)
         {
             int depth = 1;
             for (Card c = Boss; c != null; c = c.Boss, depth++)

@@ -106,7 +106,7 @@ namespace App
                         {
                             // Position shape in other column
 
-                            level = t.IndexOf(moveFrom);
+                            level = t.GetDepth(moveFrom);
                             if (level == 0)
                             {
                                 currentLevel = 0;
@@ -114,7 +114,7 @@ namespace App
                             }
                             else
                             {
-                                int diffLevel = previous.IndexOf(moveFrom);
+                                int diffLevel = previous.GetDepth(moveFrom);
                                 currentLevel += (level - diffLevel);
                             }
                         }
@@ -340,7 +340,7 @@ namespace App
             IUnitRecord[] newlyPositioned = new IUnitRecord[2];
             foreach (IUnitRecord t in Elems)
             {
-                if (t.IndexOf(Detached) != 0)
+                if (t.GetDepth(Detached) != 0)
                 {
                     if (newlyPositioned[0] == null)
                     {

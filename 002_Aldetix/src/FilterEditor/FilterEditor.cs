@@ -26,13 +26,13 @@ namespace FilterEditor
         MapView View();
         void SetView(MapView view);
         /// <summary>
-        /// Children and Subordinates both return lists of records. IndexOf locates a child within
-        /// this record.
+        /// Children and Subordinates both return lists of records. GetDepth tells how many levels
+        /// below the given ancestor this record stands (0 when it is not an ancestor).
         /// </summary>
         List<IUnitRecord> Children();
         IUnitRecord Commander();
         List<IUnitRecord> Subordinates();
-        int IndexOf(IUnitRecord child);
+        int GetDepth(IUnitRecord ancestor);
         bool IsInView();
         bool IntersectsWith(Rectangle bounds);
         void Draw(Graphics graphics, Rectangle bounds);

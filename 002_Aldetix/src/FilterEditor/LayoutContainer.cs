@@ -512,7 +512,7 @@ namespace FilterEditor
             return children;
         }
 
-        public int IndexOf(IUnitRecord other)
+        public int GetDepth(IUnitRecord other)
         {//Level comparison
             return 0;
         }

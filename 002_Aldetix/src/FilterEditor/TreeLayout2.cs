@@ -84,7 +84,7 @@ namespace FilterEditor
                         }
                         else if (item.Commander() != prev.Commander() && staggerParent != null)
                         {
-                            int a = item.IndexOf(staggerParent);
+                            int a = item.GetDepth(staggerParent);
                             if (a == 0)
                             {
                                 level = 0;
@@ -92,7 +92,7 @@ namespace FilterEditor
                             }
                             else
                             {
-                                int b = prev.IndexOf(staggerParent);
+                                int b = prev.GetDepth(staggerParent);
                                 level -= b - a;
                             }
                         }
@@ -317,7 +317,7 @@ namespace FilterEditor
             IUnitRecord[] ret = new IUnitRecord[2];
             foreach (IUnitRecord step in items)
             {
-                if (step.IndexOf(item) != 0)
+                if (step.GetDepth(item) != 0)
                 {
                     if (ret[0] == null)
                     {

@@ -611,7 +611,7 @@ namespace App.Units
         /// <summary>
         /// The record must be a FormationMarker or the cast throws.
         /// </summary>
-        public int IndexOf(IUnitRecord record)
+        public int GetDepth(IUnitRecord record)
         {
             return this.Formation.GetDepth(((FormationMarker)record).Formation);
         }
