@@ -20,9 +20,9 @@ namespace FilterEditor
         }
         internal static ConfigNode CreateFleet(string location, string baseProvince)
         {
-            // Fixed index 9 into FormationLongNames selects the fleet block name; air groups use 7
-            // and headquarters 0.
-            ConfigNode ret = new ConfigNode(AssetLoader.FormationLongNames[9]);
+            // The navy entry of FormationLongNames names the fleet block; air groups use the air
+            // entry and headquarters the regiment one.
+            ConfigNode ret = new ConfigNode(AssetLoader.FormationLongNames[(int)FormationType.navy]);
             ret.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
             ret.addEl(new ConfigNode("name", "\"New fleet\""));
             ret.addEl(new ConfigNode("base", baseProvince.ToString()));
@@ -42,7 +42,7 @@ namespace FilterEditor
 
         internal static ConfigNode CreateAirGroup(string location)
         {
-            ConfigNode ret = new ConfigNode(AssetLoader.FormationLongNames[7]);
+            ConfigNode ret = new ConfigNode(AssetLoader.FormationLongNames[(int)FormationType.air]);
             ret.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
             ret.addEl(new ConfigNode("name", "\"New air group\""));
             // Air groups use the location as their base.
@@ -81,7 +81,7 @@ namespace FilterEditor
         internal static ConfigNode CreateHeadquarters(string name, string province, string home)
         {
             string type = Aldetix.Hoi3.Art.InternalSettings.Settings.TypeStrHQ;
-            ConfigNode ret = new ConfigNode(AssetLoader.FormationLongNames[0]);
+            ConfigNode ret = new ConfigNode(AssetLoader.FormationLongNames[(int)FormationType.regiment]);
             ret.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
             ret.addEl(new ConfigNode("name", "\"" + name + "\""));
             ret.addEl(new ConfigNode("home", home));
@@ -110,7 +110,7 @@ namespace FilterEditor
         {
             ConfigNode ret = new ConfigNode("provinces");
             // Creates an empty multi-value list for the theatre's provinces.
-            ret.addEl(new ConfigNode("MULTIVALUE"));
+            ret.addEl(new ConfigNode(ConfigNode.MultiValue));
             return ret;
         }
 
@@ -200,7 +200,7 @@ namespace FilterEditor
             manpower.addEl(new ConfigNode("name", unit.Name));
             ConfigNode model = new ConfigNode("model");
             manpower.addEl(model);
-            model.addEl(new ConfigNode("MULTIVALUE", modelName));
+            model.addEl(new ConfigNode(ConfigNode.MultiValue, modelName));
             manpower.addEl(new ConfigNode("experience", unit.Experience.ToString()));
             return ret;
         }
