@@ -36,7 +36,7 @@ namespace FilterEditor
         /// run in order: sort by distance to the centre unit, place, then shift so the smallest X
         /// and Y become 0. No items give an empty size.
         /// </summary>
-        public override Size FitSize(List<IUnitRecord> brigades, int index)
+        public override Size FitSize(List<IUnitRecord> brigades, int width)
         {
             if (units == null || units.Count != brigades.Count || !new HashSet<IUnitRecord>(units).SetEquals(brigades))
             {

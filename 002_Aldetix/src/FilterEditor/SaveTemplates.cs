@@ -194,14 +194,14 @@ namespace FilterEditor
             ret.addEl(new ConfigNode("factor", "0.500"));
             // The nested block is named by the unit type's entry in AssetLoader.Units; unitType
             // must be a valid index.
-            ConfigNode manpower = new ConfigNode(AssetLoader.Units[unitType].Name);
-            ret.addEl(manpower);
-            manpower.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
-            manpower.addEl(new ConfigNode("name", unit.Name));
+            ConfigNode unitNode = new ConfigNode(AssetLoader.Units[unitType].Name);
+            ret.addEl(unitNode);
+            unitNode.addEl(CreateIdNode("id", IdCounters.NextId(), IdCounters.DefaultId()));
+            unitNode.addEl(new ConfigNode("name", unit.Name));
             ConfigNode model = new ConfigNode("model");
-            manpower.addEl(model);
+            unitNode.addEl(model);
             model.addEl(new ConfigNode(ConfigNode.MultiValue, modelName));
-            manpower.addEl(new ConfigNode("experience", unit.Experience.ToString()));
+            unitNode.addEl(new ConfigNode("experience", unit.Experience.ToString()));
             return ret;
         }
     }
