@@ -4,7 +4,7 @@ namespace FilterEditor
 {
     class TreeLayout : LayoutBase
     {
-        private List<int> order;
+        private List<int> predecessors;
 
         protected override void SortUnits()
         {
@@ -16,15 +16,15 @@ namespace FilterEditor
 
         protected override void PlaceUnits()
         {
-            // This hides the base NormalizeOrigin. Here it builds the predecessor table, and the
-            // base call in FitSize still shifts coordinates afterwards.
-            NormalizeOrigin();
+            // Builds the predecessor table; the base NormalizeOrigin call in FitSize still shifts
+            // coordinates afterwards.
+            FindPredecessors();
 
             placedUnits.Add(centerUnit);
 
             for (int i = 1; i < units.Count; ++i)
             {
-                int second = order[i];
+                int second = predecessors[i];
                 double dX, dY;
                 ComputeDirection(positions[i].X, positions[i].Y,
                     positions[second].X, positions[second].Y,
@@ -37,12 +37,12 @@ namespace FilterEditor
         }
 
         // determines for every brigade the nearest of its predecessors
-        protected new void NormalizeOrigin()
+        protected void FindPredecessors()
         {
-            order = new List<int>();
-            order.Add(0);
+            predecessors = new List<int>();
+            predecessors.Add(0);
             for (int i = 1; i < units.Count; ++i)
-                order.Add(FindNearestIndex(units[i], units, i - 1));
+                predecessors.Add(FindNearestIndex(units[i], units, i - 1));
         }
     }
 }
