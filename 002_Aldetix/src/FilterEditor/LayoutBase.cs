@@ -164,8 +164,8 @@ namespace FilterEditor
 
         protected static void ComputeDirection(int X, int Y, int fX, int fY, out double deltaX, out double deltaY)
         {
-            deltaX = (double)(X - fX);
-            deltaY = (double)(Y - fY);
+            deltaX = X - fX;
+            deltaY = Y - fY;
             double normalization = Math.Sqrt(deltaX * deltaX + deltaY * deltaY);
             // Gives a unit vector pointing from the second point toward the first. Example: offset
             // (3,4) becomes (0.6,0.8).
