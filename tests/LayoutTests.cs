@@ -56,7 +56,7 @@ public class LayoutTests
                 g.FillRectangle(brush, AbsoluteX() - area.Left, AbsoluteY() - area.Top, w, h);
         }
         public bool IsVisible() => false;
-        public Size Size() => parent.Size();
+        public Size Spacing() => parent.Spacing();
         public int SubtreeWidth() => turn;
         public int SubtreeHeight() => phase;
         public void SetSubtreeWidth(int value) => turn = value;

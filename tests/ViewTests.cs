@@ -139,7 +139,7 @@ public class ViewWindowTests : IDisposable
         MapView map = MainWindow.Get<MapView>("detailMap");
         map.ScrollTo(centres[0] - 10, corps.AbsoluteY() - 10, false, false);
         Rectangle port = map.GetViewport();
-        int bar = corps.AbsoluteY() + corps.Height() + corps.Size().Height / 2 - port.Y;
+        int bar = corps.AbsoluteY() + corps.Height() + corps.Spacing().Height / 2 - port.Y;
         Assert.Equal(4, centres.Count);
         for (int i = 1; i < centres.Count; i++)
             Assert.Equal(Color.Black.ToArgb(), map.Canvas().GetPixel((centres[i - 1] + centres[i]) / 2 - port.X, bar).ToArgb());

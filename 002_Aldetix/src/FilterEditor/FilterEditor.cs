@@ -37,7 +37,7 @@ namespace FilterEditor
         bool IntersectsWith(Rectangle bounds);
         void Draw(Graphics graphics, Rectangle bounds);
         bool IsVisible();
-        Size Size();
+        Size Spacing();
         int SubtreeWidth();
         int SubtreeHeight();
         void SetSubtreeWidth(int value);

@@ -432,7 +432,7 @@ namespace FilterEditor
             return algorithm.IsAutoSize();
         }
 
-        public Size Size()
+        public Size Spacing()
         {
             return algorithm.GetDefaultSize();
         }

@@ -248,7 +248,7 @@ namespace App.Units
             else
             {
                 int x = left + (this.Width() / 2);
-                graphics.DrawLine(Pens.Black, new Point(x, top - (this.Size().Height / 2)), new Point(x, top));
+                graphics.DrawLine(Pens.Black, new Point(x, top - (this.Spacing().Height / 2)), new Point(x, top));
             }
         }
 
@@ -286,7 +286,7 @@ namespace App.Units
             {
                 int centerX = left + (this.Width() / 2);
                 int bottom = top + this.Height();
-                int lineY = bottom + (this.Size().Height / 2);
+                int lineY = bottom + (this.Spacing().Height / 2);
                 graphics.DrawLine(Pens.Black, new Point(centerX, bottom), new Point(centerX, lineY));
                 // The bar joins the stub and the leftmost and rightmost children shown at this
                 // level (the chart orders them as Unit.Compare does, not as Elements holds them, and
@@ -464,9 +464,9 @@ namespace App.Units
         /// <summary>
         /// Requires a parent; a root marker throws here.
         /// </summary>
-        public Size Size()
+        public Size Spacing()
         {
-            return this.parent.Size();
+            return this.parent.Spacing();
         }
 
         /// <summary>
