@@ -22,51 +22,51 @@ public class LayoutTests
         bool active = true;
 
         internal Card(int w, int h, int x = 0, int y = 0) { this.w = w; this.h = h; this.x = x; this.y = y; }
-        internal Rectangle Bounds => new Rectangle(Strength(), StrengthAlt(), w, h);
-        public int Level() => w;
-        public int LevelAlt() => h;
-        public int Strength() => x + (parent == null ? 0 : parent.Strength());
-        public int StrengthAlt() => y + (parent == null ? 0 : parent.StrengthAlt());
-        public int Experience() => x;
-        public void SetLevel(int value) => x = value;
-        public int Morale() => y;
-        public void SetMorale(int value) => y = value;
+        internal Rectangle Bounds => new Rectangle(AbsoluteX(), AbsoluteY(), w, h);
+        public int Width() => w;
+        public int Height() => h;
+        public int AbsoluteX() => x + (parent == null ? 0 : parent.AbsoluteX());
+        public int AbsoluteY() => y + (parent == null ? 0 : parent.AbsoluteY());
+        public int OffsetX() => x;
+        public void SetOffsetX(int value) => x = value;
+        public int OffsetY() => y;
+        public void SetOffsetY(int value) => y = value;
         public bool IsActive() => active;
         public void SetActive(bool value) => active = value;
         public bool IsReserve() => true;
         public IUnitRecord Parent() => parent;
         public void SetParent(IUnitRecord value) => parent = value;
-        public MapView Command() => view;
-        public void SetCommand(MapView value) => view = value;
+        public MapView View() => view;
+        public void SetView(MapView value) => view = value;
         public List<IUnitRecord> Children() => new List<IUnitRecord>();
         public IUnitRecord Commander() => Boss;
         public List<IUnitRecord> Subordinates() => new List<IUnitRecord>();
-        public int IndexOf(IUnitRecord ancestor)
+        public int GetDepth(IUnitRecord ancestor)
         {
             int depth = 1;
             for (Card c = Boss; c != null; c = c.Boss, depth++)
                 if (c == ancestor) return depth;
             return 0;
         }
-        public bool CanMove() => view.GetViewport().IntersectsWith(Bounds);
-        public bool Contains2(Rectangle area) => area.IntersectsWith(Bounds);
+        public bool IsInView() => view.GetViewport().IntersectsWith(Bounds);
+        public bool IntersectsWith(Rectangle area) => area.IntersectsWith(Bounds);
         public void Draw(Graphics g, Rectangle area)
         {
             using (var brush = new SolidBrush(Color))
-                g.FillRectangle(brush, Strength() - area.Left, StrengthAlt() - area.Top, w, h);
+                g.FillRectangle(brush, AbsoluteX() - area.Left, AbsoluteY() - area.Top, w, h);
         }
         public bool IsVisible() => false;
-        public Size Size() => parent.Size();
-        public int Turn() => turn;
-        public int Phase() => phase;
-        public void SetTurn(int value) => turn = value;
-        public void SetPhase(int value) => phase = value;
+        public Size Spacing() => parent.Spacing();
+        public int SubtreeWidth() => turn;
+        public int SubtreeHeight() => phase;
+        public void SetSubtreeWidth(int value) => turn = value;
+        public void SetSubtreeHeight(int value) => phase = value;
         public object GetValue(int row, int column) => this;
         public object GetValueAt(int row, int column) => this;
         public object Payload() => payload;
         public void SetPayload(object value) => payload = value;
-        public long Timestamp() => stamp;
-        public void SetTimestamp(long value) => stamp = value;
+        public long Flags() => stamp;
+        public void SetFlags(long value) => stamp = value;
     }
 
     static void AssertPlacedApart(List<IUnitRecord> items, Size size)
@@ -116,7 +116,7 @@ public class LayoutTests
         Func<DisplaySizeProvider> create = () => new App.TreeLayout();
         // The third is detached (as an army group HQ in the left column) with nothing under it.
         var detached = new Card(30, 30);
-        detached.SetTimestamp(1);
+        detached.SetFlags(1);
         var lone = new List<IUnitRecord> { new Card(50, 30), new Card(40, 30), detached };
         Size loneSize = create().FitSize(lone, 1000);
         AssertPlacedApart(lone, loneSize);
@@ -150,14 +150,14 @@ public class LayoutTests
         {
             var cards = Enumerable.Range(0, 12).Select(i => (IUnitRecord)new Card(100, 60) { Color = i == 11 ? Color.Blue : Color.Red }).ToList();
             var root = new LayoutContainer(new BoundedLayoutBase(), 0);
-            root.SetLevel(20);
-            root.SetMorale(20);
+            root.SetOffsetX(20);
+            root.SetOffsetY(20);
             root.AddChildren(cards);
             view.SetRoot(root);
             view.SetSelectable(true);
             view.SetBoxSelect(true);
             view.RefreshLayout();
-            Assert.Same(view, cards[0].Command());
+            Assert.Same(view, cards[0].View());
 
             // Two cards a row (width 300 less bar and margins), so the chart is taller than the view.
             Rectangle first = ((Card)cards[0]).Bounds, last = ((Card)cards[11]).Bounds;

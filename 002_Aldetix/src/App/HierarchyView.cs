@@ -37,7 +37,7 @@ namespace App
             {
                 if (Unit.ArmyGroupHqsLeft && formation.Formation == FormationType.armygroup)
                 {
-                    formation.Slots[MainLevel].SetTimestamp(1);
+                    formation.Slots[MainLevel].SetFlags(1);
                 }
             }
 

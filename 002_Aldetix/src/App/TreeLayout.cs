@@ -92,7 +92,7 @@ namespace App
                             if (visited.Count < currentLevel + 1)
                                 visited.Add(new List<IUnitRecord>());
                         }
-                        else if ((t.Timestamp() & 2L) > 0
+                        else if ((t.Flags() & 2L) > 0
                             && t.Commander() == previous.Commander())
                         {
                             // Position shape in the same column
@@ -106,7 +106,7 @@ namespace App
                         {
                             // Position shape in other column
 
-                            level = t.IndexOf(moveFrom);
+                            level = t.GetDepth(moveFrom);
                             if (level == 0)
                             {
                                 currentLevel = 0;
@@ -114,7 +114,7 @@ namespace App
                             }
                             else
                             {
-                                int diffLevel = previous.IndexOf(moveFrom);
+                                int diffLevel = previous.GetDepth(moveFrom);
                                 currentLevel += (level - diffLevel);
                             }
                         }
@@ -135,11 +135,11 @@ namespace App
             {
                 foreach (IUnitRecord t in row)
                 {
-                    t.SetTurn(t.Level());
+                    t.SetSubtreeWidth(t.Width());
                 }
             }
 
-            // Rows are walked bottom-up from the second-last one so each child's width (Turn) is
+            // Rows are walked bottom-up from the second-last one so each child's width (SubtreeWidth) is
             // final before its parent sums it.
             int level = visited.Count - 2;
             int rowWidth, currentRowWidth;
@@ -152,16 +152,16 @@ namespace App
                     childs = GetChilds(t, level);
                     foreach (IUnitRecord child in childs)
                     {
-                        rowWidth += child.Turn();
+                        rowWidth += child.SubtreeWidth();
                     }
                     // n children need n - 1 gaps, e.g. widths 50 and 70 with spacing 10 give
                     // 130; a parent only grows, never shrinks below its own width.
                     rowWidth += ((childs.Count - 1) * Spacing.Width);
 
                     // Autoresize (e.g. generalizations)
-                    if (rowWidth > t.Level())
+                    if (rowWidth > t.Width())
                     {
-                        t.SetTurn(rowWidth);
+                        t.SetSubtreeWidth(rowWidth);
                     }
 
                 }
@@ -181,7 +181,7 @@ namespace App
             {
                 // Wrapping only happens when the row already holds an item, so an item wider than
                 // the limit still gets placed on an empty row.
-                Boolean wrap = rowXNodeValue[0] + e.Turn() > WIDTH_RESTRICTION;
+                Boolean wrap = rowXNodeValue[0] + e.SubtreeWidth() > WIDTH_RESTRICTION;
                 if (rowXNodeValue[0]>0)
                 {
                     if (wrap)
@@ -195,15 +195,15 @@ namespace App
                         maxRowY = 0;
                     }
                 }
-                // Level is the item's own width and Turn the width of its slot, so this centres
+                // Width() is the item's own width and SubtreeWidth() the width of its slot, so this centres
                 // the item in its slot, e.g. slot 130 and width 50 put it 40 in.
-                e.SetLevel(rowXNodeValue[0] + (e.Turn() - e.Level())/2);
-                    e.SetMorale(rowY);
+                e.SetOffsetX(rowXNodeValue[0] + (e.SubtreeWidth() - e.Width())/2);
+                    e.SetOffsetY(rowY);
 
-                rowXNodeValue[0] += (e.Turn() + Spacing.Width);
+                rowXNodeValue[0] += (e.SubtreeWidth() + Spacing.Width);
                 GrowMaxSize(e);
                 height = GetYaxis(e, 0);
-                e.SetPhase(height);
+                e.SetSubtreeHeight(height);
                 if (height > maxRowY)
                 {
                     maxRowY = height;
@@ -223,14 +223,14 @@ namespace App
                         parent = child.Commander();
                         // Starts the child group at the left edge of the parent's slot, i.e.
                         // parent centre minus half the slot width.
-                        rowXNodeValue[row] = parent.Experience() + parent.Level() / 2 - parent.Turn() / 2;
+                        rowXNodeValue[row] = parent.OffsetX() + parent.Width() / 2 - parent.SubtreeWidth() / 2;
                        
                     }
-                         child.SetLevel(rowXNodeValue[row] + (child.Turn() - child.Level())/2);
+                         child.SetOffsetX(rowXNodeValue[row] + (child.SubtreeWidth() - child.Width())/2);
                     
                     // Children sit one Spacing.Height below the bottom of their parent.
-                    child.SetMorale(parent.Morale() + parent.LevelAlt() + Spacing.Height);
-                    rowXNodeValue[row] += (child.Turn() + Spacing.Width);
+                    child.SetOffsetY(parent.OffsetY() + parent.Height() + Spacing.Height);
+                    rowXNodeValue[row] += (child.SubtreeWidth() + Spacing.Width);
                     GrowMaxSize(child);
                 }
             }
@@ -241,13 +241,13 @@ namespace App
         /// </summary>
         private void GrowMaxSize(IUnitRecord t)
         {
-            if (t.Experience() + t.Level() > maxSize.Width)
+            if (t.OffsetX() + t.Width() > maxSize.Width)
             {
-                maxSize.Width = t.Experience() + t.Level();
+                maxSize.Width = t.OffsetX() + t.Width();
             }
-            if (t.Morale() + t.LevelAlt() > maxSize.Height)
+            if (t.OffsetY() + t.Height() > maxSize.Height)
             {
-                maxSize.Height = t.Morale() + t.LevelAlt();
+                maxSize.Height = t.OffsetY() + t.Height();
             }
         }
 
@@ -269,11 +269,11 @@ namespace App
                         MaxChildH = ch;
                     }
                 }
-                return node.LevelAlt() + MaxChildH + Spacing.Height;
+                return node.Height() + MaxChildH + Spacing.Height;
             }
             else
             {
-                return node.LevelAlt() + Spacing.Height;
+                return node.Height() + Spacing.Height;
             }
         }
 
@@ -302,30 +302,30 @@ namespace App
             {
                 connected = findParentMinMax(Elems, t);
 
-                t.SetLevel(0);
+                t.SetOffsetX(0);
                 if (connected[1] != null)
                 {
                     // A detached item goes halfway between the first and last connected items, or
                     // level with the only one.
-                    t.SetMorale(connected[0].Morale() + (connected[1].Morale() - connected[0].Morale()) / 2);
+                    t.SetOffsetY(connected[0].OffsetY() + (connected[1].OffsetY() - connected[0].OffsetY()) / 2);
                 }
                 else if (connected[0] != null)
                 {
-                    t.SetMorale(connected[0].Morale());
+                    t.SetOffsetY(connected[0].OffsetY());
                 }
                 else
                 {
                     // Connected to nothing: it simply goes below the previous detached item.
-                    t.SetMorale(moveTo);
+                    t.SetOffsetY(moveTo);
                 }
                 // Keeps detached items from overlapping: each starts no higher than the bottom of
                 // the previous one plus spacing.
-                if (t.Morale() < moveTo)
+                if (t.OffsetY() < moveTo)
                 {
-                    t.SetMorale(moveTo);
+                    t.SetOffsetY(moveTo);
                 }
 
-                moveTo = t.Morale() + t.LevelAlt() + Spacing.Height;
+                moveTo = t.OffsetY() + t.Height() + Spacing.Height;
                 GrowMaxSize(t);
             }
         }
@@ -340,7 +340,7 @@ namespace App
             IUnitRecord[] connected = new IUnitRecord[2];
             foreach (IUnitRecord t in Elems)
             {
-                if (t.IndexOf(Detached) != 0)
+                if (t.GetDepth(Detached) != 0)
                 {
                     if (connected[0] == null)
                     {
@@ -359,7 +359,7 @@ namespace App
         {
             foreach (IUnitRecord t in elems)
             {
-                t.SetLevel(t.Experience() + WidthMove);
+                t.SetOffsetX(t.OffsetX() + WidthMove);
             }
             maxSize.Width += WidthMove;
         }
@@ -369,16 +369,16 @@ namespace App
             int maxWidth = 0;
             foreach (IUnitRecord t in elems)
             {
-                if (t.Level() > maxWidth)
+                if (t.Width() > maxWidth)
                 {
-                    maxWidth = t.Level();
+                    maxWidth = t.Width();
                 }
             }
             return maxWidth;
         }
 
         /// <summary>
-        /// Items with bit 1 set in Timestamp count as detached; they stay in elems, in their places.
+        /// Items with bit 1 set in Flags count as detached; they stay in elems, in their places.
         /// </summary>
         private static List<IUnitRecord> gatherDetachedShapes(List<IUnitRecord> elems)
         {
@@ -386,7 +386,7 @@ namespace App
 
             foreach (IUnitRecord t in elems)
             {
-                if ((t.Timestamp() & 1L) > 0)
+                if ((t.Flags() & 1L) > 0)
                 {
                     result.Add(t);
                 }

@@ -10,44 +10,44 @@ namespace FilterEditor
     /// </summary>
     public interface IUnitRecord
     {
-        int Level();
-        int LevelAlt();
-        int Strength();
-        int StrengthAlt();
-        int Experience();
-        void SetLevel(int value);
-        int Morale();
-        void SetMorale(int value);
+        int Width();
+        int Height();
+        int AbsoluteX();
+        int AbsoluteY();
+        int OffsetX();
+        void SetOffsetX(int value);
+        int OffsetY();
+        void SetOffsetY(int value);
         bool IsActive();
         void SetActive(bool value);
         bool IsReserve();
         IUnitRecord Parent();
         void SetParent(IUnitRecord parent);
-        MapView Command();
-        void SetCommand(MapView command);
+        MapView View();
+        void SetView(MapView view);
         /// <summary>
-        /// Children and Subordinates both return lists of records. IndexOf locates a child within
-        /// this record.
+        /// Children and Subordinates both return lists of records. GetDepth tells how many levels
+        /// below the given ancestor this record stands (0 when it is not an ancestor).
         /// </summary>
         List<IUnitRecord> Children();
         IUnitRecord Commander();
         List<IUnitRecord> Subordinates();
-        int IndexOf(IUnitRecord child);
-        bool CanMove();
-        bool Contains2(Rectangle bounds);
+        int GetDepth(IUnitRecord ancestor);
+        bool IsInView();
+        bool IntersectsWith(Rectangle bounds);
         void Draw(Graphics graphics, Rectangle bounds);
         bool IsVisible();
-        Size Size();
-        int Turn();
-        int Phase();
-        void SetTurn(int value);
-        void SetPhase(int value);
-        object GetValue(int row, int column);
-        object GetValueAt(int row, int column);
+        Size Spacing();
+        int SubtreeWidth();
+        int SubtreeHeight();
+        void SetSubtreeWidth(int value);
+        void SetSubtreeHeight(int value);
+        object GetValue(int x, int y);
+        object GetValueAt(int x, int y);
         object Payload();
         void SetPayload(object payload);
-        long Timestamp();
-        void SetTimestamp(long timestamp);
+        long Flags();
+        void SetFlags(long flags);
     }
     #endregion
 

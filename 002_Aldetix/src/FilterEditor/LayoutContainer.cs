@@ -15,10 +15,10 @@ namespace FilterEditor
         internal delegate void PaintHandler(Graphics g, Size borderSize);
 
         /// <summary>
-        /// left and top are relative to the parent; Strength() and StrengthAlt() turn them into
+        /// left and top are relative to the parent; AbsoluteX() and AbsoluteY() turn them into
         /// absolute coordinates by walking up the parent chain.
         /// </summary>
-        private int phase, left, top, turn;
+        private int subtreeHeight, left, top, subtreeWidth;
         internal int level;
         protected List<IUnitRecord> children;
         public DisplaySizeProvider algorithm;
@@ -26,7 +26,7 @@ namespace FilterEditor
         private RectangleF labelBounds;
         private bool active, labelVisible;
         private object payload;
-        private long timestamp;
+        private long flags;
         private Pen borderPen;
         private Brush labelBrush;
         private Font labelFont;
@@ -36,10 +36,10 @@ namespace FilterEditor
         private IUnitRecord parent = null;
         private bool borderVisible = false, filterActive = false;
 
-        public LayoutContainer(DisplaySizeProvider layoutMethod, int layoutGap)
+        public LayoutContainer(DisplaySizeProvider layoutMethod, int level)
         {
             algorithm = layoutMethod;
-            level = layoutGap;
+            this.level = level;
             children = new List<IUnitRecord>();
             active = true;
             borderPen = DefaultPen;
@@ -47,10 +47,10 @@ namespace FilterEditor
             labelFont = DefaultFont;
             labelText = "";
         }
-        public LayoutContainer(IUnitRecord item, DisplaySizeProvider layoutMethod, int layoutGap)
+        public LayoutContainer(IUnitRecord item, DisplaySizeProvider layoutMethod, int level)
         {
             algorithm = layoutMethod;
-            level = layoutGap;
+            this.level = level;
             children = new List<IUnitRecord>();
             active = true;
             borderPen = DefaultPen;
@@ -63,17 +63,17 @@ namespace FilterEditor
         /// Adopts the given list itself rather than copying it, so later changes to either list
         /// show in both.
         /// </summary>
-        public LayoutContainer(List<IUnitRecord> items, DisplaySizeProvider layoutMethod, int layoutGap)
+        public LayoutContainer(List<IUnitRecord> items, DisplaySizeProvider layoutMethod, int level)
         {
-            level = layoutGap;
+            this.level = level;
             algorithm = layoutMethod;
             children = items;
             foreach(IUnitRecord item in items)
             {
                 item.SetParent(this);
-                // viewport is still null here, so children get a null view until SetCommand is
+                // viewport is still null here, so children get a null view until SetView is
                 // called on this container.
-                item.SetCommand(viewport);
+                item.SetView(viewport);
             }
             active = true;
             borderPen = DefaultPen;
@@ -87,14 +87,14 @@ namespace FilterEditor
         private static Font DefaultFont = new Font(System.Drawing.FontFamily.GenericSansSerif, 8);
 
         /// <summary>
-        /// Pushes the view down the whole subtree, because children read it in CanMove.
+        /// Pushes the view down the whole subtree, because children read it in IsInView.
         /// </summary>
-        public void SetCommand(MapView view)
+        public void SetView(MapView view)
         {
             viewport = view;
             foreach (IUnitRecord item in children)
             {
-                item.SetCommand(viewport);
+                item.SetView(viewport);
             }
         }
 
@@ -103,7 +103,7 @@ namespace FilterEditor
             return children.Count;
         }
 
-        public MapView Command() { return viewport; }
+        public MapView View() { return viewport; }
 
         internal virtual void AddChildren(List<IUnitRecord> l)
         {
@@ -127,7 +127,7 @@ namespace FilterEditor
                 c.children.Remove(item);
             }
             item.SetParent(this);
-            item.SetCommand(viewport);
+            item.SetView(viewport);
         }
 
         internal void ClearChildren()
@@ -169,7 +169,7 @@ namespace FilterEditor
                         }
                         continue;
                     }
-                    Rectangle r = new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt());
+                    Rectangle r = new Rectangle(item.AbsoluteX(), item.AbsoluteY(), item.Width(), item.Height());
                     if (r.Contains(x, y))
                     {
                         return item;
@@ -191,7 +191,7 @@ namespace FilterEditor
                     LayoutContainer c = item as LayoutContainer;
                     if (c != null)
                     {
-                        Rectangle r = new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt());
+                        Rectangle r = new Rectangle(item.AbsoluteX(), item.AbsoluteY(), item.Width(), item.Height());
                         if (r.Contains(x, y)) {
                             IUnitRecord ret = c.FindItemOrContainerAt(x, y);
                             if (ret != null) {
@@ -221,7 +221,7 @@ namespace FilterEditor
                     LayoutContainer c = item as LayoutContainer;
                     if (c != null)
                     {
-                        Rectangle r = new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt());
+                        Rectangle r = new Rectangle(item.AbsoluteX(), item.AbsoluteY(), item.Width(), item.Height());
                         if (r.Contains(x, y))
                         {
                             return c;
@@ -255,8 +255,8 @@ namespace FilterEditor
                     }
                     if (resultItem != null)
                     {
-                        int xDiff = resultItem.Strength() + (resultItem.Level() / 2) - x;
-                        int yDiff = resultItem.StrengthAlt() + (resultItem.LevelAlt() / 2) - y;
+                        int xDiff = resultItem.AbsoluteX() + (resultItem.Width() / 2) - x;
+                        int yDiff = resultItem.AbsoluteY() + (resultItem.Height() / 2) - y;
                         // The int products can overflow only for coordinates beyond about 46000,
                         // far outside any layout here.
                         double dist = System.Math.Sqrt(xDiff * xDiff + yDiff * yDiff);
@@ -274,9 +274,9 @@ namespace FilterEditor
         /// <summary>
         /// A null pen keeps the current pen, so visibility can be toggled alone.
         /// </summary>
-        internal void SetBorder(bool badge, Pen pen)
+        internal void SetBorder(bool visible, Pen pen)
         {
-            borderVisible = badge;
+            borderVisible = visible;
             if (pen != null)
             {
                 this.borderPen = pen;
@@ -286,9 +286,9 @@ namespace FilterEditor
         /// <summary>
         /// Null arguments keep the current text, brush and font.
         /// </summary>
-        internal void SetLabel(bool m, string text, Brush brush = null, Font font = null)
+        internal void SetLabel(bool visible, string text, Brush brush = null, Font font = null)
         {
-            labelVisible = m;
+            labelVisible = visible;
             if (text != null)
             {
                 labelText = text;
@@ -320,11 +320,10 @@ namespace FilterEditor
             {
                 if (borderVisible)
                 {
-                    int halfPen = 0;
-                    halfPen = (int)(borderPen.Width / 2);
+                    int halfPen = (int)(borderPen.Width / 2);
                     // The border sits 2 pixels outside the content box and is offset by half the
                     // pen width, so wide pens do not cover the children.
-                    g.DrawRectangle(borderPen, Strength() - r.Left + halfPen - 2, StrengthAlt() - r.Top + halfPen - 2, Level() - halfPen + 3, LevelAlt() - halfPen + 3);
+                    g.DrawRectangle(borderPen, AbsoluteX() - r.Left + halfPen - 2, AbsoluteY() - r.Top + halfPen - 2, Width() - halfPen + 3, Height() - halfPen + 3);
 
                 }
                 if (filterActive)
@@ -350,70 +349,70 @@ namespace FilterEditor
                         // Icons are laid right to left from the right edge; what is left in margin
                         // becomes the label width. Example: width 100 and two 16-pixel icons leave
                         // 66.
-                        int margin = Level();
+                        int margin = Width();
                         foreach (Bitmap image in icons)
                         {
                             margin -= image.Width + 1;
                             // Icons are always drawn at 16x16, but the spacing uses each bitmap's
                             // own width.
-                            g.DrawImage(image, Strength() - r.Left + margin, StrengthAlt() - r.Top + penWidth - 1, 16, 16);
+                            g.DrawImage(image, AbsoluteX() - r.Left + margin, AbsoluteY() - r.Top + penWidth - 1, 16, 16);
                         }
                         // A view can switch every label off (MapView.SetShowLabels).
                         if (labelVisible && (viewport == null || viewport.LabelsShown()))
                         {
                             // Hit bounds are stored in absolute coordinates, unlike the drawn
                             // rectangle, so IsLabelHit takes absolute points.
-                            labelBounds = new RectangleF(Strength() + penWidth, StrengthAlt() + penWidth, margin, labelFont.Size * 2);
-                            g.DrawString(labelText, labelFont, labelBrush, new RectangleF(Strength() - r.Left + penWidth, StrengthAlt() - r.Top + penWidth, margin, labelFont.Size * 2));
+                            labelBounds = new RectangleF(AbsoluteX() + penWidth, AbsoluteY() + penWidth, margin, labelFont.Size * 2);
+                            g.DrawString(labelText, labelFont, labelBrush, new RectangleF(AbsoluteX() - r.Left + penWidth, AbsoluteY() - r.Top + penWidth, margin, labelFont.Size * 2));
                         }
                     }
                 }
             }
         }
-        public int Strength() {
+        public int AbsoluteX() {
             if (Parent() == null)
             {
-                return this.Experience();
+                return this.OffsetX();
             }
-            return left + Parent().Strength();
+            return left + Parent().AbsoluteX();
         }
-        public int StrengthAlt() {
+        public int AbsoluteY() {
             if (Parent() == null)
             {
-                return Morale();
+                return OffsetY();
             }
-            return top + Parent().StrengthAlt();
+            return top + Parent().AbsoluteY();
         }
-        public int Experience()
+        public int OffsetX()
         {
             {
                 return left;
             }
         }
 
-        public void SetLevel(int value)
+        public void SetOffsetX(int value)
         {
             left = value;
         }
 
-        public int Morale()
+        public int OffsetY()
         {
             {
                 return top;
             }
         }
 
-        public void SetMorale(int value)
+        public void SetOffsetY(int value)
         {
             top = value;
         }
 
-        public int Level()
+        public int Width()
         {
             return size.Width;
         }
 
-        public int LevelAlt()
+        public int Height()
         {
             return size.Height;
         }
@@ -433,7 +432,7 @@ namespace FilterEditor
             return algorithm.IsAutoSize();
         }
 
-        public Size Size()
+        public Size Spacing()
         {
             return algorithm.GetDefaultSize();
         }
@@ -458,27 +457,27 @@ namespace FilterEditor
             return active;
         }
 
-        public void SetTurn(int value)
+        public void SetSubtreeWidth(int value)
         {
-            turn = value;
+            subtreeWidth = value;
         }
 
-        public int Turn()
+        public int SubtreeWidth()
         {
-            return turn;
+            return subtreeWidth;
         }
 
         /// <summary>
         /// True when this container's absolute bounds intersect the view's rectangle.
         /// </summary>
-        public bool CanMove()
+        public bool IsInView()
         {
-            return !(viewport.GetViewport().IntersectsWith(new Rectangle(Strength(), StrengthAlt(), Level(), LevelAlt())) == false);
+            return !(viewport.GetViewport().IntersectsWith(new Rectangle(AbsoluteX(), AbsoluteY(), Width(), Height())) == false);
         }
 
-        public bool Contains2(Rectangle area)
+        public bool IntersectsWith(Rectangle area)
         {
-            return area.IntersectsWith(new Rectangle(Strength(), StrengthAlt(), Level(), LevelAlt()));
+            return area.IntersectsWith(new Rectangle(AbsoluteX(), AbsoluteY(), Width(), Height()));
         }
 
         /// <summary>
@@ -513,7 +512,7 @@ namespace FilterEditor
             return children;
         }
 
-        public int IndexOf(IUnitRecord other)
+        public int GetDepth(IUnitRecord other)
         {//Level comparison
             return 0;
         }
@@ -527,13 +526,13 @@ namespace FilterEditor
             payload = value;
         }
 
-        public long Timestamp()
+        public long Flags()
         {
-            return timestamp;
+            return flags;
         }
-        public void SetTimestamp(long value)
+        public void SetFlags(long value)
         {
-            timestamp = value;
+            flags = value;
         }
 
         /// <summary>
@@ -550,7 +549,7 @@ namespace FilterEditor
                 {
                     ret.AddRange(c.GetItemsInRect(area));
                 }
-                else if(new Rectangle(item.Strength(), item.StrengthAlt(), item.Level(), item.LevelAlt()).IntersectsWith(area))
+                else if(new Rectangle(item.AbsoluteX(), item.AbsoluteY(), item.Width(), item.Height()).IntersectsWith(area))
                 {
                     ret.Add(item);
                 }
@@ -575,14 +574,14 @@ namespace FilterEditor
             return ret;
         }
 
-        public void SetPhase(int value)
+        public void SetSubtreeHeight(int value)
         {
-            phase = value;
+            subtreeHeight = value;
         }
 
-        public int Phase()
+        public int SubtreeHeight()
         {
-            return phase;
+            return subtreeHeight;
         }
 
 

@@ -7,7 +7,7 @@ namespace FilterEditor
 {
     /// <summary>
     /// Tree layout: each top-level item is centred over its subordinates. Items with the low
-    /// Timestamp bit set are taken out and stacked in a column on the left.
+    /// Flags bit set are taken out and stacked in a column on the left.
     /// </summary>
     internal class TreeLayout2 : DisplaySizeProvider
     {
@@ -84,7 +84,7 @@ namespace FilterEditor
                         }
                         else if (item.Commander() != prev.Commander() && staggerParent != null)
                         {
-                            int a = item.IndexOf(staggerParent);
+                            int a = item.GetDepth(staggerParent);
                             if (a == 0)
                             {
                                 level = 0;
@@ -92,7 +92,7 @@ namespace FilterEditor
                             }
                             else
                             {
-                                int b = prev.IndexOf(staggerParent);
+                                int b = prev.GetDepth(staggerParent);
                                 level -= b - a;
                             }
                         }
@@ -110,7 +110,7 @@ namespace FilterEditor
         }
 
         /// <summary>
-        /// Turn holds the width a subtree needs: its own width, or the sum of its children's widths
+        /// SubtreeWidth holds the width a subtree needs: its own width, or the sum of its children's widths
         /// plus gaps if that is larger. Rows are done from the deepest up, so children are finished
         /// first.
         /// </summary>
@@ -121,7 +121,7 @@ namespace FilterEditor
             {
                 foreach (IUnitRecord item in items)
                 {
-                    item.SetTurn(item.Level());
+                    item.SetSubtreeWidth(item.Width());
                 }
             }
             // Calculate correct withs
@@ -129,21 +129,21 @@ namespace FilterEditor
             {
                 foreach (IUnitRecord item in levels[i])
                 {
-                    long level = item.Timestamp();
-                    if ((level & 1) == 0)
+                    long flags = item.Flags();
+                    if ((flags & 1) == 0)
                     {
                         int width = 0;
                         List<IUnitRecord> subItems = GetSubItems(item, i);
                         foreach (IUnitRecord subItem in subItems)
                         {
-                            width += subItem.Turn();
+                            width += subItem.SubtreeWidth();
                         }
                         // Example: children 50 and 30 wide with spacing 10 need 90. With no
                         // children the width is -10, which never beats the item's own width.
                         width += (subItems.Count - 1) * itemSpacing.Width;
-                        if (width > item.Level())
+                        if (width > item.Width())
                         {
-                            item.SetTurn(width);
+                            item.SetSubtreeWidth(width);
                         }
                     }
                 }
@@ -163,7 +163,7 @@ namespace FilterEditor
             int nodeHeight;
             foreach (IUnitRecord item in levels[0])
             {
-                newRow = x[0] + item.Turn() > maxWidth;
+                newRow = x[0] + item.SubtreeWidth() > maxWidth;
                 if (x[0] > 0)
                 {
                     if (newRow)
@@ -176,13 +176,13 @@ namespace FilterEditor
                     }
                 }
 
-                item.SetLevel(x[0] + (item.Turn() - item.Level()) / 2);
-                item.SetMorale(y);
+                item.SetOffsetX(x[0] + (item.SubtreeWidth() - item.Width()) / 2);
+                item.SetOffsetY(y);
 
-                x[0] += item.Turn() + itemSpacing.Width;
+                x[0] += item.SubtreeWidth() + itemSpacing.Width;
                 GrowSize(item);
                 nodeHeight = SubtreeHeight(item, 0);
-                item.SetPhase(nodeHeight);
+                item.SetSubtreeHeight(nodeHeight);
 
                 if (nodeHeight > rowHeight)
                 {
@@ -201,12 +201,12 @@ namespace FilterEditor
                         parent = item.Commander();
                         // Each group of siblings starts at its parent's centre minus half the
                         // parent's subtree width, so the group is centred under the parent.
-                        x[level] = parent.Experience() + parent.Level() / 2 - parent.Turn() / 2;
+                        x[level] = parent.OffsetX() + parent.Width() / 2 - parent.SubtreeWidth() / 2;
                     }
-                    item.SetLevel(x[level] + (item.Turn() - item.Level())/2);
-                    item.SetMorale(parent.Morale() + parent.LevelAlt() + itemSpacing.Height);
+                    item.SetOffsetX(x[level] + (item.SubtreeWidth() - item.Width())/2);
+                    item.SetOffsetY(parent.OffsetY() + parent.Height() + itemSpacing.Height);
 
-                    x[level] += item.Turn() + itemSpacing.Width;
+                    x[level] += item.SubtreeWidth() + itemSpacing.Width;
                     GrowSize(item);
                 }
             }
@@ -217,17 +217,17 @@ namespace FilterEditor
         /// </summary>
         private void GrowSize(IUnitRecord item)
         {
-            if (item.Experience() + item.Level() > size.Width)
+            if (item.OffsetX() + item.Width() > size.Width)
             {
-                size.Width = item.Experience() + item.Level();
+                size.Width = item.OffsetX() + item.Width();
             }
-            if (item.Morale() + item.LevelAlt() > size.Height)
+            if (item.OffsetY() + item.Height() > size.Height)
             {
-                size.Height = item.Morale() + item.LevelAlt();
+                size.Height = item.OffsetY() + item.Height();
             }
         }
         /// <summary>
-        /// Height of the subtree including one spacing per level, stored in Phase on top-level
+        /// Height of the subtree including one spacing per level, stored in SubtreeHeight on top-level
         /// items.
         /// </summary>
         private int SubtreeHeight(IUnitRecord parent, int level)
@@ -244,9 +244,9 @@ namespace FilterEditor
                         highest = itemHighest;
                     }
                 }
-                return parent.LevelAlt() + highest + itemSpacing.Height;
+                return parent.Height() + highest + itemSpacing.Height;
             }
-            return parent.LevelAlt() + itemSpacing.Height;
+            return parent.Height() + itemSpacing.Height;
         }
 
         private List<IUnitRecord> GetSubItems(IUnitRecord item, int level)
@@ -278,27 +278,27 @@ namespace FilterEditor
             {
                 anchors = FindAnchors(items, item);
 
-                item.SetLevel(0); 
+                item.SetOffsetX(0); 
 
                 if (anchors[1] != null)
                 {
-                    item.SetMorale(anchors[0].Morale() + (anchors[1].Morale() - anchors[0].Morale())/2); 
+                    item.SetOffsetY(anchors[0].OffsetY() + (anchors[1].OffsetY() - anchors[0].OffsetY())/2); 
                 }
                 else if (anchors[0] != null)
                 {
-                    item.SetMorale(anchors[0].Morale()); 
+                    item.SetOffsetY(anchors[0].OffsetY()); 
                 }
                 else
                 {
                     // Connected to nothing: it simply goes below the previous staggered item.
-                    item.SetMorale(height);
+                    item.SetOffsetY(height);
                 }
 
-                if (item.Morale() < height)
+                if (item.OffsetY() < height)
                 {
-                    item.SetMorale(height);
+                    item.SetOffsetY(height);
                 }
-                height = item.Morale() + item.LevelAlt() + itemSpacing.Height;
+                height = item.OffsetY() + item.Height() + itemSpacing.Height;
                 GrowSize(item);
             }
             // Inserted back in reverse so the staggered items keep their order at the front of the
@@ -317,7 +317,7 @@ namespace FilterEditor
             IUnitRecord[] ret = new IUnitRecord[2];
             foreach (IUnitRecord step in items)
             {
-                if (step.IndexOf(item) != 0)
+                if (step.GetDepth(item) != 0)
                 {
                     if (ret[0] == null)
                     {
@@ -334,13 +334,13 @@ namespace FilterEditor
         /// <summary>
         /// Moves only the given items; children of containers are relative to them and move too.
         /// </summary>
-        private void ShiftRight(List<IUnitRecord> items, int p)
+        private void ShiftRight(List<IUnitRecord> items, int offset)
         {
             foreach (IUnitRecord item in items)
             {
-                item.SetLevel(item.Experience() + p);
+                item.SetOffsetX(item.OffsetX() + offset);
             }
-            size.Width += p;
+            size.Width += offset;
         }
 
         private static int MaxWidth(List<IUnitRecord> items)
@@ -348,16 +348,16 @@ namespace FilterEditor
             int width = 0;
             foreach (IUnitRecord item in items)
             {
-                if (item.Level() > width)
+                if (item.Width() > width)
                 {
-                    width = item.Level();
+                    width = item.Width();
                 }
             }
             return width;
         }
 
         /// <summary>
-        /// Items with the low Timestamp bit set are staggered; ListUtil.RemoveElementsFromList is then given the list
+        /// Items with the low Flags bit set are staggered; ListUtil.RemoveElementsFromList is then given the list
         /// and the staggered subset.
         /// </summary>
         private static List<IUnitRecord> ExtractStaggered(List<IUnitRecord> items)
@@ -365,8 +365,8 @@ namespace FilterEditor
             List<IUnitRecord> staggered = new List<IUnitRecord>();
             foreach (IUnitRecord item in items)
             {
-                long j = item.Timestamp();
-                if ((j & 1) > 0)
+                long flags = item.Flags();
+                if ((flags & 1) > 0)
                 {
                     staggered.Add(item);
                 }
