@@ -46,10 +46,10 @@ public class LeaderListTests
 {
     // Buttons of the filter panel: the traits of the leaders (0-4), ranks 1-4 (5-8), has traits (9), in command (10).
     [Theory]
-    [InlineData(RecruitMode.AutoAlt, -1, false, "Vera Stahl +")]
-    [InlineData(RecruitMode.Auto, 3, true, "Emil Dorn +|Ivo Brandt ++++|Lisa Marr +++|Oren Falk ++++|Paul Renn +")]
-    [InlineData(RecruitMode.Auto, 8, false, "Ivo Brandt ++++|Oren Falk ++++")]
-    [InlineData(RecruitMode.Auto, 10, true, "Paul Renn +")]
+    [InlineData(RecruitMode.Air, -1, false, "Vera Stahl +")]
+    [InlineData(RecruitMode.Land, 3, true, "Emil Dorn +|Ivo Brandt ++++|Lisa Marr +++|Oren Falk ++++|Paul Renn +")]
+    [InlineData(RecruitMode.Land, 8, false, "Ivo Brandt ++++|Oren Falk ++++")]
+    [InlineData(RecruitMode.Land, 10, true, "Paul Renn +")]
     public void TheListShowsTheActiveLeadersOfADomainWithTheirRanksAndItsFiltersLeaveTheRightRows(RecruitMode domain, int button, bool negated, string rows)
     {
         using (Form form = new Form())

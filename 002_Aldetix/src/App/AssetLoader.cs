@@ -317,20 +317,20 @@ namespace App
 		}
 		static Bitmap[] CreateMarkerSet(Pen pen, int maxCount, int width, int height, int spacing, bool vertical, bool centered)
 		{
-			// Fixed layout read by index elsewhere: 0-5 are Auto with 1-6 glyphs, 6-7 AutoAlt with
-			// 1-2, 8-9 Manual with 1-2. Keep maxCount at least 6 or the Auto markers need more
+			// Fixed layout read by index elsewhere: 0-5 are Land with 1-6 glyphs, 6-7 Air with
+			// 1-2, 8-9 Naval with 1-2. Keep maxCount at least 6 or the Land markers need more
 			// room than the bitmap has.
 			Bitmap[] markers = new Bitmap[10];
-			markers[0] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[1] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[2] = AssetLoader.CreateMarker(3, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[3] = AssetLoader.CreateMarker(4, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[4] = AssetLoader.CreateMarker(5, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[5] = AssetLoader.CreateMarker(6, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[6] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.AutoAlt, vertical, centered);
-			markers[7] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.AutoAlt, vertical, centered);
-			markers[8] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Manual, vertical, centered);
-			markers[9] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Manual, vertical, centered);
+			markers[0] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[1] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[2] = AssetLoader.CreateMarker(3, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[3] = AssetLoader.CreateMarker(4, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[4] = AssetLoader.CreateMarker(5, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[5] = AssetLoader.CreateMarker(6, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[6] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Air, vertical, centered);
+			markers[7] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Air, vertical, centered);
+			markers[8] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Naval, vertical, centered);
+			markers[9] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Naval, vertical, centered);
 			return markers;
 		}
 		/// <summary>
@@ -380,7 +380,7 @@ namespace App
 				{
 					switch (mode)
 					{
-						case RecruitMode.AutoAlt:
+						case RecruitMode.Air:
 						{
 							Single centerX = (float)(offsetX + width / 2);
 							Single centerY = (float)(offsetY + height / 2);
@@ -388,7 +388,7 @@ namespace App
 							graphics.DrawLine(pen, centerX + (float)(i * stepX), (float)(offsetY + i * stepY), centerX + (float)(i * stepX), (float)(offsetY + i * stepY + height));
 							break;
 						}
-						case RecruitMode.Manual:
+						case RecruitMode.Naval:
 						{
 							// Two horizontal bars straddle the vertical middle: the upper one sits
 							// a full pen width above it, the lower one pixel below, leaving a

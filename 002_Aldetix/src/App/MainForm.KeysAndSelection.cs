@@ -146,10 +146,10 @@ private void RebaseClick(object sender, EventArgs e){SetPickMode(MapViewFilter.R
 private void OnRightClickRebase(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){RebaseSelectedUnits();}
 }
 /// <summary>
-/// The offered rebase targets depend on whether the selection contains AutoAlt and Manual
+/// The offered rebase targets depend on whether the selection contains Air and Naval
 /// recruit-mode units. The chosen name is looked up again in the Provinces table to get its id.
 /// </summary>
-private void RebaseSelectedUnits(){using (DeployDialog dialog = new DeployDialog()){bool hasAuto = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.AutoAlt);bool hasManual = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.Manual);var targets = AssetLoader.MapBuilder.SelectIndex(hasAuto, hasManual);dialog.Initialize("Rebase to", new List<string>(targets.Keys), null);if (dialog.ShowDialog(this) == DialogResult.OK){int provinceId = AssetLoader.MapBuilder.allByLabel[dialog.GetSelectedItem()].ProvinceId;RebaseUnits(selectedUnits, provinceId);}}
+private void RebaseSelectedUnits(){using (DeployDialog dialog = new DeployDialog()){bool hasAuto = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.Air);bool hasManual = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.Naval);var targets = AssetLoader.MapBuilder.SelectIndex(hasAuto, hasManual);dialog.Initialize("Rebase to", new List<string>(targets.Keys), null);if (dialog.ShowDialog(this) == DialogResult.OK){int provinceId = AssetLoader.MapBuilder.allByLabel[dialog.GetSelectedItem()].ProvinceId;RebaseUnits(selectedUnits, provinceId);}}
 }
 private void OnRightClickCollapse(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){DeployUnits();}
 }

@@ -259,9 +259,9 @@ namespace App {
 					string name = unit.GetSymbol() + " " + unit.Name;
 					TreeNode node;
 					if (unit.Superior == null) {
-						if (unit.Domain == RecruitMode.AutoAlt) {
+						if (unit.Domain == RecruitMode.Air) {
 							node = airTreeNode.Nodes.Add(name);
-						} else if (unit.Domain == RecruitMode.Manual) {
+						} else if (unit.Domain == RecruitMode.Naval) {
 							node = navalTreeNode.Nodes.Add(name);
 						} else if (unit.IsSingleDivision()) {
 							node = independantBrigTreeNode.Nodes.Add(name);

@@ -193,7 +193,7 @@ namespace App
 		{
 			// Under no parent or a theatre the limit is 1000; otherwise it is 5 minus the parent's
 			// current elements, e.g. 3 elements allow 2 new HQs.
-			int maxAmount = (parent == null || parent.Formation == FormationType.theatre) ? 1000 : (5 - parent.CountElements(RecruitMode.Auto));
+			int maxAmount = (parent == null || parent.Formation == FormationType.theatre) ? 1000 : (5 - parent.CountElements(RecruitMode.Land));
 			this.CreateNewHqs(parent, type, location, maxAmount, true);
 		}
 
@@ -749,8 +749,8 @@ namespace App
 			{
 				// Deploy targets are filtered by whether the pending units include water and land
 				// units.
-				bool onWater = UnitQueries.HasRecruitMode(this.pendingUnits, RecruitMode.AutoAlt);
-				bool onLand = UnitQueries.HasRecruitMode(this.pendingUnits, RecruitMode.Manual);
+				bool onWater = UnitQueries.HasRecruitMode(this.pendingUnits, RecruitMode.Air);
+				bool onLand = UnitQueries.HasRecruitMode(this.pendingUnits, RecruitMode.Naval);
 				SortedDictionary<string, Province> targets = AssetLoader.MapBuilder.SelectIndex(onWater, onLand);
 				deployDialog.Initialize("Deploy to", new List<string>(targets.Keys), null);
 				if (deployDialog.ShowDialog(this) == DialogResult.OK)

@@ -243,7 +243,7 @@ namespace App
 			bool isLower = formationType > type;
 			// A theatre has no limit; other HQs accept at most five land elements unless the
 			// setting is Relaxed.
-			bool hasRoom = formationType == FormationType.theatre || AppSettings.Settings.HQSubordinateLimits == RuleEnforcement.Relaxed || CountElements(RecruitMode.Auto) < 5;
+			bool hasRoom = formationType == FormationType.theatre || AppSettings.Settings.HQSubordinateLimits == RuleEnforcement.Relaxed || CountElements(RecruitMode.Land) < 5;
 
 			if (isHqLevel && isLower)
 			{
@@ -402,16 +402,16 @@ namespace App
 
 			if (unit != null)
 			{
-				bool isLandHq = GetDomain() == RecruitMode.Auto && (int)formationType > 1;
+				bool isLandHq = GetDomain() == RecruitMode.Land && (int)formationType > 1;
 				// Air or naval formations can attach to any land HQ; land formations need a
 				// strictly lower type number.
-				bool isHigher = unit.GetDomain() != RecruitMode.Auto || formationType > unit.formationType;
+				bool isHigher = unit.GetDomain() != RecruitMode.Land || formationType > unit.formationType;
 				// The five-element limit applies only in the strict setting, never to a theatre,
 				// and only when a land unit is being attached.
 				bool isFull = AppSettings.Settings.HQSubordinateLimits == RuleEnforcement.Strict &&
 					formationType != FormationType.theatre &&
-					CountElements(RecruitMode.Auto) >= 5 &&
-					unit.GetDomain() == RecruitMode.Auto;
+					CountElements(RecruitMode.Land) >= 5 &&
+					unit.GetDomain() == RecruitMode.Land;
 				bool isSame = this == unit;
 				bool isAttached = this == unit.Superior;
 				if (isSame)
@@ -509,15 +509,15 @@ namespace App
 		{
 			if (formationType == FormationType.air || formationType == FormationType.wing)
 			{
-				return RecruitMode.AutoAlt;
+				return RecruitMode.Air;
 			}
 
 			if (formationType == FormationType.navy || formationType == FormationType.ship)
 			{
-				return RecruitMode.Manual;
+				return RecruitMode.Naval;
 			}
 
-			return RecruitMode.Auto;
+			return RecruitMode.Land;
 		}
 
 		public bool IsSingleDivision()
@@ -556,12 +556,12 @@ namespace App
 
 		internal int GetRequiredRank()
 		{
-			if (Domain == RecruitMode.Auto)
+			if (Domain == RecruitMode.Land)
 			{
 				return AssetLoader.FormationLevelCounts[(int)formationType];
 			}
 
-			if (Domain == RecruitMode.AutoAlt)
+			if (Domain == RecruitMode.Air)
 			{
 				return AirRank(Units.Count);
 			}
@@ -615,15 +615,15 @@ namespace App
 
 			Province province = map.provincesById[provinceId];
 
-			bool isLand = Domain == RecruitMode.Auto;
+			bool isLand = Domain == RecruitMode.Land;
 			// The connection check runs only while RequireCapitalConnection is on; otherwise every province
 			// counts as connected.
-			bool connected = !RequireCapitalConnection || map.FindRoute(Country.ActingCapital, provinceId, RecruitMode.Auto, Country.CountryTag).Count > 0;
+			bool connected = !RequireCapitalConnection || map.FindRoute(Country.ActingCapital, provinceId, RecruitMode.Land, Country.CountryTag).Count > 0;
 			bool controlled = province.Controller.Equals(Country.CountryTag);
 			bool landOk = !isLand || (!province.IsSea && connected);
-			bool isAir = Domain == RecruitMode.AutoAlt;
+			bool isAir = Domain == RecruitMode.Air;
 			bool airOk = !isAir || province.HasAirBase;
-			bool isNaval = Domain == RecruitMode.Manual;
+			bool isNaval = Domain == RecruitMode.Naval;
 			bool navalOk = !isNaval || province.HasNavalBase;
 
 			// Messages come in priority order: control first, then land rules, then air base, then
@@ -808,7 +808,7 @@ namespace App
 					Data.addEl(node);
 				}
 				node.Value = location.ToString(CultureInfo.InvariantCulture);
-				if (Domain == RecruitMode.Auto)
+				if (Domain == RecruitMode.Land)
 				{
 					baseProvince = location;
 				}
@@ -821,7 +821,7 @@ namespace App
 			get { return baseProvince; }
 			set
 			{
-				if (Domain != RecruitMode.Auto)
+				if (Domain != RecruitMode.Land)
 				{
 					ConfigNode node = Data.GetChild("base");
 					if (node == null)
@@ -843,11 +843,11 @@ namespace App
 				// Land units show where they stand; fleets show the rebase target when that
 				// display is on; air groups on a carrier follow the carrier's fleet unless they
 				// are mid-rebase.
-				if (Domain == RecruitMode.Auto)
+				if (Domain == RecruitMode.Land)
 				{
 					return location;
 				}
-				if (Domain == RecruitMode.Manual)
+				if (Domain == RecruitMode.Naval)
 				{
 					if (showRebaseTargets)
 					{
@@ -994,7 +994,7 @@ namespace App
 			// Base and rebase province default to the current location; rebaseProvince then equals
 			// baseProvince when no rebase is pending.
 			baseProvince = location;
-			if (Domain == RecruitMode.Auto)
+			if (Domain == RecruitMode.Land)
 			{
 				baseProvince = location;
 			}
@@ -1429,7 +1429,7 @@ namespace App
 				}
 			}
 			speed = UnitType.Brightness + bonus;
-			if (Domain != RecruitMode.Auto)
+			if (Domain != RecruitMode.Land)
 			{
 				float rangeBonus = 0f;
 				int rangeFactor;
@@ -1868,11 +1868,11 @@ namespace App
 				ConfigNode node;
 				if (target == null)
 				{
-					if (Domain == RecruitMode.Auto)
+					if (Domain == RecruitMode.Land)
 					{
 						node = SaveTemplates.CreateFormation(FormationType.division, "", Superior.location.ToString(CultureInfo.InvariantCulture));
 					}
-					else if (Domain == RecruitMode.AutoAlt)
+					else if (Domain == RecruitMode.Air)
 					{
 						node = SaveTemplates.CreateAirGroup(Superior.rebaseProvince.ToString());
 					}
@@ -1992,15 +1992,15 @@ namespace App
 		{
 			TaggedReference result = new TaggedReference();
 			result.Owner = InternalState.Loading;
-			if (Domain == RecruitMode.Auto)
+			if (Domain == RecruitMode.Land)
 			{
 				result.Label = "Land units cannot be rebased";
 			}
-			else if (Domain == RecruitMode.AutoAlt && !map.provincesById[province].HasAirBase)
+			else if (Domain == RecruitMode.Air && !map.provincesById[province].HasAirBase)
 			{
 				result.Label = "No air base at target location";
 			}
-			else if (Domain == RecruitMode.Manual && !map.provincesById[province].HasNavalBase)
+			else if (Domain == RecruitMode.Naval && !map.provincesById[province].HasNavalBase)
 			{
 				result.Label = "No naval base at target location";
 			}
@@ -2573,7 +2573,7 @@ namespace App
 				graphics.DrawString(text, SmallFont, Brushes.Black, 2f, (float)y);
 				int x = size.Width - AssetLoader.CounterSizeLarge.Width - 4;
 				DrawBars(graphics, x, y + 1);
-				if (Domain == RecruitMode.Auto)
+				if (Domain == RecruitMode.Land)
 				{
 					text = Readiness.ToString();
 					textSize = graphics.MeasureString(text, SmallFont);
@@ -2744,7 +2744,7 @@ namespace App
 				}
 				case DisplayMode2.Attack:
 					DrawBar(g, x + AssetLoader.CarrierIcon.Width + 1, y, AssetLoader.CounterSizeSmall, speedBar, Brushes.Orange, Brushes.LightGray);
-					if (Domain == RecruitMode.Auto)
+					if (Domain == RecruitMode.Land)
 					{
 						g.DrawString("N / A", TinyFont, Brushes.Black, (float)(x + AssetLoader.CarrierIcon.Width), (float)(y + AssetLoader.CounterSizeSmall.Height - 1));
 					}
@@ -2970,7 +2970,7 @@ namespace App
 				DrawBars(graphics, x, y + 1);
 				x = DrawStatusIcons(graphics, x, y);
 				float right;
-				if (Domain == RecruitMode.Auto)
+				if (Domain == RecruitMode.Land)
 				{
 					string value = String.Format("{0:0.##}", Readiness);
 					SizeF valueSize = graphics.MeasureString(value, SmallFont);
@@ -3022,7 +3022,7 @@ namespace App
 			{
 				Size size = cards[(int)format].Size;
 				Point[] points;
-				if (Domain == RecruitMode.Auto)
+				if (Domain == RecruitMode.Land)
 				{
 					points = new Point[]
 					{
@@ -3100,12 +3100,12 @@ namespace App
 			bool transported = false;
 			if (Carrier != null && rebaseMode != ReplaceMode.Swap)
 			{
-				naval = Carrier.Domain == RecruitMode.Manual;
+				naval = Carrier.Domain == RecruitMode.Naval;
 				transported = true;
 			}
 			else if (Cargo.Count > 0)
 			{
-				naval = Domain == RecruitMode.Manual;
+				naval = Domain == RecruitMode.Naval;
 				transported = true;
 			}
 			if (transported)

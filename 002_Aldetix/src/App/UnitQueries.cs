@@ -59,7 +59,7 @@ namespace App
 			return units.FindAll(unit => unit.TypeIndex == typeIndex);
 		}
 
-		/// <summary>Whether any unit is of the domain: land (Auto), air (AutoAlt) or naval (Manual).</summary>
+		/// <summary>Whether any unit is of the domain: land (Land), air (Air) or naval (Naval).</summary>
 		internal static bool HasRecruitMode(List<Unit> units, RecruitMode domain)
 		{
 			return units.Exists(unit => unit.Domain == domain);

@@ -82,11 +82,11 @@ namespace FilterEditor
 
             // Only land unit types get a row and a factory, so a brigade whose first sub-unit has
             // a non-land type index makes the lookup below throw.
-            unitTable = new UnitTypeTable(nation.GetCapacity(RecruitMode.Auto));
+            unitTable = new UnitTypeTable(nation.GetCapacity(RecruitMode.Land));
             for (int i = 0; i < AssetLoader.Units.Count; ++i)
             {
                 UnitIcon type = AssetLoader.Units[i];
-                if (type.Domain == RecruitMode.Auto)
+                if (type.Domain == RecruitMode.Land)
                     factories.Add(i, new FlaggedRow(unitTable.AddRow(i, type)));
             }
 

@@ -290,7 +290,7 @@ namespace App.Units {
             // of every sub-unit. aN is then called on each of them.
             List<Unit> expediUnits = new List<Unit>();
             foreach (Unit Y in GetSortedUnits()) {
-                if (Y.Domain == RecruitMode.Auto && Y.Superior != null && Y.Superior.Domain != RecruitMode.Auto) {
+                if (Y.Domain == RecruitMode.Land && Y.Superior != null && Y.Superior.Domain != RecruitMode.Land) {
                     expediUnits.Add(Y);
                 }
             }
@@ -350,7 +350,7 @@ namespace App.Units {
         /// <returns>Command capacity</returns>
         internal int GetCapacity(RecruitMode domain) {
             // Every domain other than land reports a fixed capacity of 99.
-            if (domain == RecruitMode.Auto) {
+            if (domain == RecruitMode.Land) {
                 return productionCapacity;
             }
             return 99;

@@ -93,13 +93,13 @@ namespace App.Units {
 				Skill = int.Parse(leaderNode.GetChild("skill").Value, CultureInfo.InvariantCulture);
 				MaxSkill = int.Parse(leaderNode.GetChild("max_skill").Value, CultureInfo.InvariantCulture);
 				String type = leaderNode.GetChild("type").Value;
-				// Any type other than "land" or "air" becomes Manual.
+				// Any type other than "land" or "air" becomes Naval.
 				if (type == "land") {
-					Domain = RecruitMode.Auto;
+					Domain = RecruitMode.Land;
 				} else if (type == "air") {
-					Domain = RecruitMode.AutoAlt;
+					Domain = RecruitMode.Air;
 				} else {
-					Domain = RecruitMode.Manual;
+					Domain = RecruitMode.Naval;
 				}
 				// Setup trait identifiers
 				foreach (ConfigNode property in leaderNode.setElements) {
@@ -318,7 +318,7 @@ namespace App.Units {
 			bool x1 = unit.AssignedLeader.CanChangeField(LeaderAspect.Assignment).Owner == InternalState.Initial;
 			bool x2 = Domain == unit.Domain;
 			int x3 = unit.GetRequiredRank();
-			bool x4 = Domain != RecruitMode.Auto || Rank == x3;
+			bool x4 = Domain != RecruitMode.Land || Rank == x3;
 			bool x5 = CanChangeField(LeaderAspect.Rank).Owner != InternalState.Initial ? false : adjustLandRank;
 			// Assigning a leader to the unit it already has returns false.
 			if (AssignedUnit != unit && x && x1 && x2 && (x4 || x5))
@@ -329,7 +329,7 @@ namespace App.Units {
 				}
 				// A leader whose domain flag is not set keeps its rank even when it differs from
 				// the unit's.
-				if (Rank != x3 && (Domain == RecruitMode.Auto && adjustLandRank || Domain != RecruitMode.Auto && adjustOtherRank))
+				if (Rank != x3 && (Domain == RecruitMode.Land && adjustLandRank || Domain != RecruitMode.Land && adjustOtherRank))
 				{
 					// AssignedUnit still refers to the previous unit at this point, so
 					// ChangeRank's rank check runs against that unit, not the new one.
@@ -377,7 +377,7 @@ namespace App.Units {
 						int lef = AssignedUnit.GetRequiredRank();
 						// A land unit whose rank no longer matches gets a placeholder of this
 						// leader's domain, and this leader becomes unassigned.
-						if (AssignedUnit.Domain == RecruitMode.Auto && Rank != lef) {
+						if (AssignedUnit.Domain == RecruitMode.Land && Rank != lef) {
 							AssignedUnit.AssignedLeader = Leader.CreatePlaceholder(Domain, false);
 							AssignedUnit = null;
 							canChange.Owner = InternalState.Initial;

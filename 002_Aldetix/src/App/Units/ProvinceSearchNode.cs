@@ -14,7 +14,7 @@ namespace App.Units {
 		}
 
 		// Kind of provinces the search may move through
-		internal static RecruitMode KindFilter = RecruitMode.AutoAlt;
+		internal static RecruitMode KindFilter = RecruitMode.Air;
 
 		// Whether to restrict targets to provinces with a given controller
 		internal static bool UseNameFilter = false;
@@ -54,11 +54,11 @@ namespace App.Units {
 			// The list is cleared first, so it only ever holds the moves from this node.
 			children.Clear();
 			foreach(Province possb in TargetProvince.neighbours) {
-				// AutoAlt admits every neighbour, Auto admits only land provinces, and Manual
+				// Air admits every neighbour, Land admits only land provinces, and Naval
 				// admits sea provinces or provinces with a naval base.
-				bool is_air_mode = (KindFilter == RecruitMode.AutoAlt);
-				bool is_normal_allowed = KindFilter == RecruitMode.Auto && !possb.IsSea;
-				bool is_naval_mode = KindFilter == RecruitMode.Manual && (possb.IsSea || possb.HasNavalBase);
+				bool is_air_mode = (KindFilter == RecruitMode.Air);
+				bool is_normal_allowed = KindFilter == RecruitMode.Land && !possb.IsSea;
+				bool is_naval_mode = KindFilter == RecruitMode.Naval && (possb.IsSea || possb.HasNavalBase);
 				// The controller comparison is an exact, case-sensitive string match.
 				bool is_only_same_location = (!UseNameFilter || possb.Controller.Equals(NameFilter));
 				// Add this province only if it passes the controller filter and the kind filter

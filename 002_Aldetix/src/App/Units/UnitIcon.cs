@@ -120,11 +120,11 @@ namespace App.Units
 			}
 			if (stats.Subtitle.Equals("land"))
 			{
-				this.Domain = RecruitMode.Auto;
+				this.Domain = RecruitMode.Land;
 			}
 			else if (stats.Subtitle.Equals("air"))
 			{
-				this.Domain = RecruitMode.AutoAlt;
+				this.Domain = RecruitMode.Air;
 			}
 			else
 			{
@@ -133,7 +133,7 @@ namespace App.Units
 					// Any domain other than land, air or naval is rejected.
 					throw new InvalidOperationException("illegal domain: " + stats.Subtitle);
 				}
-				this.Domain = RecruitMode.Manual;
+				this.Domain = RecruitMode.Naval;
 			}
 			this.Name = stats.Title;
 			this.SearchKey = stats.Notes.ToUpperInvariant();

@@ -91,9 +91,9 @@ namespace App.Units
 
     public enum RecruitMode
     {
-        Auto = 0,
-        AutoAlt = 1,
-        Manual = 2,
+        Land = 0,
+        Air = 1,
+        Naval = 2,
     }
 
     public enum ReplaceMode
