@@ -167,10 +167,10 @@ private void OnSecondCheckboxChanged(object sender, EventArgs e){if (gridRadio.C
 private void HandleTabActivated(object sender, MapSelectionEventArgs e){handleRefresh(RefreshFlags.TabTitles);
 }
 /// <summary>
-/// Rank changes apply to every leader passed in, one step up or down. EffectsAlt navigates only to
+/// Rank changes apply to every leader passed in, one step up or down. GoToUnit navigates only to
 /// the first leader's assigned unit.
 /// </summary>
-private void HandleLeaderAction(object sender, LeaderActionArgs e){var leaders = country.FindLeaders(e.GetLeaderIds());LayerKind action = e.GetAction();switch (action){case LayerKind.Base:AssignLeaders(selectedUnits, leaders, true);break;case LayerKind.Overlay:RemoveLeaders(Leader.CollectUnits(leaders), true);break;case LayerKind.OverlayAlt:foreach (Leader leader in leaders){SetLeaderRank(leader, leader.Rank + 1);}break;case LayerKind.Effects:foreach (Leader leader in leaders){SetLeaderRank(leader, leader.Rank - 1);}break;case LayerKind.EffectsAlt:if (leaders.Count > 0){adjustView(leaders[0].AssignedUnit, OrderKind.Center, true);}break;default:throw new UnknownValueException("Unhandled LeaderActionType: " + e.GetAction());}
+private void HandleLeaderAction(object sender, LeaderActionArgs e){var leaders = country.FindLeaders(e.GetLeaderIds());LayerKind action = e.GetAction();switch (action){case LayerKind.Assign:AssignLeaders(selectedUnits, leaders, true);break;case LayerKind.Remove:RemoveLeaders(Leader.CollectUnits(leaders), true);break;case LayerKind.Promote:foreach (Leader leader in leaders){SetLeaderRank(leader, leader.Rank + 1);}break;case LayerKind.Demote:foreach (Leader leader in leaders){SetLeaderRank(leader, leader.Rank - 1);}break;case LayerKind.GoToUnit:if (leaders.Count > 0){adjustView(leaders[0].AssignedUnit, OrderKind.Center, true);}break;default:throw new UnknownValueException("Unhandled LeaderActionType: " + e.GetAction());}
 }
 private void OnRightClickToggleDisplay(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){ensureInitialized();expressionExplorer.SelectMatches((ModifierKeys & Keys.Control) == Keys.Control);}
 }

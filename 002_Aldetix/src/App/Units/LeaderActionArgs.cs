@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace App.Units {
 	/// <summary>
-	/// An action the leader list asks of the window, on the leaders given by their ids: Base
-	/// assigns, Overlay removes, OverlayAlt promotes, Effects demotes, EffectsAlt goes to the unit.
+	/// An action the leader list asks of the window, on the leaders given by their ids: Assign
+	/// assigns, Remove removes, Promote promotes, Demote demotes, GoToUnit goes to the unit.
 	/// </summary>
 	public class LeaderActionArgs : EventArgs {
 		private readonly LayerKind action;

@@ -694,27 +694,27 @@ namespace App.Units
         }
 
         /// <summary>
-        /// Buttons and grid clicks share these action kinds: Base assigns, Overlay removes,
-        /// OverlayAlt promotes, Effects demotes, and EffectsAlt goes to the leader's unit.
+        /// Buttons and grid clicks share these action kinds: Assign assigns, Remove removes,
+        /// Promote promotes, Demote demotes, and GoToUnit goes to the leader's unit.
         /// </summary>
         private void BtnAssign_Click(object sender, System.EventArgs e)
         {
-            this.RaiseAction(LayerKind.Base);
+            this.RaiseAction(LayerKind.Assign);
         }
 
         private void BtnRemove_Click(object sender, System.EventArgs e)
         {
-            this.RaiseAction(LayerKind.Overlay);
+            this.RaiseAction(LayerKind.Remove);
         }
 
         private void BtnPromote_Click(object sender, System.EventArgs e)
         {
-            this.RaiseAction(LayerKind.OverlayAlt);
+            this.RaiseAction(LayerKind.Promote);
         }
 
         private void BtnDemote_Click(object sender, System.EventArgs e)
         {
-            this.RaiseAction(LayerKind.Effects);
+            this.RaiseAction(LayerKind.Demote);
         }
 
         private void dgLeaders_CellDoubleClick(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
@@ -723,7 +723,7 @@ namespace App.Units
             // already raises its own action.
             if (e.RowIndex != -1 && e.ColumnIndex != AssignmentColumn)
             {
-                this.RaiseAction(LayerKind.Base);
+                this.RaiseAction(LayerKind.Assign);
             }
         }
 
@@ -782,28 +782,28 @@ namespace App.Units
                         {
                             if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
                             {
-                                this.RaiseAction(LayerKind.Overlay);
+                                this.RaiseAction(LayerKind.Remove);
                             }
                             else
                             {
-                                this.RaiseAction(LayerKind.Overlay, _LeaderIdStringList);
+                                this.RaiseAction(LayerKind.Remove, _LeaderIdStringList);
                             }
                         }
                         else if (selectedUnit != null)
                         {
                             if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
                             {
-                                this.RaiseAction(LayerKind.Base);
+                                this.RaiseAction(LayerKind.Assign);
                             }
                             else
                             {
-                                this.RaiseAction(LayerKind.Base, _LeaderIdStringList);
+                                this.RaiseAction(LayerKind.Assign, _LeaderIdStringList);
                             }
                         }
                     }
                     else
                     {
-                        this.RaiseAction(LayerKind.EffectsAlt, _LeaderIdStringList);
+                        this.RaiseAction(LayerKind.GoToUnit, _LeaderIdStringList);
                     }
                 }
                 else if (e.ColumnIndex == RankColumn && e.Button == System.Windows.Forms.MouseButtons.Right)
@@ -813,11 +813,11 @@ namespace App.Units
                     // hover text in dgLeaders_CellMouseMove uses the same split.
                     if (e.X < dgLeaders.Columns[e.ColumnIndex].Width / 2)
                     {
-                        RaiseAction(LayerKind.Effects, _LeaderIdStringList);
+                        RaiseAction(LayerKind.Demote, _LeaderIdStringList);
                     }
                     else
                     {
-                        RaiseAction(LayerKind.OverlayAlt, _LeaderIdStringList);
+                        RaiseAction(LayerKind.Promote, _LeaderIdStringList);
                     }
                 }
             }
@@ -963,7 +963,7 @@ namespace App.Units
                 if (e.ColumnIndex == AssignmentColumn)
                 {
                     // The row is the selected unit's leader, whichever rows the list has selected.
-                    RaiseAction(LayerKind.EffectsAlt, new System.Collections.Generic.List<string> { selectedUnit.AssignedLeader.GetIdentifier() });
+                    RaiseAction(LayerKind.GoToUnit, new System.Collections.Generic.List<string> { selectedUnit.AssignedLeader.GetIdentifier() });
                 }
                 else
                 {

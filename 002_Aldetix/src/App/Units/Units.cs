@@ -147,10 +147,10 @@ namespace App.Units
 
     public enum LayerKind
     {
-        Base = 0,
-        Overlay = 1,
-        OverlayAlt = 2,
-        Effects = 3,
-        EffectsAlt = 4,
+        Assign = 0,
+        Remove = 1,
+        Promote = 2,
+        Demote = 3,
+        GoToUnit = 4,
     }
 }
