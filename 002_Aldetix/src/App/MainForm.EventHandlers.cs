@@ -216,7 +216,7 @@ namespace App
                     HoverTarget kind = HoverTarget.Unit;
                     Unit unit = null;
                     int slot = -1;
-                    SortOrder2 area = SortOrder2.Ascending;
+                    SortOrder2 area = SortOrder2.None;
                     object target = null;
                     // Mouse coordinates are relative to the control, but hit tests on the
                     // container use map coordinates, so the viewport origin is added first.

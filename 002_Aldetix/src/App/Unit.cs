@@ -3343,7 +3343,7 @@ namespace App
 
 			switch (kind)
 			{
-				case SortOrder2.AscendingAlt:
+				case SortOrder2.OutOfRange:
 					excess = (int)Distance - commandRanges[(int)Superior.formationType];
 					if (excess == 0)
 					{
@@ -3351,13 +3351,13 @@ namespace App
 					}
 					text = Superior.name + " is out of range by approx. " + excess + " km.";
 					break;
-				case SortOrder2.Descending:
+				case SortOrder2.AiControlled:
 					text = "Unit is under AI control.";
 					break;
-				case SortOrder2.DescendingAlt:
+				case SortOrder2.Tagged:
 					text = "Unit is tagged.";
 					break;
-				case SortOrder2.Custom:
+				case SortOrder2.CombinedArms:
 					if (AssetLoader.ModSelector.UseDocumentsMode)
 					{
 						text = "Combined arms bonus: " + CombinedArmsBonus + "%";

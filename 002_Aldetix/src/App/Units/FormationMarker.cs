@@ -524,13 +524,13 @@ namespace App.Units
         }
 
         /// <summary>
-        /// Splits the icon into four 8x8 corner buttons. Ascending means no button was hit;
+        /// Splits the icon into four 8x8 corner buttons. None means no button was hit;
         /// PlainsAlt has no buttons.
         /// </summary>
         public SortOrder2 GetHitArea(int pointX, int pointY)
         {
 
-            SortOrder2 none = SortOrder2.Ascending;
+            SortOrder2 none = SortOrder2.None;
 
             if (this.terrain != TerrainKind.PlainsAlt)
             {
@@ -543,7 +543,7 @@ namespace App.Units
                         bool flag = !this.Formation.InRange;
                         if (flag)
                         {
-                            none = SortOrder2.AscendingAlt;
+                            none = SortOrder2.OutOfRange;
                         }
                     }
                     else
@@ -556,7 +556,7 @@ namespace App.Units
                             bool flag2 = (AssetLoader.ModSelector.UseDocumentsMode && this.Formation.CombinedArmsBonus > 0) || (!AssetLoader.ModSelector.UseDocumentsMode && this.Formation.Readiness >= 33f);
                             if (flag2)
                             {
-                                none = SortOrder2.Custom;
+                                none = SortOrder2.CombinedArms;
                             }
                         }
                     }
@@ -571,7 +571,7 @@ namespace App.Units
                             bool flag3 = this.Formation.PlanActive;
                             if (flag3)
                             {
-                                none = SortOrder2.Descending;
+                                none = SortOrder2.AiControlled;
                             }
                         }
                         else
@@ -579,7 +579,7 @@ namespace App.Units
                             bool flag4 = (y > (this.Height() - 8)) && this.Formation.Marked;
                             if (flag4)
                             {
-                                none = SortOrder2.DescendingAlt;
+                                none = SortOrder2.Tagged;
                             }
                         }
                     }

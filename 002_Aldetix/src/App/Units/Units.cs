@@ -132,11 +132,11 @@ namespace App.Units
 
     public enum SortOrder2
     {
-        Ascending = 0,
-        AscendingAlt = 1,
-        Descending = 2,
-        DescendingAlt = 3,
-        Custom = 4,
+        None = 0,
+        OutOfRange = 1,
+        AiControlled = 2,
+        Tagged = 3,
+        CombinedArms = 4,
     }
 
     public enum ViewMode
