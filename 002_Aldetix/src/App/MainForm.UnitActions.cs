@@ -381,7 +381,7 @@ namespace App
 					// The registry is rebuilt from the current theatres before the disbanded one
 					// is unregistered, so the change applies to current data.
 					TerritoryRegistry.Initialize(UnitQueries.FilterByType(this.country.GetUnitPool(), FormationType.theatre));
-					TerritoryRegistry.UnregisterCountry(unit);
+					TerritoryRegistry.UnregisterTheatre(unit);
 					// The operational area is removed by colour only if no theatre still uses it.
 					OperationalAreas.RemoveIfEmpty(unit.BackColor);
 				}

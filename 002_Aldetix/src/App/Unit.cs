@@ -1695,13 +1695,13 @@ namespace App
 					// theatres before this one is removed from it. A theatre has no superior, so it
 					// and its subtree are left without a theatre.
 					TerritoryRegistry.Initialize(UnitQueries.FilterByType(Country.GetUnitPool(), FormationType.theatre));
-					TerritoryRegistry.UnregisterCountry(this);
+					TerritoryRegistry.UnregisterTheatre(this);
 					SetTheatre(null);
 				}
 				Formation = level;
 				if (current != FormationType.theatre && level == FormationType.theatre)
 				{
-					TerritoryRegistry.RegisterCountry(this);
+					TerritoryRegistry.RegisterTheatre(this);
 					UpdateTheatre();
 					UpdateBackColor();
 				}
@@ -1946,7 +1946,7 @@ namespace App
 				country.SetManpower(country.GetManpower() - cost);
 				if (type == FormationType.theatre)
 				{
-					TerritoryRegistry.RegisterCountry(hq);
+					TerritoryRegistry.RegisterTheatre(hq);
 				}
 				return hq;
 			}

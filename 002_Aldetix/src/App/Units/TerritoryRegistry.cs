@@ -23,7 +23,7 @@ internal class TerritoryRegistry
             ConfigNode area = findElementForUnit(unit, theatres);
             if (area == null)
             {
-                RegisterCountry(unit);
+                RegisterTheatre(unit);
             }
             else
             {
@@ -125,17 +125,17 @@ internal class TerritoryRegistry
             {
                 TerritorySet other = provinceMappings[selected[i]];
                 bs.MergeFrom(other);
-                ResetCountry(selected[i]);
+                ClearTheatre(selected[i]);
             }
         }
     }
-    internal static void RegisterCountry(Unit selectedUnit)
+    internal static void RegisterTheatre(Unit selectedUnit)
     {
         ConfigNode air = SaveTemplates.CreateAreaTheatre(selectedUnit);
         selectedUnit.Country.aiNode.addEl(air);
         provinceMappings.Add(selectedUnit, new TerritorySet(air));
     }
-    internal static void UnregisterCountry(Unit selectedUnit)
+    internal static void UnregisterTheatre(Unit selectedUnit)
     {
         provinceMappings[selectedUnit].DetachNode();
         provinceMappings.Remove(selectedUnit);
@@ -144,7 +144,7 @@ internal class TerritoryRegistry
     {
         return provinceMappings[selectedUnit].GetText();
     }
-    internal static void ResetCountry(Unit u)
+    internal static void ClearTheatre(Unit u)
     {
         provinceMappings[u].ClearProvinces();
     }
