@@ -47,18 +47,18 @@ namespace App.Units
 		/// </summary>
 		internal static List<string> GetRelatedCountries(string country)
 		{
-			List<string> collection = new List<string>();
+			List<string> related = new List<string>();
 			country = '"' + country + '"';
 			foreach (ConfigNode faction in factionNode.setElements)
 			{
 				List<string> members = faction.GetValues("country");
 				if (members.Contains(country))
 				{
-					foreach (string text in members)
+					foreach (string member in members)
 					{
-						if (!text.Equals(country))
+						if (!member.Equals(country))
 						{
-							collection.Add(text.Substring(1, text.Length - 2));
+							related.Add(member.Substring(1, member.Length - 2));
 						}
 					}
 					break;
@@ -68,10 +68,10 @@ namespace App.Units
 			{
 				string first = relation.GetChild("first").Value;
 				string second = relation.GetChild("second").Value;
-				string text2;
+				string partner;
 				if (first.Equals(country))
 				{
-					text2 = second;
+					partner = second;
 				}
 				else
 				{
@@ -79,15 +79,15 @@ namespace App.Units
 					{
 						continue;
 					}
-					text2 = first;
+					partner = first;
 				}
-				string text3 = text2.Substring(1, text2.Length - 2);
-				if (!collection.Contains(text3))
+				string partnerTag = partner.Substring(1, partner.Length - 2);
+				if (!related.Contains(partnerTag))
 				{
-					collection.Add(text3);
+					related.Add(partnerTag);
 				}
 			}
-			return collection;
+			return related;
 		}
 
 		/// <summary>

@@ -10,9 +10,9 @@ namespace App.Units {
 		public StatusCallback Callback;
 		private readonly String url;
 
-		public UpdateChecker(String url, StatusCallback version_string_method) {
+		public UpdateChecker(String url, StatusCallback callback) {
 			this.url = url;
-			Callback = version_string_method;
+			Callback = callback;
 		}
 
 		/// <summary>
