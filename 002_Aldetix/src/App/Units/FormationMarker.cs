@@ -44,7 +44,7 @@ namespace App.Units
             formation.Slots[slot] = this;
         }
 
-        internal TerrainKind GetZone()
+        internal TerrainKind GetTerrain()
         {
             return this.terrain;
         }
@@ -66,23 +66,23 @@ namespace App.Units
             DrawIcon(graphics, bitmap, left, top);
             if (IsVisible())
             {
-                bool HasMotherShip = Formation.IsHq() && Formation.Elements.Count > 0;
+                bool showCountLabel = Formation.IsHq() && Formation.Elements.Count > 0;
                 // The link upward is drawn only when a superior exists and that superior is not a
                 // theatre.
-                bool HasFormationTypeGreaterThanTheatre = ((Formation.Superior != null) && (!Formation.Superior.Formation.Equals(FormationType.theatre)));
-                bool ShowFormationCount = (Formation.Formation == FormationType.armygroup && Unit.ArmyGroupHqsLeft);
+                bool showParentLink = ((Formation.Superior != null) && (!Formation.Superior.Formation.Equals(FormationType.theatre)));
+                bool showChildBracket = (Formation.Formation == FormationType.armygroup && Unit.ArmyGroupHqsLeft);
 
-                if (HasMotherShip)
+                if (showCountLabel)
                 {
                     DrawCountLabel(graphics, left, top, ref area);
                 }
 
-                if (HasFormationTypeGreaterThanTheatre)
+                if (showParentLink)
                 {
                     DrawParentLink(graphics, left, top);
                 }
 
-                if (ShowFormationCount)
+                if (showChildBracket)
                 {
                     DrawChildBracket(graphics, left, top, ref area);
                 }
@@ -530,7 +530,7 @@ namespace App.Units
         public SortOrder2 GetHitArea(int pointX, int pointY)
         {
 
-            SortOrder2 none = SortOrder2.None;
+            SortOrder2 area = SortOrder2.None;
 
             if (this.terrain != TerrainKind.PlainsAlt)
             {
@@ -543,7 +543,7 @@ namespace App.Units
                         bool flag = !this.Formation.InRange;
                         if (flag)
                         {
-                            none = SortOrder2.OutOfRange;
+                            area = SortOrder2.OutOfRange;
                         }
                     }
                     else
@@ -556,7 +556,7 @@ namespace App.Units
                             bool flag2 = (AssetLoader.ModSelector.UseDocumentsMode && this.Formation.CombinedArmsBonus > 0) || (!AssetLoader.ModSelector.UseDocumentsMode && this.Formation.Readiness >= 33f);
                             if (flag2)
                             {
-                                none = SortOrder2.CombinedArms;
+                                area = SortOrder2.CombinedArms;
                             }
                         }
                     }
@@ -571,7 +571,7 @@ namespace App.Units
                             bool flag3 = this.Formation.PlanActive;
                             if (flag3)
                             {
-                                none = SortOrder2.AiControlled;
+                                area = SortOrder2.AiControlled;
                             }
                         }
                         else
@@ -579,13 +579,13 @@ namespace App.Units
                             bool flag4 = (y > (this.Height() - 8)) && this.Formation.Marked;
                             if (flag4)
                             {
-                                none = SortOrder2.Tagged;
+                                area = SortOrder2.Tagged;
                             }
                         }
                     }
                 }
             }
-            return none;
+            return area;
         }
 
         public object GetValueAt(int pointX, int pointY)

@@ -230,11 +230,11 @@ namespace App.Units
 
 		public void Dispose()
 		{
-			this.Dispose2(true);
+			this.Dispose(true);
 			GC.SuppressFinalize(this);
 		}
 
-		protected virtual void Dispose2(bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			if (!this.disposed && this.Icon != null)
 			{
