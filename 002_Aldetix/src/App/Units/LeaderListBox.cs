@@ -408,8 +408,8 @@ namespace App.Units
             this.rankFilters.Clear();
             // Every filter button is sized from the first trait icon, plus 2 px each way for the
             // button border.
-            System.Drawing.Bitmap _Interface1 = AssetLoader.LeaderIcons[0];
-            System.Drawing.Size _Size = new System.Drawing.Size(_Interface1.Width + 2, _Interface1.Height + 2);
+            System.Drawing.Bitmap _FirstIcon = AssetLoader.LeaderIcons[0];
+            System.Drawing.Size _Size = new System.Drawing.Size(_FirstIcon.Width + 2, _FirstIcon.Height + 2);
             this.AddTraitFilters(_Size);
             this.AddRankFilters(_Size);
             this.AddStatusFilters(_Size);
@@ -429,9 +429,9 @@ namespace App.Units
             // Ranks run from 1 to 4. BranchIcons is zero-based, so rank n uses icon n - 1.
             for (int _Index = 1; _Index <= 4; _Index++)
             {
-                System.Windows.Forms.CheckBox _CheckBox2 = this.CreateFilterCheckBox(AssetLoader.BranchIcons[_Index - 1], size, "", "Rank " + _Index, _Index);
-                this.pnFilters.Controls.Add(_CheckBox2);
-                this.rankFilters.Add(_CheckBox2);
+                System.Windows.Forms.CheckBox _CheckBox = this.CreateFilterCheckBox(AssetLoader.BranchIcons[_Index - 1], size, "", "Rank " + _Index, _Index);
+                this.pnFilters.Controls.Add(_CheckBox);
+                this.rankFilters.Add(_CheckBox);
             }
         }
 
@@ -444,9 +444,9 @@ namespace App.Units
             {
                 if (Leader.AllTraitIds.Contains(_Index))
                 {
-                    System.Windows.Forms.CheckBox _CheckBox2 = this.CreateFilterCheckBox(_Image, size, "", AssetLoader.TraitNames[_Index], _Index);
-                    this.pnFilters.Controls.Add(_CheckBox2);
-                    this.traitFilters.Add(_CheckBox2);
+                    System.Windows.Forms.CheckBox _CheckBox = this.CreateFilterCheckBox(_Image, size, "", AssetLoader.TraitNames[_Index], _Index);
+                    this.pnFilters.Controls.Add(_CheckBox);
+                    this.traitFilters.Add(_CheckBox);
                 }
                 _Index++;
             }
@@ -511,12 +511,12 @@ namespace App.Units
             }
             // Set once the first checked rank has opened the parenthesis. Later ranks are joined
             // with OR, so any checked rank can match, and the closing parenthesis is added below.
-            bool _BooleanVariable = false;
+            bool _RankGroupOpen = false;
             foreach (System.Windows.Forms.CheckBox _CheckBox in rankFilters)
             {
                 if (_CheckBox.Checked)
                 {
-                    if (!_BooleanVariable)
+                    if (!_RankGroupOpen)
                     {
                         _GridSqlFilterString += " AND (";
                         _GridSqlFilterString += _CheckBox.Text.Equals("x") ? "NOT " : "";
@@ -524,7 +524,7 @@ namespace App.Units
                         // TraitLabels. Single quotes are doubled so the label stays a valid string
                         // literal inside the filter.
                         _GridSqlFilterString += "Rank = '" + AssetLoader.TraitLabels[(int)_CheckBox.Tag].Replace("'", "''") + "'";
-                        _BooleanVariable = true;
+                        _RankGroupOpen = true;
                     }
                     else
                     {
@@ -533,7 +533,7 @@ namespace App.Units
                     }
                 }
             }
-            if (_BooleanVariable)
+            if (_RankGroupOpen)
             {
                 _GridSqlFilterString += ")";
             }
@@ -743,8 +743,8 @@ namespace App.Units
                     // The rank cell is compared by the length of its text with the unit's required
                     // rank. A cell whose text is 3 characters long turns green when
                     // GetRequiredRank returns 3.
-                    int _NumberOfReqTraits = selectedUnit.GetRequiredRank();
-                    if (((string)e.Value).Length == _NumberOfReqTraits)
+                    int _RequiredRank = selectedUnit.GetRequiredRank();
+                    if (((string)e.Value).Length == _RequiredRank)
                     {
                         e.CellStyle.BackColor = System.Drawing.Color.LightGreen;
                     }
@@ -889,10 +889,10 @@ namespace App.Units
                 }
                 if (e.ColumnIndex == AssignmentColumn)
                 {
-                    string _ToolTipText2 = this.dgLeaders.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
-                    if (_ToolTipText2.Length > 0)
+                    string _Assignment = this.dgLeaders.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                    if (_Assignment.Length > 0)
                     {
-                        _ToolTipText = "Left-click to go to " + _ToolTipText2 + ", right-click to recall " + _LeaderName;
+                        _ToolTipText = "Left-click to go to " + _Assignment + ", right-click to recall " + _LeaderName;
                         // The Ctrl hint appears only when more than one row is selected, because
                         // Ctrl acts on the whole selection.
                         if (dgLeaders.SelectedRows.Count > 1)
@@ -926,18 +926,18 @@ namespace App.Units
                     // Splitting ";3;7;" gives empty first and last parts. These are skipped, and
                     // each remaining id indexes TraitNames.
                     string[] _TraitIdStringList = dgLeaders.Rows[e.RowIndex].Cells[TraitsStrColumn].Value.ToString().Split(';');
-                    bool _BooleanVariable = true;
+                    bool _FirstTrait = true;
                     foreach (string _TraitIdString in _TraitIdStringList)
                     {
                         if (_TraitIdString.Length > 0)
                         {
                             // Adds a blank line between earlier hint text and the first trait
                             // name, so the trait list stands apart from the hint.
-                            if (_BooleanVariable && _ToolTipText.Length > 0)
+                            if (_FirstTrait && _ToolTipText.Length > 0)
                             {
                                 _ToolTipText += "\n";
                             }
-                            _BooleanVariable = false;
+                            _FirstTrait = false;
                             _ToolTipText += (_ToolTipText.Length > 0 ? "\n" : "") + AssetLoader.TraitNames[int.Parse(_TraitIdString, System.Globalization.CultureInfo.InvariantCulture)];
                         }
                     }
