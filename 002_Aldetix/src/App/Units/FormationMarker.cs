@@ -56,8 +56,8 @@ namespace App.Units
         /// </summary>
         public void Draw(Graphics graphics, Rectangle area)
         {
-            int left = ((this.AbsoluteX() - area.Left) * 1);
-            int top = ((this.AbsoluteY() - area.Top) * 1);
+            int left = this.AbsoluteX() - area.Left;
+            int top = this.AbsoluteY() - area.Top;
 
             // The bitmap depends on the terrain kind, and Width() and Height() read their width
             // and height from the same bitmap, so changing the terrain also changes the marker's
@@ -540,21 +540,18 @@ namespace App.Units
                 {
                     if (y < 8)
                     {
-                        bool flag = !this.Formation.InRange;
-                        if (flag)
+                        if (!this.Formation.InRange)
                         {
                             area = SortOrder2.OutOfRange;
                         }
                     }
                     else
                     {
-                        bool flag = y > (this.Height() - 8);
-                        if (flag)
+                        if (y > (this.Height() - 8))
                         {
                             // The bottom-left button's condition depends on the mod selector: a
                             // positive combined arms bonus, or readiness of at least 33.
-                            bool flag2 = (AssetLoader.ModSelector.UseDocumentsMode && this.Formation.CombinedArmsBonus > 0) || (!AssetLoader.ModSelector.UseDocumentsMode && this.Formation.Readiness >= 33f);
-                            if (flag2)
+                            if ((AssetLoader.ModSelector.UseDocumentsMode && this.Formation.CombinedArmsBonus > 0) || (!AssetLoader.ModSelector.UseDocumentsMode && this.Formation.Readiness >= 33f))
                             {
                                 area = SortOrder2.CombinedArms;
                             }
@@ -563,21 +560,18 @@ namespace App.Units
                 }
                 else
                 {
-                    bool flag = x > (this.Width() - 8);
-                    if (flag)
+                    if (x > (this.Width() - 8))
                     {
                         if (y < 8)
                         {
-                            bool flag3 = this.Formation.PlanActive;
-                            if (flag3)
+                            if (this.Formation.PlanActive)
                             {
                                 area = SortOrder2.AiControlled;
                             }
                         }
                         else
                         {
-                            bool flag4 = (y > (this.Height() - 8)) && this.Formation.Marked;
-                            if (flag4)
+                            if ((y > (this.Height() - 8)) && this.Formation.Marked)
                             {
                                 area = SortOrder2.Tagged;
                             }

@@ -548,8 +548,8 @@ namespace App.Units
             leadersBinding.Filter = _GridSqlFilterString;
             // Rank colouring and assignment text can change once the visible rows change, so both
             // columns are repainted.
-            dgLeaders.InvalidateColumn(dgLeaders.Columns[RankColumn].Index);
-            dgLeaders.InvalidateColumn(dgLeaders.Columns[AssignmentColumn].Index);
+            dgLeaders.InvalidateColumn(RankColumn);
+            dgLeaders.InvalidateColumn(AssignmentColumn);
         }
 
         internal void RefreshUnitLeaders()
@@ -683,14 +683,12 @@ namespace App.Units
                 // The hidden Id column is the only leader key passed to listeners.
                 _LeaderIdStringList.Add((string)_DataGridViewRow.Cells[IdColumn].Value);
             }
-            LeaderActionArgs _LeaderActionArgs = new LeaderActionArgs(kind, _LeaderIdStringList);
-            this.OnSelectionChanged(_LeaderActionArgs);
+            this.OnSelectionChanged(new LeaderActionArgs(kind, _LeaderIdStringList));
         }
 
         private void RaiseAction(LayerKind kind, System.Collections.Generic.List<string> leaderIds)
         {
-            LeaderActionArgs args = new LeaderActionArgs(kind, leaderIds);
-            this.OnSelectionChanged(args);
+            this.OnSelectionChanged(new LeaderActionArgs(kind, leaderIds));
         }
 
         /// <summary>

@@ -141,7 +141,7 @@ internal class ProvinceMap
         int unknTiles = 0;
         unsafe
         {
-            byte* pxlStartPnt = (byte*)(void*)provDataRM.Scan0;
+            byte* pxlStartPnt = (byte*)provDataRM.Scan0;
             byte b, g, r;
             MapRegion bmRef;
             for (int y = 0; y < provDataRM.Height; y++)

@@ -195,7 +195,7 @@ namespace App.Units
 			int bottom = 0;
 			BitmapData bitmapData = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadWrite, bitmap.PixelFormat);
 			byte alpha;
-			byte* ptr = (byte*)((void*)bitmapData.Scan0) + 3;
+			byte* ptr = (byte*)bitmapData.Scan0 + 3;
 			for (int row = 0; row < bitmapData.Height; row++)
 			{
 				for (int column = 0; column < bitmapData.Width; column++)

@@ -45,14 +45,14 @@ namespace App.Units
         internal DataRow AddRow(int unitType, UnitIcon icon)
         {
             System.Data.DataRow row = NewRow();
-            row["UnitType"] = (object)unitType;
-            row["Image"] = (object)icon.Icon;
-            row["Type"] = (object)icon.DisplayName;
-            row["Available"] = (object)0;
-            row["Needed"] = (object)0;
+            row["UnitType"] = unitType;
+            row["Image"] = icon.Icon;
+            row["Type"] = icon.DisplayName;
+            row["Available"] = 0;
+            row["Needed"] = 0;
             for (int index = 1; index <= columnCount; index++)
             {
-                row[C.ColumnNameFactory.ConvertNumberToAlphabetNumeral(index - 1)] = (object)false;
+                row[C.ColumnNameFactory.ConvertNumberToAlphabetNumeral(index - 1)] = false;
             }
             // The row only becomes part of the table here. Until then its values are set on a
             // detached row.

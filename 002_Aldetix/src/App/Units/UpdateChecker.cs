@@ -25,8 +25,7 @@ namespace App.Units {
 				using (System.Net.WebClient wc = new System.Net.WebClient()) {
 					// Disposing the reader also closes the stream returned by OpenRead.
 					using (System.IO.StreamReader sr = new System.IO.StreamReader(wc.OpenRead(url))) {
-						string read_string = sr.ReadToEnd();
-						Callback.Invoke(read_string);
+						Callback.Invoke(sr.ReadToEnd());
 					}
 				}
 			} catch (Exception exc) {
