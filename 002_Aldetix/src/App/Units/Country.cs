@@ -195,7 +195,7 @@ namespace App.Units {
         /// This function marks the units that are listed in the country data as being upgraded
         /// </summary>
         private void MarkUpgradingUnits() {
-            // Each entry's first child value is matched against unit.q(), and only the first
+            // Each entry's first child value is matched against unit.Id, and only the first
             // matching sorted unit is marked.
             List<ConfigNode> expedis = CountryLoader.GetUpgrades(countryConfig);
             foreach (ConfigNode expedi in expedis) {
@@ -287,7 +287,7 @@ namespace App.Units {
         /// </summary>
         internal void ResetUnitLinks() {
             // Two groups are collected: land units whose superior is not land, and every element
-            // of every sub-unit. aN is then called on each of them.
+            // of every sub-unit. Embark is then called on each of them.
             List<Unit> expediUnits = new List<Unit>();
             foreach (Unit Y in GetSortedUnits()) {
                 if (Y.Domain == RecruitMode.Land && Y.Superior != null && Y.Superior.Domain != RecruitMode.Land) {
@@ -330,7 +330,7 @@ namespace App.Units {
         /// <returns>True if no other matching unit was found</returns>
         internal static bool HasDuplicateUnit(IEnumerator<Unit> appendee, Unit ascendee) {
             // The result is true when no other matching unit remains and false at the first match.
-            // A match needs equal l() and P() values on a different instance. The enumerator is
+            // A match needs equal Name and Formation values on a different instance. The enumerator is
             // consumed from its current position, and an empty one gives true.
             bool singleton = true;
             while (appendee.MoveNext()) {
@@ -449,7 +449,7 @@ namespace App.Units {
             }
             foreach (Unit unit in axisUnits) {
                 if (unit.Superior != null) {
-                    // The link to the superior is cut when the superior has a different j() value
+                    // The link to the superior is cut when the superior has a different GetOwner() value
                     // or is not moving with this unit.
                     if (unit.GetOwner() != unit.Superior.GetOwner() || !axisUnits.Contains(unit.Superior)) {
                         unit.Detach();
@@ -484,8 +484,8 @@ namespace App.Units {
                 // Move the unit data across the countries
                 unitGroup.Data.MoveTo(destHQ);
 
-                // ad() is called only when unit.p() exists and its Country differs from the unit's
-                // j() value. The same test is applied to each element.
+                // ResetLeader is called only when AssignedLeader exists and its Country differs from the unit's
+                // GetOwner() value. The same test is applied to each element.
                 if (unitGroup.AssignedLeader != null && !unitGroup.AssignedLeader.IsPlaceholder && !unitGroup.AssignedLeader.Country.Equals(unitGroup.GetOwner())) {
                     unitGroup.ResetLeader();
                 }
@@ -539,7 +539,7 @@ namespace App.Units {
         }
 
         /// <summary>
-        /// ad() runs on the unit and its direct elements before its data moves under the target
+        /// ResetLeader runs on the unit and its direct elements before its data moves under the target
         /// node.
         /// </summary>
         private void DetachUnit(Unit appendee, ConfigNode ascendee) {

@@ -315,7 +315,7 @@ namespace App.Units
         }
 
         /// <summary>
-        /// True when the marker's rectangle overlaps the map view's rectangle H().
+        /// True when the marker's rectangle overlaps the map view's GetViewport() rectangle.
         /// </summary>
         public bool IsInView()
         {
@@ -470,7 +470,7 @@ namespace App.Units
         }
 
         /// <summary>
-        /// Returns the unit whose grid cell is under the point, the p() object when the point is on
+        /// Returns the unit whose grid cell is under the point, the AssignedLeader when the point is on
         /// the card, or the formation itself. The grid cell is row * columns-per-row + column.
         /// </summary>
         public object GetValue(int pointX, int pointY)

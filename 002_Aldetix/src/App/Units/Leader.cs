@@ -311,7 +311,7 @@ namespace App.Units {
 		/// <returns>True if the leader was assigned, false otherwise</returns>
 		internal bool TryAssignUnit(Unit unit, bool adjustLandRank, bool adjustOtherRank) 
 		{
-			// All of these must hold: the current assignment is removable or absent, unit.p()
+			// All of these must hold: the current assignment is removable or absent, unit.AssignedLeader
 			// allows an assignment change, and the domains match. A land leader also needs an
 			// equal rank, unless its rank may be changed and adjustLandRank is set.
 			bool x = AssignedUnit == null || CanChangeField(LeaderAspect.Assignment).Owner == InternalState.Initial;
