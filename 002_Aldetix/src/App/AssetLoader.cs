@@ -582,35 +582,35 @@ namespace App
 					{
 						ConfigNode unitNode = enumerator.Current;
 						UnitStats stats = default(UnitStats);
-						stats.Subtitle = unitNode.GetChild("type").Value;
+						stats.Type = unitNode.GetChild("type").Value;
 						ConfigNode entry = unitNode.GetChild("is_sub");
-						stats.IsVisible = (entry != null && entry.Value.Equals("yes"));
+						stats.IsSub = (entry != null && entry.Value.Equals("yes"));
 						entry = unitNode.GetChild("unit_group");
 						// Group names not in UnitGroupByKey fall back to the default flags.
-						stats.Flags = ((entry != null && AssetLoader.UnitGroupByKey.ContainsKey(entry.Value)) ? AssetLoader.UnitGroupByKey[entry.Value] : default(UnitFlags));
+						stats.UnitGroup = ((entry != null && AssetLoader.UnitGroupByKey.ContainsKey(entry.Value)) ? AssetLoader.UnitGroupByKey[entry.Value] : default(UnitFlags));
 						entry = unitNode.GetChild("is_cag");
-						stats.IsHidden = (entry != null && entry.Value.Equals("yes"));
+						stats.IsCag = (entry != null && entry.Value.Equals("yes"));
 						entry = unitNode.GetChild("transport");
-						stats.IsEnabled = (entry != null && entry.Value.Equals("yes"));
+						stats.IsTransport = (entry != null && entry.Value.Equals("yes"));
 						entry = unitNode.GetChild("capital");
-						stats.IsLocked = (entry != null && entry.Value.Equals("yes"));
+						stats.IsCapital = (entry != null && entry.Value.Equals("yes"));
 						entry = unitNode.GetChild("carrier_size");
-						stats.Priority = ((entry == null) ? 0 : int.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.CarrierSize = ((entry == null) ? 0 : int.Parse(entry.Value, CultureInfo.InvariantCulture));
 						// max_strength and maximum_speed have no fallback; a unit entry without
 						// them throws and aborts loading.
-						stats.Scale = float.Parse(unitNode.GetChild("max_strength").Value, CultureInfo.InvariantCulture);
-						stats.Weight = float.Parse(unitNode.GetChild("maximum_speed").Value, CultureInfo.InvariantCulture);
+						stats.MaxStrength = float.Parse(unitNode.GetChild("max_strength").Value, CultureInfo.InvariantCulture);
+						stats.MaxSpeed = float.Parse(unitNode.GetChild("maximum_speed").Value, CultureInfo.InvariantCulture);
 						entry = unitNode.GetChild("range");
-						stats.OffsetY = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.Range = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
 						entry = unitNode.GetChild("build_cost_manpower");
-						stats.Width = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.ManpowerCost = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
 						entry = unitNode.GetChild("priority");
-						stats.OffsetX = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.Priority = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
 						entry = unitNode.GetChild("softness");
 						// softness defaults to 100 when absent.
-						stats.Height = ((entry == null) ? 100f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
-						stats.Title = unitNode.Code;
-						stats.Description = "";
+						stats.Softness = ((entry == null) ? 100f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.Name = unitNode.Code;
+						stats.CounterFile = "";
 						using (List<ConfigNode>.Enumerator spriteEnumerator = counterGfxRoot.setElements.GetEnumerator())
 						{
 							while (spriteEnumerator.MoveNext())
@@ -618,44 +618,44 @@ namespace App
 								ConfigNode sprite = spriteEnumerator.Current;
 								// Sprite names are quoted in the gfx files, so quotes are stripped
 								// before comparing with "GFX_small_counter_" + unit name.
-								bool matches = sprite.GetChild("name").Value.Replace("\"", "").Equals(spritePrefix + stats.Title);
+								bool matches = sprite.GetChild("name").Value.Replace("\"", "").Equals(spritePrefix + stats.Name);
 								if (matches)
 								{
-									stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, Path.GetFileName(sprite.GetChild("texturefile").Value.Replace("\"", ""))));
+									stats.CounterFile = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, Path.GetFileName(sprite.GetChild("texturefile").Value.Replace("\"", ""))));
 									break;
 								}
 							}
 						}
 						// No matching sprite leaves the path empty; unknown.dds is used instead.
-						bool missing = stats.Description.Length == 0;
+						bool missing = stats.CounterFile.Length == 0;
 						if (missing)
 						{
-							AppLog.Logger.Warn("No entry for " + stats.Title + " in CounterGfx files");
-							stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, "unknown.dds"));
+							AppLog.Logger.Warn("No entry for " + stats.Name + " in CounterGfx files");
+							stats.CounterFile = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, "unknown.dds"));
 						}
 						string[] localised;
-						AssetLoader.Localisation.TryGetValue(stats.Title + "_short", out localised);
+						AssetLoader.Localisation.TryGetValue(stats.Name + "_short", out localised);
 						if (localised == null)
 						{
-							AppLog.Logger.Warn("No shortname entry for " + stats.Title + " in localisation");
-							stats.Notes = AssetLoader.Abbreviate(stats.Title);
-							AppLog.Logger.Warn("Using " + stats.Notes + " as the shortened name");
+							AppLog.Logger.Warn("No shortname entry for " + stats.Name + " in localisation");
+							stats.ShortName = AssetLoader.Abbreviate(stats.Name);
+							AppLog.Logger.Warn("Using " + stats.ShortName + " as the shortened name");
 						}
 						else
 						{
 							// Index 1 is the first text column after the key in the localisation
 							// CSV.
-							stats.Notes = localised[1];
+							stats.ShortName = localised[1];
 						}
-						AssetLoader.Localisation.TryGetValue(stats.Title, out localised);
+						AssetLoader.Localisation.TryGetValue(stats.Name, out localised);
 						if (localised == null)
 						{
-							AppLog.Logger.Warn("No nice name entry for " + stats.Title + " in localisation");
-							stats.Category = stats.Title;
+							AppLog.Logger.Warn("No nice name entry for " + stats.Name + " in localisation");
+							stats.DisplayName = stats.Name;
 						}
 						else
 						{
-							stats.Category = localised[1];
+							stats.DisplayName = localised[1];
 						}
 						UnitIcon unit = new UnitIcon(ref stats);
 						string key = "";

@@ -162,7 +162,7 @@ namespace App {
 			Dictionary<string, Unit> carriers = new Dictionary<string, Unit>();
 			foreach (Unit fleet in UnitQueries.FilterByType(country.GetSortedUnits(), FormationType.navy)) {
 				foreach (Unit ship in fleet.Units) {
-					if (ship.UnitType.IsAnimatedSequence) {
+					if (ship.UnitType.IsCarrier) {
 						carriers[ship.Name + " (" + fleet.Name + ")"] = ship;
 					}
 				}
@@ -259,10 +259,10 @@ namespace App {
 		/// <summary>The carrier itself, or the first carrier of a fleet.</summary>
 		private static Unit FindCarrier(Unit unit) {
 			if (unit.IsUnit) {
-				return unit.UnitType.IsAnimatedSequence ? unit : null;
+				return unit.UnitType.IsCarrier ? unit : null;
 			}
 			foreach (Unit ship in unit.Units) {
-				if (ship.UnitType.IsAnimatedSequence) {
+				if (ship.UnitType.IsCarrier) {
 					return ship;
 				}
 			}

@@ -36,14 +36,14 @@ namespace App
 		internal void FillManpower()
 		{
 			lastManpowerUsed = 0f;
-			if (!IsUnit || Strength >= UnitType.ScaleX)
+			if (!IsUnit || Strength >= UnitType.MaxStrength)
 			{
 				return;
 			}
-			float needed = (UnitType.ScaleX - Strength) / UnitType.ScaleX * UnitType.ScaleY;
+			float needed = (UnitType.MaxStrength - Strength) / UnitType.MaxStrength * UnitType.ManpowerCost;
 			float available = Country.GetManpower();
 			float used = needed <= available ? needed : available;
-			float strength = Strength + (needed > 0f ? (UnitType.ScaleX - Strength) * used / needed : UnitType.ScaleX - Strength);
+			float strength = Strength + (needed > 0f ? (UnitType.MaxStrength - Strength) * used / needed : UnitType.MaxStrength - Strength);
 			Country.SetManpower(available - used);
 			lastManpowerUsed = used;
 			SetValue("strength", strength.ToString("0.000", CultureInfo.InvariantCulture));

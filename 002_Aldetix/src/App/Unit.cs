@@ -282,7 +282,7 @@ namespace App
 		{
 			foreach (Unit current in Units)
 			{
-				if (current.UnitType.IsAnimatedSequence && current.Cargo.Count > 0)
+				if (current.UnitType.IsCarrier && current.Cargo.Count > 0)
 				{
 					return true;
 				}
@@ -345,19 +345,19 @@ namespace App
 			{
 				result.Label = "No room left in target";
 			}
-			else if (target != null && target.IsOnCarrier() && !UnitType.HasOverlay)
+			else if (target != null && target.IsOnCarrier() && !UnitType.IsCag)
 			{
 				result.Label = "Only CAGs can be transferred to carriers";
 			}
-			else if (target != null && target.IsOnCarrier() && Superior.Carrier != target.Carrier && target.Carrier.UnitType.FrameCount == target.Carrier.CargoCount)
+			else if (target != null && target.IsOnCarrier() && Superior.Carrier != target.Carrier && target.Carrier.UnitType.CarrierSize == target.Carrier.CargoCount)
 			{
 				result.Label = "No room left on target carrier";
 			}
-			else if (!UnitType.HasOverlay && Superior.Carrier != null)
+			else if (!UnitType.IsCag && Superior.Carrier != null)
 			{
 				result.Label = "Element is embarked";
 			}
-			else if (!UnitType.HasOverlay && target != null && target.Carrier != null)
+			else if (!UnitType.IsCag && target != null && target.Carrier != null)
 			{
 				result.Label = "Target unit is embarked";
 			}
@@ -373,7 +373,7 @@ namespace App
 			{
 				result.Label = "Element or target are affected by an attack delay";
 			}
-			else if (UnitType.IsRotated && Superior.Cargo.Count > 0)
+			else if (UnitType.IsTransport && Superior.Cargo.Count > 0)
 			{
 				result.Label = "Transport cannot be removed from fleets/airgroups that hold cargo";
 			}
@@ -458,7 +458,7 @@ namespace App
 			}
 			foreach (Unit current in Units)
 			{
-				if (!current.UnitType.HasOverlay)
+				if (!current.UnitType.IsCag)
 				{
 					return false;
 				}
@@ -468,7 +468,7 @@ namespace App
 
 		internal bool IsOnCarrier()
 		{
-			return (formationType == FormationType.air && Carrier != null) || (Superior != null && Superior.formationType == FormationType.ship && Superior.UnitType.IsAnimatedSequence);
+			return (formationType == FormationType.air && Carrier != null) || (Superior != null && Superior.formationType == FormationType.ship && Superior.UnitType.IsCarrier);
 		}
 
 		internal int CountElements(RecruitMode domain)
@@ -657,9 +657,9 @@ namespace App
 		internal static float GetHqCost()
 		{
 			UnitIcon hq = AssetLoader.Units[AssetLoader.UnitIndexByKey[InternalSettings.Settings.TypeStrHQ]];
-			// HQ cost as half a full HQ regiment: with ScaleX 3 and ScaleY 6 the cost is 0.5 / 3 *
+			// HQ cost as half a full HQ regiment: with MaxStrength 3 and ManpowerCost 6 the cost is 0.5 / 3 *
 			// 6 = 1.
-			return (float)(0.5 / hq.ScaleX) * hq.ScaleY;
+			return (float)(0.5 / hq.MaxStrength) * hq.ManpowerCost;
 		}
 
 		internal static bool CanCreateHq(Country country, Unit superior, FormationType type)
@@ -1124,9 +1124,9 @@ namespace App
 					// Bar is the share of full strength times the large counter width; if full
 					// strength is 3, width 30 and strength 1.5, the bar is 15. Values above full
 					// fill the bar.
-					if (Strength <= UnitType.ScaleX)
+					if (Strength <= UnitType.MaxStrength)
 					{
-						StrengthBar = (int)Math.Round(Strength / UnitType.ScaleX * AssetLoader.CounterSizeLarge.Width);
+						StrengthBar = (int)Math.Round(Strength / UnitType.MaxStrength * AssetLoader.CounterSizeLarge.Width);
 						return;
 					}
 					StrengthBar = AssetLoader.CounterSizeLarge.Width;
@@ -1428,7 +1428,7 @@ namespace App
 					bonus += current.Value.Index * factor;
 				}
 			}
-			speed = UnitType.Brightness + bonus;
+			speed = UnitType.MaxSpeed + bonus;
 			if (Domain != RecruitMode.Land)
 			{
 				float rangeBonus = 0f;
@@ -1440,7 +1440,7 @@ namespace App
 						rangeBonus += current.Value.Index * rangeFactor;
 					}
 				}
-				range = (int)(UnitType.Opacity + rangeBonus);
+				range = (int)(UnitType.Range + rangeBonus);
 			}
 		}
 
@@ -1479,7 +1479,7 @@ namespace App
 			if (IsUnit)
 			{
 				// A single element's readiness is its reference width as a percent: 0.4 gives 40.
-				Readiness = UnitType.ReferenceWidth * 100f;
+				Readiness = UnitType.Softness * 100f;
 				return;
 			}
 
@@ -1503,10 +1503,10 @@ namespace App
 				StrengthBar += current.StrengthBar;
 				Organisation += current.Organisation;
 				OrganisationBar += current.OrganisationBar;
-				Readiness += current.UnitType.ReferenceWidth;
+				Readiness += current.UnitType.Softness;
 				// Element styles are OR'd together so the combined-arms check can test which kinds
 				// are present.
-				styles |= (int)current.UnitType.Style;
+				styles |= (int)current.UnitType.UnitGroup;
 				count++;
 			}
 
@@ -1819,7 +1819,7 @@ namespace App
 			foreach (Unit current in Cargo)
 			{
 				// Only groups already settled on the carrier count; a group whose rebase is still
-				// pending is left out, so FrameCount checks in CanTransferElement see settled
+				// pending is left out, so CarrierSize checks in CanTransferElement see settled
 				// cargo only.
 				if (current.rebaseMode == ReplaceMode.Keep)
 				{
@@ -1846,7 +1846,7 @@ namespace App
 			}
 			// Refund scales the element's cost by its strength share: strength 2 of 3 with cost 6
 			// returns 4 manpower.
-			refund += Strength / UnitType.ScaleX * UnitType.ScaleY;
+			refund += Strength / UnitType.MaxStrength * UnitType.ManpowerCost;
 			// Each element adds its refund to manpower once here; Disband sums the same amounts
 			// only as its return value.
 			Country.SetManpower(Country.GetManpower() + refund);
@@ -1885,7 +1885,7 @@ namespace App
 					Country.countryConfig.addEl(node);
 					// A CAG split off from a group on a carrier starts its new group on the same
 					// carrier, so the carrier's cargo list stays complete.
-					if (UnitType.HasOverlay && Superior.Carrier != null)
+					if (UnitType.IsCag && Superior.Carrier != null)
 					{
 						Superior.Carrier.LoadCargo(target);
 					}
@@ -2369,11 +2369,11 @@ namespace App
 			}
 			if (first.IsUnit && second.IsUnit)
 			{
-				if (first.UnitType.ReferenceHeight > second.UnitType.ReferenceHeight)
+				if (first.UnitType.Priority > second.UnitType.Priority)
 				{
 					return -1;
 				}
-				if (first.UnitType.ReferenceHeight < second.UnitType.ReferenceHeight)
+				if (first.UnitType.Priority < second.UnitType.Priority)
 				{
 					return 1;
 				}
@@ -3155,7 +3155,7 @@ namespace App
 				current.DrawBars(g, barX, y + 1);
 				x += IconSize.Width;
 				g.DrawString(current.name, SmallFont, BlackBrush, new Rectangle(x, y - 1, barX - x, SmallFont.Height));
-				if (showCargo && current.UnitType.IsAnimatedSequence)
+				if (showCargo && current.UnitType.IsCarrier)
 				{
 					int count = 0;
 					foreach (Unit cargo in current.Cargo)

@@ -43,55 +43,55 @@ namespace App.Units
 		internal RecruitMode Domain;
 
 
-		internal bool IsCustom;
+		internal bool IsSub;
 
 
-		internal bool HasOverlay;
+		internal bool IsCag;
 
 
-		internal bool IsRotated;
+		internal bool IsTransport;
 
 
-		internal bool IsTransparent;
+		internal bool IsCapital;
 
 
-		internal bool IsAnimatedSequence;
+		internal bool IsCarrier;
 
 
-		internal int FrameCount;
+		internal int CarrierSize;
 
 
-		internal float ScaleX = -1f;
+		internal float MaxStrength = -1f;
 
 
-		internal float ScaleY = -1f;
+		internal float ManpowerCost = -1f;
 
 
-		internal float ReferenceWidth = -1f;
+		internal float Softness = -1f;
 
 
-		internal float ReferenceHeight = -1f;
+		internal float Priority = -1f;
 
 
-		internal float Opacity = -1f;
+		internal float Range = -1f;
 
 
-		internal float Brightness = -1f;
+		internal float MaxSpeed = -1f;
 
 
-		internal UnitFlags Style;
+		internal UnitFlags UnitGroup;
 
 
 		private bool disposed;
 
 		internal UnitIcon(ref UnitStats stats)
 		{
-			// A Height of -1 means no image is loaded. CreateDefault sets that value, so default
+			// A Softness of -1 means no image is loaded. CreateDefault sets that value, so default
 			// icons keep Icon null.
-			if (stats.Height != -1f)
+			if (stats.Softness != -1f)
 			{
-				AppLog.Logger.Debug("Loading " + stats.Description);
-				this.Icon = AssetLoader.LoadBitmap(stats.Description);
+				AppLog.Logger.Debug("Loading " + stats.CounterFile);
+				this.Icon = AssetLoader.LoadBitmap(stats.CounterFile);
 				if (this.Icon != null)
 				{
 					Rectangle bounds = UnitIcon.GetOpaqueBounds(this.Icon);
@@ -103,7 +103,7 @@ namespace App.Units
 				}
 				else
 				{
-					AppLog.Logger.Warn(stats.Description + " not found - falling back to unknown.dds");
+					AppLog.Logger.Warn(stats.CounterFile + " not found - falling back to unknown.dds");
 					this.Icon = AssetLoader.LoadBitmap(AssetLoader.Folders.UnknownCounterImage);
 					if (this.Icon == null)
 					{
@@ -118,45 +118,45 @@ namespace App.Units
 					}
 				}
 			}
-			if (stats.Subtitle.Equals("land"))
+			if (stats.Type.Equals("land"))
 			{
 				this.Domain = RecruitMode.Land;
 			}
-			else if (stats.Subtitle.Equals("air"))
+			else if (stats.Type.Equals("air"))
 			{
 				this.Domain = RecruitMode.Air;
 			}
 			else
 			{
-				if (!stats.Subtitle.Equals("naval"))
+				if (!stats.Type.Equals("naval"))
 				{
 					// Any domain other than land, air or naval is rejected.
-					throw new InvalidOperationException("illegal domain: " + stats.Subtitle);
+					throw new InvalidOperationException("illegal domain: " + stats.Type);
 				}
 				this.Domain = RecruitMode.Naval;
 			}
-			this.Name = stats.Title;
-			this.SearchKey = stats.Notes.ToUpperInvariant();
+			this.Name = stats.Name;
+			this.SearchKey = stats.ShortName.ToUpperInvariant();
 			UnitIcon.MakeUniqueKey(ref this.SearchKey, out this.UniqueKey);
 			if (this.UniqueKey.Length > UnitIcon.MaxNameLength)
 			{
 				UnitIcon.MaxNameLength = this.UniqueKey.Length;
 			}
-			this.DisplayName = stats.Category;
-			this.IsCustom = stats.IsVisible;
-			this.HasOverlay = stats.IsHidden;
-			this.IsRotated = stats.IsEnabled;
-			this.IsTransparent = stats.IsLocked;
-			this.FrameCount = stats.Priority;
-			this.IsAnimatedSequence = (this.FrameCount > 0);
-			this.ScaleX = stats.Scale;
-			this.ScaleY = stats.Width;
-			// Height and width are cross-assigned, and Height is also the flag checked above.
-			this.ReferenceHeight = stats.OffsetX;
-			this.ReferenceWidth = stats.Height;
-			this.Brightness = stats.Weight;
-			this.Opacity = stats.OffsetY;
-			this.Style = stats.Flags;
+			this.DisplayName = stats.DisplayName;
+			this.IsSub = stats.IsSub;
+			this.IsCag = stats.IsCag;
+			this.IsTransport = stats.IsTransport;
+			this.IsCapital = stats.IsCapital;
+			this.CarrierSize = stats.CarrierSize;
+			this.IsCarrier = (this.CarrierSize > 0);
+			this.MaxStrength = stats.MaxStrength;
+			this.ManpowerCost = stats.ManpowerCost;
+			// Softness is also the flag checked above.
+			this.Priority = stats.Priority;
+			this.Softness = stats.Softness;
+			this.MaxSpeed = stats.MaxSpeed;
+			this.Range = stats.Range;
+			this.UnitGroup = stats.UnitGroup;
 		}
 
 		/// <summary>
@@ -248,20 +248,20 @@ namespace App.Units
 		{
 			return new UnitStats
 			{
-				Title = name,
-				Subtitle = "land",
-				Description = "",
-				Notes = name,
-				Category = name,
-				IsVisible = false,
-				IsHidden = false,
-				IsEnabled = false,
-				IsLocked = false,
-				Scale = -1f,
-				Width = -1f,
-				Height = -1f,
-				OffsetX = -1f,
-				Flags = UnitFlags.None
+				Name = name,
+				Type = "land",
+				CounterFile = "",
+				ShortName = name,
+				DisplayName = name,
+				IsSub = false,
+				IsCag = false,
+				IsTransport = false,
+				IsCapital = false,
+				MaxStrength = -1f,
+				ManpowerCost = -1f,
+				Softness = -1f,
+				Priority = -1f,
+				UnitGroup = UnitFlags.None
 			};
 		}
 	}

@@ -105,23 +105,23 @@ namespace App.Units
 
     internal struct UnitStats
     {
-        internal string Title;
-        internal string Subtitle;
-        internal string Description;
-        internal string Notes;
-        internal string Category;
-        internal bool IsVisible;
-        internal bool IsEnabled;
-        internal bool IsLocked;
-        internal bool IsHidden;
-        internal float Scale;
-        internal float Width;
-        internal float Height;
-        internal float OffsetX;
-        internal float OffsetY;
-        internal float Weight;
-        internal int Priority;
-        internal UnitFlags Flags;
+        internal string Name;
+        internal string Type;
+        internal string CounterFile;
+        internal string ShortName;
+        internal string DisplayName;
+        internal bool IsSub;
+        internal bool IsTransport;
+        internal bool IsCapital;
+        internal bool IsCag;
+        internal float MaxStrength;
+        internal float ManpowerCost;
+        internal float Softness;
+        internal float Priority;
+        internal float Range;
+        internal float MaxSpeed;
+        internal int CarrierSize;
+        internal UnitFlags UnitGroup;
     }
 
     public enum GridMode
