@@ -691,11 +691,11 @@ namespace App
 		private static void InitUnitGroups()
 		{
 			AssetLoader.UnitGroupByKey = new Dictionary<string, UnitFlags>();
-			AssetLoader.UnitGroupByKey["infantry_unit_type"] = UnitFlags.Deployed;
-			AssetLoader.UnitGroupByKey["artillery_unit_type"] = UnitFlags.Damaged;
-			AssetLoader.UnitGroupByKey["direct_fire_unit_type"] = UnitFlags.Retreating;
-			AssetLoader.UnitGroupByKey["support_unit_type"] = UnitFlags.Supplied;
-			AssetLoader.UnitGroupByKey["armor_unit_type"] = UnitFlags.Reserved;
+			AssetLoader.UnitGroupByKey["infantry_unit_type"] = UnitFlags.Infantry;
+			AssetLoader.UnitGroupByKey["artillery_unit_type"] = UnitFlags.Artillery;
+			AssetLoader.UnitGroupByKey["direct_fire_unit_type"] = UnitFlags.DirectFire;
+			AssetLoader.UnitGroupByKey["support_unit_type"] = UnitFlags.Support;
+			AssetLoader.UnitGroupByKey["armor_unit_type"] = UnitFlags.Armor;
 		}
 		/// <summary>
 		/// Takes the upper-cased first letter of each underscore-separated part: "light_armor"

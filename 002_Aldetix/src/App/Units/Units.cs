@@ -63,16 +63,16 @@ namespace App.Units
     #endregion
 
     /// <summary>
-    /// Values are powers of two, so they can be combined. For example, Deployed | Supplied gives 9.
+    /// Values are powers of two, so they can be combined. For example, Infantry | Support gives 9.
     /// </summary>
     internal enum UnitFlags
     {
         None = 0,
-        Deployed = 1,
-        Damaged = 2,
-        Retreating = 4,
-        Supplied = 8,
-        Reserved = 16,
+        Infantry = 1,
+        Artillery = 2,
+        DirectFire = 4,
+        Support = 8,
+        Armor = 16,
     }
 
     public enum TerrainKind
