@@ -356,7 +356,7 @@ public class OrderOfBattleTests
             ConfigNode order = find("Fleet Air Group").Data.GetChild("rebase_to_carrier");
             Assert.Equal("220", order.GetChild("carrier_target").GetChild("id").Value);
             // Read back, the group is still on its way to the carrier.
-            Assert.Equal(ReplaceMode.SwapAlt, find("Fleet Air Group").RebaseMode);
+            Assert.Equal(ReplaceMode.ToCarrier, find("Fleet Air Group").RebaseMode);
         }
         finally
         {

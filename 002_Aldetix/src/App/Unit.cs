@@ -857,7 +857,7 @@ namespace App
 				}
 				if (IsOnCarrier())
 				{
-					if (rebaseMode == ReplaceMode.Swap)
+					if (rebaseMode == ReplaceMode.ToProvince)
 					{
 						return rebaseProvince;
 					}
@@ -1014,16 +1014,16 @@ namespace App
 			if (rebase != null)
 			{
 				rebaseProvince = int.Parse(rebase.GetChild("province").Value, CultureInfo.InvariantCulture);
-				// A rebase to a province sets Swap; a rebase to a carrier sets SwapAlt; otherwise
+				// A rebase to a province sets ToProvince; a rebase to a carrier sets ToCarrier; otherwise
 				// the field keeps its default.
-				rebaseMode = ReplaceMode.Swap;
+				rebaseMode = ReplaceMode.ToProvince;
 			}
 			else
 			{
 				rebase = Data.GetChild("rebase_to_carrier");
 				if (rebase != null)
 				{
-					rebaseMode = ReplaceMode.SwapAlt;
+					rebaseMode = ReplaceMode.ToCarrier;
 				}
 			}
 			if (rebase == null)
@@ -1821,7 +1821,7 @@ namespace App
 				// Only groups already settled on the carrier count; a group whose rebase is still
 				// pending is left out, so CarrierSize checks in CanTransferElement see settled
 				// cargo only.
-				if (current.rebaseMode == ReplaceMode.Keep)
+				if (current.rebaseMode == ReplaceMode.None)
 				{
 					// Capacity is counted in elements, not groups: two groups of 3 wings give a
 					// CargoCount of 6.
@@ -2022,7 +2022,7 @@ namespace App
 					if (province != baseProvince)
 					{
 						rebaseProvince = province;
-						rebaseMode = ReplaceMode.Swap;
+						rebaseMode = ReplaceMode.ToProvince;
 						Data.addEl(SaveTemplates.CreateRebaseAir(province, ScenarioDates.CurrentDate(), "1948.1.1.0"));
 						Data.addEl(new ConfigNode("start_date", "\"" + ScenarioDates.CurrentDate() + "\""));
 						string text = "";
@@ -2086,7 +2086,7 @@ namespace App
 						// While flying to the carrier, the group's target province follows the
 						// rebase target of the carrier's fleet.
 						rebaseProvince = carrier.Superior.rebaseProvince;
-						rebaseMode = ReplaceMode.SwapAlt;
+						rebaseMode = ReplaceMode.ToCarrier;
 					}
 					result.Owner = InternalState.Initial;
 				}
@@ -2129,9 +2129,9 @@ namespace App
 					}
 				}
 			}
-			// Keep marks "no rebase pending"; UpdateCargoCount counts only cargo in this mode, so
+			// None marks "no rebase pending"; UpdateCargoCount counts only cargo in this mode, so
 			// a unit still flying to a carrier does not take carrier space yet.
-			rebaseMode = ReplaceMode.Keep;
+			rebaseMode = ReplaceMode.None;
 			rebaseProvince = baseProvince;
 		}
 		#endregion
@@ -2870,12 +2870,12 @@ namespace App
 				{
 					carrierWidth -= (float)AssetLoader.SpecialIcon3.Width;
 				}
-				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
+				if (Carrier != null && rebaseMode != ReplaceMode.ToProvince)
 				{
 					carrierWidth -= (float)AssetLoader.SpecialIcon1.Width;
 				}
 				RectangleF layoutRectangle = new RectangleF((float)x, (float)y, carrierWidth, (float)SmallFont.Height);
-				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
+				if (Carrier != null && rebaseMode != ReplaceMode.ToProvince)
 				{
 					graphics.DrawString(Carrier.name, SmallFont, BlackBrush, layoutRectangle);
 				}
@@ -2993,7 +2993,7 @@ namespace App
 				{
 					right = (float)width;
 				}
-				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
+				if (Carrier != null && rebaseMode != ReplaceMode.ToProvince)
 				{
 					float carrierWidth = right - (float)(portraitRect.Right + 1);
 					RectangleF layoutRectangle = new RectangleF((float)(portraitRect.Right + 1), (float)y, carrierWidth, (float)SmallFont.Height);
@@ -3098,7 +3098,7 @@ namespace App
 			}
 			bool naval = false;
 			bool transported = false;
-			if (Carrier != null && rebaseMode != ReplaceMode.Swap)
+			if (Carrier != null && rebaseMode != ReplaceMode.ToProvince)
 			{
 				naval = Carrier.Domain == RecruitMode.Naval;
 				transported = true;
@@ -3160,7 +3160,7 @@ namespace App
 					int count = 0;
 					foreach (Unit cargo in current.Cargo)
 					{
-						if (cargo.rebaseMode != ReplaceMode.Swap)
+						if (cargo.rebaseMode != ReplaceMode.ToProvince)
 						{
 							foreach (Unit element in cargo.Units)
 							{

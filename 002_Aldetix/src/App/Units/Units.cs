@@ -98,9 +98,9 @@ namespace App.Units
 
     public enum ReplaceMode
     {
-        Keep = 0,
-        Swap = 1,
-        SwapAlt = 2,
+        None = 0,
+        ToProvince = 1,
+        ToCarrier = 2,
     }
 
     internal struct UnitStats
