@@ -109,7 +109,7 @@ private void SelectUnits(List<Unit> units, bool addToSelection){if (!addToSelect
 /// <summary>
 /// The ShowDetails check makes adding idempotent, so a unit is never entered in pendingUnits twice.
 /// </summary>
-private void AddToSelection(Unit unit){if (!unit.ShowDetails){unit.ShowDetails = true;unit.Commander = GridMode.NoSnap;pendingUnits.Add(unit);}
+private void AddToSelection(Unit unit){if (!unit.ShowDetails){unit.ShowDetails = true;unit.Commander = GridMode.Secondary;pendingUnits.Add(unit);}
 }
 /// <summary>
 /// Iterates over a copy because RemoveFromSelection may remove entries from the list being passed,

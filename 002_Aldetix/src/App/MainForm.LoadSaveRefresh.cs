@@ -601,11 +601,11 @@ namespace App {
 					lbLeaders.SelectedUnit = selectedUnits.Count > 0 ? selectedUnits[0] : null;
 				}
 				if (selectedUnits.Count > 0) {
-					// The first selected unit gets Snap and every other one NoSnap, so exactly one
-					// unit snaps.
-					selectedUnits[0].Commander = GridMode.Snap;
+					// The first selected unit gets Primary and every other one Secondary, so exactly one
+					// unit is the primary one.
+					selectedUnits[0].Commander = GridMode.Primary;
 					for (int i = 1; i < selectedUnits.Count; i++) {
-						selectedUnits[i].Commander = GridMode.NoSnap;
+						selectedUnits[i].Commander = GridMode.Secondary;
 					}
 				}
 				flags |= RefreshFlags.Buttons | RefreshFlags.TabTitles | RefreshFlags.InfoPanel | RefreshFlags.LeaderPanel | RefreshFlags.Overview | RefreshFlags.Status;

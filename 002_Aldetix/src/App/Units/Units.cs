@@ -126,8 +126,8 @@ namespace App.Units
 
     public enum GridMode
     {
-        Snap = 0,
-        NoSnap = 1,
+        Primary = 0,
+        Secondary = 1,
     }
 
     public enum SortOrder2
