@@ -934,9 +934,9 @@ namespace App
 								}
 								if (matchingUnit != null)
 								{
-									if (!matchingUnit.Countries.ContainsKey(techNode.Code))
+									if (!matchingUnit.Technologies.ContainsKey(techNode.Code))
 									{
-										matchingUnit.Countries.Add(techNode.Code, technology);
+										matchingUnit.Technologies.Add(techNode.Code, technology);
 									}
 									ConfigNode rangeNode = entry.GetChild("range");
 									if (rangeNode != null && !AssetLoader.TechRanges.ContainsKey(techNode.Code))
@@ -1009,10 +1009,10 @@ namespace App
 							// name.
 							string countryTag = Path.GetFileName(file).Substring(0, 3);
 							List<LabelGroup> models;
-							if (!unit.Relations.TryGetValue(countryTag, out models))
+							if (!unit.ModelsByCountry.TryGetValue(countryTag, out models))
 							{
 								models = new List<LabelGroup>();
-								unit.Relations.Add(countryTag, models);
+								unit.ModelsByCountry.Add(countryTag, models);
 							}
 							// Pads the list with empty groups so modelIndex is valid even when
 							// models are numbered with gaps or out of order.
@@ -1173,7 +1173,7 @@ namespace App
 			List<ConfigNode> entries = new List<ConfigNode>();
 			// Throws if key is not a loaded unit.
 			UnitIcon unit = AssetLoader.Units[AssetLoader.UnitIndexByKey[key]];
-			foreach (KeyValuePair<string, MapLabel> technology in unit.Countries)
+			foreach (KeyValuePair<string, MapLabel> technology in unit.Technologies)
 			{
 				ConfigNode node = new ConfigNode(technology.Key);
 				// Each entry carries the current level plus a fixed " 0.000" second value.

@@ -57,7 +57,7 @@ namespace App
 			{
 				return false;
 			}
-			foreach (KeyValuePair<string, MapLabel> current in UnitType.Countries)
+			foreach (KeyValuePair<string, MapLabel> current in UnitType.Technologies)
 			{
 				MapLabel own;
 				if (techLevels.TryGetValue(current.Key, out own) && own.Index < current.Value.Index)
@@ -78,7 +78,7 @@ namespace App
 			{
 				return;
 			}
-			foreach (KeyValuePair<string, MapLabel> current in UnitType.Countries)
+			foreach (KeyValuePair<string, MapLabel> current in UnitType.Technologies)
 			{
 				ConfigNode node = Data.GetChild(current.Key);
 				MapLabel own;

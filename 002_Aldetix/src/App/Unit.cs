@@ -1282,7 +1282,7 @@ namespace App
 			{
 				techLevels = new Dictionary<string, MapLabel>();
 				techLevelCount = 0;
-				foreach (KeyValuePair<string, MapLabel> current in UnitType.Countries)
+				foreach (KeyValuePair<string, MapLabel> current in UnitType.Technologies)
 				{
 					ConfigNode node = Data.GetChild(current.Key);
 					if (node != null)
@@ -2208,7 +2208,7 @@ namespace App
 		private void CalculateRank()
 		{
 			List<LabelGroup> groups;
-			if (UnitType.Relations.TryGetValue(Country.CountryTag, out groups))
+			if (UnitType.ModelsByCountry.TryGetValue(Country.CountryTag, out groups))
 			{
 				int best = 0;
 				for (int i = 0; i < groups.Count; i++)
@@ -2552,7 +2552,7 @@ namespace App
 		{
 			Size size = CardSizes[0];
 			int height;
-			int rows = ShowDebug ? UnitType.Countries.Count : techLevelCount;
+			int rows = ShowDebug ? UnitType.Technologies.Count : techLevelCount;
 			if (ShowTechLevels)
 			{
 				// The detail card grows by one text line per shown tech level plus a heading line.

@@ -19,10 +19,10 @@ namespace App.Units
 		/// </summary>
 		internal static int MaxNameLength;
 
-		internal Dictionary<string, MapLabel> Countries = new Dictionary<string, MapLabel>();
+		internal Dictionary<string, MapLabel> Technologies = new Dictionary<string, MapLabel>();
 
 
-		internal Dictionary<string, List<LabelGroup>> Relations = new Dictionary<string, List<LabelGroup>>();
+		internal Dictionary<string, List<LabelGroup>> ModelsByCountry = new Dictionary<string, List<LabelGroup>>();
 
 
 		internal Bitmap Icon;
