@@ -317,20 +317,20 @@ namespace App
 		}
 		static Bitmap[] CreateMarkerSet(Pen pen, int maxCount, int width, int height, int spacing, bool vertical, bool centered)
 		{
-			// Fixed layout read by index elsewhere: 0-5 are Auto with 1-6 glyphs, 6-7 AutoAlt with
-			// 1-2, 8-9 Manual with 1-2. Keep maxCount at least 6 or the Auto markers need more
+			// Fixed layout read by index elsewhere: 0-5 are Land with 1-6 glyphs, 6-7 Air with
+			// 1-2, 8-9 Naval with 1-2. Keep maxCount at least 6 or the Land markers need more
 			// room than the bitmap has.
 			Bitmap[] markers = new Bitmap[10];
-			markers[0] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[1] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[2] = AssetLoader.CreateMarker(3, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[3] = AssetLoader.CreateMarker(4, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[4] = AssetLoader.CreateMarker(5, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[5] = AssetLoader.CreateMarker(6, maxCount, width, height, spacing, pen, RecruitMode.Auto, vertical, centered);
-			markers[6] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.AutoAlt, vertical, centered);
-			markers[7] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.AutoAlt, vertical, centered);
-			markers[8] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Manual, vertical, centered);
-			markers[9] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Manual, vertical, centered);
+			markers[0] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[1] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[2] = AssetLoader.CreateMarker(3, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[3] = AssetLoader.CreateMarker(4, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[4] = AssetLoader.CreateMarker(5, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[5] = AssetLoader.CreateMarker(6, maxCount, width, height, spacing, pen, RecruitMode.Land, vertical, centered);
+			markers[6] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Air, vertical, centered);
+			markers[7] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Air, vertical, centered);
+			markers[8] = AssetLoader.CreateMarker(1, maxCount, width, height, spacing, pen, RecruitMode.Naval, vertical, centered);
+			markers[9] = AssetLoader.CreateMarker(2, maxCount, width, height, spacing, pen, RecruitMode.Naval, vertical, centered);
 			return markers;
 		}
 		/// <summary>
@@ -380,7 +380,7 @@ namespace App
 				{
 					switch (mode)
 					{
-						case RecruitMode.AutoAlt:
+						case RecruitMode.Air:
 						{
 							Single centerX = (float)(offsetX + width / 2);
 							Single centerY = (float)(offsetY + height / 2);
@@ -388,7 +388,7 @@ namespace App
 							graphics.DrawLine(pen, centerX + (float)(i * stepX), (float)(offsetY + i * stepY), centerX + (float)(i * stepX), (float)(offsetY + i * stepY + height));
 							break;
 						}
-						case RecruitMode.Manual:
+						case RecruitMode.Naval:
 						{
 							// Two horizontal bars straddle the vertical middle: the upper one sits
 							// a full pen width above it, the lower one pixel below, leaving a
@@ -582,35 +582,35 @@ namespace App
 					{
 						ConfigNode unitNode = enumerator.Current;
 						UnitStats stats = default(UnitStats);
-						stats.Subtitle = unitNode.GetChild("type").Value;
+						stats.Type = unitNode.GetChild("type").Value;
 						ConfigNode entry = unitNode.GetChild("is_sub");
-						stats.IsVisible = (entry != null && entry.Value.Equals("yes"));
+						stats.IsSub = (entry != null && entry.Value.Equals("yes"));
 						entry = unitNode.GetChild("unit_group");
 						// Group names not in UnitGroupByKey fall back to the default flags.
-						stats.Flags = ((entry != null && AssetLoader.UnitGroupByKey.ContainsKey(entry.Value)) ? AssetLoader.UnitGroupByKey[entry.Value] : default(UnitFlags));
+						stats.UnitGroup = ((entry != null && AssetLoader.UnitGroupByKey.ContainsKey(entry.Value)) ? AssetLoader.UnitGroupByKey[entry.Value] : default(UnitFlags));
 						entry = unitNode.GetChild("is_cag");
-						stats.IsHidden = (entry != null && entry.Value.Equals("yes"));
+						stats.IsCag = (entry != null && entry.Value.Equals("yes"));
 						entry = unitNode.GetChild("transport");
-						stats.IsEnabled = (entry != null && entry.Value.Equals("yes"));
+						stats.IsTransport = (entry != null && entry.Value.Equals("yes"));
 						entry = unitNode.GetChild("capital");
-						stats.IsLocked = (entry != null && entry.Value.Equals("yes"));
+						stats.IsCapital = (entry != null && entry.Value.Equals("yes"));
 						entry = unitNode.GetChild("carrier_size");
-						stats.Priority = ((entry == null) ? 0 : int.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.CarrierSize = ((entry == null) ? 0 : int.Parse(entry.Value, CultureInfo.InvariantCulture));
 						// max_strength and maximum_speed have no fallback; a unit entry without
 						// them throws and aborts loading.
-						stats.Scale = float.Parse(unitNode.GetChild("max_strength").Value, CultureInfo.InvariantCulture);
-						stats.Weight = float.Parse(unitNode.GetChild("maximum_speed").Value, CultureInfo.InvariantCulture);
+						stats.MaxStrength = float.Parse(unitNode.GetChild("max_strength").Value, CultureInfo.InvariantCulture);
+						stats.MaxSpeed = float.Parse(unitNode.GetChild("maximum_speed").Value, CultureInfo.InvariantCulture);
 						entry = unitNode.GetChild("range");
-						stats.OffsetY = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.Range = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
 						entry = unitNode.GetChild("build_cost_manpower");
-						stats.Width = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.ManpowerCost = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
 						entry = unitNode.GetChild("priority");
-						stats.OffsetX = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.Priority = ((entry == null) ? 0f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
 						entry = unitNode.GetChild("softness");
 						// softness defaults to 100 when absent.
-						stats.Height = ((entry == null) ? 100f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
-						stats.Title = unitNode.Code;
-						stats.Description = "";
+						stats.Softness = ((entry == null) ? 100f : float.Parse(entry.Value, CultureInfo.InvariantCulture));
+						stats.Name = unitNode.Code;
+						stats.CounterFile = "";
 						using (List<ConfigNode>.Enumerator spriteEnumerator = counterGfxRoot.setElements.GetEnumerator())
 						{
 							while (spriteEnumerator.MoveNext())
@@ -618,44 +618,44 @@ namespace App
 								ConfigNode sprite = spriteEnumerator.Current;
 								// Sprite names are quoted in the gfx files, so quotes are stripped
 								// before comparing with "GFX_small_counter_" + unit name.
-								bool matches = sprite.GetChild("name").Value.Replace("\"", "").Equals(spritePrefix + stats.Title);
+								bool matches = sprite.GetChild("name").Value.Replace("\"", "").Equals(spritePrefix + stats.Name);
 								if (matches)
 								{
-									stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, Path.GetFileName(sprite.GetChild("texturefile").Value.Replace("\"", ""))));
+									stats.CounterFile = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, Path.GetFileName(sprite.GetChild("texturefile").Value.Replace("\"", ""))));
 									break;
 								}
 							}
 						}
 						// No matching sprite leaves the path empty; unknown.dds is used instead.
-						bool missing = stats.Description.Length == 0;
+						bool missing = stats.CounterFile.Length == 0;
 						if (missing)
 						{
-							AppLog.Logger.Warn("No entry for " + stats.Title + " in CounterGfx files");
-							stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, "unknown.dds"));
+							AppLog.Logger.Warn("No entry for " + stats.Name + " in CounterGfx files");
+							stats.CounterFile = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, "unknown.dds"));
 						}
 						string[] localised;
-						AssetLoader.Localisation.TryGetValue(stats.Title + "_short", out localised);
+						AssetLoader.Localisation.TryGetValue(stats.Name + "_short", out localised);
 						if (localised == null)
 						{
-							AppLog.Logger.Warn("No shortname entry for " + stats.Title + " in localisation");
-							stats.Notes = AssetLoader.Abbreviate(stats.Title);
-							AppLog.Logger.Warn("Using " + stats.Notes + " as the shortened name");
+							AppLog.Logger.Warn("No shortname entry for " + stats.Name + " in localisation");
+							stats.ShortName = AssetLoader.Abbreviate(stats.Name);
+							AppLog.Logger.Warn("Using " + stats.ShortName + " as the shortened name");
 						}
 						else
 						{
 							// Index 1 is the first text column after the key in the localisation
 							// CSV.
-							stats.Notes = localised[1];
+							stats.ShortName = localised[1];
 						}
-						AssetLoader.Localisation.TryGetValue(stats.Title, out localised);
+						AssetLoader.Localisation.TryGetValue(stats.Name, out localised);
 						if (localised == null)
 						{
-							AppLog.Logger.Warn("No nice name entry for " + stats.Title + " in localisation");
-							stats.Category = stats.Title;
+							AppLog.Logger.Warn("No nice name entry for " + stats.Name + " in localisation");
+							stats.DisplayName = stats.Name;
 						}
 						else
 						{
-							stats.Category = localised[1];
+							stats.DisplayName = localised[1];
 						}
 						UnitIcon unit = new UnitIcon(ref stats);
 						string key = "";
@@ -691,11 +691,11 @@ namespace App
 		private static void InitUnitGroups()
 		{
 			AssetLoader.UnitGroupByKey = new Dictionary<string, UnitFlags>();
-			AssetLoader.UnitGroupByKey["infantry_unit_type"] = UnitFlags.Deployed;
-			AssetLoader.UnitGroupByKey["artillery_unit_type"] = UnitFlags.Damaged;
-			AssetLoader.UnitGroupByKey["direct_fire_unit_type"] = UnitFlags.Retreating;
-			AssetLoader.UnitGroupByKey["support_unit_type"] = UnitFlags.Supplied;
-			AssetLoader.UnitGroupByKey["armor_unit_type"] = UnitFlags.Reserved;
+			AssetLoader.UnitGroupByKey["infantry_unit_type"] = UnitFlags.Infantry;
+			AssetLoader.UnitGroupByKey["artillery_unit_type"] = UnitFlags.Artillery;
+			AssetLoader.UnitGroupByKey["direct_fire_unit_type"] = UnitFlags.DirectFire;
+			AssetLoader.UnitGroupByKey["support_unit_type"] = UnitFlags.Support;
+			AssetLoader.UnitGroupByKey["armor_unit_type"] = UnitFlags.Armor;
 		}
 		/// <summary>
 		/// Takes the upper-cased first letter of each underscore-separated part: "light_armor"
@@ -934,9 +934,9 @@ namespace App
 								}
 								if (matchingUnit != null)
 								{
-									if (!matchingUnit.Countries.ContainsKey(techNode.Code))
+									if (!matchingUnit.Technologies.ContainsKey(techNode.Code))
 									{
-										matchingUnit.Countries.Add(techNode.Code, technology);
+										matchingUnit.Technologies.Add(techNode.Code, technology);
 									}
 									ConfigNode rangeNode = entry.GetChild("range");
 									if (rangeNode != null && !AssetLoader.TechRanges.ContainsKey(techNode.Code))
@@ -1009,10 +1009,10 @@ namespace App
 							// name.
 							string countryTag = Path.GetFileName(file).Substring(0, 3);
 							List<LabelGroup> models;
-							if (!unit.Relations.TryGetValue(countryTag, out models))
+							if (!unit.ModelsByCountry.TryGetValue(countryTag, out models))
 							{
 								models = new List<LabelGroup>();
-								unit.Relations.Add(countryTag, models);
+								unit.ModelsByCountry.Add(countryTag, models);
 							}
 							// Pads the list with empty groups so modelIndex is valid even when
 							// models are numbered with gaps or out of order.
@@ -1173,7 +1173,7 @@ namespace App
 			List<ConfigNode> entries = new List<ConfigNode>();
 			// Throws if key is not a loaded unit.
 			UnitIcon unit = AssetLoader.Units[AssetLoader.UnitIndexByKey[key]];
-			foreach (KeyValuePair<string, MapLabel> technology in unit.Countries)
+			foreach (KeyValuePair<string, MapLabel> technology in unit.Technologies)
 			{
 				ConfigNode node = new ConfigNode(technology.Key);
 				// Each entry carries the current level plus a fixed " 0.000" second value.

@@ -109,7 +109,7 @@ private void SelectUnits(List<Unit> units, bool addToSelection){if (!addToSelect
 /// <summary>
 /// The ShowDetails check makes adding idempotent, so a unit is never entered in pendingUnits twice.
 /// </summary>
-private void AddToSelection(Unit unit){if (!unit.ShowDetails){unit.ShowDetails = true;unit.Commander = GridMode.NoSnap;pendingUnits.Add(unit);}
+private void AddToSelection(Unit unit){if (!unit.ShowDetails){unit.ShowDetails = true;unit.Commander = GridMode.Secondary;pendingUnits.Add(unit);}
 }
 /// <summary>
 /// Iterates over a copy because RemoveFromSelection may remove entries from the list being passed,
@@ -146,10 +146,10 @@ private void RebaseClick(object sender, EventArgs e){SetPickMode(MapViewFilter.R
 private void OnRightClickRebase(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){RebaseSelectedUnits();}
 }
 /// <summary>
-/// The offered rebase targets depend on whether the selection contains AutoAlt and Manual
+/// The offered rebase targets depend on whether the selection contains Air and Naval
 /// recruit-mode units. The chosen name is looked up again in the Provinces table to get its id.
 /// </summary>
-private void RebaseSelectedUnits(){using (DeployDialog dialog = new DeployDialog()){bool hasAuto = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.AutoAlt);bool hasManual = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.Manual);var targets = AssetLoader.MapBuilder.SelectIndex(hasAuto, hasManual);dialog.Initialize("Rebase to", new List<string>(targets.Keys), null);if (dialog.ShowDialog(this) == DialogResult.OK){int provinceId = AssetLoader.MapBuilder.allByLabel[dialog.GetSelectedItem()].ProvinceId;RebaseUnits(selectedUnits, provinceId);}}
+private void RebaseSelectedUnits(){using (DeployDialog dialog = new DeployDialog()){bool hasAuto = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.Air);bool hasManual = UnitQueries.HasRecruitMode(selectedUnits, RecruitMode.Naval);var targets = AssetLoader.MapBuilder.SelectIndex(hasAuto, hasManual);dialog.Initialize("Rebase to", new List<string>(targets.Keys), null);if (dialog.ShowDialog(this) == DialogResult.OK){int provinceId = AssetLoader.MapBuilder.allByLabel[dialog.GetSelectedItem()].ProvinceId;RebaseUnits(selectedUnits, provinceId);}}
 }
 private void OnRightClickCollapse(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){DeployUnits();}
 }
@@ -167,10 +167,10 @@ private void OnSecondCheckboxChanged(object sender, EventArgs e){if (gridRadio.C
 private void HandleTabActivated(object sender, MapSelectionEventArgs e){handleRefresh(RefreshFlags.TabTitles);
 }
 /// <summary>
-/// Rank changes apply to every leader passed in, one step up or down. EffectsAlt navigates only to
+/// Rank changes apply to every leader passed in, one step up or down. GoToUnit navigates only to
 /// the first leader's assigned unit.
 /// </summary>
-private void HandleLeaderAction(object sender, LeaderActionArgs e){var leaders = country.FindLeaders(e.GetLeaderIds());LayerKind action = e.GetAction();switch (action){case LayerKind.Base:AssignLeaders(selectedUnits, leaders, true);break;case LayerKind.Overlay:RemoveLeaders(Leader.CollectUnits(leaders), true);break;case LayerKind.OverlayAlt:foreach (Leader leader in leaders){SetLeaderRank(leader, leader.Rank + 1);}break;case LayerKind.Effects:foreach (Leader leader in leaders){SetLeaderRank(leader, leader.Rank - 1);}break;case LayerKind.EffectsAlt:if (leaders.Count > 0){adjustView(leaders[0].AssignedUnit, OrderKind.Center, true);}break;default:throw new UnknownValueException("Unhandled LeaderActionType: " + e.GetAction());}
+private void HandleLeaderAction(object sender, LeaderActionArgs e){var leaders = country.FindLeaders(e.GetLeaderIds());LayerKind action = e.GetAction();switch (action){case LayerKind.Assign:AssignLeaders(selectedUnits, leaders, true);break;case LayerKind.Remove:RemoveLeaders(Leader.CollectUnits(leaders), true);break;case LayerKind.Promote:foreach (Leader leader in leaders){SetLeaderRank(leader, leader.Rank + 1);}break;case LayerKind.Demote:foreach (Leader leader in leaders){SetLeaderRank(leader, leader.Rank - 1);}break;case LayerKind.GoToUnit:if (leaders.Count > 0){adjustView(leaders[0].AssignedUnit, OrderKind.Center, true);}break;default:throw new UnknownValueException("Unhandled LeaderActionType: " + e.GetAction());}
 }
 private void OnRightClickToggleDisplay(object sender, MouseEventArgs e){if (e.Button == MouseButtons.Right){ensureInitialized();expressionExplorer.SelectMatches((ModifierKeys & Keys.Control) == Keys.Control);}
 }

@@ -243,7 +243,7 @@ namespace App
 			bool isLower = formationType > type;
 			// A theatre has no limit; other HQs accept at most five land elements unless the
 			// setting is Relaxed.
-			bool hasRoom = formationType == FormationType.theatre || AppSettings.Settings.HQSubordinateLimits == RuleEnforcement.Relaxed || CountElements(RecruitMode.Auto) < 5;
+			bool hasRoom = formationType == FormationType.theatre || AppSettings.Settings.HQSubordinateLimits == RuleEnforcement.Relaxed || CountElements(RecruitMode.Land) < 5;
 
 			if (isHqLevel && isLower)
 			{
@@ -282,7 +282,7 @@ namespace App
 		{
 			foreach (Unit current in Units)
 			{
-				if (current.UnitType.IsAnimatedSequence && current.Cargo.Count > 0)
+				if (current.UnitType.IsCarrier && current.Cargo.Count > 0)
 				{
 					return true;
 				}
@@ -345,19 +345,19 @@ namespace App
 			{
 				result.Label = "No room left in target";
 			}
-			else if (target != null && target.IsOnCarrier() && !UnitType.HasOverlay)
+			else if (target != null && target.IsOnCarrier() && !UnitType.IsCag)
 			{
 				result.Label = "Only CAGs can be transferred to carriers";
 			}
-			else if (target != null && target.IsOnCarrier() && Superior.Carrier != target.Carrier && target.Carrier.UnitType.FrameCount == target.Carrier.CargoCount)
+			else if (target != null && target.IsOnCarrier() && Superior.Carrier != target.Carrier && target.Carrier.UnitType.CarrierSize == target.Carrier.CargoCount)
 			{
 				result.Label = "No room left on target carrier";
 			}
-			else if (!UnitType.HasOverlay && Superior.Carrier != null)
+			else if (!UnitType.IsCag && Superior.Carrier != null)
 			{
 				result.Label = "Element is embarked";
 			}
-			else if (!UnitType.HasOverlay && target != null && target.Carrier != null)
+			else if (!UnitType.IsCag && target != null && target.Carrier != null)
 			{
 				result.Label = "Target unit is embarked";
 			}
@@ -373,7 +373,7 @@ namespace App
 			{
 				result.Label = "Element or target are affected by an attack delay";
 			}
-			else if (UnitType.IsRotated && Superior.Cargo.Count > 0)
+			else if (UnitType.IsTransport && Superior.Cargo.Count > 0)
 			{
 				result.Label = "Transport cannot be removed from fleets/airgroups that hold cargo";
 			}
@@ -402,16 +402,16 @@ namespace App
 
 			if (unit != null)
 			{
-				bool isLandHq = GetDomain() == RecruitMode.Auto && (int)formationType > 1;
+				bool isLandHq = GetDomain() == RecruitMode.Land && (int)formationType > 1;
 				// Air or naval formations can attach to any land HQ; land formations need a
 				// strictly lower type number.
-				bool isHigher = unit.GetDomain() != RecruitMode.Auto || formationType > unit.formationType;
+				bool isHigher = unit.GetDomain() != RecruitMode.Land || formationType > unit.formationType;
 				// The five-element limit applies only in the strict setting, never to a theatre,
 				// and only when a land unit is being attached.
 				bool isFull = AppSettings.Settings.HQSubordinateLimits == RuleEnforcement.Strict &&
 					formationType != FormationType.theatre &&
-					CountElements(RecruitMode.Auto) >= 5 &&
-					unit.GetDomain() == RecruitMode.Auto;
+					CountElements(RecruitMode.Land) >= 5 &&
+					unit.GetDomain() == RecruitMode.Land;
 				bool isSame = this == unit;
 				bool isAttached = this == unit.Superior;
 				if (isSame)
@@ -458,7 +458,7 @@ namespace App
 			}
 			foreach (Unit current in Units)
 			{
-				if (!current.UnitType.HasOverlay)
+				if (!current.UnitType.IsCag)
 				{
 					return false;
 				}
@@ -468,7 +468,7 @@ namespace App
 
 		internal bool IsOnCarrier()
 		{
-			return (formationType == FormationType.air && Carrier != null) || (Superior != null && Superior.formationType == FormationType.ship && Superior.UnitType.IsAnimatedSequence);
+			return (formationType == FormationType.air && Carrier != null) || (Superior != null && Superior.formationType == FormationType.ship && Superior.UnitType.IsCarrier);
 		}
 
 		internal int CountElements(RecruitMode domain)
@@ -509,15 +509,15 @@ namespace App
 		{
 			if (formationType == FormationType.air || formationType == FormationType.wing)
 			{
-				return RecruitMode.AutoAlt;
+				return RecruitMode.Air;
 			}
 
 			if (formationType == FormationType.navy || formationType == FormationType.ship)
 			{
-				return RecruitMode.Manual;
+				return RecruitMode.Naval;
 			}
 
-			return RecruitMode.Auto;
+			return RecruitMode.Land;
 		}
 
 		public bool IsSingleDivision()
@@ -556,12 +556,12 @@ namespace App
 
 		internal int GetRequiredRank()
 		{
-			if (Domain == RecruitMode.Auto)
+			if (Domain == RecruitMode.Land)
 			{
 				return AssetLoader.FormationLevelCounts[(int)formationType];
 			}
 
-			if (Domain == RecruitMode.AutoAlt)
+			if (Domain == RecruitMode.Air)
 			{
 				return AirRank(Units.Count);
 			}
@@ -615,15 +615,15 @@ namespace App
 
 			Province province = map.provincesById[provinceId];
 
-			bool isLand = Domain == RecruitMode.Auto;
+			bool isLand = Domain == RecruitMode.Land;
 			// The connection check runs only while RequireCapitalConnection is on; otherwise every province
 			// counts as connected.
-			bool connected = !RequireCapitalConnection || map.FindRoute(Country.ActingCapital, provinceId, RecruitMode.Auto, Country.CountryTag).Count > 0;
+			bool connected = !RequireCapitalConnection || map.FindRoute(Country.ActingCapital, provinceId, RecruitMode.Land, Country.CountryTag).Count > 0;
 			bool controlled = province.Controller.Equals(Country.CountryTag);
 			bool landOk = !isLand || (!province.IsSea && connected);
-			bool isAir = Domain == RecruitMode.AutoAlt;
+			bool isAir = Domain == RecruitMode.Air;
 			bool airOk = !isAir || province.HasAirBase;
-			bool isNaval = Domain == RecruitMode.Manual;
+			bool isNaval = Domain == RecruitMode.Naval;
 			bool navalOk = !isNaval || province.HasNavalBase;
 
 			// Messages come in priority order: control first, then land rules, then air base, then
@@ -657,9 +657,9 @@ namespace App
 		internal static float GetHqCost()
 		{
 			UnitIcon hq = AssetLoader.Units[AssetLoader.UnitIndexByKey[InternalSettings.Settings.TypeStrHQ]];
-			// HQ cost as half a full HQ regiment: with ScaleX 3 and ScaleY 6 the cost is 0.5 / 3 *
+			// HQ cost as half a full HQ regiment: with MaxStrength 3 and ManpowerCost 6 the cost is 0.5 / 3 *
 			// 6 = 1.
-			return (float)(0.5 / hq.ScaleX) * hq.ScaleY;
+			return (float)(0.5 / hq.MaxStrength) * hq.ManpowerCost;
 		}
 
 		internal static bool CanCreateHq(Country country, Unit superior, FormationType type)
@@ -808,7 +808,7 @@ namespace App
 					Data.addEl(node);
 				}
 				node.Value = location.ToString(CultureInfo.InvariantCulture);
-				if (Domain == RecruitMode.Auto)
+				if (Domain == RecruitMode.Land)
 				{
 					baseProvince = location;
 				}
@@ -821,7 +821,7 @@ namespace App
 			get { return baseProvince; }
 			set
 			{
-				if (Domain != RecruitMode.Auto)
+				if (Domain != RecruitMode.Land)
 				{
 					ConfigNode node = Data.GetChild("base");
 					if (node == null)
@@ -843,11 +843,11 @@ namespace App
 				// Land units show where they stand; fleets show the rebase target when that
 				// display is on; air groups on a carrier follow the carrier's fleet unless they
 				// are mid-rebase.
-				if (Domain == RecruitMode.Auto)
+				if (Domain == RecruitMode.Land)
 				{
 					return location;
 				}
-				if (Domain == RecruitMode.Manual)
+				if (Domain == RecruitMode.Naval)
 				{
 					if (showRebaseTargets)
 					{
@@ -857,7 +857,7 @@ namespace App
 				}
 				if (IsOnCarrier())
 				{
-					if (rebaseMode == ReplaceMode.Swap)
+					if (rebaseMode == ReplaceMode.ToProvince)
 					{
 						return rebaseProvince;
 					}
@@ -994,7 +994,7 @@ namespace App
 			// Base and rebase province default to the current location; rebaseProvince then equals
 			// baseProvince when no rebase is pending.
 			baseProvince = location;
-			if (Domain == RecruitMode.Auto)
+			if (Domain == RecruitMode.Land)
 			{
 				baseProvince = location;
 			}
@@ -1014,16 +1014,16 @@ namespace App
 			if (rebase != null)
 			{
 				rebaseProvince = int.Parse(rebase.GetChild("province").Value, CultureInfo.InvariantCulture);
-				// A rebase to a province sets Swap; a rebase to a carrier sets SwapAlt; otherwise
+				// A rebase to a province sets ToProvince; a rebase to a carrier sets ToCarrier; otherwise
 				// the field keeps its default.
-				rebaseMode = ReplaceMode.Swap;
+				rebaseMode = ReplaceMode.ToProvince;
 			}
 			else
 			{
 				rebase = Data.GetChild("rebase_to_carrier");
 				if (rebase != null)
 				{
-					rebaseMode = ReplaceMode.SwapAlt;
+					rebaseMode = ReplaceMode.ToCarrier;
 				}
 			}
 			if (rebase == null)
@@ -1124,9 +1124,9 @@ namespace App
 					// Bar is the share of full strength times the large counter width; if full
 					// strength is 3, width 30 and strength 1.5, the bar is 15. Values above full
 					// fill the bar.
-					if (Strength <= UnitType.ScaleX)
+					if (Strength <= UnitType.MaxStrength)
 					{
-						StrengthBar = (int)Math.Round(Strength / UnitType.ScaleX * AssetLoader.CounterSizeLarge.Width);
+						StrengthBar = (int)Math.Round(Strength / UnitType.MaxStrength * AssetLoader.CounterSizeLarge.Width);
 						return;
 					}
 					StrengthBar = AssetLoader.CounterSizeLarge.Width;
@@ -1282,7 +1282,7 @@ namespace App
 			{
 				techLevels = new Dictionary<string, MapLabel>();
 				techLevelCount = 0;
-				foreach (KeyValuePair<string, MapLabel> current in UnitType.Countries)
+				foreach (KeyValuePair<string, MapLabel> current in UnitType.Technologies)
 				{
 					ConfigNode node = Data.GetChild(current.Key);
 					if (node != null)
@@ -1428,8 +1428,8 @@ namespace App
 					bonus += current.Value.Index * factor;
 				}
 			}
-			speed = UnitType.Brightness + bonus;
-			if (Domain != RecruitMode.Auto)
+			speed = UnitType.MaxSpeed + bonus;
+			if (Domain != RecruitMode.Land)
 			{
 				float rangeBonus = 0f;
 				int rangeFactor;
@@ -1440,7 +1440,7 @@ namespace App
 						rangeBonus += current.Value.Index * rangeFactor;
 					}
 				}
-				range = (int)(UnitType.Opacity + rangeBonus);
+				range = (int)(UnitType.Range + rangeBonus);
 			}
 		}
 
@@ -1479,7 +1479,7 @@ namespace App
 			if (IsUnit)
 			{
 				// A single element's readiness is its reference width as a percent: 0.4 gives 40.
-				Readiness = UnitType.ReferenceWidth * 100f;
+				Readiness = UnitType.Softness * 100f;
 				return;
 			}
 
@@ -1503,10 +1503,10 @@ namespace App
 				StrengthBar += current.StrengthBar;
 				Organisation += current.Organisation;
 				OrganisationBar += current.OrganisationBar;
-				Readiness += current.UnitType.ReferenceWidth;
+				Readiness += current.UnitType.Softness;
 				// Element styles are OR'd together so the combined-arms check can test which kinds
 				// are present.
-				styles |= (int)current.UnitType.Style;
+				styles |= (int)current.UnitType.UnitGroup;
 				count++;
 			}
 
@@ -1695,13 +1695,13 @@ namespace App
 					// theatres before this one is removed from it. A theatre has no superior, so it
 					// and its subtree are left without a theatre.
 					TerritoryRegistry.Initialize(UnitQueries.FilterByType(Country.GetUnitPool(), FormationType.theatre));
-					TerritoryRegistry.UnregisterCountry(this);
+					TerritoryRegistry.UnregisterTheatre(this);
 					SetTheatre(null);
 				}
 				Formation = level;
 				if (current != FormationType.theatre && level == FormationType.theatre)
 				{
-					TerritoryRegistry.RegisterCountry(this);
+					TerritoryRegistry.RegisterTheatre(this);
 					UpdateTheatre();
 					UpdateBackColor();
 				}
@@ -1819,9 +1819,9 @@ namespace App
 			foreach (Unit current in Cargo)
 			{
 				// Only groups already settled on the carrier count; a group whose rebase is still
-				// pending is left out, so FrameCount checks in CanTransferElement see settled
+				// pending is left out, so CarrierSize checks in CanTransferElement see settled
 				// cargo only.
-				if (current.rebaseMode == ReplaceMode.Keep)
+				if (current.rebaseMode == ReplaceMode.None)
 				{
 					// Capacity is counted in elements, not groups: two groups of 3 wings give a
 					// CargoCount of 6.
@@ -1846,7 +1846,7 @@ namespace App
 			}
 			// Refund scales the element's cost by its strength share: strength 2 of 3 with cost 6
 			// returns 4 manpower.
-			refund += Strength / UnitType.ScaleX * UnitType.ScaleY;
+			refund += Strength / UnitType.MaxStrength * UnitType.ManpowerCost;
 			// Each element adds its refund to manpower once here; Disband sums the same amounts
 			// only as its return value.
 			Country.SetManpower(Country.GetManpower() + refund);
@@ -1868,11 +1868,11 @@ namespace App
 				ConfigNode node;
 				if (target == null)
 				{
-					if (Domain == RecruitMode.Auto)
+					if (Domain == RecruitMode.Land)
 					{
 						node = SaveTemplates.CreateFormation(FormationType.division, "", Superior.location.ToString(CultureInfo.InvariantCulture));
 					}
-					else if (Domain == RecruitMode.AutoAlt)
+					else if (Domain == RecruitMode.Air)
 					{
 						node = SaveTemplates.CreateAirGroup(Superior.rebaseProvince.ToString());
 					}
@@ -1885,7 +1885,7 @@ namespace App
 					Country.countryConfig.addEl(node);
 					// A CAG split off from a group on a carrier starts its new group on the same
 					// carrier, so the carrier's cargo list stays complete.
-					if (UnitType.HasOverlay && Superior.Carrier != null)
+					if (UnitType.IsCag && Superior.Carrier != null)
 					{
 						Superior.Carrier.LoadCargo(target);
 					}
@@ -1946,7 +1946,7 @@ namespace App
 				country.SetManpower(country.GetManpower() - cost);
 				if (type == FormationType.theatre)
 				{
-					TerritoryRegistry.RegisterCountry(hq);
+					TerritoryRegistry.RegisterTheatre(hq);
 				}
 				return hq;
 			}
@@ -1992,15 +1992,15 @@ namespace App
 		{
 			TaggedReference result = new TaggedReference();
 			result.Owner = InternalState.Loading;
-			if (Domain == RecruitMode.Auto)
+			if (Domain == RecruitMode.Land)
 			{
 				result.Label = "Land units cannot be rebased";
 			}
-			else if (Domain == RecruitMode.AutoAlt && !map.provincesById[province].HasAirBase)
+			else if (Domain == RecruitMode.Air && !map.provincesById[province].HasAirBase)
 			{
 				result.Label = "No air base at target location";
 			}
-			else if (Domain == RecruitMode.Manual && !map.provincesById[province].HasNavalBase)
+			else if (Domain == RecruitMode.Naval && !map.provincesById[province].HasNavalBase)
 			{
 				result.Label = "No naval base at target location";
 			}
@@ -2022,7 +2022,7 @@ namespace App
 					if (province != baseProvince)
 					{
 						rebaseProvince = province;
-						rebaseMode = ReplaceMode.Swap;
+						rebaseMode = ReplaceMode.ToProvince;
 						Data.addEl(SaveTemplates.CreateRebaseAir(province, ScenarioDates.CurrentDate(), "1948.1.1.0"));
 						Data.addEl(new ConfigNode("start_date", "\"" + ScenarioDates.CurrentDate() + "\""));
 						string text = "";
@@ -2086,7 +2086,7 @@ namespace App
 						// While flying to the carrier, the group's target province follows the
 						// rebase target of the carrier's fleet.
 						rebaseProvince = carrier.Superior.rebaseProvince;
-						rebaseMode = ReplaceMode.SwapAlt;
+						rebaseMode = ReplaceMode.ToCarrier;
 					}
 					result.Owner = InternalState.Initial;
 				}
@@ -2129,9 +2129,9 @@ namespace App
 					}
 				}
 			}
-			// Keep marks "no rebase pending"; UpdateCargoCount counts only cargo in this mode, so
+			// None marks "no rebase pending"; UpdateCargoCount counts only cargo in this mode, so
 			// a unit still flying to a carrier does not take carrier space yet.
-			rebaseMode = ReplaceMode.Keep;
+			rebaseMode = ReplaceMode.None;
 			rebaseProvince = baseProvince;
 		}
 		#endregion
@@ -2208,7 +2208,7 @@ namespace App
 		private void CalculateRank()
 		{
 			List<LabelGroup> groups;
-			if (UnitType.Relations.TryGetValue(Country.CountryTag, out groups))
+			if (UnitType.ModelsByCountry.TryGetValue(Country.CountryTag, out groups))
 			{
 				int best = 0;
 				for (int i = 0; i < groups.Count; i++)
@@ -2369,11 +2369,11 @@ namespace App
 			}
 			if (first.IsUnit && second.IsUnit)
 			{
-				if (first.UnitType.ReferenceHeight > second.UnitType.ReferenceHeight)
+				if (first.UnitType.Priority > second.UnitType.Priority)
 				{
 					return -1;
 				}
-				if (first.UnitType.ReferenceHeight < second.UnitType.ReferenceHeight)
+				if (first.UnitType.Priority < second.UnitType.Priority)
 				{
 					return 1;
 				}
@@ -2552,7 +2552,7 @@ namespace App
 		{
 			Size size = CardSizes[0];
 			int height;
-			int rows = ShowDebug ? UnitType.Countries.Count : techLevelCount;
+			int rows = ShowDebug ? UnitType.Technologies.Count : techLevelCount;
 			if (ShowTechLevels)
 			{
 				// The detail card grows by one text line per shown tech level plus a heading line.
@@ -2573,7 +2573,7 @@ namespace App
 				graphics.DrawString(text, SmallFont, Brushes.Black, 2f, (float)y);
 				int x = size.Width - AssetLoader.CounterSizeLarge.Width - 4;
 				DrawBars(graphics, x, y + 1);
-				if (Domain == RecruitMode.Auto)
+				if (Domain == RecruitMode.Land)
 				{
 					text = Readiness.ToString();
 					textSize = graphics.MeasureString(text, SmallFont);
@@ -2744,7 +2744,7 @@ namespace App
 				}
 				case DisplayMode2.Attack:
 					DrawBar(g, x + AssetLoader.CarrierIcon.Width + 1, y, AssetLoader.CounterSizeSmall, speedBar, Brushes.Orange, Brushes.LightGray);
-					if (Domain == RecruitMode.Auto)
+					if (Domain == RecruitMode.Land)
 					{
 						g.DrawString("N / A", TinyFont, Brushes.Black, (float)(x + AssetLoader.CarrierIcon.Width), (float)(y + AssetLoader.CounterSizeSmall.Height - 1));
 					}
@@ -2870,12 +2870,12 @@ namespace App
 				{
 					carrierWidth -= (float)AssetLoader.SpecialIcon3.Width;
 				}
-				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
+				if (Carrier != null && rebaseMode != ReplaceMode.ToProvince)
 				{
 					carrierWidth -= (float)AssetLoader.SpecialIcon1.Width;
 				}
 				RectangleF layoutRectangle = new RectangleF((float)x, (float)y, carrierWidth, (float)SmallFont.Height);
-				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
+				if (Carrier != null && rebaseMode != ReplaceMode.ToProvince)
 				{
 					graphics.DrawString(Carrier.name, SmallFont, BlackBrush, layoutRectangle);
 				}
@@ -2970,7 +2970,7 @@ namespace App
 				DrawBars(graphics, x, y + 1);
 				x = DrawStatusIcons(graphics, x, y);
 				float right;
-				if (Domain == RecruitMode.Auto)
+				if (Domain == RecruitMode.Land)
 				{
 					string value = String.Format("{0:0.##}", Readiness);
 					SizeF valueSize = graphics.MeasureString(value, SmallFont);
@@ -2993,7 +2993,7 @@ namespace App
 				{
 					right = (float)width;
 				}
-				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
+				if (Carrier != null && rebaseMode != ReplaceMode.ToProvince)
 				{
 					float carrierWidth = right - (float)(portraitRect.Right + 1);
 					RectangleF layoutRectangle = new RectangleF((float)(portraitRect.Right + 1), (float)y, carrierWidth, (float)SmallFont.Height);
@@ -3022,7 +3022,7 @@ namespace App
 			{
 				Size size = cards[(int)format].Size;
 				Point[] points;
-				if (Domain == RecruitMode.Auto)
+				if (Domain == RecruitMode.Land)
 				{
 					points = new Point[]
 					{
@@ -3098,14 +3098,14 @@ namespace App
 			}
 			bool naval = false;
 			bool transported = false;
-			if (Carrier != null && rebaseMode != ReplaceMode.Swap)
+			if (Carrier != null && rebaseMode != ReplaceMode.ToProvince)
 			{
-				naval = Carrier.Domain == RecruitMode.Manual;
+				naval = Carrier.Domain == RecruitMode.Naval;
 				transported = true;
 			}
 			else if (Cargo.Count > 0)
 			{
-				naval = Domain == RecruitMode.Manual;
+				naval = Domain == RecruitMode.Naval;
 				transported = true;
 			}
 			if (transported)
@@ -3155,12 +3155,12 @@ namespace App
 				current.DrawBars(g, barX, y + 1);
 				x += IconSize.Width;
 				g.DrawString(current.name, SmallFont, BlackBrush, new Rectangle(x, y - 1, barX - x, SmallFont.Height));
-				if (showCargo && current.UnitType.IsAnimatedSequence)
+				if (showCargo && current.UnitType.IsCarrier)
 				{
 					int count = 0;
 					foreach (Unit cargo in current.Cargo)
 					{
-						if (cargo.rebaseMode != ReplaceMode.Swap)
+						if (cargo.rebaseMode != ReplaceMode.ToProvince)
 						{
 							foreach (Unit element in cargo.Units)
 							{
@@ -3343,7 +3343,7 @@ namespace App
 
 			switch (kind)
 			{
-				case SortOrder2.AscendingAlt:
+				case SortOrder2.OutOfRange:
 					excess = (int)Distance - commandRanges[(int)Superior.formationType];
 					if (excess == 0)
 					{
@@ -3351,13 +3351,13 @@ namespace App
 					}
 					text = Superior.name + " is out of range by approx. " + excess + " km.";
 					break;
-				case SortOrder2.Descending:
+				case SortOrder2.AiControlled:
 					text = "Unit is under AI control.";
 					break;
-				case SortOrder2.DescendingAlt:
+				case SortOrder2.Tagged:
 					text = "Unit is tagged.";
 					break;
-				case SortOrder2.Custom:
+				case SortOrder2.CombinedArms:
 					if (AssetLoader.ModSelector.UseDocumentsMode)
 					{
 						text = "Combined arms bonus: " + CombinedArmsBonus + "%";

@@ -44,7 +44,7 @@ namespace App.Units
             formation.Slots[slot] = this;
         }
 
-        internal TerrainKind GetZone()
+        internal TerrainKind GetTerrain()
         {
             return this.terrain;
         }
@@ -56,8 +56,8 @@ namespace App.Units
         /// </summary>
         public void Draw(Graphics graphics, Rectangle area)
         {
-            int left = ((this.AbsoluteX() - area.Left) * 1);
-            int top = ((this.AbsoluteY() - area.Top) * 1);
+            int left = this.AbsoluteX() - area.Left;
+            int top = this.AbsoluteY() - area.Top;
 
             // The bitmap depends on the terrain kind, and Width() and Height() read their width
             // and height from the same bitmap, so changing the terrain also changes the marker's
@@ -66,23 +66,23 @@ namespace App.Units
             DrawIcon(graphics, bitmap, left, top);
             if (IsVisible())
             {
-                bool HasMotherShip = Formation.IsHq() && Formation.Elements.Count > 0;
+                bool showCountLabel = Formation.IsHq() && Formation.Elements.Count > 0;
                 // The link upward is drawn only when a superior exists and that superior is not a
                 // theatre.
-                bool HasFormationTypeGreaterThanTheatre = ((Formation.Superior != null) && (!Formation.Superior.Formation.Equals(FormationType.theatre)));
-                bool ShowFormationCount = (Formation.Formation == FormationType.armygroup && Unit.ArmyGroupHqsLeft);
+                bool showParentLink = ((Formation.Superior != null) && (!Formation.Superior.Formation.Equals(FormationType.theatre)));
+                bool showChildBracket = (Formation.Formation == FormationType.armygroup && Unit.ArmyGroupHqsLeft);
 
-                if (HasMotherShip)
+                if (showCountLabel)
                 {
                     DrawCountLabel(graphics, left, top, ref area);
                 }
 
-                if (HasFormationTypeGreaterThanTheatre)
+                if (showParentLink)
                 {
                     DrawParentLink(graphics, left, top);
                 }
 
-                if (ShowFormationCount)
+                if (showChildBracket)
                 {
                     DrawChildBracket(graphics, left, top, ref area);
                 }
@@ -315,7 +315,7 @@ namespace App.Units
         }
 
         /// <summary>
-        /// True when the marker's rectangle overlaps the map view's rectangle H().
+        /// True when the marker's rectangle overlaps the map view's GetViewport() rectangle.
         /// </summary>
         public bool IsInView()
         {
@@ -470,7 +470,7 @@ namespace App.Units
         }
 
         /// <summary>
-        /// Returns the unit whose grid cell is under the point, the p() object when the point is on
+        /// Returns the unit whose grid cell is under the point, the AssignedLeader when the point is on
         /// the card, or the formation itself. The grid cell is row * columns-per-row + column.
         /// </summary>
         public object GetValue(int pointX, int pointY)
@@ -524,13 +524,13 @@ namespace App.Units
         }
 
         /// <summary>
-        /// Splits the icon into four 8x8 corner buttons. Ascending means no button was hit;
+        /// Splits the icon into four 8x8 corner buttons. None means no button was hit;
         /// PlainsAlt has no buttons.
         /// </summary>
         public SortOrder2 GetHitArea(int pointX, int pointY)
         {
 
-            SortOrder2 none = SortOrder2.Ascending;
+            SortOrder2 area = SortOrder2.None;
 
             if (this.terrain != TerrainKind.PlainsAlt)
             {
@@ -540,52 +540,46 @@ namespace App.Units
                 {
                     if (y < 8)
                     {
-                        bool flag = !this.Formation.InRange;
-                        if (flag)
+                        if (!this.Formation.InRange)
                         {
-                            none = SortOrder2.AscendingAlt;
+                            area = SortOrder2.OutOfRange;
                         }
                     }
                     else
                     {
-                        bool flag = y > (this.Height() - 8);
-                        if (flag)
+                        if (y > (this.Height() - 8))
                         {
                             // The bottom-left button's condition depends on the mod selector: a
                             // positive combined arms bonus, or readiness of at least 33.
-                            bool flag2 = (AssetLoader.ModSelector.UseDocumentsMode && this.Formation.CombinedArmsBonus > 0) || (!AssetLoader.ModSelector.UseDocumentsMode && this.Formation.Readiness >= 33f);
-                            if (flag2)
+                            if ((AssetLoader.ModSelector.UseDocumentsMode && this.Formation.CombinedArmsBonus > 0) || (!AssetLoader.ModSelector.UseDocumentsMode && this.Formation.Readiness >= 33f))
                             {
-                                none = SortOrder2.Custom;
+                                area = SortOrder2.CombinedArms;
                             }
                         }
                     }
                 }
                 else
                 {
-                    bool flag = x > (this.Width() - 8);
-                    if (flag)
+                    if (x > (this.Width() - 8))
                     {
                         if (y < 8)
                         {
-                            bool flag3 = this.Formation.PlanActive;
-                            if (flag3)
+                            if (this.Formation.PlanActive)
                             {
-                                none = SortOrder2.Descending;
+                                area = SortOrder2.AiControlled;
                             }
                         }
                         else
                         {
-                            bool flag4 = (y > (this.Height() - 8)) && this.Formation.Marked;
-                            if (flag4)
+                            if ((y > (this.Height() - 8)) && this.Formation.Marked)
                             {
-                                none = SortOrder2.DescendingAlt;
+                                area = SortOrder2.Tagged;
                             }
                         }
                     }
                 }
             }
-            return none;
+            return area;
         }
 
         public object GetValueAt(int pointX, int pointY)

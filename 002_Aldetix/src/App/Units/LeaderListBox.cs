@@ -408,8 +408,8 @@ namespace App.Units
             this.rankFilters.Clear();
             // Every filter button is sized from the first trait icon, plus 2 px each way for the
             // button border.
-            System.Drawing.Bitmap _Interface1 = AssetLoader.LeaderIcons[0];
-            System.Drawing.Size _Size = new System.Drawing.Size(_Interface1.Width + 2, _Interface1.Height + 2);
+            System.Drawing.Bitmap _FirstIcon = AssetLoader.LeaderIcons[0];
+            System.Drawing.Size _Size = new System.Drawing.Size(_FirstIcon.Width + 2, _FirstIcon.Height + 2);
             this.AddTraitFilters(_Size);
             this.AddRankFilters(_Size);
             this.AddStatusFilters(_Size);
@@ -429,9 +429,9 @@ namespace App.Units
             // Ranks run from 1 to 4. BranchIcons is zero-based, so rank n uses icon n - 1.
             for (int _Index = 1; _Index <= 4; _Index++)
             {
-                System.Windows.Forms.CheckBox _CheckBox2 = this.CreateFilterCheckBox(AssetLoader.BranchIcons[_Index - 1], size, "", "Rank " + _Index, _Index);
-                this.pnFilters.Controls.Add(_CheckBox2);
-                this.rankFilters.Add(_CheckBox2);
+                System.Windows.Forms.CheckBox _CheckBox = this.CreateFilterCheckBox(AssetLoader.BranchIcons[_Index - 1], size, "", "Rank " + _Index, _Index);
+                this.pnFilters.Controls.Add(_CheckBox);
+                this.rankFilters.Add(_CheckBox);
             }
         }
 
@@ -444,9 +444,9 @@ namespace App.Units
             {
                 if (Leader.AllTraitIds.Contains(_Index))
                 {
-                    System.Windows.Forms.CheckBox _CheckBox2 = this.CreateFilterCheckBox(_Image, size, "", AssetLoader.TraitNames[_Index], _Index);
-                    this.pnFilters.Controls.Add(_CheckBox2);
-                    this.traitFilters.Add(_CheckBox2);
+                    System.Windows.Forms.CheckBox _CheckBox = this.CreateFilterCheckBox(_Image, size, "", AssetLoader.TraitNames[_Index], _Index);
+                    this.pnFilters.Controls.Add(_CheckBox);
+                    this.traitFilters.Add(_CheckBox);
                 }
                 _Index++;
             }
@@ -511,12 +511,12 @@ namespace App.Units
             }
             // Set once the first checked rank has opened the parenthesis. Later ranks are joined
             // with OR, so any checked rank can match, and the closing parenthesis is added below.
-            bool _BooleanVariable = false;
+            bool _RankGroupOpen = false;
             foreach (System.Windows.Forms.CheckBox _CheckBox in rankFilters)
             {
                 if (_CheckBox.Checked)
                 {
-                    if (!_BooleanVariable)
+                    if (!_RankGroupOpen)
                     {
                         _GridSqlFilterString += " AND (";
                         _GridSqlFilterString += _CheckBox.Text.Equals("x") ? "NOT " : "";
@@ -524,7 +524,7 @@ namespace App.Units
                         // TraitLabels. Single quotes are doubled so the label stays a valid string
                         // literal inside the filter.
                         _GridSqlFilterString += "Rank = '" + AssetLoader.TraitLabels[(int)_CheckBox.Tag].Replace("'", "''") + "'";
-                        _BooleanVariable = true;
+                        _RankGroupOpen = true;
                     }
                     else
                     {
@@ -533,7 +533,7 @@ namespace App.Units
                     }
                 }
             }
-            if (_BooleanVariable)
+            if (_RankGroupOpen)
             {
                 _GridSqlFilterString += ")";
             }
@@ -548,8 +548,8 @@ namespace App.Units
             leadersBinding.Filter = _GridSqlFilterString;
             // Rank colouring and assignment text can change once the visible rows change, so both
             // columns are repainted.
-            dgLeaders.InvalidateColumn(dgLeaders.Columns[RankColumn].Index);
-            dgLeaders.InvalidateColumn(dgLeaders.Columns[AssignmentColumn].Index);
+            dgLeaders.InvalidateColumn(RankColumn);
+            dgLeaders.InvalidateColumn(AssignmentColumn);
         }
 
         internal void RefreshUnitLeaders()
@@ -683,38 +683,36 @@ namespace App.Units
                 // The hidden Id column is the only leader key passed to listeners.
                 _LeaderIdStringList.Add((string)_DataGridViewRow.Cells[IdColumn].Value);
             }
-            LeaderActionArgs _LeaderActionArgs = new LeaderActionArgs(kind, _LeaderIdStringList);
-            this.OnSelectionChanged(_LeaderActionArgs);
+            this.OnSelectionChanged(new LeaderActionArgs(kind, _LeaderIdStringList));
         }
 
         private void RaiseAction(LayerKind kind, System.Collections.Generic.List<string> leaderIds)
         {
-            LeaderActionArgs args = new LeaderActionArgs(kind, leaderIds);
-            this.OnSelectionChanged(args);
+            this.OnSelectionChanged(new LeaderActionArgs(kind, leaderIds));
         }
 
         /// <summary>
-        /// Buttons and grid clicks share these action kinds: Base assigns, Overlay removes,
-        /// OverlayAlt promotes, Effects demotes, and EffectsAlt goes to the leader's unit.
+        /// Buttons and grid clicks share these action kinds: Assign assigns, Remove removes,
+        /// Promote promotes, Demote demotes, and GoToUnit goes to the leader's unit.
         /// </summary>
         private void BtnAssign_Click(object sender, System.EventArgs e)
         {
-            this.RaiseAction(LayerKind.Base);
+            this.RaiseAction(LayerKind.Assign);
         }
 
         private void BtnRemove_Click(object sender, System.EventArgs e)
         {
-            this.RaiseAction(LayerKind.Overlay);
+            this.RaiseAction(LayerKind.Remove);
         }
 
         private void BtnPromote_Click(object sender, System.EventArgs e)
         {
-            this.RaiseAction(LayerKind.OverlayAlt);
+            this.RaiseAction(LayerKind.Promote);
         }
 
         private void BtnDemote_Click(object sender, System.EventArgs e)
         {
-            this.RaiseAction(LayerKind.Effects);
+            this.RaiseAction(LayerKind.Demote);
         }
 
         private void dgLeaders_CellDoubleClick(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
@@ -723,7 +721,7 @@ namespace App.Units
             // already raises its own action.
             if (e.RowIndex != -1 && e.ColumnIndex != AssignmentColumn)
             {
-                this.RaiseAction(LayerKind.Base);
+                this.RaiseAction(LayerKind.Assign);
             }
         }
 
@@ -743,8 +741,8 @@ namespace App.Units
                     // The rank cell is compared by the length of its text with the unit's required
                     // rank. A cell whose text is 3 characters long turns green when
                     // GetRequiredRank returns 3.
-                    int _NumberOfReqTraits = selectedUnit.GetRequiredRank();
-                    if (((string)e.Value).Length == _NumberOfReqTraits)
+                    int _RequiredRank = selectedUnit.GetRequiredRank();
+                    if (((string)e.Value).Length == _RequiredRank)
                     {
                         e.CellStyle.BackColor = System.Drawing.Color.LightGreen;
                     }
@@ -782,28 +780,28 @@ namespace App.Units
                         {
                             if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
                             {
-                                this.RaiseAction(LayerKind.Overlay);
+                                this.RaiseAction(LayerKind.Remove);
                             }
                             else
                             {
-                                this.RaiseAction(LayerKind.Overlay, _LeaderIdStringList);
+                                this.RaiseAction(LayerKind.Remove, _LeaderIdStringList);
                             }
                         }
                         else if (selectedUnit != null)
                         {
                             if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
                             {
-                                this.RaiseAction(LayerKind.Base);
+                                this.RaiseAction(LayerKind.Assign);
                             }
                             else
                             {
-                                this.RaiseAction(LayerKind.Base, _LeaderIdStringList);
+                                this.RaiseAction(LayerKind.Assign, _LeaderIdStringList);
                             }
                         }
                     }
                     else
                     {
-                        this.RaiseAction(LayerKind.EffectsAlt, _LeaderIdStringList);
+                        this.RaiseAction(LayerKind.GoToUnit, _LeaderIdStringList);
                     }
                 }
                 else if (e.ColumnIndex == RankColumn && e.Button == System.Windows.Forms.MouseButtons.Right)
@@ -813,11 +811,11 @@ namespace App.Units
                     // hover text in dgLeaders_CellMouseMove uses the same split.
                     if (e.X < dgLeaders.Columns[e.ColumnIndex].Width / 2)
                     {
-                        RaiseAction(LayerKind.Effects, _LeaderIdStringList);
+                        RaiseAction(LayerKind.Demote, _LeaderIdStringList);
                     }
                     else
                     {
-                        RaiseAction(LayerKind.OverlayAlt, _LeaderIdStringList);
+                        RaiseAction(LayerKind.Promote, _LeaderIdStringList);
                     }
                 }
             }
@@ -889,10 +887,10 @@ namespace App.Units
                 }
                 if (e.ColumnIndex == AssignmentColumn)
                 {
-                    string _ToolTipText2 = this.dgLeaders.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
-                    if (_ToolTipText2.Length > 0)
+                    string _Assignment = this.dgLeaders.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                    if (_Assignment.Length > 0)
                     {
-                        _ToolTipText = "Left-click to go to " + _ToolTipText2 + ", right-click to recall " + _LeaderName;
+                        _ToolTipText = "Left-click to go to " + _Assignment + ", right-click to recall " + _LeaderName;
                         // The Ctrl hint appears only when more than one row is selected, because
                         // Ctrl acts on the whole selection.
                         if (dgLeaders.SelectedRows.Count > 1)
@@ -926,18 +924,18 @@ namespace App.Units
                     // Splitting ";3;7;" gives empty first and last parts. These are skipped, and
                     // each remaining id indexes TraitNames.
                     string[] _TraitIdStringList = dgLeaders.Rows[e.RowIndex].Cells[TraitsStrColumn].Value.ToString().Split(';');
-                    bool _BooleanVariable = true;
+                    bool _FirstTrait = true;
                     foreach (string _TraitIdString in _TraitIdStringList)
                     {
                         if (_TraitIdString.Length > 0)
                         {
                             // Adds a blank line between earlier hint text and the first trait
                             // name, so the trait list stands apart from the hint.
-                            if (_BooleanVariable && _ToolTipText.Length > 0)
+                            if (_FirstTrait && _ToolTipText.Length > 0)
                             {
                                 _ToolTipText += "\n";
                             }
-                            _BooleanVariable = false;
+                            _FirstTrait = false;
                             _ToolTipText += (_ToolTipText.Length > 0 ? "\n" : "") + AssetLoader.TraitNames[int.Parse(_TraitIdString, System.Globalization.CultureInfo.InvariantCulture)];
                         }
                     }
@@ -963,7 +961,7 @@ namespace App.Units
                 if (e.ColumnIndex == AssignmentColumn)
                 {
                     // The row is the selected unit's leader, whichever rows the list has selected.
-                    RaiseAction(LayerKind.EffectsAlt, new System.Collections.Generic.List<string> { selectedUnit.AssignedLeader.GetIdentifier() });
+                    RaiseAction(LayerKind.GoToUnit, new System.Collections.Generic.List<string> { selectedUnit.AssignedLeader.GetIdentifier() });
                 }
                 else
                 {

@@ -45,14 +45,14 @@ namespace App.Units
         internal DataRow AddRow(int unitType, UnitIcon icon)
         {
             System.Data.DataRow row = NewRow();
-            row["UnitType"] = (object)unitType;
-            row["Image"] = (object)icon.Icon;
-            row["Type"] = (object)icon.DisplayName;
-            row["Available"] = (object)0;
-            row["Needed"] = (object)0;
+            row["UnitType"] = unitType;
+            row["Image"] = icon.Icon;
+            row["Type"] = icon.DisplayName;
+            row["Available"] = 0;
+            row["Needed"] = 0;
             for (int index = 1; index <= columnCount; index++)
             {
-                row[C.ColumnNameFactory.ConvertNumberToAlphabetNumeral(index - 1)] = (object)false;
+                row[C.ColumnNameFactory.ConvertNumberToAlphabetNumeral(index - 1)] = false;
             }
             // The row only becomes part of the table here. Until then its values are set on a
             // detached row.
@@ -63,16 +63,16 @@ namespace App.Units
     #endregion
 
     /// <summary>
-    /// Values are powers of two, so they can be combined. For example, Deployed | Supplied gives 9.
+    /// Values are powers of two, so they can be combined. For example, Infantry | Support gives 9.
     /// </summary>
     internal enum UnitFlags
     {
         None = 0,
-        Deployed = 1,
-        Damaged = 2,
-        Retreating = 4,
-        Supplied = 8,
-        Reserved = 16,
+        Infantry = 1,
+        Artillery = 2,
+        DirectFire = 4,
+        Support = 8,
+        Armor = 16,
     }
 
     public enum TerrainKind
@@ -91,52 +91,52 @@ namespace App.Units
 
     public enum RecruitMode
     {
-        Auto = 0,
-        AutoAlt = 1,
-        Manual = 2,
+        Land = 0,
+        Air = 1,
+        Naval = 2,
     }
 
     public enum ReplaceMode
     {
-        Keep = 0,
-        Swap = 1,
-        SwapAlt = 2,
+        None = 0,
+        ToProvince = 1,
+        ToCarrier = 2,
     }
 
     internal struct UnitStats
     {
-        internal string Title;
-        internal string Subtitle;
-        internal string Description;
-        internal string Notes;
-        internal string Category;
-        internal bool IsVisible;
-        internal bool IsEnabled;
-        internal bool IsLocked;
-        internal bool IsHidden;
-        internal float Scale;
-        internal float Width;
-        internal float Height;
-        internal float OffsetX;
-        internal float OffsetY;
-        internal float Weight;
-        internal int Priority;
-        internal UnitFlags Flags;
+        internal string Name;
+        internal string Type;
+        internal string CounterFile;
+        internal string ShortName;
+        internal string DisplayName;
+        internal bool IsSub;
+        internal bool IsTransport;
+        internal bool IsCapital;
+        internal bool IsCag;
+        internal float MaxStrength;
+        internal float ManpowerCost;
+        internal float Softness;
+        internal float Priority;
+        internal float Range;
+        internal float MaxSpeed;
+        internal int CarrierSize;
+        internal UnitFlags UnitGroup;
     }
 
     public enum GridMode
     {
-        Snap = 0,
-        NoSnap = 1,
+        Primary = 0,
+        Secondary = 1,
     }
 
     public enum SortOrder2
     {
-        Ascending = 0,
-        AscendingAlt = 1,
-        Descending = 2,
-        DescendingAlt = 3,
-        Custom = 4,
+        None = 0,
+        OutOfRange = 1,
+        AiControlled = 2,
+        Tagged = 3,
+        CombinedArms = 4,
     }
 
     public enum ViewMode
@@ -147,10 +147,10 @@ namespace App.Units
 
     public enum LayerKind
     {
-        Base = 0,
-        Overlay = 1,
-        OverlayAlt = 2,
-        Effects = 3,
-        EffectsAlt = 4,
+        Assign = 0,
+        Remove = 1,
+        Promote = 2,
+        Demote = 3,
+        GoToUnit = 4,
     }
 }

@@ -10,9 +10,9 @@ namespace App.Units {
 		public StatusCallback Callback;
 		private readonly String url;
 
-		public UpdateChecker(String url, StatusCallback version_string_method) {
+		public UpdateChecker(String url, StatusCallback callback) {
 			this.url = url;
-			Callback = version_string_method;
+			Callback = callback;
 		}
 
 		/// <summary>
@@ -25,8 +25,7 @@ namespace App.Units {
 				using (System.Net.WebClient wc = new System.Net.WebClient()) {
 					// Disposing the reader also closes the stream returned by OpenRead.
 					using (System.IO.StreamReader sr = new System.IO.StreamReader(wc.OpenRead(url))) {
-						string read_string = sr.ReadToEnd();
-						Callback.Invoke(read_string);
+						Callback.Invoke(sr.ReadToEnd());
 					}
 				}
 			} catch (Exception exc) {
