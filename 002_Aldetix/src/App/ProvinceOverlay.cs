@@ -22,8 +22,8 @@ namespace App
             seaOutlinePen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
         }
 
-        internal ProvinceOverlay(MapViewContext zd, SymbolSheet geoMainGuiLayout)
-            : base(zd, geoMainGuiLayout)
+        internal ProvinceOverlay(MapViewContext context, SymbolSheet symbols)
+            : base(context, symbols)
         {
             // Frames are built at construction from all elements, so provinces without units get
             // no frame here.
@@ -39,19 +39,19 @@ namespace App
         /// </summary>
         private void InitProvinceFrames()
         {
-            UnitContainer cp;
+            UnitContainer frame;
 
-            foreach (Unit ir in context.AllElements)
+            foreach (Unit unit in context.AllElements)
             {
                 // The lookup runs once per unit, so two units in one province share a single frame
                 // and a single Add call.
-                if (!provinceFrames.TryGetValue(ir.CurrentProvince, out cp))
+                if (!provinceFrames.TryGetValue(unit.CurrentProvince, out frame))
                 {
                     // The new frame is registered in the dictionary inside this call, so the next
                     // unit with the same id finds it.
-                    cp = GeoAddProvinceFrame(ir.CurrentProvince);
+                    frame = GeoAddProvinceFrame(unit.CurrentProvince);
                 }
-                cp.AddUnit(ir);
+                frame.AddUnit(unit);
             }
         }
 
@@ -60,55 +60,55 @@ namespace App
         {
             // The rectangle is built with left/top/right/bottom values of 5, 23, 5, 7 and handed
             // to the grid layout.
-            UnitContainer cp = new UnitContainer(new GridLayout(System.Drawing.Rectangle.FromLTRB(5, 23, 5, 7)), 0);
+            UnitContainer frame = new UnitContainer(new GridLayout(System.Drawing.Rectangle.FromLTRB(5, 23, 5, 7)), 0);
 
-            Province iz;
+            Province province;
             // An unknown province id still yields a frame, drawn in fuchsia and logged, so its
             // units are not lost from view.
-            if (AssetLoader.MapBuilder.provincesById.TryGetValue(provinceId, out iz))
+            if (AssetLoader.MapBuilder.provincesById.TryGetValue(provinceId, out province))
             {
-                ((LayoutContainer)cp).SetLevel(iz.Position.X);
-                ((LayoutContainer)cp).SetMorale(iz.Position.Y);
+                ((LayoutContainer)frame).SetLevel(province.Position.X);
+                ((LayoutContainer)frame).SetMorale(province.Position.Y);
                 // The province position feeds level and morale above; the label shows the
                 // province's own label text.
-                cp.SetLabel(true, iz.Label, null, null);
-                ((LayoutContainer)cp).SetPayload(iz);
+                frame.SetLabel(true, province.Label, null, null);
+                ((LayoutContainer)frame).SetPayload(province);
 
                 // Icons are applied only after the payload is set, since the icon method reads the
                 // province from the payload.
-                ProvinceOverlay.ApplyProvinceColors(cp);
+                ProvinceOverlay.ApplyProvinceColors(frame);
 
-                if (iz.IsSea)
+                if (province.IsSea)
                 {
-                    cp.SetBorder(true, seaOutlinePen);
+                    frame.SetBorder(true, seaOutlinePen);
                 }
                 else
                 {
-                    System.Drawing.Color gd;
+                    System.Drawing.Color ownerColor;
                     // If the owner has no colour entry, TryGetValue leaves the default Color, so
                     // the border pen gets that empty colour.
-                    AssetLoader.CountryColors.TryGetValue(iz.Owner, out gd);
-                    cp.SetBorder(true, new System.Drawing.Pen(gd, 2F));
+                    AssetLoader.CountryColors.TryGetValue(province.Owner, out ownerColor);
+                    frame.SetBorder(true, new System.Drawing.Pen(ownerColor, 2F));
                 }
             }
             else
             {
                 // Fuchsia label and border mark a frame whose province id is missing from the map
                 // data.
-                cp.SetLabel(true, "[?e3]", System.Drawing.Brushes.Fuchsia, null);
-                cp.SetBorder(true, System.Drawing.Pens.Fuchsia);
+                frame.SetLabel(true, "[?e3]", System.Drawing.Brushes.Fuchsia, null);
+                frame.SetBorder(true, System.Drawing.Pens.Fuchsia);
 
                 AppLog.Logger.Warn("Province " + provinceId + " not found");
             }
 
-            root.AttachContainer(cp, true, false);
+            root.AttachContainer(frame, true, false);
 
             // Dictionary.Add throws on a duplicate id, so this must only run after the lookup has
             // failed for that id.
-            provinceFrames.Add(provinceId, cp);
-            this.containers.Add(cp);
+            provinceFrames.Add(provinceId, frame);
+            this.containers.Add(frame);
 
-            return cp;
+            return frame;
         }
 
         // adds the base or supply/fuel icons of the frame's province
@@ -192,9 +192,9 @@ namespace App
         {
             base.Refresh();
 
-            foreach (UnitContainer cp in provinceFrames.Values)
+            foreach (UnitContainer frame in provinceFrames.Values)
             {
-                cp.ClearChildren();
+                frame.ClearChildren();
             }
         }
     }
