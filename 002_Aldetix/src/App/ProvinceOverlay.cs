@@ -67,12 +67,12 @@ namespace App
             // units are not lost from view.
             if (AssetLoader.MapBuilder.provincesById.TryGetValue(provinceId, out province))
             {
-                ((LayoutContainer)frame).SetLevel(province.Position.X);
-                ((LayoutContainer)frame).SetMorale(province.Position.Y);
+                frame.SetLevel(province.Position.X);
+                frame.SetMorale(province.Position.Y);
                 // The province position feeds level and morale above; the label shows the
                 // province's own label text.
                 frame.SetLabel(true, province.Label, null, null);
-                ((LayoutContainer)frame).SetPayload(province);
+                frame.SetPayload(province);
 
                 // Icons are applied only after the payload is set, since the icon method reads the
                 // province from the payload.
@@ -129,12 +129,12 @@ namespace App
                 {
                     if (province.HasAirBase)
                     {
-                        ((LayoutContainer)frame).AddIcon(AssetLoader.SupplyIcon);
+                        frame.AddIcon(AssetLoader.SupplyIcon);
                     }
 
                     if (province.HasNavalBase)
                     {
-                        ((LayoutContainer)frame).AddIcon(AssetLoader.NoSupplyIcon);
+                        frame.AddIcon(AssetLoader.NoSupplyIcon);
                     }
                 }
                 else
@@ -144,28 +144,28 @@ namespace App
                     // the top band and 0.5 is in the middle band.
                     if (province.Fuel >= Aldetix.Hoi3.Art.AppSettings.Settings.ProvinceSupplyLevelThreshold)
                     {
-                        ((LayoutContainer)frame).AddIcon(AssetLoader.CombatIcon);
+                        frame.AddIcon(AssetLoader.CombatIcon);
                     }
                     else if (province.Fuel > 0F)
                     {
-                        ((LayoutContainer)frame).AddIcon(AssetLoader.MoveIcon);
+                        frame.AddIcon(AssetLoader.MoveIcon);
                     }
                     else
                     {
-                        ((LayoutContainer)frame).AddIcon(AssetLoader.DefenseIcon);
+                        frame.AddIcon(AssetLoader.DefenseIcon);
                     }
 
                     if (province.Supplies >= Aldetix.Hoi3.Art.AppSettings.Settings.ProvinceSupplyLevelThreshold)
                     {
-                        ((LayoutContainer)frame).AddIcon(AssetLoader.StrengthIcon);
+                        frame.AddIcon(AssetLoader.StrengthIcon);
                     }
                     else if (province.Supplies > 0F)
                     {
-                        ((LayoutContainer)frame).AddIcon(AssetLoader.ReserveIcon);
+                        frame.AddIcon(AssetLoader.ReserveIcon);
                     }
                     else
                     {
-                        ((LayoutContainer)frame).AddIcon(AssetLoader.TrainingIcon);
+                        frame.AddIcon(AssetLoader.TrainingIcon);
                     }
                 }
             }
@@ -177,9 +177,9 @@ namespace App
         /// </summary>
         protected override void Initialize()
         {
-            this.root = new UnitContainer((DisplaySizeProvider)context.MapPanel ?? new LayoutBase(), 0);
-            ((LayoutContainer)this.root).SetMorale(20);
-            ((LayoutContainer)this.root).SetLevel(20);
+            this.root = new UnitContainer(context.MapPanel ?? new LayoutBase(), 0);
+            this.root.SetMorale(20);
+            this.root.SetLevel(20);
             this.root.SetTerrain(context.PrimaryFilter);
             symbols.ArmySymbols.SetRoot(root);
         }
