@@ -618,8 +618,7 @@ namespace App
 								ConfigNode sprite = spriteEnumerator.Current;
 								// Sprite names are quoted in the gfx files, so quotes are stripped
 								// before comparing with "GFX_small_counter_" + unit name.
-								bool matches = sprite.GetChild("name").Value.Replace("\"", "").Equals(spritePrefix + stats.Title);
-								if (matches)
+								if (sprite.GetChild("name").Value.Replace("\"", "").Equals(spritePrefix + stats.Title))
 								{
 									stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, Path.GetFileName(sprite.GetChild("texturefile").Value.Replace("\"", ""))));
 									break;
@@ -627,8 +626,7 @@ namespace App
 							}
 						}
 						// No matching sprite leaves the path empty; unknown.dds is used instead.
-						bool missing = stats.Description.Length == 0;
-						if (missing)
+						if (stats.Description.Length == 0)
 						{
 							AppLog.Logger.Warn("No entry for " + stats.Title + " in CounterGfx files");
 							stats.Description = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, "unknown.dds"));
@@ -708,10 +706,9 @@ namespace App
 				'_'
 			});
 			string abbreviation = "";
-			string[] words = parts;
-			for (int i = 0; i < words.Length; i++)
+			for (int i = 0; i < parts.Length; i++)
 			{
-				string word = words[i];
+				string word = parts[i];
 				abbreviation += word[0].ToString().ToUpper(CultureInfo.InvariantCulture);
 			}
 			if (abbreviation.Length == 0)
@@ -754,10 +751,9 @@ namespace App
 						{
 							' '
 						});
-						string[] parts = values;
-						for (int i = 0; i < parts.Length; i++)
+						for (int i = 0; i < values.Length; i++)
 						{
-							string part = parts[i];
+							string part = values[i];
 							if (part.Length > 0)
 							{
 								components.Add(int.Parse(part, CultureInfo.InvariantCulture));
@@ -1027,8 +1023,7 @@ namespace App
 								if (!requirement.Value.Equals("0") && AssetLoader.Technologies.ContainsKey(requirement.Code))
 								{
 									int level = 0;
-									bool parsed = int.TryParse(requirement.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out level);
-									if (parsed)
+									if (int.TryParse(requirement.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out level))
 									{
 										models[modelIndex].Labels.Add(new MapLabel(requirement.Code, level, ""));
 									}
@@ -1138,8 +1133,7 @@ namespace App
 		public static Bitmap LoadBitmap(string path)
 		{
 			Bitmap bitmap = DevIL.DevIL.LoadBitmap(path);
-			bool failed = bitmap == null;
-			if (failed)
+			if (bitmap == null)
 			{
 				AppLog.Logger.Warn("" + "Loading image failed: " + path);
 			}

@@ -162,8 +162,7 @@ namespace App
 
 		private void RaiseStateChanged ()
 		{
-			EventArgs e = new EventArgs ();
-			this.OnStateChanged (e);
+			this.OnStateChanged (new EventArgs ());
 		}
 	}
 }
