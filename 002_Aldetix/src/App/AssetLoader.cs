@@ -292,7 +292,7 @@ namespace App
 			{
 				if (source == null)
 				{
-					AppLog.Logger.Warn("" + path + " not found - using error image");
+					AppLog.Logger.Warn(path + " not found - using error image");
 					graphics.Clear(Color.Red);
 				}
 				else
@@ -382,10 +382,10 @@ namespace App
 					{
 						case RecruitMode.AutoAlt:
 						{
-							Single centerX = (float)(offsetX + width / 2);
-							Single centerY = (float)(offsetY + height / 2);
-							graphics.DrawLine(pen, (float)(offsetX + i * stepX), centerY + (float)(i * stepY), (float)(offsetX + i * stepX + width), centerY + (float)(i * stepY));
-							graphics.DrawLine(pen, centerX + (float)(i * stepX), (float)(offsetY + i * stepY), centerX + (float)(i * stepX), (float)(offsetY + i * stepY + height));
+							float centerX = offsetX + width / 2;
+							float centerY = offsetY + height / 2;
+							graphics.DrawLine(pen, offsetX + i * stepX, centerY + i * stepY, offsetX + i * stepX + width, centerY + i * stepY);
+							graphics.DrawLine(pen, centerX + i * stepX, offsetY + i * stepY, centerX + i * stepX, offsetY + i * stepY + height);
 							break;
 						}
 						case RecruitMode.Manual:
@@ -393,10 +393,10 @@ namespace App
 							// Two horizontal bars straddle the vertical middle: the upper one sits
 							// a full pen width above it, the lower one pixel below, leaving a
 							// visible gap between them.
-							Single upperY = (float)(offsetY + height / 2 - pen.Width);
-							Single lowerY = (float)(offsetY + height / 2 + 1);
-							graphics.DrawLine(pen, (float)(offsetX + i * stepX), upperY + (float)(i * stepY), (float)(offsetX + i * stepX + width - 1), upperY + (float)(i * stepY));
-							graphics.DrawLine(pen, (float)(offsetX + i * stepX), lowerY + (float)(i * stepY), (float)(offsetX + i * stepX + width - 1), lowerY + (float)(i * stepY));
+							float upperY = offsetY + height / 2 - pen.Width;
+							float lowerY = offsetY + height / 2 + 1;
+							graphics.DrawLine(pen, offsetX + i * stepX, upperY + i * stepY, offsetX + i * stepX + width - 1, upperY + i * stepY);
+							graphics.DrawLine(pen, offsetX + i * stepX, lowerY + i * stepY, offsetX + i * stepX + width - 1, lowerY + i * stepY);
 							break;
 						}
 						default:
@@ -1135,7 +1135,7 @@ namespace App
 			Bitmap bitmap = DevIL.DevIL.LoadBitmap(path);
 			if (bitmap == null)
 			{
-				AppLog.Logger.Warn("" + "Loading image failed: " + path);
+				AppLog.Logger.Warn("Loading image failed: " + path);
 			}
 			return bitmap;
 		}
