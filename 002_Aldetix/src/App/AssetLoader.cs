@@ -236,7 +236,7 @@ namespace App
 			if (!upToDate)
 			{
 				// Progress range 1..4 matches MapBuildSteps.
-				status.SetProgressRange(1L, 4L);
+				status.SetProgressRange(1L, MapBuildSteps);
 				status.LogMessage("Compiling map data");
 				AssetLoader.MapBuilder.LoadAsync();
 				// The binary is written before the new hashes are stored, so a failed build leaves
@@ -1171,7 +1171,7 @@ namespace App
 			{
 				ConfigNode node = new ConfigNode(technology.Key);
 				// Each entry carries the current level plus a fixed " 0.000" second value.
-				node.addEl(new ConfigNode("MULTIVALUE", technology.Value.Index.ToString() + " 0.000"));
+				node.addEl(new ConfigNode(ConfigNode.MultiValue, technology.Value.Index.ToString() + " 0.000"));
 				entries.Add(node);
 			}
 			return entries;
