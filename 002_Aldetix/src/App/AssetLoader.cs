@@ -40,7 +40,7 @@ namespace App
 		internal static Dictionary<string, Color> CountryColors = null;
 		internal static Bitmap EmptyPositionIcon = null;
 		internal static Bitmap[] MarkersSmallPlain = null, MarkersSmallMirrored = null, MarkersLargePlain = null, MarkersLargeMirrored = null;
-		internal static Bitmap SpecialIcon1 = null, SpecialIcon2 = null, SpecialIcon3 = null, SupplyIcon = null, NoSupplyIcon = null, RangeIcon = null, CarrierIcon = null, TransportIcon = null, StrengthIcon = null, ReserveIcon = null, TrainingIcon = null, CombatIcon = null, MoveIcon = null, DefenseIcon = null, SupplyBarIcon = null, DetailIcon = null, FuelIcon = null;
+		internal static Bitmap SpecialIcon1 = null, SpecialIcon2 = null, SpecialIcon3 = null, AirBaseIcon = null, NavalBaseIcon = null, RangeIcon = null, CarrierIcon = null, TransportIcon = null, SuppliesHighIcon = null, SuppliesLowIcon = null, NoSuppliesIcon = null, FuelHighIcon = null, FuelLowIcon = null, NoFuelIcon = null, SupplyBarIcon = null, DetailIcon = null, FuelIcon = null;
 		internal static Bitmap[] InfoAreaIcons = null;
 		internal static Size CounterSizeLarge = new Size(17, 6);
 		internal static Size CounterSizeSmall = new Size(17, 6);
@@ -272,16 +272,16 @@ namespace App
 			AssetLoader.SpecialIcon1 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.LoadAirButtonImage, size, size);
 			AssetLoader.SpecialIcon2 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.LoadBoatButtonImage, size, size);
 			AssetLoader.SpecialIcon3 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.UnitStatusDelayImage, size, size);
-			AssetLoader.SupplyIcon = IconFactory.AirBaseIcon();
-			AssetLoader.NoSupplyIcon = IconFactory.NavalBaseIcon();
+			AssetLoader.AirBaseIcon = IconFactory.AirBaseIcon();
+			AssetLoader.NavalBaseIcon = IconFactory.NavalBaseIcon();
 			AssetLoader.RangeIcon = IconFactory.SoftnessIcon();
 			AssetLoader.FuelIcon = IconFactory.CombinedArmsIcon();
-			AssetLoader.CombatIcon = IconFactory.FuelHighIcon();
-			AssetLoader.MoveIcon = IconFactory.FuelLowIcon();
-			AssetLoader.DefenseIcon = IconFactory.NoFuelIcon();
-			AssetLoader.StrengthIcon = IconFactory.SuppliesHighIcon();
-			AssetLoader.ReserveIcon = IconFactory.SuppliesLowIcon();
-			AssetLoader.TrainingIcon = IconFactory.NoSuppliesIcon();
+			AssetLoader.FuelHighIcon = IconFactory.FuelHighIcon();
+			AssetLoader.FuelLowIcon = IconFactory.FuelLowIcon();
+			AssetLoader.NoFuelIcon = IconFactory.NoFuelIcon();
+			AssetLoader.SuppliesHighIcon = IconFactory.SuppliesHighIcon();
+			AssetLoader.SuppliesLowIcon = IconFactory.SuppliesLowIcon();
+			AssetLoader.NoSuppliesIcon = IconFactory.NoSuppliesIcon();
 			StatusForm.GetInstance().ShowStatus(-1);
 		}
 		static Bitmap LoadScaledBitmap(string path, int width, int height)

@@ -129,12 +129,12 @@ namespace App
                 {
                     if (province.HasAirBase)
                     {
-                        frame.AddIcon(AssetLoader.SupplyIcon);
+                        frame.AddIcon(AssetLoader.AirBaseIcon);
                     }
 
                     if (province.HasNavalBase)
                     {
-                        frame.AddIcon(AssetLoader.NoSupplyIcon);
+                        frame.AddIcon(AssetLoader.NavalBaseIcon);
                     }
                 }
                 else
@@ -144,28 +144,28 @@ namespace App
                     // the top band and 0.5 is in the middle band.
                     if (province.Fuel >= Aldetix.Hoi3.Art.AppSettings.Settings.ProvinceSupplyLevelThreshold)
                     {
-                        frame.AddIcon(AssetLoader.CombatIcon);
+                        frame.AddIcon(AssetLoader.FuelHighIcon);
                     }
                     else if (province.Fuel > 0F)
                     {
-                        frame.AddIcon(AssetLoader.MoveIcon);
+                        frame.AddIcon(AssetLoader.FuelLowIcon);
                     }
                     else
                     {
-                        frame.AddIcon(AssetLoader.DefenseIcon);
+                        frame.AddIcon(AssetLoader.NoFuelIcon);
                     }
 
                     if (province.Supplies >= Aldetix.Hoi3.Art.AppSettings.Settings.ProvinceSupplyLevelThreshold)
                     {
-                        frame.AddIcon(AssetLoader.StrengthIcon);
+                        frame.AddIcon(AssetLoader.SuppliesHighIcon);
                     }
                     else if (province.Supplies > 0F)
                     {
-                        frame.AddIcon(AssetLoader.ReserveIcon);
+                        frame.AddIcon(AssetLoader.SuppliesLowIcon);
                     }
                     else
                     {
-                        frame.AddIcon(AssetLoader.TrainingIcon);
+                        frame.AddIcon(AssetLoader.NoSuppliesIcon);
                     }
                 }
             }
