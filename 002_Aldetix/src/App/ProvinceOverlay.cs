@@ -76,7 +76,7 @@ namespace App
 
                 // Icons are applied only after the payload is set, since the icon method reads the
                 // province from the payload.
-                ProvinceOverlay.ApplyProvinceColors(frame);
+                ProvinceOverlay.ApplyProvinceIcons(frame);
 
                 if (province.IsSea)
                 {
@@ -112,7 +112,7 @@ namespace App
         }
 
         // adds the base or supply/fuel icons of the frame's province
-        internal static void ApplyProvinceColors(UnitContainer frame)
+        internal static void ApplyProvinceIcons(UnitContainer frame)
         {
             // Frames whose payload is not a province are left untouched; their icons are not
             // cleared.
