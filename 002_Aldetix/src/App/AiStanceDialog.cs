@@ -12,16 +12,16 @@ namespace App
 		private readonly CheckBox aiControlled = new CheckBox { Text = "Under AI control" };
 		// The lists show each value as the number the save holds ("D"), not the name of the enum that carries it.
 		private readonly ComboBox stance = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, FormatString = "D" };
-		private readonly ComboBox primaryFormat = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, FormatString = "D" };
-		private readonly ComboBox secondaryFormat = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, FormatString = "D" };
+		private readonly ComboBox airStance = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, FormatString = "D" };
+		private readonly ComboBox navalStance = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, FormatString = "D" };
 		private readonly CheckBox applyToAll = new CheckBox { Text = "Apply to all remaining HQs" };
 
 		internal AiStanceDialog()
 		{
 			AddRow(null, aiControlled);
 			AddRow("Stance", stance);
-			AddRow("Air stance", primaryFormat);
-			AddRow("Naval stance", secondaryFormat);
+			AddRow("Air stance", airStance);
+			AddRow("Naval stance", navalStance);
 			AddRow(null, applyToAll);
 			AddButtons();
 			foreach (object value in Enum.GetValues(typeof(Unit.ElementKind)))
@@ -30,20 +30,20 @@ namespace App
 			}
 			foreach (object value in Enum.GetValues(typeof(Unit.CardFormat)))
 			{
-				primaryFormat.Items.Add(value);
-				secondaryFormat.Items.Add(value);
+				airStance.Items.Add(value);
+				navalStance.Items.Add(value);
 			}
 		}
 
-		internal DialogResult ShowFor(IWin32Window owner, string title, bool isAiControlled, Unit.ElementKind currentStance, Unit.CardFormat primary, Unit.CardFormat secondary, bool toAll)
+		internal DialogResult ShowFor(IWin32Window owner, string title, bool isAiControlled, Unit.ElementKind currentStance, Unit.CardFormat currentAirStance, Unit.CardFormat currentNavalStance, bool toAll)
 		{
 			Text = title;
 			aiControlled.Checked = isAiControlled;
 			// A stance the save holds outside the known values leaves the list unchosen; OK then
 			// keeps the first value.
 			stance.SelectedItem = currentStance;
-			primaryFormat.SelectedItem = primary;
-			secondaryFormat.SelectedItem = secondary;
+			airStance.SelectedItem = currentAirStance;
+			navalStance.SelectedItem = currentNavalStance;
 			applyToAll.Checked = toAll;
 			return ShowDialog(owner);
 		}
@@ -60,12 +60,12 @@ namespace App
 
 		internal Unit.CardFormat GetPrimaryFormat()
 		{
-			return primaryFormat.SelectedItem != null ? (Unit.CardFormat)primaryFormat.SelectedItem : default(Unit.CardFormat);
+			return airStance.SelectedItem != null ? (Unit.CardFormat)airStance.SelectedItem : default(Unit.CardFormat);
 		}
 
 		internal Unit.CardFormat GetSecondaryFormat()
 		{
-			return secondaryFormat.SelectedItem != null ? (Unit.CardFormat)secondaryFormat.SelectedItem : default(Unit.CardFormat);
+			return navalStance.SelectedItem != null ? (Unit.CardFormat)navalStance.SelectedItem : default(Unit.CardFormat);
 		}
 
 		internal bool GetApplyToAll()
