@@ -58,7 +58,7 @@ namespace App
 			return stance.SelectedItem != null ? (Unit.ElementKind)stance.SelectedItem : default(Unit.ElementKind);
 		}
 
-		internal Unit.CardFormat GetPrimaryFormat()
+		internal Unit.CardFormat GetAirStance()
 		{
 			return airStance.SelectedItem != null ? (Unit.CardFormat)airStance.SelectedItem : default(Unit.CardFormat);
 		}
