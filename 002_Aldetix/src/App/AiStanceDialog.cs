@@ -63,7 +63,7 @@ namespace App
 			return airStance.SelectedItem != null ? (Unit.CardFormat)airStance.SelectedItem : default(Unit.CardFormat);
 		}
 
-		internal Unit.CardFormat GetSecondaryFormat()
+		internal Unit.CardFormat GetNavalStance()
 		{
 			return navalStance.SelectedItem != null ? (Unit.CardFormat)navalStance.SelectedItem : default(Unit.CardFormat);
 		}
