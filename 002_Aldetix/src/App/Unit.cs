@@ -2872,7 +2872,7 @@ namespace App
 				}
 				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
 				{
-					carrierWidth -= (float)AssetLoader.SpecialIcon1.Width;
+					carrierWidth -= (float)AssetLoader.LoadAirIcon.Width;
 				}
 				RectangleF layoutRectangle = new RectangleF((float)x, (float)y, carrierWidth, (float)SmallFont.Height);
 				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
@@ -3117,8 +3117,8 @@ namespace App
 				}
 				else
 				{
-					x -= AssetLoader.SpecialIcon1.Width;
-					g.DrawImage(AssetLoader.SpecialIcon1, x, y);
+					x -= AssetLoader.LoadAirIcon.Width;
+					g.DrawImage(AssetLoader.LoadAirIcon, x, y);
 				}
 			}
 			return x;
