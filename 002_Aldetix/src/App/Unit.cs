@@ -3112,8 +3112,8 @@ namespace App
 			{
 				if (naval)
 				{
-					x -= AssetLoader.SpecialIcon2.Width;
-					g.DrawImage(AssetLoader.SpecialIcon2, x, y);
+					x -= AssetLoader.LoadBoatIcon.Width;
+					g.DrawImage(AssetLoader.LoadBoatIcon, x, y);
 				}
 				else
 				{
