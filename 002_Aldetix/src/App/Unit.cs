@@ -2868,7 +2868,7 @@ namespace App
 				float carrierWidth = (float)(width - (x + AssetLoader.InfoAreaIcons[ExperienceLevel].Width + 4));
 				if (AttackDelay > 0f)
 				{
-					carrierWidth -= (float)AssetLoader.SpecialIcon3.Width;
+					carrierWidth -= (float)AssetLoader.DelayIcon.Width;
 				}
 				if (Carrier != null && rebaseMode != ReplaceMode.Swap)
 				{
@@ -3093,8 +3093,8 @@ namespace App
 		{
 			if (AttackDelay > 0f)
 			{
-				x -= AssetLoader.SpecialIcon3.Width + 4;
-				g.DrawImage(AssetLoader.SpecialIcon3, x + 2, y);
+				x -= AssetLoader.DelayIcon.Width + 4;
+				g.DrawImage(AssetLoader.DelayIcon, x + 2, y);
 			}
 			bool naval = false;
 			bool transported = false;
