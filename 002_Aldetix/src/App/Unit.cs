@@ -2580,7 +2580,7 @@ namespace App
 					x -= (int)textSize.Width + 4;
 					graphics.DrawString(text, SmallFont, Brushes.Black, (float)x, (float)y);
 					x -= 14;
-					graphics.DrawImage(AssetLoader.RangeIcon, x, y, 16, 16);
+					graphics.DrawImage(AssetLoader.SoftnessIcon, x, y, 16, 16);
 				}
 				y += SmallFont.Height + 4;
 				graphics.DrawLine(Pens.Black, 2, y, CardSizes[0].Width - 2 - 1, y);
@@ -2977,7 +2977,7 @@ namespace App
 					x -= (int)valueSize.Width + 4;
 					graphics.DrawString(value, SmallFont, Brushes.Black, (float)x, (float)y);
 					x -= 14;
-					graphics.DrawImage(AssetLoader.RangeIcon, x, y, 16, 16);
+					graphics.DrawImage(AssetLoader.SoftnessIcon, x, y, 16, 16);
 					if (CombinedArmsBonus > 0)
 					{
 						value = String.Format("{0:0.##}%", CombinedArmsBonus);
