@@ -40,7 +40,7 @@ namespace App
 		internal static Dictionary<string, Color> CountryColors = null;
 		internal static Bitmap EmptyPositionIcon = null;
 		internal static Bitmap[] MarkersSmallPlain = null, MarkersSmallMirrored = null, MarkersLargePlain = null, MarkersLargeMirrored = null;
-		internal static Bitmap LoadAirIcon = null, LoadBoatIcon = null, DelayIcon = null, AirBaseIcon = null, NavalBaseIcon = null, SoftnessIcon = null, CarrierIcon = null, TransportIcon = null, SuppliesHighIcon = null, SuppliesLowIcon = null, NoSuppliesIcon = null, FuelHighIcon = null, FuelLowIcon = null, NoFuelIcon = null, SupplyBarIcon = null, DetailIcon = null, FuelIcon = null;
+		internal static Bitmap LoadAirIcon = null, LoadBoatIcon = null, DelayIcon = null, AirBaseIcon = null, NavalBaseIcon = null, SoftnessIcon = null, CarrierIcon = null, TransportIcon = null, SuppliesHighIcon = null, SuppliesLowIcon = null, NoSuppliesIcon = null, FuelHighIcon = null, FuelLowIcon = null, NoFuelIcon = null, SupplyBarIcon = null, DetailIcon = null, CombinedArmsIcon = null;
 		internal static Bitmap[] InfoAreaIcons = null;
 		internal static Size CounterSizeLarge = new Size(17, 6);
 		internal static Size CounterSizeSmall = new Size(17, 6);
@@ -275,7 +275,7 @@ namespace App
 			AssetLoader.AirBaseIcon = IconFactory.AirBaseIcon();
 			AssetLoader.NavalBaseIcon = IconFactory.NavalBaseIcon();
 			AssetLoader.SoftnessIcon = IconFactory.SoftnessIcon();
-			AssetLoader.FuelIcon = IconFactory.CombinedArmsIcon();
+			AssetLoader.CombinedArmsIcon = IconFactory.CombinedArmsIcon();
 			AssetLoader.FuelHighIcon = IconFactory.FuelHighIcon();
 			AssetLoader.FuelLowIcon = IconFactory.FuelLowIcon();
 			AssetLoader.NoFuelIcon = IconFactory.NoFuelIcon();

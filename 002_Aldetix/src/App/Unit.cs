@@ -2985,7 +2985,7 @@ namespace App
 						x -= (int)valueSize.Width;
 						graphics.DrawString(value, SmallFont, Brushes.Black, (float)x, (float)y);
 						x -= 16;
-						graphics.DrawImage(AssetLoader.FuelIcon, x, y - 2, 20, 20);
+						graphics.DrawImage(AssetLoader.CombinedArmsIcon, x, y - 2, 20, 20);
 					}
 					right = (float)x;
 				}
