@@ -2736,21 +2736,21 @@ namespace App
 				case DisplayMode2.SuppliesFuel:
 				{
 					Unit source = IsUnit ? Superior : this;
-					DrawBar(g, x + AssetLoader.CarrierIcon.Width + 1, y, AssetLoader.CounterSizeSmall, source.supplyBar, Brushes.Green, (source.supplies > 0f) ? Brushes.LightGray : Brushes.Red);
-					DrawBar(g, x + AssetLoader.CarrierIcon.Width + 1, y + AssetLoader.CounterSizeSmall.Height, AssetLoader.CounterSizeSmall, source.fuelBar, Brushes.Green, (source.fuel > 0f) ? Brushes.LightGray : Brushes.Red);
-					g.DrawImage(AssetLoader.CarrierIcon, x - 1, y, 8, 8);
+					DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y, AssetLoader.CounterSizeSmall, source.supplyBar, Brushes.Green, (source.supplies > 0f) ? Brushes.LightGray : Brushes.Red);
+					DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y + AssetLoader.CounterSizeSmall.Height, AssetLoader.CounterSizeSmall, source.fuelBar, Brushes.Green, (source.fuel > 0f) ? Brushes.LightGray : Brushes.Red);
+					g.DrawImage(AssetLoader.SuppliesBarIcon, x - 1, y, 8, 8);
 					g.DrawImage(AssetLoader.TransportIcon, x - 1, y + AssetLoader.CounterSizeSmall.Height, 8, 8);
 					return;
 				}
 				case DisplayMode2.Attack:
-					DrawBar(g, x + AssetLoader.CarrierIcon.Width + 1, y, AssetLoader.CounterSizeSmall, speedBar, Brushes.Orange, Brushes.LightGray);
+					DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y, AssetLoader.CounterSizeSmall, speedBar, Brushes.Orange, Brushes.LightGray);
 					if (Domain == RecruitMode.Auto)
 					{
-						g.DrawString("N / A", TinyFont, Brushes.Black, (float)(x + AssetLoader.CarrierIcon.Width), (float)(y + AssetLoader.CounterSizeSmall.Height - 1));
+						g.DrawString("N / A", TinyFont, Brushes.Black, (float)(x + AssetLoader.SuppliesBarIcon.Width), (float)(y + AssetLoader.CounterSizeSmall.Height - 1));
 					}
 					else
 					{
-						DrawBar(g, x + AssetLoader.CarrierIcon.Width + 1, y + AssetLoader.CounterSizeSmall.Height, AssetLoader.CounterSizeSmall, rangeBar, Brushes.Green, Brushes.LightGray);
+						DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y + AssetLoader.CounterSizeSmall.Height, AssetLoader.CounterSizeSmall, rangeBar, Brushes.Green, Brushes.LightGray);
 					}
 					g.DrawImage(AssetLoader.SupplyBarIcon, x - 1, y, 8, 8);
 					g.DrawImage(AssetLoader.DetailIcon, x - 1, y + AssetLoader.CounterSizeSmall.Height, 8, 8);
