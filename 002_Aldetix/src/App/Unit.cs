@@ -2739,7 +2739,7 @@ namespace App
 					DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y, AssetLoader.CounterSizeSmall, source.supplyBar, Brushes.Green, (source.supplies > 0f) ? Brushes.LightGray : Brushes.Red);
 					DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y + AssetLoader.CounterSizeSmall.Height, AssetLoader.CounterSizeSmall, source.fuelBar, Brushes.Green, (source.fuel > 0f) ? Brushes.LightGray : Brushes.Red);
 					g.DrawImage(AssetLoader.SuppliesBarIcon, x - 1, y, 8, 8);
-					g.DrawImage(AssetLoader.TransportIcon, x - 1, y + AssetLoader.CounterSizeSmall.Height, 8, 8);
+					g.DrawImage(AssetLoader.FuelBarIcon, x - 1, y + AssetLoader.CounterSizeSmall.Height, 8, 8);
 					return;
 				}
 				case DisplayMode2.Attack:
