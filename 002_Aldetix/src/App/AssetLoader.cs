@@ -40,7 +40,7 @@ namespace App
 		internal static Dictionary<string, Color> CountryColors = null;
 		internal static Bitmap EmptyPositionIcon = null;
 		internal static Bitmap[] MarkersSmallPlain = null, MarkersSmallMirrored = null, MarkersLargePlain = null, MarkersLargeMirrored = null;
-		internal static Bitmap LoadAirIcon = null, LoadBoatIcon = null, DelayIcon = null, AirBaseIcon = null, NavalBaseIcon = null, SoftnessIcon = null, SuppliesBarIcon = null, FuelBarIcon = null, SuppliesHighIcon = null, SuppliesLowIcon = null, NoSuppliesIcon = null, FuelHighIcon = null, FuelLowIcon = null, NoFuelIcon = null, SpeedBarIcon = null, DetailIcon = null, CombinedArmsIcon = null;
+		internal static Bitmap LoadAirIcon = null, LoadBoatIcon = null, DelayIcon = null, AirBaseIcon = null, NavalBaseIcon = null, SoftnessIcon = null, SuppliesBarIcon = null, FuelBarIcon = null, SuppliesHighIcon = null, SuppliesLowIcon = null, NoSuppliesIcon = null, FuelHighIcon = null, FuelLowIcon = null, NoFuelIcon = null, SpeedBarIcon = null, RangeBarIcon = null, CombinedArmsIcon = null;
 		internal static Bitmap[] InfoAreaIcons = null;
 		internal static Size CounterSizeLarge = new Size(17, 6);
 		internal static Size CounterSizeSmall = new Size(17, 6);
@@ -470,7 +470,7 @@ namespace App
 			AssetLoader.SuppliesBarIcon = IconFactory.SuppliesBarIcon();
 			AssetLoader.FuelBarIcon = IconFactory.FuelBarIcon();
 			AssetLoader.SpeedBarIcon = IconFactory.SpeedBarIcon();
-			AssetLoader.DetailIcon = IconFactory.RangeBarIcon();
+			AssetLoader.RangeBarIcon = IconFactory.RangeBarIcon();
 			// Small counters leave room for the carrier icon plus a 1 pixel gap: with a 28 pixel
 			// info icon and an 8 pixel carrier icon the width is 19. SuppliesBarIcon must be created
 			// before this line.

@@ -2753,7 +2753,7 @@ namespace App
 						DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y + AssetLoader.CounterSizeSmall.Height, AssetLoader.CounterSizeSmall, rangeBar, Brushes.Green, Brushes.LightGray);
 					}
 					g.DrawImage(AssetLoader.SpeedBarIcon, x - 1, y, 8, 8);
-					g.DrawImage(AssetLoader.DetailIcon, x - 1, y + AssetLoader.CounterSizeSmall.Height, 8, 8);
+					g.DrawImage(AssetLoader.RangeBarIcon, x - 1, y + AssetLoader.CounterSizeSmall.Height, 8, 8);
 					return;
 				default:
 					return;
