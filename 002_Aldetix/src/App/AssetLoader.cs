@@ -41,7 +41,7 @@ namespace App
 		internal static Bitmap EmptyPositionIcon = null;
 		internal static Bitmap[] MarkersSmallPlain = null, MarkersSmallMirrored = null, MarkersLargePlain = null, MarkersLargeMirrored = null;
 		internal static Bitmap LoadAirIcon = null, LoadBoatIcon = null, DelayIcon = null, AirBaseIcon = null, NavalBaseIcon = null, SoftnessIcon = null, SuppliesBarIcon = null, FuelBarIcon = null, SuppliesHighIcon = null, SuppliesLowIcon = null, NoSuppliesIcon = null, FuelHighIcon = null, FuelLowIcon = null, NoFuelIcon = null, SpeedBarIcon = null, RangeBarIcon = null, CombinedArmsIcon = null;
-		internal static Bitmap[] InfoAreaIcons = null;
+		internal static Bitmap[] ExperienceIcons = null;
 		internal static Size CounterSizeLarge = new Size(17, 6);
 		internal static Size CounterSizeSmall = new Size(17, 6);
 		internal static Dictionary<string, Bitmap> CountryFlags = null;
@@ -455,17 +455,17 @@ namespace App
 			// every icon.
 			Color background = sheet.GetPixel(0, 0);
 			int iconCount = 11;
-			AssetLoader.InfoAreaIcons = new Bitmap[iconCount];
+			AssetLoader.ExperienceIcons = new Bitmap[iconCount];
 			for (int i = 0; i < iconCount; i++)
 			{
 				int target = iconCount - 1 - i;
 				// The sheet holds 11 icons, each 28x8 on a 30 pixel pitch (2 pixel gutter), stored
 				// right to left, so sheet slot i lands at array index 10 - i. The sheet must be at
 				// least 328 pixels wide or Clone throws.
-				AssetLoader.InfoAreaIcons[target] = sheet.Clone(new Rectangle(30 * i, 0, 28, 8), sheet.PixelFormat);
-				AssetLoader.InfoAreaIcons[target].MakeTransparent(background);
+				AssetLoader.ExperienceIcons[target] = sheet.Clone(new Rectangle(30 * i, 0, 28, 8), sheet.PixelFormat);
+				AssetLoader.ExperienceIcons[target].MakeTransparent(background);
 			}
-			Size size = AssetLoader.InfoAreaIcons[0].Size;
+			Size size = AssetLoader.ExperienceIcons[0].Size;
 			AssetLoader.CounterSizeLarge = new Size(size.Width, 6);
 			AssetLoader.SuppliesBarIcon = IconFactory.SuppliesBarIcon();
 			AssetLoader.FuelBarIcon = IconFactory.FuelBarIcon();
@@ -474,7 +474,7 @@ namespace App
 			// Small counters leave room for the carrier icon plus a 1 pixel gap: with a 28 pixel
 			// info icon and an 8 pixel carrier icon the width is 19. SuppliesBarIcon must be created
 			// before this line.
-			AssetLoader.CounterSizeSmall = new Size(AssetLoader.InfoAreaIcons[0].Size.Width - (AssetLoader.SuppliesBarIcon.Width + 1), 6);
+			AssetLoader.CounterSizeSmall = new Size(AssetLoader.ExperienceIcons[0].Size.Width - (AssetLoader.SuppliesBarIcon.Width + 1), 6);
 			StatusForm.GetInstance().ShowStatus(-1);
 		}
 		static void LoadLeaders()

@@ -2712,8 +2712,8 @@ namespace App
 				Rectangle layoutRectangle = new Rectangle(2, 2, size.Width - flagWidth - 2, (int)nameSize.Height);
 				graphics.DrawString(name, SmallFont, BlackBrush, layoutRectangle);
 				int top = layoutRectangle.Bottom;
-				DrawBars(graphics, size.Width - AssetLoader.InfoAreaIcons[ExperienceLevel].Width - 2, top + 1);
-				int barsHeight = AssetLoader.InfoAreaIcons[ExperienceLevel].Height + AssetLoader.CounterSizeLarge.Height;
+				DrawBars(graphics, size.Width - AssetLoader.ExperienceIcons[ExperienceLevel].Width - 2, top + 1);
+				int barsHeight = AssetLoader.ExperienceIcons[ExperienceLevel].Height + AssetLoader.CounterSizeLarge.Height;
 				Bitmap marker = GetMarker(false);
 				graphics.DrawImage(marker, 2, top + (barsHeight - marker.Height) / 2);
 				DrawUnitGrid(graphics, new Point(2, top + barsHeight + 1), TerrainKind.Mountain);
@@ -2727,7 +2727,7 @@ namespace App
 			{
 				case DisplayMode2.Strength:
 					DrawBar(g, x, y, AssetLoader.CounterSizeLarge, StrengthBar, Brushes.Orange, Brushes.LightGray);
-					g.DrawImage(AssetLoader.InfoAreaIcons[ExperienceLevel], x, y + AssetLoader.CounterSizeLarge.Height);
+					g.DrawImage(AssetLoader.ExperienceIcons[ExperienceLevel], x, y + AssetLoader.CounterSizeLarge.Height);
 					return;
 				case DisplayMode2.StrengthOrganisation:
 					DrawBar(g, x, y, AssetLoader.CounterSizeLarge, StrengthBar, Brushes.Orange, Brushes.LightGray);
@@ -2797,8 +2797,8 @@ namespace App
 				portraitRect = DrawLeaderTraits(graphics, TerrainKind.MountainAlt, portraitRect, (float)y, leader.TraitsImage);
 				y += leader.FullTraitsImage.Height + 1;
 				DrawUnitGrid(graphics, new Point(portraitRect.Right + 1, y), TerrainKind.MountainAlt);
-				int x = size.Width - bitmap.Width - AssetLoader.InfoAreaIcons[ExperienceLevel].Width - 4;
-				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
+				int x = size.Width - bitmap.Width - AssetLoader.ExperienceIcons[ExperienceLevel].Width - 4;
+				y = portraitRect.Bottom - AssetLoader.ExperienceIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
 				DrawBars(graphics, x, y + 1);
 				DrawStatusIcons(graphics, x, y);
 				DrawCorners(graphics, TerrainKind.MountainAlt);
@@ -2857,7 +2857,7 @@ namespace App
 				DrawLeaderTraits(graphics, TerrainKind.Water, portraitRect, (float)y, leader.TraitsImage);
 
 				int x = portraitRect.Right + 1;
-				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
+				y = portraitRect.Bottom - AssetLoader.ExperienceIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
 				Province province;
 				AssetLoader.MapBuilder.provincesById.TryGetValue(CurrentProvince, out province);
 				if (province != null)
@@ -2865,7 +2865,7 @@ namespace App
 					graphics.DrawString(province.Label, SmallFont, BlackBrush, (float)x, (float)y);
 				}
 				y += SmallFont.Height;
-				float carrierWidth = (float)(width - (x + AssetLoader.InfoAreaIcons[ExperienceLevel].Width + 4));
+				float carrierWidth = (float)(width - (x + AssetLoader.ExperienceIcons[ExperienceLevel].Width + 4));
 				if (AttackDelay > 0f)
 				{
 					carrierWidth -= (float)AssetLoader.DelayIcon.Width;
@@ -2879,13 +2879,13 @@ namespace App
 				{
 					graphics.DrawString(Carrier.name, SmallFont, BlackBrush, layoutRectangle);
 				}
-				x = width - AssetLoader.InfoAreaIcons[ExperienceLevel].Width - 2;
-				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
+				x = width - AssetLoader.ExperienceIcons[ExperienceLevel].Width - 2;
+				y = portraitRect.Bottom - AssetLoader.ExperienceIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
 
 				DrawStatusIcons(graphics, x, y);
 				DrawBars(graphics, x - 1, y + 1);
 
-				y += AssetLoader.InfoAreaIcons[ExperienceLevel].Height + AssetLoader.CounterSizeLarge.Height + spacing;
+				y += AssetLoader.ExperienceIcons[ExperienceLevel].Height + AssetLoader.CounterSizeLarge.Height + spacing;
 				graphics.DrawLine(Pens.Black, 2, y, width - 2 - 1, y);
 				y += spacing;
 				DrawUnitList(graphics, new Point(2, y + 2), size.Width, 5, TerrainKind.Water, false);
@@ -2957,7 +2957,7 @@ namespace App
 				DrawLeaderTraits(graphics, TerrainKind.WaterAlt, portraitRect, (float)y, leader.LargeTraitsImage);
 				int x = portraitRect.Right + 1;
 
-				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
+				y = portraitRect.Bottom - AssetLoader.ExperienceIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
 
 				Province province;
 				AssetLoader.MapBuilder.provincesById.TryGetValue(CurrentProvince, out province);
@@ -2966,7 +2966,7 @@ namespace App
 					graphics.DrawString(province.Label, SmallFont, BlackBrush, (float)x, (float)y);
 				}
 				y += SmallFont.Height;
-				x = width - (bitmap.Width + AssetLoader.InfoAreaIcons[ExperienceLevel].Width + 4);
+				x = width - (bitmap.Width + AssetLoader.ExperienceIcons[ExperienceLevel].Width + 4);
 				DrawBars(graphics, x, y + 1);
 				x = DrawStatusIcons(graphics, x, y);
 				float right;
@@ -3151,7 +3151,7 @@ namespace App
 			{
 				int x = origin.X;
 				g.DrawImage(current.UnitType.Icon, x, y, IconSize.Width, IconSize.Height);
-				int barX = right - AssetLoader.InfoAreaIcons[current.ExperienceLevel].Width - 3;
+				int barX = right - AssetLoader.ExperienceIcons[current.ExperienceLevel].Width - 3;
 				current.DrawBars(g, barX, y + 1);
 				x += IconSize.Width;
 				g.DrawString(current.name, SmallFont, BlackBrush, new Rectangle(x, y - 1, barX - x, SmallFont.Height));
