@@ -45,7 +45,7 @@ namespace App
 		internal static Size CounterSizeLarge = new Size(17, 6);
 		internal static Size CounterSizeSmall = new Size(17, 6);
 		internal static Dictionary<string, Bitmap> CountryFlags = null;
-		internal static Bitmap[] LeaderIcons = null;
+		internal static Bitmap[] TraitIcons = null;
 		internal static Dictionary<string, int> TraitIndexByName = null;
 		internal static Dictionary<int, string> TraitNames = null;
 		internal static Bitmap[] BranchIcons = null;
@@ -484,7 +484,7 @@ namespace App
 			AssetLoader.TraitIndexByName = new Dictionary<string, int>();
 			AssetLoader.TraitNames = new Dictionary<int, string>();
 			// Sized for all trait nodes; duplicates are skipped, so trailing slots stay null.
-			AssetLoader.LeaderIcons = new Bitmap[traits.Count];
+			AssetLoader.TraitIcons = new Bitmap[traits.Count];
 			int index = 0;
 			using (List<ConfigNode>.Enumerator enumerator = traits.GetEnumerator())
 			{
@@ -508,7 +508,7 @@ namespace App
 							// image at its index.
 							icon = AssetLoader.CreateErrorBitmap(8, 8);
 						}
-						AssetLoader.LeaderIcons[index] = icon;
+						AssetLoader.TraitIcons[index] = icon;
 						index++;
 					}
 					else

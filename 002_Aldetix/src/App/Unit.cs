@@ -3322,7 +3322,7 @@ namespace App
 		internal Bitmap CreateTraitImage(int index)
 		{
 			string text = AssetLoader.TraitNames[index];
-			Bitmap icon = AssetLoader.LeaderIcons[index];
+			Bitmap icon = AssetLoader.TraitIcons[index];
 			SizeF textSize = TextRenderer.MeasureText(text, SmallFont);
 			int height = (textSize.Height > (float)icon.Height) ? ((int)textSize.Height) : icon.Height;
 			Bitmap bitmap = new Bitmap(icon.Width + (int)textSize.Width + 4 + 4, height + 4);

@@ -266,7 +266,7 @@ namespace App.Units {
 				FullTraitsImage = new Bitmap(statitcturewidth, 20);
 				using (System.Drawing.Graphics gfx = Graphics.FromImage(FullTraitsImage)) {
 					for (int i = 0; i < Traits.Count; i++) {
-						gfx.DrawImage(AssetLoader.LeaderIcons[Traits[i]], i * 18, 0, 20, 20);
+						gfx.DrawImage(AssetLoader.TraitIcons[Traits[i]], i * 18, 0, 20, 20);
 					}
 				}
 				// Up to 5 traits (92 px) are used unclipped. From 6 traits on, the strip is

@@ -408,7 +408,7 @@ namespace App.Units
             this.rankFilters.Clear();
             // Every filter button is sized from the first trait icon, plus 2 px each way for the
             // button border.
-            System.Drawing.Bitmap _Interface1 = AssetLoader.LeaderIcons[0];
+            System.Drawing.Bitmap _Interface1 = AssetLoader.TraitIcons[0];
             System.Drawing.Size _Size = new System.Drawing.Size(_Interface1.Width + 2, _Interface1.Height + 2);
             this.AddTraitFilters(_Size);
             this.AddRankFilters(_Size);
@@ -437,10 +437,10 @@ namespace App.Units
 
         private void AddTraitFilters(Size size)
         {
-            // The index counts positions in LeaderIcons and doubles as the trait id. Only ids
+            // The index counts positions in TraitIcons and doubles as the trait id. Only ids
             // listed in AllTraitIds get a button, so gaps in the ids leave no empty buttons.
             int _Index = 0;
-            foreach (System.Drawing.Bitmap _Image in AssetLoader.LeaderIcons)
+            foreach (System.Drawing.Bitmap _Image in AssetLoader.TraitIcons)
             {
                 if (Leader.AllTraitIds.Contains(_Index))
                 {
