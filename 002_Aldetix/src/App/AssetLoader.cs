@@ -48,7 +48,7 @@ namespace App
 		internal static Bitmap[] TraitIcons = null;
 		internal static Dictionary<string, int> TraitIndexByName = null;
 		internal static Dictionary<int, string> TraitNames = null;
-		internal static Bitmap[] BranchIcons = null;
+		internal static Bitmap[] RankIcons = null;
 		internal static string[] TraitLabels = null;
 		internal static Dictionary<int, List<int>> UpgradePaths = null;
 		internal static Dictionary<string, int> UnitIndexByKey = null, UnitIndexByTitle = null, UnitIndexByName = null;
@@ -525,7 +525,7 @@ namespace App
 				"+++",
 				"++++"
 			};
-			AssetLoader.BranchIcons = new Bitmap[]
+			AssetLoader.RankIcons = new Bitmap[]
 			{
 				IconFactory.RankIcon(1),
 				IconFactory.RankIcon(2),

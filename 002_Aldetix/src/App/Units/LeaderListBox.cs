@@ -426,10 +426,10 @@ namespace App.Units
 
         private void AddRankFilters(Size size)
         {
-            // Ranks run from 1 to 4. BranchIcons is zero-based, so rank n uses icon n - 1.
+            // Ranks run from 1 to 4. RankIcons is zero-based, so rank n uses icon n - 1.
             for (int _Index = 1; _Index <= 4; _Index++)
             {
-                System.Windows.Forms.CheckBox _CheckBox2 = this.CreateFilterCheckBox(AssetLoader.BranchIcons[_Index - 1], size, "", "Rank " + _Index, _Index);
+                System.Windows.Forms.CheckBox _CheckBox2 = this.CreateFilterCheckBox(AssetLoader.RankIcons[_Index - 1], size, "", "Rank " + _Index, _Index);
                 this.pnFilters.Controls.Add(_CheckBox2);
                 this.rankFilters.Add(_CheckBox2);
             }
