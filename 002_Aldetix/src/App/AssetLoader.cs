@@ -49,7 +49,7 @@ namespace App
 		internal static Dictionary<string, int> TraitIndexByName = null;
 		internal static Dictionary<int, string> TraitNames = null;
 		internal static Bitmap[] RankIcons = null;
-		internal static string[] TraitLabels = null;
+		internal static string[] RankLabels = null;
 		internal static Dictionary<int, List<int>> UpgradePaths = null;
 		internal static Dictionary<string, int> UnitIndexByKey = null, UnitIndexByTitle = null, UnitIndexByName = null;
 		internal static List<UnitIcon> Units = null;
@@ -517,7 +517,7 @@ namespace App
 					}
 				}
 			}
-			AssetLoader.TraitLabels = new string[]
+			AssetLoader.RankLabels = new string[]
 			{
 				"-",
 				"+",

@@ -521,15 +521,15 @@ namespace App.Units
                         _GridSqlFilterString += " AND (";
                         _GridSqlFilterString += _CheckBox.Text.Equals("x") ? "NOT " : "";
                         // The tag is the rank number 1 to 4, used here as an index into
-                        // TraitLabels. Single quotes are doubled so the label stays a valid string
+                        // RankLabels. Single quotes are doubled so the label stays a valid string
                         // literal inside the filter.
-                        _GridSqlFilterString += "Rank = '" + AssetLoader.TraitLabels[(int)_CheckBox.Tag].Replace("'", "''") + "'";
+                        _GridSqlFilterString += "Rank = '" + AssetLoader.RankLabels[(int)_CheckBox.Tag].Replace("'", "''") + "'";
                         _BooleanVariable = true;
                     }
                     else
                     {
                         _GridSqlFilterString += _CheckBox.Text.Equals("x") ? " OR NOT " : " OR ";
-                        _GridSqlFilterString += "Rank = '" + AssetLoader.TraitLabels[(int)_CheckBox.Tag].Replace("'", "''") + "'";
+                        _GridSqlFilterString += "Rank = '" + AssetLoader.RankLabels[(int)_CheckBox.Tag].Replace("'", "''") + "'";
                     }
                 }
             }
