@@ -471,8 +471,8 @@ namespace App
 			AssetLoader.FuelBarIcon = IconFactory.FuelBarIcon();
 			AssetLoader.SpeedBarIcon = IconFactory.SpeedBarIcon();
 			AssetLoader.RangeBarIcon = IconFactory.RangeBarIcon();
-			// Small counters leave room for the carrier icon plus a 1 pixel gap: with a 28 pixel
-			// info icon and an 8 pixel carrier icon the width is 19. SuppliesBarIcon must be created
+			// Small counters leave room for the bar icon plus a 1 pixel gap: with a 28 pixel
+			// experience icon and an 8 pixel bar icon the width is 19. SuppliesBarIcon must be created
 			// before this line.
 			AssetLoader.CounterSizeSmall = new Size(AssetLoader.ExperienceIcons[0].Size.Width - (AssetLoader.SuppliesBarIcon.Width + 1), 6);
 			StatusForm.GetInstance().ShowStatus(-1);
