@@ -600,7 +600,7 @@ namespace App
 			// All elements are assumed to share the first element's superior, and its leader is
 			// captured now, before any transfer can dissolve it.
 			transferStatus.source = elements[0].Superior;
-			transferStatus.sourceParentUnit = elements[0].Superior.AssignedLeader;
+			transferStatus.sourceParentLeader = elements[0].Superior.AssignedLeader;
 			for (int i = elements.Count - 1; i >= 0; i--)
 			{
 				this.TransferElement(elements[i], target, transferStatus, true);
@@ -612,7 +612,7 @@ namespace App
 			}
 			if (AppSettings.Settings.AutoMatchAirAndNavalLeaderRanks == YesNoOption.Yes)
 			{
-				transferStatus.sourceAutoRankChangeSuccessful = transferStatus.sourceParentUnit.SyncRankToUnit();
+				transferStatus.sourceAutoRankChangeSuccessful = transferStatus.sourceParentLeader.SyncRankToUnit();
 				transferStatus.targetAutoRankChangeSuccessful = transferStatus.target != null && transferStatus.target.AssignedLeader.SyncRankToUnit();
 			}
 			long flags = RefreshFlags.Tree | RefreshFlags.Selection | RefreshFlags.Maps;
@@ -639,12 +639,12 @@ namespace App
 			{
 				this.DeselectKilledElement(transferStatus.source);
 				flags |= (RefreshFlags.Layout | RefreshFlags.Status | RefreshFlags.View | RefreshFlags.View | RefreshFlags.InfoPanel);
-				this.lbLeaders.OnLeaderChanged(transferStatus.sourceParentUnit);
+				this.lbLeaders.OnLeaderChanged(transferStatus.sourceParentLeader);
 			}
 			else if (transferStatus.sourceUpgraded)
 			{
 				flags |= (RefreshFlags.Layout | RefreshFlags.Status | RefreshFlags.View | RefreshFlags.View | RefreshFlags.InfoPanel);
-				this.lbLeaders.OnLeaderChanged(transferStatus.sourceParentUnit);
+				this.lbLeaders.OnLeaderChanged(transferStatus.sourceParentLeader);
 			}
 			else
 			{
@@ -665,7 +665,7 @@ namespace App
 			}
 			if (transferStatus.sourceDone || transferStatus.sourceUpgraded || transferStatus.sourceAutoRankChangeSuccessful)
 			{
-				this.lbLeaders.OnLeaderChanged(transferStatus.sourceParentUnit);
+				this.lbLeaders.OnLeaderChanged(transferStatus.sourceParentLeader);
 			}
 			if (transferStatus.targetAutoRankChangeSuccessful)
 			{

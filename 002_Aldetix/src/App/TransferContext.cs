@@ -13,7 +13,7 @@ namespace App
 		/// <summary>The unit the element moved last went into; a new unit when none was given.</summary>
 		internal Unit target;
 		/// <summary>The leader of the first element's superior, taken before any transfer.</summary>
-		internal Leader sourceParentUnit;
+		internal Leader sourceParentLeader;
 		/// <summary>False as soon as one element could not be moved.</summary>
 		internal bool successful = true;
 		internal bool targetCreated;
