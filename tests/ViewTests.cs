@@ -43,12 +43,12 @@ public class ViewTests
         slider.AddValueChanged((s, e) => changes++);
         // The track runs from x 10 to 30.
         strip.Drag(10, 25);
-        Assert.Equal(0.75f, slider.GetDefault(), 3);
+        Assert.Equal(0.75f, slider.GetValue(), 3);
         strip.Drag(0, 100);
-        Assert.Equal(1f, slider.GetDefault());
+        Assert.Equal(1f, slider.GetValue());
         strip.Drag(30, 30);
         slider.SetValue(-1f);
-        Assert.Equal(0f, slider.GetDefault());
+        Assert.Equal(0f, slider.GetValue());
         Assert.Equal(2, changes);
     }
 }

@@ -60,7 +60,7 @@ namespace App
 
         private void ResetOutlinerFilter(object sender, EventArgs e)
         {
-            SetOutlinerFilter(outlinerFilter.GetDefault());
+            SetOutlinerFilter(outlinerFilter.GetValue());
             handleRefresh(RefreshFlags.Layout | RefreshFlags.View);
         }
 

@@ -78,7 +78,7 @@ namespace App
         }
 
         /// <summary>The value the slider stands at.</summary>
-        internal float GetDefault()
+        internal float GetValue()
         {
             return value;
         }
