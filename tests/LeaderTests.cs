@@ -27,13 +27,13 @@ public class LeaderTests
             Leader kell = Leader.LoadRootLeaders("ARD").Single(l => l.GetIdentifier() == "1004");
             Leader renn = Leader.LoadRootLeaders("ARD").Single(l => l.GetIdentifier() == "1006");
 
-            Assert.Equal(InternalState.Initial, kell.ChangeRank(3).Owner);
-            Assert.Equal(InternalState.Initial, renn.ChangeRank(2).Owner);
+            Assert.Equal(InternalState.Initial, kell.ChangeRank(3).Outcome);
+            Assert.Equal(InternalState.Initial, renn.ChangeRank(2).Outcome);
 
             Assert.Equal("3", save.GetChild("ARD").getAllFields("leader")[3].GetChild("rank").Value);
             Assert.Equal(new[] { "id", "rank", "skill", "experience" }, blockOf1006.setElements.Select(n => n.Code));
             Assert.Equal("2", blockOf1006.GetChild("rank").Value);
-            Assert.Equal(InternalState.Loading, renn.ChangeRank(5).Owner);
+            Assert.Equal(InternalState.Loading, renn.ChangeRank(5).Outcome);
         }
         finally
         {

@@ -57,12 +57,12 @@ namespace App
     }
 
     /// <summary>
-    /// Holds an owner state, a label and an untyped tag object together; nothing here sets or reads
+    /// Holds an outcome, a label and an untyped tag object together; nothing here sets or reads
     /// them.
     /// </summary>
     class TaggedReference
     {
-        internal InternalState Owner;
+        internal InternalState Outcome;
         internal string Label;
         internal object Tag;
     }

@@ -304,7 +304,7 @@ namespace App {
 			ActionLog log = new ActionLog("Attach");
 			foreach (Unit unit in list) {
 				TaggedReference result = unit.IsUnit ? null : target.Attach(unit);
-				if (result != null && result.Owner == InternalState.Initial) {
+				if (result != null && result.Outcome == InternalState.Initial) {
 					log.Changes.Add(new ReportEntry(unit, target, "{1} was attached to {2}"));
 				} else {
 					log.Failures.Add(new ReportEntry(unit, target, "{1} was not attached to {2} - " + (result != null ? result.Label : "elements are transferred, not attached")));
@@ -327,7 +327,7 @@ namespace App {
 			foreach (Unit unit in list) {
 				Unit superior = unit.Superior;
 				TaggedReference result = unit.IsUnit ? null : unit.Detach();
-				if (result != null && result.Owner == InternalState.Initial) {
+				if (result != null && result.Outcome == InternalState.Initial) {
 					log.Changes.Add(new ReportEntry(unit, superior, "{1} was detached from {2}"));
 				} else {
 					log.Failures.Add(new ReportEntry(unit, "{1} was not detached - " + (result != null ? result.Label : "elements are transferred, not detached")));
@@ -368,7 +368,7 @@ namespace App {
 				Unit nearest = null;
 				double nearestDistance = double.MaxValue;
 				foreach (Unit hq in hqs) {
-					if (hq.CanAttach(unit).Owner != InternalState.Initial) {
+					if (hq.CanAttach(unit).Outcome != InternalState.Initial) {
 						continue;
 					}
 					double distance = MapDistance(unit, hq);
@@ -379,7 +379,7 @@ namespace App {
 				}
 				if (nearest == null) {
 					log.Failures.Add(new ReportEntry(unit, "No HQ can take {1}"));
-				} else if (nearest.Attach(unit).Owner == InternalState.Initial) {
+				} else if (nearest.Attach(unit).Outcome == InternalState.Initial) {
 					log.Changes.Add(new ReportEntry(unit, nearest, "{1} was attached to {2}"));
 				}
 			}
@@ -417,7 +417,7 @@ namespace App {
 					}
 				}
 				TaggedReference result = target == null || unit.IsUnit ? null : target.Attach(unit);
-				if (result != null && result.Owner == InternalState.Initial) {
+				if (result != null && result.Outcome == InternalState.Initial) {
 					log.Changes.Add(new ReportEntry(unit, target, "{1} was attached to {2}"));
 				} else if (target == null) {
 					log.Failures.Add(new ReportEntry(unit, "{1} is in no theatre's area"));
@@ -443,7 +443,7 @@ namespace App {
 			ActionLog log = new ActionLog("Rebase");
 			foreach (Unit unit in new List<Unit>(units)) {
 				TaggedReference result = unit.IsUnit ? null : unit.Rebase(provinceId, AssetLoader.MapBuilder);
-				if (result != null && result.Owner == InternalState.Initial) {
+				if (result != null && result.Outcome == InternalState.Initial) {
 					log.Changes.Add(new ReportEntry(unit, "{1} rebases to " + place));
 				} else {
 					log.Failures.Add(new ReportEntry(unit, "{1} was not rebased to " + place + " - " + (result != null ? result.Label : "only air groups and fleets are rebased")));
@@ -462,7 +462,7 @@ namespace App {
 			ActionLog log = new ActionLog("Rebase to carrier");
 			foreach (Unit unit in new List<Unit>(units)) {
 				TaggedReference result = unit.IsUnit ? null : unit.RebaseToCarrier(carrier, AssetLoader.MapBuilder);
-				if (result != null && result.Owner == InternalState.Initial) {
+				if (result != null && result.Outcome == InternalState.Initial) {
 					log.Changes.Add(new ReportEntry(unit, carrier, "{1} rebases to the carrier {2}"));
 				} else {
 					log.Failures.Add(new ReportEntry(unit, carrier, "{1} was not rebased to {2} - " + (result != null ? result.Label : "only air groups are rebased")));
@@ -494,7 +494,7 @@ namespace App {
 			string place = AssetLoader.MapBuilder.provincesById[provinceId].Label;
 			foreach (Unit unit in new List<Unit>(units)) {
 				TaggedReference result = country.ReturnUnit(unit, provinceId, AssetLoader.MapBuilder);
-				if (result.Owner == InternalState.Initial) {
+				if (result.Outcome == InternalState.Initial) {
 					RemoveFromSelection(unit);
 					log.Changes.Add(new ReportEntry(unit, "{1} was deployed to " + place));
 				} else {

@@ -544,7 +544,7 @@ namespace App
                 {
                     potentialAction = new TaggedReference();
                     // A formation can be detached only if it has a superior.
-                    potentialAction.Owner = draggedUnit.Superior != null ? InternalState.Initial : InternalState.Loading;
+                    potentialAction.Outcome = draggedUnit.Superior != null ? InternalState.Initial : InternalState.Loading;
                     potentialAction.Label = "Unit can be detached";
                 }
             }
@@ -554,13 +554,13 @@ namespace App
                 // The leader must be free to change assignment, and so must the leader already on
                 // the target formation.
                 potentialAction = leader.CanChangeField(Leader.LeaderAspect.Assignment);
-                if (potentialAction.Owner == InternalState.Initial)
+                if (potentialAction.Outcome == InternalState.Initial)
                 {
                     if (area != null)
                     {
                         potentialAction = area.AssignedLeader.CanChangeField(Leader.LeaderAspect.Assignment);
                     }
-                    if (potentialAction.Owner == InternalState.Initial)
+                    if (potentialAction.Outcome == InternalState.Initial)
                     {
                         if (area == null)
                         {
@@ -568,7 +568,7 @@ namespace App
                         }
                         else if (Object.ReferenceEquals(area.AssignedLeader, leader))
                         {
-                            potentialAction.Owner = InternalState.Loaded;
+                            potentialAction.Outcome = InternalState.Loaded;
                             potentialAction.Label = "";
                         }
                         else
@@ -585,7 +585,7 @@ namespace App
             }
             StatusLog.SetHint(potentialAction.Label);
 
-            if (potentialAction.Owner == InternalState.Initial)
+            if (potentialAction.Outcome == InternalState.Initial)
             {
                 if (leader != null)
                 {
@@ -607,7 +607,7 @@ namespace App
                     this.Cursor = actionState.DragOkTarget;
                 }
             }
-            else if (potentialAction.Owner == InternalState.Loaded)
+            else if (potentialAction.Outcome == InternalState.Loaded)
             {
                 this.Cursor = actionState.DragNoTarget;
             }

@@ -129,7 +129,7 @@ namespace App {
 			AppLog.Logger.Debug("Action:SetLeaderRank (" + leader.Name + "," + rank + ")");
 			Unit unit = leader.AssignedUnit;
 			TaggedReference transactionStatus = leader.ChangeRank(rank);
-			if (transactionStatus.Owner == InternalState.Initial) {
+			if (transactionStatus.Outcome == InternalState.Initial) {
 				addLogEntry(leader.Name + " now holds rank " + rank + (unit != null ? " ({1})" : ""), unit, null, LogLevel.Warning);
 				if (unit != null && leader.AssignedUnit == null) {
 					addLogEntry("Removed " + leader.Name + " from {1}", unit, null, LogLevel.Warning);
@@ -156,7 +156,7 @@ namespace App {
 					continue;
 				}
 				TaggedReference transactionStatus = unit.ResetLeader();
-				if (transactionStatus.Owner == InternalState.Initial) {
+				if (transactionStatus.Outcome == InternalState.Initial) {
 					actionResult.Changes.Add(new ReportEntry(unit, leader.Name + " was removed from {1}"));
 					lbLeaders.OnLeaderChanged(leader);
 				} else {

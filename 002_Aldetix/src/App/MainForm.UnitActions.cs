@@ -153,7 +153,7 @@ namespace App
 			// reported afterwards.
 			List<Unit> oldElements = new List<Unit>(unit.Elements);
 			TaggedReference transactionStatus = unit.ChangeHqLevel(type);
-			if (transactionStatus.Owner == InternalState.Initial)
+			if (transactionStatus.Outcome == InternalState.Initial)
 			{
 				this.addLogEntry("{1} is now HQ at the " + AssetLoader.FormationPlainNames[(int)unit.Formation] + " level", unit, null, LogLevel.Warning);
 				// A changed superior means the unit itself was detached; otherwise only elements
@@ -353,7 +353,7 @@ namespace App
 				for (int i = units.Count - 1; i >= 0; i--)
 				{
 					TaggedReference transactionStatus = this.DisbandUnit(units[i]);
-					if (transactionStatus.Owner == InternalState.Initial)
+					if (transactionStatus.Outcome == InternalState.Initial)
 					{
 						// DisbandUnit stores the released manpower as a float in Tag, which is
 						// only set on success.
@@ -374,7 +374,7 @@ namespace App
 		private TaggedReference DisbandUnit(Unit unit)
 		{
 			TaggedReference transactionStatus = unit.CanDisband();
-			if (transactionStatus.Owner == InternalState.Initial)
+			if (transactionStatus.Outcome == InternalState.Initial)
 			{
 				if (unit.Formation == FormationType.theatre)
 				{
@@ -555,13 +555,13 @@ namespace App
 			}));
 			Leader leader = unit.AssignedLeader;
 			TaggedReference transactionStatus = leader.CanChangeField(Leader.LeaderAspect.HqLevel);
-			if (transactionStatus.Owner == InternalState.Initial)
+			if (transactionStatus.Outcome == InternalState.Initial)
 			{
 				transactionStatus = leader.CanChangeField(Leader.LeaderAspect.Rank);
 			}
-			if (transactionStatus.Owner == InternalState.Initial)
+			if (transactionStatus.Outcome == InternalState.Initial)
 			{
-				if (this.ChangeHqLevel(unit, type).Owner == InternalState.Initial)
+				if (this.ChangeHqLevel(unit, type).Outcome == InternalState.Initial)
 				{
 					if (leader.IsActive && unit.AssignedLeader != leader)
 					{
@@ -690,7 +690,7 @@ namespace App
 			// The two settings decide whether transfers are limited to the same province and
 			// whether the attack delay is ignored.
 			TaggedReference transactionStatus = element.TransferElement(target, AppSettings.Settings.LimitTransfersToSameProvince == RuleEnforcement.Strict, AppSettings.Settings.IgnoreAttackDelay == RuleEnforcement.Relaxed);
-			if (transactionStatus.Owner == InternalState.Initial)
+			if (transactionStatus.Outcome == InternalState.Initial)
 			{
 				transferStatus.target = element.Superior;
 				// The flags are only ever set to true here, so they build up over every element

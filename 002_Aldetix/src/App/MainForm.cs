@@ -391,8 +391,8 @@ namespace App
 					this.menuSeparatorC.Visible = true;
 					// The same HqLevel check feeds both flags, so at present "move" and "select"
 					// are gated by one condition.
-					bool canChangeHq = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).Owner == InternalState.Initial;
-					bool canChangeLevel = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).Owner == InternalState.Initial;
+					bool canChangeHq = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).Outcome == InternalState.Initial;
+					bool canChangeLevel = this.absorbTarget.AssignedLeader.CanChangeField(Leader.LeaderAspect.HqLevel).Outcome == InternalState.Initial;
 					this.contextMoveItem.Visible = true;
 					this.contextMoveItem.Enabled = this.absorbTarget.IsHq() && canChangeHq;
 					this.contextSelectItem.Enabled = ((this.absorbTarget.IsHq() && canChangeLevel) && canChangeHq) && !this.absorbTarget.AssignedLeader.IsPlaceholder;

@@ -256,7 +256,7 @@ namespace App
 		internal TaggedReference CanDisband()
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 
 			if (IsExpeditionary)
 			{
@@ -272,7 +272,7 @@ namespace App
 			}
 			else
 			{
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 
 			return result;
@@ -295,7 +295,7 @@ namespace App
 			FormationType highest = FormationType.theatre;
 			FormationType lowest = FormationType.corps;
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 
 			if (Formation < lowest || Formation > highest)
 			{
@@ -308,11 +308,11 @@ namespace App
 			else if (type == Formation)
 			{
 				result.Label = "Cannot change HQ level - Unit is already a " + AssetLoader.FormationLongNames[(int)type] + "level HQ";
-				result.Owner = InternalState.Loaded;
+				result.Outcome = InternalState.Loaded;
 			}
 			else
 			{
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 			return result;
 		}
@@ -320,7 +320,7 @@ namespace App
 		internal TaggedReference CanTransferElement(Unit target, bool checkProvince, bool ignoreAttackDelay)
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 
 			// Only single elements can move, and only into formations; a null target means "create
 			// a new formation".
@@ -339,7 +339,7 @@ namespace App
 			else if (Superior == target)
 			{
 				result.Label = "Element is already part of target";
-				result.Owner = InternalState.Loaded;
+				result.Outcome = InternalState.Loaded;
 			}
 			else if (target != null && target.Units.Count >= Country.GetCapacity(Domain))
 			{
@@ -384,7 +384,7 @@ namespace App
 			else
 			{
 				result.Label = target == null ? "Transfer to new unit" : "Transfer to " + target.name;
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 
 			return result;
@@ -398,7 +398,7 @@ namespace App
 		internal TaggedReference CanAttach(Unit unit)
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 
 			if (unit != null)
 			{
@@ -417,7 +417,7 @@ namespace App
 				if (isSame)
 				{
 					result.Label = "Unit and target are identical";
-					result.Owner = InternalState.Loaded;
+					result.Outcome = InternalState.Loaded;
 				}
 				else if (isAttached)
 				{
@@ -437,7 +437,7 @@ namespace App
 				}
 				else
 				{
-					result.Owner = InternalState.Initial;
+					result.Outcome = InternalState.Initial;
 					result.Label = "Unit can be attached";
 				}
 				return result;
@@ -611,7 +611,7 @@ namespace App
 		internal TaggedReference CanDeployTo(int provinceId, ProvinceMap map)
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 
 			Province province = map.provincesById[provinceId];
 
@@ -649,7 +649,7 @@ namespace App
 			}
 			else
 			{
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 			return result;
 		}
@@ -1408,7 +1408,7 @@ namespace App
 		internal TaggedReference ResetLeader()
 		{
 			TaggedReference result = leader.CanChangeField(Leader.LeaderAspect.Assignment);
-			if (result.Owner == InternalState.Initial)
+			if (result.Outcome == InternalState.Initial)
 			{
 				AssignLeader(Leader.CreatePlaceholder(Domain, IsExpeditionary));
 			}
@@ -1602,14 +1602,14 @@ namespace App
 			if (force)
 			{
 				result = new TaggedReference();
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 			else
 			{
 				result = CanAttach(unit);
 			}
 
-			if (result.Owner == InternalState.Initial)
+			if (result.Outcome == InternalState.Initial)
 			{
 				Unit previous = unit.Superior;
 				if (previous != null)
@@ -1653,7 +1653,7 @@ namespace App
 		internal TaggedReference Detach()
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 			if (Superior != null)
 			{
 				Unit previous = Superior;
@@ -1667,12 +1667,12 @@ namespace App
 				previous.cardDirty[7] = true;
 				previous.ResetCachedSpeed();
 				ResetCachedSpeed();
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 			else
 			{
 				result.Label = "No superior to detach from";
-				result.Owner = InternalState.Loaded;
+				result.Outcome = InternalState.Loaded;
 			}
 			return result;
 		}
@@ -1682,11 +1682,11 @@ namespace App
 			// Leader rules are checked first; the HQ rules are checked only if the leader allows
 			// the level change.
 			TaggedReference result = leader.CanChangeField(Leader.LeaderAspect.HqLevel);
-			if (result.Owner == InternalState.Initial)
+			if (result.Outcome == InternalState.Initial)
 			{
 				result = CanChangeHqLevel(level);
 			}
-			if (result.Owner == InternalState.Initial)
+			if (result.Outcome == InternalState.Initial)
 			{
 				FormationType current = Formation;
 				if (current == FormationType.theatre && level != FormationType.theatre)
@@ -1856,7 +1856,7 @@ namespace App
 		internal TaggedReference TransferElement(Unit target, bool checkProvince, bool ignoreAttackDelay)
 		{
 			TaggedReference result = CanTransferElement(target, checkProvince, ignoreAttackDelay);
-			if (result.Owner == InternalState.Initial)
+			if (result.Outcome == InternalState.Initial)
 			{
 				// A newly created element gets a real id before it is moved into the save tree;
 				// after this it is treated as loaded data.
@@ -1991,7 +1991,7 @@ namespace App
 		internal TaggedReference Rebase(int province, ProvinceMap map)
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 			if (Domain == RecruitMode.Auto)
 			{
 				result.Label = "Land units cannot be rebased";
@@ -2006,7 +2006,7 @@ namespace App
 			}
 			else if (rebaseProvince == province)
 			{
-				result.Owner = InternalState.Loaded;
+				result.Outcome = InternalState.Loaded;
 				result.Label = "Unit is already based at target location";
 			}
 			else
@@ -2041,7 +2041,7 @@ namespace App
 						}
 						Invalidate(false);
 					}
-					result.Owner = InternalState.Initial;
+					result.Outcome = InternalState.Initial;
 				}
 				else
 				{
@@ -2054,14 +2054,14 @@ namespace App
 		internal TaggedReference RebaseToCarrier(Unit carrier, ProvinceMap map)
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 			if (!IsCagGroup())
 			{
 				result.Label = "Only CAGs can be rebased to carrier";
 			}
 			else if (carrier == Carrier)
 			{
-				result.Owner = InternalState.Loaded;
+				result.Outcome = InternalState.Loaded;
 				result.Label = "Unit is already based on this carrier";
 			}
 			else
@@ -2088,7 +2088,7 @@ namespace App
 						rebaseProvince = carrier.Superior.rebaseProvince;
 						rebaseMode = ReplaceMode.SwapAlt;
 					}
-					result.Owner = InternalState.Initial;
+					result.Outcome = InternalState.Initial;
 				}
 				else
 				{

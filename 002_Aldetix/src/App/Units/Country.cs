@@ -395,7 +395,7 @@ namespace App.Units {
         internal TaggedReference ReturnUnit(Unit unitGroup, int index, ProvinceMap map) {
             // Nothing moves unless the unit's own check returns Initial.
             TaggedReference result = unitGroup.CanDeployTo(index, map);
-            if (result.Owner == InternalState.Initial) {
+            if (result.Outcome == InternalState.Initial) {
                 // The previous Data.id node is captured before re-parenting and handled only after
                 // the data has moved.
                 ConfigNode oldData = unitGroup.Data.Parent;

@@ -314,12 +314,12 @@ namespace App.Units {
 			// All of these must hold: the current assignment is removable or absent, unit.p()
 			// allows an assignment change, and the domains match. A land leader also needs an
 			// equal rank, unless its rank may be changed and adjustLandRank is set.
-			bool x = AssignedUnit == null || CanChangeField(LeaderAspect.Assignment).Owner == InternalState.Initial;
-			bool x1 = unit.AssignedLeader.CanChangeField(LeaderAspect.Assignment).Owner == InternalState.Initial;
+			bool x = AssignedUnit == null || CanChangeField(LeaderAspect.Assignment).Outcome == InternalState.Initial;
+			bool x1 = unit.AssignedLeader.CanChangeField(LeaderAspect.Assignment).Outcome == InternalState.Initial;
 			bool x2 = Domain == unit.Domain;
 			int x3 = unit.GetRequiredRank();
 			bool x4 = Domain != RecruitMode.Auto || Rank == x3;
-			bool x5 = CanChangeField(LeaderAspect.Rank).Owner != InternalState.Initial ? false : adjustLandRank;
+			bool x5 = CanChangeField(LeaderAspect.Rank).Outcome != InternalState.Initial ? false : adjustLandRank;
 			// Assigning a leader to the unit it already has returns false.
 			if (AssignedUnit != unit && x && x1 && x2 && (x4 || x5))
 			{
@@ -348,17 +348,17 @@ namespace App.Units {
 		/// <param name="newRank">The specified rank to attempt setting</param>
 		/// <returns>Structure containing the description of changeability of the rank</returns>
 		internal TaggedReference ChangeRank(int newRank) {
-			// Owner Initial is the only success value. Loaded means the rank is unchanged and
+			// Outcome Initial is the only success value. Loaded means the rank is unchanged and
 			// Loading means the rank is outside 1..4. Any refusal from CanChangeField is returned
 			// as it is.
 			TaggedReference canChange = CanChangeField(LeaderAspect.Rank);
-			if (canChange.Owner == InternalState.Initial) {
+			if (canChange.Outcome == InternalState.Initial) {
 				if (newRank == Rank) {
 					canChange.Label = "Cannot change rank - leader holds this rank already ";
-					canChange.Owner = InternalState.Loaded;
+					canChange.Outcome = InternalState.Loaded;
 				} else if (newRank < MinRank || newRank > MaxRank) {
 					canChange.Label = "Cannot change rank - invalid rank";
-					canChange.Owner = InternalState.Loading;
+					canChange.Outcome = InternalState.Loading;
 				} else {
 					Rank = newRank;
 					// Reaching this line requires an active leader or a placeholder, so every
@@ -380,7 +380,7 @@ namespace App.Units {
 						if (AssignedUnit.Domain == RecruitMode.Auto && Rank != lef) {
 							AssignedUnit.AssignedLeader = Leader.CreatePlaceholder(Domain, false);
 							AssignedUnit = null;
-							canChange.Owner = InternalState.Initial;
+							canChange.Outcome = InternalState.Initial;
 						}
 					}
 				}
@@ -396,13 +396,13 @@ namespace App.Units {
 			// The result defaults to refusal. Only the explicit success branches set Initial, and
 			// an aspect not listed returns refusal with no label.
 			TaggedReference canChange = new TaggedReference();
-			canChange.Owner = InternalState.Loading;
+			canChange.Outcome = InternalState.Loading;
 			switch (aspect) {
 			case LeaderAspect.Assignment:
 				if (IsExpeditionary) {
 					canChange.Label = "Cannot remove - " + Name + " is assigned to an expeditionary unit";
 				} else {
-					canChange.Owner = InternalState.Initial;
+					canChange.Outcome = InternalState.Initial;
 				}
 				break;
 			case LeaderAspect.Rank:
@@ -415,7 +415,7 @@ namespace App.Units {
 				} else if (IsTransplanted) {
 					canChange.Label = "Cannot change rank - " + Name + " is transplanted leader";
 				} else {
-					canChange.Owner = InternalState.Initial;
+					canChange.Outcome = InternalState.Initial;
 				}
 				break;
 			case LeaderAspect.HqLevel:
@@ -426,7 +426,7 @@ namespace App.Units {
 				} else if (IsTransplanted) {
 					canChange.Label = "Cannot change HQ level - " + Name + " is transplanted leader";
 				} else {
-					canChange.Owner = InternalState.Initial;
+					canChange.Outcome = InternalState.Initial;
 				}
 				break;
 			}
@@ -460,7 +460,7 @@ namespace App.Units {
 		internal bool SyncRankToUnit() {
 			// For a land unit, the new rank equals the unit's rank, so ChangeRank keeps the
 			// assignment.
-			if (AssignedUnit != null && CanChangeField(LeaderAspect.Rank).Owner == InternalState.Initial) {
+			if (AssignedUnit != null && CanChangeField(LeaderAspect.Rank).Outcome == InternalState.Initial) {
 				int lef = AssignedUnit.GetRequiredRank();
 				if (lef != Rank) {
 					ChangeRank(lef);
