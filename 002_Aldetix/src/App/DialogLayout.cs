@@ -8,12 +8,12 @@ namespace App
 	/// </summary>
 	internal class DialogLayout : Form
 	{
-		private const int Margin8 = 8;
+		private const int OuterMargin = 8;
 		private const int LabelWidth = 130;
 		private const int FieldWidth = 220;
-		private int top = Margin8;
+		private int top = OuterMargin;
 		protected readonly Button OkButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
-		protected readonly Button CancelButton2 = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+		protected readonly Button CancelButtonControl = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
 
 		internal DialogLayout()
 		{
@@ -23,20 +23,20 @@ namespace App
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterParent;
 			AcceptButton = OkButton;
-			CancelButton = CancelButton2;
+			CancelButton = CancelButtonControl;
 		}
 
 		/// <summary>Adds a field with its label on the left; a null label lets the field take the whole row.</summary>
 		protected T AddRow<T>(string label, T field, int height = 0) where T : Control
 		{
-			int left = Margin8;
+			int left = OuterMargin;
 			if (label != null)
 			{
-				Controls.Add(new Label { Text = label, Location = new Point(Margin8, top + 3), Size = new Size(LabelWidth, 20) });
+				Controls.Add(new Label { Text = label, Location = new Point(OuterMargin, top + 3), Size = new Size(LabelWidth, 20) });
 				left += LabelWidth;
 			}
 			field.Location = new Point(left, top);
-			field.Width = FieldWidth + LabelWidth - (left - Margin8);
+			field.Width = FieldWidth + LabelWidth - (left - OuterMargin);
 			if (height > 0)
 			{
 				field.Height = height;
@@ -49,12 +49,12 @@ namespace App
 		/// <summary>Places OK and Cancel under the last row and sizes the dialog to fit.</summary>
 		protected void AddButtons()
 		{
-			int right = Margin8 + LabelWidth + FieldWidth;
-			CancelButton2.Location = new Point(right - CancelButton2.Width, top + 4);
-			OkButton.Location = new Point(CancelButton2.Left - OkButton.Width - 6, top + 4);
+			int right = OuterMargin + LabelWidth + FieldWidth;
+			CancelButtonControl.Location = new Point(right - CancelButtonControl.Width, top + 4);
+			OkButton.Location = new Point(CancelButtonControl.Left - OkButton.Width - 6, top + 4);
 			Controls.Add(OkButton);
-			Controls.Add(CancelButton2);
-			ClientSize = new Size(right + Margin8, OkButton.Bottom + Margin8);
+			Controls.Add(CancelButtonControl);
+			ClientSize = new Size(right + OuterMargin, OkButton.Bottom + OuterMargin);
 		}
 	}
 }
