@@ -17,18 +17,18 @@ namespace App
 		public override void ParseInfo (string path)
 		{
 			// Rows are split on '='. Recognised keys expect their value in the second column.
-			List<string[]> list = CsvFile.Parse (path, '=', null);
+			List<string[]> rows = CsvFile.Parse (path, '=', null);
 			this.Info.ModOverrides = new Dictionary<string, bool> ();
-			foreach (string[] current in list) {
-				if (current [0].Length != 0 && current [0] [0] != '#') {
-					if (current [0].ToLowerInvariant () == "name") {
-						this.Info.ModName = current [1].Replace ("\"", "");
-					} else if (current [0].ToLowerInvariant () == "extend") {
+			foreach (string[] row in rows) {
+				if (row [0].Length != 0 && row [0] [0] != '#') {
+					if (row [0].ToLowerInvariant () == "name") {
+						this.Info.ModName = row [1].Replace ("\"", "");
+					} else if (row [0].ToLowerInvariant () == "extend") {
 						// The flag is false for extend and true for replace. Listing one folder
 						// twice throws, since Add rejects duplicate keys.
-						this.Info.ModOverrides.Add (current [1].Replace ("\"", ""), false);
-					} else if (current [0].ToLowerInvariant () == "replace") {
-						this.Info.ModOverrides.Add (current [1].Replace ("\"", ""), true);
+						this.Info.ModOverrides.Add (row [1].Replace ("\"", ""), false);
+					} else if (row [0].ToLowerInvariant () == "replace") {
+						this.Info.ModOverrides.Add (row [1].Replace ("\"", ""), true);
 					}
 				}
 			}

@@ -53,13 +53,13 @@ namespace App
 			this.CountriesFile = resolver.ResolveFile ("common\\countries.txt");
 			// Path.Combine adds no second backslash when the first part already ends with one.
 			this.UnknownCounterImage = resolver.ResolveFile (Path.Combine (this.SmallCountersPath, "unknown.dds"));
-			List<string> list = resolver.FindFiles ("interface\\", "*.gfx");
+			List<string> gfxFiles = resolver.FindFiles ("interface\\", "*.gfx");
 			this.CounterGfxFiles = new List<string> ();
-			foreach (string current in list) {
+			foreach (string file in gfxFiles) {
 				// Matches anywhere in the returned path, folder names included. The invariant
 				// lowering makes "Counter" and "COUNTERS" match under any UI culture.
-				if (current.ToLower(CultureInfo.InvariantCulture).Contains ("counter")) {
-					this.CounterGfxFiles.Add (current);
+				if (file.ToLower(CultureInfo.InvariantCulture).Contains ("counter")) {
+					this.CounterGfxFiles.Add (file);
 				}
 			}
 		}

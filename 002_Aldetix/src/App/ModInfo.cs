@@ -116,10 +116,10 @@ namespace App
 		{
 			this.UserDirPath = "";
 			if (this.useDocumentsMode) {
-				string folderPath = Environment.GetFolderPath (Environment.SpecialFolder.Personal);
+				string documentsPath = Environment.GetFolderPath (Environment.SpecialFolder.Personal);
 				// For example: Documents\Paradox Interactive\Hearts of Iron
 				// III\<DocumentsModFolder>\save games.
-				this.SaveGamesPath = Path.Combine (folderPath, GameFolder);
+				this.SaveGamesPath = Path.Combine (documentsPath, GameFolder);
 				if (this.selectedModFile != "" && this.DocumentsModFolder != "") {
 					this.SaveGamesPath = Path.Combine (this.SaveGamesPath, this.DocumentsModFolder);
 					this.UserDirPath = this.SaveGamesPath;
@@ -127,7 +127,7 @@ namespace App
 				this.SaveGamesPath = Path.Combine (this.SaveGamesPath, "save games");
 				if (!Directory.Exists (this.SaveGamesPath)) {
 					// Falls back to the Documents root, not the game folder.
-					this.SaveGamesPath = folderPath;
+					this.SaveGamesPath = documentsPath;
 					return;
 				}
 			} else {
