@@ -68,25 +68,25 @@ namespace App
     }
 
     /// <summary>
-    /// A named, captioned entry with an index; all three values are fixed only by the constructor
+    /// A named, captioned entry with a level; all three values are fixed only by the constructor
     /// and the fields stay writable.
     /// </summary>
     class MapLabel
     {
         /// <summary>
         /// Arguments are stored exactly as passed, with no null or range check on the name, caption
-        /// or index.
+        /// or level.
         /// </summary>
-        internal MapLabel(string name, int index, string caption)
+        internal MapLabel(string name, int level, string caption)
         {
             Name = name;
-            Index = index;
+            Level = level;
             Caption = caption;
         }
 
         internal string Name;
         internal string Caption;
-        internal int Index;
+        internal int Level;
     }
 
     /// <summary>

@@ -1157,7 +1157,7 @@ namespace App
 					AssetLoader.Technologies.TryGetValue(entry.Code, out technology);
 					if (technology != null)
 					{
-						technology.Index = int.Parse(level, CultureInfo.InvariantCulture);
+						technology.Level = int.Parse(level, CultureInfo.InvariantCulture);
 					}
 				}
 			}
@@ -1171,7 +1171,7 @@ namespace App
 			{
 				ConfigNode node = new ConfigNode(technology.Key);
 				// Each entry carries the current level plus a fixed " 0.000" second value.
-				node.addEl(new ConfigNode(ConfigNode.MultiValue, technology.Value.Index.ToString() + " 0.000"));
+				node.addEl(new ConfigNode(ConfigNode.MultiValue, technology.Value.Level.ToString() + " 0.000"));
 				entries.Add(node);
 			}
 			return entries;

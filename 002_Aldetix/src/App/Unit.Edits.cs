@@ -60,7 +60,7 @@ namespace App
 			foreach (KeyValuePair<string, MapLabel> current in UnitType.Countries)
 			{
 				MapLabel own;
-				if (techLevels.TryGetValue(current.Key, out own) && own.Index < current.Value.Index)
+				if (techLevels.TryGetValue(current.Key, out own) && own.Level < current.Value.Level)
 				{
 					return true;
 				}
@@ -82,9 +82,9 @@ namespace App
 			{
 				ConfigNode node = Data.GetChild(current.Key);
 				MapLabel own;
-				if (node != null && techLevels.TryGetValue(current.Key, out own) && own.Index < current.Value.Index)
+				if (node != null && techLevels.TryGetValue(current.Key, out own) && own.Level < current.Value.Level)
 				{
-					node.setElements[0].Value = current.Value.Index.ToString(CultureInfo.InvariantCulture) + " " + own.Caption;
+					node.setElements[0].Value = current.Value.Level.ToString(CultureInfo.InvariantCulture) + " " + own.Caption;
 				}
 			}
 			LoadTechLevels();

@@ -1293,7 +1293,7 @@ namespace App
 						techLevels.Add(current.Key, label);
 						// Only non-zero tech levels are counted; this count sets the detail card
 						// height when debug is off.
-						if (label.Index != 0)
+						if (label.Level != 0)
 						{
 							techLevelCount++;
 						}
@@ -1425,7 +1425,7 @@ namespace App
 			{
 				if (AssetLoader.TechSpeeds.TryGetValue(current.Key, out factor))
 				{
-					bonus += current.Value.Index * factor;
+					bonus += current.Value.Level * factor;
 				}
 			}
 			speed = UnitType.Brightness + bonus;
@@ -1437,7 +1437,7 @@ namespace App
 				{
 					if (AssetLoader.TechRanges.TryGetValue(current.Key, out rangeFactor))
 					{
-						rangeBonus += current.Value.Index * rangeFactor;
+						rangeBonus += current.Value.Level * rangeFactor;
 					}
 				}
 				range = (int)(UnitType.Opacity + rangeBonus);
@@ -2220,7 +2220,7 @@ namespace App
 						// Each group lists its tech needs; the highest index that fully qualifies
 						// wins, and group 0 is used if none does.
 						techLevels.TryGetValue(required.Name, out actual);
-						if (actual == null || actual.Index < required.Index)
+						if (actual == null || actual.Level < required.Level)
 						{
 							qualifies = false;
 							break;
@@ -2593,13 +2593,13 @@ namespace App
 					y += 4;
 					foreach (KeyValuePair<string, MapLabel> current in techLevels)
 					{
-						if (ShowDebug || current.Value.Index != 0)
+						if (ShowDebug || current.Value.Level != 0)
 						{
 							graphics.DrawString(current.Value.Name, SmallFont, Brushes.Black, 2f, (float)y);
 							textSize = graphics.MeasureString(current.Value.Name, SmallFont);
 							x = 2 + (int)textSize.Width + 4;
-							graphics.DrawString(TechLevels.Labels[current.Value.Index], BoldFont, Brushes.Black, (float)x, (float)y);
-							textSize = graphics.MeasureString(TechLevels.Labels[current.Value.Index], SmallFont);
+							graphics.DrawString(TechLevels.Labels[current.Value.Level], BoldFont, Brushes.Black, (float)x, (float)y);
+							textSize = graphics.MeasureString(TechLevels.Labels[current.Value.Level], SmallFont);
 							x += (int)textSize.Width + 2;
 							if (!current.Value.Caption.Equals("0.000"))
 							{
