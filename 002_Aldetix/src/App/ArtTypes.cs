@@ -57,36 +57,36 @@ namespace App
     }
 
     /// <summary>
-    /// Holds an owner state, a label and an untyped tag object together; nothing here sets or reads
+    /// Holds an outcome, a label and an untyped tag object together; nothing here sets or reads
     /// them.
     /// </summary>
     class TaggedReference
     {
-        internal InternalState Owner;
+        internal InternalState Outcome;
         internal string Label;
         internal object Tag;
     }
 
     /// <summary>
-    /// A named, captioned entry with an index; all three values are fixed only by the constructor
+    /// A named, captioned entry with a level; all three values are fixed only by the constructor
     /// and the fields stay writable.
     /// </summary>
     class MapLabel
     {
         /// <summary>
         /// Arguments are stored exactly as passed, with no null or range check on the name, caption
-        /// or index.
+        /// or level.
         /// </summary>
-        internal MapLabel(string name, int index, string caption)
+        internal MapLabel(string name, int level, string caption)
         {
             Name = name;
-            Index = index;
+            Level = level;
             Caption = caption;
         }
 
         internal string Name;
         internal string Caption;
-        internal int Index;
+        internal int Level;
     }
 
     /// <summary>

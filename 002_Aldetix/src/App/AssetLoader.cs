@@ -40,16 +40,16 @@ namespace App
 		internal static Dictionary<string, Color> CountryColors = null;
 		internal static Bitmap EmptyPositionIcon = null;
 		internal static Bitmap[] MarkersSmallPlain = null, MarkersSmallMirrored = null, MarkersLargePlain = null, MarkersLargeMirrored = null;
-		internal static Bitmap SpecialIcon1 = null, SpecialIcon2 = null, SpecialIcon3 = null, SupplyIcon = null, NoSupplyIcon = null, RangeIcon = null, CarrierIcon = null, TransportIcon = null, StrengthIcon = null, ReserveIcon = null, TrainingIcon = null, CombatIcon = null, MoveIcon = null, DefenseIcon = null, SupplyBarIcon = null, DetailIcon = null, FuelIcon = null;
-		internal static Bitmap[] InfoAreaIcons = null;
+		internal static Bitmap LoadAirIcon = null, LoadBoatIcon = null, DelayIcon = null, AirBaseIcon = null, NavalBaseIcon = null, SoftnessIcon = null, SuppliesBarIcon = null, FuelBarIcon = null, SuppliesHighIcon = null, SuppliesLowIcon = null, NoSuppliesIcon = null, FuelHighIcon = null, FuelLowIcon = null, NoFuelIcon = null, SpeedBarIcon = null, RangeBarIcon = null, CombinedArmsIcon = null;
+		internal static Bitmap[] ExperienceIcons = null;
 		internal static Size CounterSizeLarge = new Size(17, 6);
 		internal static Size CounterSizeSmall = new Size(17, 6);
 		internal static Dictionary<string, Bitmap> CountryFlags = null;
-		internal static Bitmap[] LeaderIcons = null;
+		internal static Bitmap[] TraitIcons = null;
 		internal static Dictionary<string, int> TraitIndexByName = null;
 		internal static Dictionary<int, string> TraitNames = null;
-		internal static Bitmap[] BranchIcons = null;
-		internal static string[] TraitLabels = null;
+		internal static Bitmap[] RankIcons = null;
+		internal static string[] RankLabels = null;
 		internal static Dictionary<int, List<int>> UpgradePaths = null;
 		internal static Dictionary<string, int> UnitIndexByKey = null, UnitIndexByTitle = null, UnitIndexByName = null;
 		internal static List<UnitIcon> Units = null;
@@ -236,7 +236,7 @@ namespace App
 			if (!upToDate)
 			{
 				// Progress range 1..4 matches MapBuildSteps.
-				status.SetProgressRange(1L, 4L);
+				status.SetProgressRange(1L, MapBuildSteps);
 				status.LogMessage("Compiling map data");
 				AssetLoader.MapBuilder.LoadAsync();
 				// The binary is written before the new hashes are stored, so a failed build leaves
@@ -269,19 +269,19 @@ namespace App
 		{
 			StatusForm.GetInstance().LogMessage("Preparing special icons");
 			int size = 16;
-			AssetLoader.SpecialIcon1 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.LoadAirButtonImage, size, size);
-			AssetLoader.SpecialIcon2 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.LoadBoatButtonImage, size, size);
-			AssetLoader.SpecialIcon3 = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.UnitStatusDelayImage, size, size);
-			AssetLoader.SupplyIcon = IconFactory.AirBaseIcon();
-			AssetLoader.NoSupplyIcon = IconFactory.NavalBaseIcon();
-			AssetLoader.RangeIcon = IconFactory.SoftnessIcon();
-			AssetLoader.FuelIcon = IconFactory.CombinedArmsIcon();
-			AssetLoader.CombatIcon = IconFactory.FuelHighIcon();
-			AssetLoader.MoveIcon = IconFactory.FuelLowIcon();
-			AssetLoader.DefenseIcon = IconFactory.NoFuelIcon();
-			AssetLoader.StrengthIcon = IconFactory.SuppliesHighIcon();
-			AssetLoader.ReserveIcon = IconFactory.SuppliesLowIcon();
-			AssetLoader.TrainingIcon = IconFactory.NoSuppliesIcon();
+			AssetLoader.LoadAirIcon = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.LoadAirButtonImage, size, size);
+			AssetLoader.LoadBoatIcon = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.LoadBoatButtonImage, size, size);
+			AssetLoader.DelayIcon = AssetLoader.LoadScaledBitmap(AssetLoader.Folders.UnitStatusDelayImage, size, size);
+			AssetLoader.AirBaseIcon = IconFactory.AirBaseIcon();
+			AssetLoader.NavalBaseIcon = IconFactory.NavalBaseIcon();
+			AssetLoader.SoftnessIcon = IconFactory.SoftnessIcon();
+			AssetLoader.CombinedArmsIcon = IconFactory.CombinedArmsIcon();
+			AssetLoader.FuelHighIcon = IconFactory.FuelHighIcon();
+			AssetLoader.FuelLowIcon = IconFactory.FuelLowIcon();
+			AssetLoader.NoFuelIcon = IconFactory.NoFuelIcon();
+			AssetLoader.SuppliesHighIcon = IconFactory.SuppliesHighIcon();
+			AssetLoader.SuppliesLowIcon = IconFactory.SuppliesLowIcon();
+			AssetLoader.NoSuppliesIcon = IconFactory.NoSuppliesIcon();
 			StatusForm.GetInstance().ShowStatus(-1);
 		}
 		static Bitmap LoadScaledBitmap(string path, int width, int height)
@@ -292,7 +292,7 @@ namespace App
 			{
 				if (source == null)
 				{
-					AppLog.Logger.Warn("" + path + " not found - using error image");
+					AppLog.Logger.Warn(path + " not found - using error image");
 					graphics.Clear(Color.Red);
 				}
 				else
@@ -382,10 +382,10 @@ namespace App
 					{
 						case RecruitMode.Air:
 						{
-							Single centerX = (float)(offsetX + width / 2);
-							Single centerY = (float)(offsetY + height / 2);
-							graphics.DrawLine(pen, (float)(offsetX + i * stepX), centerY + (float)(i * stepY), (float)(offsetX + i * stepX + width), centerY + (float)(i * stepY));
-							graphics.DrawLine(pen, centerX + (float)(i * stepX), (float)(offsetY + i * stepY), centerX + (float)(i * stepX), (float)(offsetY + i * stepY + height));
+							float centerX = offsetX + width / 2;
+							float centerY = offsetY + height / 2;
+							graphics.DrawLine(pen, offsetX + i * stepX, centerY + i * stepY, offsetX + i * stepX + width, centerY + i * stepY);
+							graphics.DrawLine(pen, centerX + i * stepX, offsetY + i * stepY, centerX + i * stepX, offsetY + i * stepY + height);
 							break;
 						}
 						case RecruitMode.Naval:
@@ -393,10 +393,10 @@ namespace App
 							// Two horizontal bars straddle the vertical middle: the upper one sits
 							// a full pen width above it, the lower one pixel below, leaving a
 							// visible gap between them.
-							Single upperY = (float)(offsetY + height / 2 - pen.Width);
-							Single lowerY = (float)(offsetY + height / 2 + 1);
-							graphics.DrawLine(pen, (float)(offsetX + i * stepX), upperY + (float)(i * stepY), (float)(offsetX + i * stepX + width - 1), upperY + (float)(i * stepY));
-							graphics.DrawLine(pen, (float)(offsetX + i * stepX), lowerY + (float)(i * stepY), (float)(offsetX + i * stepX + width - 1), lowerY + (float)(i * stepY));
+							float upperY = offsetY + height / 2 - pen.Width;
+							float lowerY = offsetY + height / 2 + 1;
+							graphics.DrawLine(pen, offsetX + i * stepX, upperY + i * stepY, offsetX + i * stepX + width - 1, upperY + i * stepY);
+							graphics.DrawLine(pen, offsetX + i * stepX, lowerY + i * stepY, offsetX + i * stepX + width - 1, lowerY + i * stepY);
 							break;
 						}
 						default:
@@ -455,26 +455,26 @@ namespace App
 			// every icon.
 			Color background = sheet.GetPixel(0, 0);
 			int iconCount = 11;
-			AssetLoader.InfoAreaIcons = new Bitmap[iconCount];
+			AssetLoader.ExperienceIcons = new Bitmap[iconCount];
 			for (int i = 0; i < iconCount; i++)
 			{
 				int target = iconCount - 1 - i;
 				// The sheet holds 11 icons, each 28x8 on a 30 pixel pitch (2 pixel gutter), stored
 				// right to left, so sheet slot i lands at array index 10 - i. The sheet must be at
 				// least 328 pixels wide or Clone throws.
-				AssetLoader.InfoAreaIcons[target] = sheet.Clone(new Rectangle(30 * i, 0, 28, 8), sheet.PixelFormat);
-				AssetLoader.InfoAreaIcons[target].MakeTransparent(background);
+				AssetLoader.ExperienceIcons[target] = sheet.Clone(new Rectangle(30 * i, 0, 28, 8), sheet.PixelFormat);
+				AssetLoader.ExperienceIcons[target].MakeTransparent(background);
 			}
-			Size size = AssetLoader.InfoAreaIcons[0].Size;
+			Size size = AssetLoader.ExperienceIcons[0].Size;
 			AssetLoader.CounterSizeLarge = new Size(size.Width, 6);
-			AssetLoader.CarrierIcon = IconFactory.SuppliesBarIcon();
-			AssetLoader.TransportIcon = IconFactory.FuelBarIcon();
-			AssetLoader.SupplyBarIcon = IconFactory.SpeedBarIcon();
-			AssetLoader.DetailIcon = IconFactory.RangeBarIcon();
-			// Small counters leave room for the carrier icon plus a 1 pixel gap: with a 28 pixel
-			// info icon and an 8 pixel carrier icon the width is 19. CarrierIcon must be created
+			AssetLoader.SuppliesBarIcon = IconFactory.SuppliesBarIcon();
+			AssetLoader.FuelBarIcon = IconFactory.FuelBarIcon();
+			AssetLoader.SpeedBarIcon = IconFactory.SpeedBarIcon();
+			AssetLoader.RangeBarIcon = IconFactory.RangeBarIcon();
+			// Small counters leave room for the bar icon plus a 1 pixel gap: with a 28 pixel
+			// experience icon and an 8 pixel bar icon the width is 19. SuppliesBarIcon must be created
 			// before this line.
-			AssetLoader.CounterSizeSmall = new Size(AssetLoader.InfoAreaIcons[0].Size.Width - (AssetLoader.CarrierIcon.Width + 1), 6);
+			AssetLoader.CounterSizeSmall = new Size(AssetLoader.ExperienceIcons[0].Size.Width - (AssetLoader.SuppliesBarIcon.Width + 1), 6);
 			StatusForm.GetInstance().ShowStatus(-1);
 		}
 		static void LoadLeaders()
@@ -484,7 +484,7 @@ namespace App
 			AssetLoader.TraitIndexByName = new Dictionary<string, int>();
 			AssetLoader.TraitNames = new Dictionary<int, string>();
 			// Sized for all trait nodes; duplicates are skipped, so trailing slots stay null.
-			AssetLoader.LeaderIcons = new Bitmap[traits.Count];
+			AssetLoader.TraitIcons = new Bitmap[traits.Count];
 			int index = 0;
 			using (List<ConfigNode>.Enumerator enumerator = traits.GetEnumerator())
 			{
@@ -508,7 +508,7 @@ namespace App
 							// image at its index.
 							icon = AssetLoader.CreateErrorBitmap(8, 8);
 						}
-						AssetLoader.LeaderIcons[index] = icon;
+						AssetLoader.TraitIcons[index] = icon;
 						index++;
 					}
 					else
@@ -517,7 +517,7 @@ namespace App
 					}
 				}
 			}
-			AssetLoader.TraitLabels = new string[]
+			AssetLoader.RankLabels = new string[]
 			{
 				"-",
 				"+",
@@ -525,7 +525,7 @@ namespace App
 				"+++",
 				"++++"
 			};
-			AssetLoader.BranchIcons = new Bitmap[]
+			AssetLoader.RankIcons = new Bitmap[]
 			{
 				IconFactory.RankIcon(1),
 				IconFactory.RankIcon(2),
@@ -618,8 +618,7 @@ namespace App
 								ConfigNode sprite = spriteEnumerator.Current;
 								// Sprite names are quoted in the gfx files, so quotes are stripped
 								// before comparing with "GFX_small_counter_" + unit name.
-								bool matches = sprite.GetChild("name").Value.Replace("\"", "").Equals(spritePrefix + stats.Name);
-								if (matches)
+								if (sprite.GetChild("name").Value.Replace("\"", "").Equals(spritePrefix + stats.Name))
 								{
 									stats.CounterFile = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, Path.GetFileName(sprite.GetChild("texturefile").Value.Replace("\"", ""))));
 									break;
@@ -627,8 +626,7 @@ namespace App
 							}
 						}
 						// No matching sprite leaves the path empty; unknown.dds is used instead.
-						bool missing = stats.CounterFile.Length == 0;
-						if (missing)
+						if (stats.CounterFile.Length == 0)
 						{
 							AppLog.Logger.Warn("No entry for " + stats.Name + " in CounterGfx files");
 							stats.CounterFile = AssetLoader.Files.ResolveFile(Path.Combine(AssetLoader.Folders.SmallCountersPath, "unknown.dds"));
@@ -708,10 +706,9 @@ namespace App
 				'_'
 			});
 			string abbreviation = "";
-			string[] words = parts;
-			for (int i = 0; i < words.Length; i++)
+			for (int i = 0; i < parts.Length; i++)
 			{
-				string word = words[i];
+				string word = parts[i];
 				abbreviation += word[0].ToString().ToUpper(CultureInfo.InvariantCulture);
 			}
 			if (abbreviation.Length == 0)
@@ -754,10 +751,9 @@ namespace App
 						{
 							' '
 						});
-						string[] parts = values;
-						for (int i = 0; i < parts.Length; i++)
+						for (int i = 0; i < values.Length; i++)
 						{
-							string part = parts[i];
+							string part = values[i];
 							if (part.Length > 0)
 							{
 								components.Add(int.Parse(part, CultureInfo.InvariantCulture));
@@ -1027,8 +1023,7 @@ namespace App
 								if (!requirement.Value.Equals("0") && AssetLoader.Technologies.ContainsKey(requirement.Code))
 								{
 									int level = 0;
-									bool parsed = int.TryParse(requirement.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out level);
-									if (parsed)
+									if (int.TryParse(requirement.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out level))
 									{
 										models[modelIndex].Labels.Add(new MapLabel(requirement.Code, level, ""));
 									}
@@ -1138,10 +1133,9 @@ namespace App
 		public static Bitmap LoadBitmap(string path)
 		{
 			Bitmap bitmap = DevIL.DevIL.LoadBitmap(path);
-			bool failed = bitmap == null;
-			if (failed)
+			if (bitmap == null)
 			{
-				AppLog.Logger.Warn("" + "Loading image failed: " + path);
+				AppLog.Logger.Warn("Loading image failed: " + path);
 			}
 			return bitmap;
 		}
@@ -1163,7 +1157,7 @@ namespace App
 					AssetLoader.Technologies.TryGetValue(entry.Code, out technology);
 					if (technology != null)
 					{
-						technology.Index = int.Parse(level, CultureInfo.InvariantCulture);
+						technology.Level = int.Parse(level, CultureInfo.InvariantCulture);
 					}
 				}
 			}
@@ -1177,7 +1171,7 @@ namespace App
 			{
 				ConfigNode node = new ConfigNode(technology.Key);
 				// Each entry carries the current level plus a fixed " 0.000" second value.
-				node.addEl(new ConfigNode("MULTIVALUE", technology.Value.Index.ToString() + " 0.000"));
+				node.addEl(new ConfigNode(ConfigNode.MultiValue, technology.Value.Level.ToString() + " 0.000"));
 				entries.Add(node);
 			}
 			return entries;

@@ -256,7 +256,7 @@ namespace App
 		internal TaggedReference CanDisband()
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 
 			if (IsExpeditionary)
 			{
@@ -272,7 +272,7 @@ namespace App
 			}
 			else
 			{
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 
 			return result;
@@ -295,7 +295,7 @@ namespace App
 			FormationType highest = FormationType.theatre;
 			FormationType lowest = FormationType.corps;
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 
 			if (Formation < lowest || Formation > highest)
 			{
@@ -308,11 +308,11 @@ namespace App
 			else if (type == Formation)
 			{
 				result.Label = "Cannot change HQ level - Unit is already a " + AssetLoader.FormationLongNames[(int)type] + "level HQ";
-				result.Owner = InternalState.Loaded;
+				result.Outcome = InternalState.Loaded;
 			}
 			else
 			{
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 			return result;
 		}
@@ -320,7 +320,7 @@ namespace App
 		internal TaggedReference CanTransferElement(Unit target, bool checkProvince, bool ignoreAttackDelay)
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 
 			// Only single elements can move, and only into formations; a null target means "create
 			// a new formation".
@@ -339,7 +339,7 @@ namespace App
 			else if (Superior == target)
 			{
 				result.Label = "Element is already part of target";
-				result.Owner = InternalState.Loaded;
+				result.Outcome = InternalState.Loaded;
 			}
 			else if (target != null && target.Units.Count >= Country.GetCapacity(Domain))
 			{
@@ -384,7 +384,7 @@ namespace App
 			else
 			{
 				result.Label = target == null ? "Transfer to new unit" : "Transfer to " + target.name;
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 
 			return result;
@@ -398,7 +398,7 @@ namespace App
 		internal TaggedReference CanAttach(Unit unit)
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 
 			if (unit != null)
 			{
@@ -417,7 +417,7 @@ namespace App
 				if (isSame)
 				{
 					result.Label = "Unit and target are identical";
-					result.Owner = InternalState.Loaded;
+					result.Outcome = InternalState.Loaded;
 				}
 				else if (isAttached)
 				{
@@ -437,7 +437,7 @@ namespace App
 				}
 				else
 				{
-					result.Owner = InternalState.Initial;
+					result.Outcome = InternalState.Initial;
 					result.Label = "Unit can be attached";
 				}
 				return result;
@@ -611,7 +611,7 @@ namespace App
 		internal TaggedReference CanDeployTo(int provinceId, ProvinceMap map)
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 
 			Province province = map.provincesById[provinceId];
 
@@ -649,7 +649,7 @@ namespace App
 			}
 			else
 			{
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 			return result;
 		}
@@ -1293,7 +1293,7 @@ namespace App
 						techLevels.Add(current.Key, label);
 						// Only non-zero tech levels are counted; this count sets the detail card
 						// height when debug is off.
-						if (label.Index != 0)
+						if (label.Level != 0)
 						{
 							techLevelCount++;
 						}
@@ -1408,7 +1408,7 @@ namespace App
 		internal TaggedReference ResetLeader()
 		{
 			TaggedReference result = leader.CanChangeField(Leader.LeaderAspect.Assignment);
-			if (result.Owner == InternalState.Initial)
+			if (result.Outcome == InternalState.Initial)
 			{
 				AssignLeader(Leader.CreatePlaceholder(Domain, IsExpeditionary));
 			}
@@ -1425,7 +1425,7 @@ namespace App
 			{
 				if (AssetLoader.TechSpeeds.TryGetValue(current.Key, out factor))
 				{
-					bonus += current.Value.Index * factor;
+					bonus += current.Value.Level * factor;
 				}
 			}
 			speed = UnitType.MaxSpeed + bonus;
@@ -1437,7 +1437,7 @@ namespace App
 				{
 					if (AssetLoader.TechRanges.TryGetValue(current.Key, out rangeFactor))
 					{
-						rangeBonus += current.Value.Index * rangeFactor;
+						rangeBonus += current.Value.Level * rangeFactor;
 					}
 				}
 				range = (int)(UnitType.Range + rangeBonus);
@@ -1602,14 +1602,14 @@ namespace App
 			if (force)
 			{
 				result = new TaggedReference();
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 			else
 			{
 				result = CanAttach(unit);
 			}
 
-			if (result.Owner == InternalState.Initial)
+			if (result.Outcome == InternalState.Initial)
 			{
 				Unit previous = unit.Superior;
 				if (previous != null)
@@ -1653,7 +1653,7 @@ namespace App
 		internal TaggedReference Detach()
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 			if (Superior != null)
 			{
 				Unit previous = Superior;
@@ -1667,12 +1667,12 @@ namespace App
 				previous.cardDirty[7] = true;
 				previous.ResetCachedSpeed();
 				ResetCachedSpeed();
-				result.Owner = InternalState.Initial;
+				result.Outcome = InternalState.Initial;
 			}
 			else
 			{
 				result.Label = "No superior to detach from";
-				result.Owner = InternalState.Loaded;
+				result.Outcome = InternalState.Loaded;
 			}
 			return result;
 		}
@@ -1682,11 +1682,11 @@ namespace App
 			// Leader rules are checked first; the HQ rules are checked only if the leader allows
 			// the level change.
 			TaggedReference result = leader.CanChangeField(Leader.LeaderAspect.HqLevel);
-			if (result.Owner == InternalState.Initial)
+			if (result.Outcome == InternalState.Initial)
 			{
 				result = CanChangeHqLevel(level);
 			}
-			if (result.Owner == InternalState.Initial)
+			if (result.Outcome == InternalState.Initial)
 			{
 				FormationType current = Formation;
 				if (current == FormationType.theatre && level != FormationType.theatre)
@@ -1856,7 +1856,7 @@ namespace App
 		internal TaggedReference TransferElement(Unit target, bool checkProvince, bool ignoreAttackDelay)
 		{
 			TaggedReference result = CanTransferElement(target, checkProvince, ignoreAttackDelay);
-			if (result.Owner == InternalState.Initial)
+			if (result.Outcome == InternalState.Initial)
 			{
 				// A newly created element gets a real id before it is moved into the save tree;
 				// after this it is treated as loaded data.
@@ -1991,7 +1991,7 @@ namespace App
 		internal TaggedReference Rebase(int province, ProvinceMap map)
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 			if (Domain == RecruitMode.Land)
 			{
 				result.Label = "Land units cannot be rebased";
@@ -2006,7 +2006,7 @@ namespace App
 			}
 			else if (rebaseProvince == province)
 			{
-				result.Owner = InternalState.Loaded;
+				result.Outcome = InternalState.Loaded;
 				result.Label = "Unit is already based at target location";
 			}
 			else
@@ -2041,7 +2041,7 @@ namespace App
 						}
 						Invalidate(false);
 					}
-					result.Owner = InternalState.Initial;
+					result.Outcome = InternalState.Initial;
 				}
 				else
 				{
@@ -2054,14 +2054,14 @@ namespace App
 		internal TaggedReference RebaseToCarrier(Unit carrier, ProvinceMap map)
 		{
 			TaggedReference result = new TaggedReference();
-			result.Owner = InternalState.Loading;
+			result.Outcome = InternalState.Loading;
 			if (!IsCagGroup())
 			{
 				result.Label = "Only CAGs can be rebased to carrier";
 			}
 			else if (carrier == Carrier)
 			{
-				result.Owner = InternalState.Loaded;
+				result.Outcome = InternalState.Loaded;
 				result.Label = "Unit is already based on this carrier";
 			}
 			else
@@ -2088,7 +2088,7 @@ namespace App
 						rebaseProvince = carrier.Superior.rebaseProvince;
 						rebaseMode = ReplaceMode.ToCarrier;
 					}
-					result.Owner = InternalState.Initial;
+					result.Outcome = InternalState.Initial;
 				}
 				else
 				{
@@ -2220,7 +2220,7 @@ namespace App
 						// Each group lists its tech needs; the highest index that fully qualifies
 						// wins, and group 0 is used if none does.
 						techLevels.TryGetValue(required.Name, out actual);
-						if (actual == null || actual.Index < required.Index)
+						if (actual == null || actual.Level < required.Level)
 						{
 							qualifies = false;
 							break;
@@ -2580,7 +2580,7 @@ namespace App
 					x -= (int)textSize.Width + 4;
 					graphics.DrawString(text, SmallFont, Brushes.Black, (float)x, (float)y);
 					x -= 14;
-					graphics.DrawImage(AssetLoader.RangeIcon, x, y, 16, 16);
+					graphics.DrawImage(AssetLoader.SoftnessIcon, x, y, 16, 16);
 				}
 				y += SmallFont.Height + 4;
 				graphics.DrawLine(Pens.Black, 2, y, CardSizes[0].Width - 2 - 1, y);
@@ -2593,13 +2593,13 @@ namespace App
 					y += 4;
 					foreach (KeyValuePair<string, MapLabel> current in techLevels)
 					{
-						if (ShowDebug || current.Value.Index != 0)
+						if (ShowDebug || current.Value.Level != 0)
 						{
 							graphics.DrawString(current.Value.Name, SmallFont, Brushes.Black, 2f, (float)y);
 							textSize = graphics.MeasureString(current.Value.Name, SmallFont);
 							x = 2 + (int)textSize.Width + 4;
-							graphics.DrawString(TechLevels.Labels[current.Value.Index], BoldFont, Brushes.Black, (float)x, (float)y);
-							textSize = graphics.MeasureString(TechLevels.Labels[current.Value.Index], SmallFont);
+							graphics.DrawString(TechLevels.Labels[current.Value.Level], BoldFont, Brushes.Black, (float)x, (float)y);
+							textSize = graphics.MeasureString(TechLevels.Labels[current.Value.Level], SmallFont);
 							x += (int)textSize.Width + 2;
 							if (!current.Value.Caption.Equals("0.000"))
 							{
@@ -2712,8 +2712,8 @@ namespace App
 				Rectangle layoutRectangle = new Rectangle(2, 2, size.Width - flagWidth - 2, (int)nameSize.Height);
 				graphics.DrawString(name, SmallFont, BlackBrush, layoutRectangle);
 				int top = layoutRectangle.Bottom;
-				DrawBars(graphics, size.Width - AssetLoader.InfoAreaIcons[ExperienceLevel].Width - 2, top + 1);
-				int barsHeight = AssetLoader.InfoAreaIcons[ExperienceLevel].Height + AssetLoader.CounterSizeLarge.Height;
+				DrawBars(graphics, size.Width - AssetLoader.ExperienceIcons[ExperienceLevel].Width - 2, top + 1);
+				int barsHeight = AssetLoader.ExperienceIcons[ExperienceLevel].Height + AssetLoader.CounterSizeLarge.Height;
 				Bitmap marker = GetMarker(false);
 				graphics.DrawImage(marker, 2, top + (barsHeight - marker.Height) / 2);
 				DrawUnitGrid(graphics, new Point(2, top + barsHeight + 1), TerrainKind.Mountain);
@@ -2727,7 +2727,7 @@ namespace App
 			{
 				case DisplayMode2.Strength:
 					DrawBar(g, x, y, AssetLoader.CounterSizeLarge, StrengthBar, Brushes.Orange, Brushes.LightGray);
-					g.DrawImage(AssetLoader.InfoAreaIcons[ExperienceLevel], x, y + AssetLoader.CounterSizeLarge.Height);
+					g.DrawImage(AssetLoader.ExperienceIcons[ExperienceLevel], x, y + AssetLoader.CounterSizeLarge.Height);
 					return;
 				case DisplayMode2.StrengthOrganisation:
 					DrawBar(g, x, y, AssetLoader.CounterSizeLarge, StrengthBar, Brushes.Orange, Brushes.LightGray);
@@ -2736,24 +2736,24 @@ namespace App
 				case DisplayMode2.SuppliesFuel:
 				{
 					Unit source = IsUnit ? Superior : this;
-					DrawBar(g, x + AssetLoader.CarrierIcon.Width + 1, y, AssetLoader.CounterSizeSmall, source.supplyBar, Brushes.Green, (source.supplies > 0f) ? Brushes.LightGray : Brushes.Red);
-					DrawBar(g, x + AssetLoader.CarrierIcon.Width + 1, y + AssetLoader.CounterSizeSmall.Height, AssetLoader.CounterSizeSmall, source.fuelBar, Brushes.Green, (source.fuel > 0f) ? Brushes.LightGray : Brushes.Red);
-					g.DrawImage(AssetLoader.CarrierIcon, x - 1, y, 8, 8);
-					g.DrawImage(AssetLoader.TransportIcon, x - 1, y + AssetLoader.CounterSizeSmall.Height, 8, 8);
+					DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y, AssetLoader.CounterSizeSmall, source.supplyBar, Brushes.Green, (source.supplies > 0f) ? Brushes.LightGray : Brushes.Red);
+					DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y + AssetLoader.CounterSizeSmall.Height, AssetLoader.CounterSizeSmall, source.fuelBar, Brushes.Green, (source.fuel > 0f) ? Brushes.LightGray : Brushes.Red);
+					g.DrawImage(AssetLoader.SuppliesBarIcon, x - 1, y, 8, 8);
+					g.DrawImage(AssetLoader.FuelBarIcon, x - 1, y + AssetLoader.CounterSizeSmall.Height, 8, 8);
 					return;
 				}
 				case DisplayMode2.Attack:
-					DrawBar(g, x + AssetLoader.CarrierIcon.Width + 1, y, AssetLoader.CounterSizeSmall, speedBar, Brushes.Orange, Brushes.LightGray);
+					DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y, AssetLoader.CounterSizeSmall, speedBar, Brushes.Orange, Brushes.LightGray);
 					if (Domain == RecruitMode.Land)
 					{
-						g.DrawString("N / A", TinyFont, Brushes.Black, (float)(x + AssetLoader.CarrierIcon.Width), (float)(y + AssetLoader.CounterSizeSmall.Height - 1));
+						g.DrawString("N / A", TinyFont, Brushes.Black, (float)(x + AssetLoader.SuppliesBarIcon.Width), (float)(y + AssetLoader.CounterSizeSmall.Height - 1));
 					}
 					else
 					{
-						DrawBar(g, x + AssetLoader.CarrierIcon.Width + 1, y + AssetLoader.CounterSizeSmall.Height, AssetLoader.CounterSizeSmall, rangeBar, Brushes.Green, Brushes.LightGray);
+						DrawBar(g, x + AssetLoader.SuppliesBarIcon.Width + 1, y + AssetLoader.CounterSizeSmall.Height, AssetLoader.CounterSizeSmall, rangeBar, Brushes.Green, Brushes.LightGray);
 					}
-					g.DrawImage(AssetLoader.SupplyBarIcon, x - 1, y, 8, 8);
-					g.DrawImage(AssetLoader.DetailIcon, x - 1, y + AssetLoader.CounterSizeSmall.Height, 8, 8);
+					g.DrawImage(AssetLoader.SpeedBarIcon, x - 1, y, 8, 8);
+					g.DrawImage(AssetLoader.RangeBarIcon, x - 1, y + AssetLoader.CounterSizeSmall.Height, 8, 8);
 					return;
 				default:
 					return;
@@ -2797,8 +2797,8 @@ namespace App
 				portraitRect = DrawLeaderTraits(graphics, TerrainKind.MountainAlt, portraitRect, (float)y, leader.TraitsImage);
 				y += leader.FullTraitsImage.Height + 1;
 				DrawUnitGrid(graphics, new Point(portraitRect.Right + 1, y), TerrainKind.MountainAlt);
-				int x = size.Width - bitmap.Width - AssetLoader.InfoAreaIcons[ExperienceLevel].Width - 4;
-				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
+				int x = size.Width - bitmap.Width - AssetLoader.ExperienceIcons[ExperienceLevel].Width - 4;
+				y = portraitRect.Bottom - AssetLoader.ExperienceIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
 				DrawBars(graphics, x, y + 1);
 				DrawStatusIcons(graphics, x, y);
 				DrawCorners(graphics, TerrainKind.MountainAlt);
@@ -2857,7 +2857,7 @@ namespace App
 				DrawLeaderTraits(graphics, TerrainKind.Water, portraitRect, (float)y, leader.TraitsImage);
 
 				int x = portraitRect.Right + 1;
-				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
+				y = portraitRect.Bottom - AssetLoader.ExperienceIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
 				Province province;
 				AssetLoader.MapBuilder.provincesById.TryGetValue(CurrentProvince, out province);
 				if (province != null)
@@ -2865,27 +2865,27 @@ namespace App
 					graphics.DrawString(province.Label, SmallFont, BlackBrush, (float)x, (float)y);
 				}
 				y += SmallFont.Height;
-				float carrierWidth = (float)(width - (x + AssetLoader.InfoAreaIcons[ExperienceLevel].Width + 4));
+				float carrierWidth = (float)(width - (x + AssetLoader.ExperienceIcons[ExperienceLevel].Width + 4));
 				if (AttackDelay > 0f)
 				{
-					carrierWidth -= (float)AssetLoader.SpecialIcon3.Width;
+					carrierWidth -= (float)AssetLoader.DelayIcon.Width;
 				}
 				if (Carrier != null && rebaseMode != ReplaceMode.ToProvince)
 				{
-					carrierWidth -= (float)AssetLoader.SpecialIcon1.Width;
+					carrierWidth -= (float)AssetLoader.LoadAirIcon.Width;
 				}
 				RectangleF layoutRectangle = new RectangleF((float)x, (float)y, carrierWidth, (float)SmallFont.Height);
 				if (Carrier != null && rebaseMode != ReplaceMode.ToProvince)
 				{
 					graphics.DrawString(Carrier.name, SmallFont, BlackBrush, layoutRectangle);
 				}
-				x = width - AssetLoader.InfoAreaIcons[ExperienceLevel].Width - 2;
-				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
+				x = width - AssetLoader.ExperienceIcons[ExperienceLevel].Width - 2;
+				y = portraitRect.Bottom - AssetLoader.ExperienceIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height;
 
 				DrawStatusIcons(graphics, x, y);
 				DrawBars(graphics, x - 1, y + 1);
 
-				y += AssetLoader.InfoAreaIcons[ExperienceLevel].Height + AssetLoader.CounterSizeLarge.Height + spacing;
+				y += AssetLoader.ExperienceIcons[ExperienceLevel].Height + AssetLoader.CounterSizeLarge.Height + spacing;
 				graphics.DrawLine(Pens.Black, 2, y, width - 2 - 1, y);
 				y += spacing;
 				DrawUnitList(graphics, new Point(2, y + 2), size.Width, 5, TerrainKind.Water, false);
@@ -2957,7 +2957,7 @@ namespace App
 				DrawLeaderTraits(graphics, TerrainKind.WaterAlt, portraitRect, (float)y, leader.LargeTraitsImage);
 				int x = portraitRect.Right + 1;
 
-				y = portraitRect.Bottom - AssetLoader.InfoAreaIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
+				y = portraitRect.Bottom - AssetLoader.ExperienceIcons[ExperienceLevel].Height - AssetLoader.CounterSizeLarge.Height - SmallFont.Height;
 
 				Province province;
 				AssetLoader.MapBuilder.provincesById.TryGetValue(CurrentProvince, out province);
@@ -2966,7 +2966,7 @@ namespace App
 					graphics.DrawString(province.Label, SmallFont, BlackBrush, (float)x, (float)y);
 				}
 				y += SmallFont.Height;
-				x = width - (bitmap.Width + AssetLoader.InfoAreaIcons[ExperienceLevel].Width + 4);
+				x = width - (bitmap.Width + AssetLoader.ExperienceIcons[ExperienceLevel].Width + 4);
 				DrawBars(graphics, x, y + 1);
 				x = DrawStatusIcons(graphics, x, y);
 				float right;
@@ -2977,7 +2977,7 @@ namespace App
 					x -= (int)valueSize.Width + 4;
 					graphics.DrawString(value, SmallFont, Brushes.Black, (float)x, (float)y);
 					x -= 14;
-					graphics.DrawImage(AssetLoader.RangeIcon, x, y, 16, 16);
+					graphics.DrawImage(AssetLoader.SoftnessIcon, x, y, 16, 16);
 					if (CombinedArmsBonus > 0)
 					{
 						value = String.Format("{0:0.##}%", CombinedArmsBonus);
@@ -2985,7 +2985,7 @@ namespace App
 						x -= (int)valueSize.Width;
 						graphics.DrawString(value, SmallFont, Brushes.Black, (float)x, (float)y);
 						x -= 16;
-						graphics.DrawImage(AssetLoader.FuelIcon, x, y - 2, 20, 20);
+						graphics.DrawImage(AssetLoader.CombinedArmsIcon, x, y - 2, 20, 20);
 					}
 					right = (float)x;
 				}
@@ -3093,8 +3093,8 @@ namespace App
 		{
 			if (AttackDelay > 0f)
 			{
-				x -= AssetLoader.SpecialIcon3.Width + 4;
-				g.DrawImage(AssetLoader.SpecialIcon3, x + 2, y);
+				x -= AssetLoader.DelayIcon.Width + 4;
+				g.DrawImage(AssetLoader.DelayIcon, x + 2, y);
 			}
 			bool naval = false;
 			bool transported = false;
@@ -3112,13 +3112,13 @@ namespace App
 			{
 				if (naval)
 				{
-					x -= AssetLoader.SpecialIcon2.Width;
-					g.DrawImage(AssetLoader.SpecialIcon2, x, y);
+					x -= AssetLoader.LoadBoatIcon.Width;
+					g.DrawImage(AssetLoader.LoadBoatIcon, x, y);
 				}
 				else
 				{
-					x -= AssetLoader.SpecialIcon1.Width;
-					g.DrawImage(AssetLoader.SpecialIcon1, x, y);
+					x -= AssetLoader.LoadAirIcon.Width;
+					g.DrawImage(AssetLoader.LoadAirIcon, x, y);
 				}
 			}
 			return x;
@@ -3151,7 +3151,7 @@ namespace App
 			{
 				int x = origin.X;
 				g.DrawImage(current.UnitType.Icon, x, y, IconSize.Width, IconSize.Height);
-				int barX = right - AssetLoader.InfoAreaIcons[current.ExperienceLevel].Width - 3;
+				int barX = right - AssetLoader.ExperienceIcons[current.ExperienceLevel].Width - 3;
 				current.DrawBars(g, barX, y + 1);
 				x += IconSize.Width;
 				g.DrawString(current.name, SmallFont, BlackBrush, new Rectangle(x, y - 1, barX - x, SmallFont.Height));
@@ -3322,7 +3322,7 @@ namespace App
 		internal Bitmap CreateTraitImage(int index)
 		{
 			string text = AssetLoader.TraitNames[index];
-			Bitmap icon = AssetLoader.LeaderIcons[index];
+			Bitmap icon = AssetLoader.TraitIcons[index];
 			SizeF textSize = TextRenderer.MeasureText(text, SmallFont);
 			int height = (textSize.Height > (float)icon.Height) ? ((int)textSize.Height) : icon.Height;
 			Bitmap bitmap = new Bitmap(icon.Width + (int)textSize.Width + 4 + 4, height + 4);

@@ -408,7 +408,7 @@ namespace App.Units
             this.rankFilters.Clear();
             // Every filter button is sized from the first trait icon, plus 2 px each way for the
             // button border.
-            System.Drawing.Bitmap _FirstIcon = AssetLoader.LeaderIcons[0];
+            System.Drawing.Bitmap _FirstIcon = AssetLoader.TraitIcons[0];
             System.Drawing.Size _Size = new System.Drawing.Size(_FirstIcon.Width + 2, _FirstIcon.Height + 2);
             this.AddTraitFilters(_Size);
             this.AddRankFilters(_Size);
@@ -426,10 +426,10 @@ namespace App.Units
 
         private void AddRankFilters(Size size)
         {
-            // Ranks run from 1 to 4. BranchIcons is zero-based, so rank n uses icon n - 1.
+            // Ranks run from 1 to 4. RankIcons is zero-based, so rank n uses icon n - 1.
             for (int _Index = 1; _Index <= 4; _Index++)
             {
-                System.Windows.Forms.CheckBox _CheckBox = this.CreateFilterCheckBox(AssetLoader.BranchIcons[_Index - 1], size, "", "Rank " + _Index, _Index);
+                System.Windows.Forms.CheckBox _CheckBox = this.CreateFilterCheckBox(AssetLoader.RankIcons[_Index - 1], size, "", "Rank " + _Index, _Index);
                 this.pnFilters.Controls.Add(_CheckBox);
                 this.rankFilters.Add(_CheckBox);
             }
@@ -437,10 +437,10 @@ namespace App.Units
 
         private void AddTraitFilters(Size size)
         {
-            // The index counts positions in LeaderIcons and doubles as the trait id. Only ids
+            // The index counts positions in TraitIcons and doubles as the trait id. Only ids
             // listed in AllTraitIds get a button, so gaps in the ids leave no empty buttons.
             int _Index = 0;
-            foreach (System.Drawing.Bitmap _Image in AssetLoader.LeaderIcons)
+            foreach (System.Drawing.Bitmap _Image in AssetLoader.TraitIcons)
             {
                 if (Leader.AllTraitIds.Contains(_Index))
                 {
@@ -521,15 +521,15 @@ namespace App.Units
                         _GridSqlFilterString += " AND (";
                         _GridSqlFilterString += _CheckBox.Text.Equals("x") ? "NOT " : "";
                         // The tag is the rank number 1 to 4, used here as an index into
-                        // TraitLabels. Single quotes are doubled so the label stays a valid string
+                        // RankLabels. Single quotes are doubled so the label stays a valid string
                         // literal inside the filter.
-                        _GridSqlFilterString += "Rank = '" + AssetLoader.TraitLabels[(int)_CheckBox.Tag].Replace("'", "''") + "'";
+                        _GridSqlFilterString += "Rank = '" + AssetLoader.RankLabels[(int)_CheckBox.Tag].Replace("'", "''") + "'";
                         _RankGroupOpen = true;
                     }
                     else
                     {
                         _GridSqlFilterString += _CheckBox.Text.Equals("x") ? " OR NOT " : " OR ";
-                        _GridSqlFilterString += "Rank = '" + AssetLoader.TraitLabels[(int)_CheckBox.Tag].Replace("'", "''") + "'";
+                        _GridSqlFilterString += "Rank = '" + AssetLoader.RankLabels[(int)_CheckBox.Tag].Replace("'", "''") + "'";
                     }
                 }
             }
