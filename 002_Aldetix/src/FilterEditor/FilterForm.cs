@@ -118,11 +118,11 @@ namespace FilterEditor
             // shown, the current cell stays where it was.
             set
             {
-                foreach (DataGridViewRow row in dgvFilters.Rows)
+                foreach (DataGridViewRow i in dgvFilters.Rows)
                 {
-                    if (row.Cells[ColFilter].Value == (object)value)
+                    if (i.Cells[ColFilter].Value == (object)value)
                     {
-                        dgvFilters.CurrentCell = row.Cells[0];
+                        dgvFilters.CurrentCell = i.Cells[0];
                     }
                 }
             }
@@ -147,7 +147,7 @@ namespace FilterEditor
         private void SetupColumns()
         {
 
-            DataGridViewColumn column;
+            DataGridViewColumn i;
             
             // These columns stay in the table for filtering and lookup but are not shown. They are
             // hidden first, as Mono sizes the Fill column when it is set, not again when others hide.
@@ -155,25 +155,25 @@ namespace FilterEditor
             dgvFilters.Columns["Validity"].Visible = false;
             dgvFilters.Columns["Filter"].Visible = false;
 
-            column = dgvFilters.Columns["Priority"];
-            column.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            i = dgvFilters.Columns["Priority"];
+            i.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
             
-            column = dgvFilters.Columns["Name"];
-            column.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            i = dgvFilters.Columns["Name"];
+            i.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
 
-            column = dgvFilters.Columns["ID"];
-            column.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            i = dgvFilters.Columns["ID"];
+            i.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
 
-            column = dgvFilters.Columns["Expression"];
-            column.DefaultCellStyle.Font = new Font(FontFamily.GenericMonospace, dgvFilters.Font.Size);
-            column.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
-            column.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-            column.Width = dgvFilters.ClientSize.Width / 3;
+            i = dgvFilters.Columns["Expression"];
+            i.DefaultCellStyle.Font = new Font(FontFamily.GenericMonospace, dgvFilters.Font.Size);
+            i.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
+            i.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+            i.Width = dgvFilters.ClientSize.Width / 3;
 
-            column = dgvFilters.Columns["Templates"];
-            column.DefaultCellStyle.Font = new Font(FontFamily.GenericMonospace, dgvFilters.Font.Size);
-            column.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
-            column.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+            i = dgvFilters.Columns["Templates"];
+            i.DefaultCellStyle.Font = new Font(FontFamily.GenericMonospace, dgvFilters.Font.Size);
+            i.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
+            i.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
         }
 
         /// <summary>
@@ -237,10 +237,10 @@ namespace FilterEditor
         {
             if (this.SelectedFilter != null)
             {
-                Filter selected = this.SelectedFilter;
-                newFilter.Name = selected.Name;
-                newFilter.FilterId = selected.FilterId;
-                filterGrid.ReplaceFilter(selected, newFilter);
+                Filter i = this.SelectedFilter;
+                newFilter.Name = i.Name;
+                newFilter.FilterId = i.FilterId;
+                filterGrid.ReplaceFilter(i, newFilter);
                 DialogResult = DialogResult.OK;
             }
         }
@@ -299,30 +299,30 @@ namespace FilterEditor
         private string AskFilterSetFileName(string folder)
         {
             NameInputDialog nameEntryForm = new NameInputDialog();
-            string name = "";
-            string fileName = "";
-            bool done = false;
+            string text = "";
+            string str = "";
+            bool flag = false;
             nameEntryForm.Initialize("Create new filter set", "Please enter a name", "New", true);
-            while (!done)
+            while (!flag)
             {
                 nameEntryForm.ShowDialog(this);
-                name = nameEntryForm.GetInput();
-                fileName = "fs_" + name + ".xml";
+                text = nameEntryForm.GetInput();
+                str = "fs_" + text + ".xml";
                 if (nameEntryForm.DialogResult == DialogResult.Cancel)
                 {
-                    done = true;
+                    flag = true;
                     continue;
                 }
-                if (File.Exists(Path.Combine(folder, fileName)))
+                if (File.Exists(Path.Combine(folder, str)))
                 {
-                    if (MessageBox.Show(this, "A filter set with the name " + name + " already exists\nDo you want to overwrite this filter set?", "Filter set exists", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                    if (MessageBox.Show(this, "A filter set with the name " + text + " already exists\nDo you want to overwrite this filter set?", "Filter set exists", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
-                        done = true;
+                        flag = true;
                     }
                 }
                 else
                 {
-                    done = true;
+                    flag = true;
                 }
             }
             nameEntryForm.Dispose();
@@ -330,7 +330,7 @@ namespace FilterEditor
             {
                 return "";
             }
-            return fileName;
+            return str;
         }
 
         /// <summary>
@@ -402,20 +402,20 @@ namespace FilterEditor
         {
             if (dgvFilters.CurrentRow != null)
             {
-                int offset = int.Parse((string)(sender as ToolStripButton).Tag, CultureInfo.InvariantCulture);
-                int target = dgvFilters.CurrentRow.Index + offset;
-                if (target < 0)
+                int num = int.Parse((string)(sender as ToolStripButton).Tag, CultureInfo.InvariantCulture);
+                int num1 = dgvFilters.CurrentRow.Index + num;
+                if (num1 < 0)
                 {
-                    target = 0;
+                    num1 = 0;
                 }
-                else if (target >= dgvFilters.Rows.Count)
+                else if (num1 >= dgvFilters.Rows.Count)
                 {
-                    target = dgvFilters.Rows.Count - 1;
+                    num1 = dgvFilters.Rows.Count - 1;
                 }
 
                 Filter filter = this.SelectedFilter;
-                Filter targetFilter = (Filter)dgvFilters.Rows[target].Cells["Filter"].Value;
-                filterGrid.SwapFilters(filter, targetFilter);
+                Filter filter1 = (Filter)dgvFilters.Rows[num1].Cells["Filter"].Value;
+                filterGrid.SwapFilters(filter, filter1);
                 // The swap changes the rows, so the same Filter object is found again by reference
                 // to keep it selected.
                 this.SelectedFilter = filter;
@@ -426,7 +426,7 @@ namespace FilterEditor
         /// Long expressions may have no spaces, so word wrap would have nowhere to break them. A
         /// space is inserted after every run of characters that fits the column width. Example: a
         /// 300 px column with 7 px characters gives 42, so spaces go in at 42, 85, 128 and on. The
-        /// step is charsPerLine + 1 because each inserted space shifts the later positions by one. A column
+        /// step is num2 + 1 because each inserted space shifts the later positions by one. A column
         /// narrower than one character gets no spaces. Only the display value changes; the bound
         /// data does not. The column's header cell (row -1) is left as it is.
         /// </summary>
@@ -434,19 +434,19 @@ namespace FilterEditor
         {
             if (e.ColumnIndex == ColExpression && e.RowIndex != -1)
             {
-                DataGridViewColumn column = dgvFilters.Columns[e.ColumnIndex];
-                string expression = (string)e.Value;
+                DataGridViewColumn item = dgvFilters.Columns[e.ColumnIndex];
+                string str = (string)e.Value;
 
                 // Measures one character of the monospace column font. This assumes every
                 // character has that same width.
                 int width = TextRenderer.MeasureText("x", e.CellStyle.Font, new Size(50, 50), TextFormatFlags.NoPadding).Width;
-                int charsPerLine = column.Width / width;
-                StringBuilder builder = new StringBuilder(expression);
-                int covered = charsPerLine;
-                for (int i = charsPerLine; charsPerLine > 0 && covered < expression.Length; i = i + charsPerLine + 1)
+                int num2 = item.Width / width;
+                StringBuilder builder = new StringBuilder(str);
+                int num3 = num2;
+                for (int i = num2; num2 > 0 && num3 < str.Length; i = i + num2 + 1)
                 {
                     builder.Insert(i, " ");
-                    covered = covered + charsPerLine;
+                    num3 = num3 + num2;
                 }
                 e.Value = builder.ToString();
 
@@ -535,12 +535,12 @@ namespace FilterEditor
             Filter filter = this.SelectedFilter;
             if (filter != null)
             {
-                Filter copy = filter.Copy();
+                Filter filter1 = filter.Copy();
                 // The copy gets a "*" suffix and a fresh ID so it can be told apart from its
                 // source.
-                copy.Name = string.Concat(copy.Name, "*");
-                copy.FilterId = FilterManager.getUniqueFilterId(copy);
-                this.InsertFilter(copy);
+                filter1.Name = string.Concat(filter1.Name, "*");
+                filter1.FilterId = FilterManager.getUniqueFilterId(filter1);
+                this.InsertFilter(filter1);
             }
         }
 
@@ -597,10 +597,10 @@ namespace FilterEditor
                     if (changeFilterSetForm.GetSelectedIndex() < 2)
                     {
                         List<Filter> filters = FilterManager.Filters;
-                        string fileName = this.AskFilterSetFileName(FilterManager.Path);
-                        if (fileName.Length > 0)
+                        string str1 = this.AskFilterSetFileName(FilterManager.Path);
+                        if (str1.Length > 0)
                         {
-                            FilterManager.createEmptyFilterSet(FilterManager.Path, fileName);
+                            FilterManager.createEmptyFilterSet(FilterManager.Path, str1);
                         }
                         if (changeFilterSetForm.GetSelectedIndex() == 1)
                         {
@@ -670,11 +670,11 @@ namespace FilterEditor
                 if (senderCheckBox.Checked)
                 {
 
-                    foreach (CheckBox checkBox in viewCheckBoxes)
+                    foreach (CheckBox checkBoxItt in viewCheckBoxes)
                     {
-                        if (checkBox != senderCheckBox)
+                        if (checkBoxItt != senderCheckBox)
                         {
-                            checkBox.Checked = false;
+                            checkBoxItt.Checked = false;
                         }
                     }
                 }
