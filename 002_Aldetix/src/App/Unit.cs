@@ -76,7 +76,7 @@ namespace App
 		internal int CombinedArmsBonus;
 		internal bool IsUpgrading;
 		internal int TypeHash;
-		internal int CachedSpeed;
+		internal int FilterRevision;
 		internal Bitmap ExpeditionaryFlag;
 		private Leader leader;
 		private FormationType formationType;
@@ -1219,7 +1219,7 @@ namespace App
 		{
 			formationType = type;
 			Data.Code = AssetLoader.FormationLongNames[(int)type];
-			ResetCachedSpeed();
+			ResetFilterRevision();
 			Invalidate(false);
 
 			if (Superior != null)
@@ -1630,10 +1630,10 @@ namespace App
 				if (previous != null)
 				{
 					previous.cardDirty[7] = true;
-					previous.ResetCachedSpeed();
+					previous.ResetFilterRevision();
 				}
 				unit.Superior.cardDirty[7] = true;
-				unit.ResetCachedSpeed();
+				unit.ResetFilterRevision();
 				// Recursive because theatre colour, distance and badges of every sub-formation may
 				// change with the new parent.
 				unit.Invalidate(true);
@@ -1641,12 +1641,12 @@ namespace App
 			return result;
 		}
 
-		private void ResetCachedSpeed()
+		private void ResetFilterRevision()
 		{
-			CachedSpeed = 0;
+			FilterRevision = 0;
 			if (Superior != null)
 			{
-				Superior.ResetCachedSpeed();
+				Superior.ResetFilterRevision();
 			}
 		}
 
@@ -1665,8 +1665,8 @@ namespace App
 				UpdateDistance();
 				Invalidate(true);
 				previous.cardDirty[7] = true;
-				previous.ResetCachedSpeed();
-				ResetCachedSpeed();
+				previous.ResetFilterRevision();
+				ResetFilterRevision();
 				result.Outcome = InternalState.Initial;
 			}
 			else
@@ -1762,7 +1762,7 @@ namespace App
 			if (Superior != null)
 			{
 				Superior.Elements.Remove(this);
-				Superior.ResetCachedSpeed();
+				Superior.ResetFilterRevision();
 				Superior = null;
 				Theatre = null;
 			}
@@ -1892,8 +1892,8 @@ namespace App
 				}
 				Unit previous = Superior;
 				Superior.Units.Remove(this);
-				previous.ResetCachedSpeed();
-				target.ResetCachedSpeed();
+				previous.ResetFilterRevision();
+				target.ResetFilterRevision();
 				target.Units.Add(this);
 				// The target carrier's element count changes after the add, so it is counted
 				// again.

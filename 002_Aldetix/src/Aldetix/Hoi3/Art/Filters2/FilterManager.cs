@@ -12,7 +12,7 @@ namespace Aldetix.Hoi3.Art.Filters2
     {
         private static List<Filter> _filters = new List<Filter>();
         /// <summary>
-        /// Starts at 1 and is bumped by every structural edit. A unit whose CachedSpeed differs
+        /// Starts at 1 and is bumped by every structural edit. A unit whose FilterRevision differs
         /// from it gets evaluated again.
         /// </summary>
         static int _filterRev = 1;
@@ -219,7 +219,7 @@ namespace Aldetix.Hoi3.Art.Filters2
                 foreach (var item in x)
                 {
                     // Skips units already matched under the current revision.
-                    if (item.CachedSpeed != _filterRev)
+                    if (item.FilterRevision != _filterRev)
                     {
                         getMatchingFilter(item);
                     }
@@ -237,7 +237,7 @@ namespace Aldetix.Hoi3.Art.Filters2
         internal static Filter getMatchingFilter(Unit unit)
         {
             Filter filter = null;
-            if (unit.CachedSpeed != _filterRev)
+            if (unit.FilterRevision != _filterRev)
             {
                 foreach (Filter f in _filters)
                 {
@@ -249,7 +249,7 @@ namespace Aldetix.Hoi3.Art.Filters2
                         if (!unit.IsUnit)
                         {
                             unit.TypeHash = f.FilterIdHash;
-                            unit.CachedSpeed = _filterRev;
+                            unit.FilterRevision = _filterRev;
                         }
                         break;
                     }
