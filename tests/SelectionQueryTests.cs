@@ -71,10 +71,10 @@ public class SelectionTests
     }
 
     [Theory]
-    [InlineData(DisplayMode.Windowed, "INFANTRY div", "1st Infantry Division", "2nd Infantry Division")]
-    [InlineData(DisplayMode.Fullscreen, "tank", "1st Armored Division")]
-    [InlineData(DisplayMode.Borderless, "Marr", "1st Army")]
-    [InlineData(DisplayMode.Windowed, "no such unit")]
+    [InlineData(DisplayMode.UnitNames, "INFANTRY div", "1st Infantry Division", "2nd Infantry Division")]
+    [InlineData(DisplayMode.ElementNames, "tank", "1st Armored Division")]
+    [InlineData(DisplayMode.LeaderNames, "Marr", "1st Army")]
+    [InlineData(DisplayMode.UnitNames, "no such unit")]
     public void TheFindEngineLooksInUnitElementOrLeaderNamesAndStepsWithoutWrapping(DisplayMode field, string text, params string[] found)
     {
         MainWindow.Open("ARD");

@@ -21,9 +21,9 @@ namespace App
 
     public enum DisplayMode
     {
-        Windowed = 0,
-        Fullscreen = 1,
-        Borderless = 2,
+        UnitNames = 0,
+        ElementNames = 1,
+        LeaderNames = 2,
     }
 
     /// <summary>

@@ -67,15 +67,15 @@ namespace App
 			HashSet<DisplayMode> fields = new HashSet<DisplayMode>();
 			if (unitNames.Checked)
 			{
-				fields.Add(DisplayMode.Windowed);
+				fields.Add(DisplayMode.UnitNames);
 			}
 			if (elementNames.Checked)
 			{
-				fields.Add(DisplayMode.Fullscreen);
+				fields.Add(DisplayMode.ElementNames);
 			}
 			if (leaderNames.Checked)
 			{
-				fields.Add(DisplayMode.Borderless);
+				fields.Add(DisplayMode.LeaderNames);
 			}
 			return fields;
 		}

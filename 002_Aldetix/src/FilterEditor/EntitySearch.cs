@@ -11,7 +11,7 @@ namespace FilterEditor
     {
         private List<Unit> source, matches;
         private int index;
-        private bool active, searchNames, searchSuperiors, searchLeaders;
+        private bool active, searchNames, searchElements, searchLeaders;
         private string query = "";
 
         internal EntitySearch()
@@ -20,10 +20,10 @@ namespace FilterEditor
         internal void Search(List<Unit> units, HashSet<DisplayMode> modes, string text)
         {
             source = units;
-            // Each display mode flag turns on one search field: names, superiors or leaders.
-            searchNames = modes.Contains(DisplayMode.Windowed);
-            searchSuperiors = modes.Contains(DisplayMode.Fullscreen);
-            searchLeaders = modes.Contains(DisplayMode.Borderless);
+            // Each display mode flag turns on one search field: unit, element or leader names.
+            searchNames = modes.Contains(DisplayMode.UnitNames);
+            searchElements = modes.Contains(DisplayMode.ElementNames);
+            searchLeaders = modes.Contains(DisplayMode.LeaderNames);
             query = text.ToUpperInvariant();
 
             matches = new List<Unit>();
@@ -31,9 +31,9 @@ namespace FilterEditor
             {
                 if (item.IsUnit)
                 {
-                    // A superior match adds the superior, not the unit itself; the same superior
+                    // An element match adds its superior, not the element itself; the same superior
                     // can be added more than once.
-                    if (searchSuperiors && item.Name.ToUpperInvariant().Contains(query))
+                    if (searchElements && item.Name.ToUpperInvariant().Contains(query))
                     {
                         matches.Add(item.Superior);
                     }
