@@ -249,6 +249,37 @@ public class FilterFormsTests : IDisposable
     }
 
     [Fact]
+    public void AfterCancelInTheReusedEditorTheNextFilterShowsAndKeepsItsOwnTemplates()
+    {
+        MainWindow.Start();
+        Filter armored = NewFilter("ARM", "form(div)"), mechanized = NewFilter("MEC", "form(div)");
+        armored.addTemplatesFromString("[ARD]%n% Armored");
+        mechanized.addTemplatesFromString("[***]%n% Mechanized");
+        object shown = null;
+        using (var form = new EditFilterForm())
+        {
+            // The first row's country is changed; a click on Cancel takes the focus from the grid.
+            InTurn(dialog =>
+            {
+                ((ComboBox)((DataGridView)dialog.Controls["dgTemplates"]).EditingControl).SelectedItem = "***";
+                dialog.Controls["BtnCancel"].Focus();
+                ((Button)dialog.Controls["BtnCancel"]).PerformClick();
+            });
+            form.EditFilter(armored, null);
+            InTurn(dialog =>
+            {
+                shown = ((DataGridView)dialog.Controls["dgTemplates"]).Rows[0].Cells["Country"].EditedFormattedValue;
+                dialog.Controls["BtnOK"].Focus();
+                ((Button)dialog.Controls["BtnOK"]).PerformClick();
+            });
+            form.EditFilter(mechanized, null);
+        }
+        Assert.Equal("[ARD]%n% Armored", armored.Templates.Single().getCountryAndTemplateString());
+        Assert.Equal("***", shown);
+        Assert.Equal("[***]%n% Mechanized", mechanized.Templates.Single().getCountryAndTemplateString());
+    }
+
+    [Fact]
     public void TheFactoryBuildsDivisionsFromFreeBrigadesAtTheChosenProvinceIntoTheWindow()
     {
         MainWindow.Open("ARD");

@@ -197,7 +197,8 @@ namespace FilterEditor
         /// Cancel puts the snapshot taken in ApplyFilter back into the edited filter: the
         /// expression editor and the grid had already written into it. Its validity, reset by the
         /// expression, is checked again against the filter set, and the grid shows the restored
-        /// list.
+        /// list. The grid's open edit is then left without writing, or its editing control would
+        /// carry the cancelled filter's value into the next filter the form edits.
         /// </summary>
         private void BtnCancel_Click(object sender, EventArgs e)
         {
@@ -205,6 +206,7 @@ namespace FilterEditor
             this.filter.Templates.Clear();
             this.filter.Templates.AddRange(this.backup.Templates);
             this.bindingSource.ResetBindings(false);
+            this.dgTemplates.CancelEdit();
             this.filter.validate(FilterManager.Filters);
         }
 
